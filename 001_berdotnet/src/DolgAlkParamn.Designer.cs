@@ -1,0 +1,122 @@
+#pragma warning disable 1591
+
+namespace berdotnet
+{
+    #region Entities
+    
+    [global::System.Runtime.Serialization.DataContractAttribute(IsReference=true)]
+    [global::System.Serializable()]
+    [global::System.Data.Entity.Core.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="BerCegModel", Name="DolgalkParamn")]
+    public class DolgalkParamn : global::System.Data.Entity.Core.Objects.DataClasses.EntityObject
+    {
+        #region Factory Method
+    
+        /// <summary>
+        /// Create a new DolgalkParamn object.
+        /// </summary>
+        /// <param name="dolg_alk_id">Initial value of the "dolg_alk_id" property.</param>
+        /// <param name="egyedipar_azon">Initial value of the "egyedipar_azon" property.</param>
+        /// <param name="modidat">Initial value of the "modidat" property.</param>
+        /// <param name="moditip">Initial value of the "moditip" property.</param>
+        public static DolgalkParamn CreateDolgalkParamn(int dolg_alk_id, int egyedipar_azon, global::System.DateTime modidat, short moditip)
+        {
+            DolgalkParamn dolgalkParamn = new DolgalkParamn();
+            dolgalkParamn.dolg_alk_id = dolg_alk_id;
+            dolgalkParamn.egyedipar_azon = egyedipar_azon;
+            dolgalkParamn.modidat = modidat;
+            dolgalkParamn.moditip = moditip;
+            return dolgalkParamn;
+        }
+
+        #endregion
+        #region Primitive Properties
+    
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
+        public int dolg_alk_id
+        {
+            get
+            {
+                return _dolg_alk_id;
+            }
+            set
+            {
+                if (_dolg_alk_id != value)
+                {
+                    ReportPropertyChanging("dolg_alk_id");
+                    _dolg_alk_id = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, "dolg_alk_id");
+                    ReportPropertyChanged("dolg_alk_id");
+                }
+            }
+        }
+        private int _dolg_alk_id;
+    
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
+        public int egyedipar_azon
+        {
+            get
+            {
+                return _egyedipar_azon;
+            }
+            set
+            {
+                if (_egyedipar_azon != value)
+                {
+                    ReportPropertyChanging("egyedipar_azon");
+                    _egyedipar_azon = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, "egyedipar_azon");
+                    ReportPropertyChanged("egyedipar_azon");
+                }
+            }
+        }
+        private int _egyedipar_azon;
+    
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
+        public global::System.DateTime modidat
+        {
+            get
+            {
+                return _modidat;
+            }
+            set
+            {
+                if (_modidat != value)
+                {
+                    ReportPropertyChanging("modidat");
+                    _modidat = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, "modidat");
+                    ReportPropertyChanged("modidat");
+                }
+            }
+        }
+        private global::System.DateTime _modidat;
+    
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Runtime.Serialization.DataMemberAttribute()]
+        public short moditip
+        {
+            get
+            {
+                return _moditip;
+            }
+            set
+            {
+                if (_moditip != value)
+                {
+                    ReportPropertyChanging("moditip");
+                    _moditip = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, "moditip");
+                    ReportPropertyChanged("moditip");
+                }
+            }
+        }
+        private short _moditip;
+
+        #endregion
+    
+    }
+
+    #endregion
+    
+}
+
+#pragma warning restore 1591

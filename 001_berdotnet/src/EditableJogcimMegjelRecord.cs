@@ -1,0 +1,166 @@
+namespace berdotnet
+{
+    public class EditableJogcimMegjelRecord : ModelBase, System.ComponentModel.IEditableObject
+    {
+        private JogcimLathato m_Record = null;
+        private JogcimLathato m_Cache = null;
+        private bool m_InEditMode = false;
+        private berdataprovider dbclient = null;
+        public EditableJogcimMegjelRecord(berdataprovider DBClient)
+        {
+            dbclient = DBClient;
+            m_Record = new JogcimLathato();
+            // A new row starts in the current period with an empty code and name, visible, and
+            // sort order 0.
+            m_Record.Ev = prgvar.Aktidoszak_id;
+            m_Record.Jogcimkod = string.Empty;
+            m_Record.Lathato = true;
+            m_Record.JogcimMegnev = string.Empty;
+            m_Record.JogSorrend = 0;
+            m_InEditMode = false;
+        }
+
+        public EditableJogcimMegjelRecord(berdataprovider DBClient, JogcimLathato jogcimmegj)
+        {
+            dbclient = DBClient;
+            m_Record = jogcimmegj;
+            m_InEditMode = false;
+        }
+
+        public bool InEditMode
+        {
+            get
+            {
+                return m_InEditMode;
+            }
+            set
+            {
+                m_InEditMode = value;
+                FirePropertyChanged("InEditMode");
+            }
+        }
+
+        public JogcimLathato Record
+        {
+            get
+            {
+                return m_Record;
+            }
+        }
+
+        public short Ev
+        {
+            get
+            {
+                return m_Record.Ev;
+            }
+
+            set
+            {
+                // Equal values return early, so the view is only told about real changes.
+                if (m_Record.Ev == value)
+                    return;
+                m_Record.Ev = value;
+                FirePropertyChanged("Ev");
+            }
+        }
+
+        public string JogcimKod
+        {
+            get
+            {
+                return m_Record.Jogcimkod;
+            }
+
+            set
+            {
+                if (m_Record.Jogcimkod == value)
+                    return;
+                m_Record.Jogcimkod = value;
+                FirePropertyChanged("JogcimKod");
+            }
+        }
+
+        public string JogMegnev
+        {
+            get
+            {
+                return m_Record.JogcimMegnev;
+            }
+
+            set
+            {
+                if (m_Record.JogcimMegnev == value)
+                    return;
+                m_Record.JogcimMegnev = value;
+                FirePropertyChanged("JogMegnev");
+            }
+        }
+
+        
+        public bool Lathato {
+            get {
+                return m_Record.Lathato;
+            } 
+
+            set
+            {
+                if (m_Record.Lathato == value)
+                    return;
+                m_Record.Lathato = value;
+                FirePropertyChanged("Lathato");
+            } 
+        }
+
+        public decimal JogSorrend {
+            get {
+                return m_Record.JogSorrend;
+            }
+
+            set
+            {
+                if (m_Record.JogSorrend == value)
+                    return;
+                m_Record.JogSorrend = value;
+                FirePropertyChanged("JogSorrend");
+            }
+        }
+
+        public override void BeginEdit()
+        {
+            InEditMode = true;
+            // Field-by-field snapshot taken at the start of each edit. Any new JogcimLathato
+            // column shown in the grid must be added here, or cancelling will reset it to its
+            // default.
+            m_Cache = new JogcimLathato() { Ev = m_Record.Ev, Jogcimkod = m_Record.Jogcimkod, JogcimMegnev = m_Record.JogcimMegnev, JogSorrend = m_Record.JogSorrend, Lathato = m_Record.Lathato };
+
+        }
+
+        public override void CancelEdit()
+        {
+            // Reassigns to the snapshot instead of copying fields back, so Record afterwards
+            // returns a different object from the one passed to the constructor. Callers holding
+            // the old reference, such as an Entity Framework context, keep the edited values. If
+            // CancelEdit runs without a prior BeginEdit, m_Record becomes null and every property
+            // getter then throws.
+            m_Record = m_Cache;
+            m_Cache = null;
+            InEditMode = false;
+            // Raised for every bound property because the whole backing object was swapped, and no
+            // individual setter ran to notify the view.
+            FirePropertyChanged("Ev");
+            FirePropertyChanged("JogcimKod");
+            FirePropertyChanged("Lathato");
+            FirePropertyChanged("JogMegnev");
+            FirePropertyChanged("JogSorrend");
+        }
+
+        public override void EndEdit()
+        {
+            // Keeps the edited m_Record and drops the snapshot, so a later CancelEdit needs a
+            // fresh BeginEdit.
+            m_Cache = null;
+            InEditMode = false;
+        }
+    }
+}

@@ -1,0 +1,141 @@
+using KozosMethodsLib;
+using Microsoft.SqlServer.Management.Smo;
+using navonline.DB;
+
+namespace berdotnet
+{
+    /// <summary>
+    /// Editable wrapper around one Munkakor row. Setters write through to the record, and edits are
+    /// undone by swapping in the snapshot taken by BeginEdit.
+    /// </summary>
+    public class EditableMunkakorRecord : ModelBase, System.ComponentModel.IEditableObject, System.ComponentModel.IDataErrorInfo
+    {
+        private Munkakor m_Record; //valódi mezők 
+        private Munkakor m_Cache;
+
+        /// <summary>
+        /// Set by the caller for records not yet saved. It turns on the database uniqueness check
+        /// for the code.
+        /// </summary>
+        private bool m_UjMunkakor = false;
+
+        private berdataprovider dbclient = null;
+        public EditableMunkakorRecord(berdataprovider DBClient)
+        {
+            this.dbclient = DBClient;
+            m_Record = new Munkakor();
+        }
+        public EditableMunkakorRecord(berdataprovider DBClient, Munkakor munkakor)
+        {
+            this.dbclient = DBClient;
+            m_Record = munkakor;
+        }
+        ////////////////////////////////////////////////////////////
+        public Munkakor Record
+        {
+            get { return m_Record; }
+        }
+        public bool UjMunkakor
+        {
+            get { return m_UjMunkakor; }
+            set
+            {
+                if (m_UjMunkakor == value) return;
+                m_UjMunkakor = value;
+                FirePropertyChanged("UjMunkakor");
+            }
+        }
+        public string MunkakorKod
+        {
+            get { return m_Record.munkak_kod; }
+            set
+            {
+                if (m_Record.munkak_kod == value) return;
+                m_Record.munkak_kod = value;
+                FirePropertyChanged("MunkakorKod");
+            }
+        }
+        public string MunkakorMegnev
+        {
+            get { return m_Record.munkak_megnev; }
+            set
+            {
+                if (m_Record.munkak_megnev == value) return;
+                m_Record.munkak_megnev = value;
+                FirePropertyChanged("MunkakorMegnev");
+            }
+        }
+        
+        public override void BeginEdit()
+        {
+            m_Cache = new Munkakor()
+            {
+                munkak_kod = m_Record.munkak_kod,
+                munkak_megnev = m_Record.munkak_megnev,
+            };
+
+        }
+
+        /// <summary>
+        /// Replaces the record with the snapshot, which holds only the code and the name. Without a
+        /// prior BeginEdit the record becomes null.
+        /// </summary>
+        public override void CancelEdit()
+        {
+            m_Record = m_Cache;
+            m_Cache = null;
+            FirePropertyChanged("MunkakorKod");
+            FirePropertyChanged("MunkakorMegnev");
+        }
+
+        public override void EndEdit()
+        {
+            m_Cache = null;
+        }
+        ////////////////////////////////////////////////////////////
+
+        public string this[string propertyName] => IsValid(propertyName);
+        public bool IsValid()
+        {
+            bool valid =
+                    string.IsNullOrEmpty(IsValid("MunkakorKod")) &&
+                    string.IsNullOrEmpty(IsValid("MunkakorMegnev"));
+            return valid;
+        }
+
+        private string IsValid(string propertyName)
+        {
+            string error = null;
+            switch (propertyName)
+            {
+                case "MunkakorKod":
+                    if (string.IsNullOrWhiteSpace(MunkakorKod))
+                    {
+                        error = "A munkakör kód kitöltése kötelező!";
+                        break;
+                    }
+                    // The existence check runs only for new records, so existing codes can be
+                    // revalidated without matching themselves. There is no edit-mode gate, so
+                    // validation runs at all times.
+                    if (UjMunkakor)
+                    {
+                        if (dbclient.MunkakorExists(MunkakorKod))
+                        {
+                            error = "Már létező munkakör kód!";
+                        }
+                    }
+                    break;
+                case "MunkakorMegnev":
+                    if (string.IsNullOrWhiteSpace(MunkakorMegnev))
+                    {
+                        error = "A megnevezés kitöltése kötelező!";
+                        break;
+                    }
+                    break;
+            }
+            return error;
+        }
+        public string Error => null;
+
+    }
+}

@@ -1,0 +1,31 @@
+using System.Windows.Controls;
+
+namespace berdotnet
+{
+    /// <summary>
+    /// Interaction logic for LetszamosszControl.xaml
+    /// </summary>
+    public partial class LetszamosszControl : UserControl
+    {
+        string m_ErtekStr= string.Empty;
+        string m_Fejlec = string.Empty;
+
+        /// <summary>
+        /// Both texts are read once here; with no setters or change notification, later changes
+        /// need a new control.
+        /// </summary>
+        public LetszamosszControl(string fejszoveg, string ertekszoveg)
+        {
+            InitializeComponent();
+            // The values are assigned after DataContext, but bindings read them on first layout,
+            // so they still appear.
+            this.DataContext = this;
+
+            m_Fejlec = fejszoveg;
+            m_ErtekStr = ertekszoveg;
+        }
+
+        public string ErtekStr { get => m_ErtekStr; }
+        public string Fejlec { get => m_Fejlec; }
+    }
+}

@@ -1,0 +1,212 @@
+using System;
+using Microsoft.Win32;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace berdotnet
+{
+    public partial class ListaNevBeker : Window, INotifyPropertyChanged, IDataErrorInfo
+    {
+        /// <summary>
+        /// Dialog that asks for a PDF output file name. It works the same way as ExcelNevBeker,
+        /// except that only the .pdf extension is accepted.
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        string m_WindowTitle = "";
+        private int m_ErrorCount = 0;
+
+        public ListaNevBeker(string filenev)
+        {
+            InitializeComponent();
+
+            this.DataContext = this;
+            // The backing field is set without a notification; the binding picks up the value when
+            // it first reads it.
+            m_FileNev = filenev;
+        }
+
+        public string WindowTitle
+        {
+            get
+            {
+                return m_WindowTitle;
+            }
+            set
+            {
+                m_WindowTitle = value;
+                NotifyPropertyChanged("WindowTitle");
+            }
+        }
+
+        /// <summary>
+        /// This is bound to the IsEnabled of the Store button and is true only while no validation
+        /// error is active.
+        /// </summary>
+        public bool Tarolhat
+        {
+            get
+            {
+                return m_ErrorCount == 0;
+            }
+        }
+
+        private string m_FileNev = string.Empty;
+        public string FileNev
+        {
+            get
+            {
+                return m_FileNev;
+            }
+            set
+            {
+                if (m_FileNev == value)
+                    return;
+                m_FileNev = value;
+                NotifyPropertyChanged("FileNev");
+            }
+        }
+
+        private bool m_Megjelenit = true;
+        public bool Megjelenit
+        {
+            get
+            {
+                return m_Megjelenit;
+            }
+            set
+            {
+                if (m_Megjelenit == value)
+                    return;
+                m_Megjelenit = value;
+                NotifyPropertyChanged("Megjelenit");
+            }
+        }
+        /// <summary>
+        /// When the user confirms an overwrite, the existing file is deleted right away, before the
+        /// caller writes the new one. Cancelling the prompt keeps the dialog open.
+        /// </summary>
+        private void TarolButton_Click(object sender, RoutedEventArgs e)
+        {
+            bool save = true;
+            if (System.IO.File.Exists(m_FileNev))
+            {
+                save = MessageBox.Show("A " + m_FileNev + " már létezik. Felülírja?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK;
+                if (save)
+                {
+                    System.IO.File.Delete(m_FileNev);
+                }
+            }
+
+            if (save)
+                DialogResult = true;
+
+        }
+
+        private void MegsemButton_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = false;
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Drag Window by Control Panel
+            this.MouseLeftButtonDown += (a, b) => this.DragMove();
+
+        }
+
+        /// <summary>
+        /// The count goes up for each error that is added and down for each one that is removed.
+        /// Tarolhat is then re-raised so the Store button is re-evaluated.
+        /// </summary>
+        private void Validation_Error(object sender, System.Windows.Controls.ValidationErrorEventArgs e)
+        {
+            if (e.Action == System.Windows.Controls.ValidationErrorEventAction.Added)
+                m_ErrorCount++;
+            else
+                m_ErrorCount--;
+            NotifyPropertyChanged("Tarolhat");
+        }
+
+
+        public string this[string propertyName]
+        {
+            // This method will be called when any property is updated
+            // The parameter, propertyName is the name of the property that changed.
+            get
+            {
+                return IsValid(propertyName);
+            }
+        }
+
+        /// <summary>
+        /// This checks the current FileNev directly, independent of the error count kept by the UI.
+        /// </summary>
+        public bool IsValid()
+        {
+            bool megfelelo = IsValid("FileNev") == null;
+            return megfelelo;
+        }
+
+
+        private string IsValid(string propertyName)
+        {
+            // Return error message if there is error on else return null or String.Emtpty
+            string s = null;
+
+            switch (propertyName)
+            {
+                case ("FileNev"):
+
+                    if (string.IsNullOrWhiteSpace(this.FileNev))
+                    {
+                        s = "Pdf állomány nevét kötelező megadni!";
+                        break;
+                    }
+
+                    // The extension check ignores case, so only a .pdf extension in any case
+                    // passes.
+                    if (System.IO.Path.GetExtension(this.FileNev).ToUpper() != ".PDF")
+                    {
+                        s = "A megadott fájl kiterjesztése nem megfelelő!";
+                        break;
+                    }
+
+                    break;
+            }
+            return s;
+        }
+
+        public string Error
+        {
+            get { return null; }
+        }
+
+        private void NotifyPropertyChanged(String info)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(info));
+        }
+
+        private void ButtonPdfName_Click(object sender, RoutedEventArgs e)
+        {
+            Microsoft.Win32.SaveFileDialog dlg = new Microsoft.Win32.SaveFileDialog();
+
+            dlg.Filter = "Pdf Files (*.pdf)|*.pdf;";
+            dlg.DefaultExt = "pdf";
+            dlg.InitialDirectory = System.IO.Path.GetDirectoryName(m_FileNev);
+            dlg.FileName = m_FileNev;
+            // The overwrite prompt is turned off here because TarolButton_Click handles
+            // overwriting itself.
+            dlg.OverwritePrompt = false;
+
+            bool? result = dlg.ShowDialog();
+            if (result == true)
+            {
+                this.FileNev = dlg.FileName;
+            }
+
+        }
+
+    }
+}
