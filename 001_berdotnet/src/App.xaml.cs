@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using NTextBox;
+using NumericTextBox;
 using System.Windows.Markup;
 using System.Globalization;
 using System.Windows.Threading;
@@ -23,7 +23,7 @@ namespace berdotnet
             EventManager.RegisterClassHandler(typeof(TextBox), TextBox.GotKeyboardFocusEvent,
                 new RoutedEventHandler(TextBox_GotFocus));
             // Keyboard focus landing on the numeric box itself is passed on to its inner text box.
-            EventManager.RegisterClassHandler(typeof(NumericTextBox), TextBox.GotKeyboardFocusEvent,
+            EventManager.RegisterClassHandler(typeof(NumericTextBox.NumericTextBox), TextBox.GotKeyboardFocusEvent,
                 new RoutedEventHandler(NumericTextBox_GotFocus));
 
             EventManager.RegisterClassHandler(typeof(DatePicker), DatePicker.PreviewKeyDownEvent,
@@ -222,7 +222,7 @@ namespace berdotnet
 
         void NumericTextBox_GotFocus(object sender, RoutedEventArgs e)
         {
-            (sender as NumericTextBox)._textbox.Focus();
+            (sender as NumericTextBox.NumericTextBox)._textbox.Focus();
         }
 
         public void RemoveTextBoxHandler(TextBox sender)

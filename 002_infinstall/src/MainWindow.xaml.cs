@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Shapes;
 using System.Threading;
 using System.IO;
 using System.Diagnostics;

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace NTextBox
+namespace NumericTextBox
 {
     /// <summary>
     /// Interaction logic for NumericTextBox.xaml
@@ -45,6 +45,7 @@ namespace NTextBox
             Double value = (double)e.NewValue;
             NumericTextBox ntextbox = sender as NumericTextBox;
             ntextbox._textbox.Text = string.Format("{0:" + ntextbox.Mask + "}", value);
+            ntextbox.SetCurrentValue(TextProperty, ntextbox._textbox.Text);
 
         }
 
@@ -74,6 +75,50 @@ namespace NTextBox
             NumericTextBox ntextbox = sender as NumericTextBox;
             ntextbox._textbox.Text = string.Format("{0:" + value + "}", ntextbox.Value);
 
+        }
+
+        public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(NumericTextBox), new FrameworkPropertyMetadata("", FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, TextChanged));
+        public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register("IsReadOnly", typeof(bool), typeof(NumericTextBox), new PropertyMetadata(false, (d, e) => ((NumericTextBox)d)._textbox.IsReadOnly = (bool)e.NewValue));
+        public static readonly DependencyProperty TextAlignmentProperty = DependencyProperty.Register("TextAlignment", typeof(TextAlignment), typeof(NumericTextBox), new PropertyMetadata(TextAlignment.Left, (d, e) => ((NumericTextBox)d)._textbox.TextAlignment = (TextAlignment)e.NewValue));
+
+        /// <summary>The value as text: a number sets Value, and Value sets it back in the Mask's format.</summary>
+        public string Text
+        {
+            get { return (string)GetValue(TextProperty); }
+            set { SetValue(TextProperty, value); }
+        }
+
+        private static void TextChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
+        {
+            NumericTextBox ntextbox = sender as NumericTextBox;
+            double value;
+            if (double.TryParse((string)e.NewValue, out value))
+                ntextbox.Value = value;
+        }
+
+        public bool IsReadOnly
+        {
+            get { return (bool)GetValue(IsReadOnlyProperty); }
+            set { SetValue(IsReadOnlyProperty, value); }
+        }
+
+        public TextAlignment TextAlignment
+        {
+            get { return (TextAlignment)GetValue(TextAlignmentProperty); }
+            set { SetValue(TextAlignmentProperty, value); }
+        }
+
+        public int MaxLength
+        {
+            get { return _textbox.MaxLength; }
+            set { _textbox.MaxLength = value; }
+        }
+
+        /// <summary>Sets MinValue and MaxValue from one range.</summary>
+        public ValidationRange ValueRange
+        {
+            get { return new ValidationRange { LowerLimit = MinValue, UpperLimit = MaxValue }; }
+            set { MinValue = value.LowerLimit; MaxValue = value.UpperLimit; }
         }
 
         public NumericTextBox()
@@ -217,5 +262,11 @@ namespace NTextBox
 
         }
 
+    }
+
+    public class ValidationRange
+    {
+        public double LowerLimit { get; set; }
+        public double UpperLimit { get; set; }
     }
 }
