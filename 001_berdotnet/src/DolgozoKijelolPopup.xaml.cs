@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Windows.Input;
 
-using prgvar = berdotnet.PrgVariables;
 
 namespace berdotnet
 {

@@ -9,7 +9,6 @@ namespace berdotnet
     using System.Windows.Documents;
     using System.Windows.Ink;
     using System.Windows.Media.Animation;
-    using berdotnet.Adatkezelo;
 
     /// <summary>
     /// Interaction logic for SzabadsagKarbantart.xaml

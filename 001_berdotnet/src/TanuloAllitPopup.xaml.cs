@@ -8,7 +8,6 @@ namespace berdotnet
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Documents;
-    using berdotnet.Adatkezelo;
     /// <summary>
     /// Interaction logic for TanuloAllitPopup.xaml
     /// </summary>

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using System.ComponentModel;
-using System.Printing;
 
 namespace berdotnet
 {

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Data;
-using System.Printing;
 
 namespace berdotnet
 {

@@ -1,5 +1,3 @@
-using Bér;
-using BerCegDataAccess;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,5 +1,4 @@
 using BerKifejezesKiertekelo;
-using berlibrary;
 using ExcelClassLib;
 using System.Text;
 using System;

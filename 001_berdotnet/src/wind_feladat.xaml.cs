@@ -1,4 +1,3 @@
-using Google.Apis.Gmail.v1.Data;
 using MimeKit;
 using System;
 using System.Collections.Generic;
