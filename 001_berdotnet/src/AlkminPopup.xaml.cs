@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using berdotnet.Entitások;
-using dnetcommon.Entitások;
 
 namespace berdotnet
 {

@@ -1,4 +1,3 @@
-using berdotnet.Sulikonyv;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

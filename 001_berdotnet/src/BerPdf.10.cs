@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Collections.Generic;
 using System.Linq;
-using DebenuPDFLibraryDLL1014;
 
 namespace berdotnet
 {

@@ -1,16 +1,10 @@
-using Spire.Xls;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Windows;
-using Xceed.Wpf.Toolkit;
 using System.Windows.Forms;
 using System.Windows.Documents;
 using System.Windows.Controls;
 using System.Windows.Ink;
-using Xceed.Wpf.Toolkit.Core.Converters;
-using Xceed.Wpf.Toolkit.Primitives;
-using Xceed.Wpf.Toolkit.PropertyGrid;
-using Xceed.Wpf.Toolkit.PropertyGrid.Editors;
 
 namespace berdotnet
 {

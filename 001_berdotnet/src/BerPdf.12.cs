@@ -3,10 +3,8 @@ using System.Collections.Generic;
 
 namespace berdotnet
 {
-    public class BerPdf
+    public partial class BerPdf
     {
-        private TPDFReport m_PdfReport;
-        private berdataprovider dbclient;
 
         /// <summary>
         /// Renders one garnishment card per employee into the shared PDF report and saves it. It

@@ -1,6 +1,5 @@
 using BerKifejezesKiertekelo;
 using KifejezesKiertekeloLib;
-using navonline;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,3 @@
-using BerKifejezesKiertekeloLib;
-using Microsoft.SqlServer.Management.Smo;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -8,10 +8,8 @@ namespace berdotnet
     /// Builds the self-revision payment slip PDF from prepared list data; m_PdfReport and dbclient
     /// must be set before any method here is called.
     /// </summary>
-    public class BerPdf
+    public partial class BerPdf
     {
-        private TPDFReport m_PdfReport;
-        private berdataprovider dbclient;
 
         /// <summary>
         /// Writes one block per entry of listaadatok and returns false with a message in _errormess

@@ -5,8 +5,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.Windows.Controls;
 using System.Windows;
-using navonline;
-using dotnetcommon;
 namespace berdotnet
 {
 	public partial class BerPdf

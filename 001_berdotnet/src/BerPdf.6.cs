@@ -5,19 +5,14 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Linq;
 using System.Data;
-using dotnetcommon;
-using cbar;
 using System.Windows.Threading;
-using BerKifejezesKiertekeloLib;
-using Microsoft.SqlServer.Management.Smo;
 using System.Windows.Markup;
 using System.IO.Compression;
 
 namespace berdotnet
 {
-    public class BerPdf
+    public partial class BerPdf
     {
-        private TPDFReport m_PdfReport;
 
         /// <summary>
         /// Writes the yearly leave register for the records in listaadatok into m_PdfReport and
@@ -322,18 +317,18 @@ namespace berdotnet
             else
             {
                 //Egyben
-                List<ly<int, string, string, string, int>> dolgozok = listaadatok.Select(
-                    l => new ly<int, string, string, string, int>(
+                var dolgozok = listaadatok.Select(
+                    l => new {
                         l.DolgKod,
                         l.DolgNev,
                         l.DolgAdoszam,
                         l.AlkmodNev,
-                        l.AlkKapcs)
-                ).Distinct().ToList<ly<int, string, string, string, int>>();
+                        l.AlkKapcs}
+                ).Distinct().ToList();
                 int aktalk = 0;
                 bool sorelsomeles = true;
                 int aktdolgkod = 0;
-                foreach (ly<int, string, string, string, int> d in dolgozok)
+                foreach (var d in dolgozok)
                 {
                     if (aktdolgkod != d.DolgKod)
                     {

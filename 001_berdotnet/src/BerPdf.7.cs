@@ -134,9 +134,9 @@ namespace berdotnet
                 // One entry per distinct employee, in order of first appearance. All of an
                 // employee's records are then collected from anywhere in the list, so this branch
                 // does not need the input grouped.
-                List<lz<int, string, string>> dolgozolist = listaadatok.Select(l => new lz<int, string, string>(l.DolgKod, l.DolgNev, l.DolgAdoszam)).Distinct().ToList();
+                var dolgozolist = listaadatok.Select(l => new { l.DolgKod, l.DolgNev, l.DolgAdoszam }).Distinct().ToList();
 
-                foreach (lz<int, string, string> sza in dolgozolist)
+                foreach (var sza in dolgozolist)
                 {
                     // This flag is true only for the employee's first printed row. Later rows
                     // clear the name cell.

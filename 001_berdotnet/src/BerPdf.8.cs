@@ -1,9 +1,6 @@
-using dbtools;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using pdf;
-using berkozos;
 
 namespace berdotnet
 {

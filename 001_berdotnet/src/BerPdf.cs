@@ -12,7 +12,7 @@ namespace berdotnet
     /// method sets up the header, draws one table and saves to the file name given to the
     /// constructor, so each instance is meant to produce one report.
     /// </summary>
-    public class BerPdf
+    public partial class BerPdf
     {
         /// <summary>
         /// Pdf nyomtatási objektum

@@ -1,4 +1,3 @@
-using btframework;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,3 @@
-using BerKifejezesKiertekeloLib;
-using berdotnet.Torzsadatok;
-using dotnetcommon;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

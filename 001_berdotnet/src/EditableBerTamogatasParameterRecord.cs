@@ -3,7 +3,6 @@ using System.Data.Entity;
 using System.Windows;
 using System.Xml.Serialization;
 using System.ComponentModel;
-using System.Printing;
 
 
 namespace berdotnet

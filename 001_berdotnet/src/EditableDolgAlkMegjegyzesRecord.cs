@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using ber2010.Data;
 
 namespace berdotnet
 {

@@ -1,5 +1,3 @@
-using berdotnet.GS;
-using ber2010.Data;
 using System;
 using System.ComponentModel;
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Data.OleDb;
-using navonline;
 using System.Drawing.Imaging;
 using System.Windows;
 using System.Windows.Media;

@@ -1,5 +1,3 @@
-using BerKifejezesKiertekeloLib;
-using dotnetcommon;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

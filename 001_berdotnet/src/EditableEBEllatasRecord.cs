@@ -151,7 +151,7 @@ namespace berdotnet
                 if (!Igenybejelentes)
                 {
 
-                    berdata_model.Dolgozo dolgozo = dbclient.GetDolgozo(m_DolgKod);
+                    Dolgozo dolgozo = dbclient.GetDolgozo(m_DolgKod);
 
                     // Stored values arrive as nullable text and are converted only when present. A
                     // malformed value would make Convert throw here.

@@ -1,13 +1,9 @@
 using System;
 using System.Data.OleDb;
-using ExcelClassLib;
-using Beosztastervezo.ExcelIO;
 using System.Windows;
 using System.ComponentModel;
 using Microsoft.Win32;
 using System.Linq.Expressions;
-using Ber.Properties;
-using berdatalayer;
 
 namespace berdotnet
 {

@@ -1,14 +1,8 @@
-using berNev.Service;
-using navonline;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.ComponentModel;
-using dotnetcommon;
-using ExcelClassLib;
-using berdotnet.Service;
-using BerKifejezesKiertekeloLib;
 
 namespace berdotnet
 {

@@ -1,5 +1,3 @@
-using berNev.Service;
-using navonline;
 using System;
 using System.Linq;
 using System.Collections.Generic;
@@ -8,10 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media.Animation;
 using System.ComponentModel;
-using dotnetcommon;
-using ExcelClassLib;
-using berdotnet.Service;
-using BerKifejezesKiertekeloLib;
 
 namespace berdotnet
 {

@@ -2,10 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
-using dotnetcommon;
-using berNev.Service;
-using berdotnet.Service;
-using navonline;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;
 
 namespace berdotnet

@@ -1,4 +1,3 @@
-using navonline;
 using System;
 using System.ComponentModel;
 

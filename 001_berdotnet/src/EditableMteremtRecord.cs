@@ -1,5 +1,3 @@
-using KozosMethodsLib;
-using navonline.Windows;
 using System;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;

@@ -1,6 +1,4 @@
-using KozosMethodsLib;
 using Microsoft.SqlServer.Management.Smo;
-using navonline.DB;
 
 namespace berdotnet
 {

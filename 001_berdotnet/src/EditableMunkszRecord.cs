@@ -1,6 +1,3 @@
-using KozosMethodsLib;
-using navonline.DB;
-using navonline.Windows;
 using System;
 using System.Data.SqlClient;
 

@@ -3,8 +3,6 @@ using System.Windows;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
-using navonline;
-using KifejezesKiertekeloLib;
 using System.Data.Entity.Validation;
 
 namespace berdotnet

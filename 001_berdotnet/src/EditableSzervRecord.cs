@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows;
-using navonline;
 using berdotnet;
 
 namespace berdotnet

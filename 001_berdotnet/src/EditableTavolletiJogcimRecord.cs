@@ -1,4 +1,3 @@
-using berdotnet.Evdevioaltatasok;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;

@@ -2,8 +2,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System;
 using System.ComponentModel;
-using static SzamellClass;
-using static strproc;
+using static berdotnet.SzamellClass;
+using static berdotnet.strproc;
 
 namespace berdotnet
 {

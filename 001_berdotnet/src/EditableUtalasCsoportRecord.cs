@@ -1,4 +1,3 @@
-using navnemreg;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

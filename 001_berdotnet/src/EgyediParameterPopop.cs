@@ -8,7 +8,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Input;
 using NumericTextBox;
 
-using KifejezesKiertekeloLib;
 
 namespace berdotnet
 {

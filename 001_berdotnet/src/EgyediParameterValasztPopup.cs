@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.Collections.ObjectModel;
 using NumericTextBox;
 
-using KifejezesKiertekeloLib;
 
 namespace berdotnet
 {

@@ -1,7 +1,5 @@
-using berdotnet.bervar;
 using berdotnet.ProgressDialog;
 using berdotnet.tools;
-using dotnetcommon;
 using Spire.Xls;
 using Spire.Xls.Collections;
 using System;

@@ -1,4 +1,3 @@
-using BerkifejezesKiertekelo;
 using Ionic.Zip;
 using navonline;
 using Spire.Xls;

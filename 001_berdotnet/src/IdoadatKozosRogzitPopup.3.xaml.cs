@@ -106,7 +106,7 @@ namespace berdotnet
                                     rogzitendo = null;
                                     megjegyzesstring = string.Empty;
                                 }
-                                var dguid = dolgalkguidlist.Where(guid => guid.GuidString == aktguidstring).FirstOrDefault();
+                                var dguid = dolgalkguidlist.Where(guid => guid.DaGuid == aktguidstring).FirstOrDefault();
                                 if (dguid == null)
                                 {
                                     hib_lista.Add("A " + aktguidstring + " azonosítóhoz nem tartozik dolgozó a cégnél");

@@ -7,8 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using Xceed.Wpf.Toolkit;
 using System.ComponentModel;
-using navkozos;
-using navclient;
 using Microsoft.Win32;
 using Spire.Xls;
 
@@ -96,7 +94,7 @@ namespace berdotnet
                                 dalist.Add(da);
                                 da = null;
                             }
-                            DolgAlkGuid dag = dolgalkguidlist.Where(l => l.Guid == guidstring).FirstOrDefault();
+                            DolgAlkGuid dag = dolgalkguidlist.Where(l => l.DaGuid == guidstring).FirstOrDefault();
                             if (dag == null)
                             {
                                 // oldguidstring is not updated here. Every further row of an

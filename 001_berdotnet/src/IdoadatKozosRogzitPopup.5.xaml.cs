@@ -6,10 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using Microsoft.Win32;
 using Xceed.Wpf.Toolkit;
-using Xceed.Wpf.Toolkit.Primitives;
-using ExcelClassLib;
 using System.Runtime.CompilerServices;
-using berdotnet.Enums;
 using System.Data.Entity;
 
 namespace berdotnet
@@ -50,7 +47,7 @@ namespace berdotnet
                 String hibauzenet_ablakhoz = String.Empty;
                 // On success, hibauzenetek holds warnings only and the import still counts as
                 // done; on failure, hibauzenet_ablakhoz takes precedence over the list.
-                if (EgyediIdoadatBetolt(filename, ref hibauzenet_ablakhoz, ref hibauzenetek))
+                if (EgyediIdoadatBetolt(filename, out hibauzenet_ablakhoz, out hibauzenetek))
                 {
                     // Sikeres volt az adatok bemásolása
                     MessageBox.Show("Az időadatok beolvasása sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);

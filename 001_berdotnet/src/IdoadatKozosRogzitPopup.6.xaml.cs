@@ -6,11 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 
-using dataProvider;
 using System.ComponentModel;
-using BasicServices.OtpExceptions;
-using Common.Excel.ExcelConverter;
-using Common.BasicClasses;
 using Xceed.Wpf.Toolkit;
 
 namespace berdotnet

@@ -7,12 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Xceed.Wpf.Toolkit;
-using ExcelClassLib;
-using webserviceconn;
-using NavOnlineInterface;
-using WebOldalLib;
 using System.Windows.Forms;
-using Spire.Xls;
 
 namespace berdotnet
 {

@@ -1,4 +1,3 @@
-using berdataprovider;
 using berdotnet.ProgressDialog;
 using System;
 using System.Collections.Generic;
@@ -24,7 +23,7 @@ namespace berdotnet
         private ObservableCollection<EditableNaptarRecord> m_Naptars;
         private ObservableCollection<EditableDolgalkHaviIdoAdat> m_DolgAlkok;
         private ObservableCollection<EditableSzabtipRecord> m_Szabtips;
-        private berdataprovider.berdataprovider dbclient = null;
+        private berdataprovider dbclient = null;
 
         private System.Globalization.CultureInfo _cultureInfo = new System.Globalization.CultureInfo(System.Globalization.CultureInfo.CurrentUICulture.LCID);
 
@@ -46,7 +45,7 @@ namespace berdotnet
 
 
 
-        public IdoadatKozosRogzitPopup(berdataprovider.berdataprovider DBClient, int ev, int honap)
+        public IdoadatKozosRogzitPopup(berdataprovider DBClient, int ev, int honap)
         {
             InitializeComponent();
 
@@ -280,14 +279,14 @@ namespace berdotnet
             else oszlop31.Visibility = Visibility.Visible;
 
             m_Naptars.Clear();
-            List<berdataprovider.Naptar> NaptarTemp = dbclient.GetAllNaptar(Ev, Honap);
+            List<Naptar> NaptarTemp = dbclient.GetAllNaptar(Ev, Honap);
             EditableNaptarRecord tempnap = new EditableNaptarRecord(dbclient);
             // Every day of the month gets a header record; days with no stored calendar row get a
             // new record for that date, so the header never has gaps.
             for (int iip = 1; iip <= m_NapokSzamaHonapban; iip++)
             {
                 bool VoltilyenNap = false;
-                foreach (berdataprovider.Naptar itemnap in NaptarTemp)
+                foreach (Naptar itemnap in NaptarTemp)
                 {
                     // If several stored rows match the same date, the last one wins.
                     if (itemnap.datum == new DateTime(Ev, Honap, iip))
@@ -529,7 +528,7 @@ namespace berdotnet
             bool jaras = false;
             // Returns early when changes are not allowed; jaras tells the popup whether several
             // different schedules are recorded at once.
-            if (!MehetAModositas(out jaras)) return;
+            if (!MehetAModositas(ref jaras)) return;
 
             if (e.Source is HonapDolgNapControl)
             {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
-using NSDataProvider.BERDataProvider;
 
 namespace berdotnet
 {

@@ -3,10 +3,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using munkadij;
-using navonline;
-using nsKOZADO;
-using JogtarBusinessLogic;
 
 namespace berdotnet
 {

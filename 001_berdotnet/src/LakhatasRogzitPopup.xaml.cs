@@ -16,11 +16,9 @@ using System.Drawing.Printing;
 using System.Windows.Media.Effects;
 
 
-using berdotnet.MyLittleHelpers;
 
 
 using Microsoft.Win32;
-using dotnetcommon;
 using System.Runtime.Remoting.Lifetime;
 using System.Runtime.Remoting.Contexts;
 using System.ComponentModel.DataAnnotations;

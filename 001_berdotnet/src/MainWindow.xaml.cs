@@ -1,17 +1,13 @@
-using DotNetCommon;
 using Ionic.Zip;
 using MimeKit;
-using Spire.Xls;
 using System;
 using System.Data.Common;
 using System.Data.Entity;
 using System.Data.Entity.Core.EntityClient;
 using System.Data.Entity.Core.Objects.DataClasses;
 using System.Data.SqlClient;
-using System.Printing;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Serialization;
-using System.ServiceModel.Channels;
 using System.Windows;
 using System.Windows.Controls;
 

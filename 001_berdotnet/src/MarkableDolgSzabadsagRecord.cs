@@ -1,4 +1,3 @@
-using dbservice;
 using System;
 using System.ComponentModel;
 using System.Linq;

@@ -1,4 +1,3 @@
-using dbservice;
 using System.ComponentModel;
 
 namespace berdotnet

@@ -12,6 +12,75 @@ using System.Windows.Media.Animation;
 namespace berdotnet
 {
     /// <summary>
+    /// Base of the bindable records: property change notification and the edit methods that each
+    /// record fills in.
+    /// </summary>
+    public abstract class ModelBase : icc.INotifyPropertyChanged, icc.IEditableObject
+    {
+        public event icc.PropertyChangedEventHandler PropertyChanged;
+
+        protected void FirePropertyChanged(string propertyName)
+        {
+            icc.PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null) handler(this, new icc.PropertyChangedEventArgs(propertyName));
+        }
+
+        public abstract void BeginEdit();
+        public abstract void CancelEdit();
+        public abstract void EndEdit();
+    }
+
+    /// <summary>
+    /// Code-table item: a code and its name, for combo boxes and lists.
+    /// </summary>
+    public class KodTablaClass : ModelBase
+    {
+        private short? m_Kod = null;
+        public short? Kod
+        {
+            set
+            {
+                m_Kod = value;
+                base.FirePropertyChanged("Kod");
+            }
+            get { return m_Kod; }
+        }
+
+        private string m_Nev = null;
+        public string Nev
+        {
+            set
+            {
+                m_Nev = value;
+                base.FirePropertyChanged("Nev");
+            }
+            get { return m_Nev; }
+        }
+        public override string ToString()
+        {
+            return Kod.ToString() + ": " + Nev;
+        }
+
+        #region -------------------------------- IEditableObject Implementation
+        /// <summary>Begins editing</summary>
+        public override void BeginEdit()
+        {
+        }
+
+        /// <summary>Cancels editing</summary>
+        public override void CancelEdit()
+        {
+        }
+
+        /// <summary>Ends editing</summary>
+        public override void EndEdit()
+        {
+        }
+
+        #endregion
+    }
+
+    /// <summary>
     /// Simple bindable holder for a function's name, description and note; the edit methods are
     /// intentionally empty, so cancelling an edit does not restore values.
     /// </summary>

@@ -1,6 +1,4 @@
-using BerKKLConverter;
 using berdotnet.torzsek;
-using dataconnect.slash_client;
 using System;
 using System.ComponentModel;
 using System.Windows;

@@ -1,4 +1,3 @@
-using BerKKLConverter;
 using System;
 using System.ComponentModel;
 using System.Windows;

@@ -1,5 +1,3 @@
-using BerKifejezesKiertekeloLib;
-using Spire.Xls;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.ComponentModel;
 using System.Data.SqlClient;
-using ExcelClassLib;
 
 namespace berdotnet
 {

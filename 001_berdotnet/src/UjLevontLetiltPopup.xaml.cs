@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
-using libdolgozo;
-using berdotnet.Properties;
 
 
 namespace berdotnet

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using libSzamfDolgozo;
 using System.ComponentModel;
-using berdotnet.Resources;
-using berdotnet.Properties;
 
 
 namespace berdotnet

@@ -6,9 +6,7 @@ using System.Data.Entity.SqlServer;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using berdotnet.Beker.Muvjell;
 using System.Data.Entity.Validation;
-using berdotnet.Entities.Adatforr;
 
 namespace berdotnet
 {

@@ -1,11 +1,5 @@
-using berdotnet.Model;
-using berdotnet.Properties;
 using Ionic.Zip;
 using Microsoft.Win32;
-using navonline;
-using navonline.Properties;
-using navonline.Services;
-using Spire.Xls;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using navonline;
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -7,7 +6,6 @@ using berdotnet;
 using System.Collections.ObjectModel;
 using System.Security.Permissions;
 using System.Security.RightsManagement;
-using Microsoft.SqlServer.Server;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Contexts;
 

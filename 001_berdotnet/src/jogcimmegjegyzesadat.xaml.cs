@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using static System.Math;
-using dbtabla;
 
 namespace berdotnet
 {

@@ -7,7 +7,7 @@ using System.Windows;
 using System;
 using System.Drawing;
 using System.Diagnostics;
-using dbtabla;
+using alteto;
 
 namespace berdotnet
 {

@@ -1,9 +1,3 @@
-using Ber.Log;
-using Ber.Log.Impl;
-using Ber.Settings.Impl;
-using ExcelClassLib;
-using Spire.Xls.Core;
-using Spire.Xls.Core.Spreadsheet;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,7 +1,5 @@
 using berdotnet;
-using ExcelClassLib;
 using Microsoft.SqlServer.Management.Smo;
-using dbmodel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -9,17 +7,9 @@ using System.Data.Common;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
 using System.Windows.Interop;
-using static berdotnet.nav_views;
 using System.Security.Policy;
-using static dbmodel.dolgozok;
-using cbar;
-using System.Printing;
 using System.IO.Packaging;
-using static dbmodel.beosztasalap;
-using static dbmodel.megnevezesek;
 using berdotnet.dolgozok;
-using static berdotnet.NavfomValok;
-using static dbmodel.penzugyiadatok;
 using System.Windows.Controls.Primitives;
 using System.Net.Mail;
 

@@ -1,4 +1,3 @@
-using BerKifejezesKiertekeloLib;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

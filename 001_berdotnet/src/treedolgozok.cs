@@ -4,15 +4,9 @@ using Microsoft.SqlServer;
 using Microsoft.SqlServer.Management.Smo;
 using System.Windows;
 using System.Windows.Controls;
-using NumericTextBoxLib;
 using System.ComponentModel;
-using navso;
-using fomkezelolib;
 using berdotnet.dolgozok;
 using System.Security.Cryptography.X509Certificates;
-using scrmsofficelib;
-using cbar;
-using changesctrl;
 
 namespace berdotnet
 {
@@ -915,7 +909,7 @@ namespace berdotnet
                         Atsorolhat = false;
                         // This editor is never stored in aktusercontrol, unlike the matching T0180
                         // editor.
-                        wind_efogl entity = new wind_efogl(dbclient, m_AktDolgAlk, m_KivalasztottEv, m_KivalasztottHonap);
+                        wind_idoadatNormal entity = new wind_idoadatNormal(dbclient, m_AktDolgAlk, m_KivalasztottEv, m_KivalasztottHonap);
                         entity.HonapCombo.SelectionChanged +=new System.Windows.Controls.SelectionChangedEventHandler(this.HonapCombo_SelectionChanged);
                         entity.kivevLabel.ContentChanged +=new DependencyPropertyChangedEventHandler(this.KivevLabel_ContentChanged);
                         st.Children.Add(entity);

@@ -7,9 +7,6 @@ using System.Windows.Data;
 using System.Windows.Controls.Primitives;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
-using berdotnetcommon;
-using navonline;
-using navonline30;
 using System.Data;
 using System.Net.NetworkInformation;
 

@@ -1,4 +1,3 @@
-using BerkifejezesKiertekeloLib;
 using System;
 using System.ComponentModel;
 using System.Windows;

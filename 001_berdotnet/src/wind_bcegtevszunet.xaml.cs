@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Collections.ObjectModel;
 using System.Windows.Controls.Primitives;
-using ExcelClassLib;
  
 using System.ComponentModel;
 

@@ -1,4 +1,3 @@
-using berdotnet.Properties;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -8,7 +7,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System;
 using BerDataTypes;
-using SzamfejtesDataTypes;
 
 namespace berdotnet
 {

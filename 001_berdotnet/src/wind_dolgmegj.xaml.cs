@@ -1,7 +1,4 @@
-using BerKifejezesKiertekeloLib;
-using dotnetcommon;
 using Microsoft.Identity.Client;
-using navonline;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -10,7 +10,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
-using BerKifejezesKiertekeloLib;
 
 namespace berdotnet
 {

@@ -1,5 +1,3 @@
-using BerKifejezesKiertekeloLib;
-using dolgozokonyvtara;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

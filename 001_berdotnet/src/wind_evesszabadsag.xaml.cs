@@ -1,7 +1,5 @@
 #pragma warning disable CS1999
 
-using Berkiforras;
-using FocusHandlingLib;
 using NumericTextBox;
 using System;
 using System.Collections.Generic;
@@ -12,7 +10,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using systemdates;
 using static NumericTextBox.NumericTextBox;
 
 namespace berdotnet

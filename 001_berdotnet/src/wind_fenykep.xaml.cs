@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System;
 using System.Windows;
 using System.Windows.Media.Imaging;
-using BerKifejezesKiertekeloLib;
 
 namespace berdotnet
 {

@@ -891,7 +891,7 @@ namespace berdotnet
                             {
                                 _valtozott = true;
                             }
-                            n.TenyFajta = (int)_rec.tenyfajta;
+                            n.TenyFajta = (short)_rec.tenyfajta;
                             n.TenyTbKod = _rec.tenytbkod;
                             n.TenySzabtipKod = _rec.tenyszabtipkod;
                             n.TenyFiztav = _rec.tenyfiztav;

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Media.Animation;
-using berdotnet.Berwin.EntityModel;
 
 namespace berdotnet
 {

@@ -10,7 +10,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using berdotnet.Berwin.EntityModel;
 
 namespace berdotnet
 {

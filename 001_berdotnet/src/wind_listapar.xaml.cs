@@ -25,7 +25,6 @@ using System.Windows.Xps.Packaging;
 using System.Windows.Xps;
 using berdotnet.ProgressDialog;
 using Spire.Xls;
-using Spire.Xls.Stream;
 using System.Data.Entity.SqlServer;
 using Ionic.Zip;
 using System.Windows.Input;

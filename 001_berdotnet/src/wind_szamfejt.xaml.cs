@@ -5,11 +5,8 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.ComponentModel;
-using berdotnet.Properties;
 using System.Collections.ObjectModel;
-using BusinessObjects.BusinessObjectClasses;
 using Ionic.Zlib;
-using berdotnet.berek;
 using BerKifejezesKiertekelo;
 
 namespace berdotnet

@@ -9,12 +9,9 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using SimpleWpf;
-using SzFejtes;
 using KifejezesKiertekeloLib;
 using NumericTextBox;
 using BerKifejezesKiertekelo;
-using SignalRClient;
 
 namespace berdotnet
 {

@@ -1,7 +1,5 @@
 using System;
-using BerKifejezesKiertekeloLib;
 using KifejezesKiertekeloLib;
-using navonline;
 
 namespace BerKifejezesKiertekelo
 {

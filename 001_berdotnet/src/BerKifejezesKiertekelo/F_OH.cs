@@ -25,7 +25,7 @@ namespace BerKifejezesKiertekelo
                 m_BerPar.AlkalmazasmodString = "";
                 DateTime ldatTol;
                 DateTime ldatIg;
-                if (m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Szamfejt)
+                if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     // In payroll calculation the period is the whole calendar month of the payroll
                     // date. For example, 2024-02-10 gives 2024-02-01 to 2024-02-29.
@@ -43,17 +43,17 @@ namespace BerKifejezesKiertekelo
                     // Only in time-frame (Keret) formulas may the first argument be a plain
                     // string. It selects the employment mode instead of being summed, and any
                     // later string fails the type checks.
-                    if (i == 0 && t.TokenTipusa == Globals.TokenTipus.StringToken && t.Erteke.ErtekTipus == Ertek.Ertektipus.Szoveg && m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Keret)
+                    if (i == 0 && t.TokenTipusa == Token.Tipus.Konstans && t.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
                         m_BerPar.AlkalmazasmodString = t.Erteke.SzovegErtek;
                     else
                     {
                         // Each remaining argument must be a wage-item or item-group function token
                         // whose value is its name as text; anything else aborts the whole
                         // expression.
-                        if (t.TokenTipusa != Globals.TokenTipus.FuggvenyToken) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (t.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         if (!(t is JogcimToken) && !(t is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         Ertek ert = t.Erteke;
-                        if (ert.ErtekTipus != Ertek.Ertektipus.Szoveg) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (ert.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         double adat = 0;
                         string mesd = "";
                         if (t is JogcimToken)
@@ -108,14 +108,14 @@ namespace BerKifejezesKiertekelo
                     for (int i = 0; i < m_ZarojelezettErtekek.ErtekekSzama; i++)
                     {
                         Token t = m_ZarojelezettErtekek.GetErtek(i);
-                        if (i == 0 && t.TokenTipusa == Globals.TokenTipus.StringToken && t.Erteke.ErtekTipus == Ertek.Ertektipus.Szoveg && m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Keret)
+                        if (i == 0 && t.TokenTipusa == Token.Tipus.Konstans && t.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
                             m_BerPar.AlkalmazasmodString = t.Erteke.SzovegErtek;
                         else
                         {
-                            if (t.TokenTipusa != Globals.TokenTipus.FuggvenyToken) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                            if (t.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
                             if (!(t is JogcimToken) && !(t is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
                             Ertek ert = t.Erteke;
-                            if (ert.ErtekTipus != Ertek.Ertektipus.Szoveg) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                            if (ert.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
                             double adat = 0;
                             if (t is JogcimToken)
                             {
@@ -173,14 +173,14 @@ namespace BerKifejezesKiertekelo
                     for (int i = 0; i < m_ZarojelezettErtekek.ErtekekSzama; i++)
                     {
                         Token t = m_ZarojelezettErtekek.GetErtek(i);
-                        if (i == 0 && t.TokenTipusa == Globals.TokenTipus.StringToken && t.Erteke.ErtekTipus == Ertek.Ertektipus.Szoveg && m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Keret)
+                        if (i == 0 && t.TokenTipusa == Token.Tipus.Konstans && t.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
                             m_BerPar.AlkalmazasmodString = t.Erteke.SzovegErtek;
                         else
                         {
-                            if (t.TokenTipusa != Globals.TokenTipus.FuggvenyToken) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                            if (t.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
                             if (!(t is JogcimToken) && !(t is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
                             Ertek ert = t.Erteke;
-                            if (ert.ErtekTipus != Ertek.Ertektipus.Szoveg) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                            if (ert.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
                             double adat = 0;
                             if (t is JogcimToken)
                             {
@@ -229,9 +229,9 @@ namespace BerKifejezesKiertekelo
                 // Integers and floats are both converted to Int32. Convert.ToInt32 rounds a double
                 // to the nearest even integer (2.5 becomes 2, 3.5 becomes 4) and throws
                 // OverflowException outside the Int32 range.
-                if (ert.ErtekTipus == Ertek.Ertektipus.Egesz)
+                if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                     szam = Convert.ToInt32(ert.EgeszErtek);
-                else if (ert.ErtekTipus == Ertek.Ertektipus.LebegoPontos)
+                else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                     szam = Convert.ToInt32(ert.LebegopontosErtek);
                 else throw new KifejezesException(this, "Hibás a paraméter típusa");
                 osszegtext = m_BerPar.SzamToSzoveg(szam);
@@ -263,7 +263,7 @@ namespace BerKifejezesKiertekelo
                 m_BerPar.AlkalmazasmodString = "";
                 DateTime ldatTol;
                 DateTime ldatIg;
-                if (m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Szamfejt)
+                if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     ldatTol = new DateTime(m_BerPar.Szamfejtdat.Year, m_BerPar.Szamfejtdat.Month, 1);
                     ldatIg = new DateTime(m_BerPar.Szamfejtdat.Year, m_BerPar.Szamfejtdat.Month, DateTime.DaysInMonth(m_BerPar.Szamfejtdat.Year, m_BerPar.Szamfejtdat.Month));
@@ -277,14 +277,14 @@ namespace BerKifejezesKiertekelo
                 for (int i = 0; i < m_ZarojelezettErtekek.ErtekekSzama; i++)
                 {
                     Token t = m_ZarojelezettErtekek.GetErtek(i);
-                    if (i == 0 && t.TokenTipusa == Globals.TokenTipus.StringToken && t.Erteke.ErtekTipus == Ertek.Ertektipus.Szoveg && m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Keret)
+                    if (i == 0 && t.TokenTipusa == Token.Tipus.Konstans && t.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
                         m_BerPar.AlkalmazasmodString = t.Erteke.SzovegErtek;
                     else
                     {
-                        if (t.TokenTipusa != Globals.TokenTipus.FuggvenyToken) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (t.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         if (!(t is JogcimToken) && !(t is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         Ertek ert = t.Erteke;
-                        if (ert.ErtekTipus != Ertek.Ertektipus.Szoveg) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (ert.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         double adat = 0;
                         string mesd = "";
                         if (t is JogcimToken)
@@ -331,7 +331,7 @@ namespace BerKifejezesKiertekelo
                 m_BerPar.AlkalmazasmodString = "";
                 DateTime ldatTol;
                 DateTime ldatIg;
-                if (m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Szamfejt)
+                if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     // Year to date runs from January 1 through the last day of the payroll month.
                     // For example, a payroll date of 2024-05-10 gives 2024-01-01 to 2024-05-31.
@@ -351,14 +351,14 @@ namespace BerKifejezesKiertekelo
                 {
 
                     Token t = m_ZarojelezettErtekek.GetErtek(i);
-                    if (i == 0 && t.TokenTipusa == Globals.TokenTipus.StringToken && t.Erteke.ErtekTipus == Ertek.Ertektipus.Szoveg && m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Keret)
+                    if (i == 0 && t.TokenTipusa == Token.Tipus.Konstans && t.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
                         m_BerPar.AlkalmazasmodString = t.Erteke.SzovegErtek;
                     else
                     {
-                        if (t.TokenTipusa != Globals.TokenTipus.FuggvenyToken) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (t.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         if (!(t is JogcimToken) && !(t is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         Ertek ert = t.Erteke;
-                        if (ert.ErtekTipus != Ertek.Ertektipus.Szoveg) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (ert.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         double adat = 0;
                         string mesd = "";
                         if (t is JogcimToken)
@@ -404,7 +404,7 @@ namespace BerKifejezesKiertekelo
                 m_BerPar.AlkalmazasmodString = "";
                 int ev;
 
-                if (m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Szamfejt)
+                if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     ev = m_BerPar.Szamfejtdat.Year;
                 }
@@ -418,16 +418,16 @@ namespace BerKifejezesKiertekelo
                 for (int i = 0; i < m_ZarojelezettErtekek.ErtekekSzama; i++)
                 {
                     Token t = m_ZarojelezettErtekek.GetErtek(i);
-                    if (i == 0 && t.TokenTipusa == Globals.TokenTipus.StringToken && t.Erteke.ErtekTipus == Ertek.Ertektipus.Szoveg && m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Keret)
+                    if (i == 0 && t.TokenTipusa == Token.Tipus.Konstans && t.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
                         m_BerPar.AlkalmazasmodString = t.Erteke.SzovegErtek;
                     else
                     {
-                        if (t.TokenTipusa != Globals.TokenTipus.FuggvenyToken) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (t.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         // Only wage-item tokens are accepted; group tokens are rejected here, so
                         // the JogcimToken test below always holds.
                         if (!(t is JogcimToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         Ertek ert = t.Erteke;
-                        if (ert.ErtekTipus != Ertek.Ertektipus.Szoveg) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (ert.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         double adat = 0;
                         string mesd = "";
                         if (t is JogcimToken)
@@ -469,14 +469,14 @@ namespace BerKifejezesKiertekelo
                 for (int i = 0; i < m_ZarojelezettErtekek.ErtekekSzama; i++)
                 {
                     Token t = m_ZarojelezettErtekek.GetErtek(i);
-                    if (i == 0 && t.TokenTipusa == Globals.TokenTipus.StringToken && t.Erteke.ErtekTipus == Ertek.Ertektipus.Szoveg && m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Keret)
+                    if (i == 0 && t.TokenTipusa == Token.Tipus.Konstans && t.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
                         m_BerPar.AlkalmazasmodString = t.Erteke.SzovegErtek;
                     else
                     {
-                        if (t.TokenTipusa != Globals.TokenTipus.FuggvenyToken) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (t.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         if (!(t is JogcimToken) && !(t is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         Ertek ert = t.Erteke;
-                        if (ert.ErtekTipus != Ertek.Ertektipus.Szoveg) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (ert.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         double adat = 0;
                         string mesd = "";
                         if (t is JogcimToken)
@@ -524,7 +524,7 @@ namespace BerKifejezesKiertekelo
                 m_BerPar.AlkalmazasmodString = "";
                 DateTime ldatTol;
                 DateTime ldatIg;
-                if (m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Szamfejt)
+                if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     ldatTol = new DateTime(m_BerPar.Szamfejtdat.Year, m_BerPar.Szamfejtdat.Month, 1);
                     // The end is the payroll date itself, not the month's last day, so only items
@@ -539,16 +539,16 @@ namespace BerKifejezesKiertekelo
                 for (int i = 0; i < m_ZarojelezettErtekek.ErtekekSzama; i++)
                 {
                     Token t = m_ZarojelezettErtekek.GetErtek(i);
-                    if (i == 0 && t.TokenTipusa == Globals.TokenTipus.StringToken && t.Erteke.ErtekTipus == Ertek.Ertektipus.Szoveg && m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Keret)
+                    if (i == 0 && t.TokenTipusa == Token.Tipus.Konstans && t.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
                         m_BerPar.AlkalmazasmodString = t.Erteke.SzovegErtek;
                     else
                     {
-                        if (t.TokenTipusa != Globals.TokenTipus.FuggvenyToken) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (t.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         // Carried-over values exist only per wage item, so a group parameter fails
                         // the expression.
                         if (!(t is JogcimToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         Ertek ert = t.Erteke;
-                        if (ert.ErtekTipus != Ertek.Ertektipus.Szoveg) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (ert.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
                         double adat = 0;
                         string mesd = "";
                         if (t is JogcimToken)
@@ -608,14 +608,14 @@ namespace BerKifejezesKiertekelo
                     for (int i = 0; i < m_ZarojelezettErtekek.ErtekekSzama; i++)
                     {
                         Token t = m_ZarojelezettErtekek.GetErtek(i);
-                        if (i == 0 && t.TokenTipusa == Globals.TokenTipus.StringToken && t.Erteke.ErtekTipus == Ertek.Ertektipus.Szoveg && m_BerPar.KepletTipus == Globals.KepletveltozoTipus.Keret)
+                        if (i == 0 && t.TokenTipusa == Token.Tipus.Konstans && t.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
                             m_BerPar.AlkalmazasmodString = t.Erteke.SzovegErtek;
                         else
                         {
-                            if (t.TokenTipusa != Globals.TokenTipus.FuggvenyToken) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                            if (t.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
                             if (!(t is JogcimToken) && !(t is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
                             Ertek ert = t.Erteke;
-                            if (ert.ErtekTipus != Ertek.Ertektipus.Szoveg) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                            if (ert.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
                             double adat = 0;
                             string mesd = "";
                             if (t is JogcimToken)

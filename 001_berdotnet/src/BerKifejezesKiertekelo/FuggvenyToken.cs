@@ -70,21 +70,21 @@ namespace BerKifejezesKiertekelo
 					// every formula type except Szamfejtes, this branch is never taken here and
 					// every argument must be an item or group identifier.
 					if (iElemszam == 0 &&
-						 TokenAktualis.TokenTipusa == Token.TOKEN_TIPUS_SZOVEGKONSTANS &&
-						 TokenAktualis.Erteke.ErtekTipus == Ertek.ERTEK_TIPUS_SZOVEG &&
+						 TokenAktualis.TokenTipusa == Token.Tipus.Konstans &&
+						 TokenAktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
 						 m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
 					{
 						m_BerPar.AlkalmazasmodString = TokenAktualis.Erteke.SzovegErtek;
 					}
 					else
 					{
-						if (TokenAktualis.TokenTipusa != Token.TOKEN_TIPUS_IDENTIFIKATOR)
+						if (TokenAktualis.TokenTipusa != Token.Tipus.Valtozo)
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						if (!(TokenAktualis is JogcimToken) && !(TokenAktualis is CsoportToken))
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						Ertek Erteke = null;
 						Erteke = TokenAktualis.Erteke;
-						if (Erteke.ErtekTipus != Ertek.ERTEK_TIPUS_SZOVEG)
+						if (Erteke.ErtekTipus != Ertek.Tipus.SzovegErtek)
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						Double Reszertek = 0;
 						String Hibatext = "";
@@ -173,21 +173,21 @@ namespace BerKifejezesKiertekelo
 				{
 					Token TokenAktualis = m_ZarojelezettErtekek.GetErtek(iElemszam);
 					if (iElemszam == 0 &&
-						 TokenAktualis.TokenTipusa == Token.TOKEN_TIPUS_SZOVEGKONSTANS &&
-						 TokenAktualis.Erteke.ErtekTipus == Ertek.ERTEK_TIPUS_SZOVEG &&
+						 TokenAktualis.TokenTipusa == Token.Tipus.Konstans &&
+						 TokenAktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
 						 m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
 					{
 						m_BerPar.AlkalmazasmodString = TokenAktualis.Erteke.SzovegErtek;
 					}
 					else
 					{
-						if (TokenAktualis.TokenTipusa != Token.TOKEN_TIPUS_IDENTIFIKATOR)
+						if (TokenAktualis.TokenTipusa != Token.Tipus.Valtozo)
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						if (!(TokenAktualis is JogcimToken) && !(TokenAktualis is CsoportToken))
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						Ertek Erteke = null;
 						Erteke = TokenAktualis.Erteke;
-						if (Erteke.ErtekTipus != Ertek.ERTEK_TIPUS_SZOVEG)
+						if (Erteke.ErtekTipus != Ertek.Tipus.SzovegErtek)
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						Double Reszertek = 0;
 						String Hibatext = "";
@@ -290,21 +290,21 @@ namespace BerKifejezesKiertekelo
 					{
 						Token TokenAktualis = m_ZarojelezettErtekek.GetErtek(iElemszam);
 						if (iElemszam == 0 &&
-							 TokenAktualis.TokenTipusa == Token.TOKEN_TIPUS_SZOVEGKONSTANS &&
-							 TokenAktualis.Erteke.ErtekTipus == Ertek.ERTEK_TIPUS_SZOVEG &&
+							 TokenAktualis.TokenTipusa == Token.Tipus.Konstans &&
+							 TokenAktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
 							 m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
 						{
 							m_BerPar.AlkalmazasmodString = TokenAktualis.Erteke.SzovegErtek;
 						}
 						else
 						{
-							if (TokenAktualis.TokenTipusa != Token.TOKEN_TIPUS_IDENTIFIKATOR)
+							if (TokenAktualis.TokenTipusa != Token.Tipus.Valtozo)
 								throw new KifejezesException(this, "Hibás a paraméter típusa");
 							if (!(TokenAktualis is JogcimToken) && !(TokenAktualis is CsoportToken))
 								throw new KifejezesException(this, "Hibás a paraméter típusa");
 							Ertek Erteke = null;
 							Erteke = TokenAktualis.Erteke;
-							if (Erteke.ErtekTipus != Ertek.ERTEK_TIPUS_SZOVEG)
+							if (Erteke.ErtekTipus != Ertek.Tipus.SzovegErtek)
 								throw new KifejezesException(this, "Hibás a paraméter típusa");
 							Double Reszertek = 0;
 							String Hibatext = "";
@@ -395,15 +395,15 @@ namespace BerKifejezesKiertekelo
 				{
 					Token TokenAktualis = m_ZarojelezettErtekek.GetErtek(iElemszam);
 					if (iElemszam == 0 &&
-						 TokenAktualis.TokenTipusa == Token.TOKEN_TIPUS_SZOVEGKONSTANS &&
-						 TokenAktualis.Erteke.ErtekTipus == Ertek.ERTEK_TIPUS_SZOVEG &&
+						 TokenAktualis.TokenTipusa == Token.Tipus.Konstans &&
+						 TokenAktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
 						 m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
 					{
 						m_BerPar.AlkalmazasmodString = TokenAktualis.Erteke.SzovegErtek;
 					}
 					else
 					{
-						if (TokenAktualis.TokenTipusa != Token.TOKEN_TIPUS_IDENTIFIKATOR)
+						if (TokenAktualis.TokenTipusa != Token.Tipus.Valtozo)
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						// TH accepts only pay item identifiers; a group is rejected here even
 						// though it would pass the identifier check above.
@@ -411,7 +411,7 @@ namespace BerKifejezesKiertekelo
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						Ertek Erteke = null;
 						Erteke = TokenAktualis.Erteke;
-						if (Erteke.ErtekTipus != Ertek.ERTEK_TIPUS_SZOVEG)
+						if (Erteke.ErtekTipus != Ertek.Tipus.SzovegErtek)
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						Double Reszertek = 0;
 						String Hibatext = "";
@@ -494,21 +494,21 @@ namespace BerKifejezesKiertekelo
 				{
 					Token TokenAktualis = m_ZarojelezettErtekek.GetErtek(iElemszam);
 					if (iElemszam == 0 &&
-						 TokenAktualis.TokenTipusa == Token.TOKEN_TIPUS_SZOVEGKONSTANS &&
-						 TokenAktualis.Erteke.ErtekTipus == Ertek.ERTEK_TIPUS_SZOVEG &&
+						 TokenAktualis.TokenTipusa == Token.Tipus.Konstans &&
+						 TokenAktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
 						 m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
 					{
 						m_BerPar.AlkalmazasmodString = TokenAktualis.Erteke.SzovegErtek;
 					}
 					else
 					{
-						if (TokenAktualis.TokenTipusa != Token.TOKEN_TIPUS_IDENTIFIKATOR)
+						if (TokenAktualis.TokenTipusa != Token.Tipus.Valtozo)
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						if (!(TokenAktualis is JogcimToken) && !(TokenAktualis is CsoportToken))
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						Ertek Erteke = null;
 						Erteke = TokenAktualis.Erteke;
-						if (Erteke.ErtekTipus != Ertek.ERTEK_TIPUS_SZOVEG)
+						if (Erteke.ErtekTipus != Ertek.Tipus.SzovegErtek)
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						Double Reszertek = 0;
 						String Hibatext = "";
@@ -624,21 +624,21 @@ namespace BerKifejezesKiertekelo
 				{
 					Token TokenAktualis = m_ZarojelezettErtekek.GetErtek(iElemszam);
 					if (iElemszam == 0 &&
-						 TokenAktualis.TokenTipusa == Token.TOKEN_TIPUS_SZOVEGKONSTANS &&
-						 TokenAktualis.Erteke.ErtekTipus == Ertek.ERTEK_TIPUS_SZOVEG &&
+						 TokenAktualis.TokenTipusa == Token.Tipus.Konstans &&
+						 TokenAktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
 						 m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
 					{
 						m_BerPar.AlkalmazasmodString = TokenAktualis.Erteke.SzovegErtek;
 					}
 					else
 					{
-						if (TokenAktualis.TokenTipusa != Token.TOKEN_TIPUS_IDENTIFIKATOR)
+						if (TokenAktualis.TokenTipusa != Token.Tipus.Valtozo)
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						if (!(TokenAktualis is JogcimToken) && !(TokenAktualis is CsoportToken))
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						Ertek Erteke = null;
 						Erteke = TokenAktualis.Erteke;
-						if (Erteke.ErtekTipus != Ertek.ERTEK_TIPUS_SZOVEG)
+						if (Erteke.ErtekTipus != Ertek.Tipus.SzovegErtek)
 							throw new KifejezesException(this, "Hibás a paraméter típusa");
 						Double Reszertek = 0;
 						String Hibatext = "";
@@ -728,15 +728,15 @@ namespace BerKifejezesKiertekelo
 				Ertek Tizedesjegy = (m_ZarojelezettErtekek.GetErtek(1)).Erteke;
 				// The place count must be an integer in the range -10 to 10; a non-integer or
 				// out-of-range value is rejected before any rounding is tried.
-				if (!(Tizedesjegy.ErtekTipus == Ertek.ERTEK_TIPUS_EGESZ && Tizedesjegy.EgeszErtek >= -10) ||
+				if (!(Tizedesjegy.ErtekTipus == Ertek.Tipus.EgeszErtek && Tizedesjegy.EgeszErtek >= -10) ||
 					Tizedesjegy.EgeszErtek > 10)
 					throw new KifejezesException(this, "Hibás a tizedesjegyek száma");
 
 				if (Tizedesjegy.EgeszErtek >= 0)
 				{
-					if (Kerekitendo.ErtekTipus == Ertek.ERTEK_TIPUS_EGESZ)
+					if (Kerekitendo.ErtekTipus == Ertek.Tipus.EgeszErtek)
 						return NodeFeliratCsere(Ertek.UjLebegopontosErtek(Math.Round((Double)Kerekitendo.EgeszErtek, Tizedesjegy.EgeszErtek, MidpointRounding.ToEven)));
-					if (Kerekitendo.ErtekTipus == Ertek.ERTEK_TIPUS_LEBEGOPONTOS)
+					if (Kerekitendo.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
 						return NodeFeliratCsere(Ertek.UjLebegopontosErtek(Math.Round(Kerekitendo.LebegopontosErtek, Tizedesjegy.EgeszErtek, MidpointRounding.ToEven)));
 					throw new KifejezesException(this, "Csak számot lehet kerekíteni");
 				}
@@ -745,9 +745,9 @@ namespace BerKifejezesKiertekelo
 				// Kerek = 100, so 1250 becomes round(12.5) * 100 = 1200 under banker's rounding,
 				// while 1350 becomes 1400.
 				Double Kerek = (Double)Math.Pow(10, -Tizedesjegy.EgeszErtek);
-				if (Kerekitendo.ErtekTipus == Ertek.ERTEK_TIPUS_EGESZ)
+				if (Kerekitendo.ErtekTipus == Ertek.Tipus.EgeszErtek)
 					return NodeFeliratCsere(Ertek.UjLebegopontosErtek(Math.Round(Kerekitendo.EgeszErtek / Kerek, 0, MidpointRounding.ToEven) * Kerek));
-				else if (Kerekitendo.ErtekTipus == Ertek.ERTEK_TIPUS_LEBEGOPONTOS)
+				else if (Kerekitendo.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
 					return NodeFeliratCsere(Ertek.UjLebegopontosErtek(Math.Round(Kerekitendo.LebegopontosErtek / Kerek, 0, MidpointRounding.ToEven) * Kerek));
 				throw new KifejezesException(this, "Csak számot lehet kerekíteni");
 
@@ -805,22 +805,22 @@ namespace BerKifejezesKiertekelo
 					{
 						Token TokenAktualis = m_ZarojelezettErtekek.GetErtek(iElemszam);
 						if (iElemszam == 0 &&
-							TokenAktualis.TokenTipusa == Token.TOKEN_TIPUS_SZOVEGKONSTANS &&
-							TokenAktualis.Erteke.ErtekTipus == Ertek.ERTEK_TIPUS_SZOVEG &&
+							TokenAktualis.TokenTipusa == Token.Tipus.Konstans &&
+							TokenAktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
 							m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod)
 						{
 							m_BerPar.AlkalmazasmodString = TokenAktualis.Erteke.SzovegErtek;
 						}
 						else
 						{
-							if (TokenAktualis.TokenTipusa != Token.TOKEN_TIPUS_IDENTIFIKATOR)
+							if (TokenAktualis.TokenTipusa != Token.Tipus.Valtozo)
 								throw new KifejezesException(this, "Hibás a paraméter típusa");
 							// Only pay item identifiers are accepted; groups are rejected.
 							if (!(TokenAktualis is JogcimToken))
 								throw new KifejezesException(this, "Hibás a paraméter típusa");
 							Ertek Erteke = null;
 							Erteke = TokenAktualis.Erteke;
-							if (Erteke.ErtekTipus != Ertek.ERTEK_TIPUS_SZOVEG)
+							if (Erteke.ErtekTipus != Ertek.Tipus.SzovegErtek)
 								throw new KifejezesException(this, "Hibás a paraméter típusa");
 							Double Reszertek = 0;
 							String Hibatext = "";
@@ -889,9 +889,9 @@ namespace BerKifejezesKiertekelo
 				Ertek TokenErteke = TokenAktualis.Erteke;
 				// Both integer and floating point tax bases are accepted; any other value type is
 				// rejected.
-				if (TokenErteke.ErtekTipus == Ertek.ERTEK_TIPUS_EGESZ)
+				if (TokenErteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
 					AdoAlap = TokenErteke.EgeszErtek;
-				else if (TokenErteke.ErtekTipus == Ertek.ERTEK_TIPUS_LEBEGOPONTOS)
+				else if (TokenErteke.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
 					AdoAlap = TokenErteke.LebegopontosErtek;
 				else
 					throw new KifejezesException(this, "Hibás a paraméter típusa");
@@ -951,9 +951,9 @@ namespace BerKifejezesKiertekelo
 				Token TokenAktualis = m_ZarojelezettErtekek.GetErtek(0);
 				Double AdoAlap;
 				Ertek TokenErteke = TokenAktualis.Erteke;
-				if (TokenErteke.ErtekTipus == Ertek.ERTEK_TIPUS_EGESZ)
+				if (TokenErteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
 					AdoAlap = TokenErteke.EgeszErtek;
-				else if (TokenErteke.ErtekTipus == Ertek.ERTEK_TIPUS_LEBEGOPONTOS)
+				else if (TokenErteke.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
 					AdoAlap = TokenErteke.LebegopontosErtek;
 				else
 					throw new KifejezesException(this, "Hibás a paraméter típusa");
@@ -1013,9 +1013,9 @@ namespace BerKifejezesKiertekelo
 				Token TokenAktualis = m_ZarojelezettErtekek.GetErtek(0);
 				Double AdoAlap;
 				Ertek TokenErteke = TokenAktualis.Erteke;
-				if (TokenErteke.ErtekTipus == Ertek.ERTEK_TIPUS_EGESZ)
+				if (TokenErteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
 					AdoAlap = TokenErteke.EgeszErtek;
-				else if (TokenErteke.ErtekTipus == Ertek.ERTEK_TIPUS_LEBEGOPONTOS)
+				else if (TokenErteke.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
 					AdoAlap = TokenErteke.LebegopontosErtek;
 				else
 					throw new KifejezesException(this, "Hibás a paraméter típusa");
@@ -1077,11 +1077,11 @@ namespace BerKifejezesKiertekelo
 				if (m_BerPar.DolgAlkId != 0)
 				{
 					Token TokenAktualis = m_ZarojelezettErtekek.GetErtek(0);
-					if (TokenAktualis.TokenTipusa == Token.TOKEN_TIPUS_SZOVEGKONSTANS)
+					if (TokenAktualis.TokenTipusa == Token.Tipus.Konstans)
 					{
 						Ertek Erteke = null;
 						Erteke = TokenAktualis.Erteke;
-						if (Erteke.ErtekTipus == Ertek.ERTEK_TIPUS_SZOVEG)
+						if (Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek)
 						{
 							String Hibatext = "";
 							// The result, set by the call through the reference, is returned as an

@@ -102,7 +102,7 @@ namespace BerKifejezesKiertekelo
                 // During a payroll run both ends of the range are the payroll date, so only the
                 // current payroll month's items are totalled. Otherwise the caller-supplied date
                 // range is used.
-                if (m_BerPar.KepletTipus == eKepletTipus.Szamfejtes)
+                if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     Datumtol = m_BerPar.Szamfejtdat;
                     Datumig = m_BerPar.Szamfejtdat;
@@ -124,7 +124,7 @@ namespace BerKifejezesKiertekelo
                     // for the Szamitoterv and Sz30 formula types. In any other formula type a
                     // leading text literal falls through to the item checks and is rejected,
                     // because it is not a variable token.
-                    if (cd == 0 && parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.Szoveg && (m_BerPar.KepletTipus == eKepletTipus.Szamitoterv || m_BerPar.KepletTipus == eKepletTipus.Sz30))
+                    if (cd == 0 && parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod || m_BerPar.KepletTipus == (short)KifejParTipus.Feladas))
                     {
 						m_BerPar.AlkalmazasmodString = parameterToken.Erteke.SzovegErtek;
                     }
@@ -133,7 +133,7 @@ namespace BerKifejezesKiertekelo
                         // The checks below must all hold before the value is requested. A literal,
                         // a non-item variable or a non-text value each abort the evaluation with
                         // the same message.
-                        if (parameterToken.TokenTipusa != eTokenTipus.Valtozo)
+                        if (parameterToken.TokenTipusa != Token.Tipus.Valtozo)
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         if (!(parameterToken is JogcimToken) && !(parameterToken is CsoportToken))
@@ -141,7 +141,7 @@ namespace BerKifejezesKiertekelo
 
                         Ertek ertek = parameterToken.Erteke;
 
-                        if (ertek.ErtekTipus != eErtekTipus.Szoveg)
+                        if (ertek.ErtekTipus != Ertek.Tipus.SzovegErtek)
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         //itt jön be bennünket megvalósító kód. Ezt a kódot máshonnan is meghívjuk
@@ -224,7 +224,7 @@ namespace BerKifejezesKiertekelo
                 //Amíg csak jogcim és csoport lehet a paraméter, nem is szoktam külön változóba tenni, hogy jogcim vagy csoport-e, mert
                 //mind2-nek ugyanazon tokenból származtatott típusa van benne lévő Ertek-kel
 
-                if (m_BerPar.KepletTipus == eKepletTipus.Szamfejtes)
+                if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     // This function is refused during payroll runs, and the check comes before any
                     // parameter is read.
@@ -248,13 +248,13 @@ namespace BerKifejezesKiertekelo
 
 		            // Same rule as the plain total: a mode text is allowed only as the first
 		            // parameter, and only for Szamitoterv or Sz30.
-		            if (cd == 0 && parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.Szoveg && (m_BerPar.KepletTipus == eKepletTipus.Szamitoterv || m_BerPar.KepletTipus == eKepletTipus.Sz30))
+		            if (cd == 0 && parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == (short)KifejParTipus.Alkalmazasmod || m_BerPar.KepletTipus == (short)KifejParTipus.Feladas))
 					{
                         m_BerPar.AlkalmazasmodString = parameterToken.Erteke.SzovegErtek;
 					}
 					else
 					{
-						if (parameterToken.TokenTipusa != eTokenTipus.Valtozo)
+						if (parameterToken.TokenTipusa != Token.Tipus.Valtozo)
 		                    throw new KifejezesException(this, "Hibás a paraméter típusa");
 
 		                if (!(parameterToken is JogcimToken) && !(parameterToken is CsoportToken))
@@ -262,7 +262,7 @@ namespace BerKifejezesKiertekelo
 
 		                Ertek ertek = parameterToken.Erteke;
 
-		                if (ertek.ErtekTipus != eErtekTipus.Szoveg)
+		                if (ertek.ErtekTipus != Ertek.Tipus.SzovegErtek)
 		                    throw new KifejezesException(this, "Hibás a paraméter típusa");
 
 						//itt jön be bennünket megvalósító kód. Ezt a kódot máshonnan is meghívjuk
@@ -332,7 +332,7 @@ namespace BerKifejezesKiertekelo
 
 				// Interval totals are refused during payroll runs, before the parameters are
 				// examined.
-				if (m_BerPar.KepletTipus == eKepletTipus.Szamfejtes)
+				if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     throw new KifejezesException(this, "Ez a függvény a számfejtésben nem használható");
                 }
@@ -356,39 +356,39 @@ namespace BerKifejezesKiertekelo
                     // end year, end month. Anything else there aborts the evaluation.
                     if (cd == 0)
                     {
-                        if (parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.EgeszSzam)
+                        if (parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             EvTol = parameterToken.Erteke.EgeszErtek;
                         else
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
                     }
                     else if (cd == 1)
                     {
-                        if (parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.EgeszSzam)
+                        if (parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             HoTol = parameterToken.Erteke.EgeszErtek;
                         else
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
                     }
                     else if (cd == 2)
                     {
-                        if (parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.EgeszSzam)
+                        if (parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             EvIg = parameterToken.Erteke.EgeszErtek;
                         else
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
                     }
                     else if (cd == 3)
                     {
-                        if (parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.EgeszSzam)
+                        if (parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             HoIg = parameterToken.Erteke.EgeszErtek;
                         else
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
                     }
-                    else if (cd == 4 && parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.Szoveg)
+                    else if (cd == 4 && parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek)
                     {
                         m_BerPar.AlkalmazasmodString = parameterToken.Erteke.SzovegErtek;
                     }
                     else
                     {
-						if (parameterToken.TokenTipusa != eTokenTipus.Valtozo)
+						if (parameterToken.TokenTipusa != Token.Tipus.Valtozo)
 		                    throw new KifejezesException(this, "Hibás a paraméter típusa");
 
 		                if (!(parameterToken is JogcimToken) && !(parameterToken is CsoportToken))
@@ -396,7 +396,7 @@ namespace BerKifejezesKiertekelo
 
 		                Ertek ertek = parameterToken.Erteke;
 
-		                if (ertek.ErtekTipus != eErtekTipus.Szoveg)
+		                if (ertek.ErtekTipus != Ertek.Tipus.SzovegErtek)
 		                    throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         double Forras = 0.0;
@@ -477,7 +477,7 @@ namespace BerKifejezesKiertekelo
                 //Az összesen eredménye
                 double Osszesen = 0;
 
-				if (m_BerPar.KepletTipus == eKepletTipus.Szamfejtes)
+				if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     throw new KifejezesException(this, "Ez a függvény a számfejtésben nem használható");
                 }
@@ -498,39 +498,39 @@ namespace BerKifejezesKiertekelo
 
                     if (cd == 0)
                     {
-                        if (parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.EgeszSzam)
+                        if (parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             EvTol = parameterToken.Erteke.EgeszErtek;
                         else
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
                     }
                     else if (cd == 1)
                     {
-                        if (parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.EgeszSzam)
+                        if (parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             HoTol = parameterToken.Erteke.EgeszErtek;
                         else
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
                     }
                     else if (cd == 2)
                     {
-                        if (parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.EgeszSzam)
+                        if (parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             EvIg = parameterToken.Erteke.EgeszErtek;
                         else
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
                     }
                     else if (cd == 3)
                     {
-                        if (parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.EgeszSzam)
+                        if (parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             HoIg = parameterToken.Erteke.EgeszErtek;
                         else
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
                     }
-                    else if (cd == 4 && parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.Szoveg)
+                    else if (cd == 4 && parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek)
                     {
                         m_BerPar.AlkalmazasmodString = parameterToken.Erteke.SzovegErtek;
                     }
                     else
                     {
-						if (parameterToken.TokenTipusa != eTokenTipus.Valtozo)
+						if (parameterToken.TokenTipusa != Token.Tipus.Valtozo)
 		                    throw new KifejezesException(this, "Hibás a paraméter típusa");
 
 		                if (!(parameterToken is JogcimToken) && !(parameterToken is CsoportToken))
@@ -538,7 +538,7 @@ namespace BerKifejezesKiertekelo
 
 		                Ertek ertek = parameterToken.Erteke;
 
-		                if (ertek.ErtekTipus != eErtekTipus.Szoveg)
+		                if (ertek.ErtekTipus != Ertek.Tipus.SzovegErtek)
 		                    throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         //itt jön be bennünket megvalósító kód. Ezt a kódot máshonnan is meghívjuk
@@ -617,7 +617,7 @@ namespace BerKifejezesKiertekelo
                 //Az összesen eredménye
                 double Osszesen = 0;
 
-				if (m_BerPar.KepletTipus == eKepletTipus.Szamfejtes)
+				if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     throw new KifejezesException(this, "Ez a függvény a számfejtésben nem használható");
                 }
@@ -640,39 +640,39 @@ namespace BerKifejezesKiertekelo
 
                     if (cd == 0)
                     {
-                        if (parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.EgeszSzam)
+                        if (parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             EvTol = parameterToken.Erteke.EgeszErtek;
                         else
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
                     }
                     else if (cd == 1)
                     {
-                        if (parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.EgeszSzam)
+                        if (parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             HoTol = parameterToken.Erteke.EgeszErtek;
                         else
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
                     }
                     else if (cd == 2)
                     {
-                        if (parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.EgeszSzam)
+                        if (parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             EvIg = parameterToken.Erteke.EgeszErtek;
                         else
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
                     }
                     else if (cd == 3)
                     {
-                        if (parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.EgeszSzam)
+                        if (parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             HoIg = parameterToken.Erteke.EgeszErtek;
                         else
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
                     }
-                    else if (cd == 4 && parameterToken.TokenTipusa == eTokenTipus.Ertek && parameterToken.Erteke.ErtekTipus == eErtekTipus.Szoveg)
+                    else if (cd == 4 && parameterToken.TokenTipusa == Token.Tipus.Konstans && parameterToken.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek)
                     {
                         m_BerPar.AlkalmazasmodString = parameterToken.Erteke.SzovegErtek;
                     }
                     else
                     {
-						if (parameterToken.TokenTipusa != eTokenTipus.Valtozo)
+						if (parameterToken.TokenTipusa != Token.Tipus.Valtozo)
 		                    throw new KifejezesException(this, "Hibás a paraméter típusa");
 
 		                if (!(parameterToken is JogcimToken) && !(parameterToken is CsoportToken))
@@ -680,7 +680,7 @@ namespace BerKifejezesKiertekelo
 
 		                Ertek ertek = parameterToken.Erteke;
 
-		                if (ertek.ErtekTipus != eErtekTipus.Szoveg)
+		                if (ertek.ErtekTipus != Ertek.Tipus.SzovegErtek)
 		                    throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         //itt jön be bennünket megvalósító kód. Ezt a kódot máshonnan is meghívjuk

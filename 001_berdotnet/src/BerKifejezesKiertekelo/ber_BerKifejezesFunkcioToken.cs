@@ -23,10 +23,10 @@ namespace BerKifejezesKiertekelo
             if (m_BerPar.DolgAlkId != 0)
             {
                 Token DolgozoAlkalmazasminosegEgyezikParameterek = m_ZarojelezettErtekek.GetErtek(0);
-                if (DolgozoAlkalmazasminosegEgyezikParameterek.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken)
+                if (DolgozoAlkalmazasminosegEgyezikParameterek.TokenTipusa == Token.Tipus.Konstans)
                 {
                     Ertek AlkminosegKodertek = DolgozoAlkalmazasminosegEgyezikParameterek.Erteke;
-                    if (AlkminosegKodertek.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_SZOVEG)
+                    if (AlkminosegKodertek.ErtekTipus == Ertek.Tipus.SzovegErtek)
                     {
                         String HibaUzenet = "";
 
@@ -68,10 +68,10 @@ namespace BerKifejezesKiertekelo
             int Valasz = 0;
 
             Token NyugdMinEgyezikParameterek = m_ZarojelezettErtekek.GetErtek(0);
-            if (NyugdMinEgyezikParameterek.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken)
+            if (NyugdMinEgyezikParameterek.TokenTipusa == Token.Tipus.Konstans)
             {
                 Ertek Dolgtipuskod = NyugdMinEgyezikParameterek.Erteke;
-                if (Dolgtipuskod.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_SZOVEG)
+                if (Dolgtipuskod.ErtekTipus == Ertek.Tipus.SzovegErtek)
                 {
                     String HibaUzenet = "";
 
@@ -112,7 +112,7 @@ namespace BerKifejezesKiertekelo
                 DateTime Idoig;
                 // Both branches currently use the same interval, so the formula type has no effect
                 // on the absence days.
-                if (m_BerPar.KepletTipus == KEPLET_TIPUS.KEPLET_TIPUS_SZAMFEJTES)
+                if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     Idotol = m_BerPar.Datumtol;
                     Idoig = m_BerPar.Datumig;
@@ -124,10 +124,10 @@ namespace BerKifejezesKiertekelo
                 }
 
                 Token DolgozoAlkalmazasKiesoIdoNapszamolParameterek = m_ZarojelezettErtekek.GetErtek(0);
-                if (DolgozoAlkalmazasKiesoIdoNapszamolParameterek.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken)
+                if (DolgozoAlkalmazasKiesoIdoNapszamolParameterek.TokenTipusa == Token.Tipus.Konstans)
                 {
                     Ertek Jogv_Kieso_Tip = DolgozoAlkalmazasKiesoIdoNapszamolParameterek.Erteke;
-                    if (Jogv_Kieso_Tip.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_SZOVEG)
+                    if (Jogv_Kieso_Tip.ErtekTipus == Ertek.Tipus.SzovegErtek)
                     {
                         String HibaUzenet = "";
 
@@ -177,7 +177,7 @@ namespace BerKifejezesKiertekelo
                     // the second, because the date range built in the second step depends on it.
                     if (Mutato == 0)
                     {
-                        if (Parameter.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken && Parameter.Erteke.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_EGESZ) Honap = Parameter.Erteke.EgeszErtek;
+                        if (Parameter.TokenTipusa == Token.Tipus.Konstans && Parameter.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek) Honap = Parameter.Erteke.EgeszErtek;
                         else
                             throw new KifejezesException(this, "Hibás a paraméter típusa");
                     }
@@ -202,10 +202,10 @@ namespace BerKifejezesKiertekelo
                 
                         // If the second argument is not a value token, the code throws nothing
                         // here and the result stays 0.
-                        if (Parameter.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken)
+                        if (Parameter.TokenTipusa == Token.Tipus.Konstans)
                         {
                             Ertek Jogv_Kieso_Tip = Parameter.Erteke;
-                            if (Jogv_Kieso_Tip.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_SZOVEG)
+                            if (Jogv_Kieso_Tip.ErtekTipus == Ertek.Tipus.SzovegErtek)
                             {
                                 String HibaUzenet = "";
 
@@ -246,7 +246,7 @@ namespace BerKifejezesKiertekelo
             {
                 DateTime Idotol;
                 DateTime Idoig;
-                if (m_BerPar.KepletTipus == KEPLET_TIPUS.KEPLET_TIPUS_SZAMFEJTES)
+                if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     Idotol = m_BerPar.Datumtol;
                     Idoig = m_BerPar.Datumig;
@@ -258,10 +258,10 @@ namespace BerKifejezesKiertekelo
                 }
 
                 Token DolgozoAlkalmazasKiesoIdoNapszamolParameterek = m_ZarojelezettErtekek.GetErtek(0);
-                if (DolgozoAlkalmazasKiesoIdoNapszamolParameterek.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken)
+                if (DolgozoAlkalmazasKiesoIdoNapszamolParameterek.TokenTipusa == Token.Tipus.Konstans)
                 {
                     Ertek Jogv_Kieso_Tip = DolgozoAlkalmazasKiesoIdoNapszamolParameterek.Erteke;
-                    if (Jogv_Kieso_Tip.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_SZOVEG)
+                    if (Jogv_Kieso_Tip.ErtekTipus == Ertek.Tipus.SzovegErtek)
                     {
                         String HibaUzenet = "";
 
@@ -300,7 +300,7 @@ namespace BerKifejezesKiertekelo
             {
                 DateTime Idotol;
                 DateTime Idoig;
-                if (m_BerPar.KepletTipus == KEPLET_TIPUS.KEPLET_TIPUS_SZAMFEJTES)
+                if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     Idotol = m_BerPar.Datumtol;
                     Idoig = m_BerPar.Datumig;
@@ -312,10 +312,10 @@ namespace BerKifejezesKiertekelo
                 }
 
                 Token DolgozoAlkalmazasFiztavNapszamolParameterek = m_ZarojelezettErtekek.GetErtek(0);
-                if (DolgozoAlkalmazasFiztavNapszamolParameterek.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken)
+                if (DolgozoAlkalmazasFiztavNapszamolParameterek.TokenTipusa == Token.Tipus.Konstans)
                 {
                     Ertek Jogv_Kieso_Tip = DolgozoAlkalmazasFiztavNapszamolParameterek.Erteke;
-                    if (Jogv_Kieso_Tip.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_SZOVEG)
+                    if (Jogv_Kieso_Tip.ErtekTipus == Ertek.Tipus.SzovegErtek)
                     {
                         String HibaUzenet = "";
 
@@ -358,7 +358,7 @@ namespace BerKifejezesKiertekelo
                 DateTime DolgDat;
                 // In a payroll formula the hours are taken on the payroll date; in any other
                 // formula they are taken on the end of the interval.
-                if (m_BerPar.KepletTipus == KEPLET_TIPUS.KEPLET_TIPUS_SZAMFEJTES)
+                if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     DolgDat = m_BerPar.Szamfejtdat;
                 }
@@ -368,10 +368,10 @@ namespace BerKifejezesKiertekelo
                 }
 
                 Token DolgozoAlkalmazasHetiMunkaidoParameterek = m_ZarojelezettErtekek.GetErtek(0);
-                if (DolgozoAlkalmazasHetiMunkaidoParameterek.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken)
+                if (DolgozoAlkalmazasHetiMunkaidoParameterek.TokenTipusa == Token.Tipus.Konstans)
                 {
                     Ertek Dolgkod = DolgozoAlkalmazasHetiMunkaidoParameterek.Erteke;
-                    if (Dolgkod.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_SZOVEG)
+                    if (Dolgkod.ErtekTipus == Ertek.Tipus.SzovegErtek)
                     {
                         String HibaUzenet = "";
 
@@ -410,7 +410,7 @@ namespace BerKifejezesKiertekelo
                 int Ev;
                 // In a payroll formula the leave is counted for the year of the payroll date;
                 // otherwise for the year of the interval end.
-                if (m_BerPar.KepletTipus == KEPLET_TIPUS.KEPLET_TIPUS_SZAMFEJTES)
+                if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     Ev = m_BerPar.Szamfejtdat.Year;
                 }
@@ -420,10 +420,10 @@ namespace BerKifejezesKiertekelo
                 }
 
                 Token DolgozoAlkalmazasNormaorarendParameterek = m_ZarojelezettErtekek.GetErtek(0);
-                if (DolgozoAlkalmazasNormaorarendParameterek.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken)
+                if (DolgozoAlkalmazasNormaorarendParameterek.TokenTipusa == Token.Tipus.Konstans)
                 {
                     Ertek Jogv_Kieso_Tip = DolgozoAlkalmazasNormaorarendParameterek.Erteke;
-                    if (Jogv_Kieso_Tip.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_SZOVEG)
+                    if (Jogv_Kieso_Tip.ErtekTipus == Ertek.Tipus.SzovegErtek)
                     {
                         String HibaUzenet = "";
 
@@ -464,7 +464,7 @@ namespace BerKifejezesKiertekelo
                 int Ev;
                 // The year is chosen the same way as in the day-based leave function, so the day
                 // and hour results refer to the same year.
-                if (m_BerPar.KepletTipus == KEPLET_TIPUS.KEPLET_TIPUS_SZAMFEJTES)
+                if (m_BerPar.KepletTipus == (short)KifejParTipus.Szamfejtes)
                 {
                     Ev = m_BerPar.Szamfejtdat.Year;
                 }
@@ -474,10 +474,10 @@ namespace BerKifejezesKiertekelo
                 }
 
                 Token DolgozoAlkalmazasNormaorarendParameterek = m_ZarojelezettErtekek.GetErtek(0);
-                if (DolgozoAlkalmazasNormaorarendParameterek.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken)
+                if (DolgozoAlkalmazasNormaorarendParameterek.TokenTipusa == Token.Tipus.Konstans)
                 {
                     Ertek Jogv_Kieso_Tip = DolgozoAlkalmazasNormaorarendParameterek.Erteke;
-                    if (Jogv_Kieso_Tip.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_SZOVEG)
+                    if (Jogv_Kieso_Tip.ErtekTipus == Ertek.Tipus.SzovegErtek)
                     {
                         String HibaUzenet = "";
 
@@ -513,10 +513,10 @@ namespace BerKifejezesKiertekelo
 
             Token DolgozoAlkalmazasLetszamParameterek = m_ZarojelezettErtekek.GetErtek(0);
 
-            if (DolgozoAlkalmazasLetszamParameterek.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken)
+            if (DolgozoAlkalmazasLetszamParameterek.TokenTipusa == Token.Tipus.Konstans)
             {
                 Ertek AllomanyiLetszamJelentesKod = DolgozoAlkalmazasLetszamParameterek.Erteke;
-                if (AllomanyiLetszamJelentesKod.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_SZOVEG)
+                if (AllomanyiLetszamJelentesKod.ErtekTipus == Ertek.Tipus.SzovegErtek)
                 {
                     String HibaUzenet = "";
                     // LetszamSzamol reads the code from this property, so it must be assigned
@@ -570,10 +570,10 @@ namespace BerKifejezesKiertekelo
 
             Token DolgozoAlkalmazasLetszamParameterek = m_ZarojelezettErtekek.GetErtek(0);
 
-            if (DolgozoAlkalmazasLetszamParameterek.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken)
+            if (DolgozoAlkalmazasLetszamParameterek.TokenTipusa == Token.Tipus.Konstans)
             {
                 Ertek AllomanyiLetszamJelentesKod = DolgozoAlkalmazasLetszamParameterek.Erteke;
-                if (AllomanyiLetszamJelentesKod.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_SZOVEG)
+                if (AllomanyiLetszamJelentesKod.ErtekTipus == Ertek.Tipus.SzovegErtek)
                 {
                     String HibaUzenet = "";
                     m_BerPar.AlkalmazasmodString = AllomanyiLetszamJelentesKod.SzovegErtek;
@@ -616,10 +616,10 @@ namespace BerKifejezesKiertekelo
 
             Token DolgozoAlkalmazasLetszamParameterek = m_ZarojelezettErtekek.GetErtek(0);
 
-            if (DolgozoAlkalmazasLetszamParameterek.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken)
+            if (DolgozoAlkalmazasLetszamParameterek.TokenTipusa == Token.Tipus.Konstans)
             {
                 Ertek AllomanyiLetszamJelentesKod = DolgozoAlkalmazasLetszamParameterek.Erteke;
-                if (AllomanyiLetszamJelentesKod.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_SZOVEG)
+                if (AllomanyiLetszamJelentesKod.ErtekTipus == Ertek.Tipus.SzovegErtek)
                 {
                     String HibaUzenet = "";
                     m_BerPar.AlkalmazasmodString = AllomanyiLetszamJelentesKod.SzovegErtek;
@@ -675,29 +675,29 @@ namespace BerKifejezesKiertekelo
 
                 if (Mutato == 0)
                 {
-                    if (Parameter.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken && Parameter.Erteke.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_EGESZ) evTol = Parameter.Erteke.EgeszErtek;
+                    if (Parameter.TokenTipusa == Token.Tipus.Konstans && Parameter.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek) evTol = Parameter.Erteke.EgeszErtek;
                     else
                         throw new KifejezesException(this, "Hibás a paraméter típusa");
                 }
                 else if (Mutato == 1)
                 {
-                    if (Parameter.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken && Parameter.Erteke.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_EGESZ) honapTol = Parameter.Erteke.EgeszErtek;
+                    if (Parameter.TokenTipusa == Token.Tipus.Konstans && Parameter.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek) honapTol = Parameter.Erteke.EgeszErtek;
                     else
                         throw new KifejezesException(this, "Hibás a paraméter típusa");
                 }
                 else if (Mutato == 2)
                 {
-                    if (Parameter.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken && Parameter.Erteke.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_EGESZ) evIg = Parameter.Erteke.EgeszErtek;
+                    if (Parameter.TokenTipusa == Token.Tipus.Konstans && Parameter.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek) evIg = Parameter.Erteke.EgeszErtek;
                     else
                         throw new KifejezesException(this, "Hibás a paraméter típusa");
                 }
                 else if (Mutato == 3)
                 {
-                    if (Parameter.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken && Parameter.Erteke.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_EGESZ) honapIg = Parameter.Erteke.EgeszErtek;
+                    if (Parameter.TokenTipusa == Token.Tipus.Konstans && Parameter.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek) honapIg = Parameter.Erteke.EgeszErtek;
                     else
                         throw new KifejezesException(this, "Hibás a paraméter típusa");
                 }
-                else if (Parameter.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken)
+                else if (Parameter.TokenTipusa == Token.Tipus.Konstans)
                 {
                     try
                     {
@@ -715,7 +715,7 @@ namespace BerKifejezesKiertekelo
                         throw new KifejezesException(this, "Hibás év vagy hónap");
                     }
                     Ertek AllomanyiLetszamJelentesKod = Parameter.Erteke;
-                    if (AllomanyiLetszamJelentesKod.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_SZOVEG)
+                    if (AllomanyiLetszamJelentesKod.ErtekTipus == Ertek.Tipus.SzovegErtek)
                     {
                         String HibaUzenet = "";
                         // LetszamSzamol takes the code through this shared property, not as an
@@ -766,13 +766,13 @@ namespace BerKifejezesKiertekelo
 
                 if (Mutato == 0)
                 {
-                    if (Parameter.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken && Parameter.Erteke.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_EGESZ) ev = Parameter.Erteke.EgeszErtek;
+                    if (Parameter.TokenTipusa == Token.Tipus.Konstans && Parameter.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek) ev = Parameter.Erteke.EgeszErtek;
                     else
                         throw new KifejezesException(this, "Hibás a paraméter típusa");
                 }
                 else if (Mutato == 1)
                 {
-                    if (Parameter.TokenTipusa == BER_KIFEJEZESTOKEN_TIPUS.ErtekToken && Parameter.Erteke.ErtekTipus == BER_FUNKCIOPARAMETER_TIPUSA.BER_EGESZ) honap = Parameter.Erteke.EgeszErtek;
+                    if (Parameter.TokenTipusa == Token.Tipus.Konstans && Parameter.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek) honap = Parameter.Erteke.EgeszErtek;
                     else
                         throw new KifejezesException(this, "Hibás a paraméter típusa");
                 }

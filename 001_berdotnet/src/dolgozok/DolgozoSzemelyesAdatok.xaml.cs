@@ -5,8 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Markup;
-using navonline;
-using navonline.Drarito;
 
 namespace berdotnet.dolgozok
 {

@@ -9,7 +9,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using KifejezesKiertekeloLib;
 using BerKifejezesKiertekelo;
-using ExcelClassLib.dataupdate;
 using berdotnet.tools;
 
 namespace berdotnet.dolgozok
@@ -117,7 +116,7 @@ namespace berdotnet.dolgozok
             // time data button enabled.
             try
             {
-            dbclient.IdokeretIdoszakban(DolgAlkRec.DolgAlkId, m_SzfejRecord.ElszKezd.Value, m_SzfejRecord.ElszVeg.Value, out m_VanIdokeretIdoszakban,out m_VanNemIdokeretIdoszakban);
+            dbclient.IdokeretIdoszakban(DolgAlkRec.DolgAlkId, m_SzfejRecord.ElszKezd.Value, m_SzfejRecord.ElszVeg.Value, ref m_VanIdokeretIdoszakban,ref m_VanNemIdokeretIdoszakban);
             }
             catch
             {
@@ -880,7 +879,7 @@ namespace berdotnet.dolgozok
                     }
                     else
                     {
-                        wind_efogl wind6 = new wind_efogl(dbclient, m_DolgAlkRecord, m_SzfejRecord.FejDatum.Year, m_SzfejRecord.FejDatum.Month);
+                        wind_idoadatNormal wind6 = new wind_idoadatNormal(dbclient, m_DolgAlkRecord, m_SzfejRecord.FejDatum.Year, m_SzfejRecord.FejDatum.Month);
                         st.Children.Add(wind6);
                     }
 

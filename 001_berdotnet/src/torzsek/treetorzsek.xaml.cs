@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using berdotnet.wind_params;
 
 namespace berdotnet.torzsek
 {
@@ -561,7 +560,7 @@ namespace berdotnet.torzsek
                 }
                 else if ((sender as TreeView).SelectedItem == T0017)
                 {
-                    var T001009wind = new wind_tovabbiadat(dbclient, prgvar.Aktidoszak_id, 2);
+                    var T001009wind = new wind_tovabbiadat(dbclient, prgvar.Aktidoszak_id, 2, null, null);
                     T001009wind.TarolButton.Click += RogzitoButton_Click;
                     T001009wind.MegsemButton.Click += RogzitoButton_Click;
                     T001009wind.ButtonModosit.Click += ButtonModosit_Click;

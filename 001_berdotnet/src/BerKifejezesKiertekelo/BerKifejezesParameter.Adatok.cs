@@ -1,0 +1,439 @@
+using System;
+using System.Collections.Generic;
+using berdotnet;
+using KifejezesKiertekeloLib;
+
+namespace BerKifejezesKiertekelo
+{
+    /// <summary>
+    /// A bérfüggvények (Ber*FunkcioToken) adatlekérdezései és a számfejtés adatainak kezelése.
+    /// </summary>
+    public partial class BerKifejezesParameter
+    {
+        public void GlobalisValtozoTolt()
+        {
+            throw NincsMegirva("GlobalisValtozoTolt");
+        }
+
+        public void DolgozoKellLakhatasiTamogatas(int DolgKod)
+        {
+            throw NincsMegirva("DolgozoKellLakhatasiTamogatas");
+        }
+
+        public void DolgSzamsorlevalogat(bool Ujraolvas)
+        {
+            throw NincsMegirva("DolgSzamsorlevalogat");
+        }
+
+        public void SzelokeszAttolt()
+        {
+            throw NincsMegirva("SzelokeszAttolt");
+        }
+
+        public void IdoadatPotlekAttolt()
+        {
+            throw NincsMegirva("IdoadatPotlekAttolt");
+        }
+
+        public List<ParameterKiertekelovel> GetSzamfejtesSorok(bool Kezinel, int JogszamrogTipus)
+        {
+            throw NincsMegirva("GetSzamfejtesSorok");
+        }
+
+        public bool VoltLetiltas(KifejezesKiertekelo KifKiert, out bool Volt, ref List<string> Uzenetek)
+        {
+            throw NincsMegirva("VoltLetiltas");
+        }
+
+        public void InsertOrUpdateSzsorSeged(SzamsorAdat Sor)
+        {
+            throw NincsMegirva("InsertOrUpdateSzsorSeged");
+        }
+
+        public void InsertOrUpdateSzfej(SzfejAdat Fej)
+        {
+            throw NincsMegirva("InsertOrUpdateSzfej");
+        }
+
+        public void DolgAlkSzamsorSegedVisszaIr()
+        {
+            throw NincsMegirva("DolgAlkSzamsorSegedVisszaIr");
+        }
+
+        public void LevontLetiltSegedVisszaIr()
+        {
+            throw NincsMegirva("LevontLetiltSegedVisszaIr");
+        }
+
+        public bool SaveChanges(ref string Hiba)
+        {
+            throw NincsMegirva("SaveChanges");
+        }
+
+        public void DeleteLevontLetilts()
+        {
+            throw NincsMegirva("DeleteLevontLetilts");
+        }
+
+        public void DolgAlkSzamsorTorol()
+        {
+            throw NincsMegirva("DolgAlkSzamsorTorol");
+        }
+
+        public void KartonUrit()
+        {
+            throw NincsMegirva("KartonUrit");
+        }
+
+        public void DolgSzamsorListakhoz()
+        {
+            throw NincsMegirva("DolgSzamsorListakhoz");
+        }
+
+        public void KapcsoltDolgAlkLevalogat()
+        {
+            throw NincsMegirva("KapcsoltDolgAlkLevalogat");
+        }
+
+        public void AdozasmodValtozoUrit()
+        {
+            throw NincsMegirva("AdozasmodValtozoUrit");
+        }
+
+        public void DolgSzamsorListakhozVonatkozIdoszakAlapjan()
+        {
+            throw NincsMegirva("DolgSzamsorListakhozVonatkozIdoszakAlapjan");
+        }
+
+        public void IdoAdatValtozoUrit()
+        {
+            throw NincsMegirva("IdoAdatValtozoUrit");
+        }
+
+        public void SetLevontLetiltsToNoUpdated()
+        {
+            throw NincsMegirva("SetLevontLetiltsToNoUpdated");
+        }
+
+        public double GetPihenonapTerv()
+        {
+            throw NincsMegirva("GetPihenonapTerv");
+        }
+
+        public double GetTervorak()
+        {
+            throw NincsMegirva("GetTervorak");
+        }
+
+        public double GetPihenonapTeny()
+        {
+            throw NincsMegirva("GetPihenonapTeny");
+        }
+
+        public double GetKeretenFeluliOrak()
+        {
+            throw NincsMegirva("GetKeretenFeluliOrak");
+        }
+
+        public double GetPotlekOra()
+        {
+            throw NincsMegirva("GetPotlekOra");
+        }
+
+        public int GetMunkanapokSzama_Intervall(DateTime Datumtol, DateTime Datumig)
+        {
+            throw NincsMegirva("GetMunkanapokSzama_Intervall");
+        }
+
+        public double GetAllasidoNormal_Idokeretben()
+        {
+            throw NincsMegirva("GetAllasidoNormal_Idokeretben");
+        }
+
+        public double GetAllasido0_Idokeretben()
+        {
+            throw NincsMegirva("GetAllasido0_Idokeretben");
+        }
+
+        public double GetAllasidoEgy_Idokeretben()
+        {
+            throw NincsMegirva("GetAllasidoEgy_Idokeretben");
+        }
+
+        public bool JogcimKapcsErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, ref double Ertek, ref string Hiba, bool Eves)
+        {
+            return NincsMegirva("JogcimKapcsErtek", ref Hiba);
+        }
+
+        public bool CsoportKapcsErtek(string Csoport, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, ref double Ertek, ref string Hiba, bool Eves)
+        {
+            return NincsMegirva("CsoportKapcsErtek", ref Hiba);
+        }
+
+        public DateTime? GetKilepDat()
+        {
+            throw NincsMegirva("GetKilepDat");
+        }
+
+        public bool JogcimErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba, bool Elozo)
+        {
+            return NincsMegirva("JogcimErtek", ref Hiba);
+        }
+
+        public bool CsoportErtek(string Csoport, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba, bool Elozo)
+        {
+            return NincsMegirva("CsoportErtek", ref Hiba);
+        }
+
+        public bool HozottErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Tortho, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("HozottErtek", ref Hiba);
+        }
+
+        public DateTime? GetElozoRendszeresSzamfejtdat()
+        {
+            throw NincsMegirva("GetElozoRendszeresSzamfejtdat");
+        }
+
+        public bool LedolgozottOraErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("LedolgozottOraErtek", ref Hiba);
+        }
+
+        public bool Ado1szamol(double AdoAlap, int Ev, ref double Ado, ref string Hiba)
+        {
+            return NincsMegirva("Ado1szamol", ref Hiba);
+        }
+
+        public bool Adoszamol(double AdoAlap, int Ev, int Adotabla, ref double Ado, ref string Hiba)
+        {
+            return NincsMegirva("Adoszamol", ref Hiba);
+        }
+
+        public bool DolgozoAlkalmazasAzonositoSzerepelAFelsoroltakKozott(string Alkmodok, ref int Szerepel, ref string Hiba)
+        {
+            return NincsMegirva("DolgozoAlkalmazasAzonositoSzerepelAFelsoroltakKozott", ref Hiba);
+        }
+
+        public bool JogcimAlapErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("JogcimAlapErtek", ref Hiba);
+        }
+
+        public bool DolgozoAlkalmazasNfuvarSzamol(string Tipus, string Kapcsolt, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("DolgozoAlkalmazasNfuvarSzamol", ref Hiba);
+        }
+
+        public bool DolgozoAlkalmazasEgyszeruFoglBontvaSzamol(string Jelleg, string Tipus, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("DolgozoAlkalmazasEgyszeruFoglBontvaSzamol", ref Hiba);
+        }
+
+        public bool DolgozoAlkalmazasEgyszeruFoglSzamol(string Tipus, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("DolgozoAlkalmazasEgyszeruFoglSzamol", ref Hiba);
+        }
+
+        public bool JogcimErtekOVOKSzakk(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("JogcimErtekOVOKSzakk", ref Hiba);
+        }
+
+        public DateTime GetElsoBelepDat()
+        {
+            throw NincsMegirva("GetElsoBelepDat");
+        }
+
+        public bool IsGlobalisValtozo(string Nev)
+        {
+            return m_GlobalisValtozok.ContainsKey(Nev.ToUpper());
+        }
+
+        public bool IsTovabbiAdat(string Nev)
+        {
+            return m_TovabbiAdatok.ContainsKey(Nev.ToUpper());
+        }
+
+        public bool IsUjEgyebValtozo(string Nev)
+        {
+            return m_UjEgyebValtozok.ContainsKey(Nev.ToUpper());
+        }
+
+        public bool JogcimErtekOVOKSzakkH(string Jogcim, int Szorzo, DateTime Datumtol, DateTime Datumig, bool Havonta, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("JogcimErtekOVOKSzakkH", ref Hiba);
+        }
+
+        public DateTime GetM30Kezddat()
+        {
+            throw NincsMegirva("GetM30Kezddat");
+        }
+
+        public bool JogcimErtekKIVANemKorona(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("JogcimErtekKIVANemKorona", ref Hiba);
+        }
+
+        public bool ANYErtek(int Kod, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("ANYErtek", ref Hiba);
+        }
+
+        public bool JogcimAlapErtekOVOK(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("JogcimAlapErtekOVOK", ref Hiba);
+        }
+
+        public bool JogcimErtekOVOK(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("JogcimErtekOVOK", ref Hiba);
+        }
+
+        public bool CsoportErtekOVOK(string Csoport, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("CsoportErtekOVOK", ref Hiba);
+        }
+
+        public bool JogcimElteresErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("JogcimElteresErtek", ref Hiba);
+        }
+
+        public bool CsoportElteresErtek(string Csoport, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("CsoportElteresErtek", ref Hiba);
+        }
+
+        public bool TavolletiPotlekNapErtek(int ElozoHo, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("TavolletiPotlekNapErtek", ref Hiba);
+        }
+
+        public bool TavolletiPotlekErtek(int ElozoHo, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("TavolletiPotlekErtek", ref Hiba);
+        }
+
+        public bool TavolletiDijOrakQ(int ElozoHo, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("TavolletiDijOrakQ", ref Hiba);
+        }
+
+        public bool JogcimSzochoErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("JogcimSzochoErtek", ref Hiba);
+        }
+
+        public bool JogcimKIVAErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("JogcimKIVAErtek", ref Hiba);
+        }
+
+        public bool JogcimKIVAErtekOVOK(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("JogcimKIVAErtekOVOK", ref Hiba);
+        }
+
+        public bool IngErtek(DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("IngErtek", ref Hiba);
+        }
+
+        public bool UGYszamol(int DolgAlkId, int Ev, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("UGYszamol", ref Hiba);
+        }
+
+        public bool NemKutasErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("NemKutasErtek", ref Hiba);
+        }
+
+        public bool KberSzamol(string Jogcim, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("KberSzamol", ref Hiba);
+        }
+
+        public bool SzochoNemKerErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("SzochoNemKerErtek", ref Hiba);
+        }
+
+        public bool ANYHasonlitErtek(int Ertek, string Kod, ref int Honap, ref string Hiba)
+        {
+            return NincsMegirva("ANYHasonlitErtek", ref Hiba);
+        }
+
+        public DateTime? GetVizsgaDatum()
+        {
+            throw NincsMegirva("GetVizsgaDatum");
+        }
+
+        public bool SzamfejtesElokeszitesErtek(string Jogcim, int Ev, bool Kapcsolt, ref double Ertek, ref string Hiba)
+        {
+            return NincsMegirva("SzamfejtesElokeszitesErtek", ref Hiba);
+        }
+
+        public DateTime GetKeretkezd()
+        {
+            throw NincsMegirva("GetKeretkezd");
+        }
+
+        public bool DolgozoAlkalmazasminosegEgyezik(string Alkminoseg, ref int Egyezik, ref string Hiba)
+        {
+            return NincsMegirva("DolgozoAlkalmazasminosegEgyezik", ref Hiba);
+        }
+
+        public bool AtalanyadozoFoglMinEgyezik(string FoglMin, ref int Egyezik, ref string Hiba)
+        {
+            Egyezik = (AtalanyFoglMin ?? "").Trim() == (FoglMin ?? "").Trim() ? 1 : 0;
+            return true;
+        }
+
+        public bool DolgozoAlkalmazasKiesoIdoNapszamol(string KiesoTipus, DateTime Datumtol, DateTime Datumig, ref double Napok, ref string Hiba)
+        {
+            return NincsMegirva("DolgozoAlkalmazasKiesoIdoNapszamol", ref Hiba);
+        }
+
+        public bool DolgozoAlkalmazasKiesoIdoNegyedevesNapszamol(string KiesoTipus, DateTime Datumtol, DateTime Datumig, ref double Napok, ref string Hiba)
+        {
+            return NincsMegirva("DolgozoAlkalmazasKiesoIdoNegyedevesNapszamol", ref Hiba);
+        }
+
+        public bool DolgozoAlkalmazasKoronasKiesoIdoNapszamol(string KiesoTipus, DateTime Datumtol, DateTime Datumig, ref double Napok, ref string Hiba)
+        {
+            return NincsMegirva("DolgozoAlkalmazasKoronasKiesoIdoNapszamol", ref Hiba);
+        }
+
+        public bool DolgozoAlkalmazasFiztavNapszamol(string FiztavTipus, DateTime Datumtol, DateTime Datumig, ref double Napok, ref string Hiba)
+        {
+            return NincsMegirva("DolgozoAlkalmazasFiztavNapszamol", ref Hiba);
+        }
+
+        public bool DolgozoHetiMunkaido(string Alkmodok, DateTime Datum, ref double Ora, ref string Hiba)
+        {
+            return NincsMegirva("DolgozoHetiMunkaido", ref Hiba);
+        }
+
+        public bool EvesSzabadsagSzamol(string SzabTipus, int Ev, ref double Napok, ref string Hiba)
+        {
+            return NincsMegirva("EvesSzabadsagSzamol", ref Hiba);
+        }
+
+        public bool EvesSzabadsagOraSzamol(string SzabTipus, int Ev, ref double Orak, ref string Hiba)
+        {
+            return NincsMegirva("EvesSzabadsagOraSzamol", ref Hiba);
+        }
+
+        public bool LetszamSzamol(ref double Letszam, DateTime Datumtol, DateTime Datumig, ref string Hiba)
+        {
+            return NincsMegirva("LetszamSzamol", ref Hiba);
+        }
+
+        public bool KIVAHO(DateTime Datum, ref double KIVA, ref string Hiba)
+        {
+            return NincsMegirva("KIVAHO", ref Hiba);
+        }
+    }
+}

@@ -1,0 +1,1520 @@
+using System;
+using System.Linq;
+using berdotnet;
+using KifejezesKiertekeloLib;
+
+namespace BerKifejezesKiertekelo
+{
+    /// <summary>
+    /// A képletekben névvel hivatkozott változók (BerNevToken) értékei.
+    /// </summary>
+    public partial class BerKifejezesParameter
+    {
+        public int GetMunkanapokSzama()
+        {
+            throw NincsMegirva("GetMunkanapokSzama");
+        }
+
+        public int GetMunkanapokSzama_Fuggetlen()
+        {
+            throw NincsMegirva("GetMunkanapokSzama_Fuggetlen");
+        }
+
+        public int GetLedolgozhatoMunkanapokSzama()
+        {
+            throw NincsMegirva("GetLedolgozhatoMunkanapokSzama");
+        }
+
+        public int GetSzombatVasarnapokSzama()
+        {
+            throw NincsMegirva("GetSzombatVasarnapokSzama");
+        }
+
+        public int GetUnnepnapokSzama()
+        {
+            throw NincsMegirva("GetUnnepnapokSzama");
+        }
+
+        public int GetUnnepnapokSzama_Fuggetlen()
+        {
+            throw NincsMegirva("GetUnnepnapokSzama_Fuggetlen");
+        }
+
+        public int GetSzombvasUnnepnapokSzama()
+        {
+            throw NincsMegirva("GetSzombvasUnnepnapokSzama");
+        }
+
+        public int GetHonap()
+        {
+            return Vonatkozasi.Month;
+        }
+
+        public int GetZaroHonap()
+        {
+            return ZaroHonapDat.Month;
+        }
+
+        public int GetNegyedev()
+        {
+            return (Vonatkozasi.Month - 1) / 3 + 1;
+        }
+
+        public int GetHonapNaptariNapSzam()
+        {
+            return DateTime.DaysInMonth(Vonatkozasi.Year, Vonatkozasi.Month);
+        }
+
+        public int GetEvNaptariNapSzam()
+        {
+            return DateTime.IsLeapYear(Vonatkozasi.Year) ? 366 : 365;
+        }
+
+        public int GetHonap1NaptariNapSzam()
+        {
+            return NegyedevHonapNapjai(0);
+        }
+
+        public int GetHonap2NaptariNapSzam()
+        {
+            return NegyedevHonapNapjai(1);
+        }
+
+        public int GetHonap3NaptariNapSzam()
+        {
+            return NegyedevHonapNapjai(2);
+        }
+
+        public int GetHetiMunkaIdoOra()
+        {
+            throw NincsMegirva("GetHetiMunkaIdoOra");
+        }
+
+        public int GetHatarozottIdeju()
+        {
+            throw NincsMegirva("GetHatarozottIdeju");
+        }
+
+        public double GetHaviber()
+        {
+            throw NincsMegirva("GetHaviber");
+        }
+
+        public double GetOraber()
+        {
+            throw NincsMegirva("GetOraber");
+        }
+
+        public double GetMteremtIgenyelt()
+        {
+            throw NincsMegirva("GetMteremtIgenyelt");
+        }
+
+        public double GetHomeOfficeKter()
+        {
+            throw NincsMegirva("GetHomeOfficeKter");
+        }
+
+        public int GetIsVizsgaHonap()
+        {
+            throw NincsMegirva("GetIsVizsgaHonap");
+        }
+
+        public double GetKepzesBer()
+        {
+            throw NincsMegirva("GetKepzesBer");
+        }
+
+        public double GetKepzesOra()
+        {
+            throw NincsMegirva("GetKepzesOra");
+        }
+
+        public double GetHKepzesOra()
+        {
+            throw NincsMegirva("GetHKepzesOra");
+        }
+
+        public double GetAdoElolegSzazalek()
+        {
+            throw NincsMegirva("GetAdoElolegSzazalek");
+        }
+
+        public int GetReszvenyTulajdonos()
+        {
+            throw NincsMegirva("GetReszvenyTulajdonos");
+        }
+
+        public int GetDolgozoNeme()
+        {
+            throw NincsMegirva("GetDolgozoNeme");
+        }
+
+        public double GetNyugdij()
+        {
+            throw NincsMegirva("GetNyugdij");
+        }
+
+        public int GetNyugdijas()
+        {
+            throw NincsMegirva("GetNyugdijas");
+        }
+
+        public int GetNyStatusz()
+        {
+            throw NincsMegirva("GetNyStatusz");
+        }
+
+        public int GetNyugdijSzunetel()
+        {
+            throw NincsMegirva("GetNyugdijSzunetel");
+        }
+
+        public int GetMaganNyugdíjPenztarTag()
+        {
+            throw NincsMegirva("GetMaganNyugdíjPenztarTag");
+        }
+
+        public double GetCsaladiAdoKedvezmeny()
+        {
+            throw NincsMegirva("GetCsaladiAdoKedvezmeny");
+        }
+
+        public double GetCsaladiAdoKedvezmeny1()
+        {
+            throw NincsMegirva("GetCsaladiAdoKedvezmeny1");
+        }
+
+        public double GetCsaladiAdoKedvezmeny2()
+        {
+            throw NincsMegirva("GetCsaladiAdoKedvezmeny2");
+        }
+
+        public double GetCsaladiAdoKedvezmeny3()
+        {
+            throw NincsMegirva("GetCsaladiAdoKedvezmeny3");
+        }
+
+        public int GetCsaladiAdoKedvezmenyIgenybevevo()
+        {
+            throw NincsMegirva("GetCsaladiAdoKedvezmenyIgenybevevo");
+        }
+
+        public int GetCsaladiAdoKedvezmenyIgenybevevo1()
+        {
+            throw NincsMegirva("GetCsaladiAdoKedvezmenyIgenybevevo1");
+        }
+
+        public int GetCsaladiAdoKedvezmenyIgenybevevo2()
+        {
+            throw NincsMegirva("GetCsaladiAdoKedvezmenyIgenybevevo2");
+        }
+
+        public int GetCsaladiAdoKedvezmenyIgenybevevo3()
+        {
+            throw NincsMegirva("GetCsaladiAdoKedvezmenyIgenybevevo3");
+        }
+
+        public double GetIfjuHazasAdoKedvezmeny()
+        {
+            throw NincsMegirva("GetIfjuHazasAdoKedvezmeny");
+        }
+
+        public double GetIfjuHazasAdoKedvezmeny1()
+        {
+            throw NincsMegirva("GetIfjuHazasAdoKedvezmeny1");
+        }
+
+        public double GetIfjuHazasAdoKedvezmeny2()
+        {
+            throw NincsMegirva("GetIfjuHazasAdoKedvezmeny2");
+        }
+
+        public double GetIfjuHazasAdoKedvezmeny3()
+        {
+            throw NincsMegirva("GetIfjuHazasAdoKedvezmeny3");
+        }
+
+        public double GetNegygyerekesAdoKedvezmeny()
+        {
+            throw NincsMegirva("GetNegygyerekesAdoKedvezmeny");
+        }
+
+        public double GetNegygyerekesAdoKedvezmeny1()
+        {
+            throw NincsMegirva("GetNegygyerekesAdoKedvezmeny1");
+        }
+
+        public double GetNegygyerekesAdoKedvezmeny2()
+        {
+            throw NincsMegirva("GetNegygyerekesAdoKedvezmeny2");
+        }
+
+        public double GetNegygyerekesAdoKedvezmeny3()
+        {
+            throw NincsMegirva("GetNegygyerekesAdoKedvezmeny3");
+        }
+
+        public int GetIfjuHazasAdoKedvezmenyIgenybevevo()
+        {
+            throw NincsMegirva("GetIfjuHazasAdoKedvezmenyIgenybevevo");
+        }
+
+        public int GetIfjuHazasAdoKedvezmenyIgenybevevo1()
+        {
+            throw NincsMegirva("GetIfjuHazasAdoKedvezmenyIgenybevevo1");
+        }
+
+        public int GetIfjuHazasAdoKedvezmenyIgenybevevo2()
+        {
+            throw NincsMegirva("GetIfjuHazasAdoKedvezmenyIgenybevevo2");
+        }
+
+        public int GetIfjuHazasAdoKedvezmenyIgenybevevo3()
+        {
+            throw NincsMegirva("GetIfjuHazasAdoKedvezmenyIgenybevevo3");
+        }
+
+        public int GetSulyosFogyatekos()
+        {
+            throw NincsMegirva("GetSulyosFogyatekos");
+        }
+
+        public int GetSulyosFogyatekos1()
+        {
+            throw NincsMegirva("GetSulyosFogyatekos1");
+        }
+
+        public int GetSulyosFogyatekos2()
+        {
+            throw NincsMegirva("GetSulyosFogyatekos2");
+        }
+
+        public int GetSulyosFogyatekos3()
+        {
+            throw NincsMegirva("GetSulyosFogyatekos3");
+        }
+
+        public int GetVanBankSzamlaszam()
+        {
+            throw NincsMegirva("GetVanBankSzamlaszam");
+        }
+
+        public int GetVanBiztositasSzuneteltetes()
+        {
+            throw NincsMegirva("GetVanBiztositasSzuneteltetes");
+        }
+
+        public int GetKilepett()
+        {
+            throw NincsMegirva("GetKilepett");
+        }
+
+        public double GetMaganNyugdijMunkaVallaloiKiegSzazalek()
+        {
+            throw NincsMegirva("GetMaganNyugdijMunkaVallaloiKiegSzazalek");
+        }
+
+        public int GetStartKartyas()
+        {
+            throw NincsMegirva("GetStartKartyas");
+        }
+
+        public int GetStartKartyasElsoEvNemDiplomas()
+        {
+            throw NincsMegirva("GetStartKartyasElsoEvNemDiplomas");
+        }
+
+        public int GetStartKartyasElsoEvDiplomas()
+        {
+            throw NincsMegirva("GetStartKartyasElsoEvDiplomas");
+        }
+
+        public int GetStartKartyasMasodikEvNemDiplomas()
+        {
+            throw NincsMegirva("GetStartKartyasMasodikEvNemDiplomas");
+        }
+
+        public int GetStartKartyasMasodikEvDiplomas()
+        {
+            throw NincsMegirva("GetStartKartyasMasodikEvDiplomas");
+        }
+
+        public int GetStartKartyasDiplomas()
+        {
+            throw NincsMegirva("GetStartKartyasDiplomas");
+        }
+
+        public int GetTartosanAllasKereso()
+        {
+            throw NincsMegirva("GetTartosanAllasKereso");
+        }
+
+        public int GetStartPlusz()
+        {
+            throw NincsMegirva("GetStartPlusz");
+        }
+
+        public int GetStartPluszElsoEv()
+        {
+            throw NincsMegirva("GetStartPluszElsoEv");
+        }
+
+        public int GetStartPluszMasodikEv()
+        {
+            throw NincsMegirva("GetStartPluszMasodikEv");
+        }
+
+        public int GetStartExtra()
+        {
+            throw NincsMegirva("GetStartExtra");
+        }
+
+        public int GetStartExtraElsoEv()
+        {
+            throw NincsMegirva("GetStartExtraElsoEv");
+        }
+
+        public int GetStartExtraMasodikEv()
+        {
+            throw NincsMegirva("GetStartExtraMasodikEv");
+        }
+
+        public int GetStart2010()
+        {
+            throw NincsMegirva("GetStart2010");
+        }
+
+        public int GetStart2010ElsoEv()
+        {
+            throw NincsMegirva("GetStart2010ElsoEv");
+        }
+
+        public int GetStart2010MasodikEv()
+        {
+            throw NincsMegirva("GetStart2010MasodikEv");
+        }
+
+        public int GetStartBonusz()
+        {
+            throw NincsMegirva("GetStartBonusz");
+        }
+
+        public int GetRehabilitáciosKartya()
+        {
+            throw NincsMegirva("GetRehabilitáciosKartya");
+        }
+
+        public int GetKarrierHidProgram()
+        {
+            throw NincsMegirva("GetKarrierHidProgram");
+        }
+
+        public int GetJarulekKedvezmeny()
+        {
+            throw NincsMegirva("GetJarulekKedvezmeny");
+        }
+
+        public int GetBarmelyStart()
+        {
+            throw NincsMegirva("GetBarmelyStart");
+        }
+
+        public int GetJarulekKedvezmenyIdoszakbanMegszunt()
+        {
+            throw NincsMegirva("GetJarulekKedvezmenyIdoszakbanMegszunt");
+        }
+
+        public int GetKozceluAlkalmazott()
+        {
+            throw NincsMegirva("GetKozceluAlkalmazott");
+        }
+
+        public int GetReszmunkaidos()
+        {
+            throw NincsMegirva("GetReszmunkaidos");
+        }
+
+        public int GetNettoMegorzestCelzoAdokedvezmeny()
+        {
+            throw NincsMegirva("GetNettoMegorzestCelzoAdokedvezmeny");
+        }
+
+        public int GetMegvaltozottMunkakepesseguVallalkozo()
+        {
+            throw NincsMegirva("GetMegvaltozottMunkakepesseguVallalkozo");
+        }
+
+        public int Get25EvAlattiMax180Nap()
+        {
+            throw NincsMegirva("Get25EvAlattiMax180Nap");
+        }
+
+        public int Get25EvAlattiMin180Nap()
+        {
+            throw NincsMegirva("Get25EvAlattiMin180Nap");
+        }
+
+        public int Get55EvFeletti()
+        {
+            throw NincsMegirva("Get55EvFeletti");
+        }
+
+        public int GetTartosanAllaskeresoElso2Ev()
+        {
+            throw NincsMegirva("GetTartosanAllaskeresoElso2Ev");
+        }
+
+        public int GetTartosanAllaskeresoElso2EvNap()
+        {
+            throw NincsMegirva("GetTartosanAllaskeresoElso2EvNap");
+        }
+
+        public int GetTartosanAllasKeresoHarmadikEv()
+        {
+            throw NincsMegirva("GetTartosanAllasKeresoHarmadikEv");
+        }
+
+        public int GetTartosanAllasKeresoHarmadikEvNap()
+        {
+            throw NincsMegirva("GetTartosanAllasKeresoHarmadikEvNap");
+        }
+
+        public int GetKisgyermekesElso2Ev()
+        {
+            throw NincsMegirva("GetKisgyermekesElso2Ev");
+        }
+
+        public int GetKisgyermekesElso2EvNap()
+        {
+            throw NincsMegirva("GetKisgyermekesElso2EvNap");
+        }
+
+        public int GetKisgyermekesHarmadikEv()
+        {
+            throw NincsMegirva("GetKisgyermekesHarmadikEv");
+        }
+
+        public int GetKisgyermekesHarmadikEvNap()
+        {
+            throw NincsMegirva("GetKisgyermekesHarmadikEvNap");
+        }
+
+        public int GetSzabadZonaElso2Ev()
+        {
+            throw NincsMegirva("GetSzabadZonaElso2Ev");
+        }
+
+        public int GetSzabadZonaElso2EvNap()
+        {
+            throw NincsMegirva("GetSzabadZonaElso2EvNap");
+        }
+
+        public int GetSzabadZonaHarmadikEv()
+        {
+            throw NincsMegirva("GetSzabadZonaHarmadikEv");
+        }
+
+        public int GetSzabadZonaHarmadikEvNap()
+        {
+            throw NincsMegirva("GetSzabadZonaHarmadikEvNap");
+        }
+
+        public int GetKutatok()
+        {
+            throw NincsMegirva("GetKutatok");
+        }
+
+        public int GetSzakkepzettsegetNemIgenylo()
+        {
+            throw NincsMegirva("GetSzakkepzettsegetNemIgenylo");
+        }
+
+        public int GetHaromGyerekElsoHaromEv()
+        {
+            throw NincsMegirva("GetHaromGyerekElsoHaromEv");
+        }
+
+        public int GetHaromGyerekElsoHaromEvNap()
+        {
+            throw NincsMegirva("GetHaromGyerekElsoHaromEvNap");
+        }
+
+        public int GetHaromGyerekNegyOtEv()
+        {
+            throw NincsMegirva("GetHaromGyerekNegyOtEv");
+        }
+
+        public int GetHaromGyerekNegyOtEvNap()
+        {
+            throw NincsMegirva("GetHaromGyerekNegyOtEvNap");
+        }
+
+        public int GetDoktoriKepzes()
+        {
+            throw NincsMegirva("GetDoktoriKepzes");
+        }
+
+        public int GetMezogazdasagiMunkakorbenFoglalkoztatott()
+        {
+            throw NincsMegirva("GetMezogazdasagiMunkakorbenFoglalkoztatott");
+        }
+
+        public int GetMunkaeropiacraLepoElsoKetEv()
+        {
+            throw NincsMegirva("GetMunkaeropiacraLepoElsoKetEv");
+        }
+
+        public int GetMunkaeropiacraLepoHarmadikEv()
+        {
+            throw NincsMegirva("GetMunkaeropiacraLepoHarmadikEv");
+        }
+
+        public int GetVedettKorbanElbocsatottKoztisztviselo()
+        {
+            throw NincsMegirva("GetVedettKorbanElbocsatottKoztisztviselo");
+        }
+
+        public int GetGyerekesMunkaeropiacraLepoElsoHaromEv()
+        {
+            throw NincsMegirva("GetGyerekesMunkaeropiacraLepoElsoHaromEv");
+        }
+
+        public int GetGyerekesMunkaeropiacraLepoNegyOtEv()
+        {
+            throw NincsMegirva("GetGyerekesMunkaeropiacraLepoNegyOtEv");
+        }
+
+        public int GetMegvaltozottMunkakepesseguSzemely()
+        {
+            throw NincsMegirva("GetMegvaltozottMunkakepesseguSzemely");
+        }
+
+        public int GetKutatasFejlesztes()
+        {
+            throw NincsMegirva("GetKutatasFejlesztes");
+        }
+
+        public int GetSzjaMentes()
+        {
+            throw NincsMegirva("GetSzjaMentes");
+        }
+
+        public int GetSzjaMentes1()
+        {
+            throw NincsMegirva("GetSzjaMentes1");
+        }
+
+        public int GetSzjaMentes2()
+        {
+            throw NincsMegirva("GetSzjaMentes2");
+        }
+
+        public int GetSzjaMentes3()
+        {
+            throw NincsMegirva("GetSzjaMentes3");
+        }
+
+        public int GetJogosultsagHonap()
+        {
+            throw NincsMegirva("GetJogosultsagHonap");
+        }
+
+        public int GetJogosultsagHonap1()
+        {
+            throw NincsMegirva("GetJogosultsagHonap1");
+        }
+
+        public int GetJogosultsagHonap2()
+        {
+            throw NincsMegirva("GetJogosultsagHonap2");
+        }
+
+        public int GetJogosultsagHonap3()
+        {
+            throw NincsMegirva("GetJogosultsagHonap3");
+        }
+
+        public int GetJogosultsag35Honap()
+        {
+            throw NincsMegirva("GetJogosultsag35Honap");
+        }
+
+        public int GetJogosultsag35()
+        {
+            throw NincsMegirva("GetJogosultsag35");
+        }
+
+        public int GetSZJA25ErvenyesithetoHavi()
+        {
+            throw NincsMegirva("GetSZJA25ErvenyesithetoHavi");
+        }
+
+        public int GetSZJA25ErvenyesithetoHavi1()
+        {
+            throw NincsMegirva("GetSZJA25ErvenyesithetoHavi1");
+        }
+
+        public int GetSZJA25ErvenyesithetoHavi2()
+        {
+            throw NincsMegirva("GetSZJA25ErvenyesithetoHavi2");
+        }
+
+        public int GetSZJA25ErvenyesithetoHavi3()
+        {
+            throw NincsMegirva("GetSZJA25ErvenyesithetoHavi3");
+        }
+
+        public int GetSZJA25ErvenyesithetoGongyolt()
+        {
+            throw NincsMegirva("GetSZJA25ErvenyesithetoGongyolt");
+        }
+
+        public int GetSZJA25ErvenyesithetoGongyolt1()
+        {
+            throw NincsMegirva("GetSZJA25ErvenyesithetoGongyolt1");
+        }
+
+        public int GetSZJA25ErvenyesithetoGongyolt2()
+        {
+            throw NincsMegirva("GetSZJA25ErvenyesithetoGongyolt2");
+        }
+
+        public int GetSZJA25ErvenyesithetoGongyolt3()
+        {
+            throw NincsMegirva("GetSZJA25ErvenyesithetoGongyolt3");
+        }
+
+        public int GetSzja30Mentes()
+        {
+            throw NincsMegirva("GetSzja30Mentes");
+        }
+
+        public int GetSzja30Mentes1()
+        {
+            throw NincsMegirva("GetSzja30Mentes1");
+        }
+
+        public int GetSzja30Mentes2()
+        {
+            throw NincsMegirva("GetSzja30Mentes2");
+        }
+
+        public int GetSzja30Mentes3()
+        {
+            throw NincsMegirva("GetSzja30Mentes3");
+        }
+
+        public int GetJogosultsag30Honap()
+        {
+            throw NincsMegirva("GetJogosultsag30Honap");
+        }
+
+        public int GetJogosultsag30Honap1()
+        {
+            throw NincsMegirva("GetJogosultsag30Honap1");
+        }
+
+        public int GetJogosultsag30Honap2()
+        {
+            throw NincsMegirva("GetJogosultsag30Honap2");
+        }
+
+        public int GetJogosultsag30Honap3()
+        {
+            throw NincsMegirva("GetJogosultsag30Honap3");
+        }
+
+        public int GetSZJA30ErvenyesithetoHavi()
+        {
+            throw NincsMegirva("GetSZJA30ErvenyesithetoHavi");
+        }
+
+        public int GetSZJA30ErvenyesithetoHavi1()
+        {
+            throw NincsMegirva("GetSZJA30ErvenyesithetoHavi1");
+        }
+
+        public int GetSZJA30ErvenyesithetoHavi2()
+        {
+            throw NincsMegirva("GetSZJA30ErvenyesithetoHavi2");
+        }
+
+        public int GetSZJA30ErvenyesithetoHavi3()
+        {
+            throw NincsMegirva("GetSZJA30ErvenyesithetoHavi3");
+        }
+
+        public int GetSZJA30ErvenyesithetoGongyolt()
+        {
+            throw NincsMegirva("GetSZJA30ErvenyesithetoGongyolt");
+        }
+
+        public int GetSZJA30ErvenyesithetoGongyolt1()
+        {
+            throw NincsMegirva("GetSZJA30ErvenyesithetoGongyolt1");
+        }
+
+        public int GetSZJA30ErvenyesithetoGongyolt2()
+        {
+            throw NincsMegirva("GetSZJA30ErvenyesithetoGongyolt2");
+        }
+
+        public int GetSZJA30ErvenyesithetoGongyolt3()
+        {
+            throw NincsMegirva("GetSZJA30ErvenyesithetoGongyolt3");
+        }
+
+        public int Get14SzazalekosKedvezmeny()
+        {
+            throw NincsMegirva("Get14SzazalekosKedvezmeny");
+        }
+
+        public int Get27SzazalekosKedvezmeny()
+        {
+            throw NincsMegirva("Get27SzazalekosKedvezmeny");
+        }
+
+        public int Get22SzazalekosKedvezmeny()
+        {
+            throw NincsMegirva("Get22SzazalekosKedvezmeny");
+        }
+
+        public int Get11SzazalekosKedvezmeny()
+        {
+            throw NincsMegirva("Get11SzazalekosKedvezmeny");
+        }
+
+        public int GetAdokedvezmenyJogcim()
+        {
+            throw NincsMegirva("GetAdokedvezmenyJogcim");
+        }
+
+        public int GetHokoziSzamfejtes()
+        {
+            return HokoziSzamfejtes;
+        }
+
+        public int GetDolgozohozTartozoAlkalmazasModokSzama()
+        {
+            throw NincsMegirva("GetDolgozohozTartozoAlkalmazasModokSzama");
+        }
+
+        public int GetDolgozoAlkalmazasmodIdoszakbanMegszunt()
+        {
+            throw NincsMegirva("GetDolgozoAlkalmazasmodIdoszakbanMegszunt");
+        }
+
+        public int GetNapokSzamaBelepestolSzamfejtesig()
+        {
+            throw NincsMegirva("GetNapokSzamaBelepestolSzamfejtesig");
+        }
+
+        public int GetNapokSzamaEvelejetolBelepesig()
+        {
+            throw NincsMegirva("GetNapokSzamaEvelejetolBelepesig");
+        }
+
+        public int GetNapokSzamaKilepestolEvvegeig()
+        {
+            throw NincsMegirva("GetNapokSzamaKilepestolEvvegeig");
+        }
+
+        public int GetKATA()
+        {
+            throw NincsMegirva("GetKATA");
+        }
+
+        public int GetKIVA()
+        {
+            throw NincsMegirva("GetKIVA");
+        }
+
+        public int GetATA()
+        {
+            throw NincsMegirva("GetATA");
+        }
+
+        public int GetEVA()
+        {
+            throw NincsMegirva("GetEVA");
+        }
+
+        public int GetKATAVallAdo()
+        {
+            throw NincsMegirva("GetKATAVallAdo");
+        }
+
+        public int GetCafeteria()
+        {
+            throw NincsMegirva("GetCafeteria");
+        }
+
+        public double GetBetegSzazalek()
+        {
+            throw NincsMegirva("GetBetegSzazalek");
+        }
+
+        public double GetApaSzazalek()
+        {
+            throw NincsMegirva("GetApaSzazalek");
+        }
+
+        public int GetJogutodlas()
+        {
+            throw NincsMegirva("GetJogutodlas");
+        }
+
+        public int GetTevSzunNap()
+        {
+            throw NincsMegirva("GetTevSzunNap");
+        }
+
+        public double GetAllasSzazalek()
+        {
+            throw NincsMegirva("GetAllasSzazalek");
+        }
+
+        public int GetKoronaAgazat()
+        {
+            throw NincsMegirva("GetKoronaAgazat");
+        }
+
+        public int GetKoronaAgazat2()
+        {
+            throw NincsMegirva("GetKoronaAgazat2");
+        }
+
+        public int GetKoronaAgazat22()
+        {
+            throw NincsMegirva("GetKoronaAgazat22");
+        }
+
+        public int GetKoronaAgazat21()
+        {
+            throw NincsMegirva("GetKoronaAgazat21");
+        }
+
+        public int SzochoLevonSzakk50()
+        {
+            throw NincsMegirva("SzochoLevonSzakk50");
+        }
+
+        public int SzakkepzesiJogosult()
+        {
+            throw NincsMegirva("SzakkepzesiJogosult");
+        }
+
+        public int GetSZJA25Gongyolt()
+        {
+            throw NincsMegirva("GetSZJA25Gongyolt");
+        }
+
+        public int GetCegKedvezmenyesUzemanyagTolto()
+        {
+            throw NincsMegirva("GetCegKedvezmenyesUzemanyagTolto");
+        }
+
+        public int GetDolgozoKedvezmenyesBenzinkutas()
+        {
+            throw NincsMegirva("GetDolgozoKedvezmenyesBenzinkutas");
+        }
+
+        public int GetDolgAlkKozepfoku()
+        {
+            throw NincsMegirva("GetDolgAlkKozepfoku");
+        }
+
+        public int GetKeretVegeSzamfejtesIdoszakban()
+        {
+            throw NincsMegirva("GetKeretVegeSzamfejtesIdoszakban");
+        }
+
+        public int GetMunkaidokeretesDolgozo()
+        {
+            throw NincsMegirva("GetMunkaidokeretesDolgozo");
+        }
+
+        public double GetLedolgozhatoMunkaidoKeretesOrakHonapban()
+        {
+            throw NincsMegirva("GetLedolgozhatoMunkaidoKeretesOrakHonapban");
+        }
+
+        public double GetBeosztasSzerintiOrakHonapban()
+        {
+            throw NincsMegirva("GetBeosztasSzerintiOrakHonapban");
+        }
+
+        public double GetTenyorakIdokeretben()
+        {
+            throw NincsMegirva("GetTenyorakIdokeretben");
+        }
+
+        public double GetLedolgozhatoMunkaidoKetretesOrakIdokeretben()
+        {
+            throw NincsMegirva("GetLedolgozhatoMunkaidoKetretesOrakIdokeretben");
+        }
+
+        public double GetLedolgozottMunkanapok()
+        {
+            throw NincsMegirva("GetLedolgozottMunkanapok");
+        }
+
+        public double GetLedolgozottNormalOrak()
+        {
+            throw NincsMegirva("GetLedolgozottNormalOrak");
+        }
+
+        public double GetTenyorakRogzitett()
+        {
+            throw NincsMegirva("GetTenyorakRogzitett");
+        }
+
+        public double GetPotlek100()
+        {
+            throw NincsMegirva("GetPotlek100");
+        }
+
+        public double GetPotlek50()
+        {
+            throw NincsMegirva("GetPotlek50");
+        }
+
+        public double GetTulora100()
+        {
+            throw NincsMegirva("GetTulora100");
+        }
+
+        public double GetTulora50()
+        {
+            throw NincsMegirva("GetTulora50");
+        }
+
+        public double GetAllasidoNormal()
+        {
+            throw NincsMegirva("GetAllasidoNormal");
+        }
+
+        public double GetAllasido0()
+        {
+            throw NincsMegirva("GetAllasido0");
+        }
+
+        public double GetAllasidoEgy()
+        {
+            throw NincsMegirva("GetAllasidoEgy");
+        }
+
+        public double GetHianyzasNormal()
+        {
+            throw NincsMegirva("GetHianyzasNormal");
+        }
+
+        public double GetTulmunka()
+        {
+            throw NincsMegirva("GetTulmunka");
+        }
+
+        public double GetKivettSzabadsagNapok()
+        {
+            throw NincsMegirva("GetKivettSzabadsagNapok");
+        }
+
+        public double GetKivettApa1SzabadsagNapok()
+        {
+            throw NincsMegirva("GetKivettApa1SzabadsagNapok");
+        }
+
+        public double GetKivettApa2SzabadsagNapok()
+        {
+            throw NincsMegirva("GetKivettApa2SzabadsagNapok");
+        }
+
+        public double GetKivettSzuloSzabadsagNapok()
+        {
+            throw NincsMegirva("GetKivettSzuloSzabadsagNapok");
+        }
+
+        public double GetBetegSzabadsagNapok()
+        {
+            throw NincsMegirva("GetBetegSzabadsagNapok");
+        }
+
+        public double GetKivettBetegSzabadsagOra()
+        {
+            throw NincsMegirva("GetKivettBetegSzabadsagOra");
+        }
+
+        public double GetBetegSzabadsagNapokHetkoznapiUnnepen()
+        {
+            throw NincsMegirva("GetBetegSzabadsagNapokHetkoznapiUnnepen");
+        }
+
+        public double GetMunkanapraesoUnnepNemBeosztott()
+        {
+            throw NincsMegirva("GetMunkanapraesoUnnepNemBeosztott");
+        }
+
+        public double GetHetvegereesoUnnepNemBeosztott()
+        {
+            throw NincsMegirva("GetHetvegereesoUnnepNemBeosztott");
+        }
+
+        public double GetSzombatVasarnapDolgozottNapok()
+        {
+            throw NincsMegirva("GetSzombatVasarnapDolgozottNapok");
+        }
+
+        public double GetSzombatVasarnapDolgozottOrak()
+        {
+            throw NincsMegirva("GetSzombatVasarnapDolgozottOrak");
+        }
+
+        public double GetSzombatDolgozottOrak()
+        {
+            throw NincsMegirva("GetSzombatDolgozottOrak");
+        }
+
+        public double GetVasarnapDolgozottOrak()
+        {
+            throw NincsMegirva("GetVasarnapDolgozottOrak");
+        }
+
+        public double GetSzombatVasarnapNemDolgozottNapok()
+        {
+            throw NincsMegirva("GetSzombatVasarnapNemDolgozottNapok");
+        }
+
+        public double GetUnnepNapDolgozottNapok()
+        {
+            throw NincsMegirva("GetUnnepNapDolgozottNapok");
+        }
+
+        public double GetUnnepNapDolgozottOrak()
+        {
+            throw NincsMegirva("GetUnnepNapDolgozottOrak");
+        }
+
+        public double GetFizetettTavolletNapok()
+        {
+            throw NincsMegirva("GetFizetettTavolletNapok");
+        }
+
+        public double GetKivettSzabadsagOra()
+        {
+            throw NincsMegirva("GetKivettSzabadsagOra");
+        }
+
+        public double GetKivettApa1SzabadsagOra()
+        {
+            throw NincsMegirva("GetKivettApa1SzabadsagOra");
+        }
+
+        public double GetKivettApa2SzabadsagOra()
+        {
+            throw NincsMegirva("GetKivettApa2SzabadsagOra");
+        }
+
+        public double GetKivettSzuloSzabadsagOra()
+        {
+            throw NincsMegirva("GetKivettSzuloSzabadsagOra");
+        }
+
+        public double GetFizetettTavolletOrak()
+        {
+            throw NincsMegirva("GetFizetettTavolletOrak");
+        }
+
+        public double GetElteresTorvenyesMunkaidoKerettol()
+        {
+            throw NincsMegirva("GetElteresTorvenyesMunkaidoKerettol");
+        }
+
+        public double GetElteresTorvenyesMunkaidoKerettolIdokeretben()
+        {
+            throw NincsMegirva("GetElteresTorvenyesMunkaidoKerettolIdokeretben");
+        }
+
+        public double GetMegMarNemDolgozottNapok()
+        {
+            throw NincsMegirva("GetMegMarNemDolgozottNapok");
+        }
+
+        public double GetMegMarNemDolgozottNapokHoban()
+        {
+            throw NincsMegirva("GetMegMarNemDolgozottNapokHoban");
+        }
+
+        public double GetHetkoznapiPihenonap()
+        {
+            throw NincsMegirva("GetHetkoznapiPihenonap");
+        }
+
+        public double GetSzombatVasarnapiMunkanaponPihenonap()
+        {
+            throw NincsMegirva("GetSzombatVasarnapiMunkanaponPihenonap");
+        }
+
+        public double GetSzabadnap()
+        {
+            throw NincsMegirva("GetSzabadnap");
+        }
+
+        public double GetIskolanap()
+        {
+            throw NincsMegirva("GetIskolanap");
+        }
+
+        public double GetIskolaSzunet()
+        {
+            throw NincsMegirva("GetIskolaSzunet");
+        }
+
+        public double GetGyakorlatraEsoUnnep()
+        {
+            throw NincsMegirva("GetGyakorlatraEsoUnnep");
+        }
+
+        public double GetGyakorlatNap76()
+        {
+            throw NincsMegirva("GetGyakorlatNap76");
+        }
+
+        public double GetKiesoidoNap()
+        {
+            throw NincsMegirva("GetKiesoidoNap");
+        }
+
+        public double GetKiesoidoNapMunkanapon()
+        {
+            throw NincsMegirva("GetKiesoidoNapMunkanapon");
+        }
+
+        public double GetKiesoidoOra()
+        {
+            throw NincsMegirva("GetKiesoidoOra");
+        }
+
+        public double GetKikuldetesNap()
+        {
+            throw NincsMegirva("GetKikuldetesNap");
+        }
+
+        public double GetKikuldetesOra()
+        {
+            throw NincsMegirva("GetKikuldetesOra");
+        }
+
+        public double GetKulfoldiOra()
+        {
+            throw NincsMegirva("GetKulfoldiOra");
+        }
+
+        public double GetHomeOfficeNap()
+        {
+            throw NincsMegirva("GetHomeOfficeNap");
+        }
+
+        public double GetHomeOfficeOra()
+        {
+            throw NincsMegirva("GetHomeOfficeOra");
+        }
+
+        public double GetBeosztasSzerintiUnnepOra()
+        {
+            throw NincsMegirva("GetBeosztasSzerintiUnnepOra");
+        }
+
+        public int GetNemTeljesHonapotDolgozott()
+        {
+            throw NincsMegirva("GetNemTeljesHonapotDolgozott");
+        }
+
+        public int GetUjBelepo()
+        {
+            throw NincsMegirva("GetUjBelepo");
+        }
+
+        public double GetGlobalisValtozo(string Nev)
+        {
+            return NevesErtek(m_GlobalisValtozok, Nev, "globális változó");
+        }
+
+        public double GetUjEgyebValtozo(string Nev)
+        {
+            return NevesErtek(m_UjEgyebValtozok, Nev, "egyéb változó");
+        }
+
+        public double GetTovabbiAdat(string Nev)
+        {
+            return NevesErtek(m_TovabbiAdatok, Nev, "további adat");
+        }
+
+        public int GetVanKiesoido()
+        {
+            throw NincsMegirva("GetVanKiesoido");
+        }
+
+        public int GetVanKorkedv()
+        {
+            throw NincsMegirva("GetVanKorkedv");
+        }
+
+        public int GetVanGyes()
+        {
+            throw NincsMegirva("GetVanGyes");
+        }
+
+        public int GetVanGyed()
+        {
+            throw NincsMegirva("GetVanGyed");
+        }
+
+        public int GetKifizkod()
+        {
+            throw NincsMegirva("GetKifizkod");
+        }
+
+        public int GetLetiltDb()
+        {
+            throw NincsMegirva("GetLetiltDb");
+        }
+
+        public int GetCsakEgyszerusitettFoglalkoztatott()
+        {
+            throw NincsMegirva("GetCsakEgyszerusitettFoglalkoztatott");
+        }
+
+        public int GetKellSzakkepzesitFizetni()
+        {
+            throw NincsMegirva("GetKellSzakkepzesitFizetni");
+        }
+
+        public double GetKozepfokuEgyszerusitettNap()
+        {
+            throw NincsMegirva("GetKozepfokuEgyszerusitettNap");
+        }
+
+        public double GetDolgozoKozepfokuEgyszerusitettNap()
+        {
+            throw NincsMegirva("GetDolgozoKozepfokuEgyszerusitettNap");
+        }
+
+        public double GetDolgozoFilmipariStatisztaEgyszerusitettOsszeg()
+        {
+            throw NincsMegirva("GetDolgozoFilmipariStatisztaEgyszerusitettOsszeg");
+        }
+
+        public int GetDolgozoCsakEgyszerusitettFoglalkoztatott()
+        {
+            throw NincsMegirva("GetDolgozoCsakEgyszerusitettFoglalkoztatott");
+        }
+
+        public int GetDolgozoCsakBerletiDijas()
+        {
+            throw NincsMegirva("GetDolgozoCsakBerletiDijas");
+        }
+
+        public int GetOstermelo()
+        {
+            throw NincsMegirva("GetOstermelo");
+        }
+
+        public int GetEmailEng()
+        {
+            throw NincsMegirva("GetEmailEng");
+        }
+
+        public double GetKATAAdo()
+        {
+            throw NincsMegirva("GetKATAAdo");
+        }
+
+        public double GetKATAAdoK()
+        {
+            throw NincsMegirva("GetKATAAdoK");
+        }
+
+        public double GetKATAAdoV()
+        {
+            throw NincsMegirva("GetKATAAdoV");
+        }
+
+        public double GetBevetel1()
+        {
+            throw NincsMegirva("GetBevetel1");
+        }
+
+        public double GetBevetel2()
+        {
+            throw NincsMegirva("GetBevetel2");
+        }
+
+        public double GetBevetel3()
+        {
+            throw NincsMegirva("GetBevetel3");
+        }
+
+        public int GetAtalanyHoNegyedevben()
+        {
+            throw NincsMegirva("GetAtalanyHoNegyedevben");
+        }
+
+        public int GetAtalanyFoallNap1()
+        {
+            throw NincsMegirva("GetAtalanyFoallNap1");
+        }
+
+        public int GetAtalanyFoallNap2()
+        {
+            throw NincsMegirva("GetAtalanyFoallNap2");
+        }
+
+        public int GetAtalanyFoallNap3()
+        {
+            throw NincsMegirva("GetAtalanyFoallNap3");
+        }
+
+        public int GetAtalanyFoallSzunet1()
+        {
+            throw NincsMegirva("GetAtalanyFoallSzunet1");
+        }
+
+        public int GetAtalanyFoallSzunet2()
+        {
+            throw NincsMegirva("GetAtalanyFoallSzunet2");
+        }
+
+        public int GetAtalanyFoallSzunet3()
+        {
+            throw NincsMegirva("GetAtalanyFoallSzunet3");
+        }
+
+        public int GetAtalanyMellekallNap1()
+        {
+            throw NincsMegirva("GetAtalanyMellekallNap1");
+        }
+
+        public int GetAtalanyMellekallNap2()
+        {
+            throw NincsMegirva("GetAtalanyMellekallNap2");
+        }
+
+        public int GetAtalanyMellekallNap3()
+        {
+            throw NincsMegirva("GetAtalanyMellekallNap3");
+        }
+
+        public int GetAtalanyTanuloNap1()
+        {
+            throw NincsMegirva("GetAtalanyTanuloNap1");
+        }
+
+        public int GetAtalanyTanuloNap2()
+        {
+            throw NincsMegirva("GetAtalanyTanuloNap2");
+        }
+
+        public int GetAtalanyTanuloNap3()
+        {
+            throw NincsMegirva("GetAtalanyTanuloNap3");
+        }
+
+        public int GetAtalanyTarsasNap1()
+        {
+            throw NincsMegirva("GetAtalanyTarsasNap1");
+        }
+
+        public int GetAtalanyTarsasNap2()
+        {
+            throw NincsMegirva("GetAtalanyTarsasNap2");
+        }
+
+        public int GetAtalanyTarsasNap3()
+        {
+            throw NincsMegirva("GetAtalanyTarsasNap3");
+        }
+
+        public int GetAtalanyJogviszonyNap()
+        {
+            return AtalanyJogviszonyNap;
+        }
+
+        public int GetAtalanyKiesNap()
+        {
+            return AtalanyKiesNap;
+        }
+
+        public int GetAtalanyNyugdijasNap1()
+        {
+            throw NincsMegirva("GetAtalanyNyugdijasNap1");
+        }
+
+        public int GetAtalanyNyugdijasNap2()
+        {
+            throw NincsMegirva("GetAtalanyNyugdijasNap2");
+        }
+
+        public int GetAtalanyNyugdijasNap3()
+        {
+            throw NincsMegirva("GetAtalanyNyugdijasNap3");
+        }
+
+        public double GetAtalanyKoltsegSzaz()
+        {
+            throw NincsMegirva("GetAtalanyKoltsegSzaz");
+        }
+
+        public double GetNormativaSzakkepzesi()
+        {
+            throw NincsMegirva("GetNormativaSzakkepzesi");
+        }
+
+        public double GetNormativaTanulo()
+        {
+            throw NincsMegirva("GetNormativaTanulo");
+        }
+
+        public double GetNapiNormativaSzakkepzesi()
+        {
+            throw NincsMegirva("GetNapiNormativaSzakkepzesi");
+        }
+
+        public double GetNapiNormativaTanulo()
+        {
+            throw NincsMegirva("GetNapiNormativaTanulo");
+        }
+
+        public int GetMinberJarkotTarsasvall()
+        {
+            throw NincsMegirva("GetMinberJarkotTarsasvall");
+        }
+
+        public double GetArfolyam()
+        {
+            DevizaArfolyam a = DevizaArfolyamok == null ? null : DevizaArfolyamok.FirstOrDefault(d => d.DevrovNev == DevrovNev);
+            if (a == null) throw new KifejezesException(null, "Nincs árfolyam: " + DevrovNev);
+            return (double)a.devertk;
+        }
+
+        public double GetLakhatasiTamogatas()
+        {
+            throw NincsMegirva("GetLakhatasiTamogatas");
+        }
+
+        public double GetLakhatasiTamogatasKp()
+        {
+            throw NincsMegirva("GetLakhatasiTamogatasKp");
+        }
+
+        public double GetLakhatasiTamogatasUt()
+        {
+            throw NincsMegirva("GetLakhatasiTamogatasUt");
+        }
+
+        public double GetLakhatasiTamogatasKulon()
+        {
+            throw NincsMegirva("GetLakhatasiTamogatasKulon");
+        }
+    }
+}

@@ -1,0 +1,770 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity.Core;
+using System.Data.Entity.Core.Objects;
+using System.Data.Entity.Core.Objects.DataClasses;
+using System.Linq;
+
+namespace berdotnet
+{
+    /// <summary>
+    /// The data provider members of the parameter windows (part 2-parameterek): the tree window
+    /// parameterek/treeparam and the windows and popups it reaches.
+    /// </summary>
+    public partial class berdataprovider
+    {
+        /// <summary>
+        /// The one pattern of every *Muv member: muv 0 records rec, 1 stores its changes, 2 deletes
+        /// it. A rec not tracked by the context (built by the caller) is matched to its row by key.
+        /// On an error the context is left as it was and the message goes into hiba.
+        /// </summary>
+        private bool EntityMuv<T>(ObjectContext ctx, ObjectSet<T> set, T rec, short muv, ref string hiba) where T : EntityObject
+        {
+            T tracked = rec;
+            try
+            {
+                if (muv == 0)
+                {
+                    set.AddObject(rec);
+                }
+                else if (rec.EntityState == System.Data.Entity.EntityState.Detached)
+                {
+                    EntityKey key = ctx.CreateEntityKey(set.EntitySet.Name, rec);
+                    ObjectStateEntry entry;
+                    if (ctx.ObjectStateManager.TryGetObjectStateEntry(key, out entry))
+                    {
+                        tracked = (T)entry.Entity;
+                        if (muv == 1) set.ApplyCurrentValues(rec);
+                    }
+                    else
+                    {
+                        set.Attach(rec);
+                        if (muv == 1) ctx.ObjectStateManager.ChangeObjectState(rec, System.Data.Entity.EntityState.Modified);
+                    }
+                }
+                if (muv == 2) set.DeleteObject(tracked);
+                ctx.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
+                if (tracked.EntityState == System.Data.Entity.EntityState.Added) ctx.Detach(tracked);
+                else if (tracked.EntityState != System.Data.Entity.EntityState.Detached) ctx.Refresh(RefreshMode.StoreWins, tracked);
+                return false;
+            }
+        }
+
+        #region Adótábla, címlet, deviza, árfolyam
+        public bool AdotablaMuv(Adotabla rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Adotabla, rec, muv, ref hiba); }
+
+        public List<Adotabla> GetAdotablaForEvTipus(short ev, short tipus)
+        {
+            return Kozos.Adotabla.Where(a => a.ev == ev && a.at_tip == tipus).OrderBy(a => a.at_also).ToList();
+        }
+
+        public bool CimletMuv(Cimlet rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Cimlet, rec, muv, ref hiba); }
+
+        public List<Cimlet> GetAllCimlet()
+        {
+            return Kozos.Cimlet.OrderByDescending(c => c.cim_ertek).ToList();
+        }
+
+        public bool BDevizaTipMuv(BDevizaTip rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.BDevizaTips, rec, muv, ref hiba); }
+
+        public bool BSzfejArfolyamMuv(BSzfejArfolyam rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.BSzfejArfolyams, rec, muv, ref hiba); }
+
+        public List<BSzfejArfolyam> GetAllArfolyamForDev(string devrovnev)
+        {
+            return Ceg.BSzfejArfolyams.Where(a => a.devrovnev == devrovnev).OrderByDescending(a => a.fej_datum).ToList();
+        }
+
+        public bool VanArfolyamDevizahoz(string devrovnev)
+        {
+            return Ceg.BSzfejArfolyams.Any(a => a.devrovnev == devrovnev);
+        }
+
+        /// <summary>The rate of the currency in force on datum: the latest one recorded up to that day; 0 when none.</summary>
+        public decimal BSzfejArfolyamDatum(string devrovnev, DateTime datum)
+        {
+            BSzfejArfolyam a = Ceg.BSzfejArfolyams.Where(r => r.devrovnev == devrovnev && r.fej_datum <= datum)
+                .OrderByDescending(r => r.fej_datum).FirstOrDefault();
+            return a == null ? 0 : a.devertk;
+        }
+
+        /// <summary>Whether any pay slip of the company is dated fej_datum.</summary>
+        public bool SzfejDatumExists(DateTime fej_datum)
+        {
+            return Ceg.Szfejs.Any(s => s.fej_datum == fej_datum);
+        }
+
+        /// <summary>Whether the employment already has a pay slip dated fej_datum.</summary>
+        public bool SzfejDatumExists(int dolg_alk_id, DateTime fej_datum)
+        {
+            return Ceg.Szfejs.Any(s => s.dolg_alk_id == dolg_alk_id && s.fej_datum == fej_datum);
+        }
+
+        /// <summary>Whether any currency other than the forint stands in the company's records.</summary>
+        public bool CegbenHasznaltDevizat()
+        {
+            return Ceg.Besbers.Any(b => b.devrovnev != null && b.devrovnev != "" && b.devrovnev != "HUF")
+                || Ceg.BSzfejArfolyams.Any();
+        }
+        #endregion
+
+        #region Beosztás, naptár
+        public List<Beoszta> GetAllBeosztas()
+        {
+            return Ceg.Beosztas.OrderBy(b => b.beosztas_nev).ToList();
+        }
+
+        public bool BeosztasMuv(Beoszta rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.Beosztas, rec, muv, ref hiba); }
+
+        /// <summary>Whether an employment is linked to the schedule.</summary>
+        public bool BeosztasHasznalt(int beosztas_azon)
+        {
+            return Ceg.DolgAlkBeosztas.Any(d => d.beosztas_azon == beosztas_azon);
+        }
+
+        public bool BeosztasNaptarMuv(BeosztasNaptar rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.BeosztasNaptars, rec, muv, ref hiba); }
+
+        public bool BeosztasPotlekMuv(BeosztasPotlek rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.BeosztasPotleks, rec, muv, ref hiba); }
+
+        public List<BeosztasNaptar> GetBeoasztasNaptarForBeosztasEv(int beosztas_azon, int ev)
+        {
+            DateTime kezd = new DateTime(ev, 1, 1), veg = new DateTime(ev, 12, 31);
+            return Ceg.BeosztasNaptars.Where(n => n.beosztas_azon == beosztas_azon && n.datum >= kezd && n.datum <= veg)
+                .OrderBy(n => n.datum).ToList();
+        }
+
+        /// <summary>
+        /// Copies the year's calendar days and allowances of schedule forras onto schedule cel,
+        /// replacing what cel had in that year.
+        /// </summary>
+        public bool BeosztasNaptarMasol(int ev, int forras, int cel, ref string hiba)
+        {
+            DateTime kezd = new DateTime(ev, 1, 1), veg = new DateTime(ev, 12, 31);
+            try
+            {
+                foreach (var n in Ceg.BeosztasNaptars.Where(n => n.beosztas_azon == cel && n.datum >= kezd && n.datum <= veg).ToList()) Ceg.BeosztasNaptars.DeleteObject(n);
+                foreach (var p in Ceg.BeosztasPotleks.Where(n => n.beosztas_azon == cel && n.datum >= kezd && n.datum <= veg).ToList()) Ceg.BeosztasPotleks.DeleteObject(p);
+                foreach (var n in Ceg.BeosztasNaptars.Where(n => n.beosztas_azon == forras && n.datum >= kezd && n.datum <= veg).ToList())
+                    Ceg.BeosztasNaptars.AddObject(new BeosztasNaptar() { beosztas_azon = cel, datum = n.datum, naptipus = n.naptipus });
+                foreach (var p in Ceg.BeosztasPotleks.Where(n => n.beosztas_azon == forras && n.datum >= kezd && n.datum <= veg).ToList())
+                    Ceg.BeosztasPotleks.AddObject(new BeosztasPotlek() { beosztas_azon = cel, datum = p.datum, jogcimkod = p.jogcimkod, potlek_ora = p.potlek_ora });
+                Ceg.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba = ex.Message;
+                UndoPending(Ceg);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Fills the schedule's calendar for the year from the statutory calendar (Naptar): each
+        /// day gets the statutory day type; working days get ora hours on the statutory day
+        /// types' own records, rest days none.
+        /// </summary>
+        public bool BeosztasFromTorvenyesNaptar(int ev, int beosztas_azon, decimal ora, ref string hiba)
+        {
+            DateTime kezd = new DateTime(ev, 1, 1), veg = new DateTime(ev, 12, 31);
+            try
+            {
+                Dictionary<DateTime, short> torvenyes = Kozos.Naptar.Where(n => n.datum >= kezd && n.datum <= veg).ToList()
+                    .ToDictionary(n => n.datum, n => n.naptipus);
+                foreach (var n in Ceg.BeosztasNaptars.Where(n => n.beosztas_azon == beosztas_azon && n.datum >= kezd && n.datum <= veg).ToList()) Ceg.BeosztasNaptars.DeleteObject(n);
+                for (DateTime d = kezd; d <= veg; d = d.AddDays(1))
+                {
+                    short tipus;
+                    if (!torvenyes.TryGetValue(d, out tipus))
+                        tipus = (short)(d.DayOfWeek == DayOfWeek.Saturday || d.DayOfWeek == DayOfWeek.Sunday ? 2 : 1);
+                    Ceg.BeosztasNaptars.AddObject(new BeosztasNaptar() { beosztas_azon = beosztas_azon, datum = d, naptipus = tipus, ora = tipus == 1 ? ora : 0 });
+                }
+                Ceg.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba = ex.Message;
+                UndoPending(Ceg);
+                return false;
+            }
+        }
+
+        public bool NaptarMuv(Naptar rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Naptar, rec, muv, ref hiba); }
+
+        public List<NaptarElter> GetAllNaptarElter(int ev)
+        {
+            DateTime kezd = new DateTime(ev, 1, 1), veg = new DateTime(ev, 12, 31);
+            return Ceg.NaptarElters.Where(n => n.datum >= kezd && n.datum <= veg).OrderBy(n => n.datum).ToList();
+        }
+
+        public bool NaptarElterMuv(NaptarElter rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.NaptarElters, rec, muv, ref hiba); }
+
+        public bool NaptarElterExists(DateTime datum)
+        {
+            return Ceg.NaptarElters.Any(n => n.datum == datum);
+        }
+
+        /// <summary>The pay slips of the company dated in the month of the changed calendar day.</summary>
+        public List<Szfej> VanSzfejNaptarElterhez(NaptarElter rec)
+        {
+            DateTime kezd = new DateTime(rec.datum.Year, rec.datum.Month, 1), veg = kezd.AddMonths(1);
+            return Ceg.Szfejs.Where(s => s.fej_datum >= kezd && s.fej_datum < veg).ToList();
+        }
+
+        /// <summary>Days between kezd and veg that the calendar marks as rest days (naptipus 2).</summary>
+        public int NaptarGetPihenonapokSzama(DateTime kezd, DateTime veg)
+        {
+            return NaptarNapok(kezd, veg).Count(t => t == 2);
+        }
+
+        /// <summary>Days between kezd and veg that the calendar marks as public holidays (naptipus 3).</summary>
+        public int NaptarGetMunkaszunetipokSzama(DateTime kezd, DateTime veg)
+        {
+            return NaptarNapok(kezd, veg).Count(t => t == 3);
+        }
+
+        /// <summary>The day type of each day from kezd to veg: the company's own calendar first, then the statutory one.</summary>
+        private List<short> NaptarNapok(DateTime kezd, DateTime veg)
+        {
+            Dictionary<DateTime, short> torvenyes = Kozos.Naptar.Where(n => n.datum >= kezd && n.datum <= veg).ToList().ToDictionary(n => n.datum, n => n.naptipus);
+            Dictionary<DateTime, short> elter = Ceg.NaptarElters.Where(n => n.datum >= kezd && n.datum <= veg).ToList().ToDictionary(n => n.datum, n => n.naptipus);
+            List<short> napok = new List<short>();
+            for (DateTime d = kezd.Date; d <= veg.Date; d = d.AddDays(1))
+            {
+                short t;
+                if (!elter.TryGetValue(d, out t) && !torvenyes.TryGetValue(d, out t))
+                    t = (short)(d.DayOfWeek == DayOfWeek.Saturday || d.DayOfWeek == DayOfWeek.Sunday ? 2 : 1);
+                napok.Add(t);
+            }
+            return napok;
+        }
+
+        private static void UndoPending(ObjectContext ctx)
+        {
+            foreach (ObjectStateEntry e in ctx.ObjectStateManager.GetObjectStateEntries(System.Data.Entity.EntityState.Added | System.Data.Entity.EntityState.Deleted | System.Data.Entity.EntityState.Modified))
+            {
+                if (e.State == System.Data.Entity.EntityState.Added) ctx.Detach(e.Entity);
+                else ctx.Refresh(RefreshMode.StoreWins, e.Entity);
+            }
+        }
+        #endregion
+
+        #region Munkaidőkeret
+        public List<Idokeret> GetAllIdokeret()
+        {
+            return Ceg.Idokerets.OrderBy(k => k.keretkezd).ToList();
+        }
+
+        public bool IdokeretMuv(Idokeret rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.Idokerets, rec, muv, ref hiba); }
+
+        public DateTime? GetLastIdokeretVegDat()
+        {
+            return Ceg.Idokerets.Select(k => (DateTime?)k.keretveg).Max();
+        }
+
+        /// <summary>The length in months of the last working-time frame; 0 when there is none.</summary>
+        public int GetMonthInLastIdokeret()
+        {
+            Idokeret k = Ceg.Idokerets.OrderByDescending(i => i.keretveg).FirstOrDefault();
+            if (k == null) return 0;
+            return (k.keretveg.Year - k.keretkezd.Year) * 12 + k.keretveg.Month - k.keretkezd.Month + 1;
+        }
+
+        public bool CegbenVanSzfejIdoszakban(DateTime kezd, DateTime veg)
+        {
+            return Ceg.Szfejs.Any(s => s.fej_datum >= kezd && s.fej_datum <= veg);
+        }
+        #endregion
+
+        #region Egyéb paraméterek, e-mail sablonok, EU
+        public bool AltalanosMuv(Altalano rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Altalanos, rec, muv, ref hiba); }
+
+        public bool EmailSablonMuv(EmailSablon rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.EmailSablons, rec, muv, ref hiba); }
+
+        public List<EmailSablon> GetAllEmailSablon()
+        {
+            return Kozos.EmailSablons.OrderBy(s => s.sablon_megnev).ToList();
+        }
+
+        public bool EUTorzsMuv(EUTorz rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.EUTorzs, rec, muv, ref hiba); }
+
+        public bool UjEUTorzsMuv(UJEUTorz rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.UJEUTorzs, rec, muv, ref hiba); }
+
+        public bool EUOraberMuv(EUOraber rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.EUOraber, rec, muv, ref hiba); }
+
+        public bool UJEUOraberMuv(UJEUOraber rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.UJEUOrabers, rec, muv, ref hiba); }
+
+        public List<EUTorz> GetAllEUTorzs()
+        {
+            return Kozos.EUTorzs.OrderBy(e => e.eu_nev).ToList();
+        }
+
+        public List<UJEUTorz> GetAllUjEUTorzs()
+        {
+            return Ceg.UJEUTorzs.OrderBy(e => e.eu_nev).ToList();
+        }
+
+        public List<EUOraber> GetAllEUOraberForOrszag(string eu_azon)
+        {
+            return Kozos.EUOraber.Where(e => e.eu_azon == eu_azon).OrderByDescending(e => e.eu_tol).ToList();
+        }
+
+        public List<UJEUOraber> GetAllUjEUOraberForOrszag(int ujeu_azon)
+        {
+            return Ceg.UJEUOrabers.Where(e => e.ujeu_azon == ujeu_azon).OrderByDescending(e => e.eu_tol).ToList();
+        }
+
+        public bool VanBerEUTorzshoz(string eu_azon)
+        {
+            return Kozos.EUOraber.Any(e => e.eu_azon == eu_azon);
+        }
+
+        public List<UjEValt> GetAllUjEValt()
+        {
+            return Kozos.UjEValt.OrderBy(v => v.vnev).ToList();
+        }
+
+        public List<UjEValtErv> GetAllErvForUjEvalt(string vnev)
+        {
+            return Kozos.UjEValtErv.Where(v => v.vnev == vnev).OrderByDescending(v => v.erv_tol).ToList();
+        }
+
+        public bool VanErvUjEvalthoz(string vnev)
+        {
+            return Kozos.UjEValtErv.Any(v => v.vnev == vnev);
+        }
+
+        public bool UjEvaltMuv(UjEValt rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.UjEValt, rec, muv, ref hiba); }
+
+        public bool UjEValtErvMuv(UjEValtErv rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.UjEValtErv, rec, muv, ref hiba); }
+
+        public List<Utalando> GetAllUtalando(short ev)
+        {
+            return Kozos.Utalando.Where(u => u.ev == ev).OrderBy(u => u.utalando_azon).ToList();
+        }
+
+        public bool UtalandoMuv(Utalando rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Utalando, rec, muv, ref hiba); }
+
+        public EvdeVioParam GetEvdeVioParam(short ev, short tipus)
+        {
+            return Kozos.EvdeVioParam.FirstOrDefault(p => p.ev == ev && p.tipus == tipus);
+        }
+
+        public bool EvdeVioParamParamMuv(EvdeVioParam rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.EvdeVioParam, rec, muv, ref hiba); }
+
+        public LetiltParam GetLetiltParam(short ev)
+        {
+            return Kozos.LetiltParam.FirstOrDefault(p => p.ev == ev);
+        }
+
+        public bool LetiltParamMuv(LetiltParam rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.LetiltParam, rec, muv, ref hiba); }
+        #endregion
+
+        #region Jogcímek láthatósága, távolléti jogcímek
+        public bool JogcimMegjelExists(JogcimMegjel rec)
+        {
+            return Ceg.JogcimMegjels.Any(j => j.ev == rec.ev && j.jogcimkod == rec.jogcimkod);
+        }
+
+        public bool JogcimMegjelMuv(JogcimMegjel rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.JogcimMegjels, rec, muv, ref hiba); }
+
+        public bool TavolletiJogcimExists(TavolletiJogcim rec)
+        {
+            return Ceg.TavolletiJogcims.Any(j => j.ev == rec.ev && j.jogcimkod == rec.jogcimkod);
+        }
+
+        public bool TavolletiJogcimMuv(TavolletiJogcim rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.TavolletiJogcims, rec, muv, ref hiba); }
+        #endregion
+
+        #region KATA
+        public List<KATAVall> GetAllKATAVall(short ev, bool csakazaktualis)
+        {
+            if (!csakazaktualis) return Ceg.KATAValls.OrderBy(v => v.vall_nev).ToList();
+            DateTime kezd = new DateTime(ev, 1, 1), veg = new DateTime(ev, 12, 31);
+            return Ceg.KATAValls.Where(v => Ceg.KATASzamlas.Any(s => s.vall_id == v.vall_id && s.szamla_kiall_dat >= kezd && s.szamla_kiall_dat <= veg)
+                || Ceg.KapcsoltKATAs.Any(k => k.vall_id == v.vall_id && k.kapcs_tol <= veg && (k.kapcs_ig == null || k.kapcs_ig >= kezd)))
+                .OrderBy(v => v.vall_nev).ToList();
+        }
+
+        public List<KapcsoltKATA> GetAllKapcsoltKATA(int vall_id)
+        {
+            return Ceg.KapcsoltKATAs.Where(k => k.vall_id == vall_id).OrderBy(k => k.kapcs_tol).ToList();
+        }
+
+        public List<KATASzamla> GetAllSzamlaforKATAVall(int vall_id, short ev, bool csakazaktualis)
+        {
+            var q = Ceg.KATASzamlas.Where(s => s.vall_id == vall_id);
+            if (csakazaktualis)
+            {
+                DateTime kezd = new DateTime(ev, 1, 1), veg = new DateTime(ev, 12, 31);
+                q = q.Where(s => s.szamla_kiall_dat >= kezd && s.szamla_kiall_dat <= veg);
+            }
+            return q.OrderBy(s => s.szamla_kiall_dat).ToList();
+        }
+
+        public List<KATAKiegy> GetAllKiegyforKATAVall(int vall_id)
+        {
+            return Ceg.KATAKiegies.Where(k => k.vall_id == vall_id).OrderBy(k => k.kiegy_dat).ToList();
+        }
+
+        public List<KATAKiegy> GetAllKiegyForKATASzamla(int szamla_id)
+        {
+            return Ceg.KATAKiegies.Where(k => k.szamla_id == szamla_id).OrderBy(k => k.kiegy_dat).ToList();
+        }
+
+        public bool KATAVallMuv(KATAVall rec, short muv, ref string hiba)
+        {
+            if (muv == 0 && rec.vall_id == 0) rec.vall_id = (Ceg.KATAValls.Select(v => (int?)v.vall_id).Max() ?? 0) + 1;
+            return EntityMuv(Ceg, Ceg.KATAValls, rec, muv, ref hiba);
+        }
+
+        public bool KATASzamlaMuv(KATASzamla rec, short muv, ref string hiba)
+        {
+            if (muv == 0 && rec.szamla_id == 0) rec.szamla_id = (Ceg.KATASzamlas.Select(v => (int?)v.szamla_id).Max() ?? 0) + 1;
+            return EntityMuv(Ceg, Ceg.KATASzamlas, rec, muv, ref hiba);
+        }
+
+        public bool KATAKiegyMuv(KATAKiegy rec, short muv, ref string hiba)
+        {
+            if (muv == 0 && rec.kiegy_id == 0) rec.kiegy_id = (Ceg.KATAKiegies.Select(v => (int?)v.kiegy_id).Max() ?? 0) + 1;
+            return EntityMuv(Ceg, Ceg.KATAKiegies, rec, muv, ref hiba);
+        }
+
+        public bool KapcsoltKATAMuv(KapcsoltKATA rec, short muv, ref string hiba)
+        {
+            if (muv == 0 && rec.kapcs_id == 0) rec.kapcs_id = (Ceg.KapcsoltKATAs.Select(v => (int?)v.kapcs_id).Max() ?? 0) + 1;
+            return EntityMuv(Ceg, Ceg.KapcsoltKATAs, rec, muv, ref hiba);
+        }
+
+        public bool KATANAVSzamlaMuv(KATANAVSzamla rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.KATANAVSzamlas, rec, muv, ref hiba); }
+
+        /// <summary>Whether the online invoice was seen already; smallbusiness gets its stored small-business flag.</summary>
+        public bool KATANavSzamlaExists(string transactionid, string invoicenumber, ref short smallbusiness)
+        {
+            KATANAVSzamla n = Ceg.KATANAVSzamlas.FirstOrDefault(s => s.transactionid == transactionid && s.invoicenumber == invoicenumber);
+            if (n == null) return false;
+            smallbusiness = n.smallbusiness;
+            return true;
+        }
+
+        public bool VanSzamlaKATAVallhoz(int vall_id)
+        {
+            return Ceg.KATASzamlas.Any(s => s.vall_id == vall_id);
+        }
+
+        public bool VanKiegyKATASzamlahoz(int szamla_id)
+        {
+            return Ceg.KATAKiegies.Any(k => k.szamla_id == szamla_id);
+        }
+
+        /// <summary>Deletes the taxpayer's links (KapcsoltKATA); the taxpayer itself is deleted by KATAVallMuv.</summary>
+        public bool DeleteKATAKapcsolt(int vall_id, ref string hiba)
+        {
+            try
+            {
+                foreach (var k in Ceg.KapcsoltKATAs.Where(k => k.vall_id == vall_id).ToList()) Ceg.KapcsoltKATAs.DeleteObject(k);
+                Ceg.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba = ex.Message;
+                UndoPending(Ceg);
+                return false;
+            }
+        }
+
+        /// <summary>Whether the taxpayer already has an invoice of that number.</summary>
+        public bool SzamlaszamExists(int vall_id, string szamla_szam)
+        {
+            return Ceg.KATASzamlas.Any(s => s.vall_id == vall_id && s.szamla_szam == szamla_szam);
+        }
+
+        /// <summary>Whether an invoice of that number stands for the taxpayer of that tax number (its first 8 digits).</summary>
+        public bool SzamlaszamExists(string adoszam, string szamla_szam)
+        {
+            int vall_id = VallIdToAdoszam(adoszam);
+            return vall_id != 0 && SzamlaszamExists(vall_id, szamla_szam);
+        }
+
+        /// <summary>The id of the taxpayer whose tax number begins with the same 8 digits; 0 when none.</summary>
+        public int VallIdToAdoszam(string adoszam)
+        {
+            string torzs = (adoszam ?? string.Empty).Replace("-", "");
+            if (torzs.Length > 8) torzs = torzs.Substring(0, 8);
+            return Ceg.KATAValls.Where(v => v.vall_adoszam.Replace("-", "").StartsWith(torzs)).Select(v => v.vall_id).FirstOrDefault();
+        }
+
+        public int GetSzamlaidToSzamlaszam(int vall_id, string szamla_szam)
+        {
+            return Ceg.KATASzamlas.Where(s => s.vall_id == vall_id && s.szamla_szam == szamla_szam).Select(s => s.szamla_id).FirstOrDefault();
+        }
+        #endregion
+
+        #region A dolgozó adatai (listák a karton nyomtatásához és az ablakokhoz)
+        public List<Adokedv> GetAdokedvForDolg(int dolg_kod) { return Ceg.Adokedvs.Where(a => a.dolg_kod == dolg_kod).OrderBy(a => a.akedv_tol).ToList(); }
+
+        public List<Besber> GetBesorolasiBerForDolgAlk(int dolg_alk_id) { return Ceg.Besbers.Where(a => a.dolg_alk_id == dolg_alk_id).OrderBy(a => a.kezd_dat).ToList(); }
+
+        public List<Besznyelv> GetBesznyelvForDolg(int dolg_kod) { return Ceg.Besznyelvs.Where(a => a.dolg_kod == dolg_kod).OrderBy(a => a.nyelv_azon).ToList(); }
+
+        public List<BDolgszak> GetDolgSzakkForDolg(int dolg_kod) { return Ceg.BDolgszaks.Where(a => a.dolg_kod == dolg_kod).OrderBy(a => a.bdsz_azon).ToList(); }
+
+        public List<GyedIdo> GetGyedidoForDolg(int dolg_kod) { return Ceg.GyedIdoes.Where(a => a.dolg_kod == dolg_kod).OrderBy(a => a.gyed_tol).ToList(); }
+
+        public List<Hazkedv> GetHazaskedvForDolg(int dolg_kod) { return Ceg.Hazkedvs.Where(a => a.dolg_kod == dolg_kod).OrderBy(a => a.hkedv_tol).ToList(); }
+
+        public List<Kedvez> GetKedvezForDolg(int dolg_kod) { return Ceg.Kedvezs.Where(a => a.dolg_kod == dolg_kod).OrderBy(a => a.kedvez_kezddat).ToList(); }
+
+        public List<DolgMegj> GetMegjegyzesForDolg(int dolg_kod) { return Ceg.DolgMegjs.Where(a => a.dolg_kod == dolg_kod).OrderBy(a => a.megj_datum).ToList(); }
+
+        public List<Nyptag> GetNyNyptagForDolg(int dolg_kod) { return Ceg.Nyptags.Where(a => a.dolg_kod == dolg_kod).ToList(); }
+
+        public List<Dolgnyug> GetNyugdijasIdoszakokForDolg(int dolg_kod) { return Ceg.Dolgnyugs.Where(a => a.dolg_kod == dolg_kod).OrderBy(a => a.dny_naptol).ToList(); }
+
+        public List<SulyosFogy> GetSulyosFogyForDolg(int dolg_kod) { return Ceg.SulyosFogies.Where(a => a.dolg_kod == dolg_kod).ToList(); }
+
+        public List<Szerz> GetSzerzodesForDolgAlk(int dolg_alk_id) { return Ceg.Szerzs.Where(a => a.dolg_alk_id == dolg_alk_id).OrderBy(a => a.szerz_datum).ToList(); }
+
+        public bool Szulo30GyerekExists(int dolg_kod, int szkedv_azon, int hozzat_azon)
+        {
+            return Ceg.Szulo30Gyerek.Any(g => g.dolg_kod == dolg_kod && g.szkedv_azon == szkedv_azon && g.hozzat_azon == hozzat_azon);
+        }
+        #endregion
+
+        #region Jogcímek, időszakok, átutalandók
+        /// <summary>The year's pay titles in their order; eljkod, when given, keeps those of that jogszamrog only.</summary>
+        public List<Jogcim> GetAllJogcim(int ev, int? eljkod = null)
+        {
+            return Kozos.Jogcim.Where(j => j.ev == ev && (eljkod == null || j.jogszamrog == eljkod)).OrderBy(j => j.jogsorrend).ToList();
+        }
+
+        /// <summary>The year's pay titles, each with whether the company shows it (no JogcimMegjel row hides it).</summary>
+        public List<JogcimLathato> GetAllJogcimMegjel(short ev)
+        {
+            HashSet<string> rejtett = new HashSet<string>(Ceg.JogcimMegjels.Where(m => m.ev == ev && m.nemlatszik == 1).Select(m => m.jogcimkod));
+            return GetAllJogcim(ev).Select(j => new JogcimLathato() { Ev = ev, Jogcimkod = j.jogcimkod, JogcimMegnev = j.jogmegnev, JogSorrend = j.jogsorrend, Lathato = !rejtett.Contains(j.jogcimkod) }).ToList();
+        }
+
+        /// <summary>The year's absence pay titles (tavolleti), each with the company's own warning flag.</summary>
+        public List<TavolletiJogcimKijel> GetAllTavolletiJogcim(short ev)
+        {
+            Dictionary<string, short> figyel = Ceg.TavolletiJogcims.Where(t => t.ev == ev).ToDictionary(t => t.jogcimkod, t => t.figyelem);
+            return GetAllJogcim(ev).Where(j => j.tavolleti == 1).Select(j => new TavolletiJogcimKijel()
+            {
+                Ev = ev, Jogcimkod = j.jogcimkod, JogcimMegnev = j.jogmegnev, JogSorrend = j.jogsorrend, Tavolleti = j.tavolleti,
+                Figyelem = figyel.ContainsKey(j.jogcimkod) ? figyel[j.jogcimkod] : (short)0
+            }).ToList();
+        }
+
+        public List<Idoszak_ber> GetAllIdoszakCegben()
+        {
+            return Kozos.Idoszak_ber.OrderByDescending(i => i.idoszak_azonosito).ToList();
+        }
+
+        public bool IdoszakExists(short ev)
+        {
+            return Kozos.Idoszak_ber.Any(i => i.idoszak_azonosito == ev);
+        }
+
+        /// <summary>The next free transfer id of the year; the maker's own (IsPelnevexas) ids run from 1, the users' from 1000.</summary>
+        public int UjUtalandoAzon(bool sajat, short ev)
+        {
+            int also = sajat ? 0 : 999, felso = sajat ? 999 : int.MaxValue;
+            int? max = Kozos.Utalando.Where(u => u.ev == ev && u.utalando_azon > also && u.utalando_azon <= felso).Select(u => (int?)u.utalando_azon).Max();
+            return (max ?? also) + 1;
+        }
+        #endregion
+
+        #region Paraméterek XML-be
+        /// <summary>The parameter object as XML text (XmlSerializer), the form its *Xmlbol counterpart reads.</summary>
+        private static string ParamXmlbe<T>(T par)
+        {
+            if (par == null) return null;
+            System.Xml.Serialization.XmlSerializer ser = new System.Xml.Serialization.XmlSerializer(typeof(T));
+            using (System.IO.StringWriter sw = new System.IO.StringWriter())
+            {
+                ser.Serialize(sw, par);
+                return sw.ToString();
+            }
+        }
+
+        public string EvdeVioParamXmlbe(EvdeVioParameter par) { return ParamXmlbe(par); }
+
+        public string LetiltParameterXmlbe(LetiltParameter par) { return ParamXmlbe(par); }
+
+        public string SzepKartyaParamXmlbe(SzepKartyaParameter par) { return ParamXmlbe(par); }
+
+        public string BertamParamXmlbe(BerTamogatasParameter par) { return ParamXmlbe(par); }
+
+        /// <summary>An address as one line: "1234 Település, Közterület jelleg házszám épület lépcsőház emelet/ajtó".</summary>
+        public string CimtipusToString(cimtipus cim)
+        {
+            if (cim == null) return string.Empty;
+            string utca = string.Join(" ", new[] { cim.Kozterulet, cim.KozteruletJelleg, cim.Hazszam, cim.Epulet, cim.Lepcsohaz }.Where(x => !string.IsNullOrWhiteSpace(x)).Select(x => x.Trim()));
+            string ajto = string.Join("/", new[] { cim.Emelet, cim.Ajto }.Where(x => !string.IsNullOrWhiteSpace(x)).Select(x => x.Trim()));
+            string hely = string.Join(" ", new[] { cim.Irszam, cim.Telepules }.Where(x => !string.IsNullOrWhiteSpace(x)).Select(x => x.Trim()));
+            return string.Join(", ", new[] { hely, string.Join(" ", new[] { utca, ajto }.Where(x => x != "")) }.Where(x => x != ""));
+        }
+        #endregion
+
+        #region Felhasználók, csoportok, jogok
+        /// <summary>The users of the group krusergroupid.</summary>
+        public List<kruser_ber> GaetAllGroupInUser(int krusergroupid)
+        {
+            return Ceg.kruser_ber.Where(u => u.krusergroupid == krusergroupid).OrderBy(u => u.krusernev).ToList();
+        }
+
+        public List<krusergroup_ber> GaetAllUsergroup()
+        {
+            return Ceg.krusergroup_ber.OrderBy(g => g.krusergroupid).ToList();
+        }
+
+        /// <summary>
+        /// muv 0 records the user, 1 stores the changed data (an empty password keeps the old one),
+        /// 2 deletes the user with its rights. Returns the user's id; 0 when the user can't be
+        /// deleted because it is the one logged in; -1 on an error.
+        /// </summary>
+        public int UserMuv(kruser_ber sl, short muv)
+        {
+            string hiba = string.Empty;
+            if (muv == 0)
+            {
+                sl.kruserid = (Ceg.kruser_ber.Select(u => (int?)u.kruserid).Max() ?? 0) + 1;
+                return EntityMuv(Ceg, Ceg.kruser_ber, sl, 0, ref hiba) ? sl.kruserid : -1;
+            }
+            kruser_ber user = Ceg.kruser_ber.FirstOrDefault(u => u.kruserid == sl.kruserid);
+            if (user == null) return -1;
+            if (muv == 2)
+            {
+                if (prgvar.Aktuseradat != null && prgvar.Aktuseradat.kruserid == user.kruserid) return 0;
+                foreach (kruserjog_ber j in Ceg.kruserjog_ber.Where(j => j.kruserid == user.kruserid).ToList()) Ceg.kruserjog_ber.DeleteObject(j);
+                return EntityMuv(Ceg, Ceg.kruser_ber, user, 2, ref hiba) ? user.kruserid : -1;
+            }
+            user.krusernev = sl.krusernev;
+            user.accnev = sl.accnev;
+            user.biztszint = sl.biztszint;
+            user.email = sl.email;
+            user.mobilszam = sl.mobilszam;
+            user.krusergroupid = sl.krusergroupid;
+            user.ervveg = sl.ervveg;
+            if (!string.IsNullOrEmpty(sl.jelszo)) user.jelszo = sl.jelszo;
+            return EntityMuv(Ceg, Ceg.kruser_ber, user, 1, ref hiba) ? user.kruserid : -1;
+        }
+
+        /// <summary>
+        /// As UserMuv for a group: returns the group's id; 0 when it can't be deleted because users
+        /// belong to it; -1 on an error. Deleting a group deletes its rights too.
+        /// </summary>
+        public int UserGroupMuv(krusergroup_ber sl, short muv)
+        {
+            string hiba = string.Empty;
+            if (muv == 0)
+            {
+                sl.krusergroupid = (Ceg.krusergroup_ber.Select(g => (int?)g.krusergroupid).Max() ?? 0) + 1;
+                return EntityMuv(Ceg, Ceg.krusergroup_ber, sl, 0, ref hiba) ? sl.krusergroupid : -1;
+            }
+            krusergroup_ber group = Ceg.krusergroup_ber.FirstOrDefault(g => g.krusergroupid == sl.krusergroupid);
+            if (group == null) return -1;
+            if (muv == 2)
+            {
+                if (Ceg.kruser_ber.Any(u => u.krusergroupid == group.krusergroupid)) return 0;
+                foreach (krgrjog_ber j in Ceg.krgrjog_ber.Where(j => j.krusergroupid == group.krusergroupid).ToList()) Ceg.krgrjog_ber.DeleteObject(j);
+                return EntityMuv(Ceg, Ceg.krusergroup_ber, group, 2, ref hiba) ? group.krusergroupid : -1;
+            }
+            group.ugnev = sl.ugnev;
+            group.ervveg = sl.ervveg;
+            return EntityMuv(Ceg, Ceg.krusergroup_ber, group, 1, ref hiba) ? group.krusergroupid : -1;
+        }
+
+        /// <summary>
+        /// Every right code the database knows (granted to any group or user), each marked van
+        /// where the group holds it. The right names are not in the model, so jognev stays empty.
+        /// </summary>
+        public List<UserJog> GroupJogokKiolvas(int krusergroupid)
+        {
+            HashSet<short> van = new HashSet<short>(Ceg.krgrjog_ber.Where(j => j.krusergroupid == krusergroupid).Select(j => j.jog));
+            return JogKodok().Select(k => new UserJog() { jogkod = k, pager = 1, van = van.Contains(k) }).ToList();
+        }
+
+        /// <summary>The user's temporary rights (kruserjog_ber) over the same list of codes, with their validity.</summary>
+        public List<UserJog> UserJogokKiolvas(int kruserid)
+        {
+            Dictionary<short, kruserjog_ber> van = Ceg.kruserjog_ber.Where(j => j.kruserid == kruserid).ToList().ToDictionary(j => j.jog);
+            return JogKodok().Select(k => new UserJog()
+            {
+                jogkod = k, pager = 1, van = van.ContainsKey(k),
+                ervkezd = van.ContainsKey(k) ? van[k].ervkezd : DateTime.Today,
+                ervveg = van.ContainsKey(k) ? van[k].ervveg : null
+            }).ToList();
+        }
+
+        private List<short> JogKodok()
+        {
+            return Ceg.krgrjog_ber.Select(j => j.jog).Union(Ceg.kruserjog_ber.Select(j => j.jog)).Distinct().OrderBy(j => j).ToList();
+        }
+
+        /// <summary>Replaces the group's rights with those marked van; true when stored.</summary>
+        public bool GroupJogokWrite(List<UserJog> luj, int krusergroupid)
+        {
+            try
+            {
+                foreach (krgrjog_ber j in Ceg.krgrjog_ber.Where(j => j.krusergroupid == krusergroupid).ToList()) Ceg.krgrjog_ber.DeleteObject(j);
+                foreach (short k in luj.Where(j => j.van).Select(j => j.jogkod).Distinct())
+                    Ceg.krgrjog_ber.AddObject(new krgrjog_ber() { krusergroupid = krusergroupid, jog = k });
+                Ceg.SaveChanges();
+                return true;
+            }
+            catch (Exception)
+            {
+                UndoPending(Ceg);
+                return false;
+            }
+        }
+
+        /// <summary>Replaces the user's temporary rights with those marked van, with their validity; true when stored.</summary>
+        public bool JogokWrite(List<UserJog> luj, int kruserid)
+        {
+            try
+            {
+                foreach (kruserjog_ber j in Ceg.kruserjog_ber.Where(j => j.kruserid == kruserid).ToList()) Ceg.kruserjog_ber.DeleteObject(j);
+                foreach (UserJog j in luj.Where(j => j.van).GroupBy(j => j.jogkod).Select(g => g.First()))
+                    Ceg.kruserjog_ber.AddObject(new kruserjog_ber() { kruserid = kruserid, jog = j.jogkod, ervkezd = j.ervkezd, ervveg = j.ervveg });
+                Ceg.SaveChanges();
+                return true;
+            }
+            catch (Exception)
+            {
+                UndoPending(Ceg);
+                return false;
+            }
+        }
+
+        /// <summary>Sets the user's new password when the old one matches; true when stored.</summary>
+        public bool PasswordModi(int kruserid, string regi, string uj)
+        {
+            kruser_ber user = Ceg.kruser_ber.FirstOrDefault(u => u.kruserid == kruserid);
+            if (user == null || (user.jelszo ?? string.Empty) != (regi ?? string.Empty)) return false;
+            user.jelszo = uj;
+            string hiba = string.Empty;
+            return EntityMuv(Ceg, Ceg.kruser_ber, user, 1, ref hiba);
+        }
+        #endregion
+
+        #region SMTP, szakképzési paraméterek
+        public string SmtpParameterXmlbe(SmptBeallitas smtp) { return ParamXmlbe(smtp); }
+
+        public CegIdoszak GetCegIdoszak(short ev)
+        {
+            return Ceg.CegIdoszaks.FirstOrDefault(c => c.ev == ev);
+        }
+
+        public string CegIdoszakParameterXmlbe(SzakkJogosAdat par) { return ParamXmlbe(par); }
+        #endregion
+    }
+}

@@ -1,0 +1,22 @@
+namespace berdotnet
+{
+    /// <summary>
+    /// A törzsadat műveletek kódjai, ahogy a berdataprovider ...Muv tagjai várják
+    /// (0 = új rekord, 1 = meglévő rekord módosítása).
+    /// </summary>
+    public class BaseTorzsMuvelet
+    {
+        public enum TorzsElofordulas : short
+        {
+            torzsUj = 0,
+            torzsMeglevo = 1
+        }
+    }
+
+    /// <summary>A TEÁOR lista rendezései (a Sorrendek kombó kódjai).</summary>
+    public enum Teaor_Sorrend : short
+    {
+        Megnev = 0,
+        Kod = 1
+    }
+}
