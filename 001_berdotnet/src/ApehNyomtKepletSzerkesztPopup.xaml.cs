@@ -223,7 +223,7 @@ namespace berdotnet
                     // The characters of the ticked modes are joined in list order. For example, if
                     // A and C are ticked, the result is "AC". If none are ticked, the result is an
                     // empty string.
-                    foreach (var ar in w.AlkmodKijelRecords)
+                    foreach (EditableAlkmodRecord ar in w.AlkmodKijelRecords)
                     {
                         if (ar.AlkmodKijelolt) alks += ar.AlkKar;
                     }
@@ -392,7 +392,7 @@ namespace berdotnet
                     // The ticked mode characters are joined, as in akijel_Closed, and then placed
                     // in parentheses after the first character of the chosen string. For example,
                     // "X..." with modes A and B becomes "X(AB)...".
-                    foreach (var ar in w.AlkmodKijelRecords)
+                    foreach (EditableAlkmodRecord ar in w.AlkmodKijelRecords)
                     {
                         if (ar.AlkmodKijelolt) alks += ar.AlkKar;
                     }

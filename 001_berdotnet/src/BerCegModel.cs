@@ -1,6 +1,5 @@
 namespace berdotnet
 {
-    using Microsoft.CSharp.RuntimeBinder;
     using System;
     using System.Data.Entity;
     using System.Data.Entity.Core.Objects;

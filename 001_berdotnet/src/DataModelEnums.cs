@@ -1,14 +1,13 @@
 namespace berdotnet
 {
     /// <summary>
-    /// Day types of a work schedule (Beosztas) calendar, as stored in naptipus: the same codes as
-    /// the day colours (IdoadatNaptipToColorConverter) and the schedule popup's hour count (0, 11, 12).
+    /// Day types of a work schedule (Beosztas) calendar, as stored in naptipus. 0, 11 and 12 are the
+    /// types whose hours count (BeosztasNaptarPopup, the NapTipus setter); 3 is the day that
+    /// BeosztasNaptarPopup's "Munkaszüneti napok is" lets through. 13 is not shown by any caller.
     /// </summary>
     public enum NapTipusok : short
     {
         Munkanap = 0,
-        Pihenonap = 1,
-        Szabadnap = 2,
         Munkaszuneti = 3,
         NormaFelettiTulora = 11,
         NormaFelettiPihenoidore = 12,
@@ -21,7 +20,7 @@ namespace berdotnet
         Kijelolt = 100
     }
 
-    /// <summary>The kind of support a jogcím (pay item) belongs to; 3 is an allowance (pótlék).</summary>
+    /// <summary>The kind (jogtip_kod) a jogcím (pay item) belongs to; 3 is an allowance (pótlék), as EditableIdoadatPotlekRecord checks.</summary>
     public enum JogcimTamogatasTipus : short
     {
         Potlek = 3

@@ -140,7 +140,7 @@ namespace berdotnet
                 modDolg.dolg_egyeb = dbclient.DolgEgyebAdatXmlbe(curDolgEgyed);
                 modDolg.email = CimzettRecord.CimzettEmail;
 
-                if (dbclient.DolgozoMuv(modDolg, ADATMUVELET.MODOSIT, ref Uzenet))
+                if (dbclient.DolgozoMuv(modDolg, (int)DbAction.Update, ref Uzenet))
                 {
                     // EndEdit is called only after the database update succeeds; on failure the
                     // record stays in edit mode so the user can retry or cancel.

@@ -1,4 +1,4 @@
-using BerKifejezesKiertekeloLib;
+using KifejezesKiertekeloLib;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -13,9 +13,6 @@ namespace berdotnet
     using System.ComponentModel;
     using System.Windows.Data;
     using System.Collections.Generic;
-    using CommonCom;
-    using KozosCom;
-    using dbTablak;
     using BerKifejezesKiertekelo;
     using System.Linq;
     using System.Windows.Controls.Primitives;

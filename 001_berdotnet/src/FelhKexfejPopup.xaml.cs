@@ -201,7 +201,7 @@ namespace berdotnet
 
                 // UjKexfej picks insert or update. On success bf.kexfejid holds the stored id,
                 // which is what lets a new list be filled in the next step.
-                if ( dbclient.Felh_BexfejMuv ( bf, (KexfejRecord.UjKexfej) ? (short)BerFelhokMuvextip.MuvFelvetel : (short)BerFelhokMuvextip.MuvModositas, ref errstr))
+                if ( dbclient.Felh_BexfejMuv ( bf, (KexfejRecord.UjKexfej) ? (short)DbAction.Insert : (short)DbAction.Update, ref errstr))
                 {
                     KexfejRecord.KexFejId = bf.kexfejid; //az azonosító kell visszaadni
 

@@ -91,11 +91,11 @@ namespace berdotnet
             set
             {
                 m_DolgalkView = value;
-                // The event name "DolgalkRecords" differs in case from the property name
-                // DolgAlkRecords, and WPF matches names by exact case.
+                // The event name must be the property name DolgAlkRecords: WPF matches names by
+                // exact case.
                 if (PropertyChanged != null)
                 {
-                    PropertyChanged(this, new PropertyChangedEventArgs("DolgalkRecords"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("DolgAlkRecords"));
                 }
             }
         }

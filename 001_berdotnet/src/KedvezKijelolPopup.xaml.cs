@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using KezelesiListak;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 

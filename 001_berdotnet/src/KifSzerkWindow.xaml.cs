@@ -389,7 +389,7 @@ namespace berdotnet
                 {
                     if (jogcimwind == null)
                     {
-                        jogcimwind = new wind_jogcimValaszt(dbclient, m_Ev, true);
+                        jogcimwind = new wind_jogcimValaszt(dbclient, m_Ev, true, null);
                         jogcimwind.JogcimListDataGrid.MouseDoubleClick += JogcimListDataGrid_MouseDoubleClick;
                     }
                     stValaszt.Children.Add(jogcimwind);

@@ -1,11 +1,11 @@
 using System;
+using alteto;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Diagnostics;
-using hkielib;
 using System.ComponentModel;
 using System.Drawing;
 

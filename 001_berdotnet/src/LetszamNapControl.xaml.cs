@@ -1,4 +1,3 @@
-using KozosSegedEljarasok;
 using System.ComponentModel;
 using System.Windows.Controls;
 

@@ -368,8 +368,8 @@ namespace berdotnet
                 // false means only that the service call threw.
                 bool lPdf = true; //Alapból logikai igazat adjon vissza, mert azt várja a hívó
                 
-                dotnetcommon.FVService.IFVService vClient = new dotnetcommon.FVService.FVServiceClient();
-                dotnetcommon.FVService.DownloadRequest vReq = new dotnetcommon.FVService.DownloadRequest()
+                FVService.IFVService vClient = new FVService.FVServiceClient();
+                FVService.DownloadRequest vReq = new FVService.DownloadRequest()
                                                               {
                                                                   RegkodMd5 = strproc.Md5AddSecret("INF" + prgvar.Cegnyitasbolcegadat.Reg),
                                                                   PrgKod = prgvar.Regkod,
@@ -379,7 +379,7 @@ namespace berdotnet
                                                                   Licenszkod = FLicenszkod
                                                               };
 
-                dotnetcommon.FVService.FrissitInfoResponse vResp = new dotnetcommon.FVService.FrissitInfoResponse();
+                FVService.FrissitInfoResponse vResp = new FVService.FrissitInfoResponse();
                 using (new StackedCursorOverride(System.Windows.Input.Cursors.Wait))
                 {
                     vResp = vClient.FrissitInfo(vReq);

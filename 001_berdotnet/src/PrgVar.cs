@@ -6,10 +6,8 @@ using System.Net;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Media;
-using berdotnet.Interfaces;
 using berdotnet.tools;
 using Microsoft.Win32;
-using static berdotnet.basefunkcio;
 
 namespace berdotnet
 {

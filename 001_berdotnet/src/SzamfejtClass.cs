@@ -109,7 +109,7 @@ namespace berdotnet
                     // from the previous employee's result.
                     DateTime Elszkezd = m_ElszKezd;
                     DateTime Elszvege = m_ElszVeg;
-                    dbclient.ElszidoszakAllit(rugalk.DolgAlkID, m_Szamfejtdat, Elszkezd, Elszvege, out Elszkezd, out Elszvege);
+                    dbclient.ElszidoszakAllit(rugalk.DolgAlkID, m_Szamfejtdat, Elszkezd, Elszvege, ref Elszkezd, ref Elszvege);
 
                     m_BerPar.Datumtol = Elszkezd;
                     m_BerPar.Datumig = Elszvege;
@@ -501,7 +501,7 @@ namespace berdotnet
 
                     DateTime Elszkezd = m_ElszKezd;
                     DateTime Elszvege = m_ElszVeg;
-                    dbclient.ElszidoszakAllit(rugalk.DolgAlkID, m_Szamfejtdat, Elszkezd, Elszvege, out Elszkezd, out Elszvege);
+                    dbclient.ElszidoszakAllit(rugalk.DolgAlkID, m_Szamfejtdat, Elszkezd, Elszvege, ref Elszkezd, ref Elszvege);
 
                     m_BerPar.Datumtol = Elszkezd;
                     m_BerPar.Datumig = Elszvege;

@@ -77,32 +77,24 @@ namespace berdotnet
             }
         }
 
-        double Egyseg
-        {
-            get { double w = PDF.PageWidth(); return w > 0 ? LapSzelessegPtTeljes / w : 1.0; }
-        }
-
         double LapSzelessegPtTeljes { get { return m_Oldaltipus == 1 ? 841.89 : 595.276; } }
         double LapMagassagPt { get { return m_Oldaltipus == 1 ? 595.276 : 841.89; } }
 
+        /// <summary>A kiválasztott oldal mérete az Oldaltipus szerint.</summary>
         void LapMeret()
         {
-            double u = PDF.PageWidth() > 0 ? 595.276 / Math.Max(PDF.PageWidth(), PDF.PageHeight()) : 1.0;
-            // page dimensions are set in points: switch the unit off and back around the call
-            double e = AktEgyseg();
-            PDF.SetPageDimensions(LapSzelessegPtTeljes / e, LapMagassagPt / e);
+            PDF.SetPageDimensions(LapSzelessegPtTeljes / U, LapMagassagPt / U);
         }
 
-        /// <summary>Points per the library's current unit, read from the page width that the library reports.</summary>
-        double AktEgyseg()
+        /// <summary>Points per the library's current measurement unit.</summary>
+        double U
         {
-            double w = PDF.PageWidth();
-            double h = PDF.PageHeight();
-            double wpt = Math.Min(w, h) > 0 ? 595.276 / Math.Min(w, h) : 1.0;
-            return wpt;
+            get
+            {
+                int m = PDF.GetMeasurementUnits();
+                return m == 1 ? 72.0 / 25.4 : m == 2 ? 72.0 : 1.0;
+            }
         }
-
-        double U { get { return AktEgyseg(); } }
 
         /// <summary>Aktuális sor helye (a lap aljától), a könyvtár egységében.</summary>
         public double Position

@@ -229,7 +229,7 @@ namespace berdotnet
 					{
           bool időkeret_volt = false;
           bool barmilyen_időkeret = false;
-          dbclient.IdokeretIdoszakban(SzfejRecord.DolgAlkId, SzfejRecord.ElszKezd.Value, SzfejRecord.ElszVeg.Value, out időkeret_volt, out barmilyen_időkeret);
+          dbclient.IdokeretIdoszakban(SzfejRecord.DolgAlkId, SzfejRecord.ElszKezd.Value, SzfejRecord.ElszVeg.Value, ref időkeret_volt, ref barmilyen_időkeret);
           // A value of 1 means a time frame covers the settlement period. This selects which set
           // of monthly time records is checked and created.
           m_idokeret = időkeret_volt ? (Int16)1 : (Int16)0;

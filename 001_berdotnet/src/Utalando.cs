@@ -1,4 +1,3 @@
-using NumericTextBox;
 using System;
 using System.Data.Entity.Core.Objects.DataClasses;
 using System.Runtime.Serialization;

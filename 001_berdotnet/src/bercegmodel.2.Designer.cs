@@ -3,6 +3,9 @@ using System.Data.Entity.Core.Objects.DataClasses;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
+// The relationship that kruser_ber.kruserjog_ber and kruserjog_ber.kruser_ber navigate.
+[assembly: EdmRelationshipAttribute("BerCegModel", "FK_kruserid", "kruser_ber", System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.One, typeof(berdotnet.kruser_ber), "kruserjog_ber", System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.Many, typeof(berdotnet.kruserjog_ber), true)]
+
 namespace berdotnet
 {
     #region Entities

@@ -444,8 +444,8 @@ namespace berdotnet
         public bool MteremtIntben(int dolg_alk_id, int mt_id, DateTime d) { return Ceg.Mteremts.Any(r => r.dolg_alk_id == dolg_alk_id && r.mt_id != mt_id && r.mt_naptol <= d && (r.mt_ig6 == null || r.mt_ig6 >= d)); }
         public bool Nyilatk25Intben(int dolg_kod, int azon, DateTime d) { return Ceg.Nyilatk25.Any(r => r.dolg_kod == dolg_kod && r.nyilatk_azon != azon && r.nyilatk_torolt == null && r.nyilatk_tol <= d && (r.nyilatk_ig == null || r.nyilatk_ig >= d)); }
 
-        /// <summary>The start date falls into another severe disability period of the employee.</summary>
-        public bool SulyosFogyIntben(int dolg_kod, DateTime tol) { return Ceg.SulyosFogies.Any(r => r.dolg_kod == dolg_kod && r.sfogy_tol != tol && r.sfogy_tol <= tol && (r.sfogy_ig == null || r.sfogy_ig >= tol)); }
+        /// <summary>The start date of a new period falls into a stored severe disability period of the employee.</summary>
+        public bool SulyosFogyIntben(int dolg_kod, DateTime tol) { return Ceg.SulyosFogies.Any(r => r.dolg_kod == dolg_kod && r.sfogy_tol <= tol && (r.sfogy_ig == null || r.sfogy_ig >= tol)); }
 
         /// <summary>The period tol..ig overlaps another severe disability period of the employee (the one starting on tol is its own).</summary>
         public bool SulyosFogyIntben(int dolg_kod, DateTime tol, DateTime ig) { return Ceg.SulyosFogies.Any(r => r.dolg_kod == dolg_kod && r.sfogy_tol != tol && r.sfogy_tol <= ig && (r.sfogy_ig == null || r.sfogy_ig >= tol)); }

@@ -58,7 +58,7 @@ namespace berdotnet
         #region Adótábla, címlet, deviza, árfolyam
         public bool AdotablaMuv(Adotabla rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Adotabla, rec, muv, ref hiba); }
 
-        public List<Adotabla> GetAdotablaForEvTipus(short ev, short tipus)
+        public List<Adotabla> GetAdotablaForEvTipus(int ev, int tipus)
         {
             return Kozos.Adotabla.Where(a => a.ev == ev && a.at_tip == tipus).OrderBy(a => a.at_also).ToList();
         }
@@ -210,7 +210,7 @@ namespace berdotnet
         }
 
         /// <summary>The pay slips of the company dated in the month of the changed calendar day.</summary>
-        public List<Szfej> VanSzfejNaptarElterhez(NaptarElter rec)
+        public List<Szfej> VanSzfejNaptarElterhez(Naptar rec)
         {
             DateTime kezd = new DateTime(rec.datum.Year, rec.datum.Month, 1), veg = kezd.AddMonths(1);
             return Ceg.Szfejs.Where(s => s.fej_datum >= kezd && s.fej_datum < veg).ToList();
@@ -342,6 +342,13 @@ namespace berdotnet
         public bool UjEvaltMuv(UjEValt rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.UjEValt, rec, muv, ref hiba); }
 
         public bool UjEValtErvMuv(UjEValtErv rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.UjEValtErv, rec, muv, ref hiba); }
+
+        /// <summary>Whether the year has its other variables (EgyebValt) stored.</summary>
+        public bool EgyebValtExists(int ev)
+        {
+            short sev = (short)ev;
+            return Kozos.EgyebValt.Any(e => e.ev == sev);
+        }
 
         public List<Utalando> GetAllUtalando(short ev)
         {
@@ -557,7 +564,7 @@ namespace berdotnet
             Dictionary<string, short> figyel = Ceg.TavolletiJogcims.Where(t => t.ev == ev).ToDictionary(t => t.jogcimkod, t => t.figyelem);
             return GetAllJogcim(ev).Where(j => j.tavolleti == 1).Select(j => new TavolletiJogcimKijel()
             {
-                Ev = ev, Jogcimkod = j.jogcimkod, JogcimMegnev = j.jogmegnev, JogSorrend = j.jogsorrend, Tavolleti = j.tavolleti,
+                Ev = ev, Jogcimkod = j.jogcimkod, JogcimMegnev = j.jogmegnev, JogSorrend = j.jogsorrend, Tavolleti = Convert.ToInt16(j.tavolleti),
                 Figyelem = figyel.ContainsKey(j.jogcimkod) ? figyel[j.jogcimkod] : (short)0
             }).ToList();
         }
@@ -765,6 +772,465 @@ namespace berdotnet
         }
 
         public string CegIdoszakParameterXmlbe(SzakkJogosAdat par) { return ParamXmlbe(par); }
+        #endregion
+
+        #region További adatok, munkaidőkeret órái, önkéntes pénztár
+        /// <summary>The descriptors of the further data of group vcsoport (0 employee, 1 employment, 2 company, 3 general).</summary>
+        public List<BPValt> GetAllBPValt(int vcsoport)
+        {
+            return Kozos.BPValt.Where(b => b.valt_dolgalk == vcsoport).OrderBy(b => b.valt_sorrend).ToList();
+        }
+
+        /// <summary>
+        /// The further data of group vcsoport valid in year ev, each with the value stored for its
+        /// owner (the employee dolgkod, the employment dolgalkid, the company or the general row),
+        /// read from the owner's XML that TovabbiAdatXmlbe wrote.
+        /// </summary>
+        public List<TovabbiAdat> GetAllBPValt(int vcsoport, int ev, int? dolgkod, int? dolgalkid)
+        {
+            string xml = null;
+            switch (vcsoport)
+            {
+                case 0: xml = Ceg.Dolgozoes.Where(d => d.dolg_kod == dolgkod).Select(d => d.dolg_tovabbi).FirstOrDefault(); break;
+                case 1: xml = Ceg.Dolgalks.Where(d => d.dolg_alk_id == dolgalkid).Select(d => d.dolg_alk_tovabbi).FirstOrDefault(); break;
+                case 2: xml = Ceg.Bcegs.Select(c => c.ceg_tovabbi).FirstOrDefault(); break;
+                case 3: xml = Kozos.Altalanos.Select(a => a.alt_tovabbi).FirstOrDefault(); break;
+            }
+            List<TovabbiAdat> tarolt = new List<TovabbiAdat>();
+            if (!string.IsNullOrWhiteSpace(xml))
+            {
+                using (System.IO.StringReader sr = new System.IO.StringReader(xml))
+                    tarolt = (List<TovabbiAdat>)new System.Xml.Serialization.XmlSerializer(typeof(List<TovabbiAdat>)).Deserialize(sr);
+            }
+            return GetAllBPValt(vcsoport).Where(b => (b.valt_evtol == null || b.valt_evtol <= ev) && (b.valt_evig == null || b.valt_evig >= ev))
+                .Select(b =>
+                {
+                    TovabbiAdat t = tarolt.FirstOrDefault(x => x.ValtNev == b.valt_nev);
+                    return new TovabbiAdat()
+                    {
+                        ValtNev = b.valt_nev, ValtMegnev = b.valt_megnev, ValtMegjegyzes = b.valt_megjegyzes, ValtTipus = b.valt_tipus,
+                        ValtHossz = b.valt_hossz ?? 0, ValtFormatum = b.valt_formatum,
+                        Certek = t == null ? null : t.Certek, Dertek = t == null ? null : t.Dertek, Nertek = t == null ? null : t.Nertek
+                    };
+                }).ToList();
+        }
+
+        /// <summary>The weekly hours that the employments use, each once, in order.</summary>
+        public List<Int16> GetAllHetiOraszamFromDolgAlk()
+        {
+            return Ceg.Dolgalks.Select(d => (short?)d.dolg_alk_ora).Where(o => o != null).Select(o => o.Value).Distinct().OrderBy(o => o).ToList();
+        }
+
+        /// <summary>The company's own identifier at the voluntary fund onkent_azon; empty when the company has none there.</summary>
+        public string GetCegOnkentesMunkId(int onkent_azon)
+        {
+            return Ceg.Cegonkents.Where(c => c.onkent_azon == onkent_azon).Select(c => c.conkont_cegazon).FirstOrDefault() ?? string.Empty;
+        }
+
+        /// <summary>Re-reads the company's general parameters (Bceg.cegaltpar) into prgvar.CegAltPar after they were stored.</summary>
+        public void BCegAltparKiolvas()
+        {
+            Bceg ceg = Ceg.Bcegs.FirstOrDefault();
+            if (ceg != null)
+            {
+                Ceg.Refresh(RefreshMode.StoreWins, ceg);
+                prgvar.CegAltPar = CegAltParameterXmlbol(ceg.cegaltpar);
+            }
+        }
+
+        /// <summary>The employee's employments that have a pay slip between tol and ig.</summary>
+        public List<Dolgalk> GetDolgAlkForDolgNyenyi(int dolg_kod, DateTime tol, DateTime ig)
+        {
+            return Ceg.Dolgalks.Where(d => d.dolg_kod == dolg_kod && Ceg.Szfejs.Any(s => s.dolg_alk_id == d.dolg_alk_id && s.fej_datum >= tol && s.fej_datum <= ig))
+                .OrderBy(d => d.dolg_alk_id).ToList();
+        }
+        #endregion
+
+        #region KATA adó
+        /// <summary>The yearly amount up to which payments to a not linked small taxpayer carry no tax.</summary>
+        private const decimal KATAErtekhatar = 3000000m;
+        private const decimal KATAAdoKulcs = 0.40m;
+
+        /// <summary>
+        /// The KATA tax of the year month by month for the payments (KATAKiegy) to the small
+        /// taxpayer vall_id: a payment made while the taxpayer is linked (KapcsoltKATA) is taxed
+        /// whole, the others only above 3 million forints a year together; the tax is 40% of the base.
+        /// </summary>
+        public List<KATAErtek> KataAdoList(int vall_id, short ev)
+        {
+            DateTime kezd = new DateTime(ev, 1, 1), veg = new DateTime(ev, 12, 31);
+            var kiegyek = Ceg.KATAKiegies.Where(k => k.vall_id == vall_id && k.kiegy_dat >= kezd && k.kiegy_dat <= veg).ToList();
+            var kapcsok = Ceg.KapcsoltKATAs.Where(k => k.vall_id == vall_id).ToList();
+            var szamlak = Ceg.KATASzamlas.Where(s => s.vall_id == vall_id && s.szamla_kiall_dat >= kezd && s.szamla_kiall_dat <= veg).ToList();
+            List<KATAErtek> lista = new List<KATAErtek>();
+            decimal osszes = 0, nemkapcsoltEddig = 0;
+            for (int honap = 1; honap <= 12; honap++)
+            {
+                var haviak = kiegyek.Where(k => k.kiegy_dat.Month == honap).ToList();
+                decimal kapcsolt = haviak.Where(k => kapcsok.Any(c => c.kapcs_tol <= k.kiegy_dat && (c.kapcs_ig == null || c.kapcs_ig >= k.kiegy_dat))).Sum(k => k.kiegy_netto);
+                decimal nemkapcsolt = haviak.Sum(k => k.kiegy_netto) - kapcsolt;
+                decimal folotte = Math.Max(0, nemkapcsoltEddig + nemkapcsolt - KATAErtekhatar) - Math.Max(0, nemkapcsoltEddig - KATAErtekhatar);
+                nemkapcsoltEddig += nemkapcsolt;
+                osszes += kapcsolt + nemkapcsolt;
+                decimal alap = kapcsolt + folotte;
+                lista.Add(new KATAErtek()
+                {
+                    Honap = honap,
+                    HonapNev = prgvar.Honapok.Where(h => h.Kod == honap).Select(h => h.Nev).FirstOrDefault(),
+                    AdottHaviKapcsolt = kapcsolt,
+                    AdottHaviNemKapcsolt = nemkapcsolt,
+                    HonapVegeigOsszesen = osszes,
+                    AdoAlap = alap,
+                    Ado = Math.Round(alap * KATAAdoKulcs, 0, MidpointRounding.AwayFromZero),
+                    SzamlazottNetto = szamlak.Where(s => s.szamla_kiall_dat.Month == honap).Sum(s => s.szamla_netto)
+                });
+            }
+            return lista;
+        }
+
+        /// <summary>
+        /// The small taxpayers of the KATA list with their months: all of them, or those in
+        /// listazandok when kijeloltvall is 1; a taxpayer with nothing in the month (listafajta 0)
+        /// or in the year (listafajta 1) is left out unless nullaiskell.
+        /// </summary>
+        public List<KATAListaAdat> KataListaAdatLevalogat(short ev, short honap, short listafajta, short kijeloltvall, List<int> listazandok, bool nullaiskell)
+        {
+            List<KATAListaAdat> lista = new List<KATAListaAdat>();
+            foreach (KATAVall vall in Ceg.KATAValls.OrderBy(v => v.vall_nev).ToList())
+            {
+                if (kijeloltvall == 1 && !listazandok.Contains(vall.vall_id)) continue;
+                List<KATAErtek> ertekek = KataAdoList(vall.vall_id, ev);
+                bool ures = ertekek.Where(e => listafajta == 1 || e.Honap == honap)
+                    .All(e => e.SzamlazottNetto == 0 && e.AdottHaviKapcsolt == 0 && e.AdottHaviNemKapcsolt == 0);
+                if (ures && !nullaiskell) continue;
+                lista.Add(new KATAListaAdat()
+                {
+                    Vallid = vall.vall_id,
+                    KATAAdosz = vall.vall_adoszam,
+                    KATANev = vall.vall_nev,
+                    KATASzekhely = CimtipusToString(CimXmlbol(vall.vall_szekhely)),
+                    KATAErteks = ertekek
+                });
+            }
+            return lista;
+        }
+        #endregion
+
+        #region Év nyitása az előző év alapján
+        /// <summary>
+        /// Copies the rows of year regiev of a year-keyed set (its "ev" column) to year ujev, each
+        /// scalar column as it is; nothing is copied when ujev has rows already.
+        /// </summary>
+        private static void EvMasol<T>(ObjectSet<T> set, short regiev, short ujev) where T : EntityObject, new()
+        {
+            System.Reflection.PropertyInfo evp = typeof(T).GetProperty("ev");
+            if (set.Where("it.ev = @ev", new ObjectParameter("ev", ujev)).Any()) return;
+            var props = typeof(T).GetProperties().Where(p => p.IsDefined(typeof(EdmScalarPropertyAttribute), false) && p.CanWrite).ToList();
+            foreach (T regi in set.Where("it.ev = @ev", new ObjectParameter("ev", regiev)).ToList())
+            {
+                T uj = new T();
+                foreach (var p in props) p.SetValue(uj, p.GetValue(regi, null), null);
+                evp.SetValue(uj, ujev, null);
+                set.AddObject(uj);
+            }
+        }
+
+        /// <summary>
+        /// Opens the period (Idoszak_ber) and gives it the previous year's payroll parameters: pay
+        /// titles, groups, formulas, tax table, transfers, forms and the other year-keyed tables.
+        /// </summary>
+        public bool IdoszakLetrehozElozoEvAlapjan(Idoszak_ber idoszak, ref string hiba)
+        {
+            short ev = idoszak.idoszak_azonosito, elozo = (short)(idoszak.idoszak_azonosito - 1);
+            try
+            {
+                if (!Kozos.Idoszak_ber.Any(i => i.idoszak_azonosito == ev)) Kozos.Idoszak_ber.AddObject(idoszak);
+                EvMasol(Kozos.Jogcim, elozo, ev);
+                EvMasol(Kozos.Csoport, elozo, ev);
+                EvMasol(Kozos.CsoportJogcim, elozo, ev);
+                EvMasol(Kozos.Hozjog, elozo, ev);
+                EvMasol(Kozos.Parameter, elozo, ev);
+                EvMasol(Kozos.EgyebValt, elozo, ev);
+                EvMasol(Kozos.Adotabla, elozo, ev);
+                EvMasol(Kozos.Utalando, elozo, ev);
+                EvMasol(Kozos.LetiltParam, elozo, ev);
+                EvMasol(Kozos.EvdeVioParam, elozo, ev);
+                EvMasol(Kozos.ApehNyomts, elozo, ev);
+                EvMasol(Kozos.ApehNyomtKeplets, elozo, ev);
+                EvMasol(Kozos.FeladParamTipus, elozo, ev);
+                EvMasol(Kozos.FeladParam, elozo, ev);
+                Kozos.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba += (ex.InnerException != null ? ex.InnerException.Message : ex.Message) + Environment.NewLine;
+                UndoPending(Kozos);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Opens the year for the company (CegIdoszak, with the previous year's parameters) and
+        /// gives it the company's previous year settings: shown pay titles, absence titles, the
+        /// organisational units of the postings and the company's own formulas.
+        /// </summary>
+        public bool CegIdoszakElozoEvAlapjan(CegIdoszak cegidoszak, ref string hiba)
+        {
+            short ev = cegidoszak.ev, elozo = (short)(cegidoszak.ev - 1);
+            try
+            {
+                CegIdoszak regi = Ceg.CegIdoszaks.FirstOrDefault(c => c.ev == elozo);
+                if (regi != null && cegidoszak.param == null) cegidoszak.param = regi.param;
+                if (!Ceg.CegIdoszaks.Any(c => c.ev == ev)) Ceg.CegIdoszaks.AddObject(cegidoszak);
+                EvMasol(Ceg.JogcimMegjels, elozo, ev);
+                EvMasol(Ceg.TavolletiJogcims, elozo, ev);
+                EvMasol(Ceg.FeladParamSzervs, elozo, ev);
+                EvMasol(Ceg.EgyediParametern, elozo, ev);
+                Ceg.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba += (ex.InnerException != null ? ex.InnerException.Message : ex.Message) + Environment.NewLine;
+                UndoPending(Ceg);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Gives the user-defined lists the rows of the previous year: each list row whose
+        /// parameters name year ev-1 is copied with year ev, unless the list has that row for ev.
+        /// </summary>
+        public bool FelhListakAttoltElozoEvbol(short ev, ref string hiba)
+        {
+            try
+            {
+                List<Felh_Bexsor> sorok = Kozos.Felh_Bexsor.ToList();
+                int id = sorok.Select(r => (int?)r.range_id).Max() ?? 0;
+                var evek = sorok.Select(r => new { Sor = r, Par = KexsorParameterXmlbol(r.range_param) }).ToList();
+                foreach (var regi in evek.Where(x => x.Par != null && x.Par.Ev == ev - 1).ToList())
+                {
+                    if (evek.Any(x => x.Par != null && x.Par.Ev == ev && x.Sor.kexfejid == regi.Sor.kexfejid && x.Sor.range_name == regi.Sor.range_name)) continue;
+                    regi.Par.Ev = ev;
+                    Kozos.Felh_Bexsor.AddObject(new Felh_Bexsor()
+                    {
+                        range_id = ++id, kexfejid = regi.Sor.kexfejid, munkafuzet_id = regi.Sor.munkafuzet_id, range_name = regi.Sor.range_name,
+                        range_col1 = regi.Sor.range_col1, range_col2 = regi.Sor.range_col2, range_keplet = regi.Sor.range_keplet,
+                        range_szulo = regi.Sor.range_szulo, range_param = KexsorParameterXmlbe(regi.Par)
+                    });
+                    regi.Par.Ev = (short)(ev - 1);
+                }
+                Kozos.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba += (ex.InnerException != null ? ex.InnerException.Message : ex.Message) + Environment.NewLine;
+                UndoPending(Kozos);
+                return false;
+            }
+        }
+        #endregion
+
+        #region Paraméter állományok (alap- és bérparaméterek) betöltése
+        // A parameter file is the DataSet XML that AlapParam2Xml / IdoszakParam2Xml write (with its
+        // schema): one table a database table, named as the table; DataSetName is the display name,
+        // ExtendedProperties["verzio"] the version date (yyyy-MM-dd), and for a year's file
+        // ExtendedProperties["ev"] the year. The files stand in the template folder under
+        // prgvar.BerAlapParamNev and prgvar.BerEvesParamNev (9999 = the year).
+
+        /// <summary>The file kinds of FileDownLoadService for the two parameter files.</summary>
+        private const int AlapParFajlTipus = 2, BerParFajlTipus = 4;
+
+        private static sablon ParSablon(string filenev)
+        {
+            if (!System.IO.File.Exists(filenev)) return null;
+            System.Data.DataSet ds = new System.Data.DataSet();
+            ds.ReadXmlSchema(filenev);
+            return new sablon()
+            {
+                displnev = ds.DataSetName,
+                filenev = filenev,
+                verzio = Convert.ToDateTime(ds.ExtendedProperties["verzio"], System.Globalization.CultureInfo.InvariantCulture)
+            };
+        }
+
+        /// <summary>The base parameter file of the template folder; null when there is none.</summary>
+        public sablon GetAlapParSablon()
+        {
+            return ParSablon(mproc.TemplatePath() + prgvar.BerAlapParamNev);
+        }
+
+        /// <summary>The year's payroll parameter file of the template folder; null when there is none.</summary>
+        public sablon GetBerParSablon(int ev)
+        {
+            return ParSablon(mproc.TemplatePath() + prgvar.BerEvesParamNev.Replace("9999", ev.ToString()));
+        }
+
+        /// <summary>
+        /// Replaces the base parameter tables with those of the file and records its version in
+        /// the period ev.
+        /// </summary>
+        public bool AlapParamBeolvas(sablon sab, short ev, ref string hiba)
+        {
+            return ParamBeolvas(sab, null, ev, true, ref hiba);
+        }
+
+        /// <summary>
+        /// Replaces the rows of the file's year in the payroll parameter tables with those of the
+        /// file and records its version in that period.
+        /// </summary>
+        public bool BerParamBeolvas(sablon sab, ref string hiba)
+        {
+            System.Data.DataSet schema = new System.Data.DataSet();
+            schema.ReadXmlSchema(sab.filenev);
+            short ev = Convert.ToInt16(schema.ExtendedProperties["ev"]);
+            return ParamBeolvas(sab, ev, ev, false, ref hiba);
+        }
+
+        /// <summary>
+        /// Loads each table of the file into the common database in one transaction: the rows of
+        /// year ev (a table with an ev column, or the days of the year of a table with a datum
+        /// column), or all rows when ev is null, are deleted and the file's rows copied in.
+        /// </summary>
+        private bool ParamBeolvas(sablon sab, short? ev, short verzioev, bool alap, ref string hiba)
+        {
+            System.Data.DataSet ds = new System.Data.DataSet();
+            try
+            {
+                ds.ReadXml(sab.filenev, System.Data.XmlReadMode.ReadSchema);
+                using (System.Data.SqlClient.SqlConnection con = KozosSqlConnection())
+                {
+                    con.Open();
+                    using (System.Data.SqlClient.SqlTransaction tr = con.BeginTransaction())
+                    {
+                        foreach (System.Data.DataTable t in ds.Tables)
+                        {
+                            string torles = "DELETE FROM [" + t.TableName + "]";
+                            if (ev.HasValue && t.Columns.Contains("ev")) torles += " WHERE ev = @ev";
+                            else if (ev.HasValue && t.Columns.Contains("datum")) torles += " WHERE YEAR(datum) = @ev";
+                            using (System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(torles, con, tr))
+                            {
+                                cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@ev", (object)ev ?? DBNull.Value));
+                                cmd.ExecuteNonQuery();
+                            }
+                            using (System.Data.SqlClient.SqlBulkCopy bc = new System.Data.SqlClient.SqlBulkCopy(con, System.Data.SqlClient.SqlBulkCopyOptions.KeepIdentity, tr))
+                            {
+                                bc.DestinationTableName = "[" + t.TableName + "]";
+                                foreach (System.Data.DataColumn c in t.Columns) bc.ColumnMappings.Add(c.ColumnName, c.ColumnName);
+                                bc.WriteToServer(t);
+                            }
+                        }
+                        tr.Commit();
+                    }
+                }
+                // The contexts may hold rows loaded before; the version goes into the period.
+                foreach (ObjectStateEntry e in Kozos.ObjectStateManager.GetObjectStateEntries(System.Data.Entity.EntityState.Unchanged).Where(e => e.Entity != null).ToList())
+                    Kozos.Detach(e.Entity);
+                Idoszak_ber idoszak = Kozos.Idoszak_ber.FirstOrDefault(i => i.idoszak_azonosito == verzioev);
+                if (idoszak != null)
+                {
+                    IdoszakParameter ipar = new IdoszakParameter();
+                    if (!string.IsNullOrWhiteSpace(idoszak.hpparam))
+                        using (System.IO.StringReader sr = new System.IO.StringReader(idoszak.hpparam))
+                            ipar = (IdoszakParameter)new System.Xml.Serialization.XmlSerializer(typeof(IdoszakParameter)).Deserialize(sr);
+                    if (alap) ipar.AlapParVerzio = sab.verzio; else ipar.BerParVerzio = sab.verzio;
+                    idoszak.hpparam = ParamXmlbe(ipar);
+                    if (!EntityMuv(Kozos, Kozos.Idoszak_ber, idoszak, 1, ref hiba)) return false;
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba = ex.Message;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Downloads the year's payroll parameter file from the maker's server into the template
+        /// folder and loads it when it is newer than the one loaded in that period.
+        /// </summary>
+        public bool DownloadBerParFromServer(int ev, ref string hiba)
+        {
+            return ParamLetolt(BerParFajlTipus, ev, mproc.TemplatePath() + prgvar.BerEvesParamNev.Replace("9999", ev.ToString()), false, ref hiba);
+        }
+
+        /// <summary>As DownloadBerParFromServer for the base parameter file.</summary>
+        public bool DownloadAlapParFromServer(int ev, ref string hiba)
+        {
+            return ParamLetolt(AlapParFajlTipus, ev, mproc.TemplatePath() + prgvar.BerAlapParamNev, true, ref hiba);
+        }
+
+        private bool ParamLetolt(int tipus, int ev, string cel, bool alap, ref string hiba)
+        {
+            string letoltott = string.Empty;
+            int status = FileDownLoadService(tipus, ev, ref letoltott, null);
+            if (status != 0)
+            {
+                hiba = prgvar.DownloadHibak.Where(h => h.Kod == status).Select(h => h.Nev).FirstOrDefault() ?? ("Sikertelen letöltés: " + status.ToString());
+                return false;
+            }
+            // The server sends the file packed with the program's zip password, as the export makes it.
+            using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(letoltott))
+            {
+                zip.Password = prgvar.ZipPass;
+                Ionic.Zip.ZipEntry entry = zip.Entries.First();
+                using (System.IO.FileStream fs = System.IO.File.Create(cel)) entry.Extract(fs);
+            }
+            sablon sab = ParSablon(cel);
+            short verzioev = (short)(alap ? prgvar.Aktidoszak_id : ev);
+            IdoszakParameter ipar = GetFrissitDatFromIdoszak(verzioev);
+            DateTime? betoltott = ipar == null ? null : (alap ? ipar.AlapParVerzio : ipar.BerParVerzio);
+            if (betoltott.HasValue && betoltott.Value >= sab.verzio) return true;
+            return alap ? AlapParamBeolvas(sab, verzioev, ref hiba) : BerParamBeolvas(sab, ref hiba);
+        }
+        #endregion
+
+        #region Listák adatai (BerPdf)
+        /// <summary>The kind (tipus) of the employment's legal relationship in force on datum; null when none is recorded.</summary>
+        public short? JogviszMinTipus(int dolg_alk_id, DateTime datum)
+        {
+            return Ceg.JogviszMins.Where(j => j.dolg_alk_id == dolg_alk_id && j.erv_kezd <= datum)
+                .OrderByDescending(j => j.erv_kezd).Select(j => (short?)j.tipus).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The employment's absences between kezd and veg from its time data: each run of days in
+        /// a row with the same absence code (tenytbkod) as one period, with its length in days.
+        /// </summary>
+        public List<KiesoIdoAdat> IdoadatToKiesoIdoListForDolgalk(int dolg_alk_id, DateTime kezd, DateTime veg)
+        {
+            var napok = Ceg.Idoadats.Where(i => i.dolg_alk_id == dolg_alk_id && i.datum >= kezd && i.datum <= veg && i.tenytbkod != null && i.tenytbkod != "")
+                .OrderBy(i => i.datum).Select(i => new { i.datum, i.tenytbkod }).ToList();
+            Dictionary<string, string> nevek = Kozos.Idokod.ToList().GroupBy(k => k.ido_kod).ToDictionary(g => g.Key, g => g.First().ido_megnev);
+            List<KiesoIdoAdat> lista = new List<KiesoIdoAdat>();
+            KiesoIdoAdat akt = null;
+            foreach (var nap in napok)
+            {
+                if (akt != null && akt.IdoKod == nap.tenytbkod && akt.KiesIg.AddDays(1) == nap.datum)
+                {
+                    akt.KiesIg = nap.datum;
+                    akt.KiesNap += 1;
+                    continue;
+                }
+                akt = new KiesoIdoAdat() { KiesTol = nap.datum, KiesIg = nap.datum, KiesNap = 1, IdoKod = nap.tenytbkod, IdoMegnev = nevek.ContainsKey(nap.tenytbkod) ? nevek[nap.tenytbkod] : string.Empty };
+                lista.Add(akt);
+            }
+            return lista;
+        }
+
+        /// <summary>The employees with a pay line of any of the pay titles in the quarter of datumig, up to that day.</summary>
+        public List<ApehNyomtListaDolgozo> GetDolgKodForJogcimekNegyedevben(List<string> jogcimek, DateTime datumig)
+        {
+            DateTime kezd = new DateTime(datumig.Year, (datumig.Month - 1) / 3 * 3 + 1, 1);
+            List<int> dolgalkok = Ceg.Szamsors.Where(s => jogcimek.Contains(s.jogcimkod) && s.fej_datum >= kezd && s.fej_datum <= datumig)
+                .Select(s => s.dolg_alk_id).Distinct().ToList();
+            return Ceg.Dolgozoes.Where(d => Ceg.Dolgalks.Any(a => a.dolg_kod == d.dolg_kod && dolgalkok.Contains(a.dolg_alk_id)))
+                .OrderBy(d => d.vezeteknev).ThenBy(d => d.utonev1).ToList()
+                .Select(d => new ApehNyomtListaDolgozo() { DolgKod = d.dolg_kod, DolgNev = (d.vezeteknev + " " + d.utonev1 + " " + d.utonev2).Trim(), Adoazon = d.adoszam }).ToList();
+        }
         #endregion
     }
 }

@@ -14,41 +14,48 @@ namespace berdotnet
     {
         #region Rekordműveletek (…Muv)
 
-        public bool AdoBevMuv(Adobev rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Adobevs, rec, muv, ref hiba); }
-        public bool AdokedvMuv(Adokedv rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Adokedvs, rec, muv, ref hiba); }
-        public bool AnyaGyerekMuv(AnyaGyerek rec, short muv, ref string hiba) { return TorzsMuv(Ceg.AnyaGyereks, rec, muv, ref hiba); }
-        public bool AnyakedvMuv(AnyaKedv rec, short muv, ref string hiba) { return TorzsMuv(Ceg.AnyaKedvs, rec, muv, ref hiba); }
-        public bool ApehDolgNyomtMuv(ApehDolgNyomt rec, short muv, ref string hiba) { return TorzsMuv(Ceg.ApehDolgNyomts, rec, muv, ref hiba); }
-        public bool BMegjMuv(Bmegj rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Bmegjs, rec, muv, ref hiba); }
-        public bool BakhminMuv(Bakhmin rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Bakhmins, rec, muv, ref hiba); }
-        public bool BertamMuv(Bertam rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Bertams, rec, muv, ref hiba); }
-        public bool BesberMuv(Besber rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Besbers, rec, muv, ref hiba); }
-        public bool BnyilatkMuv(bnyilatk rec, short muv, ref string hiba) { return TorzsMuv(Ceg.bnyilatks, rec, muv, ref hiba); }
-        public bool DaIdokeretMuv(DaIdokeret rec, short muv, ref string hiba) { return TorzsMuv(Ceg.DaIdokerets, rec, muv, ref hiba); }
-        public bool DolgALkMunkakorMuv(DolgAlkMunkakor rec, short muv, ref string hiba) { return TorzsMuv(Ceg.DolgAlkMunkakor, rec, muv, ref hiba); }
-        public bool DolgAlkBeosztasMuv(DolgAlkBeoszta rec, short muv, ref string hiba) { return TorzsMuv(Ceg.DolgAlkBeosztas, rec, muv, ref hiba); }
-        public bool DolgAlkMegjMuv(DolgAlkMegj rec, short muv, ref string hiba) { return TorzsMuv(Ceg.DolgAlkMegjs, rec, muv, ref hiba); }
-        public bool DolgAlkMuv(Dolgalk rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Dolgalks, rec, muv, ref hiba); }
-        public bool DolgBesznyelvkMuv(Besznyelv rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Besznyelvs, rec, muv, ref hiba); }
-        public bool DolgIskVegMuv(DolgIskVeg rec, short muv, ref string hiba) { return TorzsMuv(Ceg.DolgIskVeg, rec, muv, ref hiba); }
-        public bool DolgKepMuv(DolgKep rec, short muv, ref string hiba) { return TorzsMuv(Ceg.DolgKeps, rec, muv, ref hiba); }
-        public bool DolgLetiltFelbontMuv(DolgLetiltFelbont rec, short muv, ref string hiba) { return TorzsMuv(Ceg.DolgLetiltFelbonts, rec, muv, ref hiba); }
-        public bool DolgLetiltKorlatMuv(DolgLetiltKorlat rec, short muv, ref string hiba) { return TorzsMuv(Ceg.DolgLetiltKorlats, rec, muv, ref hiba); }
-        public bool DolgLetiltMasuttMuv(DolgLetiltMasutt rec, short muv, ref string hiba) { return TorzsMuv(Ceg.DolgLetiltMasutts, rec, muv, ref hiba); }
-        public bool DolgLetiltSzunetMuv(DolgLetiltSzunet rec, short muv, ref string hiba) { return TorzsMuv(Ceg.DolgLetiltSzunets, rec, muv, ref hiba); }
-        public bool DolgLevontLetiltMuv(DolgLevontLetilt rec, short muv, ref string hiba) { return TorzsMuv(Ceg.DolgLevontLetilts, rec, muv, ref hiba); }
-        public bool DolgMegjMuv(DolgMegj rec, short muv, ref string hiba) { return TorzsMuv(Ceg.DolgMegjs, rec, muv, ref hiba); }
-        public bool DolgNyugMuv(Dolgnyug rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Dolgnyugs, rec, muv, ref hiba); }
-        public bool DolgOnkentesMuv(Dolgonkent rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Dolgonkents, rec, muv, ref hiba); }
-        public bool DolgSzakkMuv(BDolgszak rec, short muv, ref string hiba) { return TorzsMuv(Ceg.BDolgszaks, rec, muv, ref hiba); }
-        public bool DolgalkParamMuv(DolgalkParam rec, short muv, ref string hiba) { return TorzsMuv(Ceg.DolgalkParams, rec, muv, ref hiba); }
-        public bool DolgozoMuv(Dolgozo rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Dolgozoes, rec, muv, ref hiba); }
-        public bool EUOraMuv(EUOra rec, short muv, ref string hiba) { return TorzsMuv(Ceg.EUOras, rec, muv, ref hiba); }
-        public bool EfoglMuv(Efoglalk rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Efoglalks, rec, muv, ref hiba); }
-        public bool EgyediParameterMuv(EgyediParameter rec, short muv, ref string hiba) { return TorzsMuv(Ceg.EgyediParameter, rec, muv, ref hiba); }
+        public bool AdoBevMuv(Adobev rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Adobevs, rec, muv, ref hiba); }
+        public bool AdokedvMuv(Adokedv rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Adokedvs, rec, muv, ref hiba); }
+        public bool AnyaGyerekMuv(AnyaGyerek rec, int muv, ref string hiba) { return TorzsMuv(Ceg.AnyaGyereks, rec, muv, ref hiba); }
+        public bool AnyakedvMuv(AnyaKedv rec, int muv, ref string hiba) { return TorzsMuv(Ceg.AnyaKedvs, rec, muv, ref hiba); }
+        public bool ApehDolgNyomtMuv(ApehDolgNyomt rec, int muv, ref string hiba) { return TorzsMuv(Ceg.ApehDolgNyomts, rec, muv, ref hiba); }
+        public bool BMegjMuv(Bmegj rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Bmegjs, rec, muv, ref hiba); }
+        public bool BakhminMuv(Bakhmin rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Bakhmins, rec, muv, ref hiba); }
+        public bool BertamMuv(Bertam rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Bertams, rec, muv, ref hiba); }
+        public bool BesberMuv(Besber rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Besbers, rec, muv, ref hiba); }
+        public bool BnyilatkMuv(bnyilatk rec, int muv, ref string hiba) { return TorzsMuv(Ceg.bnyilatks, rec, muv, ref hiba); }
+        public bool DaIdokeretMuv(DaIdokeret rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DaIdokerets, rec, muv, ref hiba); }
+        public bool DolgALkMunkakorMuv(DolgAlkMunkakor rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgAlkMunkakor, rec, muv, ref hiba); }
+        public bool DolgAlkBeosztasMuv(DolgAlkBeoszta rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgAlkBeosztas, rec, muv, ref hiba); }
+        public bool DolgAlkMegjMuv(DolgAlkMegj rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgAlkMegjs, rec, muv, ref hiba); }
+        public bool DolgAlkMuv(Dolgalk rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Dolgalks, rec, muv, ref hiba); }
+        public bool DolgBesznyelvkMuv(Besznyelv rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Besznyelvs, rec, muv, ref hiba); }
+        public bool DolgIskVegMuv(DolgIskVeg rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgIskVeg, rec, muv, ref hiba); }
+        public bool DolgKepMuv(DolgKep rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgKeps, rec, muv, ref hiba); }
+        public bool DolgLetiltFelbontMuv(DolgLetiltFelbont rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgLetiltFelbonts, rec, muv, ref hiba); }
+        public bool DolgLetiltKorlatMuv(DolgLetiltKorlat rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgLetiltKorlats, rec, muv, ref hiba); }
+        public bool DolgLetiltMasuttMuv(DolgLetiltMasutt rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgLetiltMasutts, rec, muv, ref hiba); }
+        public bool DolgLetiltSzunetMuv(DolgLetiltSzunet rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgLetiltSzunets, rec, muv, ref hiba); }
+        public bool DolgLevontLetiltMuv(DolgLevontLetilt rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgLevontLetilts, rec, muv, ref hiba); }
+        public bool DolgMegjMuv(DolgMegj rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgMegjs, rec, muv, ref hiba); }
+        public bool DolgNyugMuv(Dolgnyug rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Dolgnyugs, rec, muv, ref hiba); }
+        public bool DolgOnkentesMuv(Dolgonkent rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Dolgonkents, rec, muv, ref hiba); }
+        public bool DolgSzakkMuv(BDolgszak rec, int muv, ref string hiba) { return TorzsMuv(Ceg.BDolgszaks, rec, muv, ref hiba); }
+        public bool DolgalkParamMuv(DolgalkParam rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgalkParams, rec, muv, ref hiba); }
+        public bool DolgozoMuv(Dolgozo rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Dolgozoes, rec, muv, ref hiba); }
+        public bool EUOraMuv(EUOra rec, int muv, ref string hiba) { return TorzsMuv(Ceg.EUOras, rec, muv, ref hiba); }
+        public bool EfoglMuv(Efoglalk rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Efoglalks, rec, muv, ref hiba); }
+        public bool EgyediParameterMuv(EgyediParameter rec, int muv, ref string hiba) { return TorzsMuv(Ceg.EgyediParameter, rec, muv, ref hiba); }
+
+        // A kimenő (out) hibaszöveges változatok short műveletkódot várnak: a C# nem enged két csak
+        // ref/out-ban eltérő túlterhelést, a hívók pedig mindkét formát használják.
+        public bool DolgAlkMuv(Dolgalk rec, short muv, out string hiba) { hiba = string.Empty; return TorzsMuv(Ceg.Dolgalks, rec, muv, ref hiba); }
+        public bool DolgozoMuv(Dolgozo rec, short muv, out string hiba) { hiba = string.Empty; return TorzsMuv(Ceg.Dolgozoes, rec, muv, ref hiba); }
+        public bool EfoglMuv(Efoglalk rec, short muv, out string hiba) { hiba = string.Empty; return TorzsMuv(Ceg.Efoglalks, rec, muv, ref hiba); }
+        public bool DolgLevontLetiltMuv(DolgLevontLetilt rec, short muv, out string hiba) { hiba = string.Empty; return TorzsMuv(Ceg.DolgLevontLetilts, rec, muv, ref hiba); }
 
         /// <summary>Új letiltásnál a tárolás után az adatbázis adta azonosító kerül a dletiltazon-ba.</summary>
-        public bool DolgLetiltMuv(DolgLetilt rec, short muv, ref int dletiltazon, ref string hiba)
+        public bool DolgLetiltMuv(DolgLetilt rec, int muv, ref int dletiltazon, ref string hiba)
         {
             if (!TorzsMuv(Ceg.DolgLetilts, rec, muv, ref hiba)) return false;
             dletiltazon = rec.dletilt_azon;
@@ -198,6 +205,959 @@ namespace berdotnet
             DateTime tol = new DateTime(ev, honap, 1);
             DateTime ig = tol.AddMonths(1);
             return Ceg.Efoglalks.Where(r => r.dolg_alk_id == dolgalkid && r.ef_tol >= tol && r.ef_tol < ig).OrderBy(r => r.ef_tol).ToList();
+        }
+
+        #endregion
+
+        #region Dolgozó, alkalmazás
+
+        /// <summary>A dolgozó neve a titulussal ("Dr. Kiss Anna"), illetve nélküle.</summary>
+        private static string DolgNev(Dolgozo d, bool titulussal = true)
+        {
+            if (d == null) return string.Empty;
+            string vezetek = titulussal ? ((d.titulus + " " + d.vezeteknev).Trim()) : (d.vezeteknev ?? "").Trim();
+            return (vezetek + " " + d.utonev1 + " " + d.utonev2).Trim();
+        }
+
+        /// <summary>Az időszakban (tol..ig) érvényes alkalmazások: belépett ig-ig és nem lépett ki tol előtt.</summary>
+        private IQueryable<Dolgalk> ErvenyesAlkalmazasok(DateTime tol, DateTime ig)
+        {
+            return Ceg.Dolgalks.Where(a => (a.dolg_alk_belep == null || a.dolg_alk_belep <= ig) && (a.dolg_alk_kilep == null || a.dolg_alk_kilep >= tol));
+        }
+
+        private Dictionary<string, string> AlkmodNevek()
+        {
+            return Kozos.Alkmod.ToList().GroupBy(r => r.alk_kar).ToDictionary(g => g.Key, g => g.First().alk_megnev);
+        }
+
+        public string GetDolgNevForDolgAlk(int dolgalkid)
+        {
+            int dolgkod = Ceg.Dolgalks.Where(r => r.dolg_alk_id == dolgalkid).Select(r => r.dolg_kod).FirstOrDefault();
+            return DolgNev(Ceg.Dolgozoes.FirstOrDefault(r => r.dolg_kod == dolgkod));
+        }
+
+        /// <summary>Az egyedi paraméterhez rendelt alkalmazások dolgozóinak nevei, a dolgalkid-é nélkül (0: mind).</summary>
+        public List<string> GetDolgNevekForEgyedipar(int dolgalkid, int egyediparazon)
+        {
+            List<int> alkok = Ceg.DolgalkParams.Where(r => r.egyedipar_azon == egyediparazon && r.dolg_alk_id != dolgalkid).Select(r => r.dolg_alk_id).ToList();
+            List<int> dolgkodok = Ceg.Dolgalks.Where(r => alkok.Contains(r.dolg_alk_id)).Select(r => r.dolg_kod).Distinct().ToList();
+            return Ceg.Dolgozoes.Where(r => dolgkodok.Contains(r.dolg_kod)).ToList().Select(d => DolgNev(d)).OrderBy(s => s).ToList();
+        }
+
+        public int? DolgKodToAdoazon(string adoazon)
+        {
+            Dolgozo d = Ceg.Dolgozoes.FirstOrDefault(r => r.adoszam == adoazon);
+            return d == null ? (int?)null : d.dolg_kod;
+        }
+
+        /// <summary>A dolgozó alkalmazásai; csakervenyes esetén a megszűntek nélkül.</summary>
+        public List<Dolgalk> GetDolgAlkForDolg(int dolgkod, bool csakervenyes)
+        {
+            DateTime ma = DateTime.Today;
+            return Ceg.Dolgalks.Where(r => r.dolg_kod == dolgkod && (!csakervenyes || r.dolg_alk_kilep == null || r.dolg_alk_kilep >= ma))
+                               .OrderBy(r => r.dolg_alk_belep).ToList();
+        }
+
+        /// <summary>A dolgozó alkalmazásai választó listához (megnevezés, belépés, kilépés).</summary>
+        public List<DolgalkValasztashoz> GetDolgAlkForDolg(int dolgkod)
+        {
+            Dictionary<string, string> nevek = AlkmodNevek();
+            return GetDolgAlkForDolg(dolgkod, false).Select(a => new DolgalkValasztashoz()
+            {
+                DolgAlkId = a.dolg_alk_id,
+                AlkAzon = a.alk_azon,
+                AlkMegnev = a.alk_azon != null && nevek.ContainsKey(a.alk_azon) ? nevek[a.alk_azon] : a.alk_azon,
+                BelepDat = a.dolg_alk_belep,
+                KilepDat = a.dolg_alk_kilep
+            }).ToList();
+        }
+
+        /// <summary>A dolgozó egyszerűsített foglalkoztatásra szóló alkalmazása, amely a kezd..veg időszakot lefedi.</summary>
+        public Dolgalk GetDolgAlkForEfo(int dolgkod, DateTime? kezd, DateTime? veg)
+        {
+            return Ceg.Dolgalks.Where(a => a.dolg_kod == dolgkod && a.egyszeru_jelleg != null && a.egyszeru_jelleg != ""
+                                        && (kezd == null || a.dolg_alk_belep == null || a.dolg_alk_belep <= kezd)
+                                        && (veg == null || a.dolg_alk_kilep == null || a.dolg_alk_kilep >= veg))
+                               .OrderByDescending(a => a.dolg_alk_belep).FirstOrDefault();
+        }
+
+        /// <summary>A dolgozó megszűnt és még nem folytatott alkalmazásai, amelyek az új belépés előtt értek véget.</summary>
+        public List<Dolgalk> FolytathatoDolgalkList(int dolgkod, DateTime? belep)
+        {
+            return Ceg.Dolgalks.Where(a => a.dolg_kod == dolgkod && a.alk_nem_szuntmeg == 0 && a.dolg_alk_kilep != null
+                                        && (belep == null || a.dolg_alk_kilep < belep))
+                               .OrderBy(a => a.dolg_alk_kilep).ToList();
+        }
+
+        /// <summary>A folytatott (előző) alkalmazás az új alkalmazás azonosítójával jelölve nem szűnt meg.</summary>
+        public bool DolgAlkModiAlkNemSzuntmeg(int elozodolgalkid, int dolgalkid)
+        {
+            Dolgalk elozo = Ceg.Dolgalks.FirstOrDefault(a => a.dolg_alk_id == elozodolgalkid);
+            if (elozo == null) return false;
+            elozo.alk_nem_szuntmeg = dolgalkid;
+            string hiba = string.Empty;
+            return TorzsMuv(Ceg.Dolgalks, elozo, 1, ref hiba);
+        }
+
+        /// <summary>A törölt alkalmazásra mutató folytatás-jelölés levétele az előző alkalmazásról.</summary>
+        public bool DolgAlkFolytTorol(int dolgalkid)
+        {
+            string hiba = string.Empty;
+            foreach (Dolgalk elozo in Ceg.Dolgalks.Where(a => a.alk_nem_szuntmeg == dolgalkid).ToList())
+            {
+                elozo.alk_nem_szuntmeg = 0;
+                if (!TorzsMuv(Ceg.Dolgalks, elozo, 1, ref hiba)) return false;
+            }
+            return true;
+        }
+
+        /// <summary>Az év/hónapban érvényes alkalmazások azonosítója (GUID) az időadat-importhoz.</summary>
+        public List<DolgAlkGuid> GetAllGuidForDolgalks(int ev, int honap)
+        {
+            DateTime tol = new DateTime(ev, honap, 1);
+            DateTime ig = tol.AddMonths(1).AddDays(-1);
+            List<Dolgalk> alkok = ErvenyesAlkalmazasok(tol, ig).ToList();
+            List<int> dolgkodok = alkok.Select(a => a.dolg_kod).Distinct().ToList();
+            Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => dolgkodok.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
+            return alkok.Select(a => new DolgAlkGuid()
+            {
+                DolgAlkId = a.dolg_alk_id,
+                DaGuid = a.daGuid,
+                Hetiora = a.dolg_alk_ora,
+                DolgNev = dolgozok.ContainsKey(a.dolg_kod) ? DolgNev(dolgozok[a.dolg_kod]) : string.Empty,
+                AlkKapcs = a.alk_kapcs,
+                AlkKar = a.alk_azon,
+                BelepDat = a.dolg_alk_belep,
+                KilepDat = a.dolg_alk_kilep
+            }).ToList();
+        }
+
+        /// <summary>A dolgozó év közben érvényes alkalmazásai a gyermek utáni szabadsághoz.</summary>
+        public List<DolgAlkGyerekSzabhoz> DolgalkokSzabadsaghoz(short ev, int dolgkod)
+        {
+            Dictionary<string, string> nevek = AlkmodNevek();
+            return ErvenyesAlkalmazasok(new DateTime(ev, 1, 1), new DateTime(ev, 12, 31)).Where(a => a.dolg_kod == dolgkod).ToList()
+                .Select(a => new DolgAlkGyerekSzabhoz()
+                {
+                    DolgAlkId = a.dolg_alk_id,
+                    Alkkar = a.alk_azon,
+                    AlkMegnev = a.alk_azon != null && nevek.ContainsKey(a.alk_azon) ? nevek[a.alk_azon] : a.alk_azon,
+                    BelepDat = a.dolg_alk_belep,
+                    KilepDat = a.dolg_alk_kilep
+                }).ToList();
+        }
+
+        public List<string> GetAllJaras()
+        {
+            return Ceg.Mteremts.Where(r => r.mt_jaras != null && r.mt_jaras != "").Select(r => r.mt_jaras).Distinct().OrderBy(s => s).ToList();
+        }
+
+        public List<string> CsoportNoveloJogcimek(int ev, string alkkar, string csopkod)
+        {
+            return Kozos.CsoportJogcim.Where(r => r.ev == ev && r.alk_kar == alkkar && r.csop_kod == csopkod && (r.cskent_ncs == null || r.cskent_ncs == 0)).Select(r => r.jogcimkod).ToList();
+        }
+
+        public List<string> CsoportCsokkentoJogcimek(int ev, string alkkar, string csopkod)
+        {
+            return Kozos.CsoportJogcim.Where(r => r.ev == ev && r.alk_kar == alkkar && r.csop_kod == csopkod && r.cskent_ncs == 1).Select(r => r.jogcimkod).ToList();
+        }
+
+        /// <summary>A hónap beosztásaiban előforduló pótlék-jogcímek.</summary>
+        public List<string> BeosztasbanEloforduloPotlekok(int ev, int honap)
+        {
+            DateTime tol = new DateTime(ev, honap, 1);
+            DateTime ig = tol.AddMonths(1);
+            return Ceg.BeosztasPotleks.Where(r => r.datum >= tol && r.datum < ig).Select(r => r.jogcimkod).Distinct().OrderBy(s => s).ToList();
+        }
+
+        /// <summary>Az év számfejtés-előkészítős jogcímei.</summary>
+        public List<Jogcim> GetAllElokeszJogcimInAlk(short ev, string alkmod)
+        {
+            return Kozos.Jogcim.Where(r => r.ev == ev && r.jogelokesz == 1).OrderBy(r => r.jogsorrend).ToList();
+        }
+
+        /// <summary>Az évben érvényes alkalmazási módok, amelyekkel a cégben van alkalmazás.</summary>
+        public List<Alkmod> GetAllErvenyesAlkmodCegben(short ev)
+        {
+            List<string> hasznalt = ErvenyesAlkalmazasok(new DateTime(ev, 1, 1), new DateTime(ev, 12, 31)).Select(a => a.alk_azon).Distinct().ToList();
+            return Kozos.Alkmod.Where(r => hasznalt.Contains(r.alk_kar) && (r.alk_evtol == null || r.alk_evtol <= ev) && (r.alk_evig == null || r.alk_evig >= ev))
+                               .OrderBy(r => r.alk_kar).ToList();
+        }
+
+        #endregion
+
+        #region Leválogatások (csoportos műveletekhez)
+
+        /// <summary>
+        /// Az időszakban (tol..ig) érvényes alkalmazások a dolgozó adataival; Keretes = 1, ha az
+        /// alkalmazásnak az időszakkal átfedő munkaidőkerete van.
+        /// </summary>
+        private List<SzamfejtSegedAdat> SegedAdatok(DateTime tol, DateTime ig)
+        {
+            List<Dolgalk> alkok = ErvenyesAlkalmazasok(tol, ig).ToList();
+            List<int> dolgkodok = alkok.Select(a => a.dolg_kod).Distinct().ToList();
+            Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => dolgkodok.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
+            HashSet<int> keretesek = new HashSet<int>(Ceg.DaIdokerets.Where(k => k.keretkezd <= ig && (k.keretveg == null || k.keretveg >= tol)).Select(k => k.dolg_alk_id).ToList());
+            Dictionary<string, string> nevek = AlkmodNevek();
+            List<SzamfejtSegedAdat> lista = new List<SzamfejtSegedAdat>();
+            foreach (Dolgalk a in alkok)
+            {
+                Dolgozo d = dolgozok.ContainsKey(a.dolg_kod) ? dolgozok[a.dolg_kod] : null;
+                lista.Add(new SzamfejtSegedAdat()
+                {
+                    DolgKod = a.dolg_kod,
+                    DolgAlkID = a.dolg_alk_id,
+                    AlkKapcs = a.alk_kapcs,
+                    DolgNev = DolgNev(d),
+                    DolgNevTitulusNelkul = DolgNev(d, false),
+                    Adoszam = d != null ? d.adoszam : null,
+                    AlkAzon = a.alk_azon,
+                    AlkMegnev = a.alk_azon != null && nevek.ContainsKey(a.alk_azon) ? nevek[a.alk_azon] : a.alk_azon,
+                    Hetiora = a.dolg_alk_ora ?? 0,
+                    Keretes = (short)(keretesek.Contains(a.dolg_alk_id) ? 1 : 0),
+                    SzervKod = a.szerv_kod,
+                    Berezkod = a.berez_kod,
+                    Feor = a.feor08_kod,
+                    EgyszeruJelleg = a.egyszeru_jelleg,
+                    BelepDat = a.dolg_alk_belep,
+                    KilepDat = a.dolg_alk_kilep
+                });
+            }
+            return lista.OrderBy(s => s.DolgNevTitulusNelkul).ThenBy(s => s.BelepDat).ToList();
+        }
+
+        /// <summary>A hónapban érvényes alkalmazások időadat-létrehozáshoz; keretes: 0 normál, 1 keretes, null mind.</summary>
+        public List<SzamfejtSegedAdat> DolgAlkLevalogatIdoadatLetrehozashoz(int ev, int honap, int? keretes)
+        {
+            DateTime tol = new DateTime(ev, honap, 1);
+            return SegedAdatok(tol, tol.AddMonths(1).AddDays(-1)).Where(s => keretes == null || s.Keretes == keretes.Value).ToList();
+        }
+
+        /// <summary>
+        /// Az elszámolási időszakban aktív alkalmazások, amelyeknek nincs számfejtésük a
+        /// számfejtés dátumára (nincsszamfejteshonapban: a hónapban sem); vanelokeszit: csak az
+        /// előkészített jogcímű alkalmazások; egyszerusitettnelkul: az egyszerűsített foglalkoztatás nélkül.
+        /// </summary>
+        public List<SzamfejtSegedAdat> DolgAlkLevalogatCsoportosSzamfejteshez(DateTime szamfejtdat, DateTime elszkezd, DateTime elszveg,
+                                                                           bool vanelokeszit, bool nincsszamfejteshonapban, bool egyszerusitettnelkul)
+        {
+            DateTime hotol = new DateTime(szamfejtdat.Year, szamfejtdat.Month, 1);
+            DateTime hoig = hotol.AddMonths(1);
+            HashSet<int> szamfejtett = new HashSet<int>(Ceg.Szfejs.Where(s => nincsszamfejteshonapban ? (s.fej_datum >= hotol && s.fej_datum < hoig) : s.fej_datum == szamfejtdat)
+                                                                  .Select(s => s.dolg_alk_id).ToList());
+            short ev = (short)szamfejtdat.Year;
+            HashSet<int> elokeszitett = new HashSet<int>();
+            if (vanelokeszit)
+            {
+                elokeszitett.UnionWith(Ceg.Szelokeszits.Where(s => s.ev == ev).Select(s => s.dolg_alk_id).ToList());
+                elokeszitett.UnionWith(Ceg.SzelokeszitDatumras.Where(s => s.fej_datum == szamfejtdat).Select(s => s.dolg_alk_id).ToList());
+            }
+            List<SzamfejtSegedAdat> lista = SegedAdatok(elszkezd, elszveg)
+                .Where(s => !szamfejtett.Contains(s.DolgAlkID) && (!vanelokeszit || elokeszitett.Contains(s.DolgAlkID))
+                         && (!egyszerusitettnelkul || string.IsNullOrEmpty(s.EgyszeruJelleg))).ToList();
+            foreach (SzamfejtSegedAdat s in lista)
+            {
+                s.Szamfejtdat = szamfejtdat;
+                s.ElszKezd = s.BelepDat.HasValue && s.BelepDat.Value > elszkezd ? s.BelepDat.Value : elszkezd;
+                s.ElszVeg = s.KilepDat.HasValue && s.KilepDat.Value < elszveg ? s.KilepDat.Value : elszveg;
+            }
+            return lista;
+        }
+
+        /// <summary>
+        /// Az egyszerűsített foglalkoztatású alkalmazások, amelyeknek az elszámolási időszakban még
+        /// nem számfejtett foglalkoztatási napjuk van; idoszakonkentkulon: naponként külön tétel.
+        /// </summary>
+        public List<SzamfejtSegedAdat> DolgAlkLevalogatEgyszerusitettCsoportosSzamfejteshez(DateTime szamfejtdat, DateTime elszkezd, DateTime elszveg, bool idoszakonkentkulon)
+        {
+            List<Efoglalk> napok = Ceg.Efoglalks.Where(e => e.ef_tol >= elszkezd && e.ef_tol <= elszveg && e.fej_datum == null && e.ef_torolt == 0).ToList();
+            List<SzamfejtSegedAdat> lista = new List<SzamfejtSegedAdat>();
+            foreach (SzamfejtSegedAdat s in SegedAdatok(elszkezd, elszveg).Where(s => !string.IsNullOrEmpty(s.EgyszeruJelleg)))
+            {
+                List<DateTime> alknapok = napok.Where(e => e.dolg_alk_id == s.DolgAlkID).Select(e => e.ef_tol).OrderBy(d => d).ToList();
+                if (alknapok.Count == 0) continue;
+                if (idoszakonkentkulon)
+                {
+                    foreach (DateTime nap in alknapok)
+                    {
+                        lista.Add(new SzamfejtSegedAdat()
+                        {
+                            DolgKod = s.DolgKod, DolgAlkID = s.DolgAlkID, AlkKapcs = s.AlkKapcs, DolgNev = s.DolgNev, DolgNevTitulusNelkul = s.DolgNevTitulusNelkul,
+                            Adoszam = s.Adoszam, AlkAzon = s.AlkAzon, AlkMegnev = s.AlkMegnev, Hetiora = s.Hetiora, Keretes = s.Keretes, SzervKod = s.SzervKod,
+                            Berezkod = s.Berezkod, Feor = s.Feor, EgyszeruJelleg = s.EgyszeruJelleg, BelepDat = s.BelepDat, KilepDat = s.KilepDat,
+                            Szamfejtdat = szamfejtdat, ElszKezd = nap, ElszVeg = nap
+                        });
+                    }
+                }
+                else
+                {
+                    s.Szamfejtdat = szamfejtdat;
+                    s.ElszKezd = alknapok.First();
+                    s.ElszVeg = alknapok.Last();
+                    lista.Add(s);
+                }
+            }
+            return lista;
+        }
+
+        /// <summary>
+        /// Az időadat-import (kiírás) alkalmazásai a lista-paraméter hónapjában: DolgAlkSzures 1
+        /// a kijelölt alkalmazások, 2 a kijelölt szervezeti egységek; a hónap időadataival, a
+        /// kivehető szabadságokkal és a beosztásból adódó pótlékokkal.
+        /// </summary>
+        public List<IdoadatImportSeged> DolgAlkLevalogatIdoadatimporthoz(ListaParameter par, List<int> kijeloltdolgalkidk, List<int> szervids)
+        {
+            DateTime tol = new DateTime(par.Ev, par.Honap, 1);
+            DateTime ig = tol.AddMonths(1);
+            short szures = par.DolgAlkSzures ?? 0;
+            List<SzamfejtSegedAdat> alkok = SegedAdatok(tol, ig.AddDays(-1))
+                .Where(s => (szures != 1 || (kijeloltdolgalkidk != null && kijeloltdolgalkidk.Contains(s.DolgAlkID)))
+                         && (szures != 2 || (s.SzervKod.HasValue && szervids != null && szervids.Contains(s.SzervKod.Value)))).ToList();
+            List<int> ids = alkok.Select(s => s.DolgAlkID).ToList();
+            Dictionary<int, string> guidok = Ceg.Dolgalks.Where(a => ids.Contains(a.dolg_alk_id)).ToDictionary(a => a.dolg_alk_id, a => a.daGuid);
+            List<Idoadat> idoadatok = Ceg.Idoadats.Where(r => ids.Contains(r.dolg_alk_id) && r.datum >= tol && r.datum < ig).OrderBy(r => r.datum).ToList();
+            List<DolgAlkBeoszta> beosztasok = Ceg.DolgAlkBeosztas.Where(b => ids.Contains(b.dolg_alk_id) && b.datumtol < ig && (b.datumig == null || b.datumig >= tol)).ToList();
+            List<int> beoszazonok = beosztasok.Select(b => b.beosztas_azon).Distinct().ToList();
+            List<BeosztasPotlek> potlekok = Ceg.BeosztasPotleks.Where(p => beoszazonok.Contains(p.beosztas_azon) && p.datum >= tol && p.datum < ig).ToList();
+            List<IdoadatImportSeged> lista = new List<IdoadatImportSeged>();
+            foreach (SzamfejtSegedAdat s in alkok)
+            {
+                List<DolgAlkBeoszta> sajat = beosztasok.Where(b => b.dolg_alk_id == s.DolgAlkID).ToList();
+                lista.Add(new IdoadatImportSeged()
+                {
+                    DolgKod = s.DolgKod,
+                    DolgAlkId = s.DolgAlkID,
+                    DaGuid = guidok.ContainsKey(s.DolgAlkID) ? guidok[s.DolgAlkID] : null,
+                    DolgNev = s.DolgNev,
+                    DolgNevTitulusNelkul = s.DolgNevTitulusNelkul,
+                    Adoazon = s.Adoszam,
+                    AlkKapcs = s.AlkKapcs,
+                    AlkAzon = s.AlkAzon,
+                    AlkMegnev = s.AlkMegnev,
+                    Hetiora = s.Hetiora,
+                    Keretes = s.Keretes,
+                    BelepDat = s.BelepDat,
+                    KilepDat = s.KilepDat,
+                    SzervKod = s.SzervKod,
+                    Berezkod = s.Berezkod,
+                    Idoadatok = idoadatok.Where(r => r.dolg_alk_id == s.DolgAlkID).ToList(),
+                    KivehetosSzabadsagok = SzabadsagLista(par.Ev, s.AlkKapcs, s.DolgAlkID, par.Honap, false),
+                    // A nap pótlékai abból a beosztásból, amely az adott napon érvényes.
+                    PotlekokBeosztasbol = potlekok.Where(p => sajat.Any(b => b.beosztas_azon == p.beosztas_azon && b.datumtol <= p.datum && (b.datumig == null || b.datumig >= p.datum)))
+                                                  .Select(p => new Idopotlek() { dolg_alk_id = s.DolgAlkID, datum = p.datum, jogcimkod = p.jogcimkod, potlek_ora = p.potlek_ora }).ToList()
+                });
+            }
+            return lista;
+        }
+
+        /// <summary>A változás dátumán aktív alkalmazások a legutolsó, addig érvényes besorolási bérükkel.</summary>
+        public List<CsoportosBesberAdat> CsoportosBesberhezDolgozoLevalogat(DateTime valtdat)
+        {
+            List<SzamfejtSegedAdat> alkok = SegedAdatok(valtdat, valtdat);
+            List<int> ids = alkok.Select(s => s.DolgAlkID).ToList();
+            List<Besber> berek = Ceg.Besbers.Where(b => ids.Contains(b.dolg_alk_id) && b.kezd_dat <= valtdat).ToList();
+            Dictionary<int, DateTime> utolso = Ceg.Szfejs.Where(s => ids.Contains(s.dolg_alk_id)).GroupBy(s => s.dolg_alk_id)
+                                                         .Select(g => new { Id = g.Key, Dat = g.Max(s => s.fej_datum) }).ToDictionary(x => x.Id, x => x.Dat);
+            List<CsoportosBesberAdat> lista = new List<CsoportosBesberAdat>();
+            foreach (SzamfejtSegedAdat s in alkok)
+            {
+                Besber b = berek.Where(r => r.dolg_alk_id == s.DolgAlkID).OrderByDescending(r => r.kezd_dat).FirstOrDefault();
+                lista.Add(new CsoportosBesberAdat()
+                {
+                    Adoazonosito = s.Adoszam,
+                    Nev = s.DolgNev,
+                    DolgKod = s.DolgKod,
+                    DolgAlkId = s.DolgAlkID,
+                    Hetiora = s.Hetiora,
+                    Alkazon = s.AlkAzon,
+                    BesberKezd = b != null ? b.kezd_dat : (DateTime?)null,
+                    BesberRegi = b != null ? (double)(b.ber ?? 0m) : 0d,
+                    BesberUj = b != null ? (double)(b.ber ?? 0m) : 0d,
+                    BesberTipus = b != null ? b.tipus : (short)0,
+                    UtolsoSzdat = utolso.ContainsKey(s.DolgAlkID) ? utolso[s.DolgAlkID] : (DateTime?)null,
+                    DevrovNevRegi = b != null ? b.devrovnev : null,
+                    DevrovNevUj = b != null ? b.devrovnev : null
+                });
+            }
+            return lista;
+        }
+
+        /// <summary>
+        /// Az alkalmazási mód évben (fajta 1: a dátumon) aktív alkalmazásai a jogcím előkészített
+        /// értékével (fajta 0: éves előkészítés, 1: dátumra szóló előkészítés).
+        /// </summary>
+        public List<CsoportosSzelokeszitAdat> CsoportosSzamfejtesElokeszitesLevalogat(short ev, short fajta, DateTime? datum, string alkmod, string jogcimkod, ref string hiba)
+        {
+            if (fajta == 1 && !datum.HasValue)
+            {
+                hiba = "A dátumra szóló előkészítéshez meg kell adni a dátumot.";
+                return new List<CsoportosSzelokeszitAdat>();
+            }
+            DateTime tol = fajta == 1 ? datum.Value : new DateTime(ev, 1, 1);
+            DateTime ig = fajta == 1 ? datum.Value : new DateTime(ev, 12, 31);
+            Jogcim jog = Kozos.Jogcim.FirstOrDefault(j => j.ev == ev && j.jogcimkod == jogcimkod);
+            List<SzamfejtSegedAdat> alkok = SegedAdatok(tol, ig).Where(s => s.AlkAzon == alkmod).ToList();
+            List<int> ids = alkok.Select(s => s.DolgAlkID).ToList();
+            List<Szelokeszit> evesek = fajta == 1 ? new List<Szelokeszit>() : Ceg.Szelokeszits.Where(s => s.ev == ev && s.jogcimkod == jogcimkod && ids.Contains(s.dolg_alk_id)).ToList();
+            DateTime fejdat = datum ?? tol;
+            List<SzelokeszitDatumra> datumosak = fajta == 1 ? Ceg.SzelokeszitDatumras.Where(s => s.fej_datum == fejdat && s.jogcimkod == jogcimkod && ids.Contains(s.dolg_alk_id)).ToList() : new List<SzelokeszitDatumra>();
+            List<CsoportosSzelokeszitAdat> lista = new List<CsoportosSzelokeszitAdat>();
+            foreach (SzamfejtSegedAdat s in alkok)
+            {
+                decimal? ertek;
+                string deviza;
+                if (fajta == 1)
+                {
+                    SzelokeszitDatumra d = datumosak.FirstOrDefault(r => r.dolg_alk_id == s.DolgAlkID);
+                    ertek = d != null ? d.elokesz_ertek : null;
+                    deviza = d != null ? d.devrovnev : null;
+                }
+                else
+                {
+                    Szelokeszit e = evesek.FirstOrDefault(r => r.dolg_alk_id == s.DolgAlkID);
+                    ertek = e != null ? e.elokesz_ertek : null;
+                    deviza = e != null ? e.devrovnev : null;
+                }
+                lista.Add(new CsoportosSzelokeszitAdat()
+                {
+                    Adoazonosito = s.Adoszam,
+                    Nev = s.DolgNev,
+                    DolgKod = s.DolgKod,
+                    DolgAlkId = s.DolgAlkID,
+                    Hetiora = s.Hetiora,
+                    Alkazon = s.AlkAzon,
+                    ElokeszErtek = (double)(ertek ?? 0m),
+                    JogcimLogikai = jog != null ? jog.jogcim_logikai : (short)0,
+                    LogikaiIgen = jog != null ? jog.logikai_igen : null,
+                    LogikaiNem = jog != null ? jog.logikai_nem : null,
+                    DevrovNev = deviza
+                });
+            }
+            return lista;
+        }
+
+        /// <summary>A ma aktív alkalmazások tartós távolléteikkel, állásidejükkel és bértámogatásaikkal.</summary>
+        public List<CsoportosTavolletAdat> CsoportosTartosTavollethezDolgozoLevalogat()
+        {
+            DateTime ma = DateTime.Today;
+            List<SzamfejtSegedAdat> alkok = SegedAdatok(ma, ma);
+            List<int> ids = alkok.Select(s => s.DolgAlkID).ToList();
+            List<Tartostav> tavollet = Ceg.Tartostavs.Where(r => ids.Contains(r.dolg_alk_id)).ToList();
+            List<Tartosalla> allas = Ceg.Tartosallas.Where(r => ids.Contains(r.dolg_alk_id)).ToList();
+            List<Bertam> bertam = Ceg.Bertams.Where(r => ids.Contains(r.dolg_alk_id)).ToList();
+            Dictionary<int, DateTime> utolso = Ceg.Szfejs.Where(s => ids.Contains(s.dolg_alk_id)).GroupBy(s => s.dolg_alk_id)
+                                                         .Select(g => new { Id = g.Key, Dat = g.Max(s => s.fej_datum) }).ToDictionary(x => x.Id, x => x.Dat);
+            return alkok.Select(s => new CsoportosTavolletAdat()
+            {
+                DolgKod = s.DolgKod,
+                DolgAlkId = s.DolgAlkID,
+                Adoazonosito = s.Adoszam,
+                Nev = s.DolgNev,
+                BelepDat = s.BelepDat,
+                Hetiora = s.Hetiora,
+                Alkazon = s.AlkAzon,
+                Tavolletek = tavollet.Where(r => r.dolg_alk_id == s.DolgAlkID).OrderBy(r => r.ttav_naptol).ToList(),
+                Allasidok = allas.Where(r => r.dolg_alk_id == s.DolgAlkID).OrderBy(r => r.tall_naptol).ToList(),
+                Bertamok = bertam.Where(r => r.dolg_alk_id == s.DolgAlkID).OrderBy(r => r.btam_naptol).ToList(),
+                UtolsoSzdat = utolso.ContainsKey(s.DolgAlkID) ? utolso[s.DolgAlkID] : (DateTime?)null
+            }).ToList();
+        }
+
+        #endregion
+
+        #region Szabadság
+
+        /// <summary>
+        /// A kapcsolt alkalmazások (alk_kapcs) évi szabadságai szabadságtípusonként: a kivehető
+        /// napok a rögzített szabadságokból, a kivett napok/órák az időadatokból. kihagyhonap
+        /// megadásakor a hónap időadatai, aktualisnelkul esetén a dolgalkid időadatai nem számítanak.
+        /// </summary>
+        private List<SzabadsagAdatKivalasztashoz> SzabadsagLista(short ev, int alkkapcs, int dolgalkid, int kihagyhonap, bool aktualisnelkul)
+        {
+            List<int> alkok = Ceg.Dolgalks.Where(a => a.alk_kapcs == alkkapcs || a.dolg_alk_id == dolgalkid).Select(a => a.dolg_alk_id).ToList();
+            DateTime tol = new DateTime(ev, 1, 1);
+            DateTime ig = tol.AddYears(1);
+            var kivehetok = Ceg.Szabs.Where(r => r.ev == ev && alkok.Contains(r.dolg_alk_id)).ToList()
+                                     .GroupBy(r => r.szabtip_azon).ToDictionary(g => g.Key, g => g.Sum(r => (int)(r.szab_nap ?? 0)));
+            var kivettek = Ceg.Idoadats.Where(r => alkok.Contains(r.dolg_alk_id) && r.datum >= tol && r.datum < ig && r.tenyszabtipkod != null && r.tenyszabtipkod != "").ToList()
+                                       .Where(r => r.datum.Month != kihagyhonap && !(aktualisnelkul && r.dolg_alk_id == dolgalkid)).ToList();
+            Dictionary<string, Szabtip> tipusok = Kozos.Szabtip.ToList().GroupBy(t => t.szabtip_azon).ToDictionary(g => g.Key, g => g.First());
+            List<SzabadsagAdatKivalasztashoz> lista = new List<SzabadsagAdatKivalasztashoz>();
+            foreach (string azon in kivehetok.Keys.Union(kivettek.Select(r => r.tenyszabtipkod)).Distinct().OrderBy(s => s))
+            {
+                List<Idoadat> napok = kivettek.Where(r => r.tenyszabtipkod == azon).ToList();
+                Szabtip tip = tipusok.ContainsKey(azon) ? tipusok[azon] : null;
+                lista.Add(new SzabadsagAdatKivalasztashoz()
+                {
+                    SzabtipAzon = azon,
+                    SzabtipNev = tip != null ? tip.szabtip_megnev : azon,
+                    ArFix = tip != null ? tip.szabtip_arfix : null,
+                    KivehetoNap = kivehetok.ContainsKey(azon) ? kivehetok[azon] : 0,
+                    KivettNap = napok.Count,
+                    KivettOra = napok.Sum(r => r.tenyora ?? 0m),
+                    MasuttKivettNap = napok.Count(r => r.dolg_alk_id != dolgalkid),
+                    MasuttKivettOra = napok.Where(r => r.dolg_alk_id != dolgalkid).Sum(r => r.tenyora ?? 0m)
+                });
+            }
+            return lista;
+        }
+
+        public List<SzabadsagAdatKivalasztashoz> GetAllSzabForAlkKapcs(short ev, int alkkapcs, int dolgalkid) { return SzabadsagLista(ev, alkkapcs, dolgalkid, 0, false); }
+        public List<SzabadsagAdatKivalasztashoz> GetAllSzabForAlkKapcsAdottHonapNelkul(short ev, int alkkapcs, int honap, int dolgalkid) { return SzabadsagLista(ev, alkkapcs, dolgalkid, honap, false); }
+        public List<SzabadsagAdatKivalasztashoz> GetAllSzabForAlkKapcsAktualisNelkul(short ev, int alkkapcs, int dolgalkid) { return SzabadsagLista(ev, alkkapcs, dolgalkid, 0, true); }
+
+        /// <summary>Az alkalmazás (ev) utáni évek szabadság-rekordjainak törlése kilépéskor.</summary>
+        public bool DeleteDolgozoAlkalmazasSzabadsagKilepUtanAdat(int dolgalkid, short ev, ref string hiba)
+        {
+            foreach (Szab sz in Ceg.Szabs.Where(r => r.dolg_alk_id == dolgalkid && r.ev > ev).ToList())
+            {
+                if (!TorzsMuv(Ceg.Szabs, sz, 2, ref hiba)) return false;
+            }
+            return true;
+        }
+
+        #endregion
+
+        #region Letiltás
+
+        /// <summary>A dolgozó következő letiltásának sorrendi (prioritás) értéke: az eddigi legnagyobb + 1.</summary>
+        public decimal DolgLetilUjPriorErtek(int dolgkod, int letilttipus)
+        {
+            decimal? max = Ceg.DolgLetilts.Where(r => r.dolg_kod == dolgkod).Max(r => (decimal?)r.dletilt_prior);
+            return (max ?? 0m) + 1m;
+        }
+
+        /// <summary>A letiltás következő felbontásának sorrendi értéke: az eddigi legnagyobb + 1.</summary>
+        public decimal DolgLetiltFelbontUjSorrendErtek(int dletiltazon)
+        {
+            decimal? max = Ceg.DolgLetiltFelbonts.Where(r => r.dletilt_azon == dletiltazon).Max(r => (decimal?)r.dlfelbont_sorrend);
+            return (max ?? 0m) + 1m;
+        }
+
+        /// <summary>A letiltás törlése a felbontásaival, korlátaival, szüneteltetéseivel és máshol fizetett részleteivel.</summary>
+        public bool DolgLetiltTorol(int dletiltazon, ref string hiba)
+        {
+            foreach (DolgLetiltMasutt r in Ceg.DolgLetiltMasutts.Where(r => r.dletilt_azon == dletiltazon).ToList()) if (!TorzsMuv(Ceg.DolgLetiltMasutts, r, 2, ref hiba)) return false;
+            foreach (DolgLetiltKorlat r in Ceg.DolgLetiltKorlats.Where(r => r.dletilt_azon == dletiltazon).ToList()) if (!TorzsMuv(Ceg.DolgLetiltKorlats, r, 2, ref hiba)) return false;
+            foreach (DolgLetiltSzunet r in Ceg.DolgLetiltSzunets.Where(r => r.dletilt_azon == dletiltazon).ToList()) if (!TorzsMuv(Ceg.DolgLetiltSzunets, r, 2, ref hiba)) return false;
+            foreach (DolgLetiltFelbont r in Ceg.DolgLetiltFelbonts.Where(r => r.dletilt_azon == dletiltazon).ToList()) if (!TorzsMuv(Ceg.DolgLetiltFelbonts, r, 2, ref hiba)) return false;
+            foreach (DolgLetilt r in Ceg.DolgLetilts.Where(r => r.dletilt_azon == dletiltazon).ToList()) if (!TorzsMuv(Ceg.DolgLetilts, r, 2, ref hiba)) return false;
+            return true;
+        }
+
+        /// <summary>A dolgozó letiltásain megadott behajtási jutalék jogosultjai.</summary>
+        public List<LetiltJogosultAdat> GetBehajtasoJutalekJogosultForDolgLetilt(int dolgkod)
+        {
+            return Ceg.DolgLetilts.Where(r => r.dolg_kod == dolgkod && r.bj_jogosult != null && r.bj_jogosult != "").ToList()
+                .Select(r => new LetiltJogosultAdat()
+                {
+                    JogosultNev = r.bj_jogosult,
+                    JogosultCim = XmlbolOlvas<cimtipus>(r.bj_cim),
+                    JogosultSzamla = r.bj_szamla,
+                    JogosultKozlemeny = r.bj_kozl
+                }).ToList();
+        }
+
+        #endregion
+
+        #region Kijelölő listák, szűrés
+
+        /// <summary>
+        /// Az alkalmazások a dolgozó-szűrés szerint: 1 az aktuális évben aktív, 2 ma aktív,
+        /// 3 mind, 4 a kezd..veg időszakban aktív.
+        /// </summary>
+        private IQueryable<Dolgalk> SzurtAlkalmazasok(short szures, DateTime kezd, DateTime veg)
+        {
+            DateTime ma = DateTime.Today;
+            switch (szures)
+            {
+                case (short)DolgozoSzures.AktualisEvbenAktiv:
+                    return ErvenyesAlkalmazasok(new DateTime(prgvar.Aktidoszak_id, 1, 1), new DateTime(prgvar.Aktidoszak_id, 12, 31));
+                case (short)DolgozoSzures.Aktiv:
+                    return ErvenyesAlkalmazasok(ma, ma);
+                case (short)DolgozoSzures.Felvtol:
+                    return ErvenyesAlkalmazasok(kezd, veg);
+                default:
+                    return Ceg.Dolgalks;
+            }
+        }
+
+        /// <summary>A dolgozók a dolgozó-szűrés szerint (3: minden dolgozó, alkalmazás nélkül is).</summary>
+        public List<Dolgozo> GetAllDolgozo(short szures, DateTime kezd, DateTime veg)
+        {
+            if (szures == (short)DolgozoSzures.Osszes)
+                return Ceg.Dolgozoes.OrderBy(d => d.vezeteknev).ThenBy(d => d.utonev1).ToList();
+            List<int> kodok = SzurtAlkalmazasok(szures, kezd, veg).Select(a => a.dolg_kod).Distinct().ToList();
+            return Ceg.Dolgozoes.Where(d => kodok.Contains(d.dolg_kod)).OrderBy(d => d.vezeteknev).ThenBy(d => d.utonev1).ToList();
+        }
+
+        private static DolgozoKijelolAdat KijelolAdat(Dolgozo d)
+        {
+            return new DolgozoKijelolAdat()
+            {
+                DolgKod = d.dolg_kod,
+                Torzsszam = d.torzsszam,
+                Adoszam = d.adoszam,
+                Titulus = d.titulus,
+                Vezeteknev = d.vezeteknev,
+                Utonev1 = d.utonev1,
+                Utonev2 = d.utonev2,
+                Szuldat = d.szuldat,
+                DolgEgyeb = d.dolg_egyeb,
+                DolgTipus = d.dolg_tipus
+            };
+        }
+
+        /// <summary>Minden dolgozó az egyszerűsített foglalkoztatás dolgozó-választójához.</summary>
+        public List<DolgozoKijelolAdat> GetAllDolgozoForEfogl()
+        {
+            return Ceg.Dolgozoes.OrderBy(d => d.vezeteknev).ThenBy(d => d.utonev1).ToList().Select(KijelolAdat).ToList();
+        }
+
+        /// <summary>
+        /// Az alkalmazások kijelöléshez a szűrés szerint, a dolgozó adataival, az első belépéssel
+        /// (a kapcsolt alkalmazások közül) és a folytatott előző alkalmazás adataival.
+        /// </summary>
+        public List<DolgAlkKijelolAdat> GetAllDolgAlkForKijel(short szures, DateTime kezd, DateTime veg)
+        {
+            List<Dolgalk> alkok = SzurtAlkalmazasok(szures, kezd, veg).ToList();
+            List<int> dolgkodok = alkok.Select(a => a.dolg_kod).Distinct().ToList();
+            Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => dolgkodok.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
+            List<Dolgalk> mind = Ceg.Dolgalks.Where(a => dolgkodok.Contains(a.dolg_kod)).ToList();
+            Dictionary<string, string> nevek = AlkmodNevek();
+            List<DolgAlkKijelolAdat> lista = new List<DolgAlkKijelolAdat>();
+            foreach (Dolgalk a in alkok)
+            {
+                if (!dolgozok.ContainsKey(a.dolg_kod)) continue;
+                Dolgozo d = dolgozok[a.dolg_kod];
+                Dolgalk elozo = mind.FirstOrDefault(e => e.alk_nem_szuntmeg == a.dolg_alk_id);
+                lista.Add(new DolgAlkKijelolAdat()
+                {
+                    DolgKod = d.dolg_kod,
+                    DolgAlkId = a.dolg_alk_id,
+                    Torzsszam = d.torzsszam,
+                    Adoszam = d.adoszam,
+                    Titulus = d.titulus,
+                    Vezeteknev = d.vezeteknev,
+                    Utonev1 = d.utonev1,
+                    Utonev2 = d.utonev2,
+                    Szuldat = d.szuldat,
+                    BelepDat = a.dolg_alk_belep,
+                    KilepDat = a.dolg_alk_kilep,
+                    AlkKar = a.alk_azon,
+                    AlkMegnev = a.alk_azon != null && nevek.ContainsKey(a.alk_azon) ? nevek[a.alk_azon] : a.alk_azon,
+                    DolgEgyeb = d.dolg_egyeb,
+                    ElsoBelepes = mind.Where(e => e.alk_kapcs == a.alk_kapcs).Min(e => e.dolg_alk_belep),
+                    ElozoAlkKar = elozo != null ? elozo.alk_azon : null,
+                    ElozoAlkMegnev = elozo != null && elozo.alk_azon != null && nevek.ContainsKey(elozo.alk_azon) ? nevek[elozo.alk_azon] : null,
+                    ElozoBelep = elozo != null ? elozo.dolg_alk_belep : null,
+                    ElozoKilep = elozo != null ? elozo.dolg_alk_kilep : null,
+                    AlkKapcs = a.alk_kapcs
+                });
+            }
+            return lista.OrderBy(k => k.Vezeteknev).ThenBy(k => k.Utonev1).ThenBy(k => k.BelepDat).ToList();
+        }
+
+        /// <summary>
+        /// A megadott alkalmazások közül azok, amelyek a szűrés (szures, kezd..veg) és a
+        /// feltételek mindegyikének megfelelnek. Üres szöveges / null dátumú feltétel nem szűr.
+        /// </summary>
+        public List<int> FelteteleknekMegfeleloDolgAlkok(DolgozoSzuresFeltetel f, List<int> dolgalkkodok, short szures, DateTime kezd, DateTime veg)
+        {
+            List<Dolgalk> alkok = SzurtAlkalmazasok(szures, kezd, veg).Where(a => dolgalkkodok.Contains(a.dolg_alk_id)).ToList();
+            if (f == null) return alkok.Select(a => a.dolg_alk_id).ToList();
+            List<int> ids = alkok.Select(a => a.dolg_alk_id).ToList();
+            List<int> dolgkodok = alkok.Select(a => a.dolg_kod).Distinct().ToList();
+            Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => dolgkodok.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
+            List<DolgIskVeg> iskvegek = f.KellKeresIskveg ? Ceg.DolgIskVeg.Where(r => dolgkodok.Contains(r.dolg_kod)).ToList() : new List<DolgIskVeg>();
+            List<DolgAlkMunkakor> munkakorok = f.KellKeresMunkakor ? Ceg.DolgAlkMunkakor.Where(r => ids.Contains(r.dolg_alk_id)).ToList() : new List<DolgAlkMunkakor>();
+            List<Besber> berek = Ceg.Besbers.Where(r => ids.Contains(r.dolg_alk_id)).ToList();
+            List<Szfej> fejek = (f.KeresSzamfejtesTol.HasValue || f.KeresSzamfejtestIg.HasValue) ? Ceg.Szfejs.Where(r => ids.Contains(r.dolg_alk_id)).ToList() : new List<Szfej>();
+            Func<string, string, bool> egyezik = (ertek, keres) => string.IsNullOrWhiteSpace(keres) || (ertek ?? "").IndexOf(keres.Trim(), StringComparison.CurrentCultureIgnoreCase) >= 0;
+            Func<DateTime?, DateTime?, DateTime?, bool> kozott = (d, tol, ig) => (!tol.HasValue || (d.HasValue && d.Value >= tol.Value)) && (!ig.HasValue || (d.HasValue && d.Value <= ig.Value));
+            List<int> eredmeny = new List<int>();
+            foreach (Dolgalk a in alkok)
+            {
+                if (!dolgozok.ContainsKey(a.dolg_kod)) continue;
+                Dolgozo d = dolgozok[a.dolg_kod];
+                if (!egyezik(d.torzsszam, f.KeresTorzsszam) || !egyezik(d.adoszam, f.KeresAdoazon) || !egyezik(d.tajszam, f.KeresTaj) || !egyezik(d.szulhely, f.KeresSzulhely)) continue;
+                if (f.KellKeresAllamp && d.allampolg != f.KeresAllamp) continue;
+                if (f.KellKeresNem && d.neme != f.KeresNem) continue;
+                if (f.KellKeresUtalCsop && d.dolg_ucsop != f.KeresUtalCsop) continue;
+                if (!kozott(d.szuldat, f.KeresSzuldatTol, f.KeresSzuldatIg)) continue;
+                if (!string.IsNullOrWhiteSpace(f.KeresAlkmod) && a.alk_azon != f.KeresAlkmod) continue;
+                if (!string.IsNullOrWhiteSpace(f.KeresFeor) && !egyezik(a.feor08_kod, f.KeresFeor)) continue;
+                if (!string.IsNullOrWhiteSpace(f.KeresAlkmin) && a.alkmin_kod != f.KeresAlkmin) continue;
+                if (!string.IsNullOrWhiteSpace(f.KeresBiztJogvisz) && a.bjogvisz_kod != f.KeresBiztJogvisz) continue;
+                if (f.KellKeresFoglForma && a.foglforma != f.KeresFoglForma) continue;
+                if (f.KellKeresMunkszerzTipus && a.mszerztip != f.KeresMunkSzerzTipus) continue;
+                if (f.KellKeresSzervKod && a.szerv_kod != f.KeresSzervKod) continue;
+                if (!kozott(a.dolg_alk_belep, f.KeresBelepdatTol, f.KeresBelepdatIg)) continue;
+                if (!kozott(a.dolg_alk_kilep, f.KeresKilepdatTol, f.KeresKilepdatIg)) continue;
+                if (!kozott(a.hatar_datum, f.KeresMszerzLejarTol, f.KeresMszerzLejarIg)) continue;
+                if (f.KellKeresIskveg)
+                {
+                    DolgIskVeg isk = iskvegek.Where(r => r.dolg_kod == a.dolg_kod).OrderByDescending(r => r.erv_kezd).FirstOrDefault();
+                    if (isk == null || isk.isk_veg != f.KeresIskVeg) continue;
+                }
+                if (f.KellKeresMunkakor)
+                {
+                    DolgAlkMunkakor mk = munkakorok.Where(r => r.dolg_alk_id == a.dolg_alk_id).OrderByDescending(r => r.kezd_dat).FirstOrDefault();
+                    if (mk == null || mk.munkak_kod != f.KeresMunkakor) continue;
+                }
+                Besber ber = berek.Where(r => r.dolg_alk_id == a.dolg_alk_id).OrderByDescending(r => r.kezd_dat).FirstOrDefault();
+                if (f.KellKeresBesberFajta && (ber == null || ber.tipus != f.KeresBesberFajta)) continue;
+                if ((f.KeresBesberTol.HasValue && (ber == null || (ber.ber ?? 0m) < f.KeresBesberTol.Value))
+                    || (f.KeresBesberIg.HasValue && (ber == null || (ber.ber ?? 0m) > f.KeresBesberIg.Value))) continue;
+                if ((f.KeresBesberValtTol.HasValue || f.KeresBesberValtIg.HasValue)
+                    && !berek.Any(r => r.dolg_alk_id == a.dolg_alk_id && kozott(r.kezd_dat, f.KeresBesberValtTol, f.KeresBesberValtIg))) continue;
+                if ((f.KeresSzamfejtesTol.HasValue || f.KeresSzamfejtestIg.HasValue)
+                    && !fejek.Any(r => r.dolg_alk_id == a.dolg_alk_id && kozott(r.fej_datum, f.KeresSzamfejtesTol, f.KeresSzamfejtestIg))) continue;
+                eredmeny.Add(a.dolg_alk_id);
+            }
+            return eredmeny;
+        }
+
+        #endregion
+
+        #region Törlés a kapcsolódó adatokkal
+
+        private static void TorlesJelol<T>(ObjectSet<T> halmaz, System.Linq.Expressions.Expression<Func<T, bool>> feltetel) where T : class
+        {
+            foreach (T r in halmaz.Where(feltetel).ToList()) halmaz.DeleteObject(r);
+        }
+
+        /// <summary>A törlésre jelölt rekordok tárolása; hiba esetén a jelölések visszavonása.</summary>
+        private bool TorlesTarol(ref string hiba)
+        {
+            try
+            {
+                Ceg.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba = TorzsHibaSzoveg(ex);
+                TorzsVisszavon(Ceg);
+                return false;
+            }
+        }
+
+        private void AlkalmazasAdataiJelol(int id)
+        {
+            List<int> bertamok = Ceg.Bertams.Where(r => r.dolg_alk_id == id).Select(r => r.btam_id).ToList();
+            TorlesJelol(Ceg.Tamtanfs, r => bertamok.Contains(r.btam_id));
+            TorlesJelol(Ceg.Bertams, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Bmegjs, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.DaIdokerets, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Szabs, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Hozotts, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Szelokeszits, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.SzelokeszitDatumras, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Tartostavs, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Tartosallas, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Idopotleks, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Idopotlekns, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Idoadats, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Idoadatns, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Epotleks, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.MfelbElokeszs, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Szerzs, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.DolgAlkMegjs, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Efoglalks, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.EUOras, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.UJEUOras, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.DolgalkParams, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.DolgalkParamns, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Besbers, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.DolgAlkMunkakor, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.DolgAlkBeosztas, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.MunkVegHelies, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Mteremts, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Koltsterits, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.KoltsegHanyads, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.Normativas, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.JogviszMins, r => r.dolg_alk_id == id);
+            TorlesJelol(Ceg.DolgalkElozms, r => r.dolg_alk_id == id);
+        }
+
+        /// <summary>Az alkalmazás minden (számfejtésen kívüli) adatának törlése; magát az alkalmazást a hívó törli.</summary>
+        public bool DeleteDolgozoAlkalmazasOsszesAdat(int dolgalkid, ref string hiba)
+        {
+            AlkalmazasAdataiJelol(dolgalkid);
+            return TorlesTarol(ref hiba);
+        }
+
+        /// <summary>A dolgozó alkalmazásainak és minden saját adatának törlése; magát a dolgozót a hívó törli.</summary>
+        public bool DeleteDolgozoOsszesAdat(int dolgkod, ref string hiba)
+        {
+            foreach (int id in Ceg.Dolgalks.Where(a => a.dolg_kod == dolgkod).Select(a => a.dolg_alk_id).ToList()) AlkalmazasAdataiJelol(id);
+            TorlesJelol(Ceg.DolgLevontLetilts, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.DolgLetiltMasutts, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.DolgLetiltKorlats, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.DolgLetiltSzunets, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.DolgLetiltFelbonts, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.DolgLetilts, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.LakhatasBontas, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Lakhatas, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Bakhmins, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Adokedvs, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.AnyaGyereks, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.AnyaKedvs, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Szulo30Gyerek, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Szulo30Kedv, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Hazkedvs, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Kedvezs, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Hozzats, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Adobevs, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.ApehDolgNyomts, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.BDolgszaks, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Besznyelvs, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.DolgIskVeg, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.DolgKeps, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.DolgMegjs, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Dolgnyugs, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Dolgonkents, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Nyptags, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.GyedIdoes, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.SulyosFogies, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.bnyilatks, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Nyilatk25, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.DolgElozs, r => r.dolg_kod == dolgkod);
+            TorlesJelol(Ceg.Dolgalks, r => r.dolg_kod == dolgkod);
+            return TorlesTarol(ref hiba);
+        }
+
+        #endregion
+
+        #region Számfejtés
+
+        /// <summary>Az általános paraméterek újraolvasása a prgvar.AltPar-ba.</summary>
+        public void AltparKiolvas()
+        {
+            Altalano alt = Kozos.Altalanos.OrderBy(r => r.alt_azon).FirstOrDefault();
+            prgvar.AltPar = XmlbolOlvas<AltalanosParameter>(alt != null ? alt.alt_egyeb : null);
+        }
+
+        /// <summary>
+        /// Az elszámolási időszak (kezd..veg) az alkalmazás belépése és kilépése közé szűkítve
+        /// kerül az ujkezd/ujveg-be.
+        /// </summary>
+        public void ElszidoszakAllit(int dolgalkid, DateTime fejdatum, DateTime kezd, DateTime veg, ref DateTime ujkezd, ref DateTime ujveg)
+        {
+            Dolgalk a = Ceg.Dolgalks.FirstOrDefault(r => r.dolg_alk_id == dolgalkid);
+            ujkezd = kezd;
+            ujveg = veg;
+            if (a == null) return;
+            if (a.dolg_alk_belep.HasValue && a.dolg_alk_belep.Value > ujkezd) ujkezd = a.dolg_alk_belep.Value;
+            if (a.dolg_alk_kilep.HasValue && a.dolg_alk_kilep.Value < ujveg) ujveg = a.dolg_alk_kilep.Value;
+        }
+
+        /// <summary>A dolgozó tol-tól kezdődő számfejtéseinek megjelölése újraszámolásra a hibakóddal.</summary>
+        public bool DolgSzfejSetHibas(int dolgkod, DateTime tol, int hibakod, ref string hiba)
+        {
+            List<int> alkok = Ceg.Dolgalks.Where(a => a.dolg_kod == dolgkod).Select(a => a.dolg_alk_id).ToList();
+            foreach (Szfej sz in Ceg.Szfejs.Where(s => alkok.Contains(s.dolg_alk_id) && s.fej_datum >= tol).ToList())
+            {
+                sz.fej_hibasszamfejt = (short)(sz.fej_hibasszamfejt | hibakod);
+            }
+            return TorlesTarol(ref hiba);
+        }
+
+        /// <summary>
+        /// A számfejtések, amelyeket az alkalmazás belépésének/kilépésének módosítása érint: a régi
+        /// és az új érvényességi időszak közé eső dátumú számfejtések.
+        /// </summary>
+        public List<Szfej> DolgalkValtozasAltalBefolyasoltSzamfejtek(Dolgalk regi, Dolgalk uj)
+        {
+            if (regi == null || uj == null) return new List<Szfej>();
+            DateTime min = DateTime.MinValue, max = DateTime.MaxValue;
+            DateTime regitol = regi.dolg_alk_belep ?? min, ujtol = uj.dolg_alk_belep ?? min;
+            DateTime regiig = regi.dolg_alk_kilep ?? max, ujig = uj.dolg_alk_kilep ?? max;
+            return Ceg.Szfejs.Where(s => s.dolg_alk_id == uj.dolg_alk_id).ToList()
+                      .Where(s => (regitol <= s.fej_datum && s.fej_datum <= regiig) != (ujtol <= s.fej_datum && s.fej_datum <= ujig)).ToList();
+        }
+
+        /// <summary>
+        /// A számfejtés dátumán az alkalmazásnál használt, forinttól eltérő devizák: a besorolási
+        /// bér, az éves és a dátumra szóló számfejtés-előkészítés és a költségtérítés devizái.
+        /// A b (1 a B alkalmazási módnál) a devizák körét nem változtatja.
+        /// </summary>
+        public List<string> DolgalknalHasznaltDevizak(int dolgalkid, DateTime fejdatum, short b)
+        {
+            List<string> devizak = new List<string>();
+            Besber ber = Ceg.Besbers.Where(r => r.dolg_alk_id == dolgalkid && r.kezd_dat <= fejdatum).OrderByDescending(r => r.kezd_dat).FirstOrDefault();
+            if (ber != null) devizak.Add(ber.devrovnev);
+            short ev = (short)fejdatum.Year;
+            devizak.AddRange(Ceg.Szelokeszits.Where(r => r.dolg_alk_id == dolgalkid && r.ev == ev).Select(r => r.devrovnev).ToList());
+            devizak.AddRange(Ceg.SzelokeszitDatumras.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdatum).Select(r => r.devrovnev).ToList());
+            devizak.AddRange(Ceg.Koltsterits.Where(r => r.dolg_alk_id == dolgalkid && r.kezd_dat <= fejdatum && (r.veg_dat == null || r.veg_dat >= fejdatum)).Select(r => r.devrovnev).ToList());
+            return devizak.Where(d => !string.IsNullOrWhiteSpace(d) && d != "HUF").Distinct().ToList();
+        }
+
+        /// <summary>Az elszámolási időszakban rögzített külföldi (EU) órák órabéreinek forinttól eltérő devizái.</summary>
+        public List<string> DevUJEUOraForDolgAlk(int dolgalkid, DateTime fejdatum, DateTime elszkezd, DateTime elszveg)
+        {
+            List<int> azonok = Ceg.UJEUOras.Where(r => r.dolg_alk_id == dolgalkid && r.eu_datum >= elszkezd && r.eu_datum <= elszveg).Select(r => r.ujeurora_azon).Distinct().ToList();
+            List<string> devizak = new List<string>();
+            foreach (int azon in azonok)
+            {
+                UJEUOraber ber = Ceg.UJEUOrabers.Where(r => r.ujeu_azon == azon && r.eu_tol <= fejdatum).OrderByDescending(r => r.eu_tol).FirstOrDefault();
+                if (ber != null) devizak.Add(ber.devrovnev);
+            }
+            return devizak.Where(d => !string.IsNullOrWhiteSpace(d) && d != "HUF").Distinct().ToList();
+        }
+
+        /// <summary>Az év hozott jogcímei az alkalmazás hozott értékeivel (a nem rögzítettek nullával).</summary>
+        public List<HozottMegjelAdat> GetAllHozottMegjelAdatForDolgAlk(int ev, int dolgalkid)
+        {
+            Dictionary<string, Hozott> hozottak = Ceg.Hozotts.Where(r => r.dolg_alk_id == dolgalkid).ToList().GroupBy(r => r.hozjog_kod).ToDictionary(g => g.Key, g => g.First());
+            return Kozos.Hozjog.Where(r => r.ev == ev && (r.hozjog_haszn == null || r.hozjog_haszn != 0)).OrderBy(r => r.hozjog_sorr).ToList()
+                .Select(r => new HozottMegjelAdat()
+                {
+                    HozjogKod = r.hozjog_kod,
+                    HozjogNev = r.hozjog_megnev,
+                    HozjogMegj = r.hozjog_megj,
+                    HozjogSorrend = r.hozjog_sorr,
+                    DolgAlkId = dolgalkid,
+                    HozottErtek = hozottak.ContainsKey(r.hozjog_kod) ? (double)(hozottak[r.hozjog_kod].hozott_ertek ?? 0m) : 0d,
+                    TorthaviErtek = hozottak.ContainsKey(r.hozjog_kod) ? (double)(hozottak[r.hozjog_kod].hozott_torthavi_ertek ?? 0m) : 0d
+                }).ToList();
+        }
+
+        #endregion
+
+        #region Egyszerűsített foglalkoztatás
+
+        /// <summary>A forrás alkalmazás hónapi egyszerűsített foglalkoztatási napjainak másolása a cél alkalmazásokhoz (a meglévő napok kimaradnak).</summary>
+        public bool EfoglMasol(int forrasdolgalkid, int ev, int honap, List<int> celdolgalkok, ref string hiba)
+        {
+            DateTime tol = new DateTime(ev, honap, 1);
+            DateTime ig = tol.AddMonths(1);
+            List<Efoglalk> forras = Ceg.Efoglalks.Where(r => r.dolg_alk_id == forrasdolgalkid && r.ef_tol >= tol && r.ef_tol < ig && r.ef_torolt == 0).ToList();
+            foreach (int cel in celdolgalkok.Where(c => c != forrasdolgalkid))
+            {
+                HashSet<DateTime> meglevo = new HashSet<DateTime>(Ceg.Efoglalks.Where(r => r.dolg_alk_id == cel && r.ef_tol >= tol && r.ef_tol < ig).Select(r => r.ef_tol).ToList());
+                foreach (Efoglalk f in forras.Where(f => !meglevo.Contains(f.ef_tol)))
+                {
+                    Ceg.Efoglalks.AddObject(new Efoglalk()
+                    {
+                        dolg_alk_id = cel,
+                        ef_tol = f.ef_tol,
+                        ef_ig = f.ef_ig,
+                        ef_megj = f.ef_megj,
+                        ef_netto = f.ef_netto,
+                        ef_kozteher = f.ef_kozteher,
+                        ef_ora = f.ef_ora,
+                        ef_kozepfoku = f.ef_kozepfoku,
+                        ef_potlek = f.ef_potlek,
+                        ef_nber = f.ef_nber,
+                        ef_bejelent = 0,
+                        ef_torolt = 0
+                    });
+                }
+            }
+            return TorlesTarol(ref hiba);
         }
 
         #endregion

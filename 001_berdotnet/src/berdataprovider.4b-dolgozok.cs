@@ -374,6 +374,465 @@ namespace berdotnet
 
         #endregion
 
+        #region Változás által érintett számfejtések és időadatok
+
+        /// <summary>Az alkalmazási mód azon számfejtései, amelyek elszámolási időszaka érinti a [kezd, veg] időszakot (veg null: nyitott).</summary>
+        private List<Szfej> SzfejekIdoszakban(int dolgalkid, DateTime kezd, DateTime? veg)
+        {
+            return Ceg.Szfejs.Where(r => r.dolg_alk_id == dolgalkid
+                && (veg == null || (r.elsz_kezd ?? r.fej_datum) <= veg)
+                && (r.elsz_veg ?? r.fej_datum) >= kezd).OrderBy(r => r.fej_datum).ToList();
+        }
+
+        /// <summary>Az alkalmazási mód első, a [kezd, veg] időszakba eső időadatának dátuma.</summary>
+        private DateTime? ElsoIdoadatIdoszakban(int dolgalkid, DateTime kezd, DateTime? veg)
+        {
+            return Ceg.Idoadats.Where(r => r.dolg_alk_id == dolgalkid && r.datum >= kezd && (veg == null || r.datum <= veg)).Select(r => (DateTime?)r.datum).Min();
+        }
+
+        private static DateTime? Korabbi(DateTime? a, DateTime? b) { return a == null ? b : (b == null || a <= b ? a : b); }
+
+        private List<Szfej> SzfejekKetIdoszakban(int dolgalkid, DateTime kezd1, DateTime? veg1, DateTime kezd2, DateTime? veg2)
+        {
+            return SzfejekIdoszakban(dolgalkid, kezd1, veg1).Union(SzfejekIdoszakban(dolgalkid, kezd2, veg2)).OrderBy(r => r.fej_datum).ToList();
+        }
+
+        public List<Szfej> VanSzfejTartosTavhoz(Tartostav rec) { return SzfejekIdoszakban(rec.dolg_alk_id, rec.ttav_naptol, rec.ttav_napig); }
+        public List<Szfej> VanSzfejTartosTavhoz(Tartostav regi, Tartostav rec) { return SzfejekKetIdoszakban(rec.dolg_alk_id, regi.ttav_naptol, regi.ttav_napig, rec.ttav_naptol, rec.ttav_napig); }
+        public DateTime? VanIdoadatTartosTavhoz(Tartostav rec) { return ElsoIdoadatIdoszakban(rec.dolg_alk_id, rec.ttav_naptol, rec.ttav_napig); }
+        public DateTime? VanIdoadatTartosTavhoz(Tartostav regi, Tartostav rec) { return Korabbi(ElsoIdoadatIdoszakban(rec.dolg_alk_id, regi.ttav_naptol, regi.ttav_napig), ElsoIdoadatIdoszakban(rec.dolg_alk_id, rec.ttav_naptol, rec.ttav_napig)); }
+        public List<Szfej> VanSzfejTartosAllashoz(Tartosalla rec) { return SzfejekIdoszakban(rec.dolg_alk_id, rec.tall_naptol, rec.tall_napig); }
+        public List<Szfej> VanSzfejTartosAllashoz(Tartosalla regi, Tartosalla rec) { return SzfejekKetIdoszakban(rec.dolg_alk_id, regi.tall_naptol, regi.tall_napig, rec.tall_naptol, rec.tall_napig); }
+        public DateTime? VanIdoadatTartosallashoz(Tartosalla rec) { return ElsoIdoadatIdoszakban(rec.dolg_alk_id, rec.tall_naptol, rec.tall_napig); }
+        public DateTime? VanIdoadatTartosAllashoz(Tartosalla regi, Tartosalla rec) { return Korabbi(ElsoIdoadatIdoszakban(rec.dolg_alk_id, regi.tall_naptol, regi.tall_napig), ElsoIdoadatIdoszakban(rec.dolg_alk_id, rec.tall_naptol, rec.tall_napig)); }
+
+        /// <summary>A lakhatási támogatás régi és új évi bontásának évébe eső számfejtések.</summary>
+        public List<Szfej> VanSzfejLakhatasihoz(LakhatasBonta regi, LakhatasBonta rec)
+        {
+            List<Szfej> l = SzfejekIdoszakban(rec.dolg_alk_id, new DateTime(rec.ev, 1, 1), new DateTime(rec.ev, 12, 31));
+            if (regi != null && (regi.ev != rec.ev || regi.dolg_alk_id != rec.dolg_alk_id))
+                l = l.Union(SzfejekIdoszakban(regi.dolg_alk_id, new DateTime(regi.ev, 1, 1), new DateTime(regi.ev, 12, 31))).OrderBy(r => r.fej_datum).ToList();
+            return l;
+        }
+
+        /// <summary>A dolgozó alkalmazási módjainak a korlátozás időszakát érintő számfejtései.</summary>
+        public List<Szfej> VanSzfejLetiltKorlathoz(DolgLetiltKorlat rec)
+        {
+            List<int> dolgalkok = Ceg.Dolgalks.Where(d => d.dolg_kod == rec.dolg_kod).Select(d => d.dolg_alk_id).ToList();
+            return dolgalkok.SelectMany(id => SzfejekIdoszakban(id, rec.dlkorlat_kezd, rec.dlkorlat_veg)).OrderBy(r => r.fej_datum).ToList();
+        }
+
+        #endregion
+
+        #region Bérek, normatíva, letiltás típusok, lakhatás, előkészítés
+
+        /// <summary>A dátumkor érvényes (legutóbb kezdődött) besorolási bér; 0, ha nincs.</summary>
+        private decimal ErvenyesBesber(int dolgalkid, DateTime datum)
+        {
+            Besber b = Ceg.Besbers.Where(r => r.dolg_alk_id == dolgalkid && r.kezd_dat <= datum).OrderByDescending(r => r.kezd_dat).FirstOrDefault();
+            return (b == null || b.ber == null) ? 0m : b.ber.Value;
+        }
+
+        /// <summary>A havibéres (A, Q) alkalmazás dátumkor érvényes besorolási bére; 0, ha nincs.</summary>
+        public decimal GetHaviber(int dolgalkid, DateTime datum) { return ErvenyesBesber(dolgalkid, datum); }
+
+        /// <summary>Az órabéres (B) alkalmazás dátumkor érvényes besorolási bére; 0, ha nincs.</summary>
+        public decimal GetOraber(int dolgalkid, DateTime datum) { return ErvenyesBesber(dolgalkid, datum); }
+
+        /// <summary>Van-e az elszámolási időszak kezdetekor érvényes napi normatíva.</summary>
+        public bool NormativaRendben(int dolgalkid, DateTime elszkezd) { return Ceg.Normativas.Any(r => r.dolg_alk_id == dolgalkid && r.kezd_dat <= elszkezd && r.normativa != null); }
+
+        public LetiltTipus GetLetiltTipus(int kod) { return Kozos.LetiltTipus.FirstOrDefault(r => r.letilt_kod == kod); }
+        public int LetiltTipusKod(string nev) { return Kozos.LetiltTipus.Where(r => r.letilt_nev == nev).Select(r => r.letilt_kod).FirstOrDefault(); }
+
+        /// <summary>A letiltás felbontásainak jogosultjai (név, cím, számla, közlemény).</summary>
+        public List<LetiltJogosultAdat> GetLetiltFelbontJogosulForDolgLetilt(int dolgkod, int dletiltazon)
+        {
+            return GetLetiltFelbontForDolgLetilt(dolgkod, dletiltazon).Where(f => !string.IsNullOrWhiteSpace(f.dlfelbont_jogosult)).Select(f => new LetiltJogosultAdat()
+            {
+                JogosultNev = f.dlfelbont_jogosult,
+                JogosultCim = string.IsNullOrWhiteSpace(f.dlfelbont_cim) ? null : CimXmlbol(f.dlfelbont_cim),
+                JogosultSzamla = f.dlfelbont_jogszamla,
+                JogosultKozlemeny = f.dlfelbont_kozl,
+                JogosultNevKozlemeny = f.dlfelbont_nev
+            }).ToList();
+        }
+
+        /// <summary>Beleesik-e a dátum a dolgozó egy másik (más azonosítójú) 30 év alatti anyák kedvezménye időszakába.</summary>
+        public bool Szulo30KedvIntben(int dolgkod, int szkedvazon, DateTime datum)
+        {
+            return Ceg.Szulo30Kedv.Any(r => r.dolg_kod == dolgkod && r.szkedv_azon != szkedvazon && r.szkedv_tol <= datum && (r.szkedv_ig == null || r.szkedv_ig >= datum));
+        }
+
+        public string LakhatasAdatXmlbe(lakhatasadat adat) { return TorzsXmlbe(adat); }
+
+        /// <summary>A lakhatási támogatás tárolása; új rekordnál a következő lakhatas_azon-t kapja, amit lakhatasazon visszaad.</summary>
+        public bool LakhatasMuv(Lakhata rec, int muv, ref int lakhatasazon, ref string hiba)
+        {
+            if (muv == 0 && rec.lakhatas_azon == 0)
+                rec.lakhatas_azon = Ceg.Lakhatas.Select(r => (int?)r.lakhatas_azon).Max().GetValueOrDefault() + 1;
+            bool ok = TorzsMuv(Ceg.Lakhatas, rec, muv, ref hiba);
+            if (ok) lakhatasazon = rec.lakhatas_azon;
+            return ok;
+        }
+
+        /// <summary>Az év számfejtés-előkészítési dátumai (dátumra szóló előkészítések).</summary>
+        public List<DateTime> GetallElokeszitDat(int ev) { return Ceg.SzelokeszitDatumras.Where(r => r.fej_datum.Year == ev).Select(r => r.fej_datum).Distinct().OrderBy(d => d).ToList(); }
+        public List<DateTime> GetallElokeszitDatForDolgalk(int ev, int dolgalkid) { return Ceg.SzelokeszitDatumras.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum.Year == ev).Select(r => r.fej_datum).Distinct().OrderBy(d => d).ToList(); }
+
+        #endregion
+
+        #region Nyugdíj, szüneteltetés, pótlék jogcímek, egyéb változók, munkaszámos felbontás
+
+        /// <summary>A dolgozó nyugdíjas törzsszámának tárolása (üres szöveg törli).</summary>
+        public bool NyugTorzsSzamTarol(int dolgkod, string nytorzsszam, ref string hiba)
+        {
+            try
+            {
+                Dolgozo d = Ceg.Dolgozoes.FirstOrDefault(r => r.dolg_kod == dolgkod);
+                if (d == null)
+                {
+                    hiba = "A dolgozó nem található!";
+                    return false;
+                }
+                d.nytorzsszam = nytorzsszam;
+                Ceg.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba = TorzsHibaSzoveg(ex);
+                TorzsVisszavon(Ceg);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// A cég tevékenységének szüneteltetése (BcegTevSzunet) összhangban van-e az időadatokkal az
+        /// időszakban: a szüneteltetés napjain a tényleges kiesőidő kódja "51", más napokon nem.
+        /// </summary>
+        public bool SzuneteltetesRendben(int dolgalkid, DateTime kezd, DateTime veg)
+        {
+            List<BcegTevSzunet> szunetek = Ceg.BcegTevSzunets.Where(r => r.szunet_tol <= veg && (r.szunet_ig == null || r.szunet_ig >= kezd)).ToList();
+            List<Idoadat> napok = Ceg.Idoadats.Where(r => r.dolg_alk_id == dolgalkid && r.datum >= kezd && r.datum <= veg).ToList();
+            foreach (Idoadat n in napok)
+            {
+                bool szunetel = szunetek.Any(r => r.szunet_tol <= n.datum && (r.szunet_ig == null || r.szunet_ig >= n.datum));
+                if (szunetel != (n.tenytbkod == "51")) return false;
+            }
+            return true;
+        }
+
+        /// <summary>Az év kijelölt (kodok) pótlék jogcímei.</summary>
+        public List<Jogcim> GetKivalPotlekJogcims(int ev, List<string> kodok)
+        {
+            return Kozos.Jogcim.Where(j => j.ev == ev && kodok.Contains(j.jogcimkod)).OrderBy(j => j.jogsorrend).ToList();
+        }
+
+        /// <summary>Az év többi (nem kijelölt) jogcíme, amelyből pótlék választható.</summary>
+        public List<Jogcim> GetNemKivalPotlekJogcims(int ev, List<string> kodok)
+        {
+            return Kozos.Jogcim.Where(j => j.ev == ev && !kodok.Contains(j.jogcimkod)).OrderBy(j => j.jogsorrend).ToList();
+        }
+
+        /// <summary>Az év egyéb változói (EgyebValt XML) közül a megnevezett értéke; 0, ha nincs.</summary>
+        public double GetEgyebvaltErtek(int ev, string nev)
+        {
+            EgyebValt ev_valt = Kozos.EgyebValt.FirstOrDefault(r => r.ev == ev);
+            if (ev_valt == null || string.IsNullOrWhiteSpace(ev_valt.valtozok)) return 0;
+            List<EgyebValtAdat> lista = EgyebValtParameterXmlbol(ev_valt.valtozok);
+            EgyebValtAdat adat = lista == null ? null : lista.FirstOrDefault(a => a.ValtNev == nev);
+            return adat == null ? 0 : adat.ValtErtek;
+        }
+
+        /// <summary>Az egyéb változó dátumkor érvényes értéke (UjEValtErv); 0, ha nincs.</summary>
+        public double GetUjEgyebvaltErtek(DateTime datum, string vnev)
+        {
+            decimal? ertek = Kozos.UjEValtErv.Where(r => r.vnev == vnev && r.erv_tol <= datum).OrderByDescending(r => r.erv_tol).Select(r => r.ertek).FirstOrDefault();
+            return ertek.HasValue ? (double)ertek.Value : 0;
+        }
+
+        /// <summary>
+        /// Az alkalmazási mód munkaszámos felbontás-előkészítését (MfelbElokesz) a számfejtés
+        /// dátumára áttölti (Mfelb); a dátum korábbi felbontása helyére kerül.
+        /// </summary>
+        public bool MfelbElokeszForDolgAlkToMfelb(int dolgalkid, DateTime fejdatum, out string hiba)
+        {
+            hiba = string.Empty;
+            try
+            {
+                List<MfelbElokesz> elokesz = Ceg.MfelbElokeszs.Where(r => r.dolg_alk_id == dolgalkid).ToList();
+                if (elokesz.Count == 0) return true;
+                foreach (Mfelb m in Ceg.Mfelbs.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdatum).ToList()) Ceg.Mfelbs.DeleteObject(m);
+                foreach (MfelbElokesz e in elokesz)
+                    Ceg.Mfelbs.AddObject(new Mfelb() { dolg_alk_id = dolgalkid, fej_datum = fejdatum, m_kod = e.m_kod, Felbont_ertek = e.felbont_ertek, felbont_szaz = e.felbont_szaz });
+                Ceg.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba = TorzsHibaSzoveg(ex);
+                TorzsVisszavon(Ceg);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Összeg szerint rögzített munkaszámos felbontásnál a százalékokat az összegekből
+        /// újraszámolja, hogy a számfejtés felbontása összegben és arányban is egyezzen.
+        /// </summary>
+        public bool MfelbontAtszamol(int dolgalkid, DateTime fejdatum, out string hiba)
+        {
+            hiba = string.Empty;
+            try
+            {
+                List<Mfelb> sorok = Ceg.Mfelbs.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdatum).ToList();
+                decimal osszes = sorok.Sum(r => r.Felbont_ertek ?? 0m);
+                if (osszes == 0m) return true;
+                foreach (Mfelb m in sorok) m.felbont_szaz = Math.Round((m.Felbont_ertek ?? 0m) / osszes * 100m, 2);
+                Ceg.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba = TorzsHibaSzoveg(ex);
+                TorzsVisszavon(Ceg);
+                return false;
+            }
+        }
+
+        #endregion
+
+        #region Csoportos műveletek, importok, e-mail címzettek, számfejtő lap fülei
+
+        /// <summary>
+        /// A számfejtés dátumán már meglévő számfejtések alkalmazásai csoportos újraszámoláshoz;
+        /// dolgalkszures: 0 mind, 1 és 3 a kijelölt alkalmazások, 2 a kijelölt szervezeti egységek.
+        /// </summary>
+        public List<SzamfejtSegedAdat> SzamfejtesFejekCsoportosUjraSzamolashoz(DateTime szamfejtdat, DateTime elszkezd, DateTime elszveg, short dolgalkszures, List<int> kijeloltdolgalkidk, List<int> kijeloltszervek)
+        {
+            HashSet<int> szamfejtett = new HashSet<int>(Ceg.Szfejs.Where(f => f.fej_datum == szamfejtdat).Select(f => f.dolg_alk_id).ToList());
+            List<SzamfejtSegedAdat> lista = SegedAdatok(elszkezd, elszveg).Where(s => szamfejtett.Contains(s.DolgAlkID)
+                && ((dolgalkszures != 1 && dolgalkszures != 3) || (kijeloltdolgalkidk != null && kijeloltdolgalkidk.Contains(s.DolgAlkID)))
+                && (dolgalkszures != 2 || (kijeloltszervek != null && s.SzervKod.HasValue && kijeloltszervek.Contains(s.SzervKod.Value)))).ToList();
+            foreach (SzamfejtSegedAdat s in lista)
+            {
+                Szfej f = GetSzfej(s.DolgAlkID, szamfejtdat);
+                s.Szamfejtdat = szamfejtdat;
+                s.ElszKezd = f != null && f.elsz_kezd.HasValue ? f.elsz_kezd : elszkezd;
+                s.ElszVeg = f != null && f.elsz_veg.HasValue ? f.elsz_veg : elszveg;
+            }
+            return lista;
+        }
+
+        /// <summary>A hónapban érvényes alkalmazások az egyedi (táblázatos) időadat-importhoz.</summary>
+        public List<EgyediIdoadatImportSeged> GetDolgalksForEgyediImport(int ev, int honap)
+        {
+            DateTime tol = new DateTime(ev, honap, 1);
+            return SegedAdatok(tol, tol.AddMonths(1).AddDays(-1)).Select(s => new EgyediIdoadatImportSeged()
+            {
+                DolgKod = s.DolgKod, DolgAlkId = s.DolgAlkID, DolgNev = s.DolgNev, Adoazon = s.Adoszam, AlkKapcs = s.AlkKapcs, AlkAzon = s.AlkAzon,
+                Hetiora = s.Hetiora, Keretes = s.Keretes, BelepDat = s.BelepDat, KilepDat = s.KilepDat
+            }).ToList();
+        }
+
+        /// <summary>Az alkalmazás hónapra érvényes beosztásainak (DolgAlkBeoszta) naptári napjai.</summary>
+        public List<BeosztasNaptar> GetDolgalkBeosztasNaptarForMonth(int dolgalkid, int ev, int honap)
+        {
+            DateTime tol = new DateTime(ev, honap, 1), ig = tol.AddMonths(1).AddDays(-1);
+            List<DolgAlkBeoszta> beosztasok = Ceg.DolgAlkBeosztas.Where(b => b.dolg_alk_id == dolgalkid && b.datumtol <= ig && (b.datumig == null || b.datumig >= tol)).ToList();
+            List<int> azonok = beosztasok.Select(b => b.beosztas_azon).Distinct().ToList();
+            return Ceg.BeosztasNaptars.Where(n => azonok.Contains(n.beosztas_azon) && n.datum >= tol && n.datum <= ig).ToList()
+                .Where(n => beosztasok.Any(b => b.beosztas_azon == n.beosztas_azon && b.datumtol <= n.datum && (b.datumig == null || b.datumig >= n.datum)))
+                .OrderBy(n => n.datum).ToList();
+        }
+
+        /// <summary>Az időadat import akkor használható, ha a cégnek van munkaidő-beosztása.</summary>
+        public bool IdoImportEnable() { return Ceg.Beosztas.Any(); }
+
+        /// <summary>Az egyedi időadat import akkor használható, ha van beosztáshoz rendelt alkalmazás.</summary>
+        public bool IdoEgyediImportEnable() { return Ceg.DolgAlkBeosztas.Any(); }
+
+        /// <summary>A kijelölt dolgozók e-mail címzettként (CimzettTipus 0); a küldés engedélye és a jelszó a dolgozó egyéb adataiból.</summary>
+        public List<EmailCimzettAdat> GetKijeloltDolgozokForEmail(List<int> dolgkodok)
+        {
+            List<EmailCimzettAdat> lista = new List<EmailCimzettAdat>();
+            foreach (Dolgozo d in Ceg.Dolgozoes.Where(r => dolgkodok.Contains(r.dolg_kod)).ToList())
+            {
+                dolgegyebtipus egyeb = DolgEgyedAdatXmlbol(d.dolg_egyeb);
+                lista.Add(new EmailCimzettAdat()
+                {
+                    CimzettTipus = 0,
+                    CimzettId = d.dolg_kod,
+                    CimzettNev = DolgNev(d),
+                    CimzettEmail = d.email ?? string.Empty,
+                    CimzettKod = egyeb != null ? egyeb.MailKod : string.Empty,
+                    KellEmail = egyeb != null && egyeb.ListakMailben == 1,
+                    DolgEgyeb = d.dolg_egyeb ?? string.Empty,
+                    Adoazon = d.adoszam ?? string.Empty
+                });
+            }
+            return lista.OrderBy(c => c.CimzettNev).ToList();
+        }
+
+        /// <summary>
+        /// A számfejtő lap látható fülei: az alkalmazási mód évi paraméterezett jogcímeinek
+        /// számfejtő fül (szamfejtful) kódjai.
+        /// </summary>
+        public List<short> GetSzamfejtFulek(int ev, string alkazon)
+        {
+            List<string> kodok = Kozos.Parameter.Where(p => p.ev == ev && p.alk_kar == alkazon).Select(p => p.jogcimkod).Distinct().ToList();
+            return Kozos.Jogcim.Where(j => j.ev == ev && kodok.Contains(j.jogcimkod) && j.szamfejtful != null).Select(j => j.szamfejtful.Value).Distinct().OrderBy(f => f).ToList();
+        }
+
+        #endregion
+
+        #region Egyedi paraméterek
+
+        // A jogcím paramétere három szinten állhat: az általános (közös Parameter tábla), az
+        // alkalmazási módra szóló egyedi (EgyediParameter, amelyet alkalmazás nem hivatkoz) és a
+        // dolgozó alkalmazására szóló egyedi (EgyediParameter, DolgalkParam kapcsolattal).
+
+        private static Parameter ParameterEgyedibol(EgyediParameter e)
+        {
+            return new Parameter()
+            {
+                ev = e.ev, alk_kar = e.alk_kar, jogcimkod = e.jogcimkod, par_keplet = e.par_keplet, par_hmin = e.par_hmin, par_hminosszeg = e.par_hminosszeg,
+                par_hmax = e.par_hmax, par_hmaxosszeg = e.par_hmaxosszeg, par_emax = e.par_emax, par_emaxosszeg = e.par_emaxosszeg
+            };
+        }
+
+        private EgyediParameter DolgalkEgyediParametere(int dolgalkid, short ev, string alkkar, string jogcimkod)
+        {
+            List<int> azonok = Ceg.DolgalkParams.Where(p => p.dolg_alk_id == dolgalkid).Select(p => p.egyedipar_azon).ToList();
+            return Ceg.EgyediParameter.FirstOrDefault(e => azonok.Contains(e.egyedipar_azon) && e.ev == ev && e.alk_kar == alkkar && e.jogcimkod == jogcimkod);
+        }
+
+        private EgyediParameter AlkalmazasEgyediParametere(short ev, string alkkar, string jogcimkod)
+        {
+            List<int> hivatkozott = Ceg.DolgalkParams.Select(p => p.egyedipar_azon).Distinct().ToList();
+            return Ceg.EgyediParameter.FirstOrDefault(e => e.ev == ev && e.alk_kar == alkkar && e.jogcimkod == jogcimkod && !hivatkozott.Contains(e.egyedipar_azon));
+        }
+
+        /// <summary>
+        /// A dolgozó alkalmazásának egyedi paramétere a jogcímhez (vanEgyedi = true), ha van;
+        /// különben az általános paraméter (vanEgyedi = false).
+        /// </summary>
+        public Parameter GetEgyediParameter(int dolgalkid, DateTime fejdatum, string jogcimkod, string alkkar, ref bool vanEgyedi)
+        {
+            short ev = (short)fejdatum.Year;
+            EgyediParameter e = dolgalkid == 0 ? null : DolgalkEgyediParametere(dolgalkid, ev, alkkar, jogcimkod);
+            vanEgyedi = e != null;
+            if (e != null) return ParameterEgyedibol(e);
+            return Kozos.Parameter.FirstOrDefault(p => p.ev == ev && p.alk_kar == alkkar && p.jogcimkod == jogcimkod);
+        }
+
+        /// <summary>Az alkalmazási módra szóló egyedi paraméter azonosítója; 0, ha nincs.</summary>
+        public int GetEgyediParAzonforAlk(DateTime fejdatum, string jogcimkod, string alkkar)
+        {
+            EgyediParameter e = AlkalmazasEgyediParametere((short)fejdatum.Year, alkkar, jogcimkod);
+            return e == null ? 0 : e.egyedipar_azon;
+        }
+
+        /// <summary>
+        /// A jogcím érvényes paramétere a kifejezés kibontásához: a dolgozói egyedi (par_valtoz 2),
+        /// az alkalmazási módra szóló egyedi (1) vagy az általános (0); par_relid az egyedi
+        /// paraméter azonosítója (0 az általánosnál).
+        /// </summary>
+        public Parameter GetEgyediParameterKibont(int dolgalkid, DateTime fejdatum, string jogcimkod, string alkkar, out short par_valtoz, out int par_relid)
+        {
+            short ev = (short)fejdatum.Year;
+            string kod = jogcimkod == null ? null : jogcimkod.Trim();
+            EgyediParameter e = DolgalkEgyediParametere(dolgalkid, ev, alkkar, kod);
+            par_valtoz = 2;
+            if (e == null)
+            {
+                e = AlkalmazasEgyediParametere(ev, alkkar, kod);
+                par_valtoz = 1;
+            }
+            if (e != null)
+            {
+                par_relid = e.egyedipar_azon;
+                return ParameterEgyedibol(e);
+            }
+            par_valtoz = 0;
+            par_relid = 0;
+            return Kozos.Parameter.FirstOrDefault(p => p.ev == ev && p.alk_kar == alkkar && p.jogcimkod == kod);
+        }
+
+        /// <summary>A rövid (4 karakternél rövidebb) kódcsoport tag jogcímei az alkalmazási mód évi paraméterei közül.</summary>
+        public List<string> ParameterJogcimKibont(int ev, string alkkar, string csoport)
+        {
+            return Kozos.Parameter.Where(p => p.ev == ev && p.alk_kar == alkkar && p.jogcimkod.StartsWith(csoport) && p.jogcimkod.Length == 4)
+                .Select(p => p.jogcimkod).Distinct().OrderBy(k => k).ToList();
+        }
+
+        #endregion
+
+        #region Számfejtés sorai megjelenítéshez
+
+        /// <summary>Az aktuális számfejtés sorai megjelenítéshez.</summary>
+        public List<SzamsorMegjelAdat> GetSzamsorAktualis(int dolgalkid, DateTime fejdat)
+        {
+            Szfej fej = GetSzfej(dolgalkid, fejdat);
+            var sorok = Ceg.Szamsors.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat).ToList().Select(r => new KeyValuePair<string, decimal?>(r.jogcimkod, r.ertek));
+            return SzamsorMegjelSorok(dolgalkid, fejdat, fej == null ? null : fej.alk_azon, sorok);
+        }
+
+        /// <summary>A számfejtés egy korábbi (korrekció előtti) verziójának sorai megjelenítéshez.</summary>
+        public List<SzamsorMegjelAdat> GetSzamsorElozo(int dolgalkid, DateTime fejdat, int verzio)
+        {
+            Szfej_elozo fej = Ceg.Szfej_elozo.FirstOrDefault(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat && r.verzio == verzio);
+            var sorok = Ceg.Szamsor_elozo.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat && r.verzio == verzio).ToList().Select(r => new KeyValuePair<string, decimal?>(r.jogcimkod, r.ertek));
+            return SzamsorMegjelSorok(dolgalkid, fejdat, fej == null ? null : fej.alk_azon, sorok);
+        }
+
+        /// <summary>
+        /// Számfejtési sorok (jogcímkód, érték) megjelenítési adatai: a jogcím évi adatai, a
+        /// paraméter (egyedi, ha van), az éves és havi halmozott érték és a megjegyzés jelzője.
+        /// </summary>
+        private List<SzamsorMegjelAdat> SzamsorMegjelSorok(int dolgalkid, DateTime fejdat, string alkkar, IEnumerable<KeyValuePair<string, decimal?>> sorok)
+        {
+            short ev = (short)fejdat.Year;
+            Dictionary<string, Jogcim> jogcimek = Kozos.Jogcim.Where(j => j.ev == ev).ToList().GroupBy(j => j.jogcimkod).ToDictionary(g => g.Key, g => g.First());
+            DateTime evkezd = new DateTime(fejdat.Year, 1, 1), hokezd = new DateTime(fejdat.Year, fejdat.Month, 1);
+            List<Szamsor> evben = Ceg.Szamsors.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum >= evkezd && r.fej_datum <= fejdat).ToList();
+            HashSet<string> megjegyzett = new HashSet<string>(Ceg.Bmegjs.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat).Select(r => r.jogcimkod).ToList());
+            List<SzamsorMegjelAdat> lista = new List<SzamsorMegjelAdat>();
+            foreach (KeyValuePair<string, decimal?> sor in sorok)
+            {
+                Jogcim j;
+                jogcimek.TryGetValue(sor.Key, out j);
+                bool vanEgyedi = false;
+                Parameter par = alkkar == null ? null : GetEgyediParameter(dolgalkid, fejdat, sor.Key, alkkar, ref vanEgyedi);
+                EgyediParameter egyedi = vanEgyedi ? DolgalkEgyediParametere(dolgalkid, ev, alkkar, sor.Key) : null;
+                lista.Add(new SzamsorMegjelAdat()
+                {
+                    Jogcimkod = sor.Key, JogcimMegnev = j != null ? j.jogmegnev : string.Empty, JogSorrend = j != null ? j.jogsorrend : 0m,
+                    FejDatum = fejdat, DolgAlkId = dolgalkid, AlkKar = alkkar, Ertek = (double)(sor.Value ?? 0m),
+                    ParHmin = par != null ? par.par_hmin : null, ParHminOsszeg = par != null ? (double?)par.par_hminosszeg : null,
+                    ParHmax = par != null ? par.par_hmax : null, ParHmaxOsszeg = par != null ? (double?)par.par_hmaxosszeg : null,
+                    ParEmax = par != null ? par.par_emax : null, ParEmaxOsszeg = par != null ? (double?)par.par_emaxosszeg : null,
+                    Keplet = par != null ? par.par_keplet : string.Empty,
+                    JogtipKod = j != null ? j.jogtip_kod : null,
+                    Eves = (double)evben.Where(r => r.jogcimkod == sor.Key).Sum(r => r.ertek ?? 0m),
+                    Havi = (double)evben.Where(r => r.jogcimkod == sor.Key && r.fej_datum >= hokezd).Sum(r => r.ertek ?? 0m),
+                    Megjegyzes = (short)(megjegyzett.Contains(sor.Key) ? 1 : 0),
+                    Jogszamrog = j != null ? j.jogszamrog : (short)0, JogOsszesitendo = j != null ? (j.jogosszesitendo ?? 0) : (short)0,
+                    Szamfejtful = j != null ? (j.szamfejtful ?? 0) : (short)0, JogcimBekero = j != null ? (j.jogcim_bekero ?? 0) : (short)0,
+                    Lathato = j != null ? j.lathato : null, MegjelFelhaszn = j != null ? (j.megjel_felhaszn ?? 0) : (short)0,
+                    EgyediParAzon = egyedi != null ? egyedi.egyedipar_azon : 0, Nullazott = egyedi != null ? egyedi.nullazott : (short)0,
+                    AlkalmazasEgyediParAzon = alkkar == null ? 0 : GetEgyediParAzonforAlk(fejdat, sor.Key, alkkar),
+                    JogcimTizedes = j != null ? j.jogcim_tizedes : (short)0, JogcimLogikai = j != null ? j.jogcim_logikai : (short)0,
+                    LogikaiIgen = j != null ? j.logikai_igen : null, LogikaiNem = j != null ? j.logikai_nem : null,
+                    JogcimParam = j != null ? j.jogcimpar : null
+                });
+            }
+            return lista.OrderBy(m => m.JogSorrend).ThenBy(m => m.Jogcimkod).ToList();
+        }
+
+        #endregion
+
         #region Listák egy dolgozóhoz / alkalmazási módhoz
 
         public List<Hozzat> GetHozzatartozoForDolg(int dolgkod) { return Ceg.Hozzats.Where(r => r.dolg_kod == dolgkod).OrderBy(r => r.hozzat_azon).ToList(); }
@@ -399,8 +858,6 @@ namespace berdotnet
         public List<Szfej> GetSzfejForDolgAlk(int dolgalkid, int ev) { return Ceg.Szfejs.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum.Year == ev).OrderBy(r => r.fej_datum).ToList(); }
         public List<SzfejLakhata> GetSzfejLakhatasForSzamfejt(int dolgalkid, DateTime fejdatum) { return Ceg.SzfejLakhatas.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdatum).ToList(); }
         public List<Szfej_elozo> GetElozmenyForSzamfejt(int dolgalkid, DateTime fejdat) { return Ceg.Szfej_elozo.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat).OrderBy(r => r.verzio).ToList(); }
-        public List<Szamsor> GetSzamsorAktualis(int dolgalkid, DateTime fejdat) { return Ceg.Szamsors.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat).OrderBy(r => r.jogcimkod).ToList(); }
-        public List<Szamsor_elozo> GetSzamsorElozo(int dolgalkid, DateTime fejdat, int verzio) { return Ceg.Szamsor_elozo.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat && r.verzio == verzio).OrderBy(r => r.jogcimkod).ToList(); }
         public List<EUOra> GetEUOraForDolgAlk(int dolgalkid, DateTime kezd, DateTime vege) { return Ceg.EUOras.Where(r => r.dolg_alk_id == dolgalkid && r.eu_datum >= kezd && r.eu_datum <= vege).OrderBy(r => r.eu_datum).ToList(); }
         public List<UJEUOra> GetUJEUOraForDolgAlk(int dolgalkid, DateTime kezd, DateTime vege) { return Ceg.UJEUOras.Where(r => r.dolg_alk_id == dolgalkid && r.eu_datum >= kezd && r.eu_datum <= vege).OrderBy(r => r.eu_datum).ToList(); }
 

@@ -19,7 +19,7 @@ namespace berdotnet
         private List<string> m_Sablonok = new List<string>();
         private short m_Ev;
         private int m_ErrorCount = 0;
-        private BerDataClient.berdataprovider dbclient = null;
+        private berdataprovider dbclient = null;
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         private bool m_Meglevo = false;
         private int m_KivalKexfejId = 0;
@@ -28,7 +28,7 @@ namespace berdotnet
         /// BeginEdit runs here, so each way out must end with EndEdit or CancelEdit. Templates and
         /// forms load once, when the window opens.
         /// </summary>
-        public kexfejpopup(BerDataClient.berdataprovider DBClient, EditableKexfejRecord kexfejrec)
+        public kexfejpopup(berdataprovider DBClient, EditableKexfejRecord kexfejrec)
         {
             InitializeComponent();
             this.DataContext = this;

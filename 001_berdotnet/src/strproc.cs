@@ -12,14 +12,11 @@ using System.IO;
 using System.Data.SqlClient;
 using System.Data;
 
-using blebfib;
 using System.Windows;
 using System.Data.Common;
 using System.Reflection.Emit;
-using dnetcommon;
 using System.Drawing;
 using System.Windows.Media;
-using dnetcommon.htmlemail;
 
 namespace berdotnet
 {

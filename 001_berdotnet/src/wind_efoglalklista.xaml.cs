@@ -1,4 +1,5 @@
 using System;
+using alteto;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using System.ComponentModel;

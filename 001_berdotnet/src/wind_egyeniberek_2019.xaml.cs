@@ -10,7 +10,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
 using KifejezesKiertekeloLib;
-using dotnetkodtar_hiba;
 
 namespace berdotnet
 {

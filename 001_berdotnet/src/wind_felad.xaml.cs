@@ -1,6 +1,5 @@
 using BerKifejezesKiertekelo;
 using KifejezesKiertekeloLib;
-using MesskaLib;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -10,7 +9,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.IO;
 using System.Linq;
-using System.Printing;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -637,8 +635,8 @@ namespace berdotnet
           sb.AppendLine("<konyveles_tipusa>5</konyveles_tipusa>");
           // An account containing anything other than digits is written as an empty element
           // instead of its text.
-          sb.AppendLine(feladandok.Tartozik.IsDigitsOnly() ? "<tartozik>" + feladandok.Tartozik + "</tartozik>" : "<tartozik/>");
-          sb.AppendLine(feladandok.Kovetel.IsDigitsOnly() ? "<kovetel>" + feladandok.Kovetel + "</kovetel>" : "<kovetel/>");
+          sb.AppendLine(StringExtensions.IsDigitsOnly(feladandok.Tartozik) ? "<tartozik>" + feladandok.Tartozik + "</tartozik>" : "<tartozik/>");
+          sb.AppendLine(StringExtensions.IsDigitsOnly(feladandok.Kovetel) ? "<kovetel>" + feladandok.Kovetel + "</kovetel>" : "<kovetel/>");
           sb.AppendLine("<afaanalitikaba>N</afaanalitikaba>");
           sb.AppendLine("<megjegyzes>" + "Bérfeladás".XmlKarCsere() + "</megjegyzes>");
           // The name is cut to at most 40 characters before XML escaping, so escaping can make it

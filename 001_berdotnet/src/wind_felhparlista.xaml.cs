@@ -10,7 +10,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml;
-using XmlExcelLib;
 using Ionic.Zip;
 using System.Collections.ObjectModel;
 using Microsoft.Win32;

@@ -1,16 +1,15 @@
 using System;
+using alteto;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using Excel;
 using System.Windows;
 using System.Windows.Controls;
 using Ionic.Zip;
 using MimeKit;
-using berdotnet.DataModel.GroupWare;
 using berdotnet.ProgressDialog;
 
 

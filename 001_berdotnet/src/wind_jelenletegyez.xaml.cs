@@ -1,4 +1,3 @@
-using BerDataClassLib;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

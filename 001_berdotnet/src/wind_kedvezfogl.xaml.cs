@@ -1,5 +1,3 @@
-using BerDataClassLib;
-using BerDataClassLib.PMOSEntities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -10,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Media.TextFormatting;
 using System.ComponentModel;
-using System.Printing;
 using System.Data.Entity.Core.EntityClient;
 using System.Windows.Documents;
 

@@ -1,7 +1,6 @@
 /* Foglalkoztatottak átlagos létszámának meghatározása a megadott időszakban.
  */
 
-using berdotnet.pir;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

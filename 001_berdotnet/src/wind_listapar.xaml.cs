@@ -20,9 +20,6 @@ using System.Data.Entity.Core.Objects;
 using System.Data.Entity.Core.Objects.DataClasses;
 using System.Xml;
 using Microsoft.Win32;
-using System.Printing;
-using System.Windows.Xps.Packaging;
-using System.Windows.Xps;
 using berdotnet.ProgressDialog;
 using Spire.Xls;
 using System.Data.Entity.SqlServer;
@@ -423,7 +420,7 @@ namespace berdotnet
                                     // result is AND-ed with each copy, so one failed template copy
                                     // turns the final message into failure while the loop still
                                     // goes on with the rest; a failed template gets no XML node.
-                                    if ((result &= ExcelClassLib.ExcelClass.xltsaveas(tpath + actrec.Sablonnev, tmppath + actrec.Sablonnev)))
+                                    if ((result &= exceltools.xltsaveas(tpath + actrec.Sablonnev, tmppath + actrec.Sablonnev)))
                                     {
                                         //listafejek export init
 
@@ -822,7 +819,7 @@ namespace berdotnet
             {
                 EditableKexfejRecord aktfej =(EditableKexfejRecord)ListaRecords.CurrentItem;
                 //lista template
-                if (ExcelClassLib.ExcelClass.xltsaveas(tpath + aktfej.Sablonnev, dest + aktfej.Sablonnev))
+                if (exceltools.xltsaveas(tpath + aktfej.Sablonnev, dest + aktfej.Sablonnev))
                 {
                     MessageBox.Show("A másolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                 }

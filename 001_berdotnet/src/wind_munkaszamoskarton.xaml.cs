@@ -1,10 +1,10 @@
 using System;
+using alteto;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using BerKifejezesKiertekeloLib;
 using System.Data;
-using NumericTextBoxSpace;
 using System.Windows.Controls.Primitives;
 using System.Collections.ObjectModel;
 using Xceed.Wpf.Toolkit;
@@ -14,13 +14,10 @@ using System.Linq;
 using Rectangle = System.Windows.Shapes.Rectangle;
 using MessageBox = System.Windows.MessageBox;
 using System.Drawing;
-using dataprovider;
 using System.Net.Mail;
 using Ionic.Zip;
 using Microsoft.Identity.Client;
 using MimeKit;
-using Alkalmazottak;
-using static Alkalmazottak.csakszovegesleiro;
 using System.Windows.Threading;
 
 namespace berdotnet

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using alteto;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;

@@ -26,6 +26,7 @@ namespace DebenuPDFLibraryDLL1014
         XGraphics m_Gfx;
         int m_GfxPage;
         double m_Unit = 1.0;             // points per unit
+        int m_Units = 0;
         double m_PageW = 595.276, m_PageH = 841.89;   // A4 in points
         readonly List<FontDef> m_Fonts = new List<FontDef>();
         int m_Font = -1;
@@ -102,9 +103,12 @@ namespace DebenuPDFLibraryDLL1014
         /// <summary>0: points, 1: millimetres, 2: inches.</summary>
         public int SetMeasurementUnits(int units)
         {
-            m_Unit = units == 1 ? 72.0 / 25.4 : units == 2 ? 72.0 : 1.0;
+            m_Units = units == 1 || units == 2 ? units : 0;
+            m_Unit = m_Units == 1 ? 72.0 / 25.4 : m_Units == 2 ? 72.0 : 1.0;
             return 1;
         }
+
+        public int GetMeasurementUnits() { return m_Units; }
 
         XGraphics Gfx
         {
@@ -356,7 +360,9 @@ namespace DebenuPDFLibraryDLL1014
             try
             {
                 CloseGfx();
-                var doc = string.IsNullOrEmpty(password) ? PdfReader.Open(fileName, PdfDocumentOpenMode.Modify) : PdfReader.Open(fileName, password, PdfDocumentOpenMode.Modify);
+                // read into memory, so that the file can be saved over
+                var ms = new MemoryStream(File.ReadAllBytes(fileName));
+                var doc = string.IsNullOrEmpty(password) ? PdfReader.Open(ms, PdfDocumentOpenMode.Modify) : PdfReader.Open(ms, password, PdfDocumentOpenMode.Modify);
                 m_Doc = doc;
                 m_Fields.Clear();
                 m_Page = 1;
@@ -422,7 +428,7 @@ namespace DebenuPDFLibraryDLL1014
         {
             try
             {
-                using (var doc = PdfReader.Open(inputFileName, PdfDocumentOpenMode.Modify))
+                using (var doc = PdfReader.Open(new MemoryStream(File.ReadAllBytes(inputFileName)), PdfDocumentOpenMode.Modify))
                 {
                     var sec = doc.SecuritySettings;
                     sec.DocumentSecurityLevel = strength == 0 ? PdfDocumentSecurityLevel.Encrypted40Bit : PdfDocumentSecurityLevel.Encrypted128Bit;

@@ -10,9 +10,26 @@ namespace BerKifejezesKiertekelo
     /// </summary>
     public partial class BerKifejezesParameter
     {
+        /// <summary>
+        /// Loads the global variables of the payroll year (EgyebValt) and the other variables
+        /// (UjEValt) with their values valid on Szamfejtdat; names are kept upper-cased.
+        /// </summary>
         public void GlobalisValtozoTolt()
         {
-            throw NincsMegirva("GlobalisValtozoTolt");
+            m_GlobalisValtozok.Clear();
+            EgyebValt ev = dbclient.GetEgyebParForEv(Szamfejtdat.Year);
+            if (ev != null && !string.IsNullOrWhiteSpace(ev.valtozok))
+            {
+                foreach (EgyebValtAdat a in dbclient.EgyebValtParameterXmlbol(ev.valtozok) ?? new List<EgyebValtAdat>())
+                {
+                    if (!string.IsNullOrWhiteSpace(a.ValtNev))
+                        m_GlobalisValtozok[a.ValtNev.Trim().ToUpper()] = a.ValtErtek;
+                }
+            }
+            m_UjEgyebValtozok.Clear();
+            foreach (KeyValuePair<string, double> kv in dbclient.GetUjEgyebValtozokErteke(Szamfejtdat))
+                m_UjEgyebValtozok[kv.Key.Trim().ToUpper()] = kv.Value;
+            m_TovabbiAdatNevek = null;
         }
 
         public void DolgozoKellLakhatasiTamogatas(int DolgKod)
@@ -40,7 +57,7 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetSzamfejtesSorok");
         }
 
-        public bool VoltLetiltas(KifejezesKiertekelo KifKiert, out bool Volt, ref List<string> Uzenetek)
+        public bool VoltLetiltas(KifejezesKiertekelo KifKiert, out bool Volt, out List<string> Uzenetek)
         {
             throw NincsMegirva("VoltLetiltas");
         }
@@ -65,7 +82,7 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("LevontLetiltSegedVisszaIr");
         }
 
-        public bool SaveChanges(ref string Hiba)
+        public bool SaveChanges(out string Hiba)
         {
             throw NincsMegirva("SaveChanges");
         }
@@ -80,9 +97,15 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("DolgAlkSzamsorTorol");
         }
 
+        /// <summary>Clears the card (karton) selection: employee, employment, years and months.</summary>
         public void KartonUrit()
         {
-            throw NincsMegirva("KartonUrit");
+            KartonDolgKod = 0;
+            KartonDolgAlkId = 0;
+            KartonEvtol = 0;
+            KartonEvig = 0;
+            KartonHotol = 0;
+            KartonHoig = 0;
         }
 
         public void DolgSzamsorListakhoz()
@@ -95,9 +118,12 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("KapcsoltDolgAlkLevalogat");
         }
 
+        /// <summary>
+        /// Drops the cached taxation mode values so the next read queries them again. The getters
+        /// of this class keep no such cache (each read queries), so there is nothing to drop.
+        /// </summary>
         public void AdozasmodValtozoUrit()
         {
-            throw NincsMegirva("AdozasmodValtozoUrit");
         }
 
         public void DolgSzamsorListakhozVonatkozIdoszakAlapjan()
@@ -105,9 +131,12 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("DolgSzamsorListakhozVonatkozIdoszakAlapjan");
         }
 
+        /// <summary>
+        /// Drops the cached time data (idoadat) values so the next read queries them again. The getters
+        /// of this class keep no such cache (each read queries), so there is nothing to drop.
+        /// </summary>
         public void IdoAdatValtozoUrit()
         {
-            throw NincsMegirva("IdoAdatValtozoUrit");
         }
 
         public void SetLevontLetiltsToNoUpdated()
@@ -252,7 +281,9 @@ namespace BerKifejezesKiertekelo
 
         public bool IsTovabbiAdat(string Nev)
         {
-            return m_TovabbiAdatok.ContainsKey(Nev.ToUpper());
+            if (m_TovabbiAdatNevek == null)
+                m_TovabbiAdatNevek = new HashSet<string>(dbclient.GetAllBpvaltNevToUpper());
+            return m_TovabbiAdatNevek.Contains(Nev.ToUpper());
         }
 
         public bool IsUjEgyebValtozo(string Nev)

@@ -1247,7 +1247,20 @@ namespace BerKifejezesKiertekelo
 
         public double GetTovabbiAdat(string Nev)
         {
-            return NevesErtek(m_TovabbiAdatok, Nev, "további adat");
+            BPValt valt = dbclient.GetBPValt(Nev);
+            if (valt == null)
+                throw new KifejezesException(null, "Ismeretlen további adat: " + Nev);
+            string szoveg = dbclient.GetBPValtErtek(valt.valt_nev, valt.valt_dolgalk, DolgKod, DolgAlkId);
+            if (string.IsNullOrWhiteSpace(szoveg))
+            {
+                if (valt.valt_nulla == 1) return 0;
+                throw new KifejezesException(null, "Nincs megadva a(z) " + Nev + " további adat");
+            }
+            double ertek;
+            if (double.TryParse(szoveg.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out ertek)
+                || double.TryParse(szoveg.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out ertek))
+                return ertek;
+            throw new KifejezesException(null, "A(z) " + Nev + " további adat nem szám: " + szoveg);
         }
 
         public int GetVanKiesoido()

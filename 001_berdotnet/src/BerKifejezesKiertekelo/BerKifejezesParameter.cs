@@ -18,6 +18,15 @@ namespace BerKifejezesKiertekelo
     }
 
     /// <summary>
+    /// The KifejParTipus values under the name BerPdf.9 uses (eRendszeres: the formulas of a
+    /// list, KepletTipus 1).
+    /// </summary>
+    public enum KepletTipus
+    {
+        eRendszeres = KifejParTipus.Alkalmazasmod
+    }
+
+    /// <summary>
     /// A bérképletek kiértékelésének környezete: a dolgozó, az alkalmazás, az időszak és a
     /// lista/nyomtatvány beállításai, amelyekből a Ber* tokenek (változók, függvények) az
     /// értéküket számolják. Egy példányt oszt meg az összes értelmező és token, így a hívó a
@@ -48,37 +57,8 @@ namespace BerKifejezesKiertekelo
         public DateTime Szamfejtdat { get; set; }
         public short HokoziSzamfejtes { get; set; }
 
-        private int m_DolgKod = 0;
-        private int m_DolgAlkId = 0;
-
-        /// <summary>A dolgozó kódja; változása üríti a dolgozóhoz kötött, gyorsítótárazott adatokat.</summary>
-        public int DolgKod
-        {
-            get { return m_DolgKod; }
-            set
-            {
-                if (m_DolgKod != value)
-                {
-                    m_DolgKod = value;
-                    DolgozoValtozoUrit();
-                }
-            }
-        }
-
-        /// <summary>Az alkalmazás azonosítója; változása üríti az alkalmazáshoz kötött adatokat.</summary>
-        public int DolgAlkId
-        {
-            get { return m_DolgAlkId; }
-            set
-            {
-                if (m_DolgAlkId != value)
-                {
-                    m_DolgAlkId = value;
-                    DolgozoValtozoUrit();
-                }
-            }
-        }
-
+        public int DolgKod { get; set; }
+        public int DolgAlkId { get; set; }
         public int AlkKapcs { get; set; }
 
         /// <summary>A kiértékelés éve (a számfejtés dátumából).</summary>
@@ -180,7 +160,7 @@ namespace BerKifejezesKiertekelo
         #region Segédfüggvények
 
         private Dictionary<string, double> m_GlobalisValtozok = new Dictionary<string, double>();
-        private Dictionary<string, double> m_TovabbiAdatok = new Dictionary<string, double>();
+        private HashSet<string> m_TovabbiAdatNevek = null;
         private Dictionary<string, double> m_UjEgyebValtozok = new Dictionary<string, double>();
 
         /// <summary>
@@ -206,12 +186,6 @@ namespace BerKifejezesKiertekelo
             if (Nev != null && Tar.TryGetValue(Nev.ToUpper(), out e))
                 return e;
             throw new KifejezesException(null, "Ismeretlen " + Fajta + ": " + Nev);
-        }
-
-        /// <summary>A dolgozóhoz/alkalmazáshoz kötött, betöltött adatok ürítése (új dolgozónál).</summary>
-        private void DolgozoValtozoUrit()
-        {
-            m_TovabbiAdatok.Clear();
         }
 
         /// <summary>Az atalány negyedév sorszáma (1-4) a vonatkozási napból.</summary>

@@ -104,4 +104,13 @@ namespace KifejezesKiertekeloLib
         public const int Tort = Ertek.Tipus.LebegopontosErtek;
         public const int Logikai = Ertek.Tipus.LogikaiErtek;
     }
+
+    /// <summary>
+    /// The numeric Ertek.ErtekTipus values under the names BerPdf.10 uses.
+    /// </summary>
+    public static class TokenTypes
+    {
+        public const int Number = Ertek.Tipus.EgeszErtek;
+        public const int Float = Ertek.Tipus.LebegopontosErtek;
+    }
 }

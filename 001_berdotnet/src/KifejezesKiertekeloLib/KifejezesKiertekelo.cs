@@ -11,7 +11,7 @@ namespace KifejezesKiertekeloLib
     /// a felépített fa gyökere a KifejezesfaGyokere.
     ///
     /// A kifejezés nyelve:
-    /// - számok: 12, 12.5 (tizedesvessző is, ha számjegyek között áll: 12,5);
+    /// - számok: 12, 12.5 (tizedespont; a vessző paraméter-elválasztó);
     ///   szövegek: 'szöveg' vagy "szöveg";
     /// - műveletek, gyengébbtől az erősebb felé: |  &amp;  (= &lt;&gt; &lt; &gt; &lt;= &gt;=)  (+ -)  (* /);
     ///   előjel: - +, tagadás: !; zárójelezés: ( );
@@ -301,8 +301,7 @@ namespace KifejezesKiertekeloLib
                 char c = kif[i];
                 if (Char.IsDigit(c))
                     i++;
-                else if (!tort && (c == '.' || c == ',') && i + 1 < kif.Length && Char.IsDigit(kif[i + 1])
-                         && (c == '.' || i > kezd))
+                else if (!tort && c == '.' && i + 1 < kif.Length && Char.IsDigit(kif[i + 1]))
                 {
                     tort = true;
                     i++;
@@ -317,7 +316,7 @@ namespace KifejezesKiertekeloLib
             if (!tort && Int32.TryParse(szoveg, NumberStyles.None, CultureInfo.InvariantCulture, out egesz))
                 e = Ertek.UjEgeszErtek(egesz);
             else
-                e = Ertek.UjLebegopontosErtek(Double.Parse(szoveg.Replace(',', '.'), NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture));
+                e = Ertek.UjLebegopontosErtek(Double.Parse(szoveg, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture));
             return new ErtekToken(szoveg, kezd, e);
         }
 

@@ -2,6 +2,7 @@ using Ionic.Zip;
 using navonline;
 using Spire.Xls;
 using System;
+using berdotnet;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;

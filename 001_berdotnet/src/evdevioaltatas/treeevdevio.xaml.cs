@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using berdotnet.szotar;
 using System.Data.SqlClient;
 using System.Xml.Serialization;
 using System.Windows.Threading;

@@ -8,7 +8,6 @@ using System.Windows.Input; // StackedCursorOverrideshoz
 using System.Data.SqlClient; // SQLhoz
 using System.Reflection; // ft teszthez
 using System.Linq;  // ft teszthez
-using berdotnet.common;
 
 namespace berdotnet.listak
     {

@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using Ionic.Zip;
 using berdotnet;
 using berdotnet.tools;
-using dotnetcommon;
 using System.IO;
 using MimeKit;
 
@@ -15,7 +14,6 @@ using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Identity.Client;
-using Azure.Identity;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -1327,7 +1325,7 @@ namespace berdotnet.nyitowindows {
                 else
                     connectionstring = "Data Source=" + cg.Sqlserver + ";Initial Catalog=" + cg.Catalog + ";User Id=" + cg.Userid + ";Password=" + cg.Paswword + ";MultipleActiveResultSets=true";
 
-                SqlConnection connection = new SqlConnection(connectionstring);
+                Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(connectionstring);
                 // Running the script through SMO rather than SqlCommand lets it contain GO batch
                 // separators.
                 Microsoft.SqlServer.Management.Smo.Server server = new Microsoft.SqlServer.Management.Smo.Server(new Microsoft.SqlServer.Management.Common.ServerConnection(connection));
@@ -1375,7 +1373,7 @@ namespace berdotnet.nyitowindows {
                     connectionstring = "Data Source=" + cg.Sqlserver + ";Initial Catalog=" + cg.Catalog + ";User Id=" + cg.Userid + ";Password=" + cg.Paswword + ";MultipleActiveResultSets=true";
 
 
-                SqlConnection connection = new SqlConnection(connectionstring);
+                Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(connectionstring);
                 Microsoft.SqlServer.Management.Smo.Server server = new Microsoft.SqlServer.Management.Smo.Server(new Microsoft.SqlServer.Management.Common.ServerConnection(connection));
 
                 server.ConnectionContext.ExecuteNonQuery(textscript);
@@ -2278,7 +2276,7 @@ namespace berdotnet.nyitowindows {
                 else
                     connectionstring = "Data Source=" + cg.KozosSqlserver + ";Initial Catalog=" + cg.KozosCatalog + ";User Id=" + cg.KozosUserid + ";Password=" + cg.KozosPaswword + ";MultipleActiveResultSets=true";
 
-                SqlConnection connection = new SqlConnection(connectionstring);
+                Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(connectionstring);
                 Microsoft.SqlServer.Management.Smo.Server server = new Microsoft.SqlServer.Management.Smo.Server(new Microsoft.SqlServer.Management.Common.ServerConnection(connection));
                 server.ConnectionContext.ExecuteNonQuery(textscript);
 
@@ -2323,7 +2321,7 @@ namespace berdotnet.nyitowindows {
                     connectionstring = "Data Source=" + cg.KozosSqlserver + ";Initial Catalog=" + cg.KozosCatalog + ";User Id=" + cg.KozosUserid + ";Password=" + cg.KozosPaswword + ";MultipleActiveResultSets=true";
 
 
-                SqlConnection connection = new SqlConnection(connectionstring);
+                Microsoft.Data.SqlClient.SqlConnection connection = new Microsoft.Data.SqlClient.SqlConnection(connectionstring);
                 Microsoft.SqlServer.Management.Smo.Server server = new Microsoft.SqlServer.Management.Smo.Server(new Microsoft.SqlServer.Management.Common.ServerConnection(connection));
 
                 server.ConnectionContext.ExecuteNonQuery(textscript);

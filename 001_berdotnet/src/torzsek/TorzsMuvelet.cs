@@ -19,4 +19,16 @@ namespace berdotnet
         Megnev = 0,
         Kod = 1
     }
+
+    /// <summary>A ...Muv tagok műveletkódjai közül a törlés (2).</summary>
+    public enum dbMuveletek
+    {
+        torles = 2
+    }
+
+    /// <summary>A ..._haszn mezők értéke: 1 = használatban lévő (nem törölhető) rekord.</summary>
+    public enum dbEngedelyezett
+    {
+        hasznalt = 1
+    }
 }
