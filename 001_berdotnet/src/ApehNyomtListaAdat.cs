@@ -1,4 +1,3 @@
-using Spire.Xls;
 
 namespace berdotnet
 {

@@ -690,7 +690,7 @@ namespace berdotnet
             if (msg != null)
             {
                 KijeloltDolgAlkIdk.Clear();
-                foreach (var item in msg.DolgAlkRecords)
+                foreach (MarkableDolgAlkRecord item in msg.DolgAlkRecords)
                 {
                     // Only the records left marked when the popup closes are kept. Any earlier
                     // selection is replaced.
@@ -747,7 +747,7 @@ namespace berdotnet
                 if (msg.DialogResult.HasValue && msg.DialogResult.Value)
                 {
                     m_Par.KivalJogcimek.Clear();
-                    foreach (var item in msg.KivJogcimRecords)
+                    foreach (EditableJogcimRecord item in msg.KivJogcimRecords)
                     {
                         m_Par.KivalJogcimek.Add(item.JogcimKod);
                     }

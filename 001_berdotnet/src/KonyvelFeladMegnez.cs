@@ -1,3 +1,4 @@
+using alteto;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -49,8 +49,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
-                if (tracked.EntityState == System.Data.Entity.EntityState.Added) ctx.Detach(tracked);
-                else if (tracked.EntityState != System.Data.Entity.EntityState.Detached) ctx.Refresh(RefreshMode.StoreWins, tracked);
+                Visszaallit(ctx, tracked);
                 return false;
             }
         }
@@ -246,11 +245,18 @@ namespace berdotnet
 
         private static void UndoPending(ObjectContext ctx)
         {
-            foreach (ObjectStateEntry e in ctx.ObjectStateManager.GetObjectStateEntries(System.Data.Entity.EntityState.Added | System.Data.Entity.EntityState.Deleted | System.Data.Entity.EntityState.Modified))
-            {
-                if (e.State == System.Data.Entity.EntityState.Added) ctx.Detach(e.Entity);
-                else ctx.Refresh(RefreshMode.StoreWins, e.Entity);
-            }
+            foreach (ObjectStateEntry e in ctx.ObjectStateManager.GetObjectStateEntries(System.Data.Entity.EntityState.Added | System.Data.Entity.EntityState.Deleted | System.Data.Entity.EntityState.Modified).ToList())
+                Visszaallit(ctx, e.Entity);
+        }
+
+        /// <summary>Puts an entity whose change failed back as it stands in the database (an added one is dropped).</summary>
+        private static void Visszaallit(ObjectContext ctx, object entity)
+        {
+            ObjectStateEntry e;
+            if (!ctx.ObjectStateManager.TryGetObjectStateEntry(entity, out e)) return;
+            if (e.State == System.Data.Entity.EntityState.Added) { ctx.Detach(entity); return; }
+            try { ctx.Refresh(RefreshMode.StoreWins, entity); }
+            catch (Exception) { ctx.Detach(entity); }
         }
         #endregion
 

@@ -230,6 +230,9 @@ namespace berdotnet
             return Kozos.Alkmod.ToList().GroupBy(r => r.alk_kar).ToDictionary(g => g.Key, g => g.First().alk_megnev);
         }
 
+        /// <summary>Az EBEV-ből letöltött XLSX import akkor választható, ha a cégnek van egyszerűsített foglalkoztatású alkalmazása.</summary>
+        public bool EbevImportEnable() { return Ceg.Dolgalks.Any(a => a.egyszeru_jelleg != null && a.egyszeru_jelleg != ""); }
+
         public string GetDolgNevForDolgAlk(int dolgalkid)
         {
             int dolgkod = Ceg.Dolgalks.Where(r => r.dolg_alk_id == dolgalkid).Select(r => r.dolg_kod).FirstOrDefault();
@@ -706,6 +709,63 @@ namespace berdotnet
         public List<SzabadsagAdatKivalasztashoz> GetAllSzabForAlkKapcsAdottHonapNelkul(short ev, int alkkapcs, int honap, int dolgalkid) { return SzabadsagLista(ev, alkkapcs, dolgalkid, honap, false); }
         public List<SzabadsagAdatKivalasztashoz> GetAllSzabForAlkKapcsAktualisNelkul(short ev, int alkkapcs, int dolgalkid) { return SzabadsagLista(ev, alkkapcs, dolgalkid, 0, true); }
 
+        /// <summary>
+        /// Az alkalmazás évi szabadságai típusonként: a rögzített napok, a kapcsolt alkalmazásokban
+        /// rögzítettek, az éves és az arányos napok. Az arányosítás alapja a figyelembe vett napok
+        /// száma (az évben alkalmazásban töltött napok a fizetés nélküli tartós távollét nélkül); a
+        /// fél napot elérő töredék egész nap. A szabadságtípus szabtip_arfix kódja: 0 arányos,
+        /// 1 fix, 2 csak belépéskor arányos. kapcsoltakkal: a kapcsolt alkalmazások időszaka is számít.
+        /// </summary>
+        public List<SzabadsagSeged> DolgalkSzabadsagSzamol(int dolgalkid, short ev, ref int figyelembevett, ref int fizetesnelkuli, bool kapcsoltakkal)
+        {
+            List<SzabadsagSeged> lista = new List<SzabadsagSeged>();
+            Dolgalk alk = Ceg.Dolgalks.FirstOrDefault(a => a.dolg_alk_id == dolgalkid);
+            if (alk == null) return lista;
+            DateTime evtol = new DateTime(ev, 1, 1), evig = new DateTime(ev, 12, 31);
+            int evnapok = (evig - evtol).Days + 1;
+            List<Dolgalk> alkok = kapcsoltakkal ? Ceg.Dolgalks.Where(a => a.alk_kapcs == alk.alk_kapcs).ToList() : new List<Dolgalk>() { alk };
+            List<int> ids = alkok.Select(a => a.dolg_alk_id).ToList();
+            HashSet<DateTime> alkalmazasban = new HashSet<DateTime>();
+            foreach (Dolgalk a in alkok)
+            {
+                DateTime tol = a.dolg_alk_belep.HasValue && a.dolg_alk_belep.Value > evtol ? a.dolg_alk_belep.Value.Date : evtol;
+                DateTime ig = a.dolg_alk_kilep.HasValue && a.dolg_alk_kilep.Value < evig ? a.dolg_alk_kilep.Value.Date : evig;
+                for (DateTime d = tol; d <= ig; d = d.AddDays(1)) alkalmazasban.Add(d);
+            }
+            HashSet<DateTime> fiznelkul = new HashSet<DateTime>();
+            foreach (Tartostav t in Ceg.Tartostavs.Where(t => ids.Contains(t.dolg_alk_id) && t.ttav_naptol <= evig && (t.ttav_napig == null || t.ttav_napig >= evtol) && (t.ttav_torolt == null || t.ttav_torolt == 0)).ToList())
+            {
+                DateTime tol = t.ttav_naptol > evtol ? t.ttav_naptol.Date : evtol;
+                DateTime ig = t.ttav_napig.HasValue && t.ttav_napig.Value < evig ? t.ttav_napig.Value.Date : evig;
+                for (DateTime d = tol; d <= ig; d = d.AddDays(1)) if (alkalmazasban.Contains(d)) fiznelkul.Add(d);
+            }
+            fizetesnelkuli = fiznelkul.Count;
+            figyelembevett = alkalmazasban.Count - fizetesnelkuli;
+            bool evkozbenlepettbe = alkok.Any(a => a.dolg_alk_belep.HasValue && a.dolg_alk_belep.Value > evtol);
+
+            List<int> kapcsoltak = Ceg.Dolgalks.Where(a => a.alk_kapcs == alk.alk_kapcs && a.dolg_alk_id != dolgalkid).Select(a => a.dolg_alk_id).ToList();
+            List<Szab> sajat = Ceg.Szabs.Where(s => s.ev == ev && s.dolg_alk_id == dolgalkid).ToList();
+            List<Szab> kapcsolt = Ceg.Szabs.Where(s => s.ev == ev && kapcsoltak.Contains(s.dolg_alk_id)).ToList();
+            Dictionary<string, Szabtip> tipusok = Kozos.Szabtip.ToList().GroupBy(t => t.szabtip_azon).ToDictionary(g => g.Key, g => g.First());
+            foreach (string azon in sajat.Select(s => s.szabtip_azon).Distinct().OrderBy(s => s))
+            {
+                Szabtip tip = tipusok.ContainsKey(azon) ? tipusok[azon] : null;
+                int eves = sajat.Where(s => s.szabtip_azon == azon).Sum(s => (int)(s.szab_nap ?? 0));
+                short arfix = tip != null && tip.szabtip_arfix.HasValue ? tip.szabtip_arfix.Value : (short)0;
+                bool aranyositando = arfix == 0 || (arfix == 2 && evkozbenlepettbe);
+                lista.Add(new SzabadsagSeged()
+                {
+                    SzabtipKod = azon,
+                    SzabtipNev = tip != null ? tip.szabtip_megnev : azon,
+                    Rogzitett = eves,
+                    KapcsolodoAlkokban = kapcsolt.Where(s => s.szabtip_azon == azon).Sum(s => (int)(s.szab_nap ?? 0)),
+                    Eves = eves,
+                    Aranyos = aranyositando ? (int)Math.Floor((double)eves * figyelembevett / evnapok + 0.5) : eves
+                });
+            }
+            return lista;
+        }
+
         /// <summary>Az alkalmazás (ev) utáni évek szabadság-rekordjainak törlése kilépéskor.</summary>
         public bool DeleteDolgozoAlkalmazasSzabadsagKilepUtanAdat(int dolgalkid, short ev, ref string hiba)
         {
@@ -1123,6 +1183,144 @@ namespace berdotnet
                     HozottErtek = hozottak.ContainsKey(r.hozjog_kod) ? (double)(hozottak[r.hozjog_kod].hozott_ertek ?? 0m) : 0d,
                     TorthaviErtek = hozottak.ContainsKey(r.hozjog_kod) ? (double)(hozottak[r.hozjog_kod].hozott_torthavi_ertek ?? 0m) : 0d
                 }).ToList();
+        }
+
+        /// <summary>
+        /// A számfejtés sorai megjelenítéshez: az alkalmazási mód év jogcímei (a bér paraméterekből)
+        /// és a számfejtésben szereplő további jogcímek, a számfejtett, a havi és az éves (a
+        /// számfejtés dátumáig összesített) értékkel, az egyedi paraméterrel és a megjegyzés
+        /// jelzésével. szures: a jogcím típusa (jogtip_kod), -1 mind.
+        /// </summary>
+        public List<SzamsorMegjelAdat> GetAllSzamsorMegjelAdatForSzamfejt(int dolgalkid, DateTime fejdatum, string alkazon, short szures)
+        {
+            short ev = (short)fejdatum.Year;
+            DateTime evtol = new DateTime(ev, 1, 1), hotol = new DateTime(ev, fejdatum.Month, 1);
+            List<Szamsor> evisorok = Ceg.Szamsors.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum >= evtol && r.fej_datum <= fejdatum).ToList();
+            List<Szamsor> sorok = evisorok.Where(r => r.fej_datum == fejdatum).ToList();
+            Dictionary<string, Parameter> parameterek = Kozos.Parameter.Where(p => p.ev == ev && p.alk_kar == alkazon).ToList().GroupBy(p => p.jogcimkod).ToDictionary(g => g.Key, g => g.First());
+            List<string> kodok = parameterek.Keys.Union(sorok.Select(r => r.jogcimkod)).Distinct().ToList();
+            List<Jogcim> jogcimek = Kozos.Jogcim.Where(j => j.ev == ev && kodok.Contains(j.jogcimkod)).ToList();
+            List<int> egyediazonok = Ceg.DolgalkParams.Where(p => p.dolg_alk_id == dolgalkid).Select(p => p.egyedipar_azon).ToList();
+            Dictionary<string, EgyediParameter> egyediek = Ceg.EgyediParameter.Where(e => egyediazonok.Contains(e.egyedipar_azon) && e.ev == ev && e.alk_kar == alkazon).ToList()
+                                                                              .GroupBy(e => e.jogcimkod).ToDictionary(g => g.Key, g => g.First());
+            HashSet<string> megjegyzettek = new HashSet<string>(Ceg.Bmegjs.Where(m => m.dolg_alk_id == dolgalkid && m.fej_datum == fejdatum).Select(m => m.jogcimkod).ToList());
+            List<SzamsorMegjelAdat> lista = new List<SzamsorMegjelAdat>();
+            foreach (Jogcim j in jogcimek.Where(j => szures < 0 || j.jogtip_kod == szures).OrderBy(j => j.jogsorrend))
+            {
+                Parameter p = parameterek.ContainsKey(j.jogcimkod) ? parameterek[j.jogcimkod] : null;
+                EgyediParameter e = egyediek.ContainsKey(j.jogcimkod) ? egyediek[j.jogcimkod] : null;
+                Szamsor sor = sorok.FirstOrDefault(r => r.jogcimkod == j.jogcimkod);
+                lista.Add(new SzamsorMegjelAdat()
+                {
+                    Jogcimkod = j.jogcimkod,
+                    JogcimMegnev = j.jogmegnev,
+                    JogSorrend = j.jogsorrend,
+                    FejDatum = fejdatum,
+                    DolgAlkId = dolgalkid,
+                    AlkKar = alkazon,
+                    Ertek = (double)(sor != null ? sor.ertek ?? 0m : 0m),
+                    ParHmin = e != null ? e.par_hmin : p != null ? p.par_hmin : null,
+                    ParHminOsszeg = (double?)(e != null ? e.par_hminosszeg : p != null ? p.par_hminosszeg : null),
+                    ParHmax = e != null ? e.par_hmax : p != null ? p.par_hmax : null,
+                    ParHmaxOsszeg = (double?)(e != null ? e.par_hmaxosszeg : p != null ? p.par_hmaxosszeg : null),
+                    ParEmax = e != null ? e.par_emax : p != null ? p.par_emax : null,
+                    ParEmaxOsszeg = (double?)(e != null ? e.par_emaxosszeg : p != null ? p.par_emaxosszeg : null),
+                    JogtipKod = j.jogtip_kod,
+                    Eves = (double)evisorok.Where(r => r.jogcimkod == j.jogcimkod).Sum(r => r.ertek ?? 0m),
+                    Havi = (double)evisorok.Where(r => r.jogcimkod == j.jogcimkod && r.fej_datum >= hotol).Sum(r => r.ertek ?? 0m),
+                    Megjegyzes = (short)(megjegyzettek.Contains(j.jogcimkod) ? 1 : 0),
+                    Keplet = e != null ? e.par_keplet : p != null ? p.par_keplet : null,
+                    Jogszamrog = j.jogszamrog,
+                    JogOsszesitendo = j.jogosszesitendo ?? 0,
+                    Szamfejtful = j.szamfejtful ?? 0,
+                    JogcimBekero = j.jogcim_bekero ?? 0,
+                    Lathato = j.lathato,
+                    MegjelFelhaszn = j.megjel_felhaszn ?? 0,
+                    EgyediParAzon = e != null ? e.egyedipar_azon : 0,
+                    JogcimTizedes = j.jogcim_tizedes,
+                    JogcimLogikai = j.jogcim_logikai,
+                    LogikaiIgen = j.logikai_igen,
+                    LogikaiNem = j.logikai_nem,
+                    Nullazott = e != null ? e.nullazott : (short)0,
+                    JogcimParam = j.jogcimpar
+                });
+            }
+            return lista;
+        }
+
+        /// <summary>
+        /// Az alkalmazási mód év előkészíthető jogcímei az alkalmazás előkészített értékeivel
+        /// (fajta 0: éves előkészítés, 1: a datum számfejtésre szóló előkészítés).
+        /// </summary>
+        public List<SzelokeszitMegjelAdat> GetAllSzelokeszitMegjelAdatForDolgAlk(int ev, int dolgalkid, string alkkar, short fajta, DateTime? datum)
+        {
+            List<string> kodok = Kozos.Parameter.Where(p => p.ev == ev && p.alk_kar == alkkar).Select(p => p.jogcimkod).ToList();
+            Dictionary<string, Parameter> parameterek = Kozos.Parameter.Where(p => p.ev == ev && p.alk_kar == alkkar).ToList().GroupBy(p => p.jogcimkod).ToDictionary(g => g.Key, g => g.First());
+            List<Jogcim> jogcimek = Kozos.Jogcim.Where(j => j.ev == ev && j.jogelokesz == 1 && kodok.Contains(j.jogcimkod)).OrderBy(j => j.jogsorrend).ToList();
+            List<Szelokeszit> evesek = Ceg.Szelokeszits.Where(s => s.ev == ev && s.dolg_alk_id == dolgalkid).ToList();
+            DateTime fejdat = datum ?? DateTime.MinValue;
+            List<SzelokeszitDatumra> datumosak = fajta == 1 && datum.HasValue ? Ceg.SzelokeszitDatumras.Where(s => s.dolg_alk_id == dolgalkid && s.fej_datum == fejdat).ToList() : new List<SzelokeszitDatumra>();
+            List<SzelokeszitMegjelAdat> lista = new List<SzelokeszitMegjelAdat>();
+            foreach (Jogcim j in jogcimek)
+            {
+                Parameter p = parameterek.ContainsKey(j.jogcimkod) ? parameterek[j.jogcimkod] : null;
+                decimal? ertek = null;
+                string deviza = null;
+                if (fajta == 1)
+                {
+                    SzelokeszitDatumra d = datumosak.FirstOrDefault(s => s.jogcimkod == j.jogcimkod);
+                    if (d != null) { ertek = d.elokesz_ertek; deviza = d.devrovnev; }
+                }
+                else
+                {
+                    Szelokeszit s = evesek.FirstOrDefault(r => r.jogcimkod == j.jogcimkod);
+                    if (s != null) { ertek = s.elokesz_ertek; deviza = s.devrovnev; }
+                }
+                lista.Add(new SzelokeszitMegjelAdat()
+                {
+                    Jogcimkod = j.jogcimkod,
+                    JogcimMegnev = j.jogmegnev,
+                    JogSorrend = j.jogsorrend,
+                    Ev = (short)ev,
+                    DolgAlkId = dolgalkid,
+                    ElokeszErtek = (double)(ertek ?? 0m),
+                    ParHmin = p != null ? p.par_hmin : null,
+                    ParHminOsszeg = (double?)(p != null ? p.par_hminosszeg : null),
+                    ParHmax = p != null ? p.par_hmax : null,
+                    ParHmaxOsszeg = (double?)(p != null ? p.par_hmaxosszeg : null),
+                    JogtipKod = j.jogtip_kod,
+                    JogcimLogikai = j.jogcim_logikai,
+                    LogikaiIgen = j.logikai_igen,
+                    LogikaiNem = j.logikai_nem,
+                    FejDatum = fajta == 1 ? datum : null,
+                    DevrovNev = deviza,
+                    JogcimParam = j.jogcimpar
+                });
+            }
+            return lista;
+        }
+
+        /// <summary>
+        /// A számfejtésre levont letiltások visszaírása a számfejtés soraiba: letiltás-típusonként
+        /// a típus jogcímére a levont összegek összege kerül (a sort létrehozza vagy módosítja).
+        /// </summary>
+        public bool DolgLevontLetiltsToSzamsor(int dolgkod, int dolgalkid, DateTime fejdatum, out string uzenet)
+        {
+            uzenet = string.Empty;
+            List<DolgLevontLetilt> levontak = Ceg.DolgLevontLetilts.Where(r => r.dolg_kod == dolgkod && r.dolg_alk_id == dolgalkid && r.fej_datum == fejdatum).ToList();
+            List<int> azonok = levontak.Select(r => r.dletilt_azon).Distinct().ToList();
+            Dictionary<int, int> tipusok = Ceg.DolgLetilts.Where(r => azonok.Contains(r.dletilt_azon)).ToDictionary(r => r.dletilt_azon, r => r.letilt_tipus);
+            Dictionary<int, string> jogcimek = Kozos.LetiltTipus.ToList().GroupBy(t => t.letilt_kod).ToDictionary(g => g.Key, g => g.First().letilt_jogcim);
+            var osszegek = levontak.Where(r => tipusok.ContainsKey(r.dletilt_azon) && jogcimek.ContainsKey(tipusok[r.dletilt_azon]) && !string.IsNullOrEmpty(jogcimek[tipusok[r.dletilt_azon]]))
+                                   .GroupBy(r => jogcimek[tipusok[r.dletilt_azon]])
+                                   .Select(g => new { Jogcim = g.Key, Osszeg = g.Sum(r => r.levont_letilt ?? 0m) });
+            foreach (var o in osszegek)
+            {
+                Szamsor sor = Ceg.Szamsors.FirstOrDefault(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdatum && r.jogcimkod == o.Jogcim);
+                if (sor == null) Ceg.Szamsors.AddObject(new Szamsor() { dolg_alk_id = dolgalkid, fej_datum = fejdatum, jogcimkod = o.Jogcim, ertek = o.Osszeg });
+                else sor.ertek = o.Osszeg;
+            }
+            return TorlesTarol(ref uzenet);
         }
 
         #endregion

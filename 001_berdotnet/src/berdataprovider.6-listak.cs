@@ -170,6 +170,31 @@ namespace berdotnet
             }
         }
 
+        /// <summary>Copies every row of one list head to another (a new list made from an existing one).</summary>
+        public bool MindenBexsorAttolt(int forraskexfejid, int celkexfejid, ref string hiba)
+        {
+            try
+            {
+                foreach (Bexsor s in Kozos.Bexsors.Where(s => s.kexfejid == forraskexfejid).ToList())
+                {
+                    Kozos.Bexsors.AddObject(new Bexsor
+                    {
+                        kexfejid = celkexfejid, munkafuzet_id = s.munkafuzet_id, range_name = s.range_name,
+                        range_col1 = s.range_col1, range_row1 = s.range_row1, range_col2 = s.range_col2, range_row2 = s.range_row2,
+                        range_type = s.range_type, range_din = s.range_din, range_keplet = s.range_keplet,
+                        range_param = s.range_param, range_szulo = s.range_szulo
+                    });
+                }
+                Kozos.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
+                return false;
+            }
+        }
+
         public string KexfejParameterXmlbe(KexfejParameter par) { return ParamXmlbe(par); }
 
         public string KexsorParameterXmlbe(KexsorParameter par) { return ParamXmlbe(par); }

@@ -1,5 +1,4 @@
 using System.Windows;
-using dotnetcommon;
 
 namespace berdotnet
 {

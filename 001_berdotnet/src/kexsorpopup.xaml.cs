@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using KezelesiListak;
 using System.ComponentModel;
 
 namespace berdotnet
@@ -14,11 +13,11 @@ namespace berdotnet
         private int m_ErrorCount = 0;
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
-        private BerDataClient.berdataprovider dbclient = null;
+        private berdataprovider dbclient = null;
         /// <summary>
         /// BeginEdit runs at open so that Cancel can restore the row's previous values.
         /// </summary>
-        public kexsorpopup(BerDataClient.berdataprovider DBClient, EditableKexsorRecord kexsorrec)
+        public kexsorpopup(berdataprovider DBClient, EditableKexsorRecord kexsorrec)
         {
             InitializeComponent();
             this.DataContext = this;

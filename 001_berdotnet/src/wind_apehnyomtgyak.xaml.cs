@@ -53,7 +53,7 @@ namespace berdotnet
                 if (m_Ev!=0)
                 { 
                     string[] nyomtazon = new string[0];
-                    sablon sa = dbclient.GetANYKParSablon(m_Ev, out nyomtazon);
+                    sablon sa = dbclient.GetANYKParSablon(m_Ev, ref nyomtazon);
                     if (sa != null)
                     {
                         IdoszakParameter frissitdat = dbclient.GetFrissitDatFromIdoszak(m_Ev);
@@ -65,7 +65,7 @@ namespace berdotnet
                             {
                                 // A failed read is only reported. The grid still loads with
                                 // whatever parameters are already stored.
-                                if (!dbclient.AnykParamBeolvas(sa, m_Ev, nyomtazon, out hiba))
+                                if (!dbclient.AnykParamBeolvas(sa, m_Ev, nyomtazon, ref hiba))
                                 {
                                     MessageBox.Show("Hiba történt az anyk paraméterek frissítése közben!" + System.Environment.NewLine + hiba, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
                                 }
@@ -85,7 +85,7 @@ namespace berdotnet
                         // Outside demo mode, and only when not a Minovels client, the parameter
                         // file for the year is downloaded from the server. A failure shows the
                         // error text and loading continues.
-                        if (!dbclient.DownloadANYKParFromServer(m_Ev, out hiba))
+                        if (!dbclient.DownloadANYKParFromServer(m_Ev, ref hiba))
                         {
                             MessageBox.Show(hiba);
                         }
@@ -173,7 +173,7 @@ namespace berdotnet
                     if (m_Ev != 0)
                     {
                         string hiba = string.Empty;
-                        if (!dbclient.DownloadANYKParFromServer(m_Ev, out hiba))
+                        if (!dbclient.DownloadANYKParFromServer(m_Ev, ref hiba))
                         {
                             MessageBox.Show(hiba);
                         }
@@ -271,7 +271,7 @@ namespace berdotnet
             // exists, 0 when it does not.
             bool letezik = dbclient.ApehNyomtGyakExists(m_Ev, m_ApehNyomtGyakRecord.NyomtTipAzon);
             ApehNyomtGyak rk = new ApehNyomtGyak { ev = m_ApehNyomtGyakRecord.Ev, nyomtip_azon = m_ApehNyomtGyakRecord.NyomtTipAzon, nyomtip_nb = m_ApehNyomtGyakRecord.NyomtGyak };
-            v = dbclient.ApehNyomtGyakMuv(rk, letezik ? (short)1 : (short)0, out hiba);
+            v = dbclient.ApehNyomtGyakMuv(rk, letezik ? (short)1 : (short)0, ref hiba);
             if (!v)
             {
                 MessageBox.Show("Hiba történt az adatok tárolása közben!" + System.Environment.NewLine + hiba, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);

@@ -2,6 +2,7 @@ using BerKifejezesKiertekeloLib;
 using navonline;
 using NumericTextBox;
 using Spire.Xls.Core.Spreadsheet;
+using alteto;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -301,7 +301,7 @@ namespace berdotnet
                     bercsv.CellaIr(exr, 4, ef.EfoglTol.ToString("yyyy.MM.dd"));
                     bercsv.CellaFont(exr, 4, cella);
                     // An open-ended record has no end date and leaves the cell empty.
-                    bercsv.CellaIr(exr, 5, ef.EfoglIg == null ? String.Empty : ef.EfoglIg.Value.ToString("yyyy.MM.dd"));
+                    bercsv.CellaIr(exr, 5, ef.EfoglIg == null ? String.Empty : ef.EfoglIg.ToString("yyyy.MM.dd"));
                     bercsv.CellaFont(exr, 5, cella);
                     bercsv.CellaIr(exr, 6, Math.Truncate(ef.EfoglOra) == ef.EfoglOra ? (decimal)ef.EfoglOra : (decimal)ef.EfoglOra);
                     bercsv.CellaFont(exr, 6, cella);

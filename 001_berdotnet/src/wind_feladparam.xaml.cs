@@ -137,7 +137,7 @@ namespace berdotnet
                         { return false; }
                         else
                         {
-                            return !m_KivalFeladParamTipus.MinovelsParameter;
+                            return !m_KivalFeladParamTipus.InfotekasParameter;
                         }
                     }
                 }

@@ -233,7 +233,7 @@ namespace berdotnet
 
             if (adatok.Count > 0)
             {
-                result = ber.MunkahelyTeremtoBertamogatasListaIr(adatok, m_Par.Record, bertampar, out hibaszov);
+                result = ber.MunkahelyTeremtoBertamogatasListaIr(adatok, m_Par.Record, bertampar, ref hibaszov);
 
                 // The wait cursor is reset on every path that returns normally, before any message
                 // box appears.

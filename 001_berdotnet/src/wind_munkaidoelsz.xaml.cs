@@ -239,7 +239,7 @@ namespace berdotnet
 
             // Unlike the subsidy list, there is no check for empty data here; the writer is called
             // even when adatok has no rows.
-            result = ber.MunkaIdoElszamolasIr(adatok, m_Par.Record, out hibaszov);
+            result = ber.MunkaIdoElszamolasIr(adatok, m_Par.Record, ref hibaszov);
 
             if (result == true)
             {

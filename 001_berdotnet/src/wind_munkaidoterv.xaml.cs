@@ -117,7 +117,7 @@ namespace berdotnet
 				// The selection is rebuilt from the popup's records each time it closes, so an
 				// employee unmarked in the popup drops out of the list.
 				KijeloltDolgkodok.Clear();
-				foreach (var rekord in szurlap.DolgozoRecords)
+				foreach (MarkableDolgozoRecord rekord in szurlap.DolgozoRecords)
 				{
 					if (rekord.DolgozoHozzarendelt)
 						KijeloltDolgkodok.Add(rekord.DolgKod);

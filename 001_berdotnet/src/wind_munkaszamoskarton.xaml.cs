@@ -144,7 +144,7 @@ namespace berdotnet
         {
             switch (m_Par.DolgozoSzures)
             {
-                case (short)Alkalmazottak.Alkalmazottak.SzuroDolgozoRead.szervezeti_egyseg:
+                case (short)DolgozoSzuresTipus.szervezet:
                     // The unit list is loaded only once, so the marks set in the popup stay on the
                     // same records between openings and are later read from m_Szervs.
                     if (m_Szervs == null) // Egyszer töltjük be
@@ -155,7 +155,7 @@ namespace berdotnet
                     skp.WindowTitle = "Szervezeti egységek kijelölése";
                     skp.ShowDialog();
                     break;
-                case (short)Alkalmazottak.Alkalmazottak.SzuroDolgozoRead.munkaviszonylagos_dolgozo:
+                case (short)DolgozoSzuresTipus.dolgozo:
                     DolgozoKijelolPopup dp = new DolgozoKijelolPopup(dbclient, KijeloltDolgkodok);
                     dp.Owner = Window.GetWindow(this);
                     dp.WindowTitle = "Dolgozók kijelölése";
@@ -260,13 +260,13 @@ namespace berdotnet
 
             // These checks stop before saving parameters or querying, so an incomplete selection
             // never replaces the stored choices.
-            if ((int?)Par.DolgozoSzures == (int)Alkalmazottak.Alkalmazottak.SzuroDolgozoRead.munkaviszonylagos_dolgozo && KijeloltDolgkodok.Count == 0)
+            if ((int?)Par.DolgozoSzures == (int)DolgozoSzuresTipus.dolgozo && KijeloltDolgkodok.Count == 0)
             {
                 MessageBox.Show("Nincs egyetlen dolgozó sem kijelölve a listázáshoz.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
 
-            if ((int?)Par.DolgozoSzures == (int)Alkalmazottak.Alkalmazottak.SzuroDolgozoRead.szervezeti_egyseg)
+            if ((int?)Par.DolgozoSzures == (int)DolgozoSzuresTipus.szervezet)
             {
                 int n = 0;
                 if (m_Szervs != null)
@@ -304,7 +304,7 @@ namespace berdotnet
             if (dbclient.BerListaParamExists(bp.listakod, bp.listaazon, bp.accnev)) dbclient.BerListaParamMuv(bp, 1); else dbclient.BerListaParamMuv(bp, 0);
 
             string filenev;
-            if (Par.Formatum == (int)Alkalmazottak.Alkalmazottak.ListaFormatumTipus.Pdf)
+            if (Par.Formatum == (int)ListaFormatumTipus.Pdf)
             {
                 filenev = prgvar.ListaDirCeg + "Munkaszámos lista_" +
                 DateTime.Today.ToString("yyyyMMdd") + ".pdf";
@@ -326,7 +326,7 @@ namespace berdotnet
                 // The unit codes are sent only under the organisational unit filter; otherwise an
                 // empty list goes to the query.
                 List<int> szervkodok=new List<int>();
-                if ((int?)m_Par.DolgozoSzures == (int)Alkalmazottak.Alkalmazottak.SzuroDolgozoRead.szervezeti_egyseg)
+                if ((int?)m_Par.DolgozoSzures == (int)DolgozoSzuresTipus.szervezet)
                 {
                     szervkodok = m_Szervs.Where(sz => sz.SzervKijelolt).Select(sz => sz.SzervKod).ToList();
                 }
@@ -376,7 +376,7 @@ namespace berdotnet
             string mess = string.Empty;
             bool siker = true;
             List<int> szervkodok = new List<int>();
-            if ((int?)m_Par.DolgozoSzures == (int)Alkalmazottak.Alkalmazottak.SzuroDolgozoRead.szervezeti_egyseg)
+            if ((int?)m_Par.DolgozoSzures == (int)DolgozoSzuresTipus.szervezet)
             {
                 szervkodok = m_Szervs.Where(sz => sz.SzervKijelolt).Select(sz => sz.SzervKod).ToList();
             }
@@ -441,7 +441,7 @@ namespace berdotnet
                 // The filter caption starts with the name of the chosen filter; under the unit
                 // filter the selected unit names follow, separated by commas.
                 string szurofelt = prgvar.DolgozoSzuresek.Where(sz => sz.Kod == Par.DolgozoSzures).Select(sz=>sz.Nev).FirstOrDefault();
-                if ((int?)Par.DolgozoSzures == (int)Alkalmazottak.Alkalmazottak.SzuroDolgozoRead.szervezeti_egyseg)
+                if ((int?)Par.DolgozoSzures == (int)DolgozoSzuresTipus.szervezet)
                 {
                     bool elso = true;
                     foreach (MarkableSzervRecord rec in m_Szervs)

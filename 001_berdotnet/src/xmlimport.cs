@@ -6,9 +6,6 @@ using System.Xml;
 using System.ComponentModel;
 using System.Windows;
 using System.Data;
-using SecureBlackbox;
-using dnshared;
-using SecureBlackbox.XML;
 using System.Text.RegularExpressions;
 using System.Xml.Schema;
 

@@ -169,9 +169,10 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetPotlekOra");
         }
 
+        /// <summary>The workdays between the two days (both included) by the company's calendar.</summary>
         public int GetMunkanapokSzama_Intervall(DateTime Datumtol, DateTime Datumig)
         {
-            throw NincsMegirva("GetMunkanapokSzama_Intervall");
+            return dbclient.NaptarGetMunkanapokSzama(Datumtol, Datumig);
         }
 
         public double GetAllasidoNormal_Idokeretben()
@@ -199,9 +200,11 @@ namespace BerKifejezesKiertekelo
             return NincsMegirva("CsoportKapcsErtek", ref Hiba);
         }
 
+        /// <summary>The leaving date of the employment (DolgAlkId); null when it has none.</summary>
         public DateTime? GetKilepDat()
         {
-            throw NincsMegirva("GetKilepDat");
+            Dolgalk da = dbclient.GetDolgAlk(DolgAlkId);
+            return da == null ? null : da.dolg_alk_kilep;
         }
 
         public bool JogcimErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba, bool Elozo)
@@ -239,9 +242,20 @@ namespace BerKifejezesKiertekelo
             return NincsMegirva("Adoszamol", ref Hiba);
         }
 
+        /// <summary>
+        /// ALK: 1 when the employment's mode (alk_azon) is among the listed modes (found in the
+        /// text), else 0; false when the employment does not exist.
+        /// </summary>
         public bool DolgozoAlkalmazasAzonositoSzerepelAFelsoroltakKozott(string Alkmodok, ref int Szerepel, ref string Hiba)
         {
-            return NincsMegirva("DolgozoAlkalmazasAzonositoSzerepelAFelsoroltakKozott", ref Hiba);
+            Dolgalk da = dbclient.GetDolgAlk(DolgAlkId);
+            if (da == null)
+            {
+                Hiba = "Nincs ilyen alkalmazás: " + DolgAlkId;
+                return false;
+            }
+            Szerepel = !string.IsNullOrEmpty(da.alk_azon) && (Alkmodok ?? "").Contains(da.alk_azon) ? 1 : 0;
+            return true;
         }
 
         public bool JogcimAlapErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba)
@@ -411,9 +425,20 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetKeretkezd");
         }
 
+        /// <summary>
+        /// AM: 1 when the employment's quality code (alkmin_kod) equals the given one, else 0;
+        /// false when the employment does not exist.
+        /// </summary>
         public bool DolgozoAlkalmazasminosegEgyezik(string Alkminoseg, ref int Egyezik, ref string Hiba)
         {
-            return NincsMegirva("DolgozoAlkalmazasminosegEgyezik", ref Hiba);
+            Dolgalk da = dbclient.GetDolgAlk(DolgAlkId);
+            if (da == null)
+            {
+                Hiba = "Nincs ilyen alkalmazás: " + DolgAlkId;
+                return false;
+            }
+            Egyezik = (da.alkmin_kod ?? "").Trim() == (Alkminoseg ?? "").Trim() ? 1 : 0;
+            return true;
         }
 
         public bool AtalanyadozoFoglMinEgyezik(string FoglMin, ref int Egyezik, ref string Hiba)

@@ -15,9 +15,10 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetMunkanapokSzama");
         }
 
+        /// <summary>FMNAP: the workdays of the period (Datumtol..Datumig) by the company's social security calendar, whatever the employee's schedule.</summary>
         public int GetMunkanapokSzama_Fuggetlen()
         {
-            throw NincsMegirva("GetMunkanapokSzama_Fuggetlen");
+            return dbclient.NaptarGetMunkanapokSzama(Datumtol, Datumig);
         }
 
         public int GetLedolgozhatoMunkanapokSzama()
@@ -35,9 +36,10 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetUnnepnapokSzama");
         }
 
+        /// <summary>FUNNEP: the public holidays on weekdays in the period by the company's calendar.</summary>
         public int GetUnnepnapokSzama_Fuggetlen()
         {
-            throw NincsMegirva("GetUnnepnapokSzama_Fuggetlen");
+            return dbclient.NaptarGetHetkoznapiUnnepSzama(Datumtol, Datumig);
         }
 
         public int GetSzombvasUnnepnapokSzama()

@@ -20,6 +20,9 @@ namespace alteto
     /// </summary>
     public class BerCsvcreate
     {
+        /// <summary>A CellaIgazit igazítás kódjai: 1 balra, 2 középre, 3 jobbra.</summary>
+        public enum HorizontalAlignment { xlHAlignLeft = 1, xlHAlignCenter = 2, xlHAlignRight = 3 }
+
         string m_FileName = string.Empty;
         Workbook TemplateWorkbook;
         Worksheet TemplateSheet;

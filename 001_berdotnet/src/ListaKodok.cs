@@ -10,4 +10,12 @@ namespace berdotnet
         dolgozo = 1,
         szervezet = 2
     }
+
+    /// <summary>A lista formátuma (ListaParameter.Formatum, prgvar.ListaFormatumok sorrendje): 0 pdf, 1 Excel, 2 email.</summary>
+    public enum ListaFormatumTipus : short
+    {
+        Pdf = 0,
+        Excel = 1,
+        Email = 2
+    }
 }

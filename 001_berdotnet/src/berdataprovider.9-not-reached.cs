@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace berdotnet
+{
+    /// <summary>
+    /// The members that the import (xmlimport), the simplified-employment day control and the
+    /// popups of part 9 call.
+    /// </summary>
+    public partial class berdataprovider
+    {
+        /// <summary>The common object context, for the import that runs in one transaction over its connection.</summary>
+        public BerKozosEntities kkdc { get { return Kozos; } }
+
+        public bool AlapszMuv(Alapsz rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Alapsz, rec, muv, ref hiba); }
+
+        public bool CsoportMuv(Csoport rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Csoport, rec, muv, ref hiba); }
+
+        public bool DoktipMuv(Doktip rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Doktip, rec, muv, ref hiba); }
+
+        public bool EgyebvaltMuv(EgyebValt rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.EgyebValt, rec, muv, ref hiba); }
+
+        public bool IdoszakMuv(Idoszak_ber rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Idoszak_ber, rec, muv, ref hiba); }
+
+        public bool CegIdoszakMuv(CegIdoszak rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.CegIdoszaks, rec, muv, ref hiba); }
+
+        public bool EpotlekMuv(Epotlek rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.Epotleks, rec, muv, ref hiba); }
+
+        public bool FeladParamSzervMuv(FeladParamSzerv rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.FeladParamSzervs, rec, muv, ref hiba); }
+
+        public bool DolgKodExists(int dolg_kod) { return Ceg.Dolgozoes.Any(d => d.dolg_kod == dolg_kod); }
+
+        public bool DolgalkDatumIdoadatExist(int dolg_alk_id, DateTime datum) { return Ceg.Idoadats.Any(i => i.dolg_alk_id == dolg_alk_id && i.datum == datum); }
+
+        /// <summary>The FEOR code of the older (1993) edition exists.</summary>
+        public bool Feor93Exists(string feor_kod) { return Kozos.Feor.Any(f => f.feor_kod == feor_kod); }
+
+        public bool IdokodExists(string ido_kod) { return Kozos.Idokod.Any(i => i.ido_kod == ido_kod); }
+
+        /// <summary>
+        /// Sets the logical deletion flag of a simplified-employment day: 0 not deleted, 1 deleted
+        /// and reported in time, 2 deleted after it was reported.
+        /// </summary>
+        public bool EfoglLogikaiTorolAllit(int ef_azon, short torolt, ref string hiba)
+        {
+            Efoglalk rec = Ceg.Efoglalks.FirstOrDefault(e => e.ef_azon == ef_azon);
+            if (rec == null)
+            {
+                hiba = "Nincs ilyen egyszerűsített foglalkoztatás: " + ef_azon;
+                return false;
+            }
+            rec.ef_torolt = torolt;
+            return EntityMuv(Ceg, Ceg.Efoglalks, rec, 1, ref hiba);
+        }
+
+        public int UjDoktipAzon(bool rendszer) { return UjKodTartomanyban(Kozos.Doktip.Select(d => d.doktip_azon).ToList(), rendszer); }
+
+        public int UjFeladParamTipusKod(short ev, bool rendszer) { return UjKodTartomanyban(Kozos.FeladParamTipus.Where(f => f.ev == ev).Select(f => f.fpt_tip).ToList(), rendszer); }
+
+        public string CimXmlbe(cimtipus cim) { return ParamXmlbe(cim); }
+
+        public string EgyebvaltParameterXmlbe(List<EgyebValtAdat> valtozok) { return ParamXmlbe(valtozok); }
+
+        public string KedvezEgyebAdatXmlbe(kedvezmenyegyebtipus adat) { return ParamXmlbe(adat); }
+
+        public string MunkarendParameterXmlbe(MunkarendParameter par) { return ParamXmlbe(par); }
+
+        public string TovabbiImportaltAdatXmlbe(List<TovabbiAdat> adatok) { return ParamXmlbe(adatok); }
+    }
+}
