@@ -6,7 +6,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Controls;
-using NumericTextBox;
 
 namespace berdotnet
 {

@@ -12,7 +12,6 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using BerKifejezesKiertekelo;
-using NumericTextBox;
 
 namespace berdotnet
 {

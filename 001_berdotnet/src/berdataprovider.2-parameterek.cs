@@ -163,9 +163,9 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Fills the schedule's calendar for the year from the statutory calendar (Naptar): each
-        /// day gets the statutory day type; working days get ora hours on the statutory day
-        /// types' own records, rest days none.
+        /// Fills the schedule's calendar for the year from the statutory calendar (Naptar: 0 working
+        /// day, 1 rest day, 2 public holiday; a day it lacks counts by the week): working days get
+        /// ora hours, a public holiday becomes the schedule's type 3 (NapTipusok.Munkaszuneti).
         /// </summary>
         public bool BeosztasFromTorvenyesNaptar(int ev, int beosztas_azon, decimal ora, ref string hiba)
         {
@@ -179,8 +179,9 @@ namespace berdotnet
                 {
                     short tipus;
                     if (!torvenyes.TryGetValue(d, out tipus))
-                        tipus = (short)(d.DayOfWeek == DayOfWeek.Saturday || d.DayOfWeek == DayOfWeek.Sunday ? 2 : 1);
-                    Ceg.BeosztasNaptars.AddObject(new BeosztasNaptar() { beosztas_azon = beosztas_azon, datum = d, naptipus = tipus, ora = tipus == 1 ? ora : 0 });
+                        tipus = (short)(d.DayOfWeek == DayOfWeek.Saturday || d.DayOfWeek == DayOfWeek.Sunday ? 1 : 0);
+                    if (tipus == 2) tipus = (short)NapTipusok.Munkaszuneti;
+                    Ceg.BeosztasNaptars.AddObject(new BeosztasNaptar() { beosztas_azon = beosztas_azon, datum = d, naptipus = tipus, ora = tipus == (short)NapTipusok.Munkanap ? ora : 0 });
                 }
                 Ceg.SaveChanges();
                 return true;
@@ -215,16 +216,16 @@ namespace berdotnet
             return Ceg.Szfejs.Where(s => s.fej_datum >= kezd && s.fej_datum < veg).ToList();
         }
 
-        /// <summary>Days between kezd and veg that the calendar marks as rest days (naptipus 2).</summary>
+        /// <summary>Days between kezd and veg that the calendar marks as rest days (naptipus 1).</summary>
         public int NaptarGetPihenonapokSzama(DateTime kezd, DateTime veg)
         {
-            return NaptarNapok(kezd, veg).Count(t => t == 2);
+            return NaptarNapok(kezd, veg).Count(t => t == 1);
         }
 
-        /// <summary>Days between kezd and veg that the calendar marks as public holidays (naptipus 3).</summary>
+        /// <summary>Days between kezd and veg that the calendar marks as public holidays (naptipus 2).</summary>
         public int NaptarGetMunkaszunetipokSzama(DateTime kezd, DateTime veg)
         {
-            return NaptarNapok(kezd, veg).Count(t => t == 3);
+            return NaptarNapok(kezd, veg).Count(t => t == 2);
         }
 
         /// <summary>The day type of each day from kezd to veg: the company's own calendar first, then the statutory one.</summary>
@@ -237,7 +238,7 @@ namespace berdotnet
             {
                 short t;
                 if (!elter.TryGetValue(d, out t) && !torvenyes.TryGetValue(d, out t))
-                    t = (short)(d.DayOfWeek == DayOfWeek.Saturday || d.DayOfWeek == DayOfWeek.Sunday ? 2 : 1);
+                    t = (short)(d.DayOfWeek == DayOfWeek.Saturday || d.DayOfWeek == DayOfWeek.Sunday ? 1 : 0);
                 napok.Add(t);
             }
             return napok;

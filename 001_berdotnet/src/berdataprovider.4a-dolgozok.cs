@@ -233,6 +233,47 @@ namespace berdotnet
         /// <summary>Az EBEV-ből letöltött XLSX import akkor választható, ha a cégnek van egyszerűsített foglalkoztatású alkalmazása.</summary>
         public bool EbevImportEnable() { return Ceg.Dolgalks.Any(a => a.egyszeru_jelleg != null && a.egyszeru_jelleg != ""); }
 
+        /// <summary>
+        /// Új dolgozó adatai egy kitöltött PDF űrlapból: az űrlapmezők közül azok kerülnek a
+        /// dolgozó, illetve az alkalmazás rekordba, amelyeknek a neve a rekord egy oszlopának
+        /// neve (pl. vezeteknev, adoszam, dolg_alk_belep). Hamis, ha nincs ilyen mező.
+        /// </summary>
+        public bool DolgozoBeolvasPdfBol(string fajl, out UjDolgozoAdat adat, out string uzenet)
+        {
+            adat = new UjDolgozoAdat();
+            uzenet = string.Empty;
+            List<KodTablaStringClass> mezok = new TPDFReport(strproc.PdfDllPath(), false).GetFormFields(fajl);
+            int beirt = 0;
+            foreach (KodTablaStringClass mezo in mezok.Where(m => !string.IsNullOrWhiteSpace(m.Kod) && !string.IsNullOrWhiteSpace(m.Nev)))
+            {
+                if (UrlapMezoBeir(adat.DolgozoAdat, mezo.Kod, mezo.Nev) || UrlapMezoBeir(adat.DolgAlkAdat, mezo.Kod, mezo.Nev)) beirt++;
+            }
+            if (beirt == 0)
+            {
+                uzenet = mezok.Count == 0 ? "A kiválasztott PDF fájlban nincs kitölthető űrlapmező." : "A kiválasztott PDF űrlap mezői között nincs dolgozó adat.";
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>Az űrlapmező értéke a rekord azonos nevű oszlopába, a típusára alakítva.</summary>
+        private static bool UrlapMezoBeir(object rekord, string mezonev, string ertek)
+        {
+            System.Reflection.PropertyInfo pi = rekord.GetType().GetProperty(mezonev.Trim());
+            if (pi == null || !pi.CanWrite || pi.GetCustomAttributes(typeof(System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute), true).Length == 0) return false;
+            Type tipus = Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType;
+            try
+            {
+                object v = tipus == typeof(DateTime) ? DateTime.Parse(ertek.Trim(), System.Globalization.CultureInfo.GetCultureInfo("hu-HU"))
+                                                     : Convert.ChangeType(ertek.Trim(), tipus, System.Globalization.CultureInfo.GetCultureInfo("hu-HU"));
+                pi.SetValue(rekord, v, null);
+                return true;
+            }
+            catch (FormatException) { return false; }
+            catch (InvalidCastException) { return false; }
+            catch (OverflowException) { return false; }
+        }
+
         public string GetDolgNevForDolgAlk(int dolgalkid)
         {
             int dolgkod = Ceg.Dolgalks.Where(r => r.dolg_alk_id == dolgalkid).Select(r => r.dolg_kod).FirstOrDefault();
@@ -987,8 +1028,8 @@ namespace berdotnet
             foreach (T r in halmaz.Where(feltetel).ToList()) halmaz.DeleteObject(r);
         }
 
-        /// <summary>A törlésre jelölt rekordok tárolása; hiba esetén a jelölések visszavonása.</summary>
-        private bool TorlesTarol(ref string hiba)
+        /// <summary>A cég kontextus függő változásainak tárolása; hiba esetén a változások visszavonása.</summary>
+        private bool CegTarol(ref string hiba)
         {
             try
             {
@@ -1045,7 +1086,7 @@ namespace berdotnet
         public bool DeleteDolgozoAlkalmazasOsszesAdat(int dolgalkid, ref string hiba)
         {
             AlkalmazasAdataiJelol(dolgalkid);
-            return TorlesTarol(ref hiba);
+            return CegTarol(ref hiba);
         }
 
         /// <summary>A dolgozó alkalmazásainak és minden saját adatának törlése; magát a dolgozót a hívó törli.</summary>
@@ -1085,7 +1126,7 @@ namespace berdotnet
             TorlesJelol(Ceg.Nyilatk25, r => r.dolg_kod == dolgkod);
             TorlesJelol(Ceg.DolgElozs, r => r.dolg_kod == dolgkod);
             TorlesJelol(Ceg.Dolgalks, r => r.dolg_kod == dolgkod);
-            return TorlesTarol(ref hiba);
+            return CegTarol(ref hiba);
         }
 
         #endregion
@@ -1121,7 +1162,7 @@ namespace berdotnet
             {
                 sz.fej_hibasszamfejt = (short)(sz.fej_hibasszamfejt | hibakod);
             }
-            return TorlesTarol(ref hiba);
+            return CegTarol(ref hiba);
         }
 
         /// <summary>
@@ -1320,7 +1361,7 @@ namespace berdotnet
                 if (sor == null) Ceg.Szamsors.AddObject(new Szamsor() { dolg_alk_id = dolgalkid, fej_datum = fejdatum, jogcimkod = o.Jogcim, ertek = o.Osszeg });
                 else sor.ertek = o.Osszeg;
             }
-            return TorlesTarol(ref uzenet);
+            return CegTarol(ref uzenet);
         }
 
         #endregion
@@ -1355,7 +1396,7 @@ namespace berdotnet
                     });
                 }
             }
-            return TorlesTarol(ref hiba);
+            return CegTarol(ref hiba);
         }
 
         #endregion

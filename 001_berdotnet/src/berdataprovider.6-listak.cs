@@ -379,5 +379,256 @@ namespace berdotnet
             }
         }
         #endregion
+
+        #region Dolgozók, alkalmazások a listákhoz
+        /// <summary>
+        /// The person filter of the lists (TermSzemelySzures): 0 everybody, 1 natural persons only
+        /// (dolg_tipus 0), 2 the others only.
+        /// </summary>
+        private IQueryable<Dolgozo> TermSzemelySzurt(short termszemely)
+        {
+            IQueryable<Dolgozo> q = Ceg.Dolgozoes;
+            if (termszemely == 1) q = q.Where(d => d.dolg_tipus == 0);
+            else if (termszemely == 2) q = q.Where(d => d.dolg_tipus != 0);
+            return q;
+        }
+
+        private List<DolgDolgalk> DolgDolgalkok(IQueryable<Dolgalk> alkalmazasok, short termszemely)
+        {
+            return (from a in alkalmazasok
+                    join d in TermSzemelySzurt(termszemely) on a.dolg_kod equals d.dolg_kod
+                    orderby d.vezeteknev, d.utonev1, d.utonev2, a.dolg_alk_id
+                    select new DolgDolgalk { DolgKod = a.dolg_kod, DolgAlkId = a.dolg_alk_id, AlkKapcs = a.alk_kapcs }).ToList();
+        }
+
+        public List<DolgDolgalk> GetAllDolgDolgAlk(short termszemely)
+        {
+            return DolgDolgalkok(Ceg.Dolgalks, termszemely);
+        }
+
+        public List<DolgDolgalk> GetAllDolgDolgAlkForDolgalkok(List<int> dolgalkidk, short termszemely)
+        {
+            return DolgDolgalkok(Ceg.Dolgalks.Where(a => dolgalkidk.Contains(a.dolg_alk_id)), termszemely);
+        }
+
+        public List<DolgDolgalk> GetAllDolgDolgAlkForSzervek(List<int> szervkodok, short termszemely)
+        {
+            return DolgDolgalkok(Ceg.Dolgalks.Where(a => a.szerv_kod != null && szervkodok.Contains(a.szerv_kod.Value)), termszemely);
+        }
+
+        /// <summary>The employments with a calculated pay slip dated tol..ig; szervkodok (when given) limits them to those units.</summary>
+        public List<DolgDolgalk> GetSzamfejtettDolgDolgAlk(DateTime tol, DateTime ig, List<int> szervkodok, short termszemely)
+        {
+            IQueryable<int> szamfejtett = Ceg.Szfejs.Where(f => f.fej_datum >= tol && f.fej_datum <= ig && f.fej_szamfejt == 1).Select(f => f.dolg_alk_id);
+            IQueryable<Dolgalk> q = Ceg.Dolgalks.Where(a => szamfejtett.Contains(a.dolg_alk_id));
+            if (szervkodok != null && szervkodok.Count > 0) q = q.Where(a => a.szerv_kod != null && szervkodok.Contains(a.szerv_kod.Value));
+            return DolgDolgalkok(q, termszemely);
+        }
+
+        public List<DolgDolgalk> GetSzamfejtettDolgDolgAlk(DateTime tol, DateTime ig, short termszemely)
+        {
+            return GetSzamfejtettDolgDolgAlk(tol, ig, null, termszemely);
+        }
+
+        /// <summary>The employees with the given codes, for the selection lists.</summary>
+        public List<DolgozoKijelolAdat> GetAllDolgozoForDolgList(List<int> dolgkodok)
+        {
+            return Ceg.Dolgozoes.Where(d => dolgkodok.Contains(d.dolg_kod)).OrderBy(d => d.vezeteknev).ThenBy(d => d.utonev1).ToList()
+                .Select(d => new DolgozoKijelolAdat
+                {
+                    DolgKod = d.dolg_kod, Torzsszam = d.torzsszam, Adoszam = d.adoszam, Titulus = d.titulus, Vezeteknev = d.vezeteknev,
+                    Utonev1 = d.utonev1, Utonev2 = d.utonev2, Szuldat = d.szuldat, DolgEgyeb = d.dolg_egyeb, DolgTipus = d.dolg_tipus
+                }).ToList();
+        }
+
+        /// <summary>
+        /// The employees as e-mail recipients (type 0, CimzettId the dolg_kod). szures: 1 employed today,
+        /// 2 everybody, 3 left already, 4 employed at any time between kezd and veg.
+        /// </summary>
+        public List<EmailCimzettAdat> GetAllDolgozoForEmail(short szures, DateTime kezd, DateTime veg)
+        {
+            DateTime ma = DateTime.Today;
+            IQueryable<Dolgozo> q = Ceg.Dolgozoes;
+            if (szures == 1) q = q.Where(d => Ceg.Dolgalks.Any(a => a.dolg_kod == d.dolg_kod && (a.dolg_alk_belep == null || a.dolg_alk_belep <= ma) && (a.dolg_alk_kilep == null || a.dolg_alk_kilep >= ma)));
+            else if (szures == 3) q = q.Where(d => !Ceg.Dolgalks.Any(a => a.dolg_kod == d.dolg_kod && (a.dolg_alk_kilep == null || a.dolg_alk_kilep >= ma)));
+            else if (szures == 4) q = q.Where(d => Ceg.Dolgalks.Any(a => a.dolg_kod == d.dolg_kod && (a.dolg_alk_belep == null || a.dolg_alk_belep <= veg) && (a.dolg_alk_kilep == null || a.dolg_alk_kilep >= kezd)));
+            return q.OrderBy(d => d.vezeteknev).ThenBy(d => d.utonev1).ToList().Select(d => new EmailCimzettAdat
+            {
+                CimzettTipus = 0, CimzettId = d.dolg_kod, CimzettNev = DolgNev(d), CimzettEmail = d.email ?? string.Empty,
+                DolgEgyeb = d.dolg_egyeb ?? string.Empty, Adoazon = d.adoszam ?? string.Empty
+            }).ToList();
+        }
+
+        /// <summary>The employments of the listed employees active in the list period, for the benefit list.</summary>
+        public List<AlkmodAdatForKedvezList> GetAlkmodForKedvezList(ListaParameter par, List<int> dolgkodok)
+        {
+            DateTime tol = par.Datumtol ?? DateTime.MinValue, ig = par.Datumig ?? DateTime.MaxValue;
+            Dictionary<string, string> nevek = AlkmodNevek();
+            return ErvenyesAlkalmazasok(tol, ig).Where(a => dolgkodok.Contains(a.dolg_kod)).ToList().Select(a => new AlkmodAdatForKedvezList
+            {
+                DolgKod = a.dolg_kod, DolgAlkId = a.dolg_alk_id, AlkAzon = a.alk_azon,
+                AlkMegnev = a.alk_azon != null && nevek.ContainsKey(a.alk_azon) ? nevek[a.alk_azon] : a.alk_azon,
+                BelepDat = a.dolg_alk_belep ?? DateTime.MinValue, KilepDat = a.dolg_alk_kilep
+            }).ToList();
+        }
+
+        /// <summary>The employments active in the year of the headcount list.</summary>
+        public List<Dolgalk> GetDolgAlkListForLetszam(ListaParameter par)
+        {
+            DateTime tol = new DateTime(par.Ev, 1, 1), ig = new DateTime(par.Ev, 12, 31);
+            return ErvenyesAlkalmazasok(tol, ig).OrderBy(a => a.dolg_kod).ThenBy(a => a.dolg_alk_id).ToList();
+        }
+
+        /// <summary>
+        /// The employments of a list: active in tol..ig, limited by the person filter (DolgozoSzures 1:
+        /// the selected employees, 2: the selected units).
+        /// </summary>
+        private IQueryable<Dolgalk> ListaAlkalmazasok(ListaParameter par, List<int> szervkodok, List<int> dolgkodok, DateTime tol, DateTime ig)
+        {
+            IQueryable<Dolgalk> q = ErvenyesAlkalmazasok(tol, ig);
+            if (par.DolgozoSzures == (short)DolgozoSzuresTipus.dolgozo && dolgkodok != null) q = q.Where(a => dolgkodok.Contains(a.dolg_kod));
+            else if (par.DolgozoSzures == (short)DolgozoSzuresTipus.szervezet && szervkodok != null) q = q.Where(a => a.szerv_kod != null && szervkodok.Contains(a.szerv_kod.Value));
+            return q;
+        }
+
+        private List<Dolgozo> ListaDolgozok(IQueryable<Dolgalk> alkalmazasok)
+        {
+            IQueryable<int> kodok = alkalmazasok.Select(a => a.dolg_kod);
+            return Ceg.Dolgozoes.Where(d => kodok.Contains(d.dolg_kod)).OrderBy(d => d.vezeteknev).ThenBy(d => d.utonev1).ThenBy(d => d.utonev2).ToList();
+        }
+
+        /// <summary>The employees for the earnings certificate: the selected ones, or all employed in the period.</summary>
+        public List<Dolgozo> GetDolgozokForKereset(ListaParameter par, List<int> dolgkodok)
+        {
+            DateTime tol = par.Datumtol ?? DateTime.MinValue, ig = par.Datumig ?? DateTime.MaxValue;
+            return ListaDolgozok(ListaAlkalmazasok(par, null, dolgkodok, tol, ig));
+        }
+
+        /// <summary>The employees for the personal data list, by the person filter.</summary>
+        public List<Dolgozo> GetDolgozokSzemelyesAdatai(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
+        {
+            DateTime tol = par.Datumtol ?? DateTime.MinValue, ig = par.Datumig ?? DateTime.MaxValue;
+            return ListaDolgozok(ListaAlkalmazasok(par, szervkodok, dolgkodok, tol, ig));
+        }
+
+        /// <summary>The employees that have a calculated pay slip on the pay day of the list (FizBizDatum).</summary>
+        public List<int> GetFizbizListDolgok(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
+        {
+            DateTime nap = par.FizBizDatum ?? DateTime.Today;
+            IQueryable<int> szamfejtett = Ceg.Szfejs.Where(f => f.fej_datum == nap && f.fej_szamfejt == 1).Select(f => f.dolg_alk_id);
+            IQueryable<Dolgalk> q = Ceg.Dolgalks.Where(a => szamfejtett.Contains(a.dolg_alk_id));
+            if (par.DolgozoSzures == (short)DolgozoSzuresTipus.dolgozo && dolgkodok != null) q = q.Where(a => dolgkodok.Contains(a.dolg_kod));
+            else if (par.DolgozoSzures == (short)DolgozoSzuresTipus.szervezet && szervkodok != null) q = q.Where(a => a.szerv_kod != null && szervkodok.Contains(a.szerv_kod.Value));
+            return ListaDolgozok(q).Select(d => d.dolg_kod).ToList();
+        }
+        #endregion
+
+        #region Lista adatok
+        /// <summary>Simplified employment records of the period (not deleted), by employee and start.</summary>
+        public List<EfoglListaAdat> GetEfoglalkListAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
+        {
+            DateTime tol = par.Datumtol ?? DateTime.MinValue, ig = par.Datumig ?? DateTime.MaxValue;
+            List<Dolgalk> alk = ListaAlkalmazasok(par, szervkodok, dolgkodok, tol, ig).ToList();
+            List<int> alkidk = alk.Select(a => a.dolg_alk_id).ToList();
+            List<int> dkodok = alk.Select(a => a.dolg_kod).Distinct().ToList();
+            Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => dkodok.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
+            Dictionary<int, Dolgalk> alkk = alk.ToDictionary(a => a.dolg_alk_id);
+            List<EfoglListaAdat> res = new List<EfoglListaAdat>();
+            foreach (Efoglalk e in Ceg.Efoglalks.Where(e => alkidk.Contains(e.dolg_alk_id) && e.ef_torolt == 0 && e.ef_tol <= ig && (e.ef_ig == null || e.ef_ig >= tol)).ToList())
+            {
+                Dolgalk a = alkk[e.dolg_alk_id];
+                Dolgozo d;
+                dolgozok.TryGetValue(a.dolg_kod, out d);
+                DateTime eig = e.ef_ig ?? e.ef_tol;
+                int napok = (eig - e.ef_tol).Days + 1;
+                res.Add(new EfoglListaAdat
+                {
+                    DolgKod = a.dolg_kod, DolgAlkId = a.dolg_alk_id, DolgNev = DolgNev(d), DolgAdoszam = d == null ? "" : d.adoszam,
+                    DolgTorzsszam = d == null ? "" : d.torzsszam, EfoglTol = e.ef_tol, EfoglIg = eig, EfoglJelleg = a.egyszeru_jelleg,
+                    EfoglOra = (double)(e.ef_ora ?? 0), KifizNetto = (double)(e.ef_netto ?? 0), Kozteher = (double)(e.ef_kozteher ?? 0),
+                    Potlek = (double)(e.ef_potlek ?? 0), Nber = (double)(e.ef_nber ?? 0), KfVegz = e.ef_kozepfoku ?? 0, Megj = e.ef_megj,
+                    FejDatum = e.fej_datum ?? e.ef_tol, Cim = d == null ? "" : CimtipusToString(CimXmlbol(d.lakcim)),
+                    Napokszama = napok, KozepfokuNapok = (e.ef_kozepfoku ?? 0) == 1 ? napok : 0
+                });
+            }
+            return res.OrderBy(r => r.DolgNev).ThenBy(r => r.DolgKod).ThenBy(r => r.EfoglTol).ToList();
+        }
+
+        /// <summary>
+        /// The benefits of the employees in force in the period, of the kinds in kedvezkodok (all when
+        /// empty); these are the benefits given to the employees (Adhato 0).
+        /// </summary>
+        public List<KedvezListaAdat> GetKedvezListAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok, List<short> kedvezkodok)
+        {
+            DateTime tol = par.Datumtol ?? DateTime.MinValue, ig = par.Datumig ?? DateTime.MaxValue;
+            IQueryable<int> kodok = ListaAlkalmazasok(par, szervkodok, dolgkodok, tol, ig).Select(a => a.dolg_kod).Distinct();
+            IQueryable<Kedvez> q = Ceg.Kedvezs.Where(k => kodok.Contains(k.dolg_kod) && k.kedvez_kezddat <= ig && (k.kedvez_vegdat == null || k.kedvez_vegdat >= tol));
+            if (kedvezkodok != null && kedvezkodok.Count > 0) q = q.Where(k => kedvezkodok.Contains(k.kedvez_tipus));
+            List<Kedvez> kedvezek = q.ToList();
+            List<int> dk = kedvezek.Select(k => k.dolg_kod).Distinct().ToList();
+            Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => dk.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
+            List<KedvezListaAdat> res = kedvezek.Select(k => new KedvezListaAdat
+            {
+                DolgKod = k.dolg_kod, DolgNev = DolgNev(dolgozok[k.dolg_kod]), DolgNevTitulusNelkul = DolgNev(dolgozok[k.dolg_kod], false),
+                DolgAdoszam = dolgozok[k.dolg_kod].adoszam, DolgSzuldat = dolgozok[k.dolg_kod].szuldat ?? DateTime.MinValue,
+                Adhato = 0, KedvTol = k.kedvez_kezddat, KedvIg = k.kedvez_vegdat, KedvezAzon = k.kedvez_tipus
+            }).ToList();
+            if (par.KedvezSorrend == 1) return res.OrderBy(r => r.KedvezAzon).ThenBy(r => r.DolgNevTitulusNelkul).ThenBy(r => r.KedvTol).ToList();
+            return res.OrderBy(r => r.DolgNevTitulusNelkul).ThenBy(r => r.DolgKod).ThenBy(r => r.KedvezAzon).ToList();
+        }
+
+        /// <summary>
+        /// The missed times of the period: the days whose actual time code (tenytbkod) is one of
+        /// idokodok (any code when empty), joined into periods of consecutive days per employment and code.
+        /// </summary>
+        public List<KiesListaAdat> GetKiesListAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok, List<string> idokodok)
+        {
+            DateTime tol = par.Datumtol ?? DateTime.MinValue, ig = par.Datumig ?? DateTime.MaxValue;
+            List<Dolgalk> alk = ListaAlkalmazasok(par, szervkodok, dolgkodok, tol, ig).ToList();
+            List<int> alkidk = alk.Select(a => a.dolg_alk_id).ToList();
+            IQueryable<Idoadat> q = Ceg.Idoadats.Where(i => alkidk.Contains(i.dolg_alk_id) && i.datum >= tol && i.datum <= ig && i.tenytbkod != null && i.tenytbkod != "");
+            if (idokodok != null && idokodok.Count > 0) q = q.Where(i => idokodok.Contains(i.tenytbkod));
+            List<Idoadat> napok = q.OrderBy(i => i.dolg_alk_id).ThenBy(i => i.datum).ToList();
+            List<int> dk = alk.Select(a => a.dolg_kod).Distinct().ToList();
+            Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => dk.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
+            Dictionary<int, Dolgalk> alkk = alk.ToDictionary(a => a.dolg_alk_id);
+            Dictionary<string, string> idonevek = Kozos.Idokod.ToList().GroupBy(i => i.ido_kod).ToDictionary(g => g.Key, g => g.First().ido_megnev);
+            Dictionary<string, string> alknevek = AlkmodNevek();
+            List<KiesListaAdat> res = new List<KiesListaAdat>();
+            KiesListaAdat akt = null;
+            int aktalk = 0;
+            foreach (Idoadat i in napok)
+            {
+                if (akt != null && aktalk == i.dolg_alk_id && akt.IdoKod == i.tenytbkod && akt.KiesIg.AddDays(1) == i.datum)
+                {
+                    akt.KiesIg = i.datum;
+                    akt.KiesNap++;
+                    continue;
+                }
+                Dolgalk a = alkk[i.dolg_alk_id];
+                Dolgozo d;
+                dolgozok.TryGetValue(a.dolg_kod, out d);
+                string inev;
+                akt = new KiesListaAdat
+                {
+                    DolgKod = a.dolg_kod, AlkKapcs = a.alk_kapcs, DolgNev = DolgNev(d), DolgAdoszam = d == null ? "" : d.adoszam,
+                    DolgTorzsszam = d == null ? "" : d.torzsszam,
+                    AlkmodNev = a.alk_azon != null && alknevek.ContainsKey(a.alk_azon) ? alknevek[a.alk_azon] : a.alk_azon,
+                    KiesTol = i.datum, KiesIg = i.datum, KiesNap = 1, IdoKod = i.tenytbkod,
+                    IdoMegnev = idonevek.TryGetValue(i.tenytbkod, out inev) ? inev : ""
+                };
+                aktalk = i.dolg_alk_id;
+                res.Add(akt);
+            }
+            return res.OrderBy(r => r.DolgNev).ThenBy(r => r.DolgKod).ThenBy(r => r.KiesTol).ToList();
+        }
+
+        /// <summary>The days of the employment in tol..ig whose actual time code is kieskod.</summary>
+        public List<DateTime> GetKiesNapokForDolgAlkKieskod(int dolgalkid, DateTime tol, DateTime ig, string kieskod)
+        {
+            return Ceg.Idoadats.Where(i => i.dolg_alk_id == dolgalkid && i.datum >= tol && i.datum <= ig && i.tenytbkod == kieskod)
+                .Select(i => i.datum).OrderBy(d => d).ToList();
+        }
+        #endregion
     }
 }

@@ -46,14 +46,15 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Egyéni vállalkozó cégnél (adójel) a vállalkozó maga: az a dolgozó, akinek az időszakban
-        /// élő alkalmazása vállalkozói (dolg_alk_vall = 1); ha nincs ilyen, null.
+        /// Magánszemély (egyéni vállalkozó) foglalkoztatónál a vállalkozó maga: az a dolgozó,
+        /// akinek az adóazonosító jele a cég adóazonosító jele (Bceg.ceg_adojel); ha több ilyen
+        /// van, az, akinek a tol..ig időszakban él alkalmazása. Nincs ilyen: null.
         /// </summary>
         public Dolgozo GetVallakozoDolgAdat(DateTime tol, DateTime ig, string adojel)
         {
-            var kod = Ceg.Dolgalks.Where(a => a.dolg_alk_vall == 1 && (a.dolg_alk_belep == null || a.dolg_alk_belep <= ig) && (a.dolg_alk_kilep == null || a.dolg_alk_kilep >= tol))
-                .OrderBy(a => a.dolg_alk_belep).Select(a => (int?)a.dolg_kod).FirstOrDefault();
-            return kod == null ? null : GetDolgozo(kod.Value);
+            return Ceg.Dolgozoes.Where(d => d.adoszam == adojel)
+                .OrderByDescending(d => Ceg.Dolgalks.Any(a => a.dolg_kod == d.dolg_kod && (a.dolg_alk_belep == null || a.dolg_alk_belep <= ig) && (a.dolg_alk_kilep == null || a.dolg_alk_kilep >= tol)))
+                .ThenBy(d => d.dolg_kod).FirstOrDefault();
         }
 
         /// <summary>Az alkalmazás datum napján érvényes havi alapbére (Besber, utolsó kezd_dat &lt;= datum).</summary>
@@ -545,7 +546,7 @@ namespace berdotnet
         /// <summary>Új számlánál a számla kap azonosítót (eddigi legnagyobb + 1); törléskor a kiegyenlítései is törlődnek.</summary>
         public bool AtalanySzamlaMuv(AtalanySzamla rec, int muvelet, ref string hiba)
         {
-            if (muvelet == 0 && rec.szamla_id == 0) rec.szamla_id = Ceg.AtalanySzamlas.Select(s => s.szamla_id).DefaultIfEmpty(0).Max() + 1;
+            if (muvelet == 0 && rec.szamla_id == 0) rec.szamla_id = (Ceg.AtalanySzamlas.Max(s => (int?)s.szamla_id) ?? 0) + 1;
             if (muvelet == 2)
             {
                 int id = rec.szamla_id;
@@ -580,7 +581,7 @@ namespace berdotnet
             if (muvelet == 0 && rec.kiegy_id == 0)
             {
                 int szid = rec.szamla_id;
-                rec.kiegy_id = Ceg.AtalanyKiegies.Where(k => k.szamla_id == szid).Select(k => k.kiegy_id).DefaultIfEmpty(0).Max() + 1;
+                rec.kiegy_id = (Ceg.AtalanyKiegies.Where(k => k.szamla_id == szid).Max(k => (int?)k.kiegy_id) ?? 0) + 1;
             }
             return TorzsMuv(Ceg.AtalanyKiegies, rec, muvelet, ref hiba);
         }

@@ -1,6 +1,3 @@
-using BerKifejezesKiertekeloLib;
-using navonline;
-using NumericTextBox;
 using Spire.Xls.Core.Spreadsheet;
 using alteto;
 using System;

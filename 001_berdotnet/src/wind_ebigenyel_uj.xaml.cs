@@ -111,7 +111,7 @@ namespace berdotnet
                 dolg.dolg_egyeb = dbclient.DolgEgyebAdatXmlbe(elreg);
                 // errmess from this save is overwritten by Felad or FeladFoly below, so only the
                 // XML-writing error is shown.
-                dbclient.DolgEgyebAdatCserel(dolg.dolg_kod, dolg.dolg_egyeb, out errmess);
+                dbclient.DolgEgyebAdatCserel(dolg.dolg_kod, dolg.dolg_egyeb, ref errmess);
 
                 if (m_EBEllat.Igenybejelentes)
                 {

@@ -2,7 +2,7 @@
 // cannot be had here: a small HTTP server on 127.0.0.1 that answers queryInvoiceDigest and
 // queryInvoiceData the way the service does, over the invoices kept as files in a folder.
 //
-//   NavOnlineStandIn.exe FOLDER [PORT]      (default port 8089)
+//   NavOnlineStandIn.exe FOLDER [PORT]      (default port 8765)
 //
 // FOLDER/users.txt holds the technical users, one a line: login;password;signingkey;taxnumber(8 digits).
 // FOLDER/*.xml are invoices as written to the service (InvoiceData, 2.0 or 3.0 data schema);
@@ -30,7 +30,7 @@ namespace NavOnlineStandIn
         public static void Main(string[] args)
         {
             if (args.Length < 1) { Console.WriteLine("NavOnlineStandIn.exe FOLDER [PORT]"); return; }
-            string prefix = "http://127.0.0.1:" + (args.Length > 1 ? args[1] : "8089") + "/invoiceService/v3/";
+            string prefix = "http://127.0.0.1:" + (args.Length > 1 ? args[1] : "8765") + "/invoiceService/v3/";
             var server = new Program(args[0]);
             var listener = new HttpListener();
             listener.Prefixes.Add(prefix);

@@ -158,7 +158,7 @@ namespace Spire.Xls
         public bool HasBoolean { get { return !First.HasFormula && First.Value.IsBoolean; } }
         public bool IsBlank { get { return First.Value.IsBlank; } }
 
-        public CellStyle Style { get { return new CellStyle(XL.Style); } set { XL.Style = value.XL; } }
+        public CellStyle Style { get { return new CellStyle(XL.Style, First.Style); } set { XL.Style = value.XL; } }
 
         public HorizontalAlignType HorizontalAlignment
         {
@@ -186,7 +186,7 @@ namespace Spire.Xls
             set { for (int c = Column; c <= LastColumn; c++) Sheet.XL.Column(c).Width = value; }
         }
 
-        public BordersCollection Borders { get { return new BordersCollection(XL.Style.Border); } }
+        public BordersCollection Borders { get { return new BordersCollection(XL.Style.Border, First.Style.Border); } }
 
         public Validation DataValidation { get { return new Validation(this); } }
         public ConditionalFormats ConditionalFormats { get { return new ConditionalFormats(this); } }
@@ -238,17 +238,18 @@ namespace Spire.Xls
 
     public class CellStyle
     {
-        internal readonly IXLStyle XL;
-        internal CellStyle(IXLStyle style) { XL = style; }
+        internal readonly IXLStyle XL;      // written: the whole range
+        readonly IXLStyle RD;               // read: the range's first cell
+        internal CellStyle(IXLStyle style, IXLStyle read) { XL = style; RD = read; }
 
-        public FontStyle Font { get { return new FontStyle(XL.Font); } }
-        public BordersCollection Borders { get { return new BordersCollection(XL.Border); } }
+        public FontStyle Font { get { return new FontStyle(RD.Font, RD.Font); } }
+        public BordersCollection Borders { get { return new BordersCollection(RD.Border, RD.Border); } }
 
         public HorizontalAlignType HorizontalAlignment
         {
             get
             {
-                switch (XL.Alignment.Horizontal)
+                switch (RD.Alignment.Horizontal)
                 {
                     case XLAlignmentHorizontalValues.Left: return HorizontalAlignType.Left;
                     case XLAlignmentHorizontalValues.Center: return HorizontalAlignType.Center;
@@ -277,7 +278,7 @@ namespace Spire.Xls
         {
             get
             {
-                switch (XL.Alignment.Vertical)
+                switch (RD.Alignment.Vertical)
                 {
                     case XLAlignmentVerticalValues.Top: return VerticalAlignType.Top;
                     case XLAlignmentVerticalValues.Center: return VerticalAlignType.Center;
@@ -295,17 +296,17 @@ namespace Spire.Xls
             }
         }
 
-        public bool WrapText { get { return XL.Alignment.WrapText; } set { XL.Alignment.WrapText = value; } }
-        public bool Locked { get { return XL.Protection.Locked; } set { XL.Protection.Locked = value; } }
-        public bool FormulaHidden { get { return XL.Protection.Hidden; } set { XL.Protection.Hidden = value; } }
-        public string NumberFormat { get { return XL.NumberFormat.Format; } set { XL.NumberFormat.Format = value; } }
+        public bool WrapText { get { return RD.Alignment.WrapText; } set { XL.Alignment.WrapText = value; } }
+        public bool Locked { get { return RD.Protection.Locked; } set { XL.Protection.Locked = value; } }
+        public bool FormulaHidden { get { return RD.Protection.Hidden; } set { XL.Protection.Hidden = value; } }
+        public string NumberFormat { get { return RD.NumberFormat.Format; } set { XL.NumberFormat.Format = value; } }
 
         /// <summary>Fill colour of the cells.</summary>
         public Color Color
         {
             get
             {
-                var c = XL.Fill.BackgroundColor;
+                var c = RD.Fill.BackgroundColor;
                 return c != null && c.ColorType == XLColorType.Color ? c.Color : Color.White;
             }
             set { XL.Fill.BackgroundColor = XLColor.FromColor(value); }
@@ -319,32 +320,32 @@ namespace Spire.Xls
 
     public class FontStyle
     {
-        readonly IXLFont XL;
-        internal FontStyle(IXLFont font) { XL = font; }
+        readonly IXLFont XL, RD;
+        internal FontStyle(IXLFont font, IXLFont read) { XL = font; RD = read; }
 
-        public string FontName { get { return XL.FontName; } set { XL.FontName = value; } }
-        public double Size { get { return XL.FontSize; } set { XL.FontSize = value; } }
-        public bool IsBold { get { return XL.Bold; } set { XL.Bold = value; } }
-        public bool IsItalic { get { return XL.Italic; } set { XL.Italic = value; } }
+        public string FontName { get { return RD.FontName; } set { XL.FontName = value; } }
+        public double Size { get { return RD.FontSize; } set { XL.FontSize = value; } }
+        public bool IsBold { get { return RD.Bold; } set { XL.Bold = value; } }
+        public bool IsItalic { get { return RD.Italic; } set { XL.Italic = value; } }
 
         public Color Color
         {
-            get { var c = XL.FontColor; return c != null && c.ColorType == XLColorType.Color ? c.Color : Color.Black; }
+            get { var c = RD.FontColor; return c != null && c.ColorType == XLColorType.Color ? c.Color : Color.Black; }
             set { XL.FontColor = XLColor.FromColor(value); }
         }
     }
 
     public class BordersCollection
     {
-        readonly IXLBorder XL;
-        internal BordersCollection(IXLBorder border) { XL = border; }
+        readonly IXLBorder XL, RD;
+        internal BordersCollection(IXLBorder border, IXLBorder read) { XL = border; RD = read; }
 
-        public Border this[BordersLineType edge] { get { return new Border(XL, edge); } }
+        public Border this[BordersLineType edge] { get { return new Border(XL, RD, edge); } }
 
         /// <summary>Colour of all four edges (read: the bottom edge's).</summary>
         public Color Color
         {
-            get { var c = XL.BottomBorderColor; return c != null && c.ColorType == XLColorType.Color ? c.Color : Color.Black; }
+            get { var c = RD.BottomBorderColor; return c != null && c.ColorType == XLColorType.Color ? c.Color : Color.Black; }
             set { var c = XLColor.FromColor(value); XL.LeftBorderColor = c; XL.RightBorderColor = c; XL.TopBorderColor = c; XL.BottomBorderColor = c; }
         }
 
@@ -358,18 +359,18 @@ namespace Spire.Xls
 
     public class Border
     {
-        readonly IXLBorder XL;
+        readonly IXLBorder XL, RD;
         readonly BordersLineType Edge;
-        internal Border(IXLBorder border, BordersLineType edge) { XL = border; Edge = edge; }
+        internal Border(IXLBorder border, IXLBorder read, BordersLineType edge) { XL = border; RD = read; Edge = edge; }
 
         XLBorderStyleValues Get()
         {
             switch (Edge)
             {
-                case BordersLineType.EdgeLeft: return XL.LeftBorder;
-                case BordersLineType.EdgeTop: return XL.TopBorder;
-                case BordersLineType.EdgeRight: return XL.RightBorder;
-                default: return XL.BottomBorder;
+                case BordersLineType.EdgeLeft: return RD.LeftBorder;
+                case BordersLineType.EdgeTop: return RD.TopBorder;
+                case BordersLineType.EdgeRight: return RD.RightBorder;
+                default: return RD.BottomBorder;
             }
         }
 
