@@ -6,7 +6,6 @@ using System.Windows.Media.Animation;
 
 
 using navonline;
-using Xceed.Wpf.Toolkit.Primitives;
 
 using KifejezesKiertekeloLib;
 using System.ComponentModel.Design;

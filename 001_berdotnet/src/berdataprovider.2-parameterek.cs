@@ -803,11 +803,21 @@ namespace berdotnet
                 case 2: xml = Ceg.Bcegs.Select(c => c.ceg_tovabbi).FirstOrDefault(); break;
                 case 3: xml = Kozos.Altalanos.Select(a => a.alt_tovabbi).FirstOrDefault(); break;
             }
+            // The "ta" elements that TovabbiAdatXmlbe writes: the value as text, and as a date or a
+            // number where it reads as one; ValtTipus tells the caller which to take.
             List<TovabbiAdat> tarolt = new List<TovabbiAdat>();
             if (!string.IsNullOrWhiteSpace(xml))
             {
-                using (System.IO.StringReader sr = new System.IO.StringReader(xml))
-                    tarolt = (List<TovabbiAdat>)new System.Xml.Serialization.XmlSerializer(typeof(List<TovabbiAdat>)).Deserialize(sr);
+                foreach (System.Xml.Linq.XElement ta in System.Xml.Linq.XDocument.Parse(xml).Descendants("ta"))
+                {
+                    DateTime d; double n;
+                    tarolt.Add(new TovabbiAdat()
+                    {
+                        ValtNev = (string)ta.Attribute("nev"), Certek = ta.Value,
+                        Dertek = DateTime.TryParseExact(ta.Value, "yyyy.MM.dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out d) ? d : (DateTime?)null,
+                        Nertek = double.TryParse(ta.Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out n) ? n : (double?)null
+                    });
+                }
             }
             return GetAllBPValt(vcsoport).Where(b => (b.valt_evtol == null || b.valt_evtol <= ev) && (b.valt_evig == null || b.valt_evig >= ev))
                 .Select(b =>

@@ -487,8 +487,8 @@ namespace berdotnet
         {
             DateTime hotol = new DateTime(szamfejtdat.Year, szamfejtdat.Month, 1);
             DateTime hoig = hotol.AddMonths(1);
-            HashSet<int> szamfejtett = new HashSet<int>(Ceg.Szfejs.Where(s => nincsszamfejteshonapban ? (s.fej_datum >= hotol && s.fej_datum < hoig) : s.fej_datum == szamfejtdat)
-                                                                  .Select(s => s.dolg_alk_id).ToList());
+            HashSet<int> szamfejtett = new HashSet<int>((nincsszamfejteshonapban ? Ceg.Szfejs.Where(s => s.fej_datum >= hotol && s.fej_datum < hoig) : Ceg.Szfejs.Where(s => s.fej_datum == szamfejtdat))
+                                                        .Select(s => s.dolg_alk_id).ToList());
             short ev = (short)szamfejtdat.Year;
             HashSet<int> elokeszitett = new HashSet<int>();
             if (vanelokeszit)
@@ -1160,7 +1160,7 @@ namespace berdotnet
             List<int> alkok = Ceg.Dolgalks.Where(a => a.dolg_kod == dolgkod).Select(a => a.dolg_alk_id).ToList();
             foreach (Szfej sz in Ceg.Szfejs.Where(s => alkok.Contains(s.dolg_alk_id) && s.fej_datum >= tol).ToList())
             {
-                sz.fej_hibasszamfejt = (short)(sz.fej_hibasszamfejt | hibakod);
+                sz.fej_hibasszamfejt = (short)hibakod;
             }
             return CegTarol(ref hiba);
         }

@@ -630,5 +630,151 @@ namespace berdotnet
                 .Select(i => i.datum).OrderBy(d => d).ToList();
         }
         #endregion
+
+        #region Frissítő szolgáltatás (FVService)
+        /// <summary>
+        /// Downloads a file of kind tipus (for year ev; datum: only when newer than that) from the update
+        /// service into the temporary folder; filenev gets its path. Answers the service status (0 success),
+        /// -1 when the service cannot be reached.
+        /// </summary>
+        public int FileDownLoadService(int tipus, int ev, ref string filenev, DateTime? datum)
+        {
+            try
+            {
+                using (FVService.FVServiceClient client = new FVService.FVServiceClient())
+                {
+                    double hossz;
+                    int status;
+                    System.IO.Stream adat;
+                    string nev = client.DownloadFile(datum, ev, 0, prgvar.Regkod, strproc.Md5AddSecret("INF" + prgvar.Cegnyitasbolcegadat.Reg),
+                        (short)tipus, out hossz, out status, out adat);
+                    if (status == 0 && adat != null)
+                    {
+                        filenev = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(string.IsNullOrEmpty(nev) ? "letoltes" + tipus.ToString() : nev));
+                        using (System.IO.FileStream fs = System.IO.File.Create(filenev))
+                        {
+                            adat.CopyTo(fs);
+                        }
+                    }
+                    return status;
+                }
+            }
+            catch (Exception)
+            {
+                return -1;
+            }
+        }
+
+        /// <summary>
+        /// The date of the newest file of kind tipus (year ev) on the update service, and in info its
+        /// change notes; DateTime.MinValue when the service cannot be reached or answers an error.
+        /// </summary>
+        public DateTime FrissitInfoService(int tipus, int ev, ref string info, int licenszkod)
+        {
+            try
+            {
+                using (FVService.FVServiceClient client = new FVService.FVServiceClient())
+                {
+                    FVService.FrissitInfoResponse r = ((FVService.IFVService)client).FrissitInfo(new FVService.DownloadRequest
+                    {
+                        RegkodMd5 = strproc.Md5AddSecret("INF" + prgvar.Cegnyitasbolcegadat.Reg), PrgKod = prgvar.Regkod,
+                        DateD2 = null, Tipus = (short)tipus, Ev = ev, Licenszkod = licenszkod
+                    });
+                    if (r == null || r.Status != 0) return DateTime.MinValue;
+                    info = r.FrissitesSzoveg;
+                    return r.UtolsoFrissitDat;
+                }
+            }
+            catch (Exception)
+            {
+                return DateTime.MinValue;
+            }
+        }
+
+        /// <summary>The newest version date of the year's list parameters (exc_verzio of the list heads).</summary>
+        public DateTime GetMaxVersion(int ev)
+        {
+            short e = (short)ev;
+            return Kozos.Bexfejs.Where(b => b.exc_ev == e && b.exc_verzio != null).Max(b => b.exc_verzio) ?? DateTime.MinValue;
+        }
+        #endregion
+
+        #region Címletezés, ismétlődő táblázat
+        /// <summary>
+        /// The notes and coins needed to pay out the selected pay items (par.KivalJogcimek) of the pay
+        /// slips of the period, each employee's amount broken down from the largest denomination down.
+        /// </summary>
+        public List<CimletListaAdat> GetCimletListAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
+        {
+            DateTime tol = par.Datumtol ?? par.FizBizDatum ?? DateTime.MinValue, ig = par.Datumig ?? par.FizBizDatum ?? DateTime.MaxValue;
+            List<int> alkidk = ListaAlkalmazasok(par, szervkodok, dolgkodok, tol, ig).Select(a => a.dolg_alk_id).ToList();
+            List<string> jogcimek = par.KivalJogcimek ?? new List<string>();
+            List<decimal> osszegek = Ceg.Szamsors.Where(sz => alkidk.Contains(sz.dolg_alk_id) && sz.fej_datum >= tol && sz.fej_datum <= ig && jogcimek.Contains(sz.jogcimkod))
+                .GroupBy(sz => sz.dolg_alk_id).Select(g => g.Sum(sz => sz.ertek ?? 0m)).ToList();
+            List<Cimlet> cimletek = Kozos.Cimlet.Where(c => c.cim_dev == null || c.cim_dev == "" || c.cim_dev == "HUF").OrderByDescending(c => c.cim_ertek).ToList();
+            List<CimletListaAdat> res = cimletek.Select(c => new CimletListaAdat { CimletErtek = c.cim_ertek, CimletMegnev = c.cim_megnev, Darab = 0, Ertek = 0 }).ToList();
+            foreach (decimal osszeg in osszegek)
+            {
+                decimal maradek = Math.Round(osszeg, 0);
+                foreach (CimletListaAdat c in res)
+                {
+                    if (c.CimletErtek <= 0) continue;
+                    decimal db = Math.Floor(maradek / c.CimletErtek);
+                    c.Darab += db;
+                    c.Ertek += db * c.CimletErtek;
+                    maradek -= db * c.CimletErtek;
+                }
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// The repetitions of a repeated table of a parameterised list for the employments given:
+        /// bontas 1 one per organisational unit, 2 one per employee, 4 one per pay slip of the period,
+        /// otherwise one per employment (kapcsolva 1: one per linked employment group).
+        /// </summary>
+        public List<IsmetlendoTablazatIsmAdat> GetSzamfejtekForIsmtablazat(List<int> dolgalkidk, short bontas, DateTime kezd, DateTime veg, short kapcsolva)
+        {
+            var sorok = (from a in Ceg.Dolgalks
+                         join d in Ceg.Dolgozoes on a.dolg_kod equals d.dolg_kod
+                         where dolgalkidk.Contains(a.dolg_alk_id)
+                         select new { a.dolg_alk_id, a.dolg_kod, a.alk_kapcs, a.szerv_kod, d.vezeteknev, d.utonev1, d.utonev2 }).ToList();
+            Dictionary<int, string> szervnevek = Ceg.Szervs.ToList().GroupBy(sz => sz.szerv_kod).ToDictionary(g => g.Key, g => g.First().szerv_megnev);
+            Func<int?, string> szervnev = k => k != null && szervnevek.ContainsKey(k.Value) ? szervnevek[k.Value] : string.Empty;
+            var rendezett = sorok.OrderBy(r => r.vezeteknev).ThenBy(r => r.utonev1).ThenBy(r => r.utonev2).ThenBy(r => r.dolg_alk_id).ToList();
+            List<IsmetlendoTablazatIsmAdat> res = new List<IsmetlendoTablazatIsmAdat>();
+            if (bontas == 1)
+            {
+                foreach (var g in rendezett.Where(r => r.szerv_kod != null).GroupBy(r => r.szerv_kod).OrderBy(g => szervnev(g.Key)))
+                {
+                    var r = g.First();
+                    res.Add(new IsmetlendoTablazatIsmAdat { Szervkod = g.Key, Szervnev = szervnev(g.Key), DolgKod = r.dolg_kod, DolgAlkId = r.dolg_alk_id, AlkKapcs = r.alk_kapcs, Vezeteknev = r.vezeteknev, Utonev1 = r.utonev1, Utonev2 = r.utonev2 });
+                }
+            }
+            else if (bontas == 4)
+            {
+                var fejek = Ceg.Szfejs.Where(f => dolgalkidk.Contains(f.dolg_alk_id) && f.fej_datum >= kezd && f.fej_datum <= veg).Select(f => new { f.dolg_alk_id, f.fej_datum }).ToList();
+                foreach (var r in rendezett)
+                {
+                    foreach (var f in fejek.Where(f => f.dolg_alk_id == r.dolg_alk_id).OrderBy(f => f.fej_datum))
+                    {
+                        res.Add(new IsmetlendoTablazatIsmAdat { Szervkod = r.szerv_kod, Szervnev = szervnev(r.szerv_kod), DolgKod = r.dolg_kod, DolgAlkId = r.dolg_alk_id, AlkKapcs = r.alk_kapcs, FejDatum = f.fej_datum, Vezeteknev = r.vezeteknev, Utonev1 = r.utonev1, Utonev2 = r.utonev2 });
+                    }
+                }
+            }
+            else
+            {
+                var csoportok = bontas == 2 ? rendezett.GroupBy(r => r.dolg_kod.ToString())
+                    : kapcsolva == 1 ? rendezett.GroupBy(r => r.dolg_kod.ToString() + "/" + r.alk_kapcs.ToString())
+                    : rendezett.GroupBy(r => r.dolg_alk_id.ToString());
+                foreach (var g in csoportok)
+                {
+                    var r = g.First();
+                    res.Add(new IsmetlendoTablazatIsmAdat { Szervkod = r.szerv_kod, Szervnev = szervnev(r.szerv_kod), DolgKod = r.dolg_kod, DolgAlkId = bontas == 2 ? 0 : r.dolg_alk_id, AlkKapcs = r.alk_kapcs, Vezeteknev = r.vezeteknev, Utonev1 = r.utonev1, Utonev2 = r.utonev2 });
+                }
+            }
+            return res;
+        }
+        #endregion
     }
 }

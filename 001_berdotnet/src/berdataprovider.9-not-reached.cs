@@ -66,6 +66,7 @@ namespace berdotnet
 
         public string MunkarendParameterXmlbe(MunkarendParameter par) { return ParamXmlbe(par); }
 
-        public string TovabbiImportaltAdatXmlbe(List<TovabbiAdat> adatok) { return ParamXmlbe(adatok); }
+        /// <summary>The imported further data in the "ta" form that TovabbiAdatXmlbe writes.</summary>
+        public string TovabbiImportaltAdatXmlbe(List<TovabbiAdat> adatok) { return TovabbiAdatXmlbe(adatok); }
     }
 }

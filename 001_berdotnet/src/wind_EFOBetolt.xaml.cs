@@ -414,7 +414,7 @@ namespace berdotnet
                 // The CSV is split on semicolons. The first row is the header and is skipped by
                 // the sor counter. Every data row must carry the company tax number in column 0,
                 // without dashes, or the load stops at that row.
-                List<string[]> lista = strproc.parseEFOCSV(xmlFileNev, ';', out error);
+                List<string[]> lista = strproc.parseEFOCSV(xmlFileNev, ';', ref error);
                 if (string.IsNullOrWhiteSpace(error))
                 {
                     int sor = 0;

@@ -1,5 +1,4 @@
 using BerKifejezesKiertekelo;
-using ExcelClassLib;
 using System.Text;
 using System;
 using System.IO;

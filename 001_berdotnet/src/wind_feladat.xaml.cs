@@ -1,4 +1,3 @@
-using MimeKit;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

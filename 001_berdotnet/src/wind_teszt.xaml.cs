@@ -1,4 +1,3 @@
-using berdotnet.Properties;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -37,44 +37,9 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("DolgozoKellLakhatasiTamogatas");
         }
 
-        public void DolgSzamsorlevalogat(bool Ujraolvas)
-        {
-            throw NincsMegirva("DolgSzamsorlevalogat");
-        }
-
-        public void SzelokeszAttolt()
-        {
-            throw NincsMegirva("SzelokeszAttolt");
-        }
-
-        public void IdoadatPotlekAttolt()
-        {
-            throw NincsMegirva("IdoadatPotlekAttolt");
-        }
-
-        public List<ParameterKiertekelovel> GetSzamfejtesSorok(bool Kezinel, int JogszamrogTipus)
-        {
-            throw NincsMegirva("GetSzamfejtesSorok");
-        }
-
         public bool VoltLetiltas(KifejezesKiertekelo KifKiert, out bool Volt, out List<string> Uzenetek)
         {
             throw NincsMegirva("VoltLetiltas");
-        }
-
-        public void InsertOrUpdateSzsorSeged(SzamsorAdat Sor)
-        {
-            throw NincsMegirva("InsertOrUpdateSzsorSeged");
-        }
-
-        public void InsertOrUpdateSzfej(SzfejAdat Fej)
-        {
-            throw NincsMegirva("InsertOrUpdateSzfej");
-        }
-
-        public void DolgAlkSzamsorSegedVisszaIr()
-        {
-            throw NincsMegirva("DolgAlkSzamsorSegedVisszaIr");
         }
 
         public void LevontLetiltSegedVisszaIr()
@@ -82,19 +47,9 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("LevontLetiltSegedVisszaIr");
         }
 
-        public bool SaveChanges(out string Hiba)
-        {
-            throw NincsMegirva("SaveChanges");
-        }
-
         public void DeleteLevontLetilts()
         {
             throw NincsMegirva("DeleteLevontLetilts");
-        }
-
-        public void DolgAlkSzamsorTorol()
-        {
-            throw NincsMegirva("DolgAlkSzamsorTorol");
         }
 
         /// <summary>Clears the card (karton) selection: employee, employment, years and months.</summary>
@@ -190,16 +145,6 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetAllasidoEgy_Idokeretben");
         }
 
-        public bool JogcimKapcsErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, ref double Ertek, ref string Hiba, bool Eves)
-        {
-            return NincsMegirva("JogcimKapcsErtek", ref Hiba);
-        }
-
-        public bool CsoportKapcsErtek(string Csoport, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, ref double Ertek, ref string Hiba, bool Eves)
-        {
-            return NincsMegirva("CsoportKapcsErtek", ref Hiba);
-        }
-
         /// <summary>The leaving date of the employment (DolgAlkId); null when it has none.</summary>
         public DateTime? GetKilepDat()
         {
@@ -207,39 +152,9 @@ namespace BerKifejezesKiertekelo
             return da == null ? null : da.dolg_alk_kilep;
         }
 
-        public bool JogcimErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba, bool Elozo)
-        {
-            return NincsMegirva("JogcimErtek", ref Hiba);
-        }
-
-        public bool CsoportErtek(string Csoport, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba, bool Elozo)
-        {
-            return NincsMegirva("CsoportErtek", ref Hiba);
-        }
-
-        public bool HozottErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Tortho, ref double Ertek, ref string Hiba)
-        {
-            return NincsMegirva("HozottErtek", ref Hiba);
-        }
-
-        public DateTime? GetElozoRendszeresSzamfejtdat()
-        {
-            throw NincsMegirva("GetElozoRendszeresSzamfejtdat");
-        }
-
         public bool LedolgozottOraErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
         {
             return NincsMegirva("LedolgozottOraErtek", ref Hiba);
-        }
-
-        public bool Ado1szamol(double AdoAlap, int Ev, ref double Ado, ref string Hiba)
-        {
-            return NincsMegirva("Ado1szamol", ref Hiba);
-        }
-
-        public bool Adoszamol(double AdoAlap, int Ev, int Adotabla, ref double Ado, ref string Hiba)
-        {
-            return NincsMegirva("Adoszamol", ref Hiba);
         }
 
         /// <summary>
@@ -283,11 +198,6 @@ namespace BerKifejezesKiertekelo
             return NincsMegirva("JogcimErtekOVOKSzakk", ref Hiba);
         }
 
-        public DateTime GetElsoBelepDat()
-        {
-            throw NincsMegirva("GetElsoBelepDat");
-        }
-
         public bool IsGlobalisValtozo(string Nev)
         {
             return m_GlobalisValtozok.ContainsKey(Nev.ToUpper());
@@ -328,16 +238,6 @@ namespace BerKifejezesKiertekelo
         public bool JogcimAlapErtekOVOK(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
         {
             return NincsMegirva("JogcimAlapErtekOVOK", ref Hiba);
-        }
-
-        public bool JogcimErtekOVOK(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
-        {
-            return NincsMegirva("JogcimErtekOVOK", ref Hiba);
-        }
-
-        public bool CsoportErtekOVOK(string Csoport, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
-        {
-            return NincsMegirva("CsoportErtekOVOK", ref Hiba);
         }
 
         public bool JogcimElteresErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba)
@@ -413,16 +313,6 @@ namespace BerKifejezesKiertekelo
         public DateTime? GetVizsgaDatum()
         {
             throw NincsMegirva("GetVizsgaDatum");
-        }
-
-        public bool SzamfejtesElokeszitesErtek(string Jogcim, int Ev, bool Kapcsolt, ref double Ertek, ref string Hiba)
-        {
-            return NincsMegirva("SzamfejtesElokeszitesErtek", ref Hiba);
-        }
-
-        public DateTime GetKeretkezd()
-        {
-            throw NincsMegirva("GetKeretkezd");
         }
 
         /// <summary>

@@ -240,6 +240,13 @@ namespace berdotnet.muveletek
                     st.Children.Add(ua3);
                 }
 
+                //EFO adatok importálása
+                if (sender != null && (sender as TreeView).SelectedItem == T012)
+                {
+                    wind_EFOBetolt ua9 = new wind_EFOBetolt(dbclient);
+                    st.Children.Add(ua9);
+                }
+
                 //Paraméter mentés
                 if (sender as TreeView != null && (sender as TreeView).SelectedItem == T005)
                 {

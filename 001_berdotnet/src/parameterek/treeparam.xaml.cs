@@ -317,6 +317,14 @@ namespace berdotnet.parameterek
                     st.Children.Add(c);
 
                 }
+                else if ((sender as TreeView).SelectedItem == T00431)
+                {
+                    wind_munkarendparam c = new wind_munkarendparam(dbclient);
+                    c.TarolButton.Click += new RoutedEventHandler(RogzitoButton_Click);
+                    c.MegsemButton.Click += new RoutedEventHandler(RogzitoButton_Click);
+                    c.ButtonModosit.Click += new RoutedEventHandler(ButtonModosit_Click);
+                    st.Children.Add(c);
+                }
                 else if ((sender as TreeView).SelectedItem == T00432)
                 {
                     //190508

@@ -1,0 +1,224 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
+
+namespace berdotnet
+{
+    /// <summary>
+    /// The payroll data behind the formula engine (part 8-formula-engine, BerKifejezesParameter):
+    /// the rows of one payroll (szamsor) read, written back and saved, the sums of pay items over
+    /// the stored payrolls, the preparation (előkészítés), supplement and time data of an
+    /// employment and the tax tables.
+    /// </summary>
+    public partial class berdataprovider
+    {
+        #region Egy számfejtés sorai
+
+        /// <summary>The rows of one payroll (employment, payroll date): pay item code and value.</summary>
+        public Dictionary<string, decimal> GetSzamsorErtekek(int dolgalkid, DateTime fejdat)
+        {
+            Dictionary<string, decimal> eredm = new Dictionary<string, decimal>();
+            foreach (Szamsor s in Ceg.Szamsors.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat).ToList())
+            {
+                if (s.EntityState != EntityState.Deleted)
+                    eredm[s.jogcimkod] = s.ertek ?? 0m;
+            }
+            return eredm;
+        }
+
+        /// <summary>
+        /// Writes the helper values of one payroll into its rows (not saved): existing rows get the
+        /// new value, missing ones are added (a zero value is not added as a new row), rows whose
+        /// pay item is not among the values are deleted.
+        /// </summary>
+        public void SzamsorSegedVisszaIr(int dolgalkid, DateTime fejdat, Dictionary<string, decimal> ertekek)
+        {
+            List<Szamsor> regi = Ceg.Szamsors.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat).ToList();
+            foreach (Szamsor s in regi)
+            {
+                if (s.EntityState == EntityState.Deleted) continue;
+                decimal e;
+                if (ertekek.TryGetValue(s.jogcimkod, out e))
+                {
+                    if (s.ertek != e) s.ertek = e;
+                }
+                else
+                    Ceg.Szamsors.DeleteObject(s);
+            }
+            foreach (KeyValuePair<string, decimal> kv in ertekek)
+            {
+                if (kv.Value == 0m || regi.Any(s => s.jogcimkod == kv.Key && s.EntityState != EntityState.Deleted)) continue;
+                Szamsor uj = Szamsor.CreateSzamsor(dolgalkid, fejdat, kv.Key);
+                uj.ertek = kv.Value;
+                Ceg.Szamsors.AddObject(uj);
+            }
+        }
+
+        /// <summary>Deletes the rows of one payroll (not saved).</summary>
+        public void SzamsorTorolForSzamfejt(int dolgalkid, DateTime fejdat)
+        {
+            foreach (Szamsor s in Ceg.Szamsors.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat).ToList())
+                Ceg.Szamsors.DeleteObject(s);
+        }
+
+        /// <summary>
+        /// The payroll header of the employment on the date, added (not saved) when it does not
+        /// exist yet.
+        /// </summary>
+        public Szfej SzfejKeresVagyUj(int dolgalkid, DateTime fejdat, string alkazon, DateTime szdatum)
+        {
+            Szfej fej = Ceg.Szfejs.FirstOrDefault(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat);
+            if (fej == null)
+            {
+                fej = Szfej.CreateSzfej(dolgalkid, fejdat, alkazon ?? "", 0, szdatum, DateTime.Today, 0);
+                Ceg.Szfejs.AddObject(fej);
+            }
+            return fej;
+        }
+
+        /// <summary>Saves the pending changes of the company data; false with the reason in hiba.</summary>
+        public bool CegValtozasokMentese(out string hiba)
+        {
+            hiba = string.Empty;
+            try
+            {
+                Ceg.SaveChanges();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                hiba = ex.InnerException != null ? (ex.InnerException.InnerException != null ? ex.InnerException.InnerException.Message : ex.InnerException.Message) : ex.Message;
+                return false;
+            }
+        }
+
+        #endregion
+
+        #region Jogcímek összegei a tárolt számfejtésekből
+
+        /// <summary>
+        /// The weighted sum of the pay items over the stored payrolls dated tol..ig: each item's
+        /// value times its weight (1, or -1 for an item that decreases a group). dolgalkidk null:
+        /// every employment; alkmodok non-empty: only payrolls whose employment mode (szfej
+        /// alk_azon) is in the text; szervek non-null: only payrolls of those units; kihagyott: the
+        /// payroll (employment, date) left out (its value is taken from elsewhere).
+        /// </summary>
+        public decimal SzamsorOsszeg(List<int> dolgalkidk, Dictionary<string, short> jogcimek, DateTime tol, DateTime ig,
+            string alkmodok, List<int> szervek, int kihagyottDolgalk, DateTime? kihagyottDatum)
+        {
+            if (jogcimek == null || jogcimek.Count == 0) return 0m;
+            List<string> kodok = jogcimek.Keys.ToList();
+            var sorok = from s in Ceg.Szamsors
+                        join f in Ceg.Szfejs on new { s.dolg_alk_id, s.fej_datum } equals new { f.dolg_alk_id, f.fej_datum }
+                        where s.fej_datum >= tol && s.fej_datum <= ig && kodok.Contains(s.jogcimkod)
+                        select new { s.dolg_alk_id, s.fej_datum, s.jogcimkod, s.ertek, f.alk_azon, f.szerv_kod };
+            if (dolgalkidk != null)
+                sorok = sorok.Where(s => dolgalkidk.Contains(s.dolg_alk_id));
+            if (szervek != null)
+                sorok = sorok.Where(s => s.szerv_kod != null && szervek.Contains(s.szerv_kod.Value));
+            decimal osszeg = 0m;
+            foreach (var s in sorok.ToList())
+            {
+                if (kihagyottDatum != null && s.dolg_alk_id == kihagyottDolgalk && s.fej_datum == kihagyottDatum.Value) continue;
+                if (!string.IsNullOrWhiteSpace(alkmodok) && (string.IsNullOrEmpty(s.alk_azon) || !alkmodok.Contains(s.alk_azon.Trim()))) continue;
+                osszeg += (s.ertek ?? 0m) * jogcimek[s.jogcimkod];
+            }
+            return osszeg;
+        }
+
+        /// <summary>The pay items of a group for the employment mode: +1 the increasing, -1 the decreasing ones.</summary>
+        public Dictionary<string, short> GetCsoportJogcimSulyok(short ev, string alkkar, string csopkod)
+        {
+            Dictionary<string, short> eredm = new Dictionary<string, short>();
+            foreach (CsoportJogcim c in Kozos.CsoportJogcim.Where(c => c.ev == ev && c.alk_kar == alkkar && c.csop_kod == csopkod).ToList())
+                eredm[c.jogcimkod] = (short)((c.cskent_ncs ?? 1) < 0 ? -1 : 1);
+            return eredm;
+        }
+
+        /// <summary>Whether the group exists in the year.</summary>
+        public bool CsoportExists(short ev, string csopkod)
+        {
+            return Kozos.Csoport.Any(c => c.ev == ev && c.csop_kod == csopkod);
+        }
+
+        /// <summary>Whether the pay item exists in the year.</summary>
+        public bool JogcimExists(short ev, string jogcimkod)
+        {
+            return Kozos.Jogcim.Any(j => j.ev == ev && j.jogcimkod == jogcimkod);
+        }
+
+        /// <summary>The employments linked (alk_kapcs) with the given one, itself included.</summary>
+        public List<int> GetKapcsoltDolgAlkIdk(int dolgalkid)
+        {
+            int kapcs = Ceg.Dolgalks.Where(r => r.dolg_alk_id == dolgalkid).Select(r => r.alk_kapcs).FirstOrDefault();
+            if (kapcs == 0) return new List<int> { dolgalkid };
+            List<int> idk = Ceg.Dolgalks.Where(r => r.alk_kapcs == kapcs).Select(r => r.dolg_alk_id).ToList();
+            if (!idk.Contains(dolgalkid)) idk.Add(dolgalkid);
+            return idk;
+        }
+
+        /// <summary>The employments of the employee.</summary>
+        public List<Dolgalk> GetDolgAlkokForDolg(int dolgkod)
+        {
+            return Ceg.Dolgalks.Where(r => r.dolg_kod == dolgkod).OrderBy(r => r.dolg_alk_id).ToList();
+        }
+
+        /// <summary>The payroll dates of the employment from tol to ig, in order.</summary>
+        public List<DateTime> GetSzfejDatumok(int dolgalkid, DateTime tol, DateTime ig)
+        {
+            return Ceg.Szfejs.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum >= tol && r.fej_datum <= ig)
+                .Select(r => r.fej_datum).OrderBy(d => d).ToList();
+        }
+
+        /// <summary>The regular (not mid-month, fej_szamfejt 0) payroll dates of the employment before the date, latest first.</summary>
+        public DateTime? GetElozoRendszeresSzfejDatum(int dolgalkid, DateTime datum)
+        {
+            return Ceg.Szfejs.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum < datum && r.fej_szamfejt == 0)
+                .OrderByDescending(r => r.fej_datum).Select(r => (DateTime?)r.fej_datum).FirstOrDefault();
+        }
+
+        #endregion
+
+        #region Előkészítés, pótlék, időadat, hozott, adótábla
+
+        /// <summary>The employment's standing preparation values of the year (szelokeszit).</summary>
+        public List<Szelokeszit> GetSzelokeszitForDolgAlk(short ev, int dolgalkid)
+        {
+            return Ceg.Szelokeszits.Where(r => r.ev == ev && r.dolg_alk_id == dolgalkid).ToList();
+        }
+
+        /// <summary>The employment's preparation values for one payroll date (szelokeszit_datumra).</summary>
+        public List<SzelokeszitDatumra> GetSzelokeszitDatumraForSzamfejt(int dolgalkid, DateTime fejdat)
+        {
+            return Ceg.SzelokeszitDatumras.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat).ToList();
+        }
+
+        /// <summary>The supplement hours (idopotlek) of the employment from tol to ig, summed by pay item.</summary>
+        public Dictionary<string, decimal> GetIdopotlekOrak(int dolgalkid, DateTime tol, DateTime ig)
+        {
+            return Ceg.Idopotleks.Where(r => r.dolg_alk_id == dolgalkid && r.datum >= tol && r.datum <= ig).ToList()
+                .GroupBy(r => r.jogcimkod).ToDictionary(g => g.Key, g => g.Sum(r => r.potlek_ora));
+        }
+
+        /// <summary>The time data days of the employment from tol to ig (every idotipus), by date.</summary>
+        public List<Idoadat> GetIdoadatForIdoszak(int dolgalkid, DateTime tol, DateTime ig)
+        {
+            return Ceg.Idoadats.Where(r => r.dolg_alk_id == dolgalkid && r.datum >= tol && r.datum <= ig).OrderBy(r => r.datum).ToList();
+        }
+
+        /// <summary>The carried-over (hozott) record of the employment for the item, or null.</summary>
+        public Hozott GetHozott(int dolgalkid, string hozjogkod)
+        {
+            return Ceg.Hozotts.FirstOrDefault(r => r.dolg_alk_id == dolgalkid && r.hozjog_kod == hozjogkod);
+        }
+
+        /// <summary>The base wage record (besber) of the employment in force on the date, or null.</summary>
+        public Besber GetErvenyesBesber(int dolgalkid, DateTime datum)
+        {
+            return Ceg.Besbers.Where(r => r.dolg_alk_id == dolgalkid && r.kezd_dat <= datum).OrderByDescending(r => r.kezd_dat).FirstOrDefault();
+        }
+
+        #endregion
+    }
+}
