@@ -44,4 +44,19 @@ namespace berdotnet
     {
         _30Kedv = 16
     }
+
+    /// <summary>The day types of the statutory calendar (Naptar.naptipus): 0 workday, 1 rest day, 2 holiday.</summary>
+    public enum NaptipusClass : short
+    {
+        Munkanap = 0,
+        Pihenonap = 1,
+        Unnep = 2
+    }
+
+    /// <summary>Whether an employment works in a working-time frame (SzamfejtSegedAdat.Keretes, idotipus): 0 no, 1 yes.</summary>
+    public enum keretestipus
+    {
+        nincs = 0,
+        keretes = 1
+    }
 }

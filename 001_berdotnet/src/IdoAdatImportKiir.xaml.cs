@@ -1143,7 +1143,7 @@ namespace berdotnet
                 // Surcharge codes of the year fill AV/AW. ik bounds the surcharge code drop-down,
                 // with the "0000" format keeping four digits.
                 int ik = 0;
-                List<Jogcim> jogcimtipok = dbclient.GetAllJogcim((int)Par.Ev, (short)JogcimTipusClass.Potlek);
+                List<Jogcim> jogcimtipok = dbclient.GetAllJogcim((int)Par.Ev, (short)JogcimTamogatasTipus.Potlek);
                 i = 1;
                 string ik1 = string.Empty;
                 foreach (Jogcim szrec in jogcimtipok)

@@ -298,7 +298,7 @@ namespace berdotnet
                             {
                                 //utolsó körben csak a letiltásokat nézzük meg
                                 bool volt = false;
-                                if (!m_BerPar.VoltLetiltas(m_KifKiert, out volt, ref m_Uzenetek))
+                                if (!m_BerPar.VoltLetiltas(m_KifKiert, out volt, out m_Uzenetek))
                                 {
                                     break;
                                 }
@@ -379,7 +379,7 @@ namespace berdotnet
                         m_BerPar.DolgAlkSzamsorSegedVisszaIr();
                         m_BerPar.LevontLetiltSegedVisszaIr();
                         string error_message = "";
-                        if(!m_BerPar.SaveChanges(ref error_message))
+                        if(!m_BerPar.SaveChanges(out error_message))
                         {
                             m_Uzenetek.Add(error_message);
                             baj = true;
@@ -516,7 +516,7 @@ namespace berdotnet
                     if (LetiltTorol)
                     {
                         m_BerPar.DeleteLevontLetilts();
-                        m_BerPar.SaveChanges(ref error_message_tomb);
+                        m_BerPar.SaveChanges(out error_message_tomb);
                         if (!string.IsNullOrWhiteSpace(error_message_tomb))
                         {
                             Uzenetek.Add(error_message_tomb);
@@ -559,7 +559,7 @@ namespace berdotnet
                                 {
                                     //utolsó körben csak a letiltásokat nézzük meg
                                     bool volt = false;
-                                    if (!m_BerPar.VoltLetiltas(m_KifKiert, out volt, ref m_Uzenetek))
+                                    if (!m_BerPar.VoltLetiltas(m_KifKiert, out volt, out m_Uzenetek))
                                     {
                                         break;
                                     }
@@ -631,7 +631,7 @@ namespace berdotnet
                                 Uzenetek.Add(error_message);
                                 baj = true;
                             }
-                            if (!m_BerPar.SaveChanges(ref error_message))
+                            if (!m_BerPar.SaveChanges(out error_message))
                             {
                                 m_Uzenetek.Add(error_message);
                                 baj = true;

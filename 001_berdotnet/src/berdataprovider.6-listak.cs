@@ -776,5 +776,820 @@ namespace berdotnet
             return res;
         }
         #endregion
+
+        #region Lista adatok: napi adatok (jelenlét, munkaidő terv és elszámolás)
+        private class AlkDolg
+        {
+            public Dolgalk Alk;
+            public Dolgozo Dolg;
+            public string SzervNev;
+        }
+
+        /// <summary>The employments of a list with their employee and unit name, by name.</summary>
+        private List<AlkDolg> ListaAlkDolg(ListaParameter par, List<int> szervkodok, List<int> dolgkodok, DateTime tol, DateTime ig)
+        {
+            List<Dolgalk> alk = ListaAlkalmazasok(par, szervkodok, dolgkodok, tol, ig).ToList();
+            List<int> dk = alk.Select(a => a.dolg_kod).Distinct().ToList();
+            Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => dk.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
+            Dictionary<int, string> szervek = Ceg.Szervs.ToList().GroupBy(sz => sz.szerv_kod).ToDictionary(g => g.Key, g => g.First().szerv_megnev);
+            return alk.Where(a => dolgozok.ContainsKey(a.dolg_kod)).Select(a => new AlkDolg
+            {
+                Alk = a, Dolg = dolgozok[a.dolg_kod],
+                SzervNev = a.szerv_kod != null && szervek.ContainsKey(a.szerv_kod.Value) ? szervek[a.szerv_kod.Value] : string.Empty
+            }).OrderBy(x => x.Dolg.vezeteknev).ThenBy(x => x.Dolg.utonev1).ThenBy(x => x.Dolg.utonev2).ThenBy(x => x.Alk.dolg_alk_id).ToList();
+        }
+
+        private static DateTime ListaTol(ListaParameter par) { return par.Datumtol ?? new DateTime(par.Ev, par.Honap < 1 ? 1 : par.Honap, 1); }
+        private static DateTime ListaIg(ListaParameter par) { return par.Datumig ?? (par.Honap < 1 ? new DateTime(par.Ev, 12, 31) : new DateTime(par.Ev, par.Honap, 1).AddMonths(1).AddDays(-1)); }
+
+        /// <summary>The actual day data (kind, hours, leave type) of the employments for the period.</summary>
+        public List<JelenletiEgyeztetoListaAdat> GetJelenletiEgyeztetoListAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
+        {
+            DateTime tol = ListaTol(par), ig = ListaIg(par);
+            List<AlkDolg> alk = ListaAlkDolg(par, szervkodok, dolgkodok, tol, ig);
+            List<int> alkidk = alk.Select(a => a.Alk.dolg_alk_id).ToList();
+            ILookup<int, Idoadat> napok = Ceg.Idoadats.Where(i => alkidk.Contains(i.dolg_alk_id) && i.datum >= tol && i.datum <= ig).ToList().ToLookup(i => i.dolg_alk_id);
+            return alk.SelectMany(a => napok[a.Alk.dolg_alk_id].OrderBy(i => i.datum).Select(i => new JelenletiEgyeztetoListaAdat
+            {
+                DolgKod = a.Alk.dolg_kod, DolgAlkId = a.Alk.dolg_alk_id, DolgNev = DolgNev(a.Dolg), DolgNevTitulusNelkul = DolgNev(a.Dolg, false),
+                Datum = i.datum, Tenyfajta = i.tenyfajta ?? i.tervfajta, Tenyora = i.tenyora ?? 0, SzabtipAzon = i.tenyszabtipkod,
+                SzervKod = a.Alk.szerv_kod ?? 0, SzervNev = a.SzervNev, AlkAzon = a.Alk.alk_azon
+            })).ToList();
+        }
+
+        /// <summary>The planned day data (kind, hours) of the employments for the period.</summary>
+        public List<MunkaidoTervListaAdat> GetMunkaidoTervListAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
+        {
+            DateTime tol = ListaTol(par), ig = ListaIg(par);
+            List<AlkDolg> alk = ListaAlkDolg(par, szervkodok, dolgkodok, tol, ig);
+            List<int> alkidk = alk.Select(a => a.Alk.dolg_alk_id).ToList();
+            ILookup<int, Idoadat> napok = Ceg.Idoadats.Where(i => alkidk.Contains(i.dolg_alk_id) && i.datum >= tol && i.datum <= ig).ToList().ToLookup(i => i.dolg_alk_id);
+            return alk.SelectMany(a => napok[a.Alk.dolg_alk_id].OrderBy(i => i.datum).Select(i => new MunkaidoTervListaAdat
+            {
+                DolgKod = a.Alk.dolg_kod, DolgAlkId = a.Alk.dolg_alk_id, DolgNev = DolgNev(a.Dolg), DolgNevTitulusNelkul = DolgNev(a.Dolg, false),
+                Datum = i.datum, Tervfajta = i.tervfajta, Tervora = i.tervora ?? 0, SzervKod = a.Alk.szerv_kod ?? 0, SzervNev = a.SzervNev
+            })).ToList();
+        }
+
+        /// <summary>
+        /// The working time account of the employments: their day data of the period (planned and
+        /// actual kind, hours, leave and time codes, overtime, idle time, absence) and their time frame.
+        /// </summary>
+        public List<MunkaIdoElszamolasListaAdat> GetMunkaidoElszamolasListAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
+        {
+            DateTime tol = ListaTol(par), ig = ListaIg(par);
+            List<AlkDolg> alk = ListaAlkDolg(par, szervkodok, dolgkodok, tol, ig);
+            List<int> alkidk = alk.Select(a => a.Alk.dolg_alk_id).ToList();
+            ILookup<int, Idoadat> napok = Ceg.Idoadats.Where(i => alkidk.Contains(i.dolg_alk_id) && i.datum >= tol && i.datum <= ig).ToList().ToLookup(i => i.dolg_alk_id);
+            ILookup<int, DaIdokeret> keretek = Ceg.DaIdokerets.Where(k => alkidk.Contains(k.dolg_alk_id) && k.keretkezd <= ig && (k.keretveg == null || k.keretveg >= tol)).ToList().ToLookup(k => k.dolg_alk_id);
+            Dictionary<string, string> alknevek = AlkmodNevek();
+            Dictionary<string, string> szabnevek = Kozos.Szabtip.ToList().GroupBy(t => t.szabtip_azon).ToDictionary(g => g.Key, g => g.First().szabtip_megnev);
+            Dictionary<string, string> idonevek = Kozos.Idokod.ToList().GroupBy(t => t.ido_kod).ToDictionary(g => g.Key, g => g.First().ido_megnev);
+            Func<Dictionary<string, string>, string, string> nev = (d, k) => k != null && d.ContainsKey(k) ? d[k] : string.Empty;
+            List<MunkaIdoElszamolasListaAdat> res = new List<MunkaIdoElszamolasListaAdat>();
+            foreach (AlkDolg a in alk)
+            {
+                DaIdokeret keret = keretek[a.Alk.dolg_alk_id].OrderByDescending(k => k.keretkezd).FirstOrDefault();
+                if (par.CsakIdokeretes == 1 && keret == null) continue;
+                res.Add(new MunkaIdoElszamolasListaAdat
+                {
+                    DolgKod = a.Alk.dolg_kod, DolgAlkId = a.Alk.dolg_alk_id, DolgNev = DolgNev(a.Dolg), DolgNevTitulusNelkul = DolgNev(a.Dolg, false),
+                    SzervKod = a.Alk.szerv_kod, SzervNev = a.SzervNev, DolgAdoszam = a.Dolg.adoszam, DolgAlkBelep = a.Alk.dolg_alk_belep,
+                    DolgAlkKilep = a.Alk.dolg_alk_kilep, AlkAzon = a.Alk.alk_azon, AlkMegnev = nev(alknevek, a.Alk.alk_azon), Szuldat = a.Dolg.szuldat,
+                    KeretKezd = keret == null ? (DateTime?)null : keret.keretkezd, KeretVeg = keret == null ? null : keret.keretveg,
+                    Hetiora = a.Alk.dolg_alk_ora ?? 0, Keretes = keret != null,
+                    Idoadatok = napok[a.Alk.dolg_alk_id].OrderBy(i => i.datum).Select(i => new ListaIdoadat
+                    {
+                        Datum = i.datum, Tervfajta = i.tervfajta, Tervora = i.tervora, TervSzabtipKod = i.tervszabtipkod, TervSzabtipNev = nev(szabnevek, i.tervszabtipkod),
+                        TervKiesKod = i.tervtbkod, TervKiesNev = nev(idonevek, i.tervtbkod), TorvenyesFajta = i.tervfajta, Tenyfajta = i.tenyfajta, Tenyora = i.tenyora,
+                        TenySzabtipKod = i.tenyszabtipkod, TenySzabtipNev = nev(szabnevek, i.tenyszabtipkod), TenyKiesKod = i.tenytbkod, TenyKiesNev = nev(idonevek, i.tenytbkod),
+                        Tulora50 = i.tulora50, Tulora100 = i.tulora100, TulMunka = i.tulmunka, AllasIdo = i.allasidonormal, Hianyzas = i.hianyzas,
+                        AllasIdo0 = i.allasido0, AllasIdoEgy = i.allasidoegy
+                    }).ToList()
+                });
+            }
+            return res;
+        }
+        #endregion
+
+        #region Lista adatok: szabadság, fizetési bizonylat
+        /// <summary>Consecutive days (by date) joined into periods: from, to, number of days.</summary>
+        private static List<Tuple<DateTime, DateTime, int>> Idoszakok(IEnumerable<DateTime> napok)
+        {
+            List<Tuple<DateTime, DateTime, int>> res = new List<Tuple<DateTime, DateTime, int>>();
+            foreach (DateTime d in napok.OrderBy(d => d))
+            {
+                Tuple<DateTime, DateTime, int> u = res.LastOrDefault();
+                if (u != null && u.Item2.AddDays(1) == d) res[res.Count - 1] = Tuple.Create(u.Item1, d, u.Item3 + 1);
+                else res.Add(Tuple.Create(d, d, 1));
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// The leave register of the year: per employment group (alk_kapcs) and leave type, the days due
+        /// (Szab) and the days taken (actual leave type of the day data), with the periods taken.
+        /// </summary>
+        public List<SzabadsagNyilvantartasAdat> GetSzabadsagNyilvantartasAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok, List<string> szabtipazonok)
+        {
+            DateTime tol = new DateTime(par.Ev, 1, 1), ig = new DateTime(par.Ev, 12, 31);
+            List<AlkDolg> alk = ListaAlkDolg(par, szervkodok, dolgkodok, tol, ig);
+            List<int> alkidk = alk.Select(a => a.Alk.dolg_alk_id).ToList();
+            List<Szab> jar = Ceg.Szabs.Where(sz => sz.ev == par.Ev && alkidk.Contains(sz.dolg_alk_id)).ToList();
+            List<Idoadat> kivett = Ceg.Idoadats.Where(i => alkidk.Contains(i.dolg_alk_id) && i.datum >= tol && i.datum <= ig && i.tenyszabtipkod != null && i.tenyszabtipkod != "").ToList();
+            Dictionary<string, string> szabnevek = Kozos.Szabtip.ToList().GroupBy(t => t.szabtip_azon).ToDictionary(g => g.Key, g => g.First().szabtip_megnev);
+            Dictionary<string, string> alknevek = AlkmodNevek();
+            List<SzabadsagNyilvantartasAdat> res = new List<SzabadsagNyilvantartasAdat>();
+            foreach (var csop in alk.GroupBy(a => new { a.Alk.dolg_kod, a.Alk.alk_kapcs }))
+            {
+                List<int> ids = csop.Select(a => a.Alk.dolg_alk_id).ToList();
+                AlkDolg utolso = csop.OrderByDescending(a => a.Alk.dolg_alk_belep).First();
+                var tipusok = jar.Where(j => ids.Contains(j.dolg_alk_id)).Select(j => j.szabtip_azon)
+                    .Union(kivett.Where(k => ids.Contains(k.dolg_alk_id)).Select(k => k.tenyszabtipkod)).Distinct();
+                foreach (string tip in tipusok)
+                {
+                    if (szabtipazonok != null && szabtipazonok.Count > 0 && !szabtipazonok.Contains(tip)) continue;
+                    List<Idoadat> napok = kivett.Where(k => ids.Contains(k.dolg_alk_id) && k.tenyszabtipkod == tip).ToList();
+                    double hetiora = utolso.Alk.dolg_alk_ora ?? 40;
+                    res.Add(new SzabadsagNyilvantartasAdat
+                    {
+                        DolgKod = csop.Key.dolg_kod, AlkKapcs = csop.Key.alk_kapcs, DolgNev = DolgNev(utolso.Dolg), DolgNevTitulusNelkul = DolgNev(utolso.Dolg, false),
+                        DolgAdoszam = utolso.Dolg.adoszam, AlkmodNev = utolso.Alk.alk_azon != null && alknevek.ContainsKey(utolso.Alk.alk_azon) ? alknevek[utolso.Alk.alk_azon] : "",
+                        SzabtipAzon = tip, SzabtipMegnev = szabnevek.ContainsKey(tip) ? szabnevek[tip] : "",
+                        KivehetoNap = jar.Where(j => ids.Contains(j.dolg_alk_id) && j.szabtip_azon == tip).Sum(j => (double)(j.szab_nap ?? 0)),
+                        KivehetoOra = jar.Where(j => ids.Contains(j.dolg_alk_id) && j.szabtip_azon == tip).Sum(j => (double)(j.szab_nap ?? 0)) * hetiora / 5,
+                        KivettNap = napok.Count, KivettOra = napok.Sum(n => (double)(n.tervora ?? 0)), UtolsoHetiora = hetiora,
+                        ElsoBelep = csop.Min(a => a.Alk.dolg_alk_belep), UtolsoKilep = csop.Max(a => a.Alk.dolg_alk_kilep), UtolsoBelep = utolso.Alk.dolg_alk_belep,
+                        KivettSzabadsagok = Idoszakok(napok.Select(n => n.datum)).Select(t => new SzabadsagAdat
+                        {
+                            SzabTol = t.Item1, SzabIg = t.Item2, SzabNap = t.Item3, SzabOra = napok.Where(n => n.datum >= t.Item1 && n.datum <= t.Item2).Sum(n => (double)(n.tervora ?? 0)),
+                            SzabtipAzon = tip, SzabtipNev = szabnevek.ContainsKey(tip) ? szabnevek[tip] : "", Hetiora = hetiora
+                        }).ToList()
+                    });
+                }
+            }
+            return res.OrderBy(r => r.DolgNevTitulusNelkul).ThenBy(r => r.DolgKod).ThenBy(r => r.AlkKapcs).ThenBy(r => r.SzabtipAzon).ToList();
+        }
+
+        /// <summary>
+        /// The pay slips of the pay day (FizBizDatum): per employment with a calculated slip, the pay items
+        /// in the three columns set for the year (AltalanosParameter.FbJogcimParam), the missed times and
+        /// leave of the settlement period.
+        /// </summary>
+        public List<FizbizListaAdat> GetFizbizListAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
+        {
+            DateTime nap = par.FizBizDatum ?? DateTime.Today;
+            List<Szfej> fejek = Ceg.Szfejs.Where(f => f.fej_datum == nap && f.fej_szamfejt == 1).ToList();
+            List<int> alkidk = fejek.Select(f => f.dolg_alk_id).ToList();
+            List<int> kellDolg = GetFizbizListDolgok(par, szervkodok, dolgkodok);
+            List<Dolgalk> alk = Ceg.Dolgalks.Where(a => alkidk.Contains(a.dolg_alk_id) && kellDolg.Contains(a.dolg_kod)).ToList();
+            Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => kellDolg.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
+            ILookup<int, Szamsor> sorok = Ceg.Szamsors.Where(sz => alkidk.Contains(sz.dolg_alk_id) && sz.fej_datum == nap).ToList().ToLookup(sz => sz.dolg_alk_id);
+            Dictionary<string, Jogcim> jogcimek = Kozos.Jogcim.Where(j => j.ev == (short)nap.Year).ToList().GroupBy(j => j.jogcimkod).ToDictionary(g => g.Key, g => g.First());
+            Altalano alt = GetAltalanosAdat();
+            FizbizJogcimParam fbp = alt == null ? null : (AltalanosParameterXmlbol(alt.alt_egyeb).FbJogcimParam ?? new List<FizbizJogcimParam>()).FirstOrDefault(f => f.Ev == nap.Year);
+            Dictionary<string, string> idonevek = Kozos.Idokod.ToList().GroupBy(t => t.ido_kod).ToDictionary(g => g.Key, g => g.First().ido_megnev);
+            Dictionary<string, string> szabnevek = Kozos.Szabtip.ToList().GroupBy(t => t.szabtip_azon).ToDictionary(g => g.Key, g => g.First().szabtip_megnev);
+            List<FizbizListaAdat> res = new List<FizbizListaAdat>();
+            foreach (Dolgalk a in alk)
+            {
+                Szfej fej = fejek.First(f => f.dolg_alk_id == a.dolg_alk_id);
+                Dolgozo d = dolgozok[a.dolg_kod];
+                DateTime ekezd = fej.elsz_kezd ?? new DateTime(nap.Year, nap.Month, 1), eveg = fej.elsz_veg ?? ekezd.AddMonths(1).AddDays(-1);
+                Func<List<string>, short, List<FizbizSor>> oszlop = (kodok, o) => (kodok ?? new List<string>())
+                    .Select(k => new { k, sor = sorok[a.dolg_alk_id].FirstOrDefault(x => x.jogcimkod == k), j = jogcimek.ContainsKey(k) ? jogcimek[k] : null })
+                    .Where(x => x.sor != null && (par.CsakNullaNemKell != 1 || (x.sor.ertek ?? 0) != 0))
+                    .Select(x => new FizbizSor
+                    {
+                        JogcimKod = x.k, JogMegnev = x.j == null ? x.k : x.j.jogmegnev, Ertek = (double)(x.sor.ertek ?? 0), JogSorrend = x.j == null ? 0 : x.j.jogsorrend,
+                        Jogoszlop = o, JogcimLogikai = x.j == null ? (short)0 : x.j.jogcim_logikai, JogcimPar = x.j == null ? null : x.j.jogcimpar,
+                        JogcimTizedes = x.j == null ? (short)0 : x.j.jogcim_tizedes
+                    }).ToList();
+                List<Idoadat> napok = Ceg.Idoadats.Where(i => i.dolg_alk_id == a.dolg_alk_id && i.datum >= ekezd && i.datum <= eveg).ToList();
+                res.Add(new FizbizListaAdat
+                {
+                    DolgKod = a.dolg_kod, DolgNev = DolgNev(d), DolgNevTitulusNelkul = DolgNev(d, false), DolgAdoszam = d.adoszam,
+                    DolgCim = CimtipusToString(CimXmlbol(d.lakcim)), DolgAlkId = a.dolg_alk_id, AlkKar = a.alk_azon, Szuldat = d.szuldat,
+                    ElszKezd = ekezd, ElszVeg = eveg,
+                    Oszlop1 = oszlop(fbp == null ? null : fbp.Oszlop1, 1), Oszlop2 = oszlop(fbp == null ? null : fbp.Oszlop2, 2), Oszlop3 = oszlop(fbp == null ? null : fbp.Oszlop3, 3),
+                    KiesoIdok = napok.Where(i => !string.IsNullOrEmpty(i.tenytbkod)).GroupBy(i => i.tenytbkod)
+                        .SelectMany(g => Idoszakok(g.Select(i => i.datum)).Select(t => new KiesoIdoAdat { KiesTol = t.Item1, KiesIg = t.Item2, KiesNap = t.Item3, IdoKod = g.Key, IdoMegnev = idonevek.ContainsKey(g.Key) ? idonevek[g.Key] : "" })).ToList(),
+                    Szabadsagok = napok.Where(i => !string.IsNullOrEmpty(i.tenyszabtipkod)).GroupBy(i => i.tenyszabtipkod)
+                        .SelectMany(g => Idoszakok(g.Select(i => i.datum)).Select(t => new SzabadsagAdat { SzabTol = t.Item1, SzabIg = t.Item2, SzabNap = t.Item3, SzabtipAzon = g.Key, SzabtipNev = szabnevek.ContainsKey(g.Key) ? szabnevek[g.Key] : "" })).ToList(),
+                    EgyszerusitettFoglNapok = Ceg.Efoglalks.Where(e => e.dolg_alk_id == a.dolg_alk_id && e.ef_torolt == 0 && e.ef_tol <= eveg && (e.ef_ig == null || e.ef_ig >= ekezd)).ToList(),
+                    GyedMelletiMunkaVegzes = new List<GyedIdo>(), EUOraberek = new List<EuoraBerAdat>()
+                });
+            }
+            return res.OrderBy(r => r.DolgNevTitulusNelkul).ThenBy(r => r.DolgKod).ThenBy(r => r.DolgAlkId).ToList();
+        }
+
+        public List<FizbizListaAdat> GetFizbizListAdatForExcel(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
+        {
+            return GetFizbizListAdat(par, szervkodok, dolgkodok);
+        }
+        #endregion
+
+        #region Létszám
+        /// <summary>The leave and time codes whose name contains the text (case-insensitive).</summary>
+        private List<string> KodokNevAlapjan(string resz)
+        {
+            string r = resz.ToLowerInvariant();
+            return Kozos.Szabtip.ToList().Where(t => (t.szabtip_megnev ?? "").ToLowerInvariant().Contains(r)).Select(t => t.szabtip_azon)
+                .Concat(Kozos.Idokod.ToList().Where(t => (t.ido_megnev ?? "").ToLowerInvariant().Contains(r)).Select(t => t.ido_kod)).Distinct().ToList();
+        }
+
+        private List<DateTime> NapokKodokkal(int dolgalkid, DateTime tol, DateTime ig, List<string> kodok)
+        {
+            return Ceg.Idoadats.Where(i => i.dolg_alk_id == dolgalkid && i.datum >= tol && i.datum <= ig && (kodok.Contains(i.tenyszabtipkod) || kodok.Contains(i.tenytbkod)))
+                .Select(i => i.datum).OrderBy(d => d).ToList();
+        }
+
+        /// <summary>The sick leave days of the employment in tol..ig (leave or time codes named "beteg...").</summary>
+        public List<DateTime> GetBetegNapokForDolgAlk(int dolgalkid, DateTime tol, DateTime ig)
+        {
+            return NapokKodokkal(dolgalkid, tol, ig, KodokNevAlapjan("beteg"));
+        }
+
+        /// <summary>The days of notice exempt from work of the employment in tol..ig (codes named "felment..." / "felmond...").</summary>
+        public List<DateTime> GetFelmondasNapokForDolgAlk(int dolgalkid, DateTime tol, DateTime ig)
+        {
+            return NapokKodokkal(dolgalkid, tol, ig, KodokNevAlapjan("felment").Union(KodokNevAlapjan("felmond")).ToList());
+        }
+
+        /// <summary>
+        /// Takes off the headcount (Napok) the days of the year that lie in a run of marked days
+        /// (KiesElozo, KiesNapok, KiesKovetkezo: the previous, this and the next year) longer than
+        /// nemletszam days; shorter runs leave the headcount as it is.
+        /// </summary>
+        public void TappenzEllenoriz(ref LetszamDolgozo dolgozo, short ev, int nemletszam, short[] naptar)
+        {
+            int elozoHossz = DateTime.IsLeapYear(ev - 1) ? 366 : 365, hossz = DateTime.IsLeapYear(ev) ? 366 : 365, kovHossz = DateTime.IsLeapYear(ev + 1) ? 366 : 365;
+            short[] osszes = new short[elozoHossz + hossz + kovHossz];
+            for (int i = 0; i < elozoHossz; i++) osszes[i] = dolgozo.KiesElozo[i];
+            for (int i = 0; i < hossz; i++) osszes[elozoHossz + i] = dolgozo.KiesNapok[i];
+            for (int i = 0; i < kovHossz; i++) osszes[elozoHossz + hossz + i] = dolgozo.KiesKovetkezo[i];
+            int kezd = -1;
+            for (int i = 0; i <= osszes.Length; i++)
+            {
+                bool jelolt = i < osszes.Length && osszes[i] == 1;
+                if (jelolt && kezd < 0) kezd = i;
+                if (!jelolt && kezd >= 0)
+                {
+                    if (i - kezd > nemletszam)
+                    {
+                        for (int j = Math.Max(kezd, elozoHossz); j < Math.Min(i, elozoHossz + hossz); j++) dolgozo.Napok[j - elozoHossz] = 0;
+                    }
+                    kezd = -1;
+                }
+            }
+        }
+        #endregion
+
+        #region Lista adatok: letiltás, munkaszám, önkéntes pénztár, normatíva, munkahelyteremtés, távolléti díj
+        /// <summary>
+        /// The garnishments of the employees in force in the period (CsakAktivLetiltas: only those not
+        /// ended), each with its parts, the amounts deducted, the amounts paid elsewhere and the pauses.
+        /// </summary>
+        public List<LetiltasKartonAdat> GetLetiltasKartonAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
+        {
+            DateTime tol = par.Datumtol ?? DateTime.MinValue, ig = par.Datumig ?? DateTime.MaxValue;
+            List<Dolgozo> dolgozok = ListaDolgozok(ListaAlkalmazasok(par, szervkodok, dolgkodok, tol, ig));
+            List<int> dk = dolgozok.Select(d => d.dolg_kod).ToList();
+            IQueryable<DolgLetilt> q = Ceg.DolgLetilts.Where(l => dk.Contains(l.dolg_kod));
+            if (par.CsakAktivLetiltas == 1) q = q.Where(l => l.dletilt_megszun == null || l.dletilt_megszun >= tol);
+            List<DolgLetilt> letiltasok = q.ToList();
+            List<DolgLetiltFelbont> felb = Ceg.DolgLetiltFelbonts.Where(f => dk.Contains(f.dolg_kod)).ToList();
+            List<DolgLevontLetilt> levont = Ceg.DolgLevontLetilts.Where(l => dk.Contains(l.dolg_kod) && (l.fej_datum == null || (l.fej_datum >= tol && l.fej_datum <= ig))).ToList();
+            List<DolgLetiltMasutt> masutt = Ceg.DolgLetiltMasutts.Where(m => dk.Contains(m.dolg_kod) && m.megfiz_datum >= tol && m.megfiz_datum <= ig).ToList();
+            List<DolgLetiltSzunet> szunet = Ceg.DolgLetiltSzunets.Where(sz => dk.Contains(sz.dolg_kod)).ToList();
+            List<LetiltasKartonAdat> res = new List<LetiltasKartonAdat>();
+            foreach (Dolgozo d in dolgozok)
+            {
+                foreach (DolgLetilt l in letiltasok.Where(x => x.dolg_kod == d.dolg_kod).OrderBy(x => x.dletilt_prior))
+                {
+                    res.Add(new LetiltasKartonAdat
+                    {
+                        DolgKod = d.dolg_kod, LetiltAzon = l.dletilt_azon, DolgNev = DolgNev(d), DolgAdoszam = d.adoszam, DolgLetiltAdat = l, Letiltnev = l.dletilt_megnev,
+                        FelbontSorok = felb.Where(f => f.dolg_kod == d.dolg_kod && f.dletilt_azon == l.dletilt_azon).OrderBy(f => f.dlfelbont_sorrend).Select(f => new LetiltasFelbontasAdat
+                        {
+                            FelbSor = f,
+                            Levontak = levont.Where(x => x.dolg_kod == d.dolg_kod && x.dletilt_azon == l.dletilt_azon && x.dlfelbont_azon == f.dlfelbont_azon).OrderBy(x => x.fej_datum).ToList(),
+                            MasuttFizetettek = masutt.Where(x => x.dolg_kod == d.dolg_kod && x.dletilt_azon == l.dletilt_azon && x.dlfelbont_azon == f.dlfelbont_azon).OrderBy(x => x.megfiz_datum).ToList()
+                        }).ToList(),
+                        Szuneteltetes = szunet.Where(x => x.dolg_kod == d.dolg_kod && x.dletilt_azon == l.dletilt_azon).OrderBy(x => x.lszunet_kezd).ToList()
+                    });
+                }
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// The pay items of the employees in the period (the selected ones, par.KivalJogcimek, or all),
+        /// summed per item; the pay rows carry no job number here, so each sum stands under an empty one.
+        /// </summary>
+        public List<MunkaszamosKartonAdat> GetMunkaszamosKartonAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
+        {
+            DateTime tol = par.Datumtol ?? DateTime.MinValue, ig = par.Datumig ?? DateTime.MaxValue;
+            List<AlkDolg> alk = ListaAlkDolg(par, szervkodok, dolgkodok, tol, ig);
+            List<int> alkidk = alk.Select(a => a.Alk.dolg_alk_id).ToList();
+            List<string> kival = par.KivalJogcimek ?? new List<string>();
+            var sorok = Ceg.Szamsors.Where(sz => alkidk.Contains(sz.dolg_alk_id) && sz.fej_datum >= tol && sz.fej_datum <= ig && (kival.Count == 0 || kival.Contains(sz.jogcimkod)))
+                .Select(sz => new { sz.dolg_alk_id, sz.jogcimkod, sz.ertek, sz.fej_datum }).ToList();
+            Dictionary<string, Jogcim> jogcimek = Kozos.Jogcim.Where(j => j.ev == par.Ev).ToList().GroupBy(j => j.jogcimkod).ToDictionary(g => g.Key, g => g.First());
+            List<MunkaszamosKartonAdat> res = new List<MunkaszamosKartonAdat>();
+            foreach (var g in alk.GroupBy(a => a.Alk.dolg_kod))
+            {
+                List<int> ids = g.Select(a => a.Alk.dolg_alk_id).ToList();
+                Dolgozo d = g.First().Dolg;
+                res.Add(new MunkaszamosKartonAdat
+                {
+                    DolgKod = d.dolg_kod, DolgNev = DolgNev(d), DolgNevTitulusNelkul = DolgNev(d, false), DolgAdoszam = d.adoszam,
+                    MunkaszamBontas = sorok.Where(sz => ids.Contains(sz.dolg_alk_id)).GroupBy(sz => sz.jogcimkod).Select(j => new MunkaszamBontasAdat
+                    {
+                        Dolgkod = d.dolg_kod, Jogcimkod = j.Key, Jogmegnev = jogcimek.ContainsKey(j.Key) ? jogcimek[j.Key].jogmegnev : j.Key,
+                        Jogsorrend = jogcimek.ContainsKey(j.Key) ? jogcimek[j.Key].jogsorrend : 0, Munkaszam = string.Empty, MunkaszamNev = string.Empty,
+                        Ertek = j.Sum(x => x.ertek ?? 0m)
+                    }).OrderBy(j => j.Jogsorrend).ToList()
+                });
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// The voluntary fund members of the selected funds (all when empty) in the period, with the
+        /// employer's and the member's contribution of the period: the pay items named "önkéntes" and
+        /// "munkáltató" resp. "önkéntes" and "egyéni"/"tag".
+        /// </summary>
+        public List<OnkentesListaAdat> GetOnkentesListaAdat(ListaParameter par, List<int> penztarak)
+        {
+            DateTime tol = par.Datumtol ?? DateTime.MinValue, ig = par.Datumig ?? DateTime.MaxValue;
+            List<Dolgonkent> tagsagok = Ceg.Dolgonkents.Where(t => (penztarak.Count == 0 || penztarak.Contains(t.onkent_azon)) && t.donkont_tol <= ig && (t.donkont_ig == null || t.donkont_ig >= tol)).ToList();
+            List<int> dk = tagsagok.Select(t => t.dolg_kod).Distinct().ToList();
+            Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => dk.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
+            Dictionary<int, Onkente> penztar = Kozos.Onkentes.ToList().GroupBy(o => o.onkent_azon).ToDictionary(g => g.Key, g => g.First());
+            List<Jogcim> jogcimek = Kozos.Jogcim.Where(j => j.ev == par.Ev).ToList().Where(j => (j.jogmegnev ?? "").ToLowerInvariant().Contains("önkéntes")).ToList();
+            List<string> munkaltatoi = jogcimek.Where(j => j.jogmegnev.ToLowerInvariant().Contains("munkáltató")).Select(j => j.jogcimkod).ToList();
+            List<string> egyeni = jogcimek.Where(j => j.jogmegnev.ToLowerInvariant().Contains("egyéni") || j.jogmegnev.ToLowerInvariant().Contains("tag")).Select(j => j.jogcimkod).Except(munkaltatoi).ToList();
+            var osszegek = (from sz in Ceg.Szamsors
+                            join a in Ceg.Dolgalks on sz.dolg_alk_id equals a.dolg_alk_id
+                            where dk.Contains(a.dolg_kod) && sz.fej_datum >= tol && sz.fej_datum <= ig && (munkaltatoi.Contains(sz.jogcimkod) || egyeni.Contains(sz.jogcimkod))
+                            select new { a.dolg_kod, sz.jogcimkod, sz.ertek }).ToList();
+            return tagsagok.Where(t => dolgozok.ContainsKey(t.dolg_kod)).Select(t => new OnkentesListaAdat
+            {
+                OnkentesKod = t.onkent_azon, OnkentesTipus = penztar.ContainsKey(t.onkent_azon) ? penztar[t.onkent_azon].onkent_tipus : (short)0,
+                OnkentesNev = penztar.ContainsKey(t.onkent_azon) ? penztar[t.onkent_azon].onkent_nev : "", OnkentesBankszam = penztar.ContainsKey(t.onkent_azon) ? penztar[t.onkent_azon].onkent_szsz : "",
+                DolgKod = t.dolg_kod, DolgNev = DolgNev(dolgozok[t.dolg_kod]), DolgNevTitulusNelkul = DolgNev(dolgozok[t.dolg_kod], false), Adoazon = dolgozok[t.dolg_kod].adoszam,
+                MunkaltatoiTagdij = osszegek.Where(o => o.dolg_kod == t.dolg_kod && munkaltatoi.Contains(o.jogcimkod)).Sum(o => o.ertek ?? 0m),
+                EgyeniTagdij = osszegek.Where(o => o.dolg_kod == t.dolg_kod && egyeni.Contains(o.jogcimkod)).Sum(o => o.ertek ?? 0m)
+            }).OrderBy(r => r.OnkentesKod).ThenBy(r => r.DolgNevTitulusNelkul).ToList();
+        }
+
+        /// <summary>The memberships of the selected funds (all when empty) that ended in the period.</summary>
+        public List<OnkentesListaKilepoAdat> GetOnkentesListaKilepoAdat(ListaParameter par, List<int> penztarak)
+        {
+            DateTime tol = par.Datumtol ?? DateTime.MinValue, ig = par.Datumig ?? DateTime.MaxValue;
+            List<Dolgonkent> tagsagok = Ceg.Dolgonkents.Where(t => (penztarak.Count == 0 || penztarak.Contains(t.onkent_azon)) && t.donkont_ig != null && t.donkont_ig >= tol && t.donkont_ig <= ig).ToList();
+            List<int> dk = tagsagok.Select(t => t.dolg_kod).Distinct().ToList();
+            Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => dk.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
+            return tagsagok.Where(t => dolgozok.ContainsKey(t.dolg_kod)).Select(t => new OnkentesListaKilepoAdat
+            {
+                OnkentesKod = t.onkent_azon, DolgKod = t.dolg_kod, DolgNev = DolgNev(dolgozok[t.dolg_kod]), DolgNevTitulusNelkul = DolgNev(dolgozok[t.dolg_kod], false),
+                Adoazon = dolgozok[t.dolg_kod].adoszam, KilepDat = t.donkont_ig
+            }).OrderBy(r => r.OnkentesKod).ThenBy(r => r.DolgNevTitulusNelkul).ToList();
+        }
+
+        /// <summary>
+        /// The per-capita grant data of the employments in the period: the grant in force (Normativa)
+        /// and each day's actual kind and hours; a day's share is its hours over the daily hours
+        /// (weekly hours / 5), the day's grant the share of the daily grant (yearly grant / 365).
+        /// </summary>
+        public List<NormativaListaAdat> GetNormativaListAdat(ListaParameter par, List<int> dolgkodok)
+        {
+            DateTime tol = ListaTol(par), ig = ListaIg(par);
+            List<AlkDolg> alk = ListaAlkDolg(par, null, dolgkodok, tol, ig);
+            List<int> alkidk = alk.Select(a => a.Alk.dolg_alk_id).ToList();
+            List<Normativa> normak = Ceg.Normativas.Where(n => alkidk.Contains(n.dolg_alk_id)).ToList();
+            ILookup<int, Idoadat> napok = Ceg.Idoadats.Where(i => alkidk.Contains(i.dolg_alk_id) && i.datum >= tol && i.datum <= ig).ToList().ToLookup(i => i.dolg_alk_id);
+            Dictionary<string, string> alknevek = AlkmodNevek();
+            List<NormativaListaAdat> res = new List<NormativaListaAdat>();
+            foreach (AlkDolg a in alk)
+            {
+                if (!normak.Any(n => n.dolg_alk_id == a.Alk.dolg_alk_id)) continue;
+                decimal hetiora = a.Alk.dolg_alk_ora ?? 40;
+                double napiora = (double)hetiora / 5.0;
+                res.Add(new NormativaListaAdat
+                {
+                    DolgKod = a.Alk.dolg_kod, DolgAlkId = a.Alk.dolg_alk_id, DolgNev = DolgNev(a.Dolg), DolgNevTitulusNelkul = DolgNev(a.Dolg, false),
+                    SzervKod = a.Alk.szerv_kod, SzervNev = a.SzervNev, DolgAdoszam = a.Dolg.adoszam, DolgAlkBelep = a.Alk.dolg_alk_belep, DolgAlkKilep = a.Alk.dolg_alk_kilep,
+                    AlkAzon = a.Alk.alk_azon, AlkMegnev = a.Alk.alk_azon != null && alknevek.ContainsKey(a.Alk.alk_azon) ? alknevek[a.Alk.alk_azon] : "",
+                    AlkminKod = a.Alk.alkmin_kod, AlkminNev = AlkminNev(a.Alk.alkmin_kod), Szuldat = a.Dolg.szuldat, Hetiora = hetiora,
+                    NapiAdatok = napok[a.Alk.dolg_alk_id].OrderBy(i => i.datum).Select(i =>
+                    {
+                        Normativa n = normak.Where(x => x.dolg_alk_id == a.Alk.dolg_alk_id && x.kezd_dat <= i.datum).OrderByDescending(x => x.kezd_dat).FirstOrDefault();
+                        double? arany = napiora > 0 && i.tenyora != null ? (double?)Math.Min(1.0, (double)i.tenyora.Value / napiora) : null;
+                        double? napinorm = n == null || n.normativa == null ? (double?)null : (double)n.normativa.Value / 365.0;
+                        return new NormativaNapiAdat
+                        {
+                            Datum = i.datum, TenyFajta = i.tenyfajta, TenyOra = (double?)i.tenyora, AranyositasMerteke = arany, NapiNormativa = napinorm,
+                            AranyositottNapiNormativa = arany != null && napinorm != null ? arany * napinorm : null
+                        };
+                    }).ToList()
+                });
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// The job-creation subsidy records (Mteremt) of the district (all when empty) with the employee's
+        /// data and the subsidy claimed.
+        /// </summary>
+        public List<MunkahelyteremtoTamogatasListaAdat> GetMunkahelyTeremtoBertamogatasListaAdat(ListaParameter par, string jaras)
+        {
+            DateTime tol = par.Datumtol ?? DateTime.MinValue, ig = par.Datumig ?? DateTime.MaxValue;
+            var sorok = (from m in Ceg.Mteremts
+                         join a in Ceg.Dolgalks on m.dolg_alk_id equals a.dolg_alk_id
+                         join d in Ceg.Dolgozoes on a.dolg_kod equals d.dolg_kod
+                         where (jaras == null || jaras == "" || m.mt_jaras == jaras) && m.mt_tipus == par.MteremtTipus && m.mt_naptol <= ig
+                         select new { m, a, d }).ToList();
+            return sorok.Select(x => new MunkahelyteremtoTamogatasListaAdat
+            {
+                Jaras = x.m.mt_jaras, DolgKod = x.a.dolg_kod, DolgAlkId = x.a.dolg_alk_id, DolgNev = DolgNev(x.d), DolgNevTitulusNelkul = DolgNev(x.d, false),
+                DolgSzuldat = x.d.szuldat ?? DateTime.MinValue, Szulhely = x.d.szulhely, SzerzodesSzam = x.m.mt_szerzsz, Tajszam = x.d.tajszam,
+                Tavolletek = new List<MteremtTavollet>(),
+                KikerulOk = x.m.mt_megszok, KikerulDat = x.m.mt_megszdat, Naptol = x.m.mt_naptol,
+                Ig6 = x.m.mt_ig6 ?? x.m.mt_naptol.AddMonths(6).AddDays(-1), Ig9 = x.m.mt_ig9 ?? x.m.mt_naptol.AddMonths(9).AddDays(-1),
+                HaviIgeny = x.m.mt_igenyelt == null ? (double?)null : (double)x.m.mt_igenyelt.Value
+            }).OrderBy(r => r.Jaras).ThenBy(r => r.DolgNevTitulusNelkul).ToList();
+        }
+
+        /// <summary>
+        /// The absence fee base of the employments (DolgAlkSzuresTavolletihez 1: the selected ones, 2: of
+        /// the selected units, 3: of the employment kinds in alkmodok): the six months before
+        /// TavolletiDatum (set into honapok) and per month the sums of the absence fee pay items
+        /// (TavolletiJogcim).
+        /// </summary>
+        public List<TavolletiListaAdat> GetTavolletiListaAdat(ListaParameter par, List<int> szervkodok, List<int> dolgalkidk, List<string> alkmodok, ref TavolletiHonapok honapok)
+        {
+            DateTime nap = par.TavolletiDatum ?? DateTime.Today;
+            DateTime ho1 = new DateTime(nap.Year, nap.Month, 1).AddMonths(-6);
+            DateTime[] hok = Enumerable.Range(0, 6).Select(i => ho1.AddMonths(i)).ToArray();
+            string[] nevek = System.Globalization.CultureInfo.GetCultureInfo("hu-HU").DateTimeFormat.MonthNames;
+            honapok.Ev1 = hok[0].Year; honapok.Ho1 = hok[0].Month; honapok.HoNev1 = nevek[hok[0].Month - 1];
+            honapok.Ev2 = hok[1].Year; honapok.Ho2 = hok[1].Month; honapok.HoNev2 = nevek[hok[1].Month - 1];
+            honapok.Ev3 = hok[2].Year; honapok.Ho3 = hok[2].Month; honapok.HoNev3 = nevek[hok[2].Month - 1];
+            honapok.Ev4 = hok[3].Year; honapok.Ho4 = hok[3].Month; honapok.HoNev4 = nevek[hok[3].Month - 1];
+            honapok.Ev5 = hok[4].Year; honapok.Ho5 = hok[4].Month; honapok.HoNev5 = nevek[hok[4].Month - 1];
+            honapok.Ev6 = hok[5].Year; honapok.Ho6 = hok[5].Month; honapok.HoNev6 = nevek[hok[5].Month - 1];
+            DateTime tol = hok[0], ig = hok[5].AddMonths(1).AddDays(-1);
+            IQueryable<Dolgalk> q = ErvenyesAlkalmazasok(tol, nap);
+            if (par.DolgAlkSzuresTavolletihez == 1) q = q.Where(a => dolgalkidk.Contains(a.dolg_alk_id));
+            else if (par.DolgAlkSzuresTavolletihez == 2) q = q.Where(a => a.szerv_kod != null && szervkodok.Contains(a.szerv_kod.Value));
+            List<Dolgalk> alk = q.ToList();
+            if (par.DolgAlkSzuresTavolletihez == 3) alk = alk.Where(a => a.alk_azon != null && alkmodok != null && alkmodok.Contains(a.alk_azon)).ToList();
+            List<int> alkidk = alk.Select(a => a.dolg_alk_id).ToList();
+            List<string> tjogcimek = Ceg.TavolletiJogcims.Select(t => t.jogcimkod).ToList();
+            var sorok = Ceg.Szamsors.Where(sz => alkidk.Contains(sz.dolg_alk_id) && sz.fej_datum >= tol && sz.fej_datum <= ig && tjogcimek.Contains(sz.jogcimkod))
+                .Select(sz => new { sz.dolg_alk_id, sz.jogcimkod, sz.fej_datum, sz.ertek }).ToList();
+            List<int> dk = alk.Select(a => a.dolg_kod).Distinct().ToList();
+            Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => dk.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
+            Dictionary<int, string> szervek = Ceg.Szervs.ToList().GroupBy(sz => sz.szerv_kod).ToDictionary(g => g.Key, g => g.First().szerv_megnev);
+            Dictionary<string, string> alknevek = AlkmodNevek();
+            Dictionary<string, string> jnevek = Kozos.Jogcim.Where(j => j.ev == (short)nap.Year).ToList().GroupBy(j => j.jogcimkod).ToDictionary(g => g.Key, g => g.First().jogmegnev);
+            Func<IEnumerable<decimal?>, double> osszeg = e => (double)e.Sum(x => x ?? 0m);
+            return alk.Where(a => dolgozok.ContainsKey(a.dolg_kod)).Select(a => new TavolletiListaAdat
+            {
+                Dolgkod = a.dolg_kod, AlkKapcs = a.alk_kapcs, DolgalkId = a.dolg_alk_id, DolgNev = DolgNev(dolgozok[a.dolg_kod]), DolgNevTitulusNelkul = DolgNev(dolgozok[a.dolg_kod], false),
+                DolgAdoszam = dolgozok[a.dolg_kod].adoszam, SzervKod = a.szerv_kod ?? 0, SzervNev = a.szerv_kod != null && szervek.ContainsKey(a.szerv_kod.Value) ? szervek[a.szerv_kod.Value] : "",
+                AlkKar = a.alk_azon, AlkMegnev = a.alk_azon != null && alknevek.ContainsKey(a.alk_azon) ? alknevek[a.alk_azon] : "", BelepDat = a.dolg_alk_belep ?? DateTime.MinValue,
+                Torzsszam = dolgozok[a.dolg_kod].torzsszam, HonapokSzama = 6,
+                Potlekok = sorok.Where(sz => sz.dolg_alk_id == a.dolg_alk_id).GroupBy(sz => sz.jogcimkod).Select(g => new TavolletiErtekek
+                {
+                    Jogcimkod = g.Key, Megnevezes = jnevek.ContainsKey(g.Key) ? jnevek[g.Key] : g.Key, Tavolleti = 1, Figyelem = 1,
+                    Ertek1 = osszeg(g.Where(x => x.fej_datum.Year == hok[0].Year && x.fej_datum.Month == hok[0].Month).Select(x => x.ertek)),
+                    Ertek2 = osszeg(g.Where(x => x.fej_datum.Year == hok[1].Year && x.fej_datum.Month == hok[1].Month).Select(x => x.ertek)),
+                    Ertek3 = osszeg(g.Where(x => x.fej_datum.Year == hok[2].Year && x.fej_datum.Month == hok[2].Month).Select(x => x.ertek)),
+                    Ertek4 = osszeg(g.Where(x => x.fej_datum.Year == hok[3].Year && x.fej_datum.Month == hok[3].Month).Select(x => x.ertek)),
+                    Ertek5 = osszeg(g.Where(x => x.fej_datum.Year == hok[4].Year && x.fej_datum.Month == hok[4].Month).Select(x => x.ertek)),
+                    Ertek6 = osszeg(g.Where(x => x.fej_datum.Year == hok[5].Year && x.fej_datum.Month == hok[5].Month).Select(x => x.ertek))
+                }).ToList(),
+                NoveloNapok = new List<TavolletiErtekek>(), CsokkentoNapok = new List<TavolletiErtekek>()
+            }).ToList();
+        }
+        #endregion
+
+        #region Paraméter ellenőrző listák
+        /// <summary>
+        /// The pay items of the year (all, or those in jogcimek) with their formulas per employment kind
+        /// (all, or those in alkmodok); csakszamolt: only the items that have a formula.
+        /// </summary>
+        public List<ParameterListaAdat> GetParameterListaAdat(short ev, bool osszesjogcim, bool osszesalkmod, List<string> jogcimek, List<string> alkmodok, bool csakszamolt)
+        {
+            List<Jogcim> jq = Kozos.Jogcim.Where(j => j.ev == ev).OrderBy(j => j.jogsorrend).ToList();
+            if (!osszesjogcim) jq = jq.Where(j => jogcimek.Contains(j.jogcimkod)).ToList();
+            List<Parameter> pq = Kozos.Parameter.Where(p => p.ev == ev).ToList();
+            if (!osszesalkmod) pq = pq.Where(p => alkmodok.Contains(p.alk_kar)).ToList();
+            List<ParameterListaAdat> res = new List<ParameterListaAdat>();
+            foreach (Jogcim j in jq)
+            {
+                List<ParameterAdat> par = pq.Where(p => p.jogcimkod == j.jogcimkod && (!csakszamolt || !string.IsNullOrWhiteSpace(p.par_keplet))).OrderBy(p => p.alk_kar)
+                    .Select(p => new ParameterAdat
+                    {
+                        AlkAzon = p.alk_kar, Keplet = p.par_keplet, HaviMin = p.par_hmin ?? 0, HaviMinOsszeg = p.par_hminosszeg ?? 0, HaviMax = p.par_hmax ?? 0,
+                        HaviMaxOsszeg = p.par_hmaxosszeg ?? 0, EvesMax = p.par_emax ?? 0, EvesMaxOsszeg = p.par_emaxosszeg ?? 0
+                    }).ToList();
+                if (csakszamolt && par.Count == 0) continue;
+                res.Add(new ParameterListaAdat { Jogcimkod = j.jogcimkod, Jogcimnev = j.jogmegnev, Jogszamrog = j.jogszamrog, Parameterek = par });
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// As GetParameterListaAdat, only the formulas changed between tol and ig. The model keeps no
+        /// change date for a formula (ParameterAdat.Modosult is not stored), so only those with one qualify.
+        /// </summary>
+        public List<ParameterListaAdat> GetParameterValtozasListaAdat(short ev, bool osszesjogcim, bool osszesalkmod, List<string> jogcimek, List<string> alkmodok, bool csakszamolt, DateTime tol, DateTime ig)
+        {
+            List<ParameterListaAdat> res = GetParameterListaAdat(ev, osszesjogcim, osszesalkmod, jogcimek, alkmodok, csakszamolt);
+            foreach (ParameterListaAdat p in res) p.Parameterek = p.Parameterek.Where(x => x.Modosult != null && x.Modosult >= tol && x.Modosult <= ig).ToList();
+            return res.Where(p => p.Parameterek.Count > 0).ToList();
+        }
+
+        /// <summary>The groups of the year with their member pay items per employment kind (all, or those in alkmodok).</summary>
+        public List<CsoportListaAdat> GetCsoportListaAdat(short ev, bool osszesalkmod, List<string> alkmodok)
+        {
+            List<CsoportJogcim> cj = Kozos.CsoportJogcim.Where(c => c.ev == ev).ToList();
+            if (!osszesalkmod) cj = cj.Where(c => alkmodok.Contains(c.alk_kar)).ToList();
+            return Kozos.Csoport.Where(c => c.ev == ev).OrderBy(c => c.csop_kod).ToList().Select(c => new CsoportListaAdat
+            {
+                Csoportkod = c.csop_kod, Csoportnev = c.csop_megnev,
+                Parameterek = cj.Where(x => x.csop_kod == c.csop_kod).GroupBy(x => x.alk_kar).OrderBy(g => g.Key).Select(g => new AlkmodCsoportAdat
+                {
+                    AlkAzon = g.Key,
+                    NoveloJogcimek = g.Where(x => !(x.jogcimkod ?? "").StartsWith("-")).Select(x => x.jogcimkod).ToList(),
+                    CsokkentoJogcimek = g.Where(x => (x.jogcimkod ?? "").StartsWith("-")).Select(x => x.jogcimkod.Substring(1)).ToList()
+                }).ToList()
+            }).ToList();
+        }
+
+        /// <summary>The groups of the year and the formulas (of the employment kind, all when empty) that use them (&lt;csop_kod&gt;).</summary>
+        public List<EllenorzoAdat1> GetEllenorzoListaAdat1(short ev, string alkkar)
+        {
+            List<Parameter> pq = Kozos.Parameter.Where(p => p.ev == ev && (alkkar == null || alkkar == "" || p.alk_kar == alkkar)).ToList();
+            Dictionary<string, string> jnevek = Kozos.Jogcim.Where(j => j.ev == ev).ToList().GroupBy(j => j.jogcimkod).ToDictionary(g => g.Key, g => g.First().jogmegnev);
+            List<EllenorzoAdat1> res = new List<EllenorzoAdat1>();
+            foreach (Csoport c in Kozos.Csoport.Where(c => c.ev == ev).OrderBy(c => c.csop_kod).ToList())
+            {
+                string minta = "<" + c.csop_kod.Trim() + ">";
+                foreach (Parameter p in pq.Where(p => (p.par_keplet ?? "").Contains(minta)))
+                {
+                    res.Add(new EllenorzoAdat1 { CsoportKod = c.csop_kod, Megnevezes = c.csop_megnev, TartalmazoJogcim = p.jogcimkod, TartalmazoMegnevezes = jnevek.ContainsKey(p.jogcimkod) ? jnevek[p.jogcimkod] : "", TartalmazoKeplet = p.par_keplet });
+                }
+            }
+            return res;
+        }
+
+        /// <summary>The pay items of the year (all, or those in jogcimek) and the formulas of the employment kind that use them.</summary>
+        public List<EllenorzoAdat2> GetEllenorzoListaAdat2(short ev, string alkkar, bool osszesjogcim, List<string> jogcimek)
+        {
+            List<Parameter> pq = Kozos.Parameter.Where(p => p.ev == ev && (alkkar == null || alkkar == "" || p.alk_kar == alkkar)).ToList();
+            List<Jogcim> jq = Kozos.Jogcim.Where(j => j.ev == ev).OrderBy(j => j.jogsorrend).ToList();
+            Dictionary<string, string> jnevek = jq.GroupBy(j => j.jogcimkod).ToDictionary(g => g.Key, g => g.First().jogmegnev);
+            List<EllenorzoAdat2> res = new List<EllenorzoAdat2>();
+            foreach (Jogcim j in jq.Where(j => osszesjogcim || jogcimek.Contains(j.jogcimkod)))
+            {
+                System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(@"(?<![\w.])" + System.Text.RegularExpressions.Regex.Escape(j.jogcimkod.Trim()) + @"(?![\w.])");
+                foreach (Parameter p in pq.Where(p => p.jogcimkod != j.jogcimkod && r.IsMatch(p.par_keplet ?? "")))
+                {
+                    res.Add(new EllenorzoAdat2 { Jogcim = j.jogcimkod, Megnevezes = j.jogmegnev, Tipus = p.alk_kar, TartalmazoJogcim = p.jogcimkod, TartalmazoMegnevezes = jnevek.ContainsKey(p.jogcimkod) ? jnevek[p.jogcimkod] : "", TartalmazoKeplet = p.par_keplet });
+                }
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// The formulas of the year holding keresett (all when empty), by where they stand (hely): 0 and 10
+        /// the pay item parameters, 1 the item visibility, 2 and 11 the groups, 3 and 8 the list parameters,
+        /// 4 and 9 the ANYK forms, 5 the posting parameters, 6 the taxes to transfer, 7 the garnishments.
+        /// </summary>
+        public List<EllenorzoAdat3> GetEllenorzoListaAdat3(short ev, string keresett, int hely)
+        {
+            string k = keresett ?? string.Empty;
+            Func<string, bool> tartalmaz = s => k.Length == 0 || (s ?? "").IndexOf(k, StringComparison.OrdinalIgnoreCase) >= 0;
+            Dictionary<string, string> jnevek = Kozos.Jogcim.Where(j => j.ev == ev).ToList().GroupBy(j => j.jogcimkod).ToDictionary(g => g.Key, g => g.First().jogmegnev);
+            Func<string, string> jnev = j => j != null && jnevek.ContainsKey(j) ? jnevek[j] : string.Empty;
+            List<EllenorzoAdat3> res = new List<EllenorzoAdat3>();
+            switch (hely)
+            {
+                case 0:
+                case 10:
+                    res.AddRange(Kozos.Parameter.Where(p => p.ev == ev).ToList().Where(p => !string.IsNullOrWhiteSpace(p.par_keplet) && tartalmaz(p.par_keplet))
+                        .Select(p => new EllenorzoAdat3 { Jogcim = p.jogcimkod, Megnevezes = jnev(p.jogcimkod), AlkKar = p.alk_kar, Keplet = p.par_keplet }));
+                    break;
+                case 1:
+                    res.AddRange(Kozos.Jogcim.Where(j => j.ev == ev).ToList().Where(j => !string.IsNullOrWhiteSpace(j.lathato) && tartalmaz(j.lathato))
+                        .Select(j => new EllenorzoAdat3 { Jogcim = j.jogcimkod, Megnevezes = j.jogmegnev, Keplet = j.lathato, Lathato = j.lathato }));
+                    break;
+                case 2:
+                case 11:
+                    Dictionary<string, string> csnevek = Kozos.Csoport.Where(c => c.ev == ev).ToList().GroupBy(c => c.csop_kod).ToDictionary(g => g.Key, g => g.First().csop_megnev);
+                    res.AddRange(Kozos.CsoportJogcim.Where(c => c.ev == ev).ToList().Where(c => tartalmaz(c.jogcimkod) || tartalmaz(c.csop_kod))
+                        .Select(c => new EllenorzoAdat3 { Jogcim = c.jogcimkod, Megnevezes = jnev(c.jogcimkod), AlkKar = c.alk_kar, Csopkod = c.csop_kod, Csopnev = csnevek.ContainsKey(c.csop_kod) ? csnevek[c.csop_kod] : "", Keplet = c.jogcimkod }));
+                    break;
+                case 3:
+                case 8:
+                    var sorok = (from s in Kozos.Bexsors join f in Kozos.Bexfejs on s.kexfejid equals f.kexfejid where f.exc_ev == ev select new { s, f }).ToList();
+                    res.AddRange(sorok.Where(x => !string.IsNullOrWhiteSpace(x.s.range_keplet) && tartalmaz(x.s.range_keplet)).Select(x =>
+                    {
+                        KexsorParameter kp = KexsorParameterXmlbol(x.s.range_param);
+                        return new EllenorzoAdat3
+                        {
+                            Keplet = x.s.range_keplet, RangeParam = x.s.range_param, FeltetelKeplet = kp.FeltetelKeplet, ListaNev = x.f.kexfejkod + " - " + x.f.megnevezes,
+                            RangeNev = x.s.range_name, Oszlop = x.s.range_col1, Sor = x.s.range_row1 == null ? "" : x.s.range_row1.ToString(), RangeId = x.s.range_id
+                        };
+                    }));
+                    break;
+                case 4:
+                case 9:
+                    res.AddRange(Kozos.ApehNyomtKeplets.Where(a => a.ev == ev).ToList().Where(a => !string.IsNullOrWhiteSpace(a.sorparam) && tartalmaz(a.sorparam))
+                        .Select(a => new EllenorzoAdat3 { Keplet = a.sorparam, NyomtipAzon = a.nyomtip_azon, Kod = a.kod, Lap = a.lap }));
+                    break;
+                case 5:
+                    res.AddRange(Kozos.FeladParam.Where(f => f.ev == ev).ToList().Where(f => !string.IsNullOrWhiteSpace(f.fp_keplet) && tartalmaz(f.fp_keplet))
+                        .Select(f => new EllenorzoAdat3 { Keplet = f.fp_keplet, FeladParamnev = f.fp_megnev, Tartozik = f.fp_T, Kovetel = f.fp_K }));
+                    break;
+                case 6:
+                    res.AddRange(Kozos.Utalando.Where(u => u.ev == ev).ToList().Where(u => !string.IsNullOrWhiteSpace(u.utalando_keplet) && tartalmaz(u.utalando_keplet))
+                        .Select(u => new EllenorzoAdat3 { Keplet = u.utalando_keplet, KerekKeplet = u.utalando_kerek, Megnevezes = u.utalando_megnev }));
+                    break;
+                case 7:
+                    res.AddRange(Kozos.LetiltParam.Where(l => l.ev == ev).ToList().Where(l => tartalmaz(l.parameter))
+                        .Select(l => new EllenorzoAdat3 { Keplet = l.parameter, LetiltKepletek = LetiltParameterXmlbol(l.parameter) }));
+                    break;
+            }
+            return res;
+        }
+        #endregion
+
+        #region Lista paraméterek importja
+        /// <summary>Reads the &lt;table name=...&gt;&lt;fields&gt;&lt;f n="column"&gt;value&lt;/f&gt;... XML of a list parameter file, per table.</summary>
+        private static Dictionary<string, List<Dictionary<string, string>>> ParamTablak(System.Xml.Linq.XDocument doc)
+        {
+            return doc.Descendants("table").GroupBy(t => (string)t.Attribute("name") ?? "").ToDictionary(g => g.Key,
+                g => g.SelectMany(t => t.Elements("fields")).Select(f => f.Elements("f").GroupBy(x => (string)x.Attribute("n")).ToDictionary(x => x.Key, x => x.First().Value)).ToList());
+        }
+
+        /// <summary>Sets the entity's properties from the column values (types by the property), except those in kiveve.</summary>
+        private static void Beallit(object rec, Dictionary<string, string> ertekek, params string[] kiveve)
+        {
+            foreach (var kv in ertekek)
+            {
+                if (kiveve.Contains(kv.Key)) continue;
+                System.Reflection.PropertyInfo pi = rec.GetType().GetProperty(kv.Key);
+                if (pi == null || !pi.CanWrite) continue;
+                Type t = Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType;
+                if (string.IsNullOrEmpty(kv.Value)) { if (t == typeof(string) || Nullable.GetUnderlyingType(pi.PropertyType) != null) pi.SetValue(rec, t == typeof(string) ? kv.Value : null, null); continue; }
+                object v = t == typeof(DateTime) ? DateTime.Parse(kv.Value, System.Globalization.CultureInfo.InvariantCulture) : Convert.ChangeType(kv.Value, t, System.Globalization.CultureInfo.InvariantCulture);
+                pi.SetValue(rec, v, null);
+            }
+        }
+
+        /// <summary>The XML document of a parameter file that may come packed (zip, with the program's zip password).</summary>
+        private static System.Xml.Linq.XDocument ParamFajl(string fajl)
+        {
+            if (Ionic.Zip.ZipFile.IsZipFile(fajl))
+            {
+                using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(fajl))
+                {
+                    zip.Password = prgvar.ZipPass;
+                    Ionic.Zip.ZipEntry e = zip.Entries.First(x => x.FileName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase));
+                    using (System.IO.MemoryStream ms = new System.IO.MemoryStream())
+                    {
+                        e.Extract(ms);
+                        ms.Position = 0;
+                        return System.Xml.Linq.XDocument.Load(ms);
+                    }
+                }
+            }
+            return System.Xml.Linq.XDocument.Load(fajl);
+        }
+
+        /// <summary>
+        /// Loads the system lists of the year from a list parameter file (tables Bexfej and Bexsor):
+        /// the year's lists are replaced by those of the file, their rows following their new heads.
+        /// </summary>
+        public bool Excelparamimport(string fajl, int ev)
+        {
+            try
+            {
+                Dictionary<string, List<Dictionary<string, string>>> t = ParamTablak(ParamFajl(fajl));
+                short e = (short)ev;
+                List<int> regi = Kozos.Bexfejs.Where(b => b.exc_ev == e).Select(b => b.kexfejid).ToList();
+                foreach (Bexsor s in Kozos.Bexsors.Where(s => regi.Contains(s.kexfejid)).ToList()) Kozos.Bexsors.DeleteObject(s);
+                foreach (Bexfej b in Kozos.Bexfejs.Where(b => b.exc_ev == e).ToList()) Kozos.Bexfejs.DeleteObject(b);
+                Kozos.SaveChanges();
+                List<Dictionary<string, string>> sorok = t.ContainsKey("Bexsor") ? t["Bexsor"] : new List<Dictionary<string, string>>();
+                foreach (Dictionary<string, string> f in t.ContainsKey("Bexfej") ? t["Bexfej"] : new List<Dictionary<string, string>>())
+                {
+                    Bexfej b = new Bexfej();
+                    Beallit(b, f, "kexfejid");
+                    b.exc_ev = e;
+                    Kozos.Bexfejs.AddObject(b);
+                    Kozos.SaveChanges();
+                    string regiid;
+                    f.TryGetValue("kexfejid", out regiid);
+                    foreach (Dictionary<string, string> s in sorok.Where(x => x.ContainsKey("kexfejid") && x["kexfejid"] == regiid))
+                    {
+                        Bexsor bs = new Bexsor();
+                        Beallit(bs, s, "kexfejid", "range_id");
+                        bs.kexfejid = b.kexfejid;
+                        Kozos.Bexsors.AddObject(bs);
+                    }
+                    Kozos.SaveChanges();
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Unpacks the list templates (xlsx files of a zip) into the template folder.</summary>
+        public bool ExcelTemplateimport(string fajl)
+        {
+            try
+            {
+                using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(fajl))
+                {
+                    zip.Password = prgvar.ZipPass;
+                    foreach (Ionic.Zip.ZipEntry e in zip.Entries.Where(x => !x.IsDirectory))
+                    {
+                        e.Extract(mproc.ParameterezoTemplatePath(), Ionic.Zip.ExtractExistingFileAction.OverwriteSilently);
+                    }
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Imports a user list exported by wind_felhparlista (a zip: felhparams.xml with the tables
+        /// Felh_Bexfej and Felh_Bexsor, and the templates) as a new user list of the year; the templates
+        /// go to sablonutvonal, which becomes the list's template folder. eredmeny gets the error text.
+        /// </summary>
+        public bool FelhExcelparamimport(string fajl, short ev, string sablonutvonal, ref string eredmeny)
+        {
+            string tmp = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "felhimport" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                System.IO.Directory.CreateDirectory(tmp);
+                using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(fajl)) zip.ExtractAll(tmp, Ionic.Zip.ExtractExistingFileAction.OverwriteSilently);
+                string xml = System.IO.Directory.GetFiles(tmp, "felhparams.xml", System.IO.SearchOption.AllDirectories).FirstOrDefault();
+                if (xml == null) { eredmeny = "A fájl nem felhasználói lista export."; return false; }
+                Dictionary<string, List<Dictionary<string, string>>> t = ParamTablak(System.Xml.Linq.XDocument.Load(xml));
+                List<Dictionary<string, string>> sorok = t.ContainsKey("Felh_Bexsor") ? t["Felh_Bexsor"] : new List<Dictionary<string, string>>();
+                foreach (Dictionary<string, string> f in t.ContainsKey("Felh_Bexfej") ? t["Felh_Bexfej"] : new List<Dictionary<string, string>>())
+                {
+                    Felh_Bexfej b = new Felh_Bexfej();
+                    Beallit(b, f, "kexfejid");
+                    b.exc_ev = ev;
+                    if (!string.IsNullOrEmpty(sablonutvonal))
+                    {
+                        KexfejParameter kp = KexfejParameterXmlbol(b.kexfej_param);
+                        kp.SablonEleresiUt = sablonutvonal;
+                        b.kexfej_param = KexfejParameterXmlbe(kp);
+                    }
+                    Kozos.Felh_Bexfej.AddObject(b);
+                    Kozos.SaveChanges();
+                    string regiid;
+                    f.TryGetValue("kexfejid", out regiid);
+                    foreach (Dictionary<string, string> s in sorok.Where(x => x.ContainsKey("kexfejid") && x["kexfejid"] == regiid))
+                    {
+                        Felh_Bexsor bs = new Felh_Bexsor();
+                        Beallit(bs, s, "kexfejid", "range_id");
+                        bs.kexfejid = b.kexfejid;
+                        Kozos.Felh_Bexsor.AddObject(bs);
+                    }
+                    Kozos.SaveChanges();
+                }
+                string cel = string.IsNullOrEmpty(sablonutvonal) ? mproc.ParameterezoTemplatePath() : strproc.Teljesutvonal(sablonutvonal);
+                foreach (string x in System.IO.Directory.GetFiles(tmp, "*.xls*", System.IO.SearchOption.AllDirectories))
+                    System.IO.File.Copy(x, System.IO.Path.Combine(cel, System.IO.Path.GetFileName(x)), true);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                eredmeny = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
+                return false;
+            }
+            finally
+            {
+                try { System.IO.Directory.Delete(tmp, true); } catch (Exception) { }
+            }
+        }
+        #endregion
     }
 }

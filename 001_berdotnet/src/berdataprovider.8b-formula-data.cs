@@ -102,16 +102,18 @@ namespace berdotnet
         /// value times its weight (1, or -1 for an item that decreases a group). dolgalkidk null:
         /// every employment; alkmodok non-empty: only payrolls whose employment mode (szfej
         /// alk_azon) is in the text; szervek non-null: only payrolls of those units; kihagyott: the
-        /// payroll (employment, date) left out (its value is taken from elsewhere).
+        /// payroll (employment, date) left out (its value is taken from elsewhere); vonatkozas: the
+        /// payrolls are chosen by the end of their accounting period (elsz_veg) instead of their date.
         /// </summary>
         public decimal SzamsorOsszeg(List<int> dolgalkidk, Dictionary<string, short> jogcimek, DateTime tol, DateTime ig,
-            string alkmodok, List<int> szervek, int kihagyottDolgalk, DateTime? kihagyottDatum)
+            string alkmodok, List<int> szervek, int kihagyottDolgalk, DateTime? kihagyottDatum, bool vonatkozas = false)
         {
             if (jogcimek == null || jogcimek.Count == 0) return 0m;
             List<string> kodok = jogcimek.Keys.ToList();
             var sorok = from s in Ceg.Szamsors
                         join f in Ceg.Szfejs on new { s.dolg_alk_id, s.fej_datum } equals new { f.dolg_alk_id, f.fej_datum }
-                        where s.fej_datum >= tol && s.fej_datum <= ig && kodok.Contains(s.jogcimkod)
+                        where kodok.Contains(s.jogcimkod)
+                            && (vonatkozas ? ((f.elsz_veg ?? f.fej_datum) >= tol && (f.elsz_veg ?? f.fej_datum) <= ig) : (s.fej_datum >= tol && s.fej_datum <= ig))
                         select new { s.dolg_alk_id, s.fej_datum, s.jogcimkod, s.ertek, f.alk_azon, f.szerv_kod };
             if (dolgalkidk != null)
                 sorok = sorok.Where(s => dolgalkidk.Contains(s.dolg_alk_id));
@@ -180,6 +182,62 @@ namespace berdotnet
 
         #endregion
 
+        #region Letiltások levonása
+
+        /// <summary>The garnishment parameters (formulas, limits) of the year; null when not set.</summary>
+        public LetiltParameter GetLetiltParameter(short ev)
+        {
+            LetiltParam p = Kozos.LetiltParam.FirstOrDefault(r => r.ev == ev);
+            return p == null || string.IsNullOrWhiteSpace(p.parameter) ? null : LetiltParameterXmlbol(p.parameter);
+        }
+
+        /// <summary>Whether the employee's garnishment is suspended (dolgletiltszunet) on the day.</summary>
+        public bool DolgLetiltSzunetel(int dolgkod, int dletiltazon, DateTime nap)
+        {
+            return Ceg.DolgLetiltSzunets.Any(r => r.dolg_kod == dolgkod && r.dletilt_azon == dletiltazon && r.lszunet_kezd <= nap && (r.lszunet_veg == null || r.lszunet_veg >= nap));
+        }
+
+        /// <summary>What was deducted for the garnishment split in the payrolls other than the given one.</summary>
+        public decimal GetLevontOsszegForFelbont(int dolgkod, int dletiltazon, int dlfelbontazon, int dolgalkid, DateTime fejdat)
+        {
+            return Ceg.DolgLevontLetilts.Where(r => r.dolg_kod == dolgkod && r.dletilt_azon == dletiltazon && r.dlfelbont_azon == dlfelbontazon
+                    && !(r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat)).Sum(r => r.levont_letilt) ?? 0m;
+        }
+
+        /// <summary>Deletes the payroll's deduction rows of the given kinds (levont_fajta; null counts as 0), not saved.</summary>
+        public void LevontLetiltTorolForSzamfejt(int dolgalkid, DateTime fejdat, params short[] fajtak)
+        {
+            foreach (DolgLevontLetilt r in Ceg.DolgLevontLetilts.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat).ToList())
+            {
+                if (r.EntityState != EntityState.Deleted && fajtak.Contains(r.levont_fajta ?? (short)0))
+                    Ceg.DolgLevontLetilts.DeleteObject(r);
+            }
+        }
+
+        /// <summary>Sets the kind (levont_fajta) of the payroll's program-calculated deduction rows, not saved.</summary>
+        public void LevontLetiltFajtaAllit(int dolgalkid, DateTime fejdat, short regifajta, short ujfajta)
+        {
+            foreach (DolgLevontLetilt r in Ceg.DolgLevontLetilts.Where(r => r.dolg_alk_id == dolgalkid && r.fej_datum == fejdat).ToList())
+            {
+                if ((r.levont_fajta ?? (short)0) == regifajta)
+                    r.levont_fajta = ujfajta;
+            }
+        }
+
+        /// <summary>Adds a deduction row (not saved) with the next free levont_azon of its garnishment split.</summary>
+        public void LevontLetiltHozzaad(DolgLevontLetilt rec)
+        {
+            int max = Ceg.DolgLevontLetilts.Where(r => r.dolg_kod == rec.dolg_kod && r.dletilt_azon == rec.dletilt_azon && r.dlfelbont_azon == rec.dlfelbont_azon)
+                .Select(r => (int?)r.levont_azon).Max() ?? 0;
+            int helyi = Ceg.ObjectStateManager.GetObjectStateEntries(EntityState.Added).Select(e => e.Entity).OfType<DolgLevontLetilt>()
+                .Where(r => r.dolg_kod == rec.dolg_kod && r.dletilt_azon == rec.dletilt_azon && r.dlfelbont_azon == rec.dlfelbont_azon)
+                .Select(r => r.levont_azon).DefaultIfEmpty(0).Max();
+            rec.levont_azon = Math.Max(max, helyi) + 1;
+            Ceg.DolgLevontLetilts.AddObject(rec);
+        }
+
+        #endregion
+
         #region Előkészítés, pótlék, időadat, hozott, adótábla
 
         /// <summary>The employment's standing preparation values of the year (szelokeszit).</summary>
@@ -217,6 +275,15 @@ namespace berdotnet
         public Besber GetErvenyesBesber(int dolgalkid, DateTime datum)
         {
             return Ceg.Besbers.Where(r => r.dolg_alk_id == dolgalkid && r.kezd_dat <= datum).OrderByDescending(r => r.kezd_dat).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The day types of the social security calendar from kezd to veg (0 workday, 1 rest day,
+        /// 2 public holiday), the company's own entries first.
+        /// </summary>
+        public Dictionary<DateTime, short> NaptarNapTipusok(DateTime kezd, DateTime veg)
+        {
+            return TbNaptar(kezd, veg);
         }
 
         #endregion

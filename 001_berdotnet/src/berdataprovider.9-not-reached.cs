@@ -27,6 +27,18 @@ namespace berdotnet
 
         public bool EpotlekMuv(Epotlek rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.Epotleks, rec, muv, ref hiba); }
 
+        /// <summary>The employment's monthly allowances (egészségügyi pótlék) of the year.</summary>
+        public List<Epotlek> GetAllEpotlekForEv(int dolg_alk_id, short ev)
+        {
+            return Ceg.Epotleks.Where(e => e.dolg_alk_id == dolg_alk_id && e.epotlek_ev == ev).OrderBy(e => e.epotlek_honap).ToList();
+        }
+
+        /// <summary>The row of that employment, year and month is stored.</summary>
+        public bool EpotlekExists(Epotlek rec)
+        {
+            return Ceg.Epotleks.Any(e => e.dolg_alk_id == rec.dolg_alk_id && e.epotlek_ev == rec.epotlek_ev && e.epotlek_honap == rec.epotlek_honap);
+        }
+
         public bool FeladParamSzervMuv(FeladParamSzerv rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.FeladParamSzervs, rec, muv, ref hiba); }
 
         public bool DolgKodExists(int dolg_kod) { return Ceg.Dolgozoes.Any(d => d.dolg_kod == dolg_kod); }

@@ -32,26 +32,6 @@ namespace BerKifejezesKiertekelo
             m_TovabbiAdatNevek = null;
         }
 
-        public void DolgozoKellLakhatasiTamogatas(int DolgKod)
-        {
-            throw NincsMegirva("DolgozoKellLakhatasiTamogatas");
-        }
-
-        public bool VoltLetiltas(KifejezesKiertekelo KifKiert, out bool Volt, out List<string> Uzenetek)
-        {
-            throw NincsMegirva("VoltLetiltas");
-        }
-
-        public void LevontLetiltSegedVisszaIr()
-        {
-            throw NincsMegirva("LevontLetiltSegedVisszaIr");
-        }
-
-        public void DeleteLevontLetilts()
-        {
-            throw NincsMegirva("DeleteLevontLetilts");
-        }
-
         /// <summary>Clears the card (karton) selection: employee, employment, years and months.</summary>
         public void KartonUrit()
         {
@@ -63,16 +43,6 @@ namespace BerKifejezesKiertekelo
             KartonHoig = 0;
         }
 
-        public void DolgSzamsorListakhoz()
-        {
-            throw NincsMegirva("DolgSzamsorListakhoz");
-        }
-
-        public void KapcsoltDolgAlkLevalogat()
-        {
-            throw NincsMegirva("KapcsoltDolgAlkLevalogat");
-        }
-
         /// <summary>
         /// Drops the cached taxation mode values so the next read queries them again. The getters
         /// of this class keep no such cache (each read queries), so there is nothing to drop.
@@ -81,47 +51,17 @@ namespace BerKifejezesKiertekelo
         {
         }
 
-        public void DolgSzamsorListakhozVonatkozIdoszakAlapjan()
-        {
-            throw NincsMegirva("DolgSzamsorListakhozVonatkozIdoszakAlapjan");
-        }
-
         /// <summary>
-        /// Drops the cached time data (idoadat) values so the next read queries them again. The getters
-        /// of this class keep no such cache (each read queries), so there is nothing to drop.
+        /// Drops the cached time data (idoadat) days so the next read queries them again.
         /// </summary>
         public void IdoAdatValtozoUrit()
         {
-        }
-
-        public void SetLevontLetiltsToNoUpdated()
-        {
-            throw NincsMegirva("SetLevontLetiltsToNoUpdated");
-        }
-
-        public double GetPihenonapTerv()
-        {
-            throw NincsMegirva("GetPihenonapTerv");
-        }
-
-        public double GetTervorak()
-        {
-            throw NincsMegirva("GetTervorak");
-        }
-
-        public double GetPihenonapTeny()
-        {
-            throw NincsMegirva("GetPihenonapTeny");
+            m_IdoNapok = null;
         }
 
         public double GetKeretenFeluliOrak()
         {
             throw NincsMegirva("GetKeretenFeluliOrak");
-        }
-
-        public double GetPotlekOra()
-        {
-            throw NincsMegirva("GetPotlekOra");
         }
 
         /// <summary>The workdays between the two days (both included) by the company's calendar.</summary>

@@ -162,6 +162,109 @@ namespace BerKifejezesKiertekelo
 
         #endregion
 
+        #region Listák
+
+        private bool m_ListaKapcsolt = false;
+        private bool m_VonatkozasSzerint = false;
+
+        /// <summary>
+        /// Prepares the evaluation for the next employee (employment) of a list: the values come
+        /// from the stored payrolls dated in the list period, no payroll helper store, the time
+        /// data read again.
+        /// </summary>
+        public void DolgSzamsorListakhoz()
+        {
+            m_ListaKapcsolt = false;
+            m_VonatkozasSzerint = false;
+            m_SegedDatum = null;
+            m_SzsorSeged = new Dictionary<string, decimal>();
+            m_IdoNapok = null;
+        }
+
+        /// <summary>
+        /// As DolgSzamsorListakhoz, for a list that then evaluates the months of Tol..Ig one by one;
+        /// the values are read per evaluated period, so the span needs no preloading.
+        /// </summary>
+        public void DolgSzamsorListakhoz(DateTime Tol, DateTime Ig)
+        {
+            DolgSzamsorListakhoz();
+        }
+
+        /// <summary>As DolgSzamsorListakhoz, the payrolls chosen by their accounting period (elsz_veg) instead of their date.</summary>
+        public void DolgSzamsorListakhozVonatkozIdoszakAlapjan()
+        {
+            DolgSzamsorListakhoz();
+            m_VonatkozasSzerint = true;
+        }
+
+        /// <summary>
+        /// For a list over linked employments (alk_kapcs): the employment set (the latest of the
+        /// chain) stands for the chain, its values summed over every linked employment.
+        /// </summary>
+        public void KapcsoltDolgAlkLevalogat()
+        {
+            m_ListaKapcsolt = true;
+        }
+
+        #endregion
+
+        #region Lakhatási támogatás
+
+        private int m_LakhatasDolgKod = 0;
+        private List<Lakhata> m_Lakhatasok = new List<Lakhata>();
+        private List<LakhatasBonta> m_LakhatasBontasok = new List<LakhatasBonta>();
+
+        /// <summary>Reads the employee's housing allowances (lakhatas) and their monthly splits for the payroll.</summary>
+        public void DolgozoKellLakhatasiTamogatas(int DolgKod)
+        {
+            m_LakhatasDolgKod = DolgKod;
+            m_Lakhatasok = dbclient.GetAllLakhatasForDolg(DolgKod);
+            m_LakhatasBontasok = m_Lakhatasok.SelectMany(l => dbclient.GetAllLakhatasBontasForLakhatasAzon(l.lakhatas_azon)).ToList();
+        }
+
+        private static decimal LakhatasHavi(LakhatasBonta b, int Ho)
+        {
+            switch (Ho)
+            {
+                case 1: return b.ertek1 ?? 0m;
+                case 2: return b.ertek2 ?? 0m;
+                case 3: return b.ertek3 ?? 0m;
+                case 4: return b.ertek4 ?? 0m;
+                case 5: return b.ertek5 ?? 0m;
+                case 6: return b.ertek6 ?? 0m;
+                case 7: return b.ertek7 ?? 0m;
+                case 8: return b.ertek8 ?? 0m;
+                case 9: return b.ertek9 ?? 0m;
+                case 10: return b.ertek10 ?? 0m;
+                case 11: return b.ertek11 ?? 0m;
+                default: return b.ertek12 ?? 0m;
+            }
+        }
+
+        /// <summary>
+        /// The housing allowance of the payroll month split to the employment (regular or mid-month
+        /// as the payroll), of the allowances the filter lets through.
+        /// </summary>
+        private double LakhatasOsszeg(Func<Lakhata, bool> Szuro)
+        {
+            int dolgkod = DolgKod != 0 ? DolgKod : (dbclient.GetDolgAlk(DolgAlkId) ?? new Dolgalk()).dolg_kod;
+            if (dolgkod != m_LakhatasDolgKod)
+                DolgozoKellLakhatasiTamogatas(dolgkod);
+            HashSet<int> azonok = new HashSet<int>(m_Lakhatasok.Where(Szuro).Select(l => l.lakhatas_azon));
+            return (double)m_LakhatasBontasok.Where(b => azonok.Contains(b.lakhatas_azon) && b.dolg_alk_id == DolgAlkId && b.ev == Ev && b.hokozi == HokoziSzamfejtes)
+                .Sum(b => LakhatasHavi(b, Szamfejtdat.Month));
+        }
+
+        public double GetLakhatasiTamogatas() { return LakhatasOsszeg(l => true); }
+        /// <summary>Paid to the employee in cash.</summary>
+        public double GetLakhatasiTamogatasKp() { return LakhatasOsszeg(l => l.lakhatas_dolgozonak == 1 && l.lakhatas_keszpenz == 1); }
+        /// <summary>Transferred to the employee's account.</summary>
+        public double GetLakhatasiTamogatasUt() { return LakhatasOsszeg(l => l.lakhatas_dolgozonak == 1 && l.lakhatas_keszpenz != 1); }
+        /// <summary>Paid separately, not to the employee (to the landlord or the lender).</summary>
+        public double GetLakhatasiTamogatasKulon() { return LakhatasOsszeg(l => l.lakhatas_dolgozonak != 1); }
+
+        #endregion
+
         #region Jogcím és csoport értékek
 
         /// <summary>The employment mode of the evaluated employment (Parameter/CsoportJogcim alk_kar).</summary>
@@ -180,7 +283,7 @@ namespace BerKifejezesKiertekelo
         private List<int> Hatokor(bool Kapcsolt)
         {
             if (DolgAlkId != 0)
-                return Kapcsolt ? dbclient.GetKapcsoltDolgAlkIdk(DolgAlkId) : new List<int> { DolgAlkId };
+                return Kapcsolt || (m_ListaKapcsolt && KepletTipus != (short)KifejParTipus.Szamfejtes) ? dbclient.GetKapcsoltDolgAlkIdk(DolgAlkId) : new List<int> { DolgAlkId };
             if (DolgKod != 0)
             {
                 List<int> idk = dbclient.GetDolgAlkokForDolg(DolgKod).Select(d => d.dolg_alk_id).ToList();
@@ -208,7 +311,7 @@ namespace BerKifejezesKiertekelo
                     Datumtol = new DateTime(Datumig.Year, 1, 1);
                 bool aktualisKihagy = KepletTipus == (short)KifejParTipus.Szamfejtes && DolgAlkId != 0 && (Elozo || (Szamfejtett && SegedAktualis));
                 decimal osszeg = dbclient.SzamsorOsszeg(Dolgalkok, Jogcimek, Datumtol, Datumig, KepletTipus == (short)KifejParTipus.Szamfejtes ? "" : AlkalmazasmodString,
-                    Szervek, DolgAlkId, aktualisKihagy ? (DateTime?)Szamfejtdat : null);
+                    Szervek, DolgAlkId, aktualisKihagy ? (DateTime?)Szamfejtdat : null, m_VonatkozasSzerint && KepletTipus != (short)KifejParTipus.Szamfejtes);
                 if (aktualisKihagy && !Elozo && Szamfejtdat >= Datumtol && Szamfejtdat <= Datumig && (Dolgalkok == null || Dolgalkok.Contains(DolgAlkId)))
                 {
                     foreach (KeyValuePair<string, short> kv in Jogcimek)

@@ -10,41 +10,16 @@ namespace BerKifejezesKiertekelo
     /// </summary>
     public partial class BerKifejezesParameter
     {
-        public int GetMunkanapokSzama()
-        {
-            throw NincsMegirva("GetMunkanapokSzama");
-        }
-
         /// <summary>FMNAP: the workdays of the period (Datumtol..Datumig) by the company's social security calendar, whatever the employee's schedule.</summary>
         public int GetMunkanapokSzama_Fuggetlen()
         {
             return dbclient.NaptarGetMunkanapokSzama(Datumtol, Datumig);
         }
 
-        public int GetLedolgozhatoMunkanapokSzama()
-        {
-            throw NincsMegirva("GetLedolgozhatoMunkanapokSzama");
-        }
-
-        public int GetSzombatVasarnapokSzama()
-        {
-            throw NincsMegirva("GetSzombatVasarnapokSzama");
-        }
-
-        public int GetUnnepnapokSzama()
-        {
-            throw NincsMegirva("GetUnnepnapokSzama");
-        }
-
         /// <summary>FUNNEP: the public holidays on weekdays in the period by the company's calendar.</summary>
         public int GetUnnepnapokSzama_Fuggetlen()
         {
             return dbclient.NaptarGetHetkoznapiUnnepSzama(Datumtol, Datumig);
-        }
-
-        public int GetSzombvasUnnepnapokSzama()
-        {
-            throw NincsMegirva("GetSzombvasUnnepnapokSzama");
         }
 
         public int GetHonap()
@@ -87,26 +62,6 @@ namespace BerKifejezesKiertekelo
             return NegyedevHonapNapjai(2);
         }
 
-        public int GetHetiMunkaIdoOra()
-        {
-            throw NincsMegirva("GetHetiMunkaIdoOra");
-        }
-
-        public int GetHatarozottIdeju()
-        {
-            throw NincsMegirva("GetHatarozottIdeju");
-        }
-
-        public double GetHaviber()
-        {
-            throw NincsMegirva("GetHaviber");
-        }
-
-        public double GetOraber()
-        {
-            throw NincsMegirva("GetOraber");
-        }
-
         public double GetMteremtIgenyelt()
         {
             throw NincsMegirva("GetMteremtIgenyelt");
@@ -145,16 +100,6 @@ namespace BerKifejezesKiertekelo
         public int GetReszvenyTulajdonos()
         {
             throw NincsMegirva("GetReszvenyTulajdonos");
-        }
-
-        public int GetDolgozoNeme()
-        {
-            throw NincsMegirva("GetDolgozoNeme");
-        }
-
-        public double GetNyugdij()
-        {
-            throw NincsMegirva("GetNyugdij");
         }
 
         public int GetNyugdijas()
@@ -297,19 +242,9 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetSulyosFogyatekos3");
         }
 
-        public int GetVanBankSzamlaszam()
-        {
-            throw NincsMegirva("GetVanBankSzamlaszam");
-        }
-
         public int GetVanBiztositasSzuneteltetes()
         {
             throw NincsMegirva("GetVanBiztositasSzuneteltetes");
-        }
-
-        public int GetKilepett()
-        {
-            throw NincsMegirva("GetKilepett");
         }
 
         public double GetMaganNyugdijMunkaVallaloiKiegSzazalek()
@@ -797,31 +732,6 @@ namespace BerKifejezesKiertekelo
             return HokoziSzamfejtes;
         }
 
-        public int GetDolgozohozTartozoAlkalmazasModokSzama()
-        {
-            throw NincsMegirva("GetDolgozohozTartozoAlkalmazasModokSzama");
-        }
-
-        public int GetDolgozoAlkalmazasmodIdoszakbanMegszunt()
-        {
-            throw NincsMegirva("GetDolgozoAlkalmazasmodIdoszakbanMegszunt");
-        }
-
-        public int GetNapokSzamaBelepestolSzamfejtesig()
-        {
-            throw NincsMegirva("GetNapokSzamaBelepestolSzamfejtesig");
-        }
-
-        public int GetNapokSzamaEvelejetolBelepesig()
-        {
-            throw NincsMegirva("GetNapokSzamaEvelejetolBelepesig");
-        }
-
-        public int GetNapokSzamaKilepestolEvvegeig()
-        {
-            throw NincsMegirva("GetNapokSzamaKilepestolEvvegeig");
-        }
-
         public int GetKATA()
         {
             throw NincsMegirva("GetKATA");
@@ -932,19 +842,9 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetKeretVegeSzamfejtesIdoszakban");
         }
 
-        public int GetMunkaidokeretesDolgozo()
-        {
-            throw NincsMegirva("GetMunkaidokeretesDolgozo");
-        }
-
         public double GetLedolgozhatoMunkaidoKeretesOrakHonapban()
         {
             throw NincsMegirva("GetLedolgozhatoMunkaidoKeretesOrakHonapban");
-        }
-
-        public double GetBeosztasSzerintiOrakHonapban()
-        {
-            throw NincsMegirva("GetBeosztasSzerintiOrakHonapban");
         }
 
         public double GetTenyorakIdokeretben()
@@ -957,176 +857,6 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetLedolgozhatoMunkaidoKetretesOrakIdokeretben");
         }
 
-        public double GetLedolgozottMunkanapok()
-        {
-            throw NincsMegirva("GetLedolgozottMunkanapok");
-        }
-
-        public double GetLedolgozottNormalOrak()
-        {
-            throw NincsMegirva("GetLedolgozottNormalOrak");
-        }
-
-        public double GetTenyorakRogzitett()
-        {
-            throw NincsMegirva("GetTenyorakRogzitett");
-        }
-
-        public double GetPotlek100()
-        {
-            throw NincsMegirva("GetPotlek100");
-        }
-
-        public double GetPotlek50()
-        {
-            throw NincsMegirva("GetPotlek50");
-        }
-
-        public double GetTulora100()
-        {
-            throw NincsMegirva("GetTulora100");
-        }
-
-        public double GetTulora50()
-        {
-            throw NincsMegirva("GetTulora50");
-        }
-
-        public double GetAllasidoNormal()
-        {
-            throw NincsMegirva("GetAllasidoNormal");
-        }
-
-        public double GetAllasido0()
-        {
-            throw NincsMegirva("GetAllasido0");
-        }
-
-        public double GetAllasidoEgy()
-        {
-            throw NincsMegirva("GetAllasidoEgy");
-        }
-
-        public double GetHianyzasNormal()
-        {
-            throw NincsMegirva("GetHianyzasNormal");
-        }
-
-        public double GetTulmunka()
-        {
-            throw NincsMegirva("GetTulmunka");
-        }
-
-        public double GetKivettSzabadsagNapok()
-        {
-            throw NincsMegirva("GetKivettSzabadsagNapok");
-        }
-
-        public double GetKivettApa1SzabadsagNapok()
-        {
-            throw NincsMegirva("GetKivettApa1SzabadsagNapok");
-        }
-
-        public double GetKivettApa2SzabadsagNapok()
-        {
-            throw NincsMegirva("GetKivettApa2SzabadsagNapok");
-        }
-
-        public double GetKivettSzuloSzabadsagNapok()
-        {
-            throw NincsMegirva("GetKivettSzuloSzabadsagNapok");
-        }
-
-        public double GetBetegSzabadsagNapok()
-        {
-            throw NincsMegirva("GetBetegSzabadsagNapok");
-        }
-
-        public double GetKivettBetegSzabadsagOra()
-        {
-            throw NincsMegirva("GetKivettBetegSzabadsagOra");
-        }
-
-        public double GetBetegSzabadsagNapokHetkoznapiUnnepen()
-        {
-            throw NincsMegirva("GetBetegSzabadsagNapokHetkoznapiUnnepen");
-        }
-
-        public double GetMunkanapraesoUnnepNemBeosztott()
-        {
-            throw NincsMegirva("GetMunkanapraesoUnnepNemBeosztott");
-        }
-
-        public double GetHetvegereesoUnnepNemBeosztott()
-        {
-            throw NincsMegirva("GetHetvegereesoUnnepNemBeosztott");
-        }
-
-        public double GetSzombatVasarnapDolgozottNapok()
-        {
-            throw NincsMegirva("GetSzombatVasarnapDolgozottNapok");
-        }
-
-        public double GetSzombatVasarnapDolgozottOrak()
-        {
-            throw NincsMegirva("GetSzombatVasarnapDolgozottOrak");
-        }
-
-        public double GetSzombatDolgozottOrak()
-        {
-            throw NincsMegirva("GetSzombatDolgozottOrak");
-        }
-
-        public double GetVasarnapDolgozottOrak()
-        {
-            throw NincsMegirva("GetVasarnapDolgozottOrak");
-        }
-
-        public double GetSzombatVasarnapNemDolgozottNapok()
-        {
-            throw NincsMegirva("GetSzombatVasarnapNemDolgozottNapok");
-        }
-
-        public double GetUnnepNapDolgozottNapok()
-        {
-            throw NincsMegirva("GetUnnepNapDolgozottNapok");
-        }
-
-        public double GetUnnepNapDolgozottOrak()
-        {
-            throw NincsMegirva("GetUnnepNapDolgozottOrak");
-        }
-
-        public double GetFizetettTavolletNapok()
-        {
-            throw NincsMegirva("GetFizetettTavolletNapok");
-        }
-
-        public double GetKivettSzabadsagOra()
-        {
-            throw NincsMegirva("GetKivettSzabadsagOra");
-        }
-
-        public double GetKivettApa1SzabadsagOra()
-        {
-            throw NincsMegirva("GetKivettApa1SzabadsagOra");
-        }
-
-        public double GetKivettApa2SzabadsagOra()
-        {
-            throw NincsMegirva("GetKivettApa2SzabadsagOra");
-        }
-
-        public double GetKivettSzuloSzabadsagOra()
-        {
-            throw NincsMegirva("GetKivettSzuloSzabadsagOra");
-        }
-
-        public double GetFizetettTavolletOrak()
-        {
-            throw NincsMegirva("GetFizetettTavolletOrak");
-        }
-
         public double GetElteresTorvenyesMunkaidoKerettol()
         {
             throw NincsMegirva("GetElteresTorvenyesMunkaidoKerettol");
@@ -1137,104 +867,14 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetElteresTorvenyesMunkaidoKerettolIdokeretben");
         }
 
-        public double GetMegMarNemDolgozottNapok()
-        {
-            throw NincsMegirva("GetMegMarNemDolgozottNapok");
-        }
-
-        public double GetMegMarNemDolgozottNapokHoban()
-        {
-            throw NincsMegirva("GetMegMarNemDolgozottNapokHoban");
-        }
-
-        public double GetHetkoznapiPihenonap()
-        {
-            throw NincsMegirva("GetHetkoznapiPihenonap");
-        }
-
-        public double GetSzombatVasarnapiMunkanaponPihenonap()
-        {
-            throw NincsMegirva("GetSzombatVasarnapiMunkanaponPihenonap");
-        }
-
-        public double GetSzabadnap()
-        {
-            throw NincsMegirva("GetSzabadnap");
-        }
-
-        public double GetIskolanap()
-        {
-            throw NincsMegirva("GetIskolanap");
-        }
-
-        public double GetIskolaSzunet()
-        {
-            throw NincsMegirva("GetIskolaSzunet");
-        }
-
-        public double GetGyakorlatraEsoUnnep()
-        {
-            throw NincsMegirva("GetGyakorlatraEsoUnnep");
-        }
-
         public double GetGyakorlatNap76()
         {
             throw NincsMegirva("GetGyakorlatNap76");
         }
 
-        public double GetKiesoidoNap()
-        {
-            throw NincsMegirva("GetKiesoidoNap");
-        }
-
-        public double GetKiesoidoNapMunkanapon()
-        {
-            throw NincsMegirva("GetKiesoidoNapMunkanapon");
-        }
-
-        public double GetKiesoidoOra()
-        {
-            throw NincsMegirva("GetKiesoidoOra");
-        }
-
-        public double GetKikuldetesNap()
-        {
-            throw NincsMegirva("GetKikuldetesNap");
-        }
-
-        public double GetKikuldetesOra()
-        {
-            throw NincsMegirva("GetKikuldetesOra");
-        }
-
         public double GetKulfoldiOra()
         {
             throw NincsMegirva("GetKulfoldiOra");
-        }
-
-        public double GetHomeOfficeNap()
-        {
-            throw NincsMegirva("GetHomeOfficeNap");
-        }
-
-        public double GetHomeOfficeOra()
-        {
-            throw NincsMegirva("GetHomeOfficeOra");
-        }
-
-        public double GetBeosztasSzerintiUnnepOra()
-        {
-            throw NincsMegirva("GetBeosztasSzerintiUnnepOra");
-        }
-
-        public int GetNemTeljesHonapotDolgozott()
-        {
-            throw NincsMegirva("GetNemTeljesHonapotDolgozott");
-        }
-
-        public int GetUjBelepo()
-        {
-            throw NincsMegirva("GetUjBelepo");
         }
 
         public double GetGlobalisValtozo(string Nev)
@@ -1265,11 +905,6 @@ namespace BerKifejezesKiertekelo
             throw new KifejezesException(null, "A(z) " + Nev + " további adat nem szám: " + szoveg);
         }
 
-        public int GetVanKiesoido()
-        {
-            throw NincsMegirva("GetVanKiesoido");
-        }
-
         public int GetVanKorkedv()
         {
             throw NincsMegirva("GetVanKorkedv");
@@ -1288,11 +923,6 @@ namespace BerKifejezesKiertekelo
         public int GetKifizkod()
         {
             throw NincsMegirva("GetKifizkod");
-        }
-
-        public int GetLetiltDb()
-        {
-            throw NincsMegirva("GetLetiltDb");
         }
 
         public int GetCsakEgyszerusitettFoglalkoztatott()
@@ -1512,24 +1142,5 @@ namespace BerKifejezesKiertekelo
             return (double)a.devertk;
         }
 
-        public double GetLakhatasiTamogatas()
-        {
-            throw NincsMegirva("GetLakhatasiTamogatas");
-        }
-
-        public double GetLakhatasiTamogatasKp()
-        {
-            throw NincsMegirva("GetLakhatasiTamogatasKp");
-        }
-
-        public double GetLakhatasiTamogatasUt()
-        {
-            throw NincsMegirva("GetLakhatasiTamogatasUt");
-        }
-
-        public double GetLakhatasiTamogatasKulon()
-        {
-            throw NincsMegirva("GetLakhatasiTamogatasKulon");
-        }
     }
 }

@@ -615,7 +615,7 @@ namespace berdotnet.nyitowindows {
                     if (rt.DialogResult.HasValue && rt.DialogResult.Value)
                     {
                         string filename = string.Empty;
-                        int status = brd.FileDownLoadService(1, 0, ref filename);
+                        int status = brd.FileDownLoadService(1, 0, ref filename, null);
                         if (status == 0)
                         {
                             string Applpath = prgvar.AbsPath();
