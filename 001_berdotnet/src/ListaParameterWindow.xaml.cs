@@ -9,7 +9,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Media.Animation;
 using System.Collections.ObjectModel;
-using Spire.Xls;
 
 namespace berdotnet
 {

@@ -9,7 +9,6 @@ using System.Xml.Linq;
 using BerKifejezesKiertekelo;
 using KifejezesKiertekeloLib;
 using Spire.Xls;
-using Spire.Xls.Core.Spreadsheet;
 
 namespace berdotnet
 {

@@ -298,7 +298,7 @@ namespace berdotnet
                             {
                                 //utolsó körben csak a letiltásokat nézzük meg
                                 bool volt = false;
-                                if (!m_BerPar.VoltLetiltas(m_KifKiert, out volt, out m_Uzenetek))
+                                if (!m_BerPar.VoltLetiltas(m_KifKiert, out volt, ref m_Uzenetek))
                                 {
                                     break;
                                 }
@@ -559,7 +559,7 @@ namespace berdotnet
                                 {
                                     //utolsó körben csak a letiltásokat nézzük meg
                                     bool volt = false;
-                                    if (!m_BerPar.VoltLetiltas(m_KifKiert, out volt, out m_Uzenetek))
+                                    if (!m_BerPar.VoltLetiltas(m_KifKiert, out volt, ref m_Uzenetek))
                                     {
                                         break;
                                     }

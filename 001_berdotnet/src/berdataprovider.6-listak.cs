@@ -280,10 +280,10 @@ namespace berdotnet
             return Ceg.Szervs.OrderBy(s => s.szerv_azon).ToList();
         }
 
-        /// <summary>The employment kinds in use in the year (all of them: the table has no year).</summary>
+        /// <summary>The employment kinds valid in the year (alk_evtol..alk_evig, an empty bound not limiting).</summary>
         public List<Alkmod> GetAllErvenyesAlkmod(short ev)
         {
-            return Kozos.Alkmod.OrderBy(a => a.alk_kar).ToList();
+            return Kozos.Alkmod.Where(a => (a.alk_evtol == null || a.alk_evtol <= ev) && (a.alk_evig == null || a.alk_evig >= ev)).OrderBy(a => a.alk_kar).ToList();
         }
 
         /// <summary>The pay items of the year whose codes are in the list, in pay slip order.</summary>
@@ -416,10 +416,10 @@ namespace berdotnet
             return DolgDolgalkok(Ceg.Dolgalks.Where(a => a.szerv_kod != null && szervkodok.Contains(a.szerv_kod.Value)), termszemely);
         }
 
-        /// <summary>The employments with a calculated pay slip dated tol..ig; szervkodok (when given) limits them to those units.</summary>
+        /// <summary>The employments with a pay slip dated tol..ig; szervkodok (when given) limits them to those units.</summary>
         public List<DolgDolgalk> GetSzamfejtettDolgDolgAlk(DateTime tol, DateTime ig, List<int> szervkodok, short termszemely)
         {
-            IQueryable<int> szamfejtett = Ceg.Szfejs.Where(f => f.fej_datum >= tol && f.fej_datum <= ig && f.fej_szamfejt == 1).Select(f => f.dolg_alk_id);
+            IQueryable<int> szamfejtett = Ceg.Szfejs.Where(f => f.fej_datum >= tol && f.fej_datum <= ig).Select(f => f.dolg_alk_id);
             IQueryable<Dolgalk> q = Ceg.Dolgalks.Where(a => szamfejtett.Contains(a.dolg_alk_id));
             if (szervkodok != null && szervkodok.Count > 0) q = q.Where(a => a.szerv_kod != null && szervkodok.Contains(a.szerv_kod.Value));
             return DolgDolgalkok(q, termszemely);
@@ -511,11 +511,11 @@ namespace berdotnet
             return ListaDolgozok(ListaAlkalmazasok(par, szervkodok, dolgkodok, tol, ig));
         }
 
-        /// <summary>The employees that have a calculated pay slip on the pay day of the list (FizBizDatum).</summary>
+        /// <summary>The employees that have a pay slip on the pay day of the list (FizBizDatum).</summary>
         public List<int> GetFizbizListDolgok(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
         {
             DateTime nap = par.FizBizDatum ?? DateTime.Today;
-            IQueryable<int> szamfejtett = Ceg.Szfejs.Where(f => f.fej_datum == nap && f.fej_szamfejt == 1).Select(f => f.dolg_alk_id);
+            IQueryable<int> szamfejtett = Ceg.Szfejs.Where(f => f.fej_datum == nap).Select(f => f.dolg_alk_id);
             IQueryable<Dolgalk> q = Ceg.Dolgalks.Where(a => szamfejtett.Contains(a.dolg_alk_id));
             if (par.DolgozoSzures == (short)DolgozoSzuresTipus.dolgozo && dolgkodok != null) q = q.Where(a => dolgkodok.Contains(a.dolg_kod));
             else if (par.DolgozoSzures == (short)DolgozoSzuresTipus.szervezet && szervkodok != null) q = q.Where(a => a.szerv_kod != null && szervkodok.Contains(a.szerv_kod.Value));
@@ -637,7 +637,7 @@ namespace berdotnet
         /// service into the temporary folder; filenev gets its path. Answers the service status (0 success),
         /// -1 when the service cannot be reached.
         /// </summary>
-        public int FileDownLoadService(int tipus, int ev, ref string filenev, DateTime? datum)
+        public int FileDownLoadService(int tipus, int ev, ref string filenev, DateTime? datum = null)
         {
             try
             {
@@ -932,14 +932,14 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// The pay slips of the pay day (FizBizDatum): per employment with a calculated slip, the pay items
+        /// The pay slips of the pay day (FizBizDatum): per employment with a slip, the pay items
         /// in the three columns set for the year (AltalanosParameter.FbJogcimParam), the missed times and
         /// leave of the settlement period.
         /// </summary>
         public List<FizbizListaAdat> GetFizbizListAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
         {
             DateTime nap = par.FizBizDatum ?? DateTime.Today;
-            List<Szfej> fejek = Ceg.Szfejs.Where(f => f.fej_datum == nap && f.fej_szamfejt == 1).ToList();
+            List<Szfej> fejek = Ceg.Szfejs.Where(f => f.fej_datum == nap).ToList();
             List<int> alkidk = fejek.Select(f => f.dolg_alk_id).ToList();
             List<int> kellDolg = GetFizbizListDolgok(par, szervkodok, dolgkodok);
             List<Dolgalk> alk = Ceg.Dolgalks.Where(a => alkidk.Contains(a.dolg_alk_id) && kellDolg.Contains(a.dolg_kod)).ToList();

@@ -106,10 +106,12 @@ namespace berdotnet
         /// payrolls are chosen by the end of their accounting period (elsz_veg) instead of their date.
         /// </summary>
         public decimal SzamsorOsszeg(List<int> dolgalkidk, Dictionary<string, short> jogcimek, DateTime tol, DateTime ig,
-            string alkmodok, List<int> szervek, int kihagyottDolgalk, DateTime? kihagyottDatum, bool vonatkozas = false)
+            string alkmodok, List<int> szervek, int kihagyottDolgalk, DateTime? kihagyottDatum, bool vonatkozas = false,
+            Dictionary<string, Dictionary<string, short>> alkkarSulyok = null)
         {
-            if (jogcimek == null || jogcimek.Count == 0) return 0m;
-            List<string> kodok = jogcimek.Keys.ToList();
+            List<string> kodok = alkkarSulyok != null ? alkkarSulyok.Values.SelectMany(s => s.Keys).Distinct().ToList()
+                : (jogcimek == null ? new List<string>() : jogcimek.Keys.ToList());
+            if (kodok.Count == 0) return 0m;
             var sorok = from s in Ceg.Szamsors
                         join f in Ceg.Szfejs on new { s.dolg_alk_id, s.fej_datum } equals new { f.dolg_alk_id, f.fej_datum }
                         where kodok.Contains(s.jogcimkod)
@@ -124,7 +126,13 @@ namespace berdotnet
             {
                 if (kihagyottDatum != null && s.dolg_alk_id == kihagyottDolgalk && s.fej_datum == kihagyottDatum.Value) continue;
                 if (!string.IsNullOrWhiteSpace(alkmodok) && (string.IsNullOrEmpty(s.alk_azon) || !alkmodok.Contains(s.alk_azon.Trim()))) continue;
-                osszeg += (s.ertek ?? 0m) * jogcimek[s.jogcimkod];
+                short suly = 0;
+                Dictionary<string, short> sulyok;
+                if (alkkarSulyok == null)
+                    suly = jogcimek[s.jogcimkod];
+                else if (alkkarSulyok.TryGetValue((s.alk_azon ?? "").Trim(), out sulyok))
+                    sulyok.TryGetValue(s.jogcimkod, out suly);
+                osszeg += (s.ertek ?? 0m) * suly;
             }
             return osszeg;
         }
@@ -136,6 +144,14 @@ namespace berdotnet
             foreach (CsoportJogcim c in Kozos.CsoportJogcim.Where(c => c.ev == ev && c.alk_kar == alkkar && c.csop_kod == csopkod).ToList())
                 eredm[c.jogcimkod] = (short)((c.cskent_ncs ?? 1) < 0 ? -1 : 1);
             return eredm;
+        }
+
+        /// <summary>The pay items of a group for every employment mode (alk_kar): +1 the increasing, -1 the decreasing ones.</summary>
+        public Dictionary<string, Dictionary<string, short>> GetCsoportJogcimSulyokMind(short ev, string csopkod)
+        {
+            return Kozos.CsoportJogcim.Where(c => c.ev == ev && c.csop_kod == csopkod).ToList()
+                .GroupBy(c => (c.alk_kar ?? "").Trim())
+                .ToDictionary(g => g.Key, g => g.GroupBy(c => c.jogcimkod).ToDictionary(c => c.Key, c => (short)((c.First().cskent_ncs ?? 1) < 0 ? -1 : 1)));
         }
 
         /// <summary>Whether the group exists in the year.</summary>
@@ -259,6 +275,20 @@ namespace berdotnet
                 .GroupBy(r => r.jogcimkod).ToDictionary(g => g.Key, g => g.Sum(r => r.potlek_ora));
         }
 
+        /// <summary>The hours recorded in the time data for the pay item (idopotlek) from tol to ig; dolgalkidk null: every employment.</summary>
+        public decimal GetIdopotlekOraJogcimre(List<int> dolgalkidk, string jogcimkod, DateTime tol, DateTime ig)
+        {
+            IQueryable<Idopotlek> q = Ceg.Idopotleks.Where(r => r.jogcimkod == jogcimkod && r.datum >= tol && r.datum <= ig);
+            if (dolgalkidk != null) q = q.Where(r => dolgalkidk.Contains(r.dolg_alk_id));
+            return q.Select(r => (decimal?)r.potlek_ora).Sum() ?? 0m;
+        }
+
+        /// <summary>The days from tol to ig on which the employment worked abroad at a foreign minimum wage (ujeuora).</summary>
+        public List<DateTime> GetUjEuOraNapok(int dolgalkid, DateTime tol, DateTime ig)
+        {
+            return Ceg.UJEUOras.Where(r => r.dolg_alk_id == dolgalkid && r.eu_datum >= tol && r.eu_datum <= ig).Select(r => r.eu_datum).Distinct().ToList();
+        }
+
         /// <summary>The time data days of the employment from tol to ig (every idotipus), by date.</summary>
         public List<Idoadat> GetIdoadatForIdoszak(int dolgalkid, DateTime tol, DateTime ig)
         {
@@ -284,6 +314,12 @@ namespace berdotnet
         public Dictionary<DateTime, short> NaptarNapTipusok(DateTime kezd, DateTime veg)
         {
             return TbNaptar(kezd, veg);
+        }
+
+        /// <summary>The lost-time codes (idokod) that suspend the insurance (biztszun 1).</summary>
+        public List<string> GetBiztSzunIdokodok()
+        {
+            return Kozos.Idokod.Where(r => r.biztszun == 1).Select(r => r.ido_kod).ToList();
         }
 
         #endregion

@@ -11,7 +11,6 @@ using System.Windows.Ink;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
 
-using Spire.Xls;
 
 namespace berdotnet
 {

@@ -8,8 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Ionic.Zip;
-using MimeKit;
 using berdotnet.ProgressDialog;
 
 

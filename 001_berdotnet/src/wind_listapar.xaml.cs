@@ -21,7 +21,6 @@ using System.Data.Entity.Core.Objects.DataClasses;
 using System.Xml;
 using Microsoft.Win32;
 using berdotnet.ProgressDialog;
-using Spire.Xls;
 using System.Data.Entity.SqlServer;
 using Ionic.Zip;
 using System.Windows.Input;

@@ -3,11 +3,9 @@ using alteto;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using BerKifejezesKiertekeloLib;
 using System.Data;
 using System.Windows.Controls.Primitives;
 using System.Collections.ObjectModel;
-using Xceed.Wpf.Toolkit;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
@@ -15,9 +13,6 @@ using Rectangle = System.Windows.Shapes.Rectangle;
 using MessageBox = System.Windows.MessageBox;
 using System.Drawing;
 using System.Net.Mail;
-using Ionic.Zip;
-using Microsoft.Identity.Client;
-using MimeKit;
 using System.Windows.Threading;
 
 namespace berdotnet

@@ -1,4 +1,3 @@
-using BerKifejezesKiertekeloLib;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

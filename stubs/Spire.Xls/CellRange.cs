@@ -190,6 +190,8 @@ namespace Spire.Xls
 
         public Validation DataValidation { get { return new Validation(this); } }
         public ConditionalFormats ConditionalFormats { get { return new ConditionalFormats(this); } }
+        /// <summary>The note of the range's first cell (made when first written).</summary>
+        public ExcelComment Comment { get { return new ExcelComment(First); } }
 
         /// <summary>The rows (or columns) of the range, each as a range.</summary>
         public CellRange[] Rows
@@ -423,7 +425,7 @@ namespace Spire.Xls
     public class Validation
     {
         readonly IXLDataValidation DV;
-        internal Validation(CellRange range) { DV = range.XL.GetDataValidation(); }
+        internal Validation(CellRange range) { DV = range.XL.GetDataValidation() ?? range.XL.CreateDataValidation(); }
 
         public CellDataType AllowType
         {
@@ -452,6 +454,28 @@ namespace Spire.Xls
         public bool IgnoreBlank { get { return DV.IgnoreBlanks; } set { DV.IgnoreBlanks = value; } }
         public bool ShowError { get { return DV.ShowErrorMessage; } set { DV.ShowErrorMessage = value; } }
         public string ErrorMessage { get { return DV.ErrorMessage; } set { DV.ErrorMessage = value; } }
+    }
+
+    public class ExcelComment
+    {
+        readonly IXLCell m_Cell;
+        internal ExcelComment(IXLCell cell) { m_Cell = cell; }
+
+        public string Text
+        {
+            get { return m_Cell.HasComment ? m_Cell.GetComment().Text : string.Empty; }
+            set
+            {
+                if (m_Cell.HasComment) m_Cell.Clear(XLClearOptions.Comments);
+                m_Cell.CreateComment().AddText(value ?? string.Empty);
+            }
+        }
+
+        public bool AutoSize
+        {
+            get { return m_Cell.HasComment && m_Cell.GetComment().Style.Alignment.AutomaticSize; }
+            set { (m_Cell.HasComment ? m_Cell.GetComment() : m_Cell.CreateComment()).Style.Alignment.AutomaticSize = value; }
+        }
     }
 
     public enum ValidationComparisonOperator { Equal, Between }

@@ -74,6 +74,8 @@ namespace Spire.Xls
         public void AutoFitColumn(int column) { XL.Column(column).AdjustToContents(); }
         public void AutoFitRow(int row) { XL.Row(row).AdjustToContents(); }
         public void AutofitRow(int row) { AutoFitRow(row); }
+        /// <summary>Fits the row's height to the contents of columns firstColumn..lastColumn.</summary>
+        public void AutofitRow(int row, int firstColumn, int lastColumn, bool raiseEvents) { XL.Row(row).AdjustToContents(firstColumn, lastColumn); }
         public void InsertRow(int row) { XL.Row(row).InsertRowsAbove(1); }
         public void InsertRow(int row, int count) { XL.Row(row).InsertRowsAbove(count); }
         public void InsertRow(int row, int count, InsertOptionsType options) { InsertRow(row, count); }

@@ -30,6 +30,11 @@ namespace BerKifejezesKiertekelo
             foreach (KeyValuePair<string, double> kv in dbclient.GetUjEgyebValtozokErteke(Szamfejtdat))
                 m_UjEgyebValtozok[kv.Key.Trim().ToUpper()] = kv.Value;
             m_TovabbiAdatNevek = null;
+            m_CegAltPar = null;
+            m_JogcimKodok = null;
+            m_CsoportSulyok.Clear();
+            m_CsoportSulyokMind.Clear();
+            m_AlkKarDolgAlkId = -1;
         }
 
         /// <summary>Clears the card (karton) selection: employee, employment, years and months.</summary>
@@ -59,30 +64,10 @@ namespace BerKifejezesKiertekelo
             m_IdoNapok = null;
         }
 
-        public double GetKeretenFeluliOrak()
-        {
-            throw NincsMegirva("GetKeretenFeluliOrak");
-        }
-
         /// <summary>The workdays between the two days (both included) by the company's calendar.</summary>
         public int GetMunkanapokSzama_Intervall(DateTime Datumtol, DateTime Datumig)
         {
             return dbclient.NaptarGetMunkanapokSzama(Datumtol, Datumig);
-        }
-
-        public double GetAllasidoNormal_Idokeretben()
-        {
-            throw NincsMegirva("GetAllasidoNormal_Idokeretben");
-        }
-
-        public double GetAllasido0_Idokeretben()
-        {
-            throw NincsMegirva("GetAllasido0_Idokeretben");
-        }
-
-        public double GetAllasidoEgy_Idokeretben()
-        {
-            throw NincsMegirva("GetAllasidoEgy_Idokeretben");
         }
 
         /// <summary>The leaving date of the employment (DolgAlkId); null when it has none.</summary>
@@ -90,11 +75,6 @@ namespace BerKifejezesKiertekelo
         {
             Dolgalk da = dbclient.GetDolgAlk(DolgAlkId);
             return da == null ? null : da.dolg_alk_kilep;
-        }
-
-        public bool LedolgozottOraErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
-        {
-            return NincsMegirva("LedolgozottOraErtek", ref Hiba);
         }
 
         /// <summary>
@@ -160,11 +140,6 @@ namespace BerKifejezesKiertekelo
             return NincsMegirva("JogcimErtekOVOKSzakkH", ref Hiba);
         }
 
-        public DateTime GetM30Kezddat()
-        {
-            throw NincsMegirva("GetM30Kezddat");
-        }
-
         public bool JogcimErtekKIVANemKorona(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba)
         {
             return NincsMegirva("JogcimErtekKIVANemKorona", ref Hiba);
@@ -188,16 +163,6 @@ namespace BerKifejezesKiertekelo
         public bool CsoportElteresErtek(string Csoport, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba)
         {
             return NincsMegirva("CsoportElteresErtek", ref Hiba);
-        }
-
-        public bool TavolletiPotlekNapErtek(int ElozoHo, ref double Ertek, ref string Hiba)
-        {
-            return NincsMegirva("TavolletiPotlekNapErtek", ref Hiba);
-        }
-
-        public bool TavolletiPotlekErtek(int ElozoHo, ref double Ertek, ref string Hiba)
-        {
-            return NincsMegirva("TavolletiPotlekErtek", ref Hiba);
         }
 
         public bool TavolletiDijOrakQ(int ElozoHo, ref double Ertek, ref string Hiba)
@@ -250,11 +215,6 @@ namespace BerKifejezesKiertekelo
             return NincsMegirva("ANYHasonlitErtek", ref Hiba);
         }
 
-        public DateTime? GetVizsgaDatum()
-        {
-            throw NincsMegirva("GetVizsgaDatum");
-        }
-
         /// <summary>
         /// AM: 1 when the employment's quality code (alkmin_kod) equals the given one, else 0;
         /// false when the employment does not exist.
@@ -275,41 +235,6 @@ namespace BerKifejezesKiertekelo
         {
             Egyezik = (AtalanyFoglMin ?? "").Trim() == (FoglMin ?? "").Trim() ? 1 : 0;
             return true;
-        }
-
-        public bool DolgozoAlkalmazasKiesoIdoNapszamol(string KiesoTipus, DateTime Datumtol, DateTime Datumig, ref double Napok, ref string Hiba)
-        {
-            return NincsMegirva("DolgozoAlkalmazasKiesoIdoNapszamol", ref Hiba);
-        }
-
-        public bool DolgozoAlkalmazasKiesoIdoNegyedevesNapszamol(string KiesoTipus, DateTime Datumtol, DateTime Datumig, ref double Napok, ref string Hiba)
-        {
-            return NincsMegirva("DolgozoAlkalmazasKiesoIdoNegyedevesNapszamol", ref Hiba);
-        }
-
-        public bool DolgozoAlkalmazasKoronasKiesoIdoNapszamol(string KiesoTipus, DateTime Datumtol, DateTime Datumig, ref double Napok, ref string Hiba)
-        {
-            return NincsMegirva("DolgozoAlkalmazasKoronasKiesoIdoNapszamol", ref Hiba);
-        }
-
-        public bool DolgozoAlkalmazasFiztavNapszamol(string FiztavTipus, DateTime Datumtol, DateTime Datumig, ref double Napok, ref string Hiba)
-        {
-            return NincsMegirva("DolgozoAlkalmazasFiztavNapszamol", ref Hiba);
-        }
-
-        public bool DolgozoHetiMunkaido(string Alkmodok, DateTime Datum, ref double Ora, ref string Hiba)
-        {
-            return NincsMegirva("DolgozoHetiMunkaido", ref Hiba);
-        }
-
-        public bool EvesSzabadsagSzamol(string SzabTipus, int Ev, ref double Napok, ref string Hiba)
-        {
-            return NincsMegirva("EvesSzabadsagSzamol", ref Hiba);
-        }
-
-        public bool EvesSzabadsagOraSzamol(string SzabTipus, int Ev, ref double Orak, ref string Hiba)
-        {
-            return NincsMegirva("EvesSzabadsagOraSzamol", ref Hiba);
         }
 
         public bool LetszamSzamol(ref double Letszam, DateTime Datumtol, DateTime Datumig, ref string Hiba)

@@ -50,10 +50,10 @@ namespace BerKifejezesKiertekelo
         /// could not be deducted in full (the reasons in Uzenetek). False: no garnishment to
         /// deduct or the parameters are missing, so no further pass is needed.
         /// </summary>
-        public bool VoltLetiltas(KifejezesKiertekelo KifKiert, out bool Volt, out List<string> Uzenetek)
+        public bool VoltLetiltas(KifejezesKiertekelo KifKiert, out bool Volt, ref List<string> Uzenetek)
         {
             Volt = false;
-            Uzenetek = new List<string>();
+            if (Uzenetek == null) Uzenetek = new List<string>();
             m_LevontSeged = new List<DolgLevontLetilt>();
             int dolgkod = DolgKod != 0 ? DolgKod : (dbclient.GetDolgAlk(DolgAlkId) ?? new Dolgalk()).dolg_kod;
             DateTime nap = Szamfejtdat.Date;

@@ -106,7 +106,7 @@ namespace BerKifejezesKiertekelo
             fej.szerv_kod = Fej.Szkod;
             fej.berez_kod = Fej.Bkod;
             fej.alk_azon = Fej.Alk;
-            fej.fej_szamfejt = Fej.Szmod;
+            fej.fej_szamfejt = Fej.Szmod != 0 ? Fej.Szmod : HokoziSzamfejtes;
             fej.fej_szdatum = Fej.Szdat;
             fej.fej_kezi = Fej.Kezi;
             fej.fej_lastupdate = DateTime.Today;
@@ -268,10 +268,18 @@ namespace BerKifejezesKiertekelo
         #region Jogcím és csoport értékek
 
         /// <summary>The employment mode of the evaluated employment (Parameter/CsoportJogcim alk_kar).</summary>
+        private int m_AlkKarDolgAlkId = -1;
+        private string m_AlkKar = "";
+
         private string AktAlkKar()
         {
-            Dolgalk da = DolgAlkId == 0 ? null : dbclient.GetDolgAlk(DolgAlkId);
-            return da == null ? "" : da.alk_azon;
+            if (m_AlkKarDolgAlkId != DolgAlkId)
+            {
+                Dolgalk da = DolgAlkId == 0 ? null : dbclient.GetDolgAlk(DolgAlkId);
+                m_AlkKar = da == null ? "" : da.alk_azon;
+                m_AlkKarDolgAlkId = DolgAlkId;
+            }
+            return m_AlkKar;
         }
 
         /// <summary>
@@ -303,15 +311,17 @@ namespace BerKifejezesKiertekelo
         /// the range to the start of Datumig's year.
         /// </summary>
         private bool Osszegez(Dictionary<string, short> Jogcimek, DateTime Datumtol, DateTime Datumig, List<int> Dolgalkok, List<int> Szervek,
-            bool Szamfejtett, bool Eves, bool Elozo, ref double Ertek, ref string Hiba)
+            bool Szamfejtett, bool Eves, bool Elozo, ref double Ertek, ref string Hiba, Dictionary<string, Dictionary<string, short>> AlkkarSulyok = null)
         {
             try
             {
                 if (Eves)
                     Datumtol = new DateTime(Datumig.Year, 1, 1);
                 bool aktualisKihagy = KepletTipus == (short)KifejParTipus.Szamfejtes && DolgAlkId != 0 && (Elozo || (Szamfejtett && SegedAktualis));
-                decimal osszeg = dbclient.SzamsorOsszeg(Dolgalkok, Jogcimek, Datumtol, Datumig, KepletTipus == (short)KifejParTipus.Szamfejtes ? "" : AlkalmazasmodString,
-                    Szervek, DolgAlkId, aktualisKihagy ? (DateTime?)Szamfejtdat : null, m_VonatkozasSzerint && KepletTipus != (short)KifejParTipus.Szamfejtes);
+                bool csakAktualis = aktualisKihagy && Datumtol.Date == Szamfejtdat.Date && Datumig.Date == Szamfejtdat.Date
+                    && Dolgalkok != null && Dolgalkok.Count == 1 && Dolgalkok[0] == DolgAlkId;
+                decimal osszeg = csakAktualis ? 0m : dbclient.SzamsorOsszeg(Dolgalkok, Jogcimek, Datumtol, Datumig, KepletTipus == (short)KifejParTipus.Szamfejtes ? "" : AlkalmazasmodString,
+                    Szervek, DolgAlkId, aktualisKihagy ? (DateTime?)Szamfejtdat : null, m_VonatkozasSzerint && KepletTipus != (short)KifejParTipus.Szamfejtes, AlkkarSulyok);
                 if (aktualisKihagy && !Elozo && Szamfejtdat >= Datumtol && Szamfejtdat <= Datumig && (Dolgalkok == null || Dolgalkok.Contains(DolgAlkId)))
                 {
                     foreach (KeyValuePair<string, short> kv in Jogcimek)
@@ -331,10 +341,20 @@ namespace BerKifejezesKiertekelo
             }
         }
 
+        private short m_JogcimekEve = 0;
+        private HashSet<string> m_JogcimKodok = null;
+        private Dictionary<string, Dictionary<string, short>> m_CsoportSulyok = new Dictionary<string, Dictionary<string, short>>();
+
         private Dictionary<string, short> JogcimSuly(string Jogcim, ref string Hiba)
         {
             string kod = (Jogcim ?? "").Trim();
-            if (!dbclient.JogcimExists(Ev, kod))
+            if (m_JogcimKodok == null || m_JogcimekEve != Ev)
+            {
+                m_JogcimKodok = new HashSet<string>(dbclient.GetAllJogcim(Ev).Select(j => j.jogcimkod));
+                m_JogcimekEve = Ev;
+                m_CsoportSulyok.Clear();
+            }
+            if (!m_JogcimKodok.Contains(kod))
             {
                 Hiba = "Nem létező jogcím: " + kod;
                 return null;
@@ -345,13 +365,37 @@ namespace BerKifejezesKiertekelo
         private Dictionary<string, short> CsoportSuly(string Csoport, ref string Hiba)
         {
             string kod = (Csoport ?? "").Trim();
-            if (!dbclient.CsoportExists(Ev, kod))
+            string alkkar = AktAlkKar();
+            string kulcs = Ev + "|" + alkkar + "|" + kod;
+            Dictionary<string, short> sulyok;
+            if (!m_CsoportSulyok.TryGetValue(kulcs, out sulyok))
             {
-                Hiba = "Nem létező csoport: " + kod;
-                return null;
+                if (!dbclient.CsoportExists(Ev, kod))
+                {
+                    Hiba = "Nem létező csoport: " + kod;
+                    return null;
+                }
+                sulyok = dbclient.GetCsoportJogcimSulyok(Ev, alkkar, kod);
+                m_CsoportSulyok[kulcs] = sulyok;
             }
-            return dbclient.GetCsoportJogcimSulyok(Ev, AktAlkKar(), kod);
+            return sulyok;
         }
+
+        /// <summary>The group's pay items for every employment mode, so each stored payroll is weighted by its own mode.</summary>
+        private Dictionary<string, Dictionary<string, short>> CsoportSulyMind(string Csoport)
+        {
+            string kod = (Csoport ?? "").Trim();
+            string kulcs = Ev + "|" + kod;
+            Dictionary<string, Dictionary<string, short>> sulyok;
+            if (!m_CsoportSulyokMind.TryGetValue(kulcs, out sulyok))
+            {
+                sulyok = dbclient.GetCsoportJogcimSulyokMind(Ev, kod);
+                m_CsoportSulyokMind[kulcs] = sulyok;
+            }
+            return sulyok;
+        }
+
+        private Dictionary<string, Dictionary<string, Dictionary<string, short>>> m_CsoportSulyokMind = new Dictionary<string, Dictionary<string, Dictionary<string, short>>>();
 
         /// <summary>
         /// The selected units of the OV/OK functions (KijeloltSzervezetiEgysegekOVOK), in lists the
@@ -381,23 +425,23 @@ namespace BerKifejezesKiertekelo
         public bool CsoportErtek(string Csoport, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, bool Szamfejtett, bool Eves, ref double Ertek, ref string Hiba, bool Elozo)
         {
             Dictionary<string, short> j = CsoportSuly(Csoport, ref Hiba);
-            return j != null && Osszegez(j, Datumtol, Datumig, Hatokor(Kapcsolt), SzervSzures(false), Szamfejtett, Eves, Elozo, ref Ertek, ref Hiba);
+            return j != null && Osszegez(j, Datumtol, Datumig, Hatokor(Kapcsolt), SzervSzures(false), Szamfejtett, Eves, Elozo, ref Ertek, ref Hiba, CsoportSulyMind(Csoport));
         }
 
         /// <summary>
-        /// The pay item over the employment's payrolls including the payroll being evaluated (from
-        /// the helper store); Kapcsolt: over the linked employments (alk_kapcs) too.
+        /// The "so far" value of the pay item (ED, EED, E): over the employment's payrolls without
+        /// the payroll being evaluated; Kapcsolt: over the linked employments (alk_kapcs) too.
         /// </summary>
         public bool JogcimKapcsErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, ref double Ertek, ref string Hiba, bool Eves)
         {
             Dictionary<string, short> j = JogcimSuly(Jogcim, ref Hiba);
-            return j != null && Osszegez(j, Datumtol, Datumig, Hatokor(Kapcsolt), SzervSzures(false), true, Eves, false, ref Ertek, ref Hiba);
+            return j != null && Osszegez(j, Datumtol, Datumig, Hatokor(Kapcsolt), SzervSzures(false), false, Eves, true, ref Ertek, ref Hiba);
         }
 
         public bool CsoportKapcsErtek(string Csoport, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, ref double Ertek, ref string Hiba, bool Eves)
         {
             Dictionary<string, short> j = CsoportSuly(Csoport, ref Hiba);
-            return j != null && Osszegez(j, Datumtol, Datumig, Hatokor(Kapcsolt), SzervSzures(false), true, Eves, false, ref Ertek, ref Hiba);
+            return j != null && Osszegez(j, Datumtol, Datumig, Hatokor(Kapcsolt), SzervSzures(false), false, Eves, true, ref Ertek, ref Hiba, CsoportSulyMind(Csoport));
         }
 
         /// <summary>OV/OK: the pay item over the marked employments (else all) and the marked units.</summary>
@@ -410,7 +454,7 @@ namespace BerKifejezesKiertekelo
         public bool CsoportErtekOVOK(string Csoport, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
         {
             Dictionary<string, short> j = CsoportSuly(Csoport, ref Hiba);
-            return j != null && Osszegez(j, Datumtol, Datumig, OVOKHatokor(), SzervSzures(true), false, false, false, ref Ertek, ref Hiba);
+            return j != null && Osszegez(j, Datumtol, Datumig, OVOKHatokor(), SzervSzures(true), false, false, false, ref Ertek, ref Hiba, CsoportSulyMind(Csoport));
         }
 
         /// <summary>
@@ -447,6 +491,16 @@ namespace BerKifejezesKiertekelo
                     osszeg += (Tortho ? h.hozott_torthavi_ertek : h.hozott_ertek) ?? 0m;
             }
             Ertek = (double)osszeg;
+            return true;
+        }
+
+        /// <summary>LORA: the hours recorded in the time data for the pay item (idopotlek) in the period, over the employments in scope.</summary>
+        public bool LedolgozottOraErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
+        {
+            Dictionary<string, short> j = JogcimSuly(Jogcim, ref Hiba);
+            if (j == null)
+                return false;
+            Ertek = (double)dbclient.GetIdopotlekOraJogcimre(Hatokor(false), j.Keys.First(), Datumtol, Datumig);
             return true;
         }
 

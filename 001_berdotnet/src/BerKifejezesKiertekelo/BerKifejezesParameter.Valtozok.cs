@@ -62,21 +62,6 @@ namespace BerKifejezesKiertekelo
             return NegyedevHonapNapjai(2);
         }
 
-        public double GetMteremtIgenyelt()
-        {
-            throw NincsMegirva("GetMteremtIgenyelt");
-        }
-
-        public double GetHomeOfficeKter()
-        {
-            throw NincsMegirva("GetHomeOfficeKter");
-        }
-
-        public int GetIsVizsgaHonap()
-        {
-            throw NincsMegirva("GetIsVizsgaHonap");
-        }
-
         public double GetKepzesBer()
         {
             throw NincsMegirva("GetKepzesBer");
@@ -92,94 +77,9 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetHKepzesOra");
         }
 
-        public double GetAdoElolegSzazalek()
-        {
-            throw NincsMegirva("GetAdoElolegSzazalek");
-        }
-
-        public int GetReszvenyTulajdonos()
-        {
-            throw NincsMegirva("GetReszvenyTulajdonos");
-        }
-
-        public int GetNyugdijas()
-        {
-            throw NincsMegirva("GetNyugdijas");
-        }
-
-        public int GetNyStatusz()
-        {
-            throw NincsMegirva("GetNyStatusz");
-        }
-
         public int GetNyugdijSzunetel()
         {
             throw NincsMegirva("GetNyugdijSzunetel");
-        }
-
-        public int GetMaganNyugdíjPenztarTag()
-        {
-            throw NincsMegirva("GetMaganNyugdíjPenztarTag");
-        }
-
-        public double GetCsaladiAdoKedvezmeny()
-        {
-            throw NincsMegirva("GetCsaladiAdoKedvezmeny");
-        }
-
-        public double GetCsaladiAdoKedvezmeny1()
-        {
-            throw NincsMegirva("GetCsaladiAdoKedvezmeny1");
-        }
-
-        public double GetCsaladiAdoKedvezmeny2()
-        {
-            throw NincsMegirva("GetCsaladiAdoKedvezmeny2");
-        }
-
-        public double GetCsaladiAdoKedvezmeny3()
-        {
-            throw NincsMegirva("GetCsaladiAdoKedvezmeny3");
-        }
-
-        public int GetCsaladiAdoKedvezmenyIgenybevevo()
-        {
-            throw NincsMegirva("GetCsaladiAdoKedvezmenyIgenybevevo");
-        }
-
-        public int GetCsaladiAdoKedvezmenyIgenybevevo1()
-        {
-            throw NincsMegirva("GetCsaladiAdoKedvezmenyIgenybevevo1");
-        }
-
-        public int GetCsaladiAdoKedvezmenyIgenybevevo2()
-        {
-            throw NincsMegirva("GetCsaladiAdoKedvezmenyIgenybevevo2");
-        }
-
-        public int GetCsaladiAdoKedvezmenyIgenybevevo3()
-        {
-            throw NincsMegirva("GetCsaladiAdoKedvezmenyIgenybevevo3");
-        }
-
-        public double GetIfjuHazasAdoKedvezmeny()
-        {
-            throw NincsMegirva("GetIfjuHazasAdoKedvezmeny");
-        }
-
-        public double GetIfjuHazasAdoKedvezmeny1()
-        {
-            throw NincsMegirva("GetIfjuHazasAdoKedvezmeny1");
-        }
-
-        public double GetIfjuHazasAdoKedvezmeny2()
-        {
-            throw NincsMegirva("GetIfjuHazasAdoKedvezmeny2");
-        }
-
-        public double GetIfjuHazasAdoKedvezmeny3()
-        {
-            throw NincsMegirva("GetIfjuHazasAdoKedvezmeny3");
         }
 
         public double GetNegygyerekesAdoKedvezmeny()
@@ -200,56 +100,6 @@ namespace BerKifejezesKiertekelo
         public double GetNegygyerekesAdoKedvezmeny3()
         {
             throw NincsMegirva("GetNegygyerekesAdoKedvezmeny3");
-        }
-
-        public int GetIfjuHazasAdoKedvezmenyIgenybevevo()
-        {
-            throw NincsMegirva("GetIfjuHazasAdoKedvezmenyIgenybevevo");
-        }
-
-        public int GetIfjuHazasAdoKedvezmenyIgenybevevo1()
-        {
-            throw NincsMegirva("GetIfjuHazasAdoKedvezmenyIgenybevevo1");
-        }
-
-        public int GetIfjuHazasAdoKedvezmenyIgenybevevo2()
-        {
-            throw NincsMegirva("GetIfjuHazasAdoKedvezmenyIgenybevevo2");
-        }
-
-        public int GetIfjuHazasAdoKedvezmenyIgenybevevo3()
-        {
-            throw NincsMegirva("GetIfjuHazasAdoKedvezmenyIgenybevevo3");
-        }
-
-        public int GetSulyosFogyatekos()
-        {
-            throw NincsMegirva("GetSulyosFogyatekos");
-        }
-
-        public int GetSulyosFogyatekos1()
-        {
-            throw NincsMegirva("GetSulyosFogyatekos1");
-        }
-
-        public int GetSulyosFogyatekos2()
-        {
-            throw NincsMegirva("GetSulyosFogyatekos2");
-        }
-
-        public int GetSulyosFogyatekos3()
-        {
-            throw NincsMegirva("GetSulyosFogyatekos3");
-        }
-
-        public int GetVanBiztositasSzuneteltetes()
-        {
-            throw NincsMegirva("GetVanBiztositasSzuneteltetes");
-        }
-
-        public double GetMaganNyugdijMunkaVallaloiKiegSzazalek()
-        {
-            throw NincsMegirva("GetMaganNyugdijMunkaVallaloiKiegSzazalek");
         }
 
         public int GetStartKartyas()
@@ -532,46 +382,6 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetKutatasFejlesztes");
         }
 
-        public int GetSzjaMentes()
-        {
-            throw NincsMegirva("GetSzjaMentes");
-        }
-
-        public int GetSzjaMentes1()
-        {
-            throw NincsMegirva("GetSzjaMentes1");
-        }
-
-        public int GetSzjaMentes2()
-        {
-            throw NincsMegirva("GetSzjaMentes2");
-        }
-
-        public int GetSzjaMentes3()
-        {
-            throw NincsMegirva("GetSzjaMentes3");
-        }
-
-        public int GetJogosultsagHonap()
-        {
-            throw NincsMegirva("GetJogosultsagHonap");
-        }
-
-        public int GetJogosultsagHonap1()
-        {
-            throw NincsMegirva("GetJogosultsagHonap1");
-        }
-
-        public int GetJogosultsagHonap2()
-        {
-            throw NincsMegirva("GetJogosultsagHonap2");
-        }
-
-        public int GetJogosultsagHonap3()
-        {
-            throw NincsMegirva("GetJogosultsagHonap3");
-        }
-
         public int GetJogosultsag35Honap()
         {
             throw NincsMegirva("GetJogosultsag35Honap");
@@ -732,16 +542,6 @@ namespace BerKifejezesKiertekelo
             return HokoziSzamfejtes;
         }
 
-        public int GetKATA()
-        {
-            throw NincsMegirva("GetKATA");
-        }
-
-        public int GetKIVA()
-        {
-            throw NincsMegirva("GetKIVA");
-        }
-
         public int GetATA()
         {
             throw NincsMegirva("GetATA");
@@ -757,21 +557,6 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetKATAVallAdo");
         }
 
-        public int GetCafeteria()
-        {
-            throw NincsMegirva("GetCafeteria");
-        }
-
-        public double GetBetegSzazalek()
-        {
-            throw NincsMegirva("GetBetegSzazalek");
-        }
-
-        public double GetApaSzazalek()
-        {
-            throw NincsMegirva("GetApaSzazalek");
-        }
-
         public int GetJogutodlas()
         {
             throw NincsMegirva("GetJogutodlas");
@@ -780,21 +565,6 @@ namespace BerKifejezesKiertekelo
         public int GetTevSzunNap()
         {
             throw NincsMegirva("GetTevSzunNap");
-        }
-
-        public double GetAllasSzazalek()
-        {
-            throw NincsMegirva("GetAllasSzazalek");
-        }
-
-        public int GetKoronaAgazat()
-        {
-            throw NincsMegirva("GetKoronaAgazat");
-        }
-
-        public int GetKoronaAgazat2()
-        {
-            throw NincsMegirva("GetKoronaAgazat2");
         }
 
         public int GetKoronaAgazat22()
@@ -807,74 +577,9 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetKoronaAgazat21");
         }
 
-        public int SzochoLevonSzakk50()
-        {
-            throw NincsMegirva("SzochoLevonSzakk50");
-        }
-
-        public int SzakkepzesiJogosult()
-        {
-            throw NincsMegirva("SzakkepzesiJogosult");
-        }
-
-        public int GetSZJA25Gongyolt()
-        {
-            throw NincsMegirva("GetSZJA25Gongyolt");
-        }
-
-        public int GetCegKedvezmenyesUzemanyagTolto()
-        {
-            throw NincsMegirva("GetCegKedvezmenyesUzemanyagTolto");
-        }
-
-        public int GetDolgozoKedvezmenyesBenzinkutas()
-        {
-            throw NincsMegirva("GetDolgozoKedvezmenyesBenzinkutas");
-        }
-
-        public int GetDolgAlkKozepfoku()
-        {
-            throw NincsMegirva("GetDolgAlkKozepfoku");
-        }
-
-        public int GetKeretVegeSzamfejtesIdoszakban()
-        {
-            throw NincsMegirva("GetKeretVegeSzamfejtesIdoszakban");
-        }
-
-        public double GetLedolgozhatoMunkaidoKeretesOrakHonapban()
-        {
-            throw NincsMegirva("GetLedolgozhatoMunkaidoKeretesOrakHonapban");
-        }
-
-        public double GetTenyorakIdokeretben()
-        {
-            throw NincsMegirva("GetTenyorakIdokeretben");
-        }
-
-        public double GetLedolgozhatoMunkaidoKetretesOrakIdokeretben()
-        {
-            throw NincsMegirva("GetLedolgozhatoMunkaidoKetretesOrakIdokeretben");
-        }
-
-        public double GetElteresTorvenyesMunkaidoKerettol()
-        {
-            throw NincsMegirva("GetElteresTorvenyesMunkaidoKerettol");
-        }
-
-        public double GetElteresTorvenyesMunkaidoKerettolIdokeretben()
-        {
-            throw NincsMegirva("GetElteresTorvenyesMunkaidoKerettolIdokeretben");
-        }
-
         public double GetGyakorlatNap76()
         {
             throw NincsMegirva("GetGyakorlatNap76");
-        }
-
-        public double GetKulfoldiOra()
-        {
-            throw NincsMegirva("GetKulfoldiOra");
         }
 
         public double GetGlobalisValtozo(string Nev)
@@ -905,11 +610,6 @@ namespace BerKifejezesKiertekelo
             throw new KifejezesException(null, "A(z) " + Nev + " további adat nem szám: " + szoveg);
         }
 
-        public int GetVanKorkedv()
-        {
-            throw NincsMegirva("GetVanKorkedv");
-        }
-
         public int GetVanGyes()
         {
             throw NincsMegirva("GetVanGyes");
@@ -918,16 +618,6 @@ namespace BerKifejezesKiertekelo
         public int GetVanGyed()
         {
             throw NincsMegirva("GetVanGyed");
-        }
-
-        public int GetKifizkod()
-        {
-            throw NincsMegirva("GetKifizkod");
-        }
-
-        public int GetCsakEgyszerusitettFoglalkoztatott()
-        {
-            throw NincsMegirva("GetCsakEgyszerusitettFoglalkoztatott");
         }
 
         public int GetKellSzakkepzesitFizetni()
@@ -948,26 +638,6 @@ namespace BerKifejezesKiertekelo
         public double GetDolgozoFilmipariStatisztaEgyszerusitettOsszeg()
         {
             throw NincsMegirva("GetDolgozoFilmipariStatisztaEgyszerusitettOsszeg");
-        }
-
-        public int GetDolgozoCsakEgyszerusitettFoglalkoztatott()
-        {
-            throw NincsMegirva("GetDolgozoCsakEgyszerusitettFoglalkoztatott");
-        }
-
-        public int GetDolgozoCsakBerletiDijas()
-        {
-            throw NincsMegirva("GetDolgozoCsakBerletiDijas");
-        }
-
-        public int GetOstermelo()
-        {
-            throw NincsMegirva("GetOstermelo");
-        }
-
-        public int GetEmailEng()
-        {
-            throw NincsMegirva("GetEmailEng");
         }
 
         public double GetKATAAdo()

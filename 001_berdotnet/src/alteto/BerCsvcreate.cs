@@ -1,5 +1,3 @@
-using Ionic.Zip;
-using navonline;
 using Spire.Xls;
 using System;
 using berdotnet;

@@ -1329,9 +1329,8 @@ namespace berdotnet.dolgozok
                             //akkor azokat kiértékelheti
                             voltletiltashiba = false;
                             // When VoltLetiltas returns false, the loop ends before the rows are
-                            // evaluated again. Uzenetek is replaced by its out list here, which
-                            // discards any message collected earlier in this call.
-                            if (! m_BerPar.VoltLetiltas(m_KifKiert, out voltletiltashiba, out Uzenetek))
+                            // evaluated again. VoltLetiltas adds its messages to Uzenetek.
+                            if (! m_BerPar.VoltLetiltas(m_KifKiert, out voltletiltashiba, ref Uzenetek))
                             {
                                 break;
                             }
