@@ -4,19 +4,6 @@ using System.IO;
 using PdfSharpCore.Pdf.IO;
 using Xunit;
 
-namespace berdotnet
-{
-    /// <summary>
-    /// Test-only stand-in for the program's KodTablaStringClass (ModelBase.cs needs WPF): TPDFReport.GetFormFields
-    /// returns these, and the tests compile TPDFReport.cs without the rest of the program.
-    /// </summary>
-    public class KodTablaStringClass
-    {
-        public string Kod { get; set; }
-        public string Nev { get; set; }
-    }
-}
-
 namespace berdotnet.Tests
 {
     /// <summary>
