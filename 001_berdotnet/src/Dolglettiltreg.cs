@@ -365,7 +365,7 @@ namespace berdotnet
                     FirePropertyChanged("MegszunDat");
                     // The text form is raised here too so bindings to it refresh when the date
                     // changes.
-                    FirePropertyChanged("MegszunDatSzoveg");
+                    FirePropertyChanged("LetiltMegszunDatSzoveg");
                 }
             }
         }
@@ -698,7 +698,7 @@ namespace berdotnet
             FirePropertyChanged("MinimumNettoNemFigyel");
             FirePropertyChanged("BeerkezesDatuma");
             FirePropertyChanged("MegszunDat");
-            FirePropertyChanged("MegszunDatSzoveg");
+            FirePropertyChanged("LetiltMegszunDatSzoveg");
             FirePropertyChanged("Hatarozatszam");
             FirePropertyChanged("VegrehajtasKero");
             FirePropertyChanged("BehajtasiJutalekSzazalek");

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Entity.Core;
 using System.Data.Entity.Core.Objects;
 using System.Data.Entity.Core.Objects.DataClasses;
 using System.Linq;
@@ -13,65 +12,24 @@ namespace berdotnet
     /// </summary>
     public partial class berdataprovider
     {
-        /// <summary>
-        /// The one pattern of every *Muv member: muv 0 records rec, 1 stores its changes, 2 deletes
-        /// it. A rec not tracked by the context (built by the caller) is matched to its row by key.
-        /// On an error the context is left as it was and the message goes into hiba.
-        /// </summary>
-        private bool EntityMuv<T>(ObjectContext ctx, ObjectSet<T> set, T rec, short muv, ref string hiba) where T : EntityObject
-        {
-            T tracked = rec;
-            try
-            {
-                if (muv == 0)
-                {
-                    set.AddObject(rec);
-                }
-                else if (rec.EntityState == System.Data.Entity.EntityState.Detached)
-                {
-                    EntityKey key = ctx.CreateEntityKey(set.EntitySet.Name, rec);
-                    ObjectStateEntry entry;
-                    if (ctx.ObjectStateManager.TryGetObjectStateEntry(key, out entry))
-                    {
-                        tracked = (T)entry.Entity;
-                        if (muv == 1) set.ApplyCurrentValues(rec);
-                    }
-                    else
-                    {
-                        set.Attach(rec);
-                        if (muv == 1) ctx.ObjectStateManager.ChangeObjectState(rec, System.Data.Entity.EntityState.Modified);
-                    }
-                }
-                if (muv == 2) set.DeleteObject(tracked);
-                ctx.SaveChanges();
-                return true;
-            }
-            catch (Exception ex)
-            {
-                hiba = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
-                Visszaallit(ctx, tracked);
-                return false;
-            }
-        }
-
         #region Adótábla, címlet, deviza, árfolyam
-        public bool AdotablaMuv(Adotabla rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Adotabla, rec, muv, ref hiba); }
+        public bool AdotablaMuv(Adotabla rec, short muv, ref string hiba) { return TorzsMuv(Kozos.Adotabla, rec, muv, ref hiba); }
 
         public List<Adotabla> GetAdotablaForEvTipus(int ev, int tipus)
         {
             return Kozos.Adotabla.Where(a => a.ev == ev && a.at_tip == tipus).OrderBy(a => a.at_also).ToList();
         }
 
-        public bool CimletMuv(Cimlet rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Cimlet, rec, muv, ref hiba); }
+        public bool CimletMuv(Cimlet rec, short muv, ref string hiba) { return TorzsMuv(Kozos.Cimlet, rec, muv, ref hiba); }
 
         public List<Cimlet> GetAllCimlet()
         {
             return Kozos.Cimlet.OrderByDescending(c => c.cim_ertek).ToList();
         }
 
-        public bool BDevizaTipMuv(BDevizaTip rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.BDevizaTips, rec, muv, ref hiba); }
+        public bool BDevizaTipMuv(BDevizaTip rec, short muv, ref string hiba) { return TorzsMuv(Ceg.BDevizaTips, rec, muv, ref hiba); }
 
-        public bool BSzfejArfolyamMuv(BSzfejArfolyam rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.BSzfejArfolyams, rec, muv, ref hiba); }
+        public bool BSzfejArfolyamMuv(BSzfejArfolyam rec, short muv, ref string hiba) { return TorzsMuv(Ceg.BSzfejArfolyams, rec, muv, ref hiba); }
 
         public List<BSzfejArfolyam> GetAllArfolyamForDev(string devrovnev)
         {
@@ -117,7 +75,7 @@ namespace berdotnet
             return Ceg.Beosztas.OrderBy(b => b.beosztas_nev).ToList();
         }
 
-        public bool BeosztasMuv(Beoszta rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.Beosztas, rec, muv, ref hiba); }
+        public bool BeosztasMuv(Beoszta rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Beosztas, rec, muv, ref hiba); }
 
         /// <summary>Whether an employment is linked to the schedule.</summary>
         public bool BeosztasHasznalt(int beosztas_azon)
@@ -125,9 +83,9 @@ namespace berdotnet
             return Ceg.DolgAlkBeosztas.Any(d => d.beosztas_azon == beosztas_azon);
         }
 
-        public bool BeosztasNaptarMuv(BeosztasNaptar rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.BeosztasNaptars, rec, muv, ref hiba); }
+        public bool BeosztasNaptarMuv(BeosztasNaptar rec, short muv, ref string hiba) { return TorzsMuv(Ceg.BeosztasNaptars, rec, muv, ref hiba); }
 
-        public bool BeosztasPotlekMuv(BeosztasPotlek rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.BeosztasPotleks, rec, muv, ref hiba); }
+        public bool BeosztasPotlekMuv(BeosztasPotlek rec, short muv, ref string hiba) { return TorzsMuv(Ceg.BeosztasPotleks, rec, muv, ref hiba); }
 
         public List<BeosztasNaptar> GetBeoasztasNaptarForBeosztasEv(int beosztas_azon, int ev)
         {
@@ -194,7 +152,7 @@ namespace berdotnet
             }
         }
 
-        public bool NaptarMuv(Naptar rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Naptar, rec, muv, ref hiba); }
+        public bool NaptarMuv(Naptar rec, short muv, ref string hiba) { return TorzsMuv(Kozos.Naptar, rec, muv, ref hiba); }
 
         public List<NaptarElter> GetAllNaptarElter(int ev)
         {
@@ -202,7 +160,7 @@ namespace berdotnet
             return Ceg.NaptarElters.Where(n => n.datum >= kezd && n.datum <= veg).OrderBy(n => n.datum).ToList();
         }
 
-        public bool NaptarElterMuv(NaptarElter rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.NaptarElters, rec, muv, ref hiba); }
+        public bool NaptarElterMuv(NaptarElter rec, short muv, ref string hiba) { return TorzsMuv(Ceg.NaptarElters, rec, muv, ref hiba); }
 
         public bool NaptarElterExists(DateTime datum)
         {
@@ -246,7 +204,7 @@ namespace berdotnet
 
         private static void UndoPending(ObjectContext ctx)
         {
-            foreach (ObjectStateEntry e in ctx.ObjectStateManager.GetObjectStateEntries(System.Data.Entity.EntityState.Added | System.Data.Entity.EntityState.Deleted | System.Data.Entity.EntityState.Modified).ToList())
+            foreach (ObjectStateEntry e in ctx.ObjectStateManager.GetObjectStateEntries(System.Data.Entity.EntityState.Added | System.Data.Entity.EntityState.Deleted | System.Data.Entity.EntityState.Modified).Where(e => !e.IsRelationship).ToList())
                 Visszaallit(ctx, e.Entity);
         }
 
@@ -267,7 +225,7 @@ namespace berdotnet
             return Ceg.Idokerets.OrderBy(k => k.keretkezd).ToList();
         }
 
-        public bool IdokeretMuv(Idokeret rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.Idokerets, rec, muv, ref hiba); }
+        public bool IdokeretMuv(Idokeret rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Idokerets, rec, muv, ref hiba); }
 
         public DateTime? GetLastIdokeretVegDat()
         {
@@ -289,22 +247,22 @@ namespace berdotnet
         #endregion
 
         #region Egyéb paraméterek, e-mail sablonok, EU
-        public bool AltalanosMuv(Altalano rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Altalanos, rec, muv, ref hiba); }
+        public bool AltalanosMuv(Altalano rec, short muv, ref string hiba) { return TorzsMuv(Kozos.Altalanos, rec, muv, ref hiba); }
 
-        public bool EmailSablonMuv(EmailSablon rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.EmailSablons, rec, muv, ref hiba); }
+        public bool EmailSablonMuv(EmailSablon rec, short muv, ref string hiba) { return TorzsMuv(Kozos.EmailSablons, rec, muv, ref hiba); }
 
         public List<EmailSablon> GetAllEmailSablon()
         {
             return Kozos.EmailSablons.OrderBy(s => s.sablon_megnev).ToList();
         }
 
-        public bool EUTorzsMuv(EUTorz rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.EUTorzs, rec, muv, ref hiba); }
+        public bool EUTorzsMuv(EUTorz rec, short muv, ref string hiba) { return TorzsMuv(Kozos.EUTorzs, rec, muv, ref hiba); }
 
-        public bool UjEUTorzsMuv(UJEUTorz rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.UJEUTorzs, rec, muv, ref hiba); }
+        public bool UjEUTorzsMuv(UJEUTorz rec, short muv, ref string hiba) { return TorzsMuv(Ceg.UJEUTorzs, rec, muv, ref hiba); }
 
-        public bool EUOraberMuv(EUOraber rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.EUOraber, rec, muv, ref hiba); }
+        public bool EUOraberMuv(EUOraber rec, short muv, ref string hiba) { return TorzsMuv(Kozos.EUOraber, rec, muv, ref hiba); }
 
-        public bool UJEUOraberMuv(UJEUOraber rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.UJEUOrabers, rec, muv, ref hiba); }
+        public bool UJEUOraberMuv(UJEUOraber rec, short muv, ref string hiba) { return TorzsMuv(Ceg.UJEUOrabers, rec, muv, ref hiba); }
 
         public List<EUTorz> GetAllEUTorzs()
         {
@@ -346,9 +304,9 @@ namespace berdotnet
             return Kozos.UjEValtErv.Any(v => v.vnev == vnev);
         }
 
-        public bool UjEvaltMuv(UjEValt rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.UjEValt, rec, muv, ref hiba); }
+        public bool UjEvaltMuv(UjEValt rec, short muv, ref string hiba) { return TorzsMuv(Kozos.UjEValt, rec, muv, ref hiba); }
 
-        public bool UjEValtErvMuv(UjEValtErv rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.UjEValtErv, rec, muv, ref hiba); }
+        public bool UjEValtErvMuv(UjEValtErv rec, short muv, ref string hiba) { return TorzsMuv(Kozos.UjEValtErv, rec, muv, ref hiba); }
 
         /// <summary>Whether the year has its other variables (EgyebValt) stored.</summary>
         public bool EgyebValtExists(int ev)
@@ -362,21 +320,21 @@ namespace berdotnet
             return Kozos.Utalando.Where(u => u.ev == ev).OrderBy(u => u.utalando_azon).ToList();
         }
 
-        public bool UtalandoMuv(Utalando rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Utalando, rec, muv, ref hiba); }
+        public bool UtalandoMuv(Utalando rec, short muv, ref string hiba) { return TorzsMuv(Kozos.Utalando, rec, muv, ref hiba); }
 
         public EvdeVioParam GetEvdeVioParam(short ev, short tipus)
         {
             return Kozos.EvdeVioParam.FirstOrDefault(p => p.ev == ev && p.tipus == tipus);
         }
 
-        public bool EvdeVioParamParamMuv(EvdeVioParam rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.EvdeVioParam, rec, muv, ref hiba); }
+        public bool EvdeVioParamParamMuv(EvdeVioParam rec, short muv, ref string hiba) { return TorzsMuv(Kozos.EvdeVioParam, rec, muv, ref hiba); }
 
         public LetiltParam GetLetiltParam(short ev)
         {
             return Kozos.LetiltParam.FirstOrDefault(p => p.ev == ev);
         }
 
-        public bool LetiltParamMuv(LetiltParam rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.LetiltParam, rec, muv, ref hiba); }
+        public bool LetiltParamMuv(LetiltParam rec, short muv, ref string hiba) { return TorzsMuv(Kozos.LetiltParam, rec, muv, ref hiba); }
         #endregion
 
         #region Jogcímek láthatósága, távolléti jogcímek
@@ -385,14 +343,14 @@ namespace berdotnet
             return Ceg.JogcimMegjels.Any(j => j.ev == rec.ev && j.jogcimkod == rec.jogcimkod);
         }
 
-        public bool JogcimMegjelMuv(JogcimMegjel rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.JogcimMegjels, rec, muv, ref hiba); }
+        public bool JogcimMegjelMuv(JogcimMegjel rec, short muv, ref string hiba) { return TorzsMuv(Ceg.JogcimMegjels, rec, muv, ref hiba); }
 
         public bool TavolletiJogcimExists(TavolletiJogcim rec)
         {
             return Ceg.TavolletiJogcims.Any(j => j.ev == rec.ev && j.jogcimkod == rec.jogcimkod);
         }
 
-        public bool TavolletiJogcimMuv(TavolletiJogcim rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.TavolletiJogcims, rec, muv, ref hiba); }
+        public bool TavolletiJogcimMuv(TavolletiJogcim rec, short muv, ref string hiba) { return TorzsMuv(Ceg.TavolletiJogcims, rec, muv, ref hiba); }
         #endregion
 
         #region KATA
@@ -434,28 +392,28 @@ namespace berdotnet
         public bool KATAVallMuv(KATAVall rec, short muv, ref string hiba)
         {
             if (muv == 0 && rec.vall_id == 0) rec.vall_id = (Ceg.KATAValls.Select(v => (int?)v.vall_id).Max() ?? 0) + 1;
-            return EntityMuv(Ceg, Ceg.KATAValls, rec, muv, ref hiba);
+            return TorzsMuv(Ceg.KATAValls, rec, muv, ref hiba);
         }
 
         public bool KATASzamlaMuv(KATASzamla rec, short muv, ref string hiba)
         {
             if (muv == 0 && rec.szamla_id == 0) rec.szamla_id = (Ceg.KATASzamlas.Select(v => (int?)v.szamla_id).Max() ?? 0) + 1;
-            return EntityMuv(Ceg, Ceg.KATASzamlas, rec, muv, ref hiba);
+            return TorzsMuv(Ceg.KATASzamlas, rec, muv, ref hiba);
         }
 
         public bool KATAKiegyMuv(KATAKiegy rec, short muv, ref string hiba)
         {
             if (muv == 0 && rec.kiegy_id == 0) rec.kiegy_id = (Ceg.KATAKiegies.Select(v => (int?)v.kiegy_id).Max() ?? 0) + 1;
-            return EntityMuv(Ceg, Ceg.KATAKiegies, rec, muv, ref hiba);
+            return TorzsMuv(Ceg.KATAKiegies, rec, muv, ref hiba);
         }
 
         public bool KapcsoltKATAMuv(KapcsoltKATA rec, short muv, ref string hiba)
         {
             if (muv == 0 && rec.kapcs_id == 0) rec.kapcs_id = (Ceg.KapcsoltKATAs.Select(v => (int?)v.kapcs_id).Max() ?? 0) + 1;
-            return EntityMuv(Ceg, Ceg.KapcsoltKATAs, rec, muv, ref hiba);
+            return TorzsMuv(Ceg.KapcsoltKATAs, rec, muv, ref hiba);
         }
 
-        public bool KATANAVSzamlaMuv(KATANAVSzamla rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.KATANAVSzamlas, rec, muv, ref hiba); }
+        public bool KATANAVSzamlaMuv(KATANAVSzamla rec, short muv, ref string hiba) { return TorzsMuv(Ceg.KATANAVSzamlas, rec, muv, ref hiba); }
 
         /// <summary>Whether the online invoice was seen already; smallbusiness gets its stored small-business flag.</summary>
         public bool KATANavSzamlaExists(string transactionid, string invoicenumber, ref short smallbusiness)
@@ -650,7 +608,7 @@ namespace berdotnet
             if (muv == 0)
             {
                 sl.kruserid = (Ceg.kruser_ber.Select(u => (int?)u.kruserid).Max() ?? 0) + 1;
-                return EntityMuv(Ceg, Ceg.kruser_ber, sl, 0, ref hiba) ? sl.kruserid : -1;
+                return TorzsMuv(Ceg.kruser_ber, sl, 0, ref hiba) ? sl.kruserid : -1;
             }
             kruser_ber user = Ceg.kruser_ber.FirstOrDefault(u => u.kruserid == sl.kruserid);
             if (user == null) return -1;
@@ -658,7 +616,7 @@ namespace berdotnet
             {
                 if (prgvar.Aktuseradat != null && prgvar.Aktuseradat.kruserid == user.kruserid) return 0;
                 foreach (kruserjog_ber j in Ceg.kruserjog_ber.Where(j => j.kruserid == user.kruserid).ToList()) Ceg.kruserjog_ber.DeleteObject(j);
-                return EntityMuv(Ceg, Ceg.kruser_ber, user, 2, ref hiba) ? user.kruserid : -1;
+                return TorzsMuv(Ceg.kruser_ber, user, 2, ref hiba) ? user.kruserid : -1;
             }
             user.krusernev = sl.krusernev;
             user.accnev = sl.accnev;
@@ -668,7 +626,7 @@ namespace berdotnet
             user.krusergroupid = sl.krusergroupid;
             user.ervveg = sl.ervveg;
             if (!string.IsNullOrEmpty(sl.jelszo)) user.jelszo = sl.jelszo;
-            return EntityMuv(Ceg, Ceg.kruser_ber, user, 1, ref hiba) ? user.kruserid : -1;
+            return TorzsMuv(Ceg.kruser_ber, user, 1, ref hiba) ? user.kruserid : -1;
         }
 
         /// <summary>
@@ -681,7 +639,7 @@ namespace berdotnet
             if (muv == 0)
             {
                 sl.krusergroupid = (Ceg.krusergroup_ber.Select(g => (int?)g.krusergroupid).Max() ?? 0) + 1;
-                return EntityMuv(Ceg, Ceg.krusergroup_ber, sl, 0, ref hiba) ? sl.krusergroupid : -1;
+                return TorzsMuv(Ceg.krusergroup_ber, sl, 0, ref hiba) ? sl.krusergroupid : -1;
             }
             krusergroup_ber group = Ceg.krusergroup_ber.FirstOrDefault(g => g.krusergroupid == sl.krusergroupid);
             if (group == null) return -1;
@@ -689,11 +647,11 @@ namespace berdotnet
             {
                 if (Ceg.kruser_ber.Any(u => u.krusergroupid == group.krusergroupid)) return 0;
                 foreach (krgrjog_ber j in Ceg.krgrjog_ber.Where(j => j.krusergroupid == group.krusergroupid).ToList()) Ceg.krgrjog_ber.DeleteObject(j);
-                return EntityMuv(Ceg, Ceg.krusergroup_ber, group, 2, ref hiba) ? group.krusergroupid : -1;
+                return TorzsMuv(Ceg.krusergroup_ber, group, 2, ref hiba) ? group.krusergroupid : -1;
             }
             group.ugnev = sl.ugnev;
             group.ervveg = sl.ervveg;
-            return EntityMuv(Ceg, Ceg.krusergroup_ber, group, 1, ref hiba) ? group.krusergroupid : -1;
+            return TorzsMuv(Ceg.krusergroup_ber, group, 1, ref hiba) ? group.krusergroupid : -1;
         }
 
         /// <summary>
@@ -766,7 +724,7 @@ namespace berdotnet
             if (user == null || (user.jelszo ?? string.Empty) != (regi ?? string.Empty)) return false;
             user.jelszo = uj;
             string hiba = string.Empty;
-            return EntityMuv(Ceg, Ceg.kruser_ber, user, 1, ref hiba);
+            return TorzsMuv(Ceg.kruser_ber, user, 1, ref hiba);
         }
         #endregion
 
@@ -1154,7 +1112,7 @@ namespace berdotnet
                             ipar = (IdoszakParameter)new System.Xml.Serialization.XmlSerializer(typeof(IdoszakParameter)).Deserialize(sr);
                     if (alap) ipar.AlapParVerzio = sab.verzio; else ipar.BerParVerzio = sab.verzio;
                     idoszak.hpparam = ParamXmlbe(ipar);
-                    if (!EntityMuv(Kozos, Kozos.Idoszak_ber, idoszak, 1, ref hiba)) return false;
+                    if (!TorzsMuv(Kozos.Idoszak_ber, idoszak, 1, ref hiba)) return false;
                 }
                 return true;
             }

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Data.Entity.Core.Objects;
 using System.Data.Entity.Core.Objects.DataClasses;
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 
 namespace berdotnet
 {
@@ -73,7 +71,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(ctx);
+                UndoPending(ctx);
                 return false;
             }
         }
@@ -86,16 +84,6 @@ namespace berdotnet
                 s += Environment.NewLine + belso.Message;
             }
             return s;
-        }
-
-        private static void TorzsVisszavon(ObjectContext ctx)
-        {
-            foreach (ObjectStateEntry e in ctx.ObjectStateManager.GetObjectStateEntries(EntityState.Added | EntityState.Modified | EntityState.Deleted).ToList())
-            {
-                if (e.IsRelationship || e.Entity == null) continue;
-                if (e.State == EntityState.Added) ctx.Detach(e.Entity);
-                else e.ChangeState(EntityState.Unchanged);
-            }
         }
 
         /// <summary>
@@ -111,18 +99,6 @@ namespace berdotnet
                 return max + 1;
             }
             return Math.Max(kodok.Where(k => k >= 1000).DefaultIfEmpty(999).Max() + 1, 1000);
-        }
-
-        /// <summary>A paraméter osztályok XML szövegként tárolódnak (XmlSerializer).</summary>
-        private static string TorzsXmlbe<T>(T adat)
-        {
-            if (adat == null) return null;
-            XmlSerializer ser = new XmlSerializer(typeof(T));
-            using (StringWriter sw = new StringWriter())
-            {
-                ser.Serialize(sw, adat);
-                return sw.ToString();
-            }
         }
 
         #endregion
@@ -141,7 +117,7 @@ namespace berdotnet
 
         public string CegAltParameterXmlbe(CegAltParameter par)
         {
-            return TorzsXmlbe(par);
+            return ParamXmlbe(par);
         }
 
         public List<Bcegadoz> GetAllBcegAdoz()
@@ -312,7 +288,7 @@ namespace berdotnet
 
         public string UtalasCsoportParameterXmlbe(UtalasParameter par)
         {
-            return TorzsXmlbe(par);
+            return ParamXmlbe(par);
         }
 
         #endregion
@@ -348,7 +324,7 @@ namespace berdotnet
             return TorzsMuv(Kozos.Jogtip, rec, muvelet, ref hiba);
         }
         public int UjJogtipKod(bool rendszer) { return UjKodTartomanyban(Kozos.Jogtip.Select(j => j.jogtip_kod).ToList(), rendszer); }
-        public string MegjelXmlbe(megjeltipus megjel) { return TorzsXmlbe(megjel); }
+        public string MegjelXmlbe(megjeltipus megjel) { return ParamXmlbe(megjel); }
 
         public List<LetiltTipus> GetAllLetiltTipus() { return Kozos.LetiltTipus.ToList(); }
         public bool LetiltTipusMuv(LetiltTipus rec, int muvelet, ref string hiba) { return TorzsMuv(Kozos.LetiltTipus, rec, muvelet, ref hiba); }
@@ -446,7 +422,7 @@ namespace berdotnet
 
         public bool JogcimMuv(Jogcim rec, int muvelet, ref string hiba) { return TorzsMuv(Kozos.Jogcim, rec, muvelet, ref hiba); }
 
-        public string JogcimparXmlbe(JogcimParameter par) { return TorzsXmlbe(par); }
+        public string JogcimparXmlbe(JogcimParameter par) { return ParamXmlbe(par); }
 
         /// <summary>Az év jogcímei, amelyek az alkalmazás mód paraméterezésében szerepelnek.</summary>
         public List<Jogcim> GetAllJogcimInAlk(short ev, string alkkar)
@@ -509,7 +485,7 @@ namespace berdotnet
                 hiba = "Az időszak nem található: " + ev.ToString();
                 return false;
             }
-            idoszak.hpparam = TorzsXmlbe(ipar);
+            idoszak.hpparam = ParamXmlbe(ipar);
             return TorzsMuv(Kozos.Idoszak_ber, idoszak, 1, ref hiba);
         }
 
@@ -595,7 +571,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Kozos);
+                UndoPending(Kozos);
                 return false;
             }
         }

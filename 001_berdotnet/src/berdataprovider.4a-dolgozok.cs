@@ -215,8 +215,7 @@ namespace berdotnet
         private static string DolgNev(Dolgozo d, bool titulussal = true)
         {
             if (d == null) return string.Empty;
-            string vezetek = titulussal ? ((d.titulus + " " + d.vezeteknev).Trim()) : (d.vezeteknev ?? "").Trim();
-            return (vezetek + " " + d.utonev1 + " " + d.utonev2).Trim();
+            return string.Join(" ", new[] { titulussal ? d.titulus : null, d.vezeteknev, d.utonev1, d.utonev2 }.Where(x => !string.IsNullOrWhiteSpace(x)).Select(x => x.Trim()));
         }
 
         /// <summary>Az időszakban (tol..ig) érvényes alkalmazások: belépett ig-ig és nem lépett ki tol előtt.</summary>
@@ -1039,7 +1038,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }

@@ -136,7 +136,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }
@@ -160,7 +160,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }
@@ -201,7 +201,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }
@@ -262,7 +262,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }
@@ -284,7 +284,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }
@@ -321,7 +321,7 @@ namespace berdotnet
             }
             catch (Exception)
             {
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }
@@ -367,7 +367,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 uzenet = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }
@@ -464,7 +464,7 @@ namespace berdotnet
             return Ceg.Szulo30Kedv.Any(r => r.dolg_kod == dolgkod && r.szkedv_azon != szkedvazon && r.szkedv_tol <= datum && (r.szkedv_ig == null || r.szkedv_ig >= datum));
         }
 
-        public string LakhatasAdatXmlbe(lakhatasadat adat) { return TorzsXmlbe(adat); }
+        public string LakhatasAdatXmlbe(lakhatasadat adat) { return ParamXmlbe(adat); }
 
         /// <summary>A lakhatási támogatás tárolása; új rekordnál a következő lakhatas_azon-t kapja, amit lakhatasazon visszaad.</summary>
         public bool LakhatasMuv(Lakhata rec, int muv, ref int lakhatasazon, ref string hiba)
@@ -502,7 +502,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }
@@ -572,7 +572,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }
@@ -596,7 +596,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }

@@ -161,7 +161,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }
@@ -280,7 +280,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }
@@ -321,11 +321,6 @@ namespace berdotnet
             alkok = alklista.Where(a => dl.ContainsKey(a.dolg_kod)).ToDictionary(a => a.dolg_alk_id);
         }
 
-        private static string UtalasNev(Dolgozo d)
-        {
-            return (d.vezeteknev + " " + d.utonev1 + " " + d.utonev2).Trim();
-        }
-
         /// <summary>
         /// A tol..ig közötti számfejtések utalandó sorai alkalmazásonként és számfejtésenként.
         /// osszesjogcim: a számfejtések minden (nem nulla) sora, különben csak a jogcim jogcímé;
@@ -353,7 +348,7 @@ namespace berdotnet
                         DolgKod = d.dolg_kod, DTitulus = d.titulus, Vezeteknev = d.vezeteknev, Utonev1 = d.utonev1, Utonev2 = d.utonev2,
                         DolgCim = d.lakcim, Adoszam = d.adoszam, FejDatum = s.fej_datum, Jogcimkod = s.jogcimkod, AlkAzon = a.alk_azon,
                         Ertek = s.ertek.Value, DolgBankszam = d.bankszam,
-                        Kedvezmenyezett = string.IsNullOrWhiteSpace(d.kedvezmenyezett) ? UtalasNev(d) : d.kedvezmenyezett,
+                        Kedvezmenyezett = string.IsNullOrWhiteSpace(d.kedvezmenyezett) ? DolgNev(d, false) : d.kedvezmenyezett,
                         Megjegyzes = string.Empty, DolgEgyeb = d.dolg_egyeb
                     };
                 }).OrderBy(u => u.Vezeteknev).ThenBy(u => u.Utonev1).ThenBy(u => u.Utonev2).ThenBy(u => u.Adoszam)
@@ -493,7 +488,7 @@ namespace berdotnet
                         DolgKod = d.dolg_kod, DTitulus = d.titulus, Vezeteknev = d.vezeteknev, Utonev1 = d.utonev1, Utonev2 = d.utonev2,
                         LakhatasTipus = l.lakhatas_tipus, LakhatasAzon = l.lakhatas_azon, LakhatasNev = l.lakhatas_megnev, Ertek = ertek,
                         Szamlaszam = dolgozonak ? d.bankszam : l.lakhatas_szamlaszam,
-                        Kedvezmenyezett = dolgozonak ? UtalasNev(d) : l.lakhatas_kedvezmenyezett
+                        Kedvezmenyezett = dolgozonak ? DolgNev(d, false) : l.lakhatas_kedvezmenyezett
                     });
                 }
                 lista = lista.OrderBy(u => u.Vezeteknev).ThenBy(u => u.Utonev1).ThenBy(u => u.Utonev2).ThenBy(u => u.LakhatasAzon).ToList();
@@ -649,7 +644,7 @@ namespace berdotnet
 
         public string ApehnyomtparXmlbe(apehnyomtsorparamtipus par)
         {
-            return TorzsXmlbe(par);
+            return ParamXmlbe(par);
         }
 
         public apehnyomtsorparamtipus ApehnyomtparXmlbol(string xml)
@@ -704,7 +699,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }

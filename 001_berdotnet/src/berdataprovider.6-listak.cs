@@ -31,7 +31,7 @@ namespace berdotnet
         {
             if (rec.listaazon == null) rec.listaazon = string.Empty;
             string hiba = string.Empty;
-            return EntityMuv(Kozos, Kozos.Berlistapar, rec, (short)muv, ref hiba);
+            return TorzsMuv(Kozos.Berlistapar, rec, (short)muv, ref hiba);
         }
 
         /// <summary>The list parameters as XML text; listakod is the list they are stored for.</summary>
@@ -125,7 +125,7 @@ namespace berdotnet
                 // a fej törlésével a sorai is mennek
                 foreach (Bexsor s in Kozos.Bexsors.Where(s => s.kexfejid == rec.kexfejid).ToList()) Kozos.Bexsors.DeleteObject(s);
             }
-            return EntityMuv(Kozos, Kozos.Bexfejs, rec, (short)muv, ref hiba);
+            return TorzsMuv(Kozos.Bexfejs, rec, (short)muv, ref hiba);
         }
 
         /// <summary>The rows of a list head; with range_szulo given, the rows under that range.</summary>
@@ -136,7 +136,7 @@ namespace berdotnet
                 .OrderBy(s => s.munkafuzet_id).ThenBy(s => s.range_id).ToList();
         }
 
-        public bool BexsorMuv(Bexsor rec, int muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Bexsors, rec, (short)muv, ref hiba); }
+        public bool BexsorMuv(Bexsor rec, int muv, ref string hiba) { return TorzsMuv(Kozos.Bexsors, rec, (short)muv, ref hiba); }
 
         /// <summary>Whether the list head has rows on the worksheet already.</summary>
         public bool BexsorMunkafuzetParameterezett(int kexfejid, short munkafuzet_id)
@@ -220,7 +220,7 @@ namespace berdotnet
             {
                 foreach (Felh_Bexsor s in Kozos.Felh_Bexsor.Where(s => s.kexfejid == rec.kexfejid).ToList()) Kozos.Felh_Bexsor.DeleteObject(s);
             }
-            return EntityMuv(Kozos, Kozos.Felh_Bexfej, rec, muv, ref hiba);
+            return TorzsMuv(Kozos.Felh_Bexfej, rec, muv, ref hiba);
         }
 
         public List<Felh_Bexsor> GetAllFelh_Bexsor(int kexfejid, string range_szulo = "")
@@ -230,7 +230,7 @@ namespace berdotnet
                 .OrderBy(s => s.munkafuzet_id).ThenBy(s => s.range_id).ToList();
         }
 
-        public bool Felh_BexsorMuv(Felh_Bexsor rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Felh_Bexsor, rec, muv, ref hiba); }
+        public bool Felh_BexsorMuv(Felh_Bexsor rec, short muv, ref string hiba) { return TorzsMuv(Kozos.Felh_Bexsor, rec, muv, ref hiba); }
 
         /// <summary>The user list rows as list rows (Bexsor), so the parameterised list builder can take either.</summary>
         public List<Bexsor> GetAllFelhBexsorToBexsor(int kexfejid, string range_szulo)
@@ -322,7 +322,7 @@ namespace berdotnet
         #endregion
 
         #region Email
-        public bool EmailNaploMuv(EmailNaplo rec, int muv, ref string hiba) { return EntityMuv(Ceg, Ceg.EmailNaploes, rec, (short)muv, ref hiba); }
+        public bool EmailNaploMuv(EmailNaplo rec, int muv, ref string hiba) { return TorzsMuv(Ceg.EmailNaploes, rec, (short)muv, ref hiba); }
 
         /// <summary>
         /// Sets "lists by e-mail" (ertek 1 on, 0 off) for the employees in cimzettidk (their dolg_kod),

@@ -158,7 +158,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Kozos);
+                UndoPending(Kozos);
                 return false;
             }
         }
@@ -269,12 +269,7 @@ namespace berdotnet
             if (dolgkodok == null) return new List<ApehNyomtListaDolgozo>();
             var dolgozok = Ceg.Dolgozoes.Where(d => dolgkodok.Contains(d.dolg_kod)).ToList();
             return dolgozok.OrderBy(d => d.vezeteknev).ThenBy(d => d.utonev1)
-                .Select(d => new ApehNyomtListaDolgozo() { DolgKod = d.dolg_kod, DolgNev = DolgozoNev(d), Adoazon = d.adoszam }).ToList();
-        }
-
-        private static string DolgozoNev(Dolgozo d)
-        {
-            return string.Join(" ", new[] { d.titulus, d.vezeteknev, d.utonev1, d.utonev2 }.Where(x => !string.IsNullOrWhiteSpace(x)).Select(x => x.Trim()));
+                .Select(d => new ApehNyomtListaDolgozo() { DolgKod = d.dolg_kod, DolgNev = DolgNev(d), Adoazon = d.adoszam }).ToList();
         }
 
         #endregion
@@ -359,7 +354,7 @@ namespace berdotnet
                 {
                     IdoszakParameter ipar = XmlbolOlvas<IdoszakParameter>(idoszak.hpparam);
                     ipar.ANYKParVerzio = sab.verzio;
-                    idoszak.hpparam = TorzsXmlbe(ipar);
+                    idoszak.hpparam = ParamXmlbe(ipar);
                     Kozos.SaveChanges();
                 }
                 return true;
@@ -367,7 +362,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Kozos);
+                UndoPending(Kozos);
                 return false;
             }
         }
@@ -411,7 +406,7 @@ namespace berdotnet
             {
                 ev = ev, nyomtip_azon = strproc.kikap(0, sor), kod = strproc.kikap(1, sor), adoazon = strproc.kikap(2, sor),
                 adattip = strproc.kikap(3, sor), maxhossz = szam(4), lap = strproc.kikap(5, sor), sor = szam(6), oszlop = szam(7),
-                sorparam = TorzsXmlbe(par), eazon = strproc.kikap(20, sor)
+                sorparam = ParamXmlbe(par), eazon = strproc.kikap(20, sor)
             });
         }
 
@@ -502,7 +497,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Kozos);
+                UndoPending(Kozos);
                 return false;
             }
         }
@@ -640,7 +635,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }
@@ -676,7 +671,7 @@ namespace berdotnet
             catch (Exception ex)
             {
                 hiba = TorzsHibaSzoveg(ex);
-                TorzsVisszavon(Ceg);
+                UndoPending(Ceg);
                 return false;
             }
         }
@@ -688,11 +683,6 @@ namespace berdotnet
         /// <summary>A betegszabadság szabadság típusának kódja.</summary>
         private const string BetegszabKod = "04";
 
-        private static bool AlkIdoszakban(Dolgalk a, DateTime kezd, DateTime veg)
-        {
-            return (a.dolg_alk_belep == null || a.dolg_alk_belep <= veg) && (a.dolg_alk_kilep == null || a.dolg_alk_kilep >= kezd);
-        }
-
         private List<HibasSzamfejtes> HibasSzamfejtesek(IEnumerable<Dolgalk> alkok, Func<Dolgalk, DateTime?> datum, Func<Dolgalk, int> hibakod)
         {
             List<HibasSzamfejtes> lista = new List<HibasSzamfejtes>();
@@ -701,7 +691,7 @@ namespace berdotnet
                 Dolgozo d = GetDolgozo(a.dolg_kod);
                 lista.Add(new HibasSzamfejtes()
                 {
-                    DolgKod = a.dolg_kod, DolgTipus = d == null ? (short)0 : d.dolg_tipus, DolgNev = d == null ? string.Empty : DolgozoNev(d),
+                    DolgKod = a.dolg_kod, DolgTipus = d == null ? (short)0 : d.dolg_tipus, DolgNev = d == null ? string.Empty : DolgNev(d),
                     Alkkar = a.alk_azon, Szamfejtdat = datum(a), HibaKod = hibakod(a)
                 });
             }
@@ -726,9 +716,9 @@ namespace berdotnet
         public List<HibasSzamfejtes> GetNincsSzamfejtesIdoszakban(List<int> dolgkodok, DateTime kezd, DateTime veg)
         {
             dolgkodok = dolgkodok ?? new List<int>();
-            var alkok = Ceg.Dolgalks.Where(a => dolgkodok.Contains(a.dolg_kod)
+            var alkok = ErvenyesAlkalmazasok(kezd, veg).Where(a => dolgkodok.Contains(a.dolg_kod)
                     && !Ceg.Szfejs.Any(s => s.dolg_alk_id == a.dolg_alk_id && s.fej_datum >= kezd && s.fej_datum <= veg)).ToList()
-                .Where(a => AlkIdoszakban(a, kezd, veg) && string.IsNullOrWhiteSpace(a.egyszeru_jelleg));
+                .Where(a => string.IsNullOrWhiteSpace(a.egyszeru_jelleg));
             return HibasSzamfejtesek(alkok, a => null, a => 0);
         }
 
@@ -791,7 +781,7 @@ namespace berdotnet
         /// </summary>
         public List<DolgAlkIdoszak> GetDolgAlkIdoszakForDolg(int dolgkod, DateTime kezd, DateTime veg, bool alkmodszures, string alkmodok)
         {
-            var alkok = Ceg.Dolgalks.Where(a => a.dolg_kod == dolgkod).ToList().Where(a => AlkIdoszakban(a, kezd, veg));
+            IEnumerable<Dolgalk> alkok = ErvenyesAlkalmazasok(kezd, veg).Where(a => a.dolg_kod == dolgkod).ToList();
             if (alkmodszures)
             {
                 List<string> modok = (alkmodok ?? "").Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries).Select(m => m.Trim()).ToList();
@@ -832,7 +822,7 @@ namespace berdotnet
         public List<AtalanyadozoIdoszakAdat> GetAtalanyadozoIdoszak(int dolgkod, DateTime kezd, DateTime veg, int jelleg)
         {
             List<AtalanyadozoIdoszakAdat> lista = new List<AtalanyadozoIdoszakAdat>();
-            foreach (Dolgalk a in Ceg.Dolgalks.Where(a => a.dolg_kod == dolgkod).ToList().Where(a => AlkIdoszakban(a, kezd, veg)))
+            foreach (Dolgalk a in ErvenyesAlkalmazasok(kezd, veg).Where(a => a.dolg_kod == dolgkod).ToList())
             {
                 int id = a.dolg_alk_id;
                 List<JogviszMin> minok = Ceg.JogviszMins.Where(j => j.dolg_alk_id == id && j.tipus == jelleg).OrderBy(j => j.erv_kezd).ToList();
@@ -878,7 +868,7 @@ namespace berdotnet
                 Dolgozo d = GetDolgozo(a.dolg_kod);
                 lista.Add(new Zalkdat()
                 {
-                    DolgKod = a.dolg_kod, DolgAlkId = a.dolg_alk_id, DolgNev = d == null ? "" : DolgozoNev(d), Adoszam = d == null ? "" : d.adoszam,
+                    DolgKod = a.dolg_kod, DolgAlkId = a.dolg_alk_id, DolgNev = d == null ? "" : DolgNev(d), Adoszam = d == null ? "" : d.adoszam,
                     Tajszam = d == null ? "" : d.tajszam, EfJelleg = a.egyszeru_jelleg, Belep = a.dolg_alk_belep, Kilep = a.dolg_alk_kilep, Bjelleg = a.bjogvisz_kod
                 });
             }
@@ -1071,7 +1061,7 @@ namespace berdotnet
                 r.DolgAlkId = a.dolg_alk_id;
                 r.AlkKapcs = a.alk_kapcs;
                 r.AlkNemSzuntMeg = a.alk_nem_szuntmeg;
-                r.DolgNev = DolgozoNev(d);
+                r.DolgNev = DolgNev(d);
                 r.DolgNevTitulusNelkul = string.Join(" ", new[] { d.vezeteknev, d.utonev1, d.utonev2 }.Where(x => !string.IsNullOrWhiteSpace(x)).Select(x => x.Trim()));
                 r.AlkAzon = a.alk_azon;
                 r.AlkNev = a.alk_azon != null && alkmodnevek.ContainsKey(a.alk_azon) ? alkmodnevek[a.alk_azon] : string.Empty;

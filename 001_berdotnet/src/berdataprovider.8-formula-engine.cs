@@ -192,24 +192,16 @@ namespace berdotnet
         /// </summary>
         public bool DolgozonakIdoszakbanVanFelsoroltAlkmodja(int dolgkod, DateTime datumtol, DateTime datumig, string alkmodok)
         {
-            List<string> kodok = AlkalmazasokIdoszakban(dolgkod, datumtol, datumig).Select(a => a.alk_azon).ToList();
+            List<string> kodok = ErvenyesAlkalmazasok(datumtol, datumig).Where(a => a.dolg_kod == dolgkod).Select(a => a.alk_azon).ToList();
             return kodok.Any(k => !string.IsNullOrEmpty(k) && alkmodok.Contains(k));
         }
 
         /// <summary>The contractor employee's employment in the period, the latest entry first.</summary>
         public Dolgalk GetVallalkozoDolgAlkAdat(DateTime datumtol, DateTime datumig, int dolgkod)
         {
-            return AlkalmazasokIdoszakban(dolgkod, datumtol, datumig)
+            return ErvenyesAlkalmazasok(datumtol, datumig).Where(a => a.dolg_kod == dolgkod)
                 .OrderByDescending(a => a.dolg_alk_belep)
                 .FirstOrDefault();
-        }
-
-        /// <summary>The employee's employments that began by the end and did not end before the start of the period.</summary>
-        private IQueryable<Dolgalk> AlkalmazasokIdoszakban(int dolgkod, DateTime datumtol, DateTime datumig)
-        {
-            return Ceg.Dolgalks.Where(a => a.dolg_kod == dolgkod
-                                           && (a.dolg_alk_belep == null || a.dolg_alk_belep <= datumig)
-                                           && (a.dolg_alk_kilep == null || a.dolg_alk_kilep >= datumtol));
         }
 
         #endregion

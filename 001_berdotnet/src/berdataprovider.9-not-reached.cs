@@ -13,19 +13,19 @@ namespace berdotnet
         /// <summary>The common object context, for the import that runs in one transaction over its connection.</summary>
         public BerKozosEntities kkdc { get { return Kozos; } }
 
-        public bool AlapszMuv(Alapsz rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Alapsz, rec, muv, ref hiba); }
+        public bool AlapszMuv(Alapsz rec, short muv, ref string hiba) { return TorzsMuv(Kozos.Alapsz, rec, muv, ref hiba); }
 
-        public bool CsoportMuv(Csoport rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Csoport, rec, muv, ref hiba); }
+        public bool CsoportMuv(Csoport rec, short muv, ref string hiba) { return TorzsMuv(Kozos.Csoport, rec, muv, ref hiba); }
 
-        public bool DoktipMuv(Doktip rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Doktip, rec, muv, ref hiba); }
+        public bool DoktipMuv(Doktip rec, short muv, ref string hiba) { return TorzsMuv(Kozos.Doktip, rec, muv, ref hiba); }
 
-        public bool EgyebvaltMuv(EgyebValt rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.EgyebValt, rec, muv, ref hiba); }
+        public bool EgyebvaltMuv(EgyebValt rec, short muv, ref string hiba) { return TorzsMuv(Kozos.EgyebValt, rec, muv, ref hiba); }
 
-        public bool IdoszakMuv(Idoszak_ber rec, short muv, ref string hiba) { return EntityMuv(Kozos, Kozos.Idoszak_ber, rec, muv, ref hiba); }
+        public bool IdoszakMuv(Idoszak_ber rec, short muv, ref string hiba) { return TorzsMuv(Kozos.Idoszak_ber, rec, muv, ref hiba); }
 
-        public bool CegIdoszakMuv(CegIdoszak rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.CegIdoszaks, rec, muv, ref hiba); }
+        public bool CegIdoszakMuv(CegIdoszak rec, short muv, ref string hiba) { return TorzsMuv(Ceg.CegIdoszaks, rec, muv, ref hiba); }
 
-        public bool EpotlekMuv(Epotlek rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.Epotleks, rec, muv, ref hiba); }
+        public bool EpotlekMuv(Epotlek rec, short muv, ref string hiba) { return TorzsMuv(Ceg.Epotleks, rec, muv, ref hiba); }
 
         /// <summary>The employment's monthly allowances (egészségügyi pótlék) of the year.</summary>
         public List<Epotlek> GetAllEpotlekForEv(int dolg_alk_id, short ev)
@@ -39,7 +39,7 @@ namespace berdotnet
             return Ceg.Epotleks.Any(e => e.dolg_alk_id == rec.dolg_alk_id && e.epotlek_ev == rec.epotlek_ev && e.epotlek_honap == rec.epotlek_honap);
         }
 
-        public bool FeladParamSzervMuv(FeladParamSzerv rec, short muv, ref string hiba) { return EntityMuv(Ceg, Ceg.FeladParamSzervs, rec, muv, ref hiba); }
+        public bool FeladParamSzervMuv(FeladParamSzerv rec, short muv, ref string hiba) { return TorzsMuv(Ceg.FeladParamSzervs, rec, muv, ref hiba); }
 
         public bool DolgKodExists(int dolg_kod) { return Ceg.Dolgozoes.Any(d => d.dolg_kod == dolg_kod); }
 
@@ -63,7 +63,7 @@ namespace berdotnet
                 return false;
             }
             rec.ef_torolt = torolt;
-            return EntityMuv(Ceg, Ceg.Efoglalks, rec, 1, ref hiba);
+            return TorzsMuv(Ceg.Efoglalks, rec, 1, ref hiba);
         }
 
         public int UjDoktipAzon(bool rendszer) { return UjKodTartomanyban(Kozos.Doktip.Select(d => d.doktip_azon).ToList(), rendszer); }

@@ -1,17 +1,28 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using alteto;
+using ClosedXML.Excel;
 using PdfSharpCore.Pdf.IO;
 using Xunit;
 
 namespace berdotnet.Tests
 {
     /// <summary>
-    /// The list writers without WPF: a PDF list written by TPDFReport (over the DebenuPDFLibraryDLL1014
-    /// stand-in) and an Excel workbook written by the Spire.Xls stand-in, each read back from the file.
+    /// The list writers without WPF, each read back from the file it wrote: the parameterised lists
+    /// (BerCsvcreate filling a template as ParameterezettListaClass.EgyNyomtKitolt drives it, the
+    /// PDFs then merged, numbered and encrypted by TPDFReport as wind_parameterezettlista does), the
+    /// Excel exports without a template (as wind_efoglalklista and wind_onkentesfelosztas write
+    /// them), the template's sheets and names as wind_listapar lists them (exceltools), and the PDF
+    /// lists of TPDFReport (as BerPdf.UtalandoBerekIr draws them). Workbooks are read back with
+    /// ClosedXML, PDFs with PdfSharpCore. (No program code writes CSV: BerCsvcreate writes xlsx/pdf.)
     /// </summary>
     public class ListakTests
     {
+        // prgvar.XlsPass can't be read under Mono (prgvar holds WPF fields): a template password of our own
+        const string Jelszo = "sablonjelszo";
+
         static string Mappa()
         {
             string dir = Path.Combine(Path.GetTempPath(), "listak-" + Guid.NewGuid().ToString("N"));
@@ -19,103 +30,374 @@ namespace berdotnet.Tests
             return dir;
         }
 
-        static TPDFReport Lista(string fajl, int sorok)
+        /// <summary>
+        /// A list template. Sheet "Lista": the company name in the named cell "cegnev", a header row,
+        /// the repeated block "ism" (A3:E4) holding the named cells "nev", "adoazon" and "osszeg"
+        /// (format "# ##0"), D3 = C3*2, the row condition E3 = C3&gt;0 and a note row, then a closing
+        /// row. Sheet "Összesítő": a total written by address.
+        /// </summary>
+        static string Sablon(string dir)
         {
+            string fajl = Path.Combine(dir, "sablon.xlsx");
+            using (var wb = new XLWorkbook())
+            {
+                var ws = wb.AddWorksheet("Lista");
+                wb.DefinedNames.Add("cegnev", ws.Range("A1"));
+                ws.Cell("A2").Value = "Név"; ws.Cell("B2").Value = "Adóazonosító"; ws.Cell("C2").Value = "Összeg"; ws.Cell("D2").Value = "Dupla";
+                ws.Cell("C3").Style.NumberFormat.Format = "# ##0";
+                ws.Cell("D3").FormulaA1 = "C3*2";
+                ws.Cell("E3").FormulaA1 = "C3>0";
+                ws.Cell("A4").Value = "Megjegyzés:";
+                ws.Row(3).Height = 30;
+                wb.DefinedNames.Add("nev", ws.Range("A3"));
+                wb.DefinedNames.Add("adoazon", ws.Range("B3"));
+                wb.DefinedNames.Add("osszeg", ws.Range("C3"));
+                wb.DefinedNames.Add("ism", ws.Range("A3:E4"));
+                ws.Cell("A5").Value = "Vége";
+                var ossz = wb.AddWorksheet("Összesítő");
+                ossz.Cell("A2").Value = "Összesen:";
+                wb.SaveAs(fajl);
+            }
+            return fajl;
+        }
+
+        /// <summary>
+        /// EgyNyomtKitolt's steps for one list: a cell by name and one by address on another sheet
+        /// (range type 0), the repeated block (range type 3) once per record, IsmetlesVege, the rows
+        /// with a FALSE condition hidden, then saved as xlsx or pdf.
+        /// </summary>
+        static BerCsvcreate Kitolt(string sablon, string cel, IList<Tuple<string, string, decimal>> sorok, bool pdf, bool egyoldalas = false)
+        {
+            BerCsvcreate exc = new BerCsvcreate(sablon, Jelszo);
+            exc.FileName = cel;
+            exc.Sheetcsere(0);
+            exc.CellaIr("cegnev", null, null, "Próba Kft.");
+            exc.IsmetlendoRangeBeallit("ism");
+            foreach (var s in sorok)
+            {
+                exc.UjIsmetles();
+                exc.CopyIsmToSeged();
+                exc.SegedCellaIr("nev", null, null, s.Item1);
+                exc.SegedCellaIr("adoazon", null, null, s.Item2);
+                exc.SegedCellaIr("osszeg", null, null, s.Item3);
+                exc.IsmetlendoVege();
+            }
+            exc.Sheetcsere(1);
+            exc.CellaIr("", 2, "B", sorok.Sum(s => s.Item3));
+            exc.IsmetlesVege();
+            exc.HideNullRows("E");
+            if (pdf) exc.SaveasPdf(egyoldalas); else exc.SaveasXlsx();
+            return exc;
+        }
+
+        static readonly Tuple<string, string, decimal>[] Dolgozok =
+        {
+            Tuple.Create("Kiss Anna", "0812345678", 1234567m),
+            Tuple.Create("Nagy Béla", "8123456789", 0m),
+            Tuple.Create("Tóth Cecília", "8234567890", 250000m),
+        };
+
+        [Fact]
+        public void Parameterezett_lista_xlsx_sablonbol()
+        {
+            string dir = Mappa();
+            string cel = Path.Combine(dir, "lista.xlsx");
+            BerCsvcreate exc = Kitolt(Sablon(dir), cel, Dolgozok, false);
+            Assert.Equal(string.Empty, exc.ErrorMess);
+
+            using (var wb = new XLWorkbook(cel))
+            {
+                var ws = wb.Worksheet(1);
+                Assert.Equal("Próba Kft.", ws.Cell("A1").GetString());
+                // one two-row block a record, in order, each the template's block filled anew
+                for (int i = 0; i < Dolgozok.Length; i++)
+                {
+                    int sor = 3 + 2 * i;
+                    Assert.Equal(Dolgozok[i].Item1, ws.Cell(sor, 1).GetString());
+                    // text stays text, with its leading zero
+                    Assert.Equal(XLDataType.Text, ws.Cell(sor, 2).DataType);
+                    Assert.Equal(Dolgozok[i].Item2, ws.Cell(sor, 2).GetString());
+                    Assert.True(ws.Cell(sor, 2).Style.IncludeQuotePrefix);
+                    // the amount is a number in the template's format
+                    Assert.Equal((double)Dolgozok[i].Item3, ws.Cell(sor, 3).GetDouble());
+                    Assert.Equal("# ##0", ws.Cell(sor, 3).Style.NumberFormat.Format);
+                    // the block's formula is frozen to the value of its own record
+                    Assert.False(ws.Cell(sor, 4).HasFormula);
+                    Assert.Equal(2 * (double)Dolgozok[i].Item3, ws.Cell(sor, 4).GetDouble());
+                    Assert.Equal("Megjegyzés:", ws.Cell(sor + 1, 1).GetString());
+                    Assert.Equal(30, ws.Row(sor).Height);
+                    // a record whose condition is FALSE is hidden
+                    Assert.Equal(Dolgozok[i].Item3 == 0, ws.Row(sor).IsHidden);
+                }
+                // the rows below the block moved down, and the block's name covers every repetition
+                Assert.Equal("Vége", ws.Cell(9, 1).GetString());
+                Assert.Equal("A3:E8", wb.DefinedNames.Single(d => d.Name == "ism").Ranges.Single().RangeAddress.ToStringRelative());
+                // the cell given by address went to the sheet chosen
+                Assert.Equal(1484567.0, wb.Worksheet(2).Cell("B2").GetDouble());
+                Assert.Equal("Adóazonosító", ws.Cell("B2").GetString());
+            }
+        }
+
+        [Fact]
+        public void Parameterezett_pdf_listak_osszefuzve_sorszamozva_titkositva()
+        {
+            string dir = Mappa();
+            string sablon = Sablon(dir);
+            var reszek = new List<string>();
+            // one PDF an employee (EgyNyomtKitolt called per employee), then merged for the recipient
+            foreach (var d in Dolgozok)
+            {
+                string cel = Path.Combine(dir, Guid.NewGuid().ToString("N") + ".pdf");
+                Assert.Equal(string.Empty, Kitolt(sablon, cel, new[] { d }, true).ErrorMess);
+                reszek.Add(cel);
+            }
+            int lapok = reszek.Sum(f => { using (var doc = PdfReader.Open(f, PdfDocumentOpenMode.Import)) return doc.PageCount; });
+            Assert.True(lapok >= Dolgozok.Length);
+
+            string osszes = Path.Combine(dir, "lista.pdf"), kuldott = Path.Combine(dir, "kuldott.pdf");
+            string hiba = string.Empty;
+            TPDFReport r = new TPDFReport("DebenuPDFLibraryDLL1014.dll", false);
+            Assert.True(r.PdfOsszefuz(reszek, osszes, ref hiba), hiba);
+            long hossz = new FileInfo(osszes).Length;
+            Assert.True(r.PdfSorszamoz(osszes));
+            Assert.True(new FileInfo(osszes).Length > hossz, "the page numbers were not written");
+            Assert.True(r.PdfElkodol(osszes, kuldott, "titok", ref hiba), hiba);
+            Assert.ThrowsAny<Exception>(() => PdfReader.Open(kuldott, PdfDocumentOpenMode.Import).Dispose());
+            using (var doc = PdfReader.Open(kuldott, "titok", PdfDocumentOpenMode.Import))
+            {
+                Assert.Equal(lapok, doc.PageCount);
+            }
+        }
+
+        /// <summary>A long list fills several pages, unless the list is to be printed on one page (EgyoldalasLista).</summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Hosszu_pdf_lista_egyoldalasan_egy_lapra_fer(bool egyoldalas)
+        {
+            string dir = Mappa();
+            string cel = Path.Combine(dir, "lista.pdf");
+            var sorok = Enumerable.Range(1, 60).Select(i => Tuple.Create("Dolgozó " + i, i.ToString("0000000000"), 1000m * i)).ToList();
+            Assert.Equal(string.Empty, Kitolt(Sablon(dir), cel, sorok, true, egyoldalas).ErrorMess);
+            using (var doc = PdfReader.Open(cel, PdfDocumentOpenMode.Import))
+            {
+                // sheet 1 and sheet 2 are drawn on their own pages
+                if (egyoldalas) Assert.Equal(2, doc.PageCount);
+                else Assert.True(doc.PageCount > 2, doc.PageCount + " pages");
+            }
+        }
+
+        /// <summary>
+        /// An Excel export without a template, as wind_efoglalklista and wind_onkentesfelosztas write
+        /// it: a merged, centred title, a bold header, text, numbers in "# ##0", a page break before
+        /// the next block.
+        /// </summary>
+        [Fact]
+        public void Excel_export_sablon_nelkul()
+        {
+            string dir = Mappa();
+            string cel = Path.Combine(dir, "export.xlsx");
+            BerCsvcreate csv = new BerCsvcreate("", Jelszo);
+            csv.FileName = cel;
+            MyExcelCella cella = new MyExcelCella();
+            cella.FontBold = true;
+            csv.CellaOsszevon(1, 1, "A", "D");
+            csv.CellaIr(1, 1, "Felosztási lista");
+            csv.CellaIgazit(1, 1, 2);
+            csv.CellaFont(1, 1, cella);
+            csv.CellaIr(2, 1, "Dolgozó neve");
+            csv.CellaFont(2, 1, cella);
+            csv.CellaIr(2, 2, "Adóazonosító");
+            csv.CellaFont(2, 2, cella);
+            cella.FontBold = false;
+            csv.CellaIr(3, 1, "Kiss Anna");
+            csv.CellaFont(3, 1, cella);
+            csv.CellaIr(3, 2, "0812345678");
+            csv.CellaIr(3, 3, (decimal)7.5);
+            csv.CellaIr(3, 4, (decimal)125000);
+            csv.CellaFormatum(3, 4, "# ##0");
+            csv.CellaIgazit(3, 4, 3);
+            csv.CellaIr1(4, 1, "Vevő Kft.");
+            csv.HorizontalBreak(5, "A");
+            csv.CellaIr(5, 1, "Következő pénztár");
+            csv.AutoFitColum(1);
+            csv.SaveasXlsx();
+            Assert.Equal(string.Empty, csv.ErrorMess);
+
+            using (var wb = new XLWorkbook(cel))
+            {
+                var ws = wb.Worksheet(1);
+                Assert.Contains(ws.MergedRanges, m => m.RangeAddress.ToStringRelative() == "A1:D1");
+                Assert.Equal(XLAlignmentHorizontalValues.Center, ws.Cell(1, 1).Style.Alignment.Horizontal);
+                Assert.True(ws.Cell(2, 2).Style.Font.Bold);
+                Assert.False(ws.Cell(3, 1).Style.Font.Bold);
+                Assert.Equal("Kiss Anna", ws.Cell(3, 1).GetString());
+                Assert.Equal(XLDataType.Text, ws.Cell(3, 2).DataType);
+                Assert.Equal("0812345678", ws.Cell(3, 2).GetString());
+                Assert.Equal(7.5, ws.Cell(3, 3).GetDouble());
+                Assert.Equal(125000.0, ws.Cell(3, 4).GetDouble());
+                Assert.Equal("# ##0", ws.Cell(3, 4).Style.NumberFormat.Format);
+                Assert.Equal("125 000", ws.Cell(3, 4).GetFormattedString());
+                Assert.Equal(XLAlignmentHorizontalValues.Right, ws.Cell(3, 4).Style.Alignment.Horizontal);
+                // CellaIr1 writes the text as it is, not marked as text
+                Assert.Equal("Vevő Kft.", ws.Cell(4, 1).GetString());
+                Assert.False(ws.Cell(4, 1).Style.IncludeQuotePrefix);
+                Assert.True(ws.Cell(3, 1).Style.IncludeQuotePrefix);
+                // the next block starts on a new page
+                Assert.Equal(new[] { 4 }, ws.PageSetup.RowBreaks.ToArray());
+            }
+        }
+
+        /// <summary>
+        /// A failing step throws nothing: it leaves its message in ErrorMess, which the later steps do
+        /// not clear, so the caller that reads ErrorMess after saving (EgyNyomtKitolt) reports the list
+        /// as failed.
+        /// </summary>
+        [Theory]
+        [InlineData("sablon")]
+        [InlineData("munkalap")]
+        [InlineData("sor")]
+        [InlineData("nev")]
+        [InlineData("blokk")]
+        [InlineData("mentes")]
+        public void Hibas_lepes_ErrorMess_ben_marad(string lepes)
+        {
+            string dir = Mappa();
+            string sablon = Sablon(dir);
+            if (lepes == "sablon") File.WriteAllText(sablon, "nem munkafüzet");
+            BerCsvcreate exc = new BerCsvcreate(sablon, Jelszo);
+            // "mentes": the file name is a folder
+            exc.FileName = lepes == "mentes" ? dir : Path.Combine(dir, "lista.xlsx");
+            switch (lepes)
+            {
+                case "munkalap": exc.Sheetcsere(9); break;
+                case "sor": exc.CellaIr(null, 1, 5m); break;
+                case "nev": exc.CellaIr("nincsilyen", null, null, "x"); break;
+                case "blokk": exc.IsmetlendoRangeBeallit("nincsilyen"); break;
+            }
+            if (lepes != "sablon") exc.CellaIr("cegnev", null, null, "Próba Kft.");
+            exc.SaveasXlsx();
+            Assert.NotEqual(string.Empty, exc.ErrorMess);
+        }
+
+        /// <summary>HideNullRows hides a row whose condition cell is FALSE, as a formula's result or a value; nothing else.</summary>
+        [Theory]
+        [InlineData("=1>2", true)]
+        [InlineData("=1<2", false)]
+        [InlineData("hamis", true)]
+        [InlineData("igaz", false)]
+        [InlineData("FALSE", false)]
+        [InlineData("0", false)]
+        [InlineData("", false)]
+        public void Sor_rejtese_feltetel_szerint(string feltetel, bool rejtett)
+        {
+            string dir = Mappa();
+            string sablon = Path.Combine(dir, "sablon.xlsx"), cel = Path.Combine(dir, "lista.xlsx");
+            using (var wb = new XLWorkbook())
+            {
+                var ws = wb.AddWorksheet("Lista");
+                ws.Cell("A1").Value = "Név";
+                ws.Cell("A2").Value = "Kiss Anna";
+                var c = ws.Cell("C2");
+                if (feltetel.StartsWith("=")) c.FormulaA1 = feltetel.Substring(1);
+                else if (feltetel == "hamis") c.Value = false;
+                else if (feltetel == "igaz") c.Value = true;
+                else if (feltetel == "0") c.Value = 0;
+                else if (feltetel != "") c.Value = feltetel;
+                ws.Cell("A3").Value = "Vége";
+                wb.SaveAs(sablon);
+            }
+            BerCsvcreate exc = new BerCsvcreate(sablon, Jelszo);
+            exc.FileName = cel;
+            exc.HideNullRows("C");
+            exc.SaveasXlsx();
+            Assert.Equal(string.Empty, exc.ErrorMess);
+            using (var wb = new XLWorkbook(cel))
+            {
+                Assert.Equal(rejtett, wb.Worksheet(1).Row(2).IsHidden);
+                Assert.False(wb.Worksheet(1).Row(1).IsHidden);
+            }
+        }
+
+        /// <summary>The sheets of a template and the names on the chosen one, as wind_listapar and ListaParameterWindow offer them.</summary>
+        [Fact]
+        public void Sablon_munkalapjai_es_nevei()
+        {
+            string dir = Mappa();
+            string sablon = Sablon(dir);
+            using (var wb = new XLWorkbook(sablon))
+            {
+                wb.DefinedNames.Add("osszesen", wb.Worksheet(2).Range("B2"));
+                wb.Save();
+            }
+            var lapok = exceltools.GetDefinedWorksheetNames(sablon);
+            Assert.Equal(new[] { "Lista", "Összesítő" }, lapok.Select(l => l.Nev).ToArray());
+            Assert.Equal(new short?[] { 0, 1 }, lapok.Select(l => l.Kod).ToArray());
+            Assert.Equal(new[] { "osszesen" }, exceltools.GetDefinedNames(sablon, 1).ToArray());
+            Assert.Equal(new[] { "adoazon", "cegnev", "ism", "nev", "osszeg" }, exceltools.GetDefinedNames(sablon, 0).OrderBy(n => n).ToArray());
+            Assert.Empty(exceltools.GetDefinedWorksheetNames(Path.Combine(dir, "nincs.xlsx")));
+        }
+
+        [Theory]
+        [InlineData(1, "A")]
+        [InlineData(26, "Z")]
+        [InlineData(27, "AA")]
+        [InlineData(52, "AZ")]
+        [InlineData(703, "AAA")]
+        [InlineData(0, "")]
+        public void Oszlopszambol_oszlopbetu(int oszlop, string betu)
+        {
+            Assert.Equal(betu, exceltools.ColumnIndexToColumnLetter(oszlop));
+        }
+
+        /// <summary>
+        /// A PDF list drawn as BerPdf.UtalandoBerekIr draws it (main header, row definition 1 with its
+        /// header on the first row, a line, a total row), a name of szavak words a row; a row that no
+        /// longer fits, by count or by wrapped height, starts a new page.
+        /// </summary>
+        [Theory]
+        [InlineData(40, 2, 1, 1)]
+        [InlineData(150, 2, 2, 99)]
+        [InlineData(40, 40, 2, 99)]
+        public void Pdf_lista_oldaltorese(int sorok, int szavak, int minlap, int maxlap)
+        {
+            string dir = Mappa();
+            string fajl = Path.Combine(dir, "lista.pdf");
             TPDFReport r = new TPDFReport("DebenuPDFLibraryDLL1014.dll", false);
             r.fname = fajl;
             r.cegnev = "Próba Kft.";
+            r.Oldaltipus = 0;
             r.Oldalszamkell = true;
             r.Oldalszampos = 1;
             r.FoFejlec.listanev = "Csoportos munkabér utalás";
-            r.FoFejlec.SzuroAdd("Számfejtés időszaka: 2024.01.01-2024.01.31");
+            r.FoFejlec.SzuroAdd("Számfejtés időszaka:2024.01.01-2024.01.31");
             r.FoFejlecPrint(true);
+            r.r[1].tablaszelesseg = 100;
             r.r[1].oszlopokszama = 3;
             r.r[1].fontsize = 10;
             r.r[1].fejfontstyle = 2;
+            r.r[1].fejfontsize = 10;
             r.r[1].fejlecadat[0] = "Név"; r.r[1].fejlecadat[1] = "Bankszámlaszám"; r.r[1].fejlecadat[2] = "Utalt összeg";
-            r.r[1].szelesseg[0] = 40; r.r[1].szelesseg[1] = 30; r.r[1].szelesseg[2] = 30;
             r.r[1].igazitas[2] = 2;
+            r.r[1].szelesseg[0] = 40; r.r[1].szelesseg[1] = 30; r.r[1].szelesseg[2] = 30;
             for (int i = 0; i < sorok; i++)
             {
-                r.r[1].adat[0] = "Árvíztűrő Tükörfúrógép " + i;
+                r.r[1].adat[0] = string.Join(" ", Enumerable.Repeat("Tükörfúrógép", szavak - 1)) + " " + i;
                 r.r[1].adat[1] = "11773016-11111111";
                 r.r[1].adat[2] = (1000 * i).ToString("#,##0");
                 r.TablazatSorRajzol(1, i == 0);
             }
             r.Vonalrajzol(0, 100);
-            r.Veglegesit();
+            r.r[1].fontstyle = 2;
+            r.r[1].adat[0] = "Összesen:"; r.r[1].adat[1] = ""; r.r[1].adat[2] = "1";
+            r.TablazatSorRajzol(1, false);
             r.kellsave = true;
-            return r;
-        }
-
-        [Fact]
-        public void PdfListaIrEsVisszaolvas()
-        {
-            string dir = Mappa();
-            string fajl = Path.Combine(dir, "lista.pdf");
-            TPDFReport r = Lista(fajl, 150);
             byte[] adat = new byte[1];
             Assert.True(r.pdfSave(ref adat));
-            Assert.True(File.Exists(fajl));
             Assert.Equal(File.ReadAllBytes(fajl), adat);
             using (var doc = PdfReader.Open(fajl, PdfDocumentOpenMode.Import))
             {
-                Assert.True(doc.PageCount >= 2, "150 rows do not fit on one page");
-            }
-        }
-
-        [Fact]
-        public void PdfOsszefuzSorszamozElkodol()
-        {
-            string dir = Mappa();
-            string a = Path.Combine(dir, "a.pdf"), b = Path.Combine(dir, "b.pdf"), osszes = Path.Combine(dir, "ossz.pdf"), kodolt = Path.Combine(dir, "kodolt.pdf");
-            byte[] adat = new byte[1];
-            Assert.True(Lista(a, 10).pdfSave(ref adat));
-            Assert.True(Lista(b, 10).pdfSave(ref adat));
-            string hiba = string.Empty;
-            TPDFReport r = new TPDFReport("DebenuPDFLibraryDLL1014.dll", false);
-            Assert.True(r.PdfOsszefuz(new List<string> { a, b }, osszes, ref hiba), hiba);
-            Assert.True(r.PdfSorszamoz(osszes));
-            Assert.True(r.PdfElkodol(osszes, kodolt, "titok", ref hiba), hiba);
-            Assert.ThrowsAny<Exception>(() => PdfReader.Open(kodolt, PdfDocumentOpenMode.Import).Dispose());
-            using (var doc = PdfReader.Open(kodolt, "titok", PdfDocumentOpenMode.Import))
-            {
-                Assert.Equal(2, doc.PageCount);
-            }
-        }
-
-        [Fact]
-        public void ExcelIrEsVisszaolvas()
-        {
-            string dir = Mappa();
-            string fajl = Path.Combine(dir, "lista.xlsx");
-            Spire.Xls.Workbook wb = new Spire.Xls.Workbook();
-            Spire.Xls.Worksheet ws = wb.Worksheets[0];
-            ws.Range["A1"].Value2 = "Név";
-            ws.Range["B1"].Value2 = 12.5;
-            ws.Range[2, 1].Text = "Árvíztűrő";
-            ws.Range["A1"].Style.Font.IsBold = true;
-            ws.Range["D2:F2"].Merge();
-            ws.Range["E3"].Value2 = "'0012";
-            wb.SaveToFile(fajl, Spire.Xls.FileFormat.Version2010);
-
-            Spire.Xls.Workbook be = new Spire.Xls.Workbook();
-            be.LoadFromFile(fajl);
-            Spire.Xls.Worksheet s = be.Worksheets[0];
-            Assert.Equal("Név", s.Range["A1"].Value2);
-            Assert.Equal(12.5, s.Range["B1"].Value2);
-            Assert.Equal("Árvíztűrő", s.Range[2, 1].Text);
-            Assert.True(s.Range["A1"].Style.Font.IsBold);
-            Assert.True(s.Range["E2"].HasMerged);
-            Assert.Equal("0012", s.Range["E3"].Value2);
-            Assert.True(s.Range["A1"].HasString);
-            Assert.True(s.Range["B1"].HasNumber);
-
-            string pdf = Path.Combine(dir, "lista.pdf");
-            be.SaveToFile(pdf, Spire.Xls.FileFormat.PDF);
-            using (var doc = PdfReader.Open(pdf, PdfDocumentOpenMode.Import))
-            {
-                Assert.Equal(1, doc.PageCount);
+                Assert.InRange(doc.PageCount, minlap, maxlap);
             }
         }
     }

@@ -103,16 +103,6 @@ namespace BerKifejezesKiertekelo
             return NincsMegirva("DolgozoAlkalmazasNfuvarSzamol", ref Hiba);
         }
 
-        public bool DolgozoAlkalmazasEgyszeruFoglBontvaSzamol(string Jelleg, string Tipus, ref double Ertek, ref string Hiba)
-        {
-            return NincsMegirva("DolgozoAlkalmazasEgyszeruFoglBontvaSzamol", ref Hiba);
-        }
-
-        public bool DolgozoAlkalmazasEgyszeruFoglSzamol(string Tipus, ref double Ertek, ref string Hiba)
-        {
-            return NincsMegirva("DolgozoAlkalmazasEgyszeruFoglSzamol", ref Hiba);
-        }
-
         public bool JogcimErtekOVOKSzakk(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
         {
             return NincsMegirva("JogcimErtekOVOKSzakk", ref Hiba);
@@ -188,16 +178,6 @@ namespace BerKifejezesKiertekelo
         public bool IngErtek(DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
         {
             return NincsMegirva("IngErtek", ref Hiba);
-        }
-
-        public bool UGYszamol(int DolgAlkId, int Ev, ref double Ertek, ref string Hiba)
-        {
-            return NincsMegirva("UGYszamol", ref Hiba);
-        }
-
-        public bool NemKutasErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
-        {
-            return NincsMegirva("NemKutasErtek", ref Hiba);
         }
 
         public bool KberSzamol(string Jogcim, ref double Ertek, ref string Hiba)

@@ -62,16 +62,6 @@ namespace BerKifejezesKiertekelo
             return NegyedevHonapNapjai(2);
         }
 
-        public double GetKepzesBer()
-        {
-            throw NincsMegirva("GetKepzesBer");
-        }
-
-        public double GetKepzesOra()
-        {
-            throw NincsMegirva("GetKepzesOra");
-        }
-
         public double GetHKepzesOra()
         {
             throw NincsMegirva("GetHKepzesOra");
@@ -80,26 +70,6 @@ namespace BerKifejezesKiertekelo
         public int GetNyugdijSzunetel()
         {
             throw NincsMegirva("GetNyugdijSzunetel");
-        }
-
-        public double GetNegygyerekesAdoKedvezmeny()
-        {
-            throw NincsMegirva("GetNegygyerekesAdoKedvezmeny");
-        }
-
-        public double GetNegygyerekesAdoKedvezmeny1()
-        {
-            throw NincsMegirva("GetNegygyerekesAdoKedvezmeny1");
-        }
-
-        public double GetNegygyerekesAdoKedvezmeny2()
-        {
-            throw NincsMegirva("GetNegygyerekesAdoKedvezmeny2");
-        }
-
-        public double GetNegygyerekesAdoKedvezmeny3()
-        {
-            throw NincsMegirva("GetNegygyerekesAdoKedvezmeny3");
         }
 
         public int GetStartKartyas()
@@ -125,11 +95,6 @@ namespace BerKifejezesKiertekelo
         public int GetStartKartyasMasodikEvDiplomas()
         {
             throw NincsMegirva("GetStartKartyasMasodikEvDiplomas");
-        }
-
-        public int GetStartKartyasDiplomas()
-        {
-            throw NincsMegirva("GetStartKartyasDiplomas");
         }
 
         public int GetTartosanAllasKereso()
@@ -200,11 +165,6 @@ namespace BerKifejezesKiertekelo
         public int GetJarulekKedvezmeny()
         {
             throw NincsMegirva("GetJarulekKedvezmeny");
-        }
-
-        public int GetBarmelyStart()
-        {
-            throw NincsMegirva("GetBarmelyStart");
         }
 
         public int GetJarulekKedvezmenyIdoszakbanMegszunt()
@@ -392,126 +352,6 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetJogosultsag35");
         }
 
-        public int GetSZJA25ErvenyesithetoHavi()
-        {
-            throw NincsMegirva("GetSZJA25ErvenyesithetoHavi");
-        }
-
-        public int GetSZJA25ErvenyesithetoHavi1()
-        {
-            throw NincsMegirva("GetSZJA25ErvenyesithetoHavi1");
-        }
-
-        public int GetSZJA25ErvenyesithetoHavi2()
-        {
-            throw NincsMegirva("GetSZJA25ErvenyesithetoHavi2");
-        }
-
-        public int GetSZJA25ErvenyesithetoHavi3()
-        {
-            throw NincsMegirva("GetSZJA25ErvenyesithetoHavi3");
-        }
-
-        public int GetSZJA25ErvenyesithetoGongyolt()
-        {
-            throw NincsMegirva("GetSZJA25ErvenyesithetoGongyolt");
-        }
-
-        public int GetSZJA25ErvenyesithetoGongyolt1()
-        {
-            throw NincsMegirva("GetSZJA25ErvenyesithetoGongyolt1");
-        }
-
-        public int GetSZJA25ErvenyesithetoGongyolt2()
-        {
-            throw NincsMegirva("GetSZJA25ErvenyesithetoGongyolt2");
-        }
-
-        public int GetSZJA25ErvenyesithetoGongyolt3()
-        {
-            throw NincsMegirva("GetSZJA25ErvenyesithetoGongyolt3");
-        }
-
-        public int GetSzja30Mentes()
-        {
-            throw NincsMegirva("GetSzja30Mentes");
-        }
-
-        public int GetSzja30Mentes1()
-        {
-            throw NincsMegirva("GetSzja30Mentes1");
-        }
-
-        public int GetSzja30Mentes2()
-        {
-            throw NincsMegirva("GetSzja30Mentes2");
-        }
-
-        public int GetSzja30Mentes3()
-        {
-            throw NincsMegirva("GetSzja30Mentes3");
-        }
-
-        public int GetJogosultsag30Honap()
-        {
-            throw NincsMegirva("GetJogosultsag30Honap");
-        }
-
-        public int GetJogosultsag30Honap1()
-        {
-            throw NincsMegirva("GetJogosultsag30Honap1");
-        }
-
-        public int GetJogosultsag30Honap2()
-        {
-            throw NincsMegirva("GetJogosultsag30Honap2");
-        }
-
-        public int GetJogosultsag30Honap3()
-        {
-            throw NincsMegirva("GetJogosultsag30Honap3");
-        }
-
-        public int GetSZJA30ErvenyesithetoHavi()
-        {
-            throw NincsMegirva("GetSZJA30ErvenyesithetoHavi");
-        }
-
-        public int GetSZJA30ErvenyesithetoHavi1()
-        {
-            throw NincsMegirva("GetSZJA30ErvenyesithetoHavi1");
-        }
-
-        public int GetSZJA30ErvenyesithetoHavi2()
-        {
-            throw NincsMegirva("GetSZJA30ErvenyesithetoHavi2");
-        }
-
-        public int GetSZJA30ErvenyesithetoHavi3()
-        {
-            throw NincsMegirva("GetSZJA30ErvenyesithetoHavi3");
-        }
-
-        public int GetSZJA30ErvenyesithetoGongyolt()
-        {
-            throw NincsMegirva("GetSZJA30ErvenyesithetoGongyolt");
-        }
-
-        public int GetSZJA30ErvenyesithetoGongyolt1()
-        {
-            throw NincsMegirva("GetSZJA30ErvenyesithetoGongyolt1");
-        }
-
-        public int GetSZJA30ErvenyesithetoGongyolt2()
-        {
-            throw NincsMegirva("GetSZJA30ErvenyesithetoGongyolt2");
-        }
-
-        public int GetSZJA30ErvenyesithetoGongyolt3()
-        {
-            throw NincsMegirva("GetSZJA30ErvenyesithetoGongyolt3");
-        }
-
         public int Get14SzazalekosKedvezmeny()
         {
             throw NincsMegirva("Get14SzazalekosKedvezmeny");
@@ -562,11 +402,6 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetJogutodlas");
         }
 
-        public int GetTevSzunNap()
-        {
-            throw NincsMegirva("GetTevSzunNap");
-        }
-
         public int GetKoronaAgazat22()
         {
             throw NincsMegirva("GetKoronaAgazat22");
@@ -610,36 +445,6 @@ namespace BerKifejezesKiertekelo
             throw new KifejezesException(null, "A(z) " + Nev + " további adat nem szám: " + szoveg);
         }
 
-        public int GetVanGyes()
-        {
-            throw NincsMegirva("GetVanGyes");
-        }
-
-        public int GetVanGyed()
-        {
-            throw NincsMegirva("GetVanGyed");
-        }
-
-        public int GetKellSzakkepzesitFizetni()
-        {
-            throw NincsMegirva("GetKellSzakkepzesitFizetni");
-        }
-
-        public double GetKozepfokuEgyszerusitettNap()
-        {
-            throw NincsMegirva("GetKozepfokuEgyszerusitettNap");
-        }
-
-        public double GetDolgozoKozepfokuEgyszerusitettNap()
-        {
-            throw NincsMegirva("GetDolgozoKozepfokuEgyszerusitettNap");
-        }
-
-        public double GetDolgozoFilmipariStatisztaEgyszerusitettOsszeg()
-        {
-            throw NincsMegirva("GetDolgozoFilmipariStatisztaEgyszerusitettOsszeg");
-        }
-
         public double GetKATAAdo()
         {
             throw NincsMegirva("GetKATAAdo");
@@ -653,21 +458,6 @@ namespace BerKifejezesKiertekelo
         public double GetKATAAdoV()
         {
             throw NincsMegirva("GetKATAAdoV");
-        }
-
-        public double GetBevetel1()
-        {
-            throw NincsMegirva("GetBevetel1");
-        }
-
-        public double GetBevetel2()
-        {
-            throw NincsMegirva("GetBevetel2");
-        }
-
-        public double GetBevetel3()
-        {
-            throw NincsMegirva("GetBevetel3");
         }
 
         public int GetAtalanyHoNegyedevben()
@@ -775,11 +565,6 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetAtalanyNyugdijasNap3");
         }
 
-        public double GetAtalanyKoltsegSzaz()
-        {
-            throw NincsMegirva("GetAtalanyKoltsegSzaz");
-        }
-
         public double GetNormativaSzakkepzesi()
         {
             throw NincsMegirva("GetNormativaSzakkepzesi");
@@ -788,21 +573,6 @@ namespace BerKifejezesKiertekelo
         public double GetNormativaTanulo()
         {
             throw NincsMegirva("GetNormativaTanulo");
-        }
-
-        public double GetNapiNormativaSzakkepzesi()
-        {
-            throw NincsMegirva("GetNapiNormativaSzakkepzesi");
-        }
-
-        public double GetNapiNormativaTanulo()
-        {
-            throw NincsMegirva("GetNapiNormativaTanulo");
-        }
-
-        public int GetMinberJarkotTarsasvall()
-        {
-            throw NincsMegirva("GetMinberJarkotTarsasvall");
         }
 
         public double GetArfolyam()

@@ -734,21 +734,23 @@ namespace BerKifejezesKiertekelo
 
 				if (Tizedesjegy.EgeszErtek >= 0)
 				{
+					// Rounds up (towards +infinity) at the given place, as the function list says:
+					// FELKEREK(1234.561;2) = 1234.57. Decimal keeps 1.1 * 100 from becoming 110.00000000000001.
+					Decimal Szorzo = (Decimal)Math.Pow(10, Tizedesjegy.EgeszErtek);
 					if (Kerekitendo.ErtekTipus == Ertek.Tipus.EgeszErtek)
-						return NodeFeliratCsere(Ertek.UjLebegopontosErtek(Math.Round((Double)Kerekitendo.EgeszErtek, Tizedesjegy.EgeszErtek, MidpointRounding.ToEven)));
+						return NodeFeliratCsere(Ertek.UjLebegopontosErtek((Double)Kerekitendo.EgeszErtek));
 					if (Kerekitendo.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
-						return NodeFeliratCsere(Ertek.UjLebegopontosErtek(Math.Round(Kerekitendo.LebegopontosErtek, Tizedesjegy.EgeszErtek, MidpointRounding.ToEven)));
+						return NodeFeliratCsere(Ertek.UjLebegopontosErtek((Double)(Math.Ceiling((Decimal)Kerekitendo.LebegopontosErtek * Szorzo) / Szorzo)));
 					throw new KifejezesException(this, "Csak számot lehet kerekíteni");
 				}
 
-				// A negative place count rounds to tens, hundreds and so on. Example: -2 gives
-				// Kerek = 100, so 1250 becomes round(12.5) * 100 = 1200 under banker's rounding,
-				// while 1350 becomes 1400.
+				// A negative place count rounds up to tens, hundreds and so on. Example: -3 gives
+				// Kerek = 1000, so 312 becomes ceiling(0.312) * 1000 = 1000, as the function list says.
 				Double Kerek = (Double)Math.Pow(10, -Tizedesjegy.EgeszErtek);
 				if (Kerekitendo.ErtekTipus == Ertek.Tipus.EgeszErtek)
-					return NodeFeliratCsere(Ertek.UjLebegopontosErtek(Math.Round(Kerekitendo.EgeszErtek / Kerek, 0, MidpointRounding.ToEven) * Kerek));
+					return NodeFeliratCsere(Ertek.UjLebegopontosErtek(Math.Ceiling(Kerekitendo.EgeszErtek / Kerek) * Kerek));
 				else if (Kerekitendo.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
-					return NodeFeliratCsere(Ertek.UjLebegopontosErtek(Math.Round(Kerekitendo.LebegopontosErtek / Kerek, 0, MidpointRounding.ToEven) * Kerek));
+					return NodeFeliratCsere(Ertek.UjLebegopontosErtek(Math.Ceiling(Kerekitendo.LebegopontosErtek / Kerek) * Kerek));
 				throw new KifejezesException(this, "Csak számot lehet kerekíteni");
 
 			}

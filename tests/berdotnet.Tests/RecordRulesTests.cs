@@ -1,0 +1,246 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using Xunit;
+
+namespace berdotnet.Tests
+{
+    /// <summary>
+    /// The rules that the records of the main jobs enforce (IDataErrorInfo, IsValid, computed values,
+    /// BeginEdit/CancelEdit), and the small rule helpers they rest on. Only rules that ask no database.
+    /// </summary>
+    public class RecordRulesTests
+    {
+        private static berdataprovider Provider() { return new berdataprovider(DataModelTests.CegConn, DataModelTests.KozosConn); }
+
+        private static void Beallit(object rec, string property, object value)
+        {
+            var p = rec.GetType().GetProperty(property);
+            Type t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
+            p.SetValue(rec, value == null ? null : Convert.ChangeType(value, t, CultureInfo.InvariantCulture));
+        }
+
+        #region Dolgozó
+        /// <summary>A new employee in edit mode: required names and the check digits of the numbers; outside edit mode nothing is reported.</summary>
+        [Theory]
+        [InlineData("Vezeteknev", "", "A vezetéknév kitöltése kötelező!")]
+        [InlineData("Vezeteknev", "Kovács", null)]
+        [InlineData("Utonev1", " ", "Az utónév kitöltése kötelező!")]
+        [InlineData("Tajszam", "111111111", "Hibás tajszám!")]
+        [InlineData("Tajszam", "111111110", null)]
+        [InlineData("Bankszam", "11773017-11111018-00000000", "Hibás bankszámlaszám!")]
+        [InlineData("Bankszam", "11773016-11111018-00000000", null)]
+        [InlineData("SzallasBanksz", "11773016-11111019", "Hibás bankszámlaszám!")]
+        [InlineData("Szemelyiszam", "18005171248", "Hibás személyiszám!")]
+        [InlineData("Szemelyiszam", "18005171249", null)]
+        [InlineData("Email", "nem email", "Hibás email cím!")]
+        [InlineData("Email", "anna@example.org", null)]
+        public void Employee_fields_are_checked_in_edit_mode(string property, string value, string hiba)
+        {
+            EditableDolgozoRecord rec = new EditableDolgozoRecord(Provider());
+            rec.Szuldat = new DateTime(1980, 5, 17);
+            rec.InEditMode = true;
+            Beallit(rec, property, value);
+            Assert.Equal(hiba, rec[property]);
+            if (hiba != null && property != "Email") Assert.False(rec.IsValid());
+            rec.InEditMode = false;
+            Assert.Null(rec[property]);
+            Assert.True(rec.IsValid());
+        }
+
+        /// <summary>The foreign state is required exactly for a foreign resident; clearing the residence clears the state.</summary>
+        [Fact]
+        public void Foreign_state_goes_with_foreign_residence()
+        {
+            EditableDolgozoRecord rec = new EditableDolgozoRecord(Provider());
+            rec.InEditMode = true;
+            rec.KulfoldiAllam = "AT";
+            Assert.Equal("A külföldi természetes személy szerinti államot csak külföldi illetőségű személy esetén szabad kitölteni!", rec["KulfoldiAllam"]);
+            rec.KulfoldiIlletosegu = true;
+            rec.KulfoldiAllam = "";
+            Assert.Equal("Külföldi illetőségű személy esetén kötelező kitölteni a külföldi természetes személy szerinti államot", rec["KulfoldiAllam"]);
+            rec.KulfoldiAllam = "AT";
+            rec.KulfoldiIlletosegu = false;
+            Assert.Equal("", rec.KulfoldiAllam);
+            Assert.Null(rec["KulfoldiAllam"]);
+        }
+
+        /// <summary>The employee's name as the lists show it, with and without the title.</summary>
+        [Theory]
+        [InlineData("Dr.", "Kovács", "Anna", "", "Dr. Kovács Anna", "Kovács Anna")]
+        [InlineData("", "Nagy", "Péter", "Pál", "Nagy Péter Pál", "Nagy Péter Pál")]
+        [InlineData("", "", "", "", "", "")]
+        public void Employee_name_is_joined_from_its_parts(string titulus, string vezeteknev, string utonev1, string utonev2, string nev, string nevtitulusnelkul)
+        {
+            EditableDolgozoRecord rec = new EditableDolgozoRecord(Provider()) { Titulus = titulus, Vezeteknev = vezeteknev, Utonev1 = utonev1, Utonev2 = utonev2 };
+            Assert.Equal(nev, rec.DolgozoNev);
+            Assert.Equal(nevtitulusnelkul, rec.DolgozoNevTitulusNelkul);
+        }
+
+        /// <summary>A bank account typed without its zero blocks is filled out to three blocks of eight.</summary>
+        [Fact]
+        public void Bank_account_is_filled_out_to_three_blocks()
+        {
+            EditableDolgozoRecord rec = new EditableDolgozoRecord(Provider());
+            rec.Bankszam = "11773016-11111018-0";
+            Assert.Equal("11773016-11111018-00000000", rec.Bankszam);
+        }
+
+        /// <summary>
+        /// A stored employee opened as the employee window does: the address comes from its XML;
+        /// CancelEdit brings back the name and the address, EndEdit keeps the edit and notes a new tax number.
+        /// </summary>
+        [Fact]
+        public void Employee_edit_is_cancelled_or_kept()
+        {
+            berdataprovider db = Provider();
+            Dolgozo dolg = new Dolgozo { dolg_kod = 7, vezeteknev = "Kovács", utonev1 = "Anna", adoszam = "8123456789",
+                lakcim = db.CimXmlbe(new cimtipus { Irszam = "1011", Telepules = "Budapest" }) };
+            EditableDolgozoRecord rec = new EditableDolgozoRecord(db, dolg);
+            Assert.Equal("Budapest", rec.CimTelepules);
+
+            rec.BeginEdit();
+            rec.Vezeteknev = "Szabó";
+            rec.CimTelepules = "Győr";
+            rec.CancelEdit();
+            Assert.Equal("Kovács", rec.Vezeteknev);
+            Assert.Equal("Budapest", rec.CimTelepules);
+            Assert.False(rec.AdoazonValtozott);
+
+            rec.BeginEdit();
+            rec.Adoszam = "8123456790";
+            rec.EndEdit();
+            Assert.Equal("8123456790", rec.Adoszam);
+            Assert.True(rec.AdoazonValtozott);
+        }
+        #endregion
+
+        #region Alkalmazás
+        /// <summary>CancelEdit brings back the employment's fields and its extra data; a full-time form sets full time.</summary>
+        [Fact]
+        public void Employment_edit_is_cancelled()
+        {
+            EditableDolgAlkRecord rec = new EditableDolgAlkRecord(Provider());
+            rec.FoglForma = 1;
+            rec.Hetiora = 40;
+            Assert.Equal((short?)0, rec.TeljesResz);
+            rec.BeginEdit();
+            rec.FoglForma = 2;
+            rec.Hetiora = 20;
+            rec.KedvezmenyesBenzinkutas = 1;
+            Assert.Equal((short?)1, rec.TeljesResz);
+            rec.CancelEdit();
+            Assert.Equal((short?)1, rec.FoglForma);
+            Assert.Equal((short?)40, rec.Hetiora);
+            Assert.Equal((short?)0, rec.TeljesResz);
+            Assert.Equal((short)0, rec.KedvezmenyesBenzinkutas);
+        }
+        #endregion
+
+        #region Adókedvezmény
+        /// <summary>A tax allowance may not end before it starts.</summary>
+        [Theory]
+        [InlineData("2024-01-01", "2023-12-31", "Az adókedvezmény érvényességének vége nem lehet korábbi, mint az adókedvezmény érvényességének kezdete!")]
+        [InlineData("2024-01-01", "2024-01-01", null)]
+        public void Tax_allowance_ends_after_it_starts(string tol, string ig, string hiba)
+        {
+            EditableAdokedvRecord rec = new EditableAdokedvRecord(Provider(), 7);
+            rec.AdokedvTol = DateTime.Parse(tol, CultureInfo.InvariantCulture);
+            rec.AdokedvIg = DateTime.Parse(ig, CultureInfo.InvariantCulture);
+            Assert.Null(rec["AdokedvIg"]);
+            rec.InEditMode = true;
+            Assert.Equal(hiba, rec["AdokedvIg"]);
+        }
+        #endregion
+
+        #region Letiltás
+        /// <summary>A new garnishment in edit mode: name, type and date required, percentages 0-100, a checked account.</summary>
+        [Theory]
+        [InlineData("DLetiltMegnev", "", "A letiltás megnevezését kötelező kitölteni!")]
+        [InlineData("DLetiltMegnev", "Végrehajtás", null)]
+        [InlineData("MaximumSzazalek", "100.5", "A maximálisan vonható százaléknak 0 és 100 közé kell esnie!")]
+        [InlineData("MaximumSzazalek", "100", null)]
+        [InlineData("BehajtasiJutalekSzazalek", "-1", "A behajtási jutalék százaléknak 0 és 100 közé kell esnie!")]
+        [InlineData("AranySzazalek", "101", "Az arányosítási százaléknak 0 és 100 közé kell esnie!")]
+        [InlineData("BehajtasiJutalekSzamla", "11773016-11111019", "Hibás bankszámlaszám!")]
+        [InlineData("BehajtasiJutalekSzamla", "11773016-11111018", null)]
+        [InlineData("LetiltTipusNev", null, "A letiltás típusát kötelező meghatározni!")]
+        [InlineData("BeerkezesDatuma", null, "A beérkezés dátumát kötelező kitölteni!")]
+        public void Garnishment_fields_are_checked_in_edit_mode(string property, string value, string hiba)
+        {
+            EditableDolgLetiltRecord rec = new EditableDolgLetiltRecord(Provider(), 7);
+            rec.BeginEdit();
+            if (value != null) Beallit(rec, property, value);
+            Assert.Equal(hiba, rec[property]);
+            rec.EndEdit();
+            Assert.Null(rec[property]);
+        }
+
+        /// <summary>A part of a garnishment being edited: a name, a percentage 0-100, a checked account, no percentage up to a sum.</summary>
+        [Theory]
+        [InlineData("FelbontNev", "", "A megnevezést kötelező kitölteni!")]
+        [InlineData("Szazalek", "100.5", "A százaléknak 0 és 100 közé kell esnie!")]
+        [InlineData("Szazalek", "0", null)]
+        [InlineData("JogosultSzamlaszama", "11773016-11111019", "Hibás bankszámlaszám!")]
+        [InlineData("FixSzaz", "1", "Az adott összeg erejéig tartó letiltás nem lehet százalékos!")]
+        public void Garnishment_part_fields_are_checked_in_edit_mode(string property, string value, string hiba)
+        {
+            EditableDolgLetiltFelbontRecord rec = new EditableDolgLetiltFelbontRecord(Provider(), 7, 1);
+            rec.FelbontNev = "Jogosult";
+            rec.BeginEdit();
+            Beallit(rec, property, value);
+            Assert.Equal(hiba, rec[property]);
+            Assert.Equal(hiba == null, rec.IsValid());
+            rec.CancelEdit();
+            Assert.Null(rec[property]);
+        }
+
+        /// <summary>CancelEdit brings back the garnishment and its recipient's address; the recipient line follows the parts.</summary>
+        [Fact]
+        public void Garnishment_edit_is_cancelled()
+        {
+            EditableDolgLetiltRecord rec = new EditableDolgLetiltRecord(Provider(), 7);
+            rec.DLetiltMegnev = "Végrehajtás";
+            rec.BehajtasiJutalekJogosult = "Végrehajtó Iroda";
+            rec.BehajtasiJutalekIrszam = "1011";
+            rec.BehajtasiJutalekTelepules = "Budapest";
+            rec.BehajtasiJutalekSzamla = "11773016-11111018";
+            Assert.Equal("Jogosult: Végrehajtó Iroda, cím:1011 Budapest, szsz: 11773016-11111018", rec.BehajtasiJogosultSzoveg);
+            rec.BeginEdit();
+            rec.DLetiltMegnev = "Tartásdíj";
+            rec.BehajtasiJutalekTelepules = "Pécs";
+            rec.CancelEdit();
+            Assert.Equal("Végrehajtás", rec.DLetiltMegnev);
+            Assert.Equal("Budapest", rec.BehajtasiJutalekTelepules);
+            Assert.Equal("Magyarország", rec.BehajtasiJutalekCim.Orszag);
+        }
+        #endregion
+
+        #region Szabályok, szövegkezelés
+        /// <summary>Company names become database, XML and folder names: accents go plain, separators go.</summary>
+        [Theory]
+        [InlineData("Árvíztűrő Kft.", "CalvoVo_arvizturokft", "arvizturokft", "Árvíztűrő Kft.")]
+        [InlineData(" Öt/Ős: \"Bt\" ", "CalvoVo_otosbt", "otosbt", "Öt_Ős _Bt_")]
+        [InlineData("A_B", "CalvoVo_a_b", "ab", "A_B")]
+        public void Company_name_gives_database_xml_and_folder_names(string cegnev, string adatbazis, string xmlnev, string konyvtar)
+        {
+            Assert.Equal(adatbazis, strproc.CegNevToDatabaseName(cegnev));
+            Assert.Equal(xmlnev, strproc.CegNevToXmlNev(cegnev));
+            Assert.Equal(konyvtar, strproc.CegnevbolKonyvtarnev(cegnev));
+        }
+
+        /// <summary>A folder path gets its closing backslash once; an empty one stays empty.</summary>
+        [Theory]
+        [InlineData(@"C:\Ber", @"C:\Ber\")]
+        [InlineData(@"C:\Ber\", @"C:\Ber\")]
+        [InlineData("", "")]
+        public void Folder_path_ends_in_one_backslash(string utvonal, string teljes)
+        {
+            Assert.Equal(teljes, strproc.Teljesutvonal(utvonal));
+            if (utvonal == "") return;
+            strproc.Teljesutvonal(ref utvonal);
+            Assert.Equal(teljes, utvonal);
+        }
+        #endregion
+    }
+}
