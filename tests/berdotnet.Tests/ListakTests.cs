@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using alteto;
 using ClosedXML.Excel;
+using PdfSharpCore.Pdf.Content;
+using PdfSharpCore.Pdf.Content.Objects;
 using PdfSharpCore.Pdf.IO;
 using Xunit;
 
@@ -138,6 +140,25 @@ namespace berdotnet.Tests
             }
         }
 
+        /// <summary>The number of texts drawn on each page of the PDF.</summary>
+        static int[] Szovegek(string fajl)
+        {
+            using (var doc = PdfReader.Open(fajl, PdfDocumentOpenMode.ReadOnly))
+            {
+                return doc.Pages.Cast<PdfSharpCore.Pdf.PdfPage>().Select(p => Szovegek(ContentReader.ReadContent(p))).ToArray();
+            }
+        }
+
+        static int Szovegek(CObject o)
+        {
+            COperator op = o as COperator;
+            if (op != null) return op.OpCode.Name == "Tj" || op.OpCode.Name == "TJ" ? 1 : 0;
+            CSequence sq = o as CSequence;
+            int db = 0;
+            for (int i = 0; sq != null && i < sq.Count; i++) db += Szovegek(sq[i]);
+            return db;
+        }
+
         [Fact]
         public void Parameterezett_pdf_listak_osszefuzve_sorszamozva_titkositva()
         {
@@ -158,9 +179,11 @@ namespace berdotnet.Tests
             string hiba = string.Empty;
             TPDFReport r = new TPDFReport("DebenuPDFLibraryDLL1014.dll", false);
             Assert.True(r.PdfOsszefuz(reszek, osszes, ref hiba), hiba);
-            long hossz = new FileInfo(osszes).Length;
+            int[] elotte = Szovegek(osszes);
+            Assert.Equal(lapok, elotte.Length);
             Assert.True(r.PdfSorszamoz(osszes));
-            Assert.True(new FileInfo(osszes).Length > hossz, "the page numbers were not written");
+            // one more text on every page: its number
+            Assert.Equal(elotte.Select(n => n + 1).ToArray(), Szovegek(osszes));
             Assert.True(r.PdfElkodol(osszes, kuldott, "titok", ref hiba), hiba);
             Assert.ThrowsAny<Exception>(() => PdfReader.Open(kuldott, PdfDocumentOpenMode.Import).Dispose());
             using (var doc = PdfReader.Open(kuldott, "titok", PdfDocumentOpenMode.Import))

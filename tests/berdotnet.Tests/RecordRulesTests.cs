@@ -153,6 +153,69 @@ namespace berdotnet.Tests
         }
         #endregion
 
+        #region Lakhatási támogatás, tartós távollét
+        /// <summary>A housing support being edited: a name to refer to it by, a checked tax number and account when given.</summary>
+        [Theory]
+        [InlineData("LakhatasMegnev", "", "A lakhatási támogatásnak kötelező megnevezést adni, a késöbbiekben ezzel a megnevezéssel tud hívatkozni rá!")]
+        [InlineData("Adoszam", "12345677242", "Hibás adószám!")]
+        [InlineData("Adoszam", "12345676242", null)]
+        [InlineData("Adoszam", "12345676245", "Hibás adószám!")]
+        [InlineData("LakhatasSzamlaszam", "11773016-11111019", "Hibás bankszámlaszám!")]
+        [InlineData("LakhatasSzamlaszam", "", null)]
+        public void Housing_support_fields_are_checked_in_edit_mode(string property, string value, string hiba)
+        {
+            EditableLakhatasRecord rec = new EditableLakhatasRecord(Provider(), 7);
+            rec.LakhatasMegnev = "Albérlet";
+            rec.BeginEdit();
+            Beallit(rec, property, value);
+            Assert.Equal(hiba, rec[property]);
+            rec.EndEdit();
+            Assert.Null(rec[property]);
+        }
+
+        /// <summary>A long absence may end on the day it starts, not before; an open end is allowed.</summary>
+        [Theory]
+        [InlineData("2024-03-10", "2024-03-05", "A tartós távollét kezdete nem lehet későbbi, mint a tartós távollét vége!", "A tartós távollét vége nem lehet korábbi, mint a tartós távollét kezdete!")]
+        [InlineData("2024-03-10", "2024-03-10", null, null)]
+        [InlineData("2024-03-10", null, null, null)]
+        public void Long_absence_ends_after_it_starts(string naptol, string napig, string kezdhiba, string veghiba)
+        {
+            EditableTartostavRecord rec = new EditableTartostavRecord(Provider(), 3);
+            rec.TartostavNaptol = DateTime.Parse(naptol, CultureInfo.InvariantCulture);
+            rec.TartostavNapig = napig == null ? (DateTime?)null : DateTime.Parse(napig, CultureInfo.InvariantCulture);
+            rec.InEditMode = true;
+            Assert.Equal(kezdhiba, rec["TartostavNaptol"]);
+            Assert.Equal(veghiba, rec["TartostavNapig"]);
+        }
+        #endregion
+
+        #region További adatok
+        /// <summary>
+        /// The further-data rows as wind_tovabbiadat builds and stores them: each row shows its own
+        /// name (the window finds the current row again by it), a cancelled edit leaves the stored
+        /// value, a kept one goes into the "ta" form.
+        /// </summary>
+        [Fact]
+        public void Further_data_rows_keep_their_names_and_store_kept_values()
+        {
+            berdataprovider db = Provider();
+            EditableTovabbiAdatRecord szoveg = new EditableTovabbiAdatRecord(db, new TovabbiAdat { ValtNev = "I_SZAKKEPZ", ValtTipus = "C", Certek = "N" });
+            EditableTovabbiAdatRecord masik = new EditableTovabbiAdatRecord(db, new TovabbiAdat { ValtNev = "I_EVNEMKI", ValtTipus = "C" });
+            Assert.Equal("I_SZAKKEPZ", szoveg.ValtNev);
+            Assert.NotEqual(szoveg.ValtNev, masik.ValtNev);
+            Assert.True(szoveg.KarakteresAdat);
+
+            szoveg.BeginEdit();
+            szoveg.Certek = "I";
+            szoveg.CancelEdit();
+            masik.BeginEdit();
+            masik.Certek = "X";
+            masik.EndEdit();
+            string xml = db.TovabbiAdatXmlbe(new System.Collections.Generic.List<TovabbiAdat> { szoveg.Record, masik.Record });
+            Assert.Equal("<tovabbi><ta nev=\"I_SZAKKEPZ\">N</ta><ta nev=\"I_EVNEMKI\">X</ta></tovabbi>", xml);
+        }
+        #endregion
+
         #region Letiltás
         /// <summary>A new garnishment in edit mode: name, type and date required, percentages 0-100, a checked account.</summary>
         [Theory]

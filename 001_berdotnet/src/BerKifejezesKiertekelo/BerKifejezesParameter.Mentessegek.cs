@@ -233,6 +233,32 @@ namespace BerKifejezesKiertekelo
             return j != null && Osszegez(j, Datumtol, Datumig, dbclient.GetNemKutasDolgAlkIdk(Hatokor(false)), SzervSzures(false), false, false, false, ref Ertek, ref Hiba);
         }
 
+        #region Átalányadózó (alkalmazásmód "P", EditableDolgAlkRecord.Atalanyadozo)
+
+        /// <summary>The employee has a flat-rate taxpayer employment (mode "P") lasting in Tol..Ig.</summary>
+        private bool VanAtalanyadozoAlkalmazas(DateTime Tol, DateTime Ig)
+        {
+            return dbclient.GetDolgAlkokForDolg(AktDolgKod()).Any(d => d.alk_azon == "P" && (d.dolg_alk_belep == null || d.dolg_alk_belep.Value.Date <= Ig.Date)
+                && (d.dolg_alk_kilep == null || d.dolg_alk_kilep.Value.Date >= Tol.Date));
+        }
+
+        /// <summary>ATA: the employee is a flat-rate taxpayer sole trader (a "P" employment) in the period.</summary>
+        public int GetATA() { return VanAtalanyadozoAlkalmazas(Datumtol, Datumig) ? 1 : 0; }
+
+        /// <summary>ATHONAP: the months of the reference quarter with a "P" employment.</summary>
+        public int GetAtalanyHoNegyedevben()
+        {
+            int db = 0;
+            for (int i = 0; i < 3; i++)
+            {
+                DateTime hokezd = new DateTime(Vonatkozasi.Year, NegyedevHonap(i), 1);
+                if (VanAtalanyadozoAlkalmazas(hokezd, hokezd.AddMonths(1).AddDays(-1))) db++;
+            }
+            return db;
+        }
+
+        #endregion
+
         #region Normatíva, költséghányad
 
         /// <summary>

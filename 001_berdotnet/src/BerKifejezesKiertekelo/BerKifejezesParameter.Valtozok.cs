@@ -382,11 +382,6 @@ namespace BerKifejezesKiertekelo
             return HokoziSzamfejtes;
         }
 
-        public int GetATA()
-        {
-            throw NincsMegirva("GetATA");
-        }
-
         public int GetEVA()
         {
             throw NincsMegirva("GetEVA");
@@ -458,11 +453,6 @@ namespace BerKifejezesKiertekelo
         public double GetKATAAdoV()
         {
             throw NincsMegirva("GetKATAAdoV");
-        }
-
-        public int GetAtalanyHoNegyedevben()
-        {
-            throw NincsMegirva("GetAtalanyHoNegyedevben");
         }
 
         public int GetAtalanyFoallNap1()
