@@ -28,7 +28,8 @@ namespace berdotnet.Tests
         {
             Assert.Equal(14, Szam("2+3*4"));
             Assert.Equal(20, Szam("(2+3)*4"));
-            Assert.Equal(-1, Szam("1-2"));
+            Assert.Equal(10, Szam("2*3+4"));
+            Assert.Equal(3, Szam("10-4-3"));
             Assert.Equal(2.5, Szam("5/2"));
             Assert.Equal(-6, Szam("-2*3"));
             Assert.Equal(4.5, Szam("1.5*3"));
