@@ -1161,7 +1161,7 @@ namespace berdotnet
         /// <summary>
         /// The per-capita grant data of the employments in the period: the grant in force (Normativa)
         /// and each day's actual kind and hours; a day's share is its hours over the daily hours
-        /// (weekly hours / 5), the day's grant the share of the daily grant (yearly grant / 365).
+        /// (weekly hours / 5), the day's grant that share of the daily grant (Normativa.normativa, the "napi normatíva" of the employee window).
         /// </summary>
         public List<NormativaListaAdat> GetNormativaListAdat(ListaParameter par, List<int> dolgkodok)
         {
@@ -1187,7 +1187,7 @@ namespace berdotnet
                     {
                         Normativa n = normak.Where(x => x.dolg_alk_id == a.Alk.dolg_alk_id && x.kezd_dat <= i.datum).OrderByDescending(x => x.kezd_dat).FirstOrDefault();
                         double? arany = napiora > 0 && i.tenyora != null ? (double?)Math.Min(1.0, (double)i.tenyora.Value / napiora) : null;
-                        double? napinorm = n == null || n.normativa == null ? (double?)null : (double)n.normativa.Value / 365.0;
+                        double? napinorm = n == null || n.normativa == null ? (double?)null : (double)n.normativa.Value;
                         return new NormativaNapiAdat
                         {
                             Datum = i.datum, TenyFajta = i.tenyfajta, TenyOra = (double?)i.tenyora, AranyositasMerteke = arany, NapiNormativa = napinorm,

@@ -161,6 +161,57 @@ namespace BerKifejezesKiertekelo
 
         #endregion
 
+        #region Kedvezményes foglalkoztatás (a felvételi adatlap kódjai)
+
+        /// <summary>
+        /// Kedvez.kedvez_tipus codes as the new-employee sheet (FelveteliAdatlapPopup) records them:
+        /// 8 "szakképzettség nem feltétel", 25 "3 vagy több gyermekes, munkaerőpiacra lépő"
+        /// (one of the types needing the maternity request, EditableKedvezRecord.KellKerelemBeker and
+        /// the 1908M check in wind_anykfelad), 27 "megváltozott munkaképességű".
+        /// </summary>
+        private const short KEDVEZ_SZAKKEPZETTSEG_NEM = 8;
+        private const short KEDVEZ_HAROMGYEREKES_MPL = 25;
+        private const short KEDVEZ_MEGVALTOZOTT = 27;
+
+        private List<Kedvez> KedvezmenyekIdoszakban(short Tipus)
+        {
+            return dbclient.DolgozoKedvezmenyesFoglalkoztatasIdoszakban(AktDolgKod(), Datumtol, Datumig, new List<short>() { Tipus });
+        }
+
+        /// <summary>
+        /// 1 when an allowance of the type lasts in the period within its years EvTol..EvIg
+        /// (counted from kedvez_kezddat: years 1-3 are 0..3, years 4-5 are 3..5).
+        /// </summary>
+        private int KedvezmenyEveiben(short Tipus, int EvTol, int EvIg)
+        {
+            return KedvezmenyekIdoszakban(Tipus).Any(k =>
+            {
+                DateTime tol = k.kedvez_kezddat.Date.AddYears(EvTol), ig = k.kedvez_kezddat.Date.AddYears(EvIg).AddDays(-1);
+                if (k.kedvez_vegdat != null && k.kedvez_vegdat.Value.Date < ig) ig = k.kedvez_vegdat.Value.Date;
+                return tol <= Datumig.Date && ig >= Datumtol.Date;
+            }) ? 1 : 0;
+        }
+
+        /// <summary>F9: employed in a job needing no qualification (kedvez_tipus 8) in the period.</summary>
+        public int GetSzakkepzettsegetNemIgenylo() { return KedvezmenyekIdoszakban(KEDVEZ_SZAKKEPZETTSEG_NEM).Count > 0 ? 1 : 0; }
+
+        /// <summary>GYMPL3: a labour market entrant raising three or more children (kedvez_tipus 25), the first three years of the allowance.</summary>
+        public int GetGyerekesMunkaeropiacraLepoElsoHaromEv() { return KedvezmenyEveiben(KEDVEZ_HAROMGYEREKES_MPL, 0, 3); }
+
+        /// <summary>GYMPL4: the same, the last two (4th and 5th) years.</summary>
+        public int GetGyerekesMunkaeropiacraLepoNegyOtEv() { return KedvezmenyEveiben(KEDVEZ_HAROMGYEREKES_MPL, 3, 5); }
+
+        /// <summary>MMSZ: the allowance after a person with changed working capacity (kedvez_tipus 27) in the period.</summary>
+        public int GetMegvaltozottMunkakepesseguSzemely() { return KedvezmenyekIdoszakban(KEDVEZ_MEGVALTOZOTT).Count > 0 ? 1 : 0; }
+
+        /// <summary>
+        /// RM: the employment is part-time: dolg_alk_tr 1 "Részmunkaidő" (the Teljes / részmunkaidő combo of
+        /// AlkalmazasmodAlapAdatok, MuveletekEgyeniEditableMezok, BerPdf.10's part-time column).
+        /// </summary>
+        public int GetReszmunkaidos() { return AktDolgalk().dolg_alk_tr == 1 ? 1 : 0; }
+
+        #endregion
+
         #region Egyszerűsített foglalkoztatás
 
         /// <summary>The days of the rows within the period.</summary>
@@ -364,6 +415,41 @@ namespace BerKifejezesKiertekelo
             return nemkell.Any(n => n.NemSzakkepz_Tol != null && n.NemSzakkepz_Tol.Value.Date <= d && (n.NemSzakkepz_Ig == null || n.NemSzakkepz_Ig.Value.Date >= d)) ? 0 : 1;
         }
 
+        /// <summary>
+        /// KORONAAG21 / KORONAAG22: the company's second crown sector (cegaltpar AgazatTipus2, 0 while
+        /// KoronaAgazat2 is off, EditableBcegRecord) is one of 1-25 / 26 and above, as the variables'
+        /// descriptions number them.
+        /// </summary>
+        public int GetKoronaAgazat21() { return CegAltPar.AgazatTipus2 >= 1 && CegAltPar.AgazatTipus2 <= 25 ? 1 : 0; }
+        public int GetKoronaAgazat22() { return CegAltPar.AgazatTipus2 >= 26 ? 1 : 0; }
+
+        /// <summary>
+        /// The company's KATA tax on the payments to small taxpayers for Tol..Ig: the sum of the
+        /// taxpayers' rows that the declaration writer (wind_anykfelad) fills from GetKATAAdatok.
+        /// </summary>
+        private double KATAAdo(DateTime Tol, DateTime Ig)
+        {
+            return Tol > Ig ? 0 : (double)dbclient.GetKATAAdatok(Tol, Ig).Sum(k => k.KATAAdo);
+        }
+
+        /// <summary>KATADO: the KATA tax of the interval.</summary>
+        public double GetKATAAdo() { return KATAAdo(Datumtol.Date, Datumig.Date); }
+        /// <summary>KATADOK: the KATA tax from the start of the year to the start of the interval (the day before).</summary>
+        public double GetKATAAdoK() { return KATAAdo(new DateTime(Datumtol.Year, 1, 1), Datumtol.Date.AddDays(-1)); }
+        /// <summary>KATADOV: the KATA tax from the start of the year to the end of the interval.</summary>
+        public double GetKATAAdoV() { return KATAAdo(new DateTime(Datumig.Year, 1, 1), Datumig.Date); }
+
         #endregion
+
+        /// <summary>
+        /// GYNAP76: the practice days between 2023.07.01 and 2023.07.06 in the period: the days worked
+        /// (a student's day is school 8, school day without teaching 9, holiday on a practice day 10,
+        /// else a work day).
+        /// </summary>
+        public double GetGyakorlatNap76()
+        {
+            DateTime tol = new DateTime(2023, 7, 1), ig = new DateTime(2023, 7, 6);
+            return Darab(n => Dolgozott(n) && n.datum.Date >= tol && n.datum.Date <= ig);
+        }
     }
 }

@@ -177,11 +177,6 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetKozceluAlkalmazott");
         }
 
-        public int GetReszmunkaidos()
-        {
-            throw NincsMegirva("GetReszmunkaidos");
-        }
-
         public int GetNettoMegorzestCelzoAdokedvezmeny()
         {
             throw NincsMegirva("GetNettoMegorzestCelzoAdokedvezmeny");
@@ -272,11 +267,6 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetKutatok");
         }
 
-        public int GetSzakkepzettsegetNemIgenylo()
-        {
-            throw NincsMegirva("GetSzakkepzettsegetNemIgenylo");
-        }
-
         public int GetHaromGyerekElsoHaromEv()
         {
             throw NincsMegirva("GetHaromGyerekElsoHaromEv");
@@ -320,21 +310,6 @@ namespace BerKifejezesKiertekelo
         public int GetVedettKorbanElbocsatottKoztisztviselo()
         {
             throw NincsMegirva("GetVedettKorbanElbocsatottKoztisztviselo");
-        }
-
-        public int GetGyerekesMunkaeropiacraLepoElsoHaromEv()
-        {
-            throw NincsMegirva("GetGyerekesMunkaeropiacraLepoElsoHaromEv");
-        }
-
-        public int GetGyerekesMunkaeropiacraLepoNegyOtEv()
-        {
-            throw NincsMegirva("GetGyerekesMunkaeropiacraLepoNegyOtEv");
-        }
-
-        public int GetMegvaltozottMunkakepesseguSzemely()
-        {
-            throw NincsMegirva("GetMegvaltozottMunkakepesseguSzemely");
         }
 
         public int GetKutatasFejlesztes()
@@ -397,21 +372,6 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetJogutodlas");
         }
 
-        public int GetKoronaAgazat22()
-        {
-            throw NincsMegirva("GetKoronaAgazat22");
-        }
-
-        public int GetKoronaAgazat21()
-        {
-            throw NincsMegirva("GetKoronaAgazat21");
-        }
-
-        public double GetGyakorlatNap76()
-        {
-            throw NincsMegirva("GetGyakorlatNap76");
-        }
-
         public double GetGlobalisValtozo(string Nev)
         {
             return NevesErtek(m_GlobalisValtozok, Nev, "globális változó");
@@ -438,21 +398,6 @@ namespace BerKifejezesKiertekelo
                 || double.TryParse(szoveg.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out ertek))
                 return ertek;
             throw new KifejezesException(null, "A(z) " + Nev + " további adat nem szám: " + szoveg);
-        }
-
-        public double GetKATAAdo()
-        {
-            throw NincsMegirva("GetKATAAdo");
-        }
-
-        public double GetKATAAdoK()
-        {
-            throw NincsMegirva("GetKATAAdoK");
-        }
-
-        public double GetKATAAdoV()
-        {
-            throw NincsMegirva("GetKATAAdoV");
         }
 
         public int GetAtalanyFoallNap1()
