@@ -21,6 +21,25 @@ TYPES = {
     'Byte[]': ('Binary', 'varbinary(max)', ''), 'Guid': ('Guid', 'uniqueidentifier', ''),
     'TimeSpan': ('Time', 'time', ''), 'DateTimeOffset': ('DateTimeOffset', 'datetimeoffset', ''),
 }
+# IDENTITY keys: no code sets them before an insert and the code reads them back after it (or its own CREATE TABLE says identity).
+IDENTITY = {
+    'BerCegModel.AtalanySzamla.szamla_id', 'BerCegModel.BcegTevSzunet.szunet_azon', 'BerCegModel.Bcegadoz.adoz_azon',
+    'BerCegModel.Beoszta.beosztas_azon', 'BerCegModel.DaIdokeret.daidokeretid', 'BerCegModel.EgyediParameter.egyedipar_azon',
+    'BerCegModel.EmailCimzettek.cimzett_id', 'BerCegModel.Idokeret.keretazon', 'BerCegModel.KATAVall.vall_id',
+    'BerCegModel.Telephely.telephely_id', 'BerCegModel.UJEUTorz.ujeu_azon', 'BerCegModel.Utemezheto.kod',
+    'BerCegModel.kruser_ber.kruserid', 'BerCegModel.krusergroup_ber.krusergroupid',
+    'BerKozosModel.Bexfej.kexfejid', 'BerKozosModel.Bexsor.range_id', 'BerKozosModel.EmailSablon.sablon_id',
+    'BerKozosModel.Felh_Bexfej.kexfejid', 'BerKozosModel.Felh_Bexsor.range_id', 'BerKozosModel.Kozterj.kozter_azon',
+    'BerKozosModel.MegjegyzesModosito.mod_azon', 'BerKozosModel.Onkente.onkent_azon',
+    # key parts that the CREATE TABLE statements of nyitowindows/wind_cegynyit.xaml.cs declare identity(1,1)
+    'BerCegModel.AtalanyKiegy.kiegy_id', 'BerCegModel.DolgLetiltKorlat.dlkorlat_azon', 'BerCegModel.Nyilatk25.nyilatk_azon',
+    'BerCegModel.Szulo30Kedv.szkedv_azon', 'BerCegModel.DolgAlkBeoszta.da_beoszt_azon', 'BerCegModel.UJEUOra.ujeurora_azon',
+    'BerCegModel.Lakhata.lakhatas_azon', 'BerCegModel.SzfejLakhata.szlakhatas_azon',
+}
+# Tables whose name the entity type shortened (the CREATE TABLE statements of wind_cegynyit name them); the rest
+# are named as their entity types.
+TABLES = {'AtalanyBevetelBonta': 'AtalanyBevetelBontas', 'Beoszta': 'Beosztas', 'DolgAlkBeoszta': 'DolgAlkBeosztas',
+          'Lakhata': 'Lakhatas', 'LakhatasBonta': 'LakhatasBontas', 'SzfejLakhata': 'SzfejLakhatas', 'UJEUTorz': 'UJEUTorzs'}
 ALIAS = {'string': 'String', 'short': 'Int16', 'int': 'Int32', 'long': 'Int64', 'byte': 'Byte', 'decimal': 'Decimal',
          'double': 'Double', 'float': 'Single', 'bool': 'Boolean', 'byte[]': 'Byte[]'}
 
@@ -101,19 +120,20 @@ def write(ctxfile, container, ns, res, entities, relationships):
     bytype = {e['cls']: name for _, name, e in used}
     for setname, name, e in used:
         keys = ''.join('<PropertyRef Name="%s" />' % p[0] for p in e['props'] if p[3])
-        cprops = ''.join('<Property Name="%s" Type="%s" Nullable="%s" />' % (p[0], TYPES[p[1]][0], str(p[2]).lower())
+        ident = lambda p, attr: (' %sStoreGeneratedPattern="Identity"' % attr) if '%s.%s.%s' % (ns, name, p[0]) in IDENTITY else ''
+        cprops = ''.join('<Property Name="%s" Type="%s" Nullable="%s"%s />' % (p[0], TYPES[p[1]][0], str(p[2]).lower(), ident(p, 'annotation:'))
                          for p in e['props'])
         navs = ''.join('<NavigationProperty Name="%s" Relationship="%s.%s" FromRole="%s" ToRole="%s" />' % (
             prop, ns, relname, next(r[2][0][0] if r[2][1][0] == role else r[2][1][0] for r in rels if r[1] == relname), role)
             for relname, role, prop in e['navs'])
         csdl.append('<EntityType Name="%s"><Key>%s</Key>%s%s</EntityType>' % (name, keys, cprops, navs))
-        sprops = ''.join('<Property Name="%s" Type="%s"%s Nullable="%s" />' % (p[0], TYPES[p[1]][1], TYPES[p[1]][2], str(p[2]).lower())
+        sprops = ''.join('<Property Name="%s" Type="%s"%s Nullable="%s"%s />' % (p[0], TYPES[p[1]][1], TYPES[p[1]][2], str(p[2]).lower(), ident(p, ''))
                          for p in e['props'])
         ssdl.append('<EntityType Name="%s"><Key>%s</Key>%s</EntityType>' % (name, keys, sprops))
         msl.append('<EntitySetMapping Name="%s"><EntityTypeMapping TypeName="%s.%s"><MappingFragment StoreEntitySet="%s">%s</MappingFragment></EntityTypeMapping></EntitySetMapping>' % (
             setname, ns, name, name, ''.join('<ScalarProperty Name="%s" ColumnName="%s" />' % (p[0], p[0]) for p in e['props'])))
     csets = ''.join('<EntitySet Name="%s" EntityType="%s.%s" />' % (s, ns, n) for s, n, _ in used)
-    ssets = ''.join('<EntitySet Name="%s" EntityType="%s.%s" Schema="dbo" Table="%s" />' % (n, store, n, n) for _, n, _ in used)
+    ssets = ''.join('<EntitySet Name="%s" EntityType="%s.%s" Schema="dbo" Table="%s" />' % (n, store, n, TABLES.get(n, n)) for _, n, _ in used)
     setof = {bytype[c]: s for c, s in sets}
     for _, relname, ends in rels:
         (r1, m1, t1), (r2, m2, t2) = ends
@@ -131,7 +151,8 @@ def write(ctxfile, container, ns, res, entities, relationships):
             relname, store, relname, r1, t1, r2, t2)
     out = lambda ext, xml: open(os.path.join(SRC, res + '.' + ext), 'w', encoding='utf-8').write(
         '<?xml version="1.0" encoding="utf-8"?>\n' + xml.replace('><', '>\n<') + '\n')
-    out('csdl', '<Schema Namespace="%s" Alias="Self" xmlns="http://schemas.microsoft.com/ado/2009/11/edm">'
+    out('csdl', '<Schema Namespace="%s" Alias="Self" xmlns="http://schemas.microsoft.com/ado/2009/11/edm" '
+                'xmlns:annotation="http://schemas.microsoft.com/ado/2009/02/edm/annotation">'
                 '<EntityContainer Name="%s">%s</EntityContainer>%s</Schema>' % (ns, container, csets, ''.join(csdl)))
     out('ssdl', '<Schema Namespace="%s" Alias="Self" Provider="System.Data.SqlClient" ProviderManifestToken="2008" '
                 'xmlns="http://schemas.microsoft.com/ado/2009/11/edm/ssdl"><EntityContainer Name="%sStoreContainer">%s</EntityContainer>%s</Schema>'
