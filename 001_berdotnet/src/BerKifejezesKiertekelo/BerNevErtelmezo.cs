@@ -162,9 +162,9 @@ namespace BerKifejezesKiertekelo
                 case "SB":return new BerNevToken ( Nev,Kezdopozicio, 316, m_BerPar);
                 case "RK":return new BerNevToken ( Nev,Kezdopozicio, 317, m_BerPar);
                 case "KHP":return new BerNevToken ( Nev,Kezdopozicio, 318, m_BerPar);
-                case "SO":return new BerNevToken ( Nev,Kezdopozicio, 320, m_BerPar);
-                case "STM":return new BerNevToken ( Nev,Kezdopozicio, 321, m_BerPar);
-                case "SM":return new BerNevToken ( Nev,Kezdopozicio, 319, m_BerPar);
+                case "SO":return new BerNevToken ( Nev,Kezdopozicio, 319, m_BerPar);
+                case "STM":return new BerNevToken ( Nev,Kezdopozicio, 320, m_BerPar);
+                case "SM":return new BerNevToken ( Nev,Kezdopozicio, 321, m_BerPar);
                 case "KA":return new BerNevToken ( Nev,Kezdopozicio, 322, m_BerPar);
                 case "RM":return new BerNevToken ( Nev,Kezdopozicio, 323, m_BerPar);
                 case "NMA":return new BerNevToken ( Nev,Kezdopozicio, 324, m_BerPar);
