@@ -815,17 +815,20 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// A dolgozó jogviszony-minősítés (JogviszMin, tipus = jelleg) szerinti időszakai a kezd..veg
-        /// időszakon belül: egy minősítés a kezdőnapjától a következő minősítés előtti napig, illetve
-        /// az alkalmazás végéig tart.
+        /// A dolgozó jogviszony-minősítés (JogviszMin) szerinti időszakai a kezd..veg negyedév
+        /// honap-adik (1..3) hónapjában: egy minősítés a kezdőnapjától a következő minősítés előtti
+        /// napig, illetve az alkalmazás végéig tart; Jelleg a minősítés típusa.
         /// </summary>
-        public List<AtalanyadozoIdoszakAdat> GetAtalanyadozoIdoszak(int dolgkod, DateTime kezd, DateTime veg, int jelleg)
+        public List<AtalanyadozoIdoszakAdat> GetAtalanyadozoIdoszak(int dolgkod, DateTime kezd, DateTime veg, int honap)
         {
             List<AtalanyadozoIdoszakAdat> lista = new List<AtalanyadozoIdoszakAdat>();
+            DateTime hoKezd = new DateTime(kezd.Year, kezd.Month, 1).AddMonths(honap - 1);
+            if (hoKezd > kezd) kezd = hoKezd;
+            if (hoKezd.AddMonths(1).AddDays(-1) < veg) veg = hoKezd.AddMonths(1).AddDays(-1);
             foreach (Dolgalk a in ErvenyesAlkalmazasok(kezd, veg).Where(a => a.dolg_kod == dolgkod).ToList())
             {
                 int id = a.dolg_alk_id;
-                List<JogviszMin> minok = Ceg.JogviszMins.Where(j => j.dolg_alk_id == id && j.tipus == jelleg).OrderBy(j => j.erv_kezd).ToList();
+                List<JogviszMin> minok = Ceg.JogviszMins.Where(j => j.dolg_alk_id == id).OrderBy(j => j.erv_kezd).ToList();
                 for (int i = 0; i < minok.Count; i++)
                 {
                     DateTime tol = minok[i].erv_kezd;
@@ -835,7 +838,7 @@ namespace berdotnet
                     if (tol > ig) continue;
                     lista.Add(new AtalanyadozoIdoszakAdat()
                     {
-                        DolgAlkId = id, KezdoDatum = tol, BefejezoDatum = ig, Jelleg = (short)jelleg, NyugStatusz = NyugStatuszNapon(dolgkod, ig),
+                        DolgAlkId = id, KezdoDatum = tol, BefejezoDatum = ig, Jelleg = minok[i].tipus, NyugStatusz = NyugStatuszNapon(dolgkod, ig),
                         JogviszMin = minok[i].jogvisz_bjogvisz_kod, JogviszSorsz = (i + 1).ToString(), NapokSzama = (ig - tol).Days + 1,
                         KiesNapokSzama = IdoadatToKiesoIdoListForDolgalk(id, tol, ig).Sum(k => (int)k.KiesNap)
                     });
