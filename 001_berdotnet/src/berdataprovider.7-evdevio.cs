@@ -502,12 +502,11 @@ namespace berdotnet
             }
         }
 
-        /// <summary>Az időszak számfejtéseiben előforduló munkaszámok.</summary>
+        /// <summary>Az időszak számfejtéseinek munkaszámos felbontásaiban (Mfelb) előforduló munkaszámok.</summary>
         public List<string> IdoszakbanHasznaltMunkaszamok(DateTime tol, DateTime ig)
         {
-            List<int> alkok = Ceg.Szfejs.Where(s => s.fej_datum >= tol && s.fej_datum <= ig).Select(s => s.dolg_alk_id).Distinct().ToList();
-            return Ceg.Dolgalks.Where(a => alkok.Contains(a.dolg_alk_id) && a.dolg_alk_musz != null && a.dolg_alk_musz != "")
-                .Select(a => a.dolg_alk_musz).Distinct().OrderBy(m => m).ToList();
+            return Ceg.Mfelbs.Where(m => m.fej_datum >= tol && m.fej_datum <= ig && m.m_kod != null && m.m_kod != "")
+                .Select(m => m.m_kod).Distinct().OrderBy(m => m).ToList();
         }
 
         #endregion

@@ -49,9 +49,11 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// The stored value of an additional data item: from the employee's dolg_tovabbi XML when
-        /// valt_dolgalk is 0, from the employment's dolg_alk_tovabbi XML otherwise (a "ta" element
-        /// whose "nev" attribute is the name). Empty when the record or the item is missing.
+        /// The stored value of an additional data item: from the XML of the owner valt_dolgalk names
+        /// (EditableTovabbiAdatLeiroRecord VonatkTipusok, wind_tovabbiadat): 0 the employee's
+        /// dolg_tovabbi, 1 the employment's dolg_alk_tovabbi, 2 the company's ceg_tovabbi, 3 the
+        /// general alt_tovabbi (a "ta" element whose "nev" attribute is the name). Empty when the
+        /// record or the item is missing.
         /// </summary>
         public string GetBPValtErtek(string valtnev, short valtdolgalk, int dolgkod, int dolgalkid)
         {
@@ -61,11 +63,15 @@ namespace berdotnet
                 Dolgozo d = Ceg.Dolgozoes.FirstOrDefault(x => x.dolg_kod == dolgkod);
                 if (d != null) xml = d.dolg_tovabbi;
             }
-            else
+            else if (valtdolgalk == 1)
             {
                 Dolgalk da = Ceg.Dolgalks.FirstOrDefault(x => x.dolg_alk_id == dolgalkid);
                 if (da != null) xml = da.dolg_alk_tovabbi;
             }
+            else if (valtdolgalk == 2)
+                xml = Ceg.Bcegs.Select(c => c.ceg_tovabbi).FirstOrDefault();
+            else if (valtdolgalk == 3)
+                xml = Kozos.Altalanos.Select(a => a.alt_tovabbi).FirstOrDefault();
             if (string.IsNullOrWhiteSpace(xml)) return string.Empty;
             string nev = (valtnev ?? "").Trim().ToUpper();
             XElement ta = XDocument.Parse(xml).Descendants("ta")

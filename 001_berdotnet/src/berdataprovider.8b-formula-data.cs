@@ -103,12 +103,15 @@ namespace berdotnet
         /// every employment; alkmodok non-empty: only payrolls whose employment mode (szfej
         /// alk_azon) is in the text; szervek non-null: only payrolls of those units; kihagyott: the
         /// payroll (employment, date) left out (its value is taken from elsewhere); vonatkozas: the
-        /// payrolls are chosen by the end of their accounting period (elsz_veg) instead of their date.
+        /// payrolls are chosen by the end of their accounting period (elsz_veg) instead of their date;
+        /// munkaszam non-empty: each payroll's share of that work number (Mfelb felbont_szaz %).
         /// </summary>
         public decimal SzamsorOsszeg(List<int> dolgalkidk, Dictionary<string, short> jogcimek, DateTime tol, DateTime ig,
             string alkmodok, List<int> szervek, int kihagyottDolgalk, DateTime? kihagyottDatum, bool vonatkozas = false,
-            Dictionary<string, Dictionary<string, short>> alkkarSulyok = null)
+            Dictionary<string, Dictionary<string, short>> alkkarSulyok = null, string munkaszam = "")
         {
+            Dictionary<Tuple<int, DateTime>, decimal> felbontas = string.IsNullOrEmpty(munkaszam) ? null
+                : Ceg.Mfelbs.Where(m => m.m_kod == munkaszam).ToList().ToDictionary(m => Tuple.Create(m.dolg_alk_id, m.fej_datum), m => m.felbont_szaz ?? 0m);
             List<string> kodok = alkkarSulyok != null ? alkkarSulyok.Values.SelectMany(s => s.Keys).Distinct().ToList()
                 : (jogcimek == null ? new List<string>() : jogcimek.Keys.ToList());
             if (kodok.Count == 0) return 0m;
@@ -132,7 +135,9 @@ namespace berdotnet
                     suly = jogcimek[s.jogcimkod];
                 else if (alkkarSulyok.TryGetValue((s.alk_azon ?? "").Trim(), out sulyok))
                     sulyok.TryGetValue(s.jogcimkod, out suly);
-                osszeg += (s.ertek ?? 0m) * suly;
+                decimal szaz = 100m;
+                if (felbontas != null && !felbontas.TryGetValue(Tuple.Create(s.dolg_alk_id, s.fej_datum), out szaz)) continue;
+                osszeg += (s.ertek ?? 0m) * suly * szaz / 100m;
             }
             return osszeg;
         }
@@ -275,18 +280,20 @@ namespace berdotnet
                 .GroupBy(r => r.jogcimkod).ToDictionary(g => g.Key, g => g.Sum(r => r.potlek_ora));
         }
 
-        /// <summary>The hours recorded in the time data for the pay item (idopotlek) from tol to ig; dolgalkidk null: every employment.</summary>
-        public decimal GetIdopotlekOraJogcimre(List<int> dolgalkidk, string jogcimkod, DateTime tol, DateTime ig)
+        /// <summary>
+        /// The hours recorded in the time data for the pay item (idopotlek) from tol to ig; dolgalkidk null: every employment;
+        /// alkmodok non-empty: only employments whose mode (alk_azon) is in the text.
+        /// </summary>
+        public decimal GetIdopotlekOraJogcimre(List<int> dolgalkidk, string jogcimkod, DateTime tol, DateTime ig, string alkmodok = "")
         {
             IQueryable<Idopotlek> q = Ceg.Idopotleks.Where(r => r.jogcimkod == jogcimkod && r.datum >= tol && r.datum <= ig);
             if (dolgalkidk != null) q = q.Where(r => dolgalkidk.Contains(r.dolg_alk_id));
+            if (!string.IsNullOrWhiteSpace(alkmodok))
+            {
+                List<int> modban = Ceg.Dolgalks.ToList().Where(d => !string.IsNullOrEmpty(d.alk_azon) && alkmodok.Contains(d.alk_azon.Trim())).Select(d => d.dolg_alk_id).ToList();
+                q = q.Where(r => modban.Contains(r.dolg_alk_id));
+            }
             return q.Select(r => (decimal?)r.potlek_ora).Sum() ?? 0m;
-        }
-
-        /// <summary>The days from tol to ig on which the employment worked abroad at a foreign minimum wage (ujeuora).</summary>
-        public List<DateTime> GetUjEuOraNapok(int dolgalkid, DateTime tol, DateTime ig)
-        {
-            return Ceg.UJEUOras.Where(r => r.dolg_alk_id == dolgalkid && r.eu_datum >= tol && r.eu_datum <= ig).Select(r => r.eu_datum).Distinct().ToList();
         }
 
         /// <summary>The time data days of the employment from tol to ig (every idotipus), by date.</summary>

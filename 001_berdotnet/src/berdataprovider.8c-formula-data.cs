@@ -14,13 +14,14 @@ namespace berdotnet
         /// <summary>
         /// The simplified employment rows (not deleted) overlapping the period, of the employee's
         /// employments (dolgkod null: of every employment), each with its employment's kind
-        /// (dolgalk.egyszeru_jelleg).
+        /// (dolgalk.egyszeru_jelleg). A row without an end date is the single day of its start
+        /// (BerPdf.2, berPdf.3 print it so).
         /// </summary>
         public List<KeyValuePair<Efoglalk, string>> GetEfoglalkIdoszakban(int? dolgkod, DateTime tol, DateTime ig)
         {
             return (from e in Ceg.Efoglalks
                     join a in Ceg.Dolgalks on e.dolg_alk_id equals a.dolg_alk_id
-                    where (dolgkod == null || a.dolg_kod == dolgkod) && e.ef_torolt == 0 && e.ef_tol <= ig && (e.ef_ig == null || e.ef_ig >= tol)
+                    where (dolgkod == null || a.dolg_kod == dolgkod) && e.ef_torolt == 0 && e.ef_tol <= ig && (e.ef_ig ?? e.ef_tol) >= tol
                     select new { e, a.egyszeru_jelleg }).ToList()
                     .Select(x => new KeyValuePair<Efoglalk, string>(x.e, x.egyszeru_jelleg)).ToList();
         }

@@ -136,7 +136,7 @@ namespace berdotnet.Tests
 
         /// <summary>
         /// The calendar names read the payroll date in a payroll formula (0) and the end of the
-        /// period otherwise; ZHONAP the closing month, HK the mid-month flag; any letter case.
+        /// period otherwise (HONAP its start); ZHONAP the closing month, HK the mid-month flag; any letter case.
         /// </summary>
         [Theory]
         [InlineData(0, "HONAP", 5)]
@@ -159,6 +159,20 @@ namespace berdotnet.Tests
             Ertek e = Ertek(p, Kifejezes);
             Assert.Equal(KifejezesKiertekeloLib.Ertek.Tipus.EgeszErtek, e.ErtekTipus);
             Assert.Equal(Vart, e.EgeszErtek);
+        }
+
+        /// <summary>Outside a payroll HONAP is the period's first month; on a card column (Karton) NEGYEDEV is the quarter of the column's months.</summary>
+        [Fact]
+        public void Quarter_period_and_card_columns()
+        {
+            BerKifejezesParameter p = Parameter(1);
+            p.Datumtol = new DateTime(2023, 10, 1);
+            p.Datumig = new DateTime(2023, 12, 31);
+            Assert.Equal(10, Ertek(p, "HONAP").EgeszErtek);
+            p.Karton = 1;
+            p.KartonHotol = 7;
+            p.KartonHoig = 9;
+            Assert.Equal(3, Ertek(p, "NEGYEDEV").EgeszErtek);
         }
 
         /// <summary>Hungarian number words: hyphens between the thousands only above 2000; a fraction rounds to even first.</summary>

@@ -192,11 +192,10 @@ namespace BerKifejezesKiertekelo
         public double GetHomeOfficeNap() { return Darab(n => n.tenyfajta == 12); }
         public double GetHomeOfficeOra() { return Osszeg(n => n.tenyfajta == 12, n => n.tenyora); }
 
-        /// <summary>KULFORA: the hours worked on the days recorded as work abroad at a foreign minimum wage (ujeuora).</summary>
+        /// <summary>KULFORA: the hours recorded as worked abroad at a foreign minimum wage in the period (ujeuora ledolgora).</summary>
         public double GetKulfoldiOra()
         {
-            HashSet<DateTime> napok = new HashSet<DateTime>(dbclient.GetUjEuOraNapok(DolgAlkId, Datumtol, Datumig).Select(d => d.Date));
-            return Osszeg(n => Dolgozott(n) && napok.Contains(n.datum.Date), n => n.tenyora);
+            return (double)dbclient.GetUJEUOraForDolgAlk(DolgAlkId, Datumtol, Datumig).Sum(r => r.ledolgora ?? 0m);
         }
 
         /// <summary>VANKIES: 1 when the period has a day of lost time (kieső idő).</summary>
@@ -559,22 +558,20 @@ namespace BerKifejezesKiertekelo
         #region Munkaidőkeret
 
         /// <summary>
-        /// The working time frame holding the end of the period: the employment's own (DaIdokeret),
-        /// else the company's (Idokeret); without a frame the period itself.
+        /// The working time frame holding the end of the period: the company's frame (Idokeret),
+        /// cut to the employment's frame-based span (DaIdokeret, which starts at entry or at a
+        /// company frame start and ends at leaving, at a company frame end or never); without a
+        /// company frame the employment's span, else the period itself.
         /// </summary>
         private void AktIdokeret(out DateTime Kezd, out DateTime Veg)
         {
             DateTime nap = Datumig.Date;
             DaIdokeret sajat = dbclient.GetDaIdokeretForDolgAlk(DolgAlkId).LastOrDefault(k => k.keretkezd <= nap && (k.keretveg == null || k.keretveg >= nap));
-            if (sajat != null)
-            {
-                Kezd = sajat.keretkezd.Date;
-                Veg = (sajat.keretveg ?? Datumig).Date;
-                return;
-            }
             Idokeret ceges = dbclient.GetAllIdokeret().LastOrDefault(k => k.keretkezd <= nap && k.keretveg >= nap);
-            Kezd = ceges != null ? ceges.keretkezd.Date : Datumtol.Date;
-            Veg = ceges != null ? ceges.keretveg.Date : Datumig.Date;
+            Kezd = ceges != null ? ceges.keretkezd.Date : sajat != null ? sajat.keretkezd.Date : Datumtol.Date;
+            Veg = ceges != null ? ceges.keretveg.Date : (sajat != null && sajat.keretveg != null ? sajat.keretveg.Value : Datumig).Date;
+            if (sajat != null && sajat.keretkezd.Date > Kezd) Kezd = sajat.keretkezd.Date;
+            if (sajat != null && sajat.keretveg != null && sajat.keretveg.Value.Date < Veg) Veg = sajat.keretveg.Value.Date;
         }
 
         /// <summary>The legal working hours from Tol to Ig: the calendar workdays while the employment lasts times the daily hours (weekly / 5).</summary>
@@ -831,10 +828,11 @@ namespace BerKifejezesKiertekelo
             return Lista.Where(k => k.Tol.Date <= ig && (k.Ig == null || k.Ig.Value.Date >= tol)).OrderBy(k => k.Tol).ToList();
         }
 
+        /// <summary>The claimant in the variables' code (0 another, 1 the employee, 2 shared); the records store 0 the employee, 1 another, 2 shared.</summary>
         private int KedvezmenyIgenybevevo(List<KedvezmenyIdoszak> Lista, int Index)
         {
             KedvezmenyIdoszak k = KedvezmenyIdoszakban(Lista, Index).LastOrDefault();
-            return k == null ? 0 : k.Igenybevevo;
+            return k == null ? 0 : k.Igenybevevo == 0 ? 1 : k.Igenybevevo == 1 ? 0 : k.Igenybevevo;
         }
 
         /// <summary>AKEDV: the family tax allowance claimed (or due) by the records of the period; AKEDV1-3: 1 when there is one in the quarter's month.</summary>

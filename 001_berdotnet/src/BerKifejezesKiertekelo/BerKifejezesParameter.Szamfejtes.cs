@@ -285,8 +285,9 @@ namespace BerKifejezesKiertekelo
         /// <summary>
         /// The employments whose payrolls a value is summed from: in a payroll the evaluated one
         /// (with Kapcsolt the ones linked to it, alk_kapcs); in lists the employment, else the
-        /// employee's employments (only the marked ones when KijeloltDolgozoAlkalmazasModok), else
-        /// the marked employments; null: every employment.
+        /// employee's employments (of the chain AlkKapcs when set; only the marked ones when
+        /// KijeloltDolgozoAlkalmazasModok), else the marked employments, else those of the marked
+        /// employees (KijeloltDolgozok); null: every employment.
         /// </summary>
         private List<int> Hatokor(bool Kapcsolt)
         {
@@ -294,20 +295,23 @@ namespace BerKifejezesKiertekelo
                 return Kapcsolt || (m_ListaKapcsolt && KepletTipus != (short)KifejParTipus.Szamfejtes) ? dbclient.GetKapcsoltDolgAlkIdk(DolgAlkId) : new List<int> { DolgAlkId };
             if (DolgKod != 0)
             {
-                List<int> idk = dbclient.GetDolgAlkokForDolg(DolgKod).Select(d => d.dolg_alk_id).ToList();
+                List<int> idk = dbclient.GetDolgAlkokForDolg(DolgKod).Where(d => AlkKapcs == 0 || d.alk_kapcs == AlkKapcs).Select(d => d.dolg_alk_id).ToList();
                 if (KijeloltDolgozoAlkalmazasModok)
                     idk = idk.Where(i => KijeloltDolgozoAlkalmazasmodKodok.Contains(i)).ToList();
                 return idk;
             }
             if (KijeloltDolgozoAlkalmazasModok)
                 return new List<int>(KijeloltDolgozoAlkalmazasmodKodok);
+            if (KijeloltDolgozok)
+                return KijeloltDolgozoKodok.SelectMany(k => dbclient.GetDolgAlkokForDolg(k)).Select(d => d.dolg_alk_id).ToList();
             return null;
         }
 
         /// <summary>
         /// The weighted sum of the pay items (weight 1 or -1) over the payrolls dated
         /// Datumtol..Datumig of the employments in scope. In a payroll formula the payroll being
-        /// evaluated comes from the helper store (Szamfejtett) or is left out (Elozo); Eves widens
+        /// evaluated comes from the helper store (Szamfejtett), else it is left out ("eddigi",
+        /// "számfejtést megelőzően": DED, DEV, KO), never its stale stored rows; Eves widens
         /// the range to the start of Datumig's year.
         /// </summary>
         private bool Osszegez(Dictionary<string, short> Jogcimek, DateTime Datumtol, DateTime Datumig, List<int> Dolgalkok, List<int> Szervek,
@@ -317,12 +321,12 @@ namespace BerKifejezesKiertekelo
             {
                 if (Eves)
                     Datumtol = new DateTime(Datumig.Year, 1, 1);
-                bool aktualisKihagy = KepletTipus == (short)KifejParTipus.Szamfejtes && DolgAlkId != 0 && (Elozo || (Szamfejtett && SegedAktualis));
+                bool aktualisKihagy = KepletTipus == (short)KifejParTipus.Szamfejtes && DolgAlkId != 0 && (Elozo || !Szamfejtett || SegedAktualis);
                 bool csakAktualis = aktualisKihagy && Datumtol.Date == Szamfejtdat.Date && Datumig.Date == Szamfejtdat.Date
                     && Dolgalkok != null && Dolgalkok.Count == 1 && Dolgalkok[0] == DolgAlkId;
                 decimal osszeg = csakAktualis ? 0m : dbclient.SzamsorOsszeg(Dolgalkok, Jogcimek, Datumtol, Datumig, KepletTipus == (short)KifejParTipus.Szamfejtes ? "" : AlkalmazasmodString,
-                    Szervek, DolgAlkId, aktualisKihagy ? (DateTime?)Szamfejtdat : null, m_VonatkozasSzerint && KepletTipus != (short)KifejParTipus.Szamfejtes, AlkkarSulyok);
-                if (aktualisKihagy && !Elozo && Szamfejtdat >= Datumtol && Szamfejtdat <= Datumig && (Dolgalkok == null || Dolgalkok.Contains(DolgAlkId)))
+                    Szervek, DolgAlkId, aktualisKihagy ? (DateTime?)Szamfejtdat : null, m_VonatkozasSzerint && KepletTipus != (short)KifejParTipus.Szamfejtes, AlkkarSulyok, Munkaszam);
+                if (aktualisKihagy && Szamfejtett && !Elozo && Szamfejtdat >= Datumtol && Szamfejtdat <= Datumig && (Dolgalkok == null || Dolgalkok.Contains(DolgAlkId)))
                 {
                     foreach (KeyValuePair<string, short> kv in Jogcimek)
                     {
@@ -431,30 +435,32 @@ namespace BerKifejezesKiertekelo
         /// <summary>
         /// The "so far" value of the pay item (ED, EED, E): over the employment's payrolls without
         /// the payroll being evaluated; Kapcsolt: over the linked employments (alk_kapcs) too.
+        /// The trailing flag (true only in NO, "2021.01.01.-től a vizsgát megelőző hónapig") does
+        /// not move the range start the caller gives.
         /// </summary>
         public bool JogcimKapcsErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, ref double Ertek, ref string Hiba, bool Eves)
         {
             Dictionary<string, short> j = JogcimSuly(Jogcim, ref Hiba);
-            return j != null && Osszegez(j, Datumtol, Datumig, Hatokor(Kapcsolt), SzervSzures(false), false, Eves, true, ref Ertek, ref Hiba);
+            return j != null && Osszegez(j, Datumtol, Datumig, Hatokor(Kapcsolt), SzervSzures(false), false, false, true, ref Ertek, ref Hiba);
         }
 
         public bool CsoportKapcsErtek(string Csoport, DateTime Datumtol, DateTime Datumig, bool Kapcsolt, ref double Ertek, ref string Hiba, bool Eves)
         {
             Dictionary<string, short> j = CsoportSuly(Csoport, ref Hiba);
-            return j != null && Osszegez(j, Datumtol, Datumig, Hatokor(Kapcsolt), SzervSzures(false), false, Eves, true, ref Ertek, ref Hiba, CsoportSulyMind(Csoport));
+            return j != null && Osszegez(j, Datumtol, Datumig, Hatokor(Kapcsolt), SzervSzures(false), false, false, true, ref Ertek, ref Hiba, CsoportSulyMind(Csoport));
         }
 
-        /// <summary>OV/OK: the pay item over the marked employments (else all) and the marked units.</summary>
+        /// <summary>OV/OK: the pay item over the marked employments (else all) and the marked units (a payroll being evaluated from the store).</summary>
         public bool JogcimErtekOVOK(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
         {
             Dictionary<string, short> j = JogcimSuly(Jogcim, ref Hiba);
-            return j != null && Osszegez(j, Datumtol, Datumig, OVOKHatokor(), SzervSzures(true), false, false, false, ref Ertek, ref Hiba);
+            return j != null && Osszegez(j, Datumtol, Datumig, OVOKHatokor(), SzervSzures(true), true, false, false, ref Ertek, ref Hiba);
         }
 
         public bool CsoportErtekOVOK(string Csoport, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
         {
             Dictionary<string, short> j = CsoportSuly(Csoport, ref Hiba);
-            return j != null && Osszegez(j, Datumtol, Datumig, OVOKHatokor(), SzervSzures(true), false, false, false, ref Ertek, ref Hiba, CsoportSulyMind(Csoport));
+            return j != null && Osszegez(j, Datumtol, Datumig, OVOKHatokor(), SzervSzures(true), true, false, false, ref Ertek, ref Hiba, CsoportSulyMind(Csoport));
         }
 
         /// <summary>
@@ -494,13 +500,16 @@ namespace BerKifejezesKiertekelo
             return true;
         }
 
-        /// <summary>LORA: the hours recorded in the time data for the pay item (idopotlek) in the period, over the employments in scope.</summary>
+        /// <summary>
+        /// LORA: the hours recorded in the time data for the pay item (idopotlek) in the period, over the employments in scope
+        /// of the modes the first argument filters ("LORA(alkmod(szures);[jogc1])", AlkalmazasmodString).
+        /// </summary>
         public bool LedolgozottOraErtek(string Jogcim, DateTime Datumtol, DateTime Datumig, ref double Ertek, ref string Hiba)
         {
             Dictionary<string, short> j = JogcimSuly(Jogcim, ref Hiba);
             if (j == null)
                 return false;
-            Ertek = (double)dbclient.GetIdopotlekOraJogcimre(Hatokor(false), j.Keys.First(), Datumtol, Datumig);
+            Ertek = (double)dbclient.GetIdopotlekOraJogcimre(Hatokor(false), j.Keys.First(), Datumtol, Datumig, AlkalmazasmodString);
             return true;
         }
 

@@ -16,15 +16,16 @@ namespace BerKifejezesKiertekelo
             return dbclient.NaptarGetMunkanapokSzama(Datumtol, Datumig);
         }
 
-        /// <summary>FUNNEP: the public holidays on weekdays in the period by the company's calendar.</summary>
+        /// <summary>FUNNEP: "Ünnepnapok száma (H-P) egész hónapban" - the public holidays on weekdays in the whole month(s) of the period by the company's calendar.</summary>
         public int GetUnnepnapokSzama_Fuggetlen()
         {
-            return dbclient.NaptarGetHetkoznapiUnnepSzama(Datumtol, Datumig);
+            return dbclient.NaptarGetHetkoznapiUnnepSzama(new DateTime(Datumtol.Year, Datumtol.Month, 1), new DateTime(Datumig.Year, Datumig.Month, 1).AddMonths(1).AddDays(-1));
         }
 
+        /// <summary>HONAP: "Számfejtés hónap/időszak kezdő hónap" - the payroll month, else the period's first month (wind_anykfelad: HonapDat = Kezddat).</summary>
         public int GetHonap()
         {
-            return Vonatkozasi.Month;
+            return KepletTipus == (short)KifejParTipus.Szamfejtes ? Szamfejtdat.Month : Datumtol.Month;
         }
 
         public int GetZaroHonap()
@@ -34,7 +35,7 @@ namespace BerKifejezesKiertekelo
 
         public int GetNegyedev()
         {
-            return (Vonatkozasi.Month - 1) / 3 + 1;
+            return ((Karton == 1 ? KartonHotol : Vonatkozasi.Month) - 1) / 3 + 1;
         }
 
         public int GetHonapNaptariNapSzam()
