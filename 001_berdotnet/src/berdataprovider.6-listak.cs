@@ -534,7 +534,7 @@ namespace berdotnet
             Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => dkodok.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
             Dictionary<int, Dolgalk> alkk = alk.ToDictionary(a => a.dolg_alk_id);
             List<EfoglListaAdat> res = new List<EfoglListaAdat>();
-            foreach (Efoglalk e in Ceg.Efoglalks.Where(e => alkidk.Contains(e.dolg_alk_id) && e.ef_torolt == 0 && e.ef_tol <= ig && (e.ef_ig == null || e.ef_ig >= tol)).ToList())
+            foreach (Efoglalk e in Ceg.Efoglalks.Where(e => alkidk.Contains(e.dolg_alk_id) && e.ef_torolt == 0 && e.ef_tol <= ig && (e.ef_ig ?? e.ef_tol) >= tol).ToList())
             {
                 Dolgalk a = alkk[e.dolg_alk_id];
                 Dolgozo d;
@@ -976,7 +976,7 @@ namespace berdotnet
                         .SelectMany(g => Idoszakok(g.Select(i => i.datum)).Select(t => new KiesoIdoAdat { KiesTol = t.Item1, KiesIg = t.Item2, KiesNap = t.Item3, IdoKod = g.Key, IdoMegnev = idonevek.ContainsKey(g.Key) ? idonevek[g.Key] : "" })).ToList(),
                     Szabadsagok = napok.Where(i => !string.IsNullOrEmpty(i.tenyszabtipkod)).GroupBy(i => i.tenyszabtipkod)
                         .SelectMany(g => Idoszakok(g.Select(i => i.datum)).Select(t => new SzabadsagAdat { SzabTol = t.Item1, SzabIg = t.Item2, SzabNap = t.Item3, SzabtipAzon = g.Key, SzabtipNev = szabnevek.ContainsKey(g.Key) ? szabnevek[g.Key] : "" })).ToList(),
-                    EgyszerusitettFoglNapok = Ceg.Efoglalks.Where(e => e.dolg_alk_id == a.dolg_alk_id && e.ef_torolt == 0 && e.ef_tol <= eveg && (e.ef_ig == null || e.ef_ig >= ekezd)).ToList(),
+                    EgyszerusitettFoglNapok = Ceg.Efoglalks.Where(e => e.dolg_alk_id == a.dolg_alk_id && e.ef_torolt == 0 && e.ef_tol <= eveg && (e.ef_ig ?? e.ef_tol) >= ekezd).ToList(),
                     GyedMelletiMunkaVegzes = new List<GyedIdo>(), EUOraberek = new List<EuoraBerAdat>()
                 });
             }
@@ -1085,7 +1085,9 @@ namespace berdotnet
 
         /// <summary>
         /// The pay items of the employees in the period (the selected ones, par.KivalJogcimek, or all),
-        /// summed per item; the pay rows carry no job number here, so each sum stands under an empty one.
+        /// split by the selected work numbers (par.KivalMunkaszamok) as each payroll's work-number
+        /// split (Mfelb) gives them in percent, summed per item and work number; per employee, or
+        /// all in one record when par.MunkaszamKartonBontas is 1.
         /// </summary>
         public List<MunkaszamosKartonAdat> GetMunkaszamosKartonAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
         {
@@ -1093,23 +1095,29 @@ namespace berdotnet
             List<AlkDolg> alk = ListaAlkDolg(par, szervkodok, dolgkodok, tol, ig);
             List<int> alkidk = alk.Select(a => a.Alk.dolg_alk_id).ToList();
             List<string> kival = par.KivalJogcimek ?? new List<string>();
+            List<string> munkaszamok = par.KivalMunkaszamok ?? new List<string>();
             var sorok = Ceg.Szamsors.Where(sz => alkidk.Contains(sz.dolg_alk_id) && sz.fej_datum >= tol && sz.fej_datum <= ig && (kival.Count == 0 || kival.Contains(sz.jogcimkod)))
                 .Select(sz => new { sz.dolg_alk_id, sz.jogcimkod, sz.ertek, sz.fej_datum }).ToList();
+            ILookup<Tuple<int, DateTime>, Mfelb> felbontas = Ceg.Mfelbs.Where(m => alkidk.Contains(m.dolg_alk_id) && m.fej_datum >= tol && m.fej_datum <= ig && munkaszamok.Contains(m.m_kod))
+                .ToList().ToLookup(m => Tuple.Create(m.dolg_alk_id, m.fej_datum));
             Dictionary<string, Jogcim> jogcimek = Kozos.Jogcim.Where(j => j.ev == par.Ev).ToList().GroupBy(j => j.jogcimkod).ToDictionary(g => g.Key, g => g.First());
             List<MunkaszamosKartonAdat> res = new List<MunkaszamosKartonAdat>();
-            foreach (var g in alk.GroupBy(a => a.Alk.dolg_kod))
+            foreach (var g in par.MunkaszamKartonBontas == 1 ? alk.GroupBy(a => 0) : alk.GroupBy(a => a.Alk.dolg_kod))
             {
                 List<int> ids = g.Select(a => a.Alk.dolg_alk_id).ToList();
                 Dolgozo d = g.First().Dolg;
+                var bontas = from sz in sorok.Where(sz => ids.Contains(sz.dolg_alk_id))
+                             from m in felbontas[Tuple.Create(sz.dolg_alk_id, sz.fej_datum)]
+                             select new { sz.jogcimkod, m.m_kod, Ertek = (sz.ertek ?? 0m) * (m.felbont_szaz ?? 0m) / 100m };
                 res.Add(new MunkaszamosKartonAdat
                 {
                     DolgKod = d.dolg_kod, DolgNev = DolgNev(d), DolgNevTitulusNelkul = DolgNev(d, false), DolgAdoszam = d.adoszam,
-                    MunkaszamBontas = sorok.Where(sz => ids.Contains(sz.dolg_alk_id)).GroupBy(sz => sz.jogcimkod).Select(j => new MunkaszamBontasAdat
+                    MunkaszamBontas = bontas.GroupBy(b => new { b.jogcimkod, b.m_kod }).Select(j => new MunkaszamBontasAdat
                     {
-                        Dolgkod = d.dolg_kod, Jogcimkod = j.Key, Jogmegnev = jogcimek.ContainsKey(j.Key) ? jogcimek[j.Key].jogmegnev : j.Key,
-                        Jogsorrend = jogcimek.ContainsKey(j.Key) ? jogcimek[j.Key].jogsorrend : 0, Munkaszam = string.Empty, MunkaszamNev = string.Empty,
-                        Ertek = j.Sum(x => x.ertek ?? 0m)
-                    }).OrderBy(j => j.Jogsorrend).ToList()
+                        Dolgkod = d.dolg_kod, Jogcimkod = j.Key.jogcimkod, Jogmegnev = jogcimek.ContainsKey(j.Key.jogcimkod) ? jogcimek[j.Key.jogcimkod].jogmegnev : j.Key.jogcimkod,
+                        Jogsorrend = jogcimek.ContainsKey(j.Key.jogcimkod) ? jogcimek[j.Key.jogcimkod].jogsorrend : 0, Munkaszam = j.Key.m_kod,
+                        MunkaszamNev = MunkszNev(j.Key.m_kod), Ertek = j.Sum(x => x.Ertek)
+                    }).OrderBy(j => j.Jogsorrend).ThenBy(j => j.Jogcimkod).ToList()
                 });
             }
             return res;
