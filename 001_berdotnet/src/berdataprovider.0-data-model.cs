@@ -385,10 +385,10 @@ namespace berdotnet
         public bool NormativaExists(int dolg_alk_id, DateTime kezd_dat) { return Ceg.Normativas.Any(r => r.dolg_alk_id == dolg_alk_id && r.kezd_dat == kezd_dat); }
         public bool VanHozottDolgAlkhoz(int dolg_alk_id) { return Ceg.Hozotts.Any(r => r.dolg_alk_id == dolg_alk_id); }
 
-        /// <summary>The legal relationship code of the employment in force on the date.</summary>
+        /// <summary>The lowest legal relationship code of the employment valid on the date (started by then).</summary>
         public string JogviszMinBjogviszKod(int dolg_alk_id, DateTime datum)
         {
-            return Ceg.JogviszMins.Where(r => r.dolg_alk_id == dolg_alk_id && r.erv_kezd <= datum).OrderByDescending(r => r.erv_kezd).Select(r => r.jogvisz_bjogvisz_kod).FirstOrDefault() ?? "";
+            return Ceg.JogviszMins.Where(r => r.dolg_alk_id == dolg_alk_id && r.erv_kezd <= datum).Select(r => r.jogvisz_bjogvisz_kod).Min() ?? "";
         }
 
         public bool DolgMfelbElokeszExists(int dolg_alk_id, string m_kod) { return Ceg.MfelbElokeszs.Any(r => r.dolg_alk_id == dolg_alk_id && r.m_kod == m_kod); }

@@ -41,12 +41,12 @@ namespace berdotnet
             return Ceg.BSzfejArfolyams.Any(a => a.devrovnev == devrovnev);
         }
 
-        /// <summary>The rate of the currency in force on datum: the latest one recorded up to that day; 0 when none.</summary>
-        public decimal BSzfejArfolyamDatum(string devrovnev, DateTime datum)
+        /// <summary>The rate of the currency in force on datum: the latest one recorded up to that day; null when none (berPdf.3 then takes 1).</summary>
+        public decimal? BSzfejArfolyamDatum(string devrovnev, DateTime datum)
         {
             BSzfejArfolyam a = Ceg.BSzfejArfolyams.Where(r => r.devrovnev == devrovnev && r.fej_datum <= datum)
                 .OrderByDescending(r => r.fej_datum).FirstOrDefault();
-            return a == null ? 0 : a.devertk;
+            return a == null ? (decimal?)null : a.devertk;
         }
 
         /// <summary>Whether any pay slip of the company is dated fej_datum.</summary>
@@ -523,14 +523,17 @@ namespace berdotnet
             return GetAllJogcim(ev).Select(j => new JogcimLathato() { Ev = ev, Jogcimkod = j.jogcimkod, JogcimMegnev = j.jogmegnev, JogSorrend = j.jogsorrend, Lathato = !rejtett.Contains(j.jogcimkod) }).ToList();
         }
 
-        /// <summary>The year's absence pay titles (tavolleti), each with the company's own warning flag.</summary>
+        /// <summary>
+        /// The year's absence pay titles (tavolleti 1, 2 or 3, as EditableTavolletiJogcimRecord.FigyelemTipus
+        /// reads it), each with the company's own flag; tavolleti 1 allows only 1 ("always").
+        /// </summary>
         public List<TavolletiJogcimKijel> GetAllTavolletiJogcim(short ev)
         {
             Dictionary<string, short> figyel = Ceg.TavolletiJogcims.Where(t => t.ev == ev).ToDictionary(t => t.jogcimkod, t => t.figyelem);
-            return GetAllJogcim(ev).Where(j => j.tavolleti == 1).Select(j => new TavolletiJogcimKijel()
+            return GetAllJogcim(ev).Where(j => j.tavolleti > 0).Select(j => new TavolletiJogcimKijel()
             {
                 Ev = ev, Jogcimkod = j.jogcimkod, JogcimMegnev = j.jogmegnev, JogSorrend = j.jogsorrend, Tavolleti = Convert.ToInt16(j.tavolleti),
-                Figyelem = figyel.ContainsKey(j.jogcimkod) ? figyel[j.jogcimkod] : (short)0
+                Figyelem = figyel.ContainsKey(j.jogcimkod) ? figyel[j.jogcimkod] : (short)(j.tavolleti == 1 ? 1 : 0)
             }).ToList();
         }
 
@@ -813,10 +816,10 @@ namespace berdotnet
             }
         }
 
-        /// <summary>The employee's employments that have a pay slip between tol and ig.</summary>
+        /// <summary>The employee's employments that fall into the range tol-ig (BerPdf.10's comment).</summary>
         public List<Dolgalk> GetDolgAlkForDolgNyenyi(int dolg_kod, DateTime tol, DateTime ig)
         {
-            return Ceg.Dolgalks.Where(d => d.dolg_kod == dolg_kod && Ceg.Szfejs.Any(s => s.dolg_alk_id == d.dolg_alk_id && s.fej_datum >= tol && s.fej_datum <= ig))
+            return Ceg.Dolgalks.Where(d => d.dolg_kod == dolg_kod && (d.dolg_alk_belep == null || d.dolg_alk_belep <= ig) && (d.dolg_alk_kilep == null || d.dolg_alk_kilep >= tol))
                 .OrderBy(d => d.dolg_alk_id).ToList();
         }
         #endregion

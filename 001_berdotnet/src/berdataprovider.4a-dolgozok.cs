@@ -397,12 +397,12 @@ namespace berdotnet
 
         public List<string> CsoportNoveloJogcimek(int ev, string alkkar, string csopkod)
         {
-            return Kozos.CsoportJogcim.Where(r => r.ev == ev && r.alk_kar == alkkar && r.csop_kod == csopkod && (r.cskent_ncs == null || r.cskent_ncs == 0)).Select(r => r.jogcimkod).ToList();
+            return Kozos.CsoportJogcim.Where(r => r.ev == ev && r.alk_kar == alkkar && r.csop_kod == csopkod && r.cskent_ncs == 1).Select(r => r.jogcimkod).ToList();
         }
 
         public List<string> CsoportCsokkentoJogcimek(int ev, string alkkar, string csopkod)
         {
-            return Kozos.CsoportJogcim.Where(r => r.ev == ev && r.alk_kar == alkkar && r.csop_kod == csopkod && r.cskent_ncs == 1).Select(r => r.jogcimkod).ToList();
+            return Kozos.CsoportJogcim.Where(r => r.ev == ev && r.alk_kar == alkkar && r.csop_kod == csopkod && r.cskent_ncs == -1).Select(r => r.jogcimkod).ToList();
         }
 
         /// <summary>A hónap beosztásaiban előforduló pótlék-jogcímek.</summary>
@@ -413,10 +413,11 @@ namespace berdotnet
             return Ceg.BeosztasPotleks.Where(r => r.datum >= tol && r.datum < ig).Select(r => r.jogcimkod).Distinct().OrderBy(s => s).ToList();
         }
 
-        /// <summary>Az év számfejtés-előkészítős jogcímei.</summary>
+        /// <summary>Az alkalmazási mód év számfejtés-előkészítős jogcímei (a mód bér paraméterei között szereplők).</summary>
         public List<Jogcim> GetAllElokeszJogcimInAlk(short ev, string alkmod)
         {
-            return Kozos.Jogcim.Where(r => r.ev == ev && r.jogelokesz == 1).OrderBy(r => r.jogsorrend).ToList();
+            List<string> kodok = Kozos.Parameter.Where(p => p.ev == ev && p.alk_kar == alkmod).Select(p => p.jogcimkod).ToList();
+            return Kozos.Jogcim.Where(r => r.ev == ev && r.jogelokesz == 1 && kodok.Contains(r.jogcimkod)).OrderBy(r => r.jogsorrend).ToList();
         }
 
         /// <summary>Az évben érvényes alkalmazási módok, amelyekkel a cégben van alkalmazás.</summary>
@@ -509,7 +510,7 @@ namespace berdotnet
 
         /// <summary>
         /// Az egyszerűsített foglalkoztatású alkalmazások, amelyeknek az elszámolási időszakban még
-        /// nem számfejtett foglalkoztatási napjuk van; idoszakonkentkulon: naponként külön tétel.
+        /// nem számfejtett foglalkoztatási időszakuk (ef_tol..ef_ig) van; idoszakonkentkulon: időszakonként külön tétel.
         /// </summary>
         public List<SzamfejtSegedAdat> DolgAlkLevalogatEgyszerusitettCsoportosSzamfejteshez(DateTime szamfejtdat, DateTime elszkezd, DateTime elszveg, bool idoszakonkentkulon)
         {
@@ -517,26 +518,26 @@ namespace berdotnet
             List<SzamfejtSegedAdat> lista = new List<SzamfejtSegedAdat>();
             foreach (SzamfejtSegedAdat s in SegedAdatok(elszkezd, elszveg).Where(s => !string.IsNullOrEmpty(s.EgyszeruJelleg)))
             {
-                List<DateTime> alknapok = napok.Where(e => e.dolg_alk_id == s.DolgAlkID).Select(e => e.ef_tol).OrderBy(d => d).ToList();
+                List<Efoglalk> alknapok = napok.Where(e => e.dolg_alk_id == s.DolgAlkID).OrderBy(e => e.ef_tol).ToList();
                 if (alknapok.Count == 0) continue;
                 if (idoszakonkentkulon)
                 {
-                    foreach (DateTime nap in alknapok)
+                    foreach (Efoglalk nap in alknapok)
                     {
                         lista.Add(new SzamfejtSegedAdat()
                         {
                             DolgKod = s.DolgKod, DolgAlkID = s.DolgAlkID, AlkKapcs = s.AlkKapcs, DolgNev = s.DolgNev, DolgNevTitulusNelkul = s.DolgNevTitulusNelkul,
                             Adoszam = s.Adoszam, AlkAzon = s.AlkAzon, AlkMegnev = s.AlkMegnev, Hetiora = s.Hetiora, Keretes = s.Keretes, SzervKod = s.SzervKod,
                             Berezkod = s.Berezkod, Feor = s.Feor, EgyszeruJelleg = s.EgyszeruJelleg, BelepDat = s.BelepDat, KilepDat = s.KilepDat,
-                            Szamfejtdat = szamfejtdat, ElszKezd = nap, ElszVeg = nap
+                            Szamfejtdat = szamfejtdat, ElszKezd = nap.ef_tol, ElszVeg = nap.ef_ig ?? nap.ef_tol
                         });
                     }
                 }
                 else
                 {
                     s.Szamfejtdat = szamfejtdat;
-                    s.ElszKezd = alknapok.First();
-                    s.ElszVeg = alknapok.Last();
+                    s.ElszKezd = alknapok.First().ef_tol;
+                    s.ElszVeg = alknapok.Max(e => e.ef_ig ?? e.ef_tol);
                     lista.Add(s);
                 }
             }
@@ -820,10 +821,10 @@ namespace berdotnet
 
         #region Letiltás
 
-        /// <summary>A dolgozó következő letiltásának sorrendi (prioritás) értéke: az eddigi legnagyobb + 1.</summary>
+        /// <summary>A dolgozó adott típusú következő letiltásának sorrendi (prioritás) értéke: a típus eddigi legnagyobbja + 1.</summary>
         public decimal DolgLetilUjPriorErtek(int dolgkod, int letilttipus)
         {
-            decimal? max = Ceg.DolgLetilts.Where(r => r.dolg_kod == dolgkod).Max(r => (decimal?)r.dletilt_prior);
+            decimal? max = Ceg.DolgLetilts.Where(r => r.dolg_kod == dolgkod && r.letilt_tipus == letilttipus).Max(r => (decimal?)r.dletilt_prior);
             return (max ?? 0m) + 1m;
         }
 
@@ -854,7 +855,8 @@ namespace berdotnet
                     JogosultNev = r.bj_jogosult,
                     JogosultCim = XmlbolOlvas<cimtipus>(r.bj_cim),
                     JogosultSzamla = r.bj_szamla,
-                    JogosultKozlemeny = r.bj_kozl
+                    JogosultKozlemeny = r.bj_kozl,
+                    JogosultNevKozlemeny = r.bj_jogosult + " - " + r.bj_kozl
                 }).ToList();
         }
 
@@ -1229,7 +1231,7 @@ namespace berdotnet
         /// A számfejtés sorai megjelenítéshez: az alkalmazási mód év jogcímei (a bér paraméterekből)
         /// és a számfejtésben szereplő további jogcímek, a számfejtett, a havi és az éves (a
         /// számfejtés dátumáig összesített) értékkel, az egyedi paraméterrel és a megjegyzés
-        /// jelzésével. szures: a jogcím típusa (jogtip_kod), -1 mind.
+        /// jelzésével. szures: a jogcím számfejtési füle (szamfejtful, a számfejtés ablak "N. csoport" lapja), -1 mind.
         /// </summary>
         public List<SzamsorMegjelAdat> GetAllSzamsorMegjelAdatForSzamfejt(int dolgalkid, DateTime fejdatum, string alkazon, short szures)
         {
@@ -1245,7 +1247,7 @@ namespace berdotnet
                                                                               .GroupBy(e => e.jogcimkod).ToDictionary(g => g.Key, g => g.First());
             HashSet<string> megjegyzettek = new HashSet<string>(Ceg.Bmegjs.Where(m => m.dolg_alk_id == dolgalkid && m.fej_datum == fejdatum).Select(m => m.jogcimkod).ToList());
             List<SzamsorMegjelAdat> lista = new List<SzamsorMegjelAdat>();
-            foreach (Jogcim j in jogcimek.Where(j => szures < 0 || j.jogtip_kod == szures).OrderBy(j => j.jogsorrend))
+            foreach (Jogcim j in jogcimek.Where(j => szures < 0 || j.szamfejtful == szures).OrderBy(j => j.jogsorrend))
             {
                 Parameter p = parameterek.ContainsKey(j.jogcimkod) ? parameterek[j.jogcimkod] : null;
                 EgyediParameter e = egyediek.ContainsKey(j.jogcimkod) ? egyediek[j.jogcimkod] : null;

@@ -426,18 +426,18 @@ namespace berdotnet
 
         #region Bérek, normatíva, letiltás típusok, lakhatás, előkészítés
 
-        /// <summary>A dátumkor érvényes (legutóbb kezdődött) besorolási bér; 0, ha nincs.</summary>
-        private decimal ErvenyesBesber(int dolgalkid, DateTime datum)
+        /// <summary>A dátumkor érvényes (legutóbb kezdődött) besorolási bér, ha a típusa (0 havi alapbér, 1 óradíj) a kért; 0, ha nincs.</summary>
+        private decimal ErvenyesBesber(int dolgalkid, DateTime datum, short tipus)
         {
             Besber b = Ceg.Besbers.Where(r => r.dolg_alk_id == dolgalkid && r.kezd_dat <= datum).OrderByDescending(r => r.kezd_dat).FirstOrDefault();
-            return (b == null || b.ber == null) ? 0m : b.ber.Value;
+            return (b == null || b.ber == null || b.tipus != tipus) ? 0m : b.ber.Value;
         }
 
-        /// <summary>A havibéres (A, Q) alkalmazás dátumkor érvényes besorolási bére; 0, ha nincs.</summary>
-        public decimal GetHaviber(int dolgalkid, DateTime datum) { return ErvenyesBesber(dolgalkid, datum); }
+        /// <summary>A havibéres (A, Q) alkalmazás dátumkor érvényes besorolási bére (tipus 0); 0, ha nincs.</summary>
+        public decimal GetHaviber(int dolgalkid, DateTime datum) { return ErvenyesBesber(dolgalkid, datum, 0); }
 
-        /// <summary>Az órabéres (B) alkalmazás dátumkor érvényes besorolási bére; 0, ha nincs.</summary>
-        public decimal GetOraber(int dolgalkid, DateTime datum) { return ErvenyesBesber(dolgalkid, datum); }
+        /// <summary>Az órabéres (B) alkalmazás dátumkor érvényes óradíja (tipus 1); 0, ha nincs.</summary>
+        public decimal GetOraber(int dolgalkid, DateTime datum) { return ErvenyesBesber(dolgalkid, datum, 1); }
 
         /// <summary>Van-e az elszámolási időszak kezdetekor érvényes napi normatíva.</summary>
         public bool NormativaRendben(int dolgalkid, DateTime elszkezd) { return Ceg.Normativas.Any(r => r.dolg_alk_id == dolgalkid && r.kezd_dat <= elszkezd && r.normativa != null); }
@@ -454,7 +454,7 @@ namespace berdotnet
                 JogosultCim = string.IsNullOrWhiteSpace(f.dlfelbont_cim) ? null : CimXmlbol(f.dlfelbont_cim),
                 JogosultSzamla = f.dlfelbont_jogszamla,
                 JogosultKozlemeny = f.dlfelbont_kozl,
-                JogosultNevKozlemeny = f.dlfelbont_nev
+                JogosultNevKozlemeny = f.dlfelbont_jogosult + " - " + f.dlfelbont_kozl
             }).ToList();
         }
 
@@ -607,14 +607,14 @@ namespace berdotnet
 
         /// <summary>
         /// A számfejtés dátumán már meglévő számfejtések alkalmazásai csoportos újraszámoláshoz;
-        /// dolgalkszures: 0 mind, 1 és 3 a kijelölt alkalmazások, 2 a kijelölt szervezeti egységek.
+        /// dolgalkszures: 0 és 4 mind, 1 a kijelölt alkalmazások, 2 és 3 a kijelölt szervezeti egységek.
         /// </summary>
         public List<SzamfejtSegedAdat> SzamfejtesFejekCsoportosUjraSzamolashoz(DateTime szamfejtdat, DateTime elszkezd, DateTime elszveg, short dolgalkszures, List<int> kijeloltdolgalkidk, List<int> kijeloltszervek)
         {
             HashSet<int> szamfejtett = new HashSet<int>(Ceg.Szfejs.Where(f => f.fej_datum == szamfejtdat).Select(f => f.dolg_alk_id).ToList());
             List<SzamfejtSegedAdat> lista = SegedAdatok(elszkezd, elszveg).Where(s => szamfejtett.Contains(s.DolgAlkID)
-                && ((dolgalkszures != 1 && dolgalkszures != 3) || (kijeloltdolgalkidk != null && kijeloltdolgalkidk.Contains(s.DolgAlkID)))
-                && (dolgalkszures != 2 || (kijeloltszervek != null && s.SzervKod.HasValue && kijeloltszervek.Contains(s.SzervKod.Value)))).ToList();
+                && (dolgalkszures != 1 || (kijeloltdolgalkidk != null && kijeloltdolgalkidk.Contains(s.DolgAlkID)))
+                && ((dolgalkszures != 2 && dolgalkszures != 3) || (kijeloltszervek != null && s.SzervKod.HasValue && kijeloltszervek.Contains(s.SzervKod.Value)))).ToList();
             foreach (SzamfejtSegedAdat s in lista)
             {
                 Szfej f = GetSzfej(s.DolgAlkID, szamfejtdat);

@@ -442,17 +442,12 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// The employees as e-mail recipients (type 0, CimzettId the dolg_kod). szures: 1 employed today,
-        /// 2 everybody, 3 left already, 4 employed at any time between kezd and veg.
+        /// The employees as e-mail recipients (type 0, CimzettId the dolg_kod). szures (DolgozoSzures): 1 active
+        /// in the current year, 2 active today, 3 everybody, 4 employed at any time between kezd and veg.
         /// </summary>
         public List<EmailCimzettAdat> GetAllDolgozoForEmail(short szures, DateTime kezd, DateTime veg)
         {
-            DateTime ma = DateTime.Today;
-            IQueryable<Dolgozo> q = Ceg.Dolgozoes;
-            if (szures == 1) q = q.Where(d => Ceg.Dolgalks.Any(a => a.dolg_kod == d.dolg_kod && (a.dolg_alk_belep == null || a.dolg_alk_belep <= ma) && (a.dolg_alk_kilep == null || a.dolg_alk_kilep >= ma)));
-            else if (szures == 3) q = q.Where(d => !Ceg.Dolgalks.Any(a => a.dolg_kod == d.dolg_kod && (a.dolg_alk_kilep == null || a.dolg_alk_kilep >= ma)));
-            else if (szures == 4) q = q.Where(d => Ceg.Dolgalks.Any(a => a.dolg_kod == d.dolg_kod && (a.dolg_alk_belep == null || a.dolg_alk_belep <= veg) && (a.dolg_alk_kilep == null || a.dolg_alk_kilep >= kezd)));
-            return q.OrderBy(d => d.vezeteknev).ThenBy(d => d.utonev1).ToList().Select(d => new EmailCimzettAdat
+            return GetAllDolgozo(szures, kezd, veg).Select(d => new EmailCimzettAdat
             {
                 CimzettTipus = 0, CimzettId = d.dolg_kod, CimzettNev = DolgNev(d), CimzettEmail = d.email ?? string.Empty,
                 DolgEgyeb = d.dolg_egyeb ?? string.Empty, Adoazon = d.adoszam ?? string.Empty
@@ -524,7 +519,7 @@ namespace berdotnet
         #endregion
 
         #region Lista adatok
-        /// <summary>Simplified employment records of the period (not deleted), by employee and start.</summary>
+        /// <summary>Simplified employment records of the period (not deleted), by employee and start; with EgyszerusitettNapokOsszevonva an employment's consecutive days joined.</summary>
         public List<EfoglListaAdat> GetEfoglalkListAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
         {
             DateTime tol = par.Datumtol ?? DateTime.MinValue, ig = par.Datumig ?? DateTime.MaxValue;
@@ -551,7 +546,19 @@ namespace berdotnet
                     Napokszama = napok, KozepfokuNapok = (e.ef_kozepfoku ?? 0) == 1 ? napok : 0
                 });
             }
-            return res.OrderBy(r => r.DolgNev).ThenBy(r => r.DolgKod).ThenBy(r => r.EfoglTol).ToList();
+            res = res.OrderBy(r => r.DolgNev).ThenBy(r => r.DolgKod).ThenBy(r => r.EfoglTol).ToList();
+            if (par.EgyszerusitettNapokOsszevonva != 1) return res;
+            // "Napok összevonva": the consecutive days of an employment make one row
+            List<EfoglListaAdat> osszevont = new List<EfoglListaAdat>();
+            foreach (EfoglListaAdat r in res)
+            {
+                EfoglListaAdat u = osszevont.LastOrDefault(x => x.DolgAlkId == r.DolgAlkId);
+                if (u == null || u.EfoglIg.AddDays(1) != r.EfoglTol) { osszevont.Add(r); continue; }
+                u.EfoglIg = r.EfoglIg; u.EfoglOra += r.EfoglOra; u.KifizNetto += r.KifizNetto; u.Kozteher += r.Kozteher; u.Potlek += r.Potlek; u.Nber += r.Nber;
+                u.Napokszama += r.Napokszama; u.KozepfokuNapok += r.KozepfokuNapok; u.KfVegz = Math.Max(u.KfVegz, r.KfVegz); u.FejDatum = r.FejDatum;
+                if (!string.IsNullOrWhiteSpace(r.Megj)) u.Megj = string.IsNullOrWhiteSpace(u.Megj) ? r.Megj : u.Megj + "; " + r.Megj;
+            }
+            return osszevont;
         }
 
         /// <summary>
@@ -983,9 +990,22 @@ namespace berdotnet
             return res.OrderBy(r => r.DolgNevTitulusNelkul).ThenBy(r => r.DolgKod).ThenBy(r => r.DolgAlkId).ToList();
         }
 
+        /// <summary>
+        /// As GetFizbizListAdat, for the XLSX list: Oszlop1 holds the pay items chosen for the list
+        /// (par.KivalJogcimek, "Listán megjelenítendő jogcímek"), every one for every employment, in that order.
+        /// </summary>
         public List<FizbizListaAdat> GetFizbizListAdatForExcel(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
         {
-            return GetFizbizListAdat(par, szervkodok, dolgkodok);
+            List<FizbizListaAdat> res = GetFizbizListAdat(par, szervkodok, dolgkodok);
+            DateTime nap = par.FizBizDatum ?? DateTime.Today;
+            List<string> kival = par.KivalJogcimek ?? new List<string>();
+            List<int> alkidk = res.Select(r => r.DolgAlkId).ToList();
+            var sorok = Ceg.Szamsors.Where(sz => alkidk.Contains(sz.dolg_alk_id) && sz.fej_datum == nap && kival.Contains(sz.jogcimkod)).Select(sz => new { sz.dolg_alk_id, sz.jogcimkod, sz.ertek }).ToList();
+            Dictionary<string, string> nevek = Kozos.Jogcim.Where(j => j.ev == (short)nap.Year).ToList().GroupBy(j => j.jogcimkod).ToDictionary(g => g.Key, g => g.First().jogmegnev);
+            foreach (FizbizListaAdat r in res)
+                r.Oszlop1 = kival.Select(k => new FizbizSor { JogcimKod = k, JogMegnev = nevek.ContainsKey(k) ? nevek[k] : k, Jogoszlop = 1,
+                    Ertek = (double)sorok.Where(x => x.dolg_alk_id == r.DolgAlkId && x.jogcimkod == k).Sum(x => x.ertek ?? 0m) }).ToList();
+            return res;
         }
         #endregion
 
@@ -1004,10 +1024,11 @@ namespace berdotnet
                 .Select(i => i.datum).OrderBy(d => d).ToList();
         }
 
-        /// <summary>The sick leave days of the employment in tol..ig (leave or time codes named "beteg...").</summary>
+        /// <summary>The sick leave days of the employment in tol..ig (actual leave type "04", betegszabadság).</summary>
         public List<DateTime> GetBetegNapokForDolgAlk(int dolgalkid, DateTime tol, DateTime ig)
         {
-            return NapokKodokkal(dolgalkid, tol, ig, KodokNevAlapjan("beteg"));
+            return Ceg.Idoadats.Where(i => i.dolg_alk_id == dolgalkid && i.datum >= tol && i.datum <= ig && i.tenyszabtipkod == "04")
+                .Select(i => i.datum).OrderBy(d => d).ToList();
         }
 
         /// <summary>The days of notice exempt from work of the employment in tol..ig (codes named "felment..." / "felmond...").</summary>

@@ -185,11 +185,11 @@ namespace berdotnet
             return lista;
         }
 
-        /// <summary>Az év adott fajtájú nyomtatványai a dolgozóhoz: Hozzarendelt, ha a dolgozó hozzá van rendelve.</summary>
+        /// <summary>Az év adott fajtájú nyomtatványai a dolgozóhoz: Hozzarendelt, ha a dolgozó hozzá van rendelve (kapcsolt nyomtatványnál a kapcsolt azonosítón, ahogy a wind_apehdolgnyomt tárolja).</summary>
         public List<ApehDolgNyomtAdat> GetAllApehDolgNyomt(short ev, short fajta, int dolgkod)
         {
             List<string> azonok = Ceg.ApehDolgNyomts.Where(d => d.ev == ev && d.dolg_kod == dolgkod).Select(d => d.nyomtip_azon).ToList();
-            return GetAllApehNyomt(ev, fajta, true).Select(ny => ApehDolgNyomtAdatbol(ny, dolgkod, azonok.Contains(ny.nyomtip_azon))).ToList();
+            return GetAllApehNyomt(ev, fajta, true).Select(ny => ApehDolgNyomtAdatbol(ny, dolgkod, azonok.Contains(string.IsNullOrWhiteSpace(ny.kapcs_azon) ? ny.nyomtip_azon : ny.kapcs_azon))).ToList();
         }
 
         private static ApehDolgNyomtAdat ApehDolgNyomtAdatbol(ApehNyomt ny, int dolgkod, bool hozzarendelt)
@@ -202,7 +202,8 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// A dolgozók a nyomtatványhoz (és a kapcsolt nyomtatványhoz) való hozzárendeléssel.
+        /// A dolgozók a nyomtatványhoz való hozzárendeléssel; kapcsolt nyomtatványnál a hozzárendelés
+        /// a kapcsolt azonosítón (kapcsazon) áll, ahogy a wind_anykdolgozo tárolja.
         /// szures: 1 = az év során aktívak, 2 = ma aktívak, 3 = mindenki, 4 = a kezd..veg időszakban aktívak.
         /// </summary>
         public List<DolgozoKijelolAdat> GetAllDolgozoForNyomt(short ev, string azon, string kapcsazon, short szures, DateTime kezd, DateTime veg)
@@ -213,7 +214,8 @@ namespace berdotnet
             var dolgozok = Ceg.Dolgozoes.AsQueryable();
             if (szures != 3)
                 dolgozok = dolgozok.Where(d => Ceg.Dolgalks.Any(a => a.dolg_kod == d.dolg_kod && (a.dolg_alk_belep == null || a.dolg_alk_belep <= ig) && (a.dolg_alk_kilep == null || a.dolg_alk_kilep >= tol)));
-            List<int> hozzarendelt = Ceg.ApehDolgNyomts.Where(h => h.ev == ev && h.nyomtip_azon == azon).Select(h => h.dolg_kod).ToList();
+            string hazon = string.IsNullOrWhiteSpace(kapcsazon) ? azon : kapcsazon;
+            List<int> hozzarendelt = Ceg.ApehDolgNyomts.Where(h => h.ev == ev && h.nyomtip_azon == hazon).Select(h => h.dolg_kod).ToList();
             return dolgozok.OrderBy(d => d.vezeteknev).ThenBy(d => d.utonev1).ToList().Select(d => new DolgozoKijelolAdat()
             {
                 DolgKod = d.dolg_kod, Torzsszam = d.torzsszam, Adoszam = d.adoszam, Titulus = d.titulus, Vezeteknev = d.vezeteknev,
@@ -903,7 +905,7 @@ namespace berdotnet
 
         /// <summary>
         /// A kieső idők (távollétek) az alkalmazásra, vagy dolgalk = 0 esetén a dolgozó összes
-        /// alkalmazására; biztszun != 0: csak a biztosítást szüneteltető távollétek.
+        /// alkalmazására; biztszun 1: csak a biztosítást szüneteltető, 2: csak a nem szüneteltető távollétek.
         /// </summary>
         public List<KiesoIdoAdat> IdoadatToKiesoIdoList(int dolgkod, int dolgalk, DateTime kezd, DateTime veg, int biztszun)
         {
@@ -913,7 +915,7 @@ namespace berdotnet
             if (biztszun != 0)
             {
                 List<string> szuneteltet = Kozos.Idokod.Where(k => k.biztszun == 1).Select(k => k.ido_kod).ToList();
-                lista = lista.Where(k => szuneteltet.Contains(k.IdoKod)).ToList();
+                lista = lista.Where(k => szuneteltet.Contains(k.IdoKod) == (biztszun == 1)).ToList();
             }
             return lista.OrderBy(k => k.KiesTol).ToList();
         }
@@ -971,12 +973,12 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// A kérelemre adott kedvezmények (Kedvez, kerelem = 1), amelyek a kezd..veg időszakban
-        /// kezdődnek; tipus != 0: csak az ilyen típusúak.
+        /// A kedvezmények (Kedvez), amelyek a kezd..veg időszakban kezdődnek, és a Kérelem
+        /// jelölésük (kerelem) a megadott: 1 = jelölt, 0 = nem jelölt.
         /// </summary>
-        public List<KerelemAdatok> GetKerelemAdatok(DateTime kezd, DateTime veg, int tipus)
+        public List<KerelemAdatok> GetKerelemAdatok(DateTime kezd, DateTime veg, int kerelem)
         {
-            var kedvezmenyek = Ceg.Kedvezs.Where(k => k.kerelem == 1 && k.kedvez_kezddat >= kezd && k.kedvez_kezddat <= veg && (tipus == 0 || k.kedvez_tipus == tipus))
+            var kedvezmenyek = Ceg.Kedvezs.Where(k => k.kerelem == kerelem && k.kedvez_kezddat >= kezd && k.kedvez_kezddat <= veg)
                 .OrderBy(k => k.dolg_kod).ThenBy(k => k.kedvez_kezddat).ToList();
             List<KerelemAdatok> lista = new List<KerelemAdatok>();
             foreach (Kedvez k in kedvezmenyek)

@@ -142,21 +142,21 @@ namespace berdotnet
             return osszeg;
         }
 
-        /// <summary>The pay items of a group for the employment mode: +1 the increasing, -1 the decreasing ones.</summary>
+        /// <summary>The pay items of a group for the employment mode: +1 the increasing, -1 the decreasing ones (cskent_ncs; other rows take no part).</summary>
         public Dictionary<string, short> GetCsoportJogcimSulyok(short ev, string alkkar, string csopkod)
         {
             Dictionary<string, short> eredm = new Dictionary<string, short>();
-            foreach (CsoportJogcim c in Kozos.CsoportJogcim.Where(c => c.ev == ev && c.alk_kar == alkkar && c.csop_kod == csopkod).ToList())
-                eredm[c.jogcimkod] = (short)((c.cskent_ncs ?? 1) < 0 ? -1 : 1);
+            foreach (CsoportJogcim c in Kozos.CsoportJogcim.Where(c => c.ev == ev && c.alk_kar == alkkar && c.csop_kod == csopkod && (c.cskent_ncs == 1 || c.cskent_ncs == -1)).ToList())
+                eredm[c.jogcimkod] = (short)c.cskent_ncs;
             return eredm;
         }
 
         /// <summary>The pay items of a group for every employment mode (alk_kar): +1 the increasing, -1 the decreasing ones.</summary>
         public Dictionary<string, Dictionary<string, short>> GetCsoportJogcimSulyokMind(short ev, string csopkod)
         {
-            return Kozos.CsoportJogcim.Where(c => c.ev == ev && c.csop_kod == csopkod).ToList()
+            return Kozos.CsoportJogcim.Where(c => c.ev == ev && c.csop_kod == csopkod && (c.cskent_ncs == 1 || c.cskent_ncs == -1)).ToList()
                 .GroupBy(c => (c.alk_kar ?? "").Trim())
-                .ToDictionary(g => g.Key, g => g.GroupBy(c => c.jogcimkod).ToDictionary(c => c.Key, c => (short)((c.First().cskent_ncs ?? 1) < 0 ? -1 : 1)));
+                .ToDictionary(g => g.Key, g => g.GroupBy(c => c.jogcimkod).ToDictionary(c => c.Key, c => (short)c.First().cskent_ncs));
         }
 
         /// <summary>Whether the group exists in the year.</summary>
