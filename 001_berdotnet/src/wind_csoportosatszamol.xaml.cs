@@ -176,7 +176,7 @@ namespace berdotnet
                 return;
             }
 
-            if (m_DolgAlkSzures == 2)
+            if (m_DolgAlkSzures == 2 || m_DolgAlkSzures == 3)
             {
                 int szc = 0;
                 // m_Szervs stays null until the unit popup has been opened once, and that counts
@@ -192,7 +192,7 @@ namespace berdotnet
                 }
             }
 
-            if (m_DolgAlkSzures == 2)
+            if (m_DolgAlkSzures == 2 || m_DolgAlkSzures == 3)
             {
                 // The marked unit codes are captured before confirmation. Marks changed later only
                 // apply on the next start.
