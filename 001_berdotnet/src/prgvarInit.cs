@@ -11,7 +11,7 @@ namespace berdotnet
         /// <summary>
         /// Sets up the program-wide state before the first use: the workstation settings, the
         /// registration reader, the current user and parameter objects, and every list and code
-        /// table (empty unless filled below). The state then is that of a closed demo company,
+        /// table (empty unless filled below or in the KodtablakTolt files). The state then is that of a closed demo company,
         /// as after Programvaltozokalapraallit.
         /// </summary>
         static prgvar()
@@ -51,6 +51,10 @@ namespace berdotnet
             }
             m_IgenNem.Add(new KodTablaClass() { Kod = 0, Nev = "Nem" });
             m_IgenNem.Add(new KodTablaClass() { Kod = 1, Nev = "Igen" });
+            KodtablakTolt1();
+            KodtablakTolt2();
+            KodtablakTolt3();
+            KodtablakTolt4();
 
             Programvaltozokalapraallit();
         }
