@@ -1108,7 +1108,7 @@ namespace berdotnet
         /// The pay items of the employees in the period (the selected ones, par.KivalJogcimek, or all),
         /// split by the selected work numbers (par.KivalMunkaszamok) as each payroll's work-number
         /// split (Mfelb) gives them in percent, summed per item and work number; per employee, or
-        /// all in one record when par.MunkaszamKartonBontas is 1.
+        /// all in one record (always there) when par.MunkaszamKartonBontas is 1.
         /// </summary>
         public List<MunkaszamosKartonAdat> GetMunkaszamosKartonAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
         {
@@ -1141,6 +1141,7 @@ namespace berdotnet
                     }).OrderBy(j => j.Jogsorrend).ThenBy(j => j.Jogcimkod).ToList()
                 });
             }
+            if (par.MunkaszamKartonBontas == 1 && res.Count == 0) res.Add(new MunkaszamosKartonAdat());
             return res;
         }
 
