@@ -1,6 +1,9 @@
 using KifejezesKiertekeloLib;
 using Xunit;
 
+// The test classes run one after another: Mono's test host was seen to hang and crash while parallel classes loaded assemblies at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace berdotnet.Tests
 {
     /// <summary>The formula engine: parsing, precedence, conditions, functions and errors.</summary>
