@@ -28,7 +28,12 @@ namespace berdotnet
         public bool DolgALkMunkakorMuv(DolgAlkMunkakor rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgAlkMunkakor, rec, muv, ref hiba); }
         public bool DolgAlkBeosztasMuv(DolgAlkBeoszta rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgAlkBeosztas, rec, muv, ref hiba); }
         public bool DolgAlkMegjMuv(DolgAlkMegj rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgAlkMegjs, rec, muv, ref hiba); }
-        public bool DolgAlkMuv(Dolgalk rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Dolgalks, rec, muv, ref hiba); }
+        /// <summary>Új alkalmazásnál, ha a hívó nem adott azonosítót (az import a fájlbelit adja), a legnagyobb utánit kapja.</summary>
+        public bool DolgAlkMuv(Dolgalk rec, int muv, ref string hiba)
+        {
+            if (muv == 0 && rec.dolg_alk_id == 0) rec.dolg_alk_id = Ceg.Dolgalks.Select(r => r.dolg_alk_id).DefaultIfEmpty(0).Max() + 1;
+            return TorzsMuv(Ceg.Dolgalks, rec, muv, ref hiba);
+        }
         public bool DolgBesznyelvkMuv(Besznyelv rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Besznyelvs, rec, muv, ref hiba); }
         public bool DolgIskVegMuv(DolgIskVeg rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgIskVeg, rec, muv, ref hiba); }
         public bool DolgKepMuv(DolgKep rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgKeps, rec, muv, ref hiba); }
@@ -38,19 +43,29 @@ namespace berdotnet
         public bool DolgLetiltSzunetMuv(DolgLetiltSzunet rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgLetiltSzunets, rec, muv, ref hiba); }
         public bool DolgLevontLetiltMuv(DolgLevontLetilt rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgLevontLetilts, rec, muv, ref hiba); }
         public bool DolgMegjMuv(DolgMegj rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgMegjs, rec, muv, ref hiba); }
-        public bool DolgNyugMuv(Dolgnyug rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Dolgnyugs, rec, muv, ref hiba); }
+        /// <summary>Az új nyugdíjas időszak a dolgozó időszakainak sorszámát kapja (1-től, a legnagyobb utáni).</summary>
+        public bool DolgNyugMuv(Dolgnyug rec, int muv, ref string hiba)
+        {
+            if (muv == 0 && rec.dny_id == 0) rec.dny_id = Ceg.Dolgnyugs.Where(r => r.dolg_kod == rec.dolg_kod).Select(r => r.dny_id).DefaultIfEmpty(0).Max() + 1;
+            return TorzsMuv(Ceg.Dolgnyugs, rec, muv, ref hiba);
+        }
         public bool DolgOnkentesMuv(Dolgonkent rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Dolgonkents, rec, muv, ref hiba); }
         public bool DolgSzakkMuv(BDolgszak rec, int muv, ref string hiba) { return TorzsMuv(Ceg.BDolgszaks, rec, muv, ref hiba); }
         public bool DolgalkParamMuv(DolgalkParam rec, int muv, ref string hiba) { return TorzsMuv(Ceg.DolgalkParams, rec, muv, ref hiba); }
-        public bool DolgozoMuv(Dolgozo rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Dolgozoes, rec, muv, ref hiba); }
+        /// <summary>Új dolgozónál, ha a hívó nem adott kódot (az import és az áttöltés adja), az UjDolgozoKod szerintit kapja.</summary>
+        public bool DolgozoMuv(Dolgozo rec, int muv, ref string hiba)
+        {
+            if (muv == 0 && rec.dolg_kod == 0) rec.dolg_kod = UjDolgozoKod();
+            return TorzsMuv(Ceg.Dolgozoes, rec, muv, ref hiba);
+        }
         public bool EUOraMuv(EUOra rec, int muv, ref string hiba) { return TorzsMuv(Ceg.EUOras, rec, muv, ref hiba); }
         public bool EfoglMuv(Efoglalk rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Efoglalks, rec, muv, ref hiba); }
         public bool EgyediParameterMuv(EgyediParameter rec, int muv, ref string hiba) { return TorzsMuv(Ceg.EgyediParameter, rec, muv, ref hiba); }
 
         // A kimenő (out) hibaszöveges változatok short műveletkódot várnak: a C# nem enged két csak
         // ref/out-ban eltérő túlterhelést, a hívók pedig mindkét formát használják.
-        public bool DolgAlkMuv(Dolgalk rec, short muv, out string hiba) { hiba = string.Empty; return TorzsMuv(Ceg.Dolgalks, rec, muv, ref hiba); }
-        public bool DolgozoMuv(Dolgozo rec, short muv, out string hiba) { hiba = string.Empty; return TorzsMuv(Ceg.Dolgozoes, rec, muv, ref hiba); }
+        public bool DolgAlkMuv(Dolgalk rec, short muv, out string hiba) { hiba = string.Empty; return DolgAlkMuv(rec, (int)muv, ref hiba); }
+        public bool DolgozoMuv(Dolgozo rec, short muv, out string hiba) { hiba = string.Empty; return DolgozoMuv(rec, (int)muv, ref hiba); }
         public bool EfoglMuv(Efoglalk rec, short muv, out string hiba) { hiba = string.Empty; return TorzsMuv(Ceg.Efoglalks, rec, muv, ref hiba); }
         public bool DolgLevontLetiltMuv(DolgLevontLetilt rec, short muv, out string hiba) { hiba = string.Empty; return TorzsMuv(Ceg.DolgLevontLetilts, rec, muv, ref hiba); }
 

@@ -21,7 +21,12 @@ namespace berdotnet
 
         public bool HazkedvMuv(Hazkedv rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Hazkedvs, rec, muv, ref hiba); }
         public bool HozottMuv(Hozott rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Hozotts, rec, muv, ref hiba); }
-        public bool HozzatartozoMuv(Hozzat rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Hozzats, rec, muv, ref hiba); }
+        /// <summary>Új hozzátartozónál, ha a hívó nem adott azonosítót (az import a fájlbelit adja), a legnagyobb utánit kapja.</summary>
+        public bool HozzatartozoMuv(Hozzat rec, int muv, ref string hiba)
+        {
+            if (muv == 0 && rec.hozzat_azon == 0) rec.hozzat_azon = Ceg.Hozzats.Select(r => r.hozzat_azon).DefaultIfEmpty(0).Max() + 1;
+            return TorzsMuv(Ceg.Hozzats, rec, muv, ref hiba);
+        }
         public bool IdoadatMuv(Idoadat rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Idoadats, rec, muv, ref hiba); }
         public bool IdoadatMuv(Idoadat rec, short muv, out string hiba) { hiba = string.Empty; return TorzsMuv(Ceg.Idoadats, rec, muv, ref hiba); }
         public bool IdopotlekMuv(Idopotlek rec, int muv, ref string hiba) { return TorzsMuv(Ceg.Idopotleks, rec, muv, ref hiba); }
