@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using berdotnet;
 using KifejezesKiertekeloLib;
@@ -63,9 +64,21 @@ namespace BerKifejezesKiertekelo
             return NegyedevHonapNapjai(2);
         }
 
+        /// <summary>HKEPZESORA: the hours of the individual development time in the period: KEPZESORA's mandatory training hours (EditableBertamRecord.KotelezoKepzesOra) of the wage supports counted over their days within the period.</summary>
         public double GetHKepzesOra()
         {
-            throw NincsMegirva("GetHKepzesOra");
+            double ora = 0;
+            foreach (Bertam b in dbclient.GetBertamForDolgAlk(DolgAlkId).Where(r => r.btam_naptol.Date <= Datumig.Date && (r.btam_napig == null || r.btam_napig.Value.Date >= Datumtol.Date)))
+            {
+                Bertam idoszakban = new Bertam()
+                {
+                    dolg_alk_id = b.dolg_alk_id, btam_id = b.btam_id, kepzes_kot = b.kepzes_kot, kieso_ora = b.kieso_ora, fejl_brutto = b.fejl_brutto,
+                    btam_naptol = b.btam_naptol.Date > Datumtol.Date ? b.btam_naptol.Date : Datumtol.Date,
+                    btam_napig = b.btam_napig == null || b.btam_napig.Value.Date > Datumig.Date ? Datumig.Date : b.btam_napig.Value.Date
+                };
+                ora += (double)new EditableBertamRecord(dbclient, idoszakban).KotelezoKepzesOra;
+            }
+            return ora;
         }
 
         public int GetNyugdijSzunetel()
@@ -73,29 +86,34 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetNyugdijSzunetel");
         }
 
+        /// <summary>STO: a START card (import "start" tipus 0: kedvez_tipus 100 first, 104 second period) lasts in the period.</summary>
         public int GetStartKartyas()
         {
-            throw NincsMegirva("GetStartKartyas");
+            return StartKartyaIdoszakban(START_ALAP, 0, -1);
         }
 
+        /// <summary>STN1: the first period of a START card, not graduate.</summary>
         public int GetStartKartyasElsoEvNemDiplomas()
         {
-            throw NincsMegirva("GetStartKartyasElsoEvNemDiplomas");
+            return StartKartyaIdoszakban(START_ALAP, 1, 0);
         }
 
+        /// <summary>STD1: the first period of a START card, graduate (kedvez_egyeb StartKartyaAdat.Diplomas).</summary>
         public int GetStartKartyasElsoEvDiplomas()
         {
-            throw NincsMegirva("GetStartKartyasElsoEvDiplomas");
+            return StartKartyaIdoszakban(START_ALAP, 1, 1);
         }
 
+        /// <summary>STN2: the second period of a START card, not graduate.</summary>
         public int GetStartKartyasMasodikEvNemDiplomas()
         {
-            throw NincsMegirva("GetStartKartyasMasodikEvNemDiplomas");
+            return StartKartyaIdoszakban(START_ALAP, 2, 0);
         }
 
+        /// <summary>STD2: the second period of a START card, graduate.</summary>
         public int GetStartKartyasMasodikEvDiplomas()
         {
-            throw NincsMegirva("GetStartKartyasMasodikEvDiplomas");
+            return StartKartyaIdoszakban(START_ALAP, 2, 1);
         }
 
         public int GetTartosanAllasKereso()
@@ -103,54 +121,58 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetTartosanAllasKereso");
         }
 
+        /// <summary>STP: a START PLUSZ card (tipus 1: 101 / 105) lasts in the period; STP1, STP2 its first and second period.</summary>
         public int GetStartPlusz()
         {
-            throw NincsMegirva("GetStartPlusz");
+            return StartKartyaIdoszakban(START_PLUSZ, 0, -1);
         }
 
         public int GetStartPluszElsoEv()
         {
-            throw NincsMegirva("GetStartPluszElsoEv");
+            return StartKartyaIdoszakban(START_PLUSZ, 1, -1);
         }
 
         public int GetStartPluszMasodikEv()
         {
-            throw NincsMegirva("GetStartPluszMasodikEv");
+            return StartKartyaIdoszakban(START_PLUSZ, 2, -1);
         }
 
+        /// <summary>STE: a START EXTRA card (tipus 2: 102 / 106) lasts in the period; STE1, STE2 its first and second period.</summary>
         public int GetStartExtra()
         {
-            throw NincsMegirva("GetStartExtra");
+            return StartKartyaIdoszakban(START_EXTRA, 0, -1);
         }
 
         public int GetStartExtraElsoEv()
         {
-            throw NincsMegirva("GetStartExtraElsoEv");
+            return StartKartyaIdoszakban(START_EXTRA, 1, -1);
         }
 
         public int GetStartExtraMasodikEv()
         {
-            throw NincsMegirva("GetStartExtraMasodikEv");
+            return StartKartyaIdoszakban(START_EXTRA, 2, -1);
         }
 
+        /// <summary>STF: a START 2010 card (tipus 3: 103 / 107) lasts in the period; STF1, STF2 its first and second period.</summary>
         public int GetStart2010()
         {
-            throw NincsMegirva("GetStart2010");
+            return StartKartyaIdoszakban(START_2010, 0, -1);
         }
 
         public int GetStart2010ElsoEv()
         {
-            throw NincsMegirva("GetStart2010ElsoEv");
+            return StartKartyaIdoszakban(START_2010, 1, -1);
         }
 
         public int GetStart2010MasodikEv()
         {
-            throw NincsMegirva("GetStart2010MasodikEv");
+            return StartKartyaIdoszakban(START_2010, 2, -1);
         }
 
+        /// <summary>SB: a START Bónusz card lasts in the period: the start-card type 04 (EditableKedvezRecord.m_startosok), the one start card without a first and second period.</summary>
         public int GetStartBonusz()
         {
-            throw NincsMegirva("GetStartBonusz");
+            return dbclient.DolgozoKedvezmenyesFoglalkoztatasIdoszakban(AktDolgKod(), Datumtol, Datumig, new List<short>() { KEDVEZ_START_BONUSZ }).Count > 0 ? 1 : 0;
         }
 
         public int GetRehabilitáciosKartya()
@@ -163,14 +185,16 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetKarrierHidProgram");
         }
 
+        /// <summary>SO: the employee has a preferential employment (Kedvez, any type) lasting in the period.</summary>
         public int GetJarulekKedvezmeny()
         {
-            throw NincsMegirva("GetJarulekKedvezmeny");
+            return dbclient.DolgozoUtolsoKedvezmenyesFoglalkoztatasIdoszakban(AktDolgKod(), Datumtol, Datumig) != null ? 1 : 0;
         }
 
+        /// <summary>SM: a preferential employment of the employee ends (kedvez_vegdat) in the period.</summary>
         public int GetJarulekKedvezmenyIdoszakbanMegszunt()
         {
-            throw NincsMegirva("GetJarulekKedvezmenyIdoszakbanMegszunt");
+            return dbclient.GetKedvezForDolg(AktDolgKod()).Any(k => k.kedvez_vegdat != null && k.kedvez_vegdat.Value.Date >= Datumtol.Date && k.kedvez_vegdat.Value.Date <= Datumig.Date) ? 1 : 0;
         }
 
         public int GetKozceluAlkalmazott()
@@ -178,9 +202,10 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetKozceluAlkalmazott");
         }
 
+        /// <summary>NMA: the employment claims the tax allowance keeping the net wage (dolg_alk netto_adokedv).</summary>
         public int GetNettoMegorzestCelzoAdokedvezmeny()
         {
-            throw NincsMegirva("GetNettoMegorzestCelzoAdokedvezmeny");
+            return AktDolgalk().netto_adokedv == 1 ? 1 : 0;
         }
 
         public int GetMegvaltozottMunkakepesseguVallalkozo()
@@ -198,9 +223,11 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("Get25EvAlattiMin180Nap");
         }
 
+        /// <summary>K55: the employee has turned 55 by the end of the period.</summary>
         public int Get55EvFeletti()
         {
-            throw NincsMegirva("Get55EvFeletti");
+            DateTime? szuldat = AktDolgozo().szuldat;
+            return szuldat != null && szuldat.Value.Date.AddYears(55) <= Datumig.Date ? 1 : 0;
         }
 
         public int GetTartosanAllaskeresoElso2Ev()
@@ -318,14 +345,16 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetKutatasFejlesztes");
         }
 
+        /// <summary>JOGHO35: the months of the year in which the employee, not yet 35 (the month of the 35th birthday still counts), has a housing allowance (LakhatasBonta of the year, the month's amount not 0).</summary>
         public int GetJogosultsag35Honap()
         {
-            throw NincsMegirva("GetJogosultsag35Honap");
+            return Jogosultsag35Honapok(false);
         }
 
+        /// <summary>JOGOS35: the employment has such a month in the year (its own housing allowance split).</summary>
         public int GetJogosultsag35()
         {
-            throw NincsMegirva("GetJogosultsag35");
+            return Jogosultsag35Honapok(true) > 0 ? 1 : 0;
         }
 
         public int Get14SzazalekosKedvezmeny()
@@ -348,9 +377,11 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("Get11SzazalekosKedvezmeny");
         }
 
+        /// <summary>AKJOGC: the type (kedvez_tipus) of the latest preferential employment lasting in the period; 0 when none.</summary>
         public int GetAdokedvezmenyJogcim()
         {
-            throw NincsMegirva("GetAdokedvezmenyJogcim");
+            Kedvez k = dbclient.DolgozoUtolsoKedvezmenyesFoglalkoztatasIdoszakban(AktDolgKod(), Datumtol, Datumig);
+            return k == null ? 0 : k.kedvez_tipus;
         }
 
         public int GetHokoziSzamfejtes()
@@ -368,9 +399,12 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetKATAVallAdo");
         }
 
+        /// <summary>JOGUTOD: the employment started on the company's date of succession (Bceg jogutod_utodlas, wind_bcegjogelod "Jogutódlás dátuma"), so its new relationship is declared because of the succession.</summary>
         public int GetJogutodlas()
         {
-            throw NincsMegirva("GetJogutodlas");
+            Bceg ceg = dbclient.GetBcegAdat();
+            DateTime? belep = AktDolgalk().dolg_alk_belep;
+            return ceg != null && ceg.jogutod_utodlas != null && belep != null && belep.Value.Date == ceg.jogutod_utodlas.Value.Date ? 1 : 0;
         }
 
         public double GetGlobalisValtozo(string Nev)
@@ -401,79 +435,84 @@ namespace BerKifejezesKiertekelo
             throw new KifejezesException(null, "A(z) " + Nev + " további adat nem szám: " + szoveg);
         }
 
+        /// <summary>AFNAP1-3: the flat-rate taxpayer's days in the quarter's month as a full-time sole trader.</summary>
         public int GetAtalanyFoallNap1()
         {
-            throw NincsMegirva("GetAtalanyFoallNap1");
+            return AtalanyNapok(1, ATALANY_FOALL);
         }
 
         public int GetAtalanyFoallNap2()
         {
-            throw NincsMegirva("GetAtalanyFoallNap2");
+            return AtalanyNapok(2, ATALANY_FOALL);
         }
 
         public int GetAtalanyFoallNap3()
         {
-            throw NincsMegirva("GetAtalanyFoallNap3");
+            return AtalanyNapok(3, ATALANY_FOALL);
         }
 
+        /// <summary>AFTEVSZUN1-3: of those days the ones the company's suspension of activity (BcegTevSzunet, as TEVSZUNNAP) covers.</summary>
         public int GetAtalanyFoallSzunet1()
         {
-            throw NincsMegirva("GetAtalanyFoallSzunet1");
+            return AtalanyTevSzunNapok(1);
         }
 
         public int GetAtalanyFoallSzunet2()
         {
-            throw NincsMegirva("GetAtalanyFoallSzunet2");
+            return AtalanyTevSzunNapok(2);
         }
 
         public int GetAtalanyFoallSzunet3()
         {
-            throw NincsMegirva("GetAtalanyFoallSzunet3");
+            return AtalanyTevSzunNapok(3);
         }
 
+        /// <summary>AMNAP1-3: the days beside an employment of 36 hours a week.</summary>
         public int GetAtalanyMellekallNap1()
         {
-            throw NincsMegirva("GetAtalanyMellekallNap1");
+            return AtalanyNapok(1, ATALANY_MUNKAVISZONY);
         }
 
         public int GetAtalanyMellekallNap2()
         {
-            throw NincsMegirva("GetAtalanyMellekallNap2");
+            return AtalanyNapok(2, ATALANY_MUNKAVISZONY);
         }
 
         public int GetAtalanyMellekallNap3()
         {
-            throw NincsMegirva("GetAtalanyMellekallNap3");
+            return AtalanyNapok(3, ATALANY_MUNKAVISZONY);
         }
 
+        /// <summary>ATNAP1-3: the days beside full-time studies.</summary>
         public int GetAtalanyTanuloNap1()
         {
-            throw NincsMegirva("GetAtalanyTanuloNap1");
+            return AtalanyNapok(1, ATALANY_TANULO);
         }
 
         public int GetAtalanyTanuloNap2()
         {
-            throw NincsMegirva("GetAtalanyTanuloNap2");
+            return AtalanyNapok(2, ATALANY_TANULO);
         }
 
         public int GetAtalanyTanuloNap3()
         {
-            throw NincsMegirva("GetAtalanyTanuloNap3");
+            return AtalanyNapok(3, ATALANY_TANULO);
         }
 
+        /// <summary>ATARSNAP1-3: the days beside a membership of a company.</summary>
         public int GetAtalanyTarsasNap1()
         {
-            throw NincsMegirva("GetAtalanyTarsasNap1");
+            return AtalanyNapok(1, ATALANY_TARSAS);
         }
 
         public int GetAtalanyTarsasNap2()
         {
-            throw NincsMegirva("GetAtalanyTarsasNap2");
+            return AtalanyNapok(2, ATALANY_TARSAS);
         }
 
         public int GetAtalanyTarsasNap3()
         {
-            throw NincsMegirva("GetAtalanyTarsasNap3");
+            return AtalanyNapok(3, ATALANY_TARSAS);
         }
 
         public int GetAtalanyJogviszonyNap()
@@ -486,30 +525,164 @@ namespace BerKifejezesKiertekelo
             return AtalanyKiesNap;
         }
 
+        /// <summary>ANYUGNAP1-3: the days beside a pension (the period has a pensioner status, NyugStatusz).</summary>
         public int GetAtalanyNyugdijasNap1()
         {
-            throw NincsMegirva("GetAtalanyNyugdijasNap1");
+            return AtalanyNapok(1, ATALANY_NYUGDIJAS);
         }
 
         public int GetAtalanyNyugdijasNap2()
         {
-            throw NincsMegirva("GetAtalanyNyugdijasNap2");
+            return AtalanyNapok(2, ATALANY_NYUGDIJAS);
         }
 
         public int GetAtalanyNyugdijasNap3()
         {
-            throw NincsMegirva("GetAtalanyNyugdijasNap3");
+            return AtalanyNapok(3, ATALANY_NYUGDIJAS);
         }
 
+        /// <summary>NORMSZAKK: the grant of a vocational training contract (alkmin 120) for the period.</summary>
         public double GetNormativaSzakkepzesi()
         {
-            throw NincsMegirva("GetNormativaSzakkepzesi");
+            return HaviNormativa("120");
         }
 
+        /// <summary>NORMTAN: the grant of an apprenticeship contract (alkmin 46) for the period.</summary>
         public double GetNormativaTanulo()
         {
-            throw NincsMegirva("GetNormativaTanulo");
+            return HaviNormativa("46");
         }
+
+        #region Lakhatási támogatás 35 év alatt, normatíva
+
+        /// <summary>
+        /// The months of the reference year in which the employee has not turned 35 before the month
+        /// and the housing allowance split of the year (of the employment when CsakAlkalmazas) has an
+        /// amount for the month.
+        /// </summary>
+        private int Jogosultsag35Honapok(bool CsakAlkalmazas)
+        {
+            DateTime? szuldat = AktDolgozo().szuldat;
+            if (szuldat == null) return 0;
+            int dolgkod = AktDolgKod();
+            if (dolgkod != m_LakhatasDolgKod)
+                DolgozoKellLakhatasiTamogatas(dolgkod);
+            List<LakhatasBonta> bontasok = m_LakhatasBontasok.Where(b => b.ev == Vonatkozasi.Year && (!CsakAlkalmazas || b.dolg_alk_id == DolgAlkId)).ToList();
+            int db = 0;
+            for (int ho = 1; ho <= 12; ho++)
+                if (szuldat.Value.Date.AddYears(35) >= new DateTime(Vonatkozasi.Year, ho, 1) && bontasok.Any(b => LakhatasHavi(b, ho) != 0)) db++;
+            return db;
+        }
+
+        /// <summary>
+        /// The grant of the period for an "X" employment of the given qualification: on each day of
+        /// the time data the daily grant (Normativa) in force that day, proportioned to the hours worked
+        /// against the daily hours (weekly / 5, 40 when not given) as the grant list (BerPDF.18) counts it.
+        /// </summary>
+        private double HaviNormativa(string AlkminKod)
+        {
+            Dolgalk a = AktDolgalk();
+            if (a.alk_azon != "X" || a.alkmin_kod != AlkminKod) return 0;
+            List<Normativa> normak = dbclient.GetAllNormativaForDolgAlk(DolgAlkId);
+            double napiora = (a.dolg_alk_ora ?? 40) / 5.0;
+            double osszeg = 0;
+            foreach (Idoadat nap in IdoNapok)
+            {
+                Normativa n = normak.Where(r => r.kezd_dat.Date <= nap.datum.Date).OrderByDescending(r => r.kezd_dat).FirstOrDefault();
+                if (n == null || n.normativa == null || nap.tenyora == null || napiora <= 0) continue;
+                osszeg += Math.Min(1.0, (double)nap.tenyora.Value / napiora) * (double)n.normativa.Value;
+            }
+            return osszeg;
+        }
+
+        #endregion
+
+        #region Átalányadózó napjai (GetAtalanyadozoIdoszak)
+
+        /// <summary>
+        /// The kinds of the flat-rate taxpayer's periods: the relationship type (JogviszMin tipus,
+        /// AtalanyadozoIdoszakAdat.Jelleg) in the order the variables name them (AFNAP, AMNAP, ATNAP,
+        /// ATARSNAP); type 4 goes with code 1341 as type 0 does (EditableJogviszMinRecord.Tipus). A
+        /// period with a pensioner status counts as a pensioner's only.
+        /// </summary>
+        private const short ATALANY_FOALL = 0;
+        private const short ATALANY_MUNKAVISZONY = 1;
+        private const short ATALANY_TANULO = 2;
+        private const short ATALANY_TARSAS = 3;
+        private const short ATALANY_FOALL_1341 = 4;
+        private const short ATALANY_NYUGDIJAS = -1;
+
+        /// <summary>
+        /// The kind of a period: the type the record pairs with its relationship code
+        /// (EditableJogviszMinRecord.Tipus: 1341 type 0 or 4, 1342 type 1, 1344 type 3; the window
+        /// stores the code only), else the stored type.
+        /// </summary>
+        private static short AtalanyJelleg(AtalanyadozoIdoszakAdat Idoszak)
+        {
+            if (!string.IsNullOrEmpty(Idoszak.NyugStatusz)) return ATALANY_NYUGDIJAS;
+            switch ((Idoszak.JogviszMin ?? "").Trim())
+            {
+                case "1341": return ATALANY_FOALL;
+                case "1342": return ATALANY_MUNKAVISZONY;
+                case "1344": return ATALANY_TARSAS;
+            }
+            return Idoszak.Jelleg == ATALANY_FOALL_1341 ? ATALANY_FOALL : Idoszak.Jelleg;
+        }
+
+        /// <summary>The flat-rate taxpayer's periods of the Honap-th (1-3) month of the reference quarter.</summary>
+        private List<AtalanyadozoIdoszakAdat> AtalanyIdoszakok(int Honap)
+        {
+            DateTime kezd = new DateTime(Vonatkozasi.Year, NegyedevHonap(0), 1);
+            return dbclient.GetAtalanyadozoIdoszak(AktDolgKod(), kezd, kezd.AddMonths(3).AddDays(-1), Honap);
+        }
+
+        private int AtalanyNapok(int Honap, short Jelleg)
+        {
+            return AtalanyIdoszakok(Honap).Where(i => AtalanyJelleg(i) == Jelleg).Sum(i => i.NapokSzama);
+        }
+
+        /// <summary>The full-time days of the month that a suspension of activity (BcegTevSzunet) covers.</summary>
+        private int AtalanyTevSzunNapok(int Honap)
+        {
+            List<BcegTevSzunet> szunetek = dbclient.GetAllBcegTevSzunet();
+            int napok = 0;
+            foreach (AtalanyadozoIdoszakAdat i in AtalanyIdoszakok(Honap).Where(i => AtalanyJelleg(i) == ATALANY_FOALL))
+                for (DateTime nap = i.KezdoDatum.Date; nap <= i.BefejezoDatum.Date; nap = nap.AddDays(1))
+                    if (szunetek.Any(sz => sz.szunet_tol.Date <= nap && (sz.szunet_ig == null || sz.szunet_ig.Value.Date >= nap))) napok++;
+            return napok;
+        }
+
+        #endregion
+
+        #region START kártyák (Kedvez)
+
+        /// <summary>
+        /// The start cards as the import writes them (xmlimport "start"): the card's tipus 0-3 gives
+        /// kedvez_tipus 100 + tipus for its first period and 104 + tipus for its second; the kinds in
+        /// the order the variables name them (STO, STP, STE, STF).
+        /// </summary>
+        private const short START_ALAP = 0;
+        private const short START_PLUSZ = 1;
+        private const short START_EXTRA = 2;
+        private const short START_2010 = 3;
+        private const short KEDVEZ_START_ELSO = 100;
+        private const short KEDVEZ_START_MASODIK = 104;
+        private const short KEDVEZ_START_BONUSZ = 4;
+
+        /// <summary>
+        /// 1 when a start card of the kind lasts in the period: Idoszak 1 / 2 its first / second
+        /// period, 0 either; Diplomas 1 / 0 graduate or not (kedvez_egyeb StartKartyaAdat.Diplomas), -1 either.
+        /// </summary>
+        private int StartKartyaIdoszakban(short Fajta, int Idoszak, int Diplomas)
+        {
+            List<short> tipusok = new List<short>();
+            if (Idoszak != 2) tipusok.Add((short)(KEDVEZ_START_ELSO + Fajta));
+            if (Idoszak != 1) tipusok.Add((short)(KEDVEZ_START_MASODIK + Fajta));
+            return dbclient.DolgozoKedvezmenyesFoglalkoztatasIdoszakban(AktDolgKod(), Datumtol, Datumig, tipusok)
+                .Any(k => Diplomas < 0 || (dbclient.KedvezmenyEgyebAdatXmlbol(k.kedvez_egyeb) ?? new kedvezmenyegyebtipus()).StartKartyaAdat.Diplomas == Diplomas) ? 1 : 0;
+        }
+
+        #endregion
 
         public double GetArfolyam()
         {
