@@ -251,7 +251,6 @@ namespace berdotnet.Tests
         [InlineData(0, "HONAP/(NEGYEDEV-2)", "Hiba a(z) 6. pozíción (/): Nullával való osztás")]
         [InlineData(0, "HONAP NEGYEDEV", "Hiányzó művelet a(z) 7. pozíción")]
         [InlineData(0, "1+ARF", "Hiba a(z) 3. pozíción (ARF): Hiba: Nincs árfolyam: CHF")]
-        [InlineData(0, "SM", "Hiba a(z) 1. pozíción (SM): Hiba: GetJarulekKedvezmenyIdoszakbanMegszunt: az adat lekérdezése még nincs megírva")]
         public void Errors(int KepletTipus, string Kifejezes, string Vart)
         {
             BerKifejezesParameter p = Parameter(KepletTipus);

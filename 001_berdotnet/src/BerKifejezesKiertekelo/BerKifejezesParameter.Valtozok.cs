@@ -394,9 +394,11 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetEVA");
         }
 
+        /// <summary>KADO: the KATA taxpayer owes the tax on the reference day: the company's taxation mode in force (Bcegadoz, as KATA reads it) is KATA (type 1) and is not marked as the taxpayer's sick time (adoz_betegKATA, kept for type 1 only).</summary>
         public int GetKATAVallAdo()
         {
-            throw NincsMegirva("GetKATAVallAdo");
+            Bcegadoz adoz = dbclient.GetAllBcegAdoz().Where(r => r.adoz_tol == null || r.adoz_tol.Value.Date <= Vonatkozasi.Date).OrderByDescending(r => r.adoz_tol).FirstOrDefault();
+            return adoz != null && adoz.adoz_tipus == 1 && adoz.adoz_betegKATA != 1 ? 1 : 0;
         }
 
         /// <summary>JOGUTOD: the employment started on the company's date of succession (Bceg jogutod_utodlas, wind_bcegjogelod "Jogutódlás dátuma"), so its new relationship is declared because of the succession.</summary>
