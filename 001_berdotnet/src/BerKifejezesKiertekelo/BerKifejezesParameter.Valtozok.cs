@@ -440,81 +440,81 @@ namespace BerKifejezesKiertekelo
         /// <summary>AFNAP1-3: the flat-rate taxpayer's days in the quarter's month as a full-time sole trader.</summary>
         public int GetAtalanyFoallNap1()
         {
-            return AtalanyNapok(1, ATALANY_FOALL);
+            return AtalanyNapok(1, ATALANY_FOALL, false);
         }
 
         public int GetAtalanyFoallNap2()
         {
-            return AtalanyNapok(2, ATALANY_FOALL);
+            return AtalanyNapok(2, ATALANY_FOALL, false);
         }
 
         public int GetAtalanyFoallNap3()
         {
-            return AtalanyNapok(3, ATALANY_FOALL);
+            return AtalanyNapok(3, ATALANY_FOALL, false);
         }
 
-        /// <summary>AFTEVSZUN1-3: of those days the ones the company's suspension of activity (BcegTevSzunet, as TEVSZUNNAP) covers.</summary>
+        /// <summary>AFTEVSZUN1-3: of those days the ones a suspension of activity (BcegTevSzunet, as TEVSZUNNAP) covers.</summary>
         public int GetAtalanyFoallSzunet1()
         {
-            return AtalanyTevSzunNapok(1);
+            return AtalanyNapok(1, ATALANY_FOALL, true);
         }
 
         public int GetAtalanyFoallSzunet2()
         {
-            return AtalanyTevSzunNapok(2);
+            return AtalanyNapok(2, ATALANY_FOALL, true);
         }
 
         public int GetAtalanyFoallSzunet3()
         {
-            return AtalanyTevSzunNapok(3);
+            return AtalanyNapok(3, ATALANY_FOALL, true);
         }
 
         /// <summary>AMNAP1-3: the days beside an employment of 36 hours a week.</summary>
         public int GetAtalanyMellekallNap1()
         {
-            return AtalanyNapok(1, ATALANY_MUNKAVISZONY);
+            return AtalanyNapok(1, ATALANY_MUNKAVISZONY, false);
         }
 
         public int GetAtalanyMellekallNap2()
         {
-            return AtalanyNapok(2, ATALANY_MUNKAVISZONY);
+            return AtalanyNapok(2, ATALANY_MUNKAVISZONY, false);
         }
 
         public int GetAtalanyMellekallNap3()
         {
-            return AtalanyNapok(3, ATALANY_MUNKAVISZONY);
+            return AtalanyNapok(3, ATALANY_MUNKAVISZONY, false);
         }
 
         /// <summary>ATNAP1-3: the days beside full-time studies.</summary>
         public int GetAtalanyTanuloNap1()
         {
-            return AtalanyNapok(1, ATALANY_TANULO);
+            return AtalanyNapok(1, ATALANY_TANULO, false);
         }
 
         public int GetAtalanyTanuloNap2()
         {
-            return AtalanyNapok(2, ATALANY_TANULO);
+            return AtalanyNapok(2, ATALANY_TANULO, false);
         }
 
         public int GetAtalanyTanuloNap3()
         {
-            return AtalanyNapok(3, ATALANY_TANULO);
+            return AtalanyNapok(3, ATALANY_TANULO, false);
         }
 
         /// <summary>ATARSNAP1-3: the days beside a membership of a company.</summary>
         public int GetAtalanyTarsasNap1()
         {
-            return AtalanyNapok(1, ATALANY_TARSAS);
+            return AtalanyNapok(1, ATALANY_TARSAS, false);
         }
 
         public int GetAtalanyTarsasNap2()
         {
-            return AtalanyNapok(2, ATALANY_TARSAS);
+            return AtalanyNapok(2, ATALANY_TARSAS, false);
         }
 
         public int GetAtalanyTarsasNap3()
         {
-            return AtalanyNapok(3, ATALANY_TARSAS);
+            return AtalanyNapok(3, ATALANY_TARSAS, false);
         }
 
         public int GetAtalanyJogviszonyNap()
@@ -527,20 +527,20 @@ namespace BerKifejezesKiertekelo
             return AtalanyKiesNap;
         }
 
-        /// <summary>ANYUGNAP1-3: the days beside a pension (the period has a pensioner status, NyugStatusz).</summary>
+        /// <summary>ANYUGNAP1-3: the days beside a pension (a pensioner status other than 0 holds the day).</summary>
         public int GetAtalanyNyugdijasNap1()
         {
-            return AtalanyNapok(1, ATALANY_NYUGDIJAS);
+            return AtalanyNapok(1, ATALANY_NYUGDIJAS, false);
         }
 
         public int GetAtalanyNyugdijasNap2()
         {
-            return AtalanyNapok(2, ATALANY_NYUGDIJAS);
+            return AtalanyNapok(2, ATALANY_NYUGDIJAS, false);
         }
 
         public int GetAtalanyNyugdijasNap3()
         {
-            return AtalanyNapok(3, ATALANY_NYUGDIJAS);
+            return AtalanyNapok(3, ATALANY_NYUGDIJAS, false);
         }
 
         /// <summary>NORMSZAKK: the grant of a vocational training contract (alkmin 120) for the period.</summary>
@@ -602,10 +602,10 @@ namespace BerKifejezesKiertekelo
         #region Átalányadózó napjai (GetAtalanyadozoIdoszak)
 
         /// <summary>
-        /// The kinds of the flat-rate taxpayer's periods: the relationship type (JogviszMin tipus,
-        /// AtalanyadozoIdoszakAdat.Jelleg) in the order the variables name them (AFNAP, AMNAP, ATNAP,
-        /// ATARSNAP); type 4 goes with code 1341 as type 0 does (EditableJogviszMinRecord.Tipus). A
-        /// period with a pensioner status counts as a pensioner's only.
+        /// The kinds of the flat-rate taxpayer's days: the relationship type of the period (JogviszMin
+        /// tipus, AtalanyadozoIdoszakAdat.Jelleg) in the order the variables name them (AFNAP, AMNAP,
+        /// ATNAP, ATARSNAP); type 4 goes with code 1341 as type 0 does (EditableJogviszMinRecord.Tipus).
+        /// A day with a pensioner status counts as a pensioner's only.
         /// </summary>
         private const short ATALANY_FOALL = 0;
         private const short ATALANY_MUNKAVISZONY = 1;
@@ -621,7 +621,6 @@ namespace BerKifejezesKiertekelo
         /// </summary>
         private static short AtalanyJelleg(AtalanyadozoIdoszakAdat Idoszak)
         {
-            if (!string.IsNullOrEmpty(Idoszak.NyugStatusz)) return ATALANY_NYUGDIJAS;
             switch ((Idoszak.JogviszMin ?? "").Trim())
             {
                 case "1341": return ATALANY_FOALL;
@@ -631,26 +630,30 @@ namespace BerKifejezesKiertekelo
             return Idoszak.Jelleg == ATALANY_FOALL_1341 ? ATALANY_FOALL : Idoszak.Jelleg;
         }
 
-        /// <summary>The flat-rate taxpayer's periods of the Honap-th (1-3) month of the reference quarter.</summary>
-        private List<AtalanyadozoIdoszakAdat> AtalanyIdoszakok(int Honap)
+        /// <summary>
+        /// The flat-rate taxpayer's days of the kind in the Honap-th (1-3) month of the reference
+        /// quarter (the periods of GetAtalanyadozoIdoszak); a day is a pensioner's when the pensioner
+        /// period holding it (Dolgnyug, as the periods' NyugStatusz is read) has a status other than 0.
+        /// CsakSzunet: only the days a suspension of activity (BcegTevSzunet, as TEVSZUNNAP) covers.
+        /// </summary>
+        private int AtalanyNapok(int Honap, short Jelleg, bool CsakSzunet)
         {
             DateTime kezd = new DateTime(Vonatkozasi.Year, NegyedevHonap(0), 1);
-            return dbclient.GetAtalanyadozoIdoszak(AktDolgKod(), kezd, kezd.AddMonths(3).AddDays(-1), Honap);
-        }
-
-        private int AtalanyNapok(int Honap, short Jelleg)
-        {
-            return AtalanyIdoszakok(Honap).Where(i => AtalanyJelleg(i) == Jelleg).Sum(i => i.NapokSzama);
-        }
-
-        /// <summary>The full-time days of the month that a suspension of activity (BcegTevSzunet) covers.</summary>
-        private int AtalanyTevSzunNapok(int Honap)
-        {
-            List<BcegTevSzunet> szunetek = dbclient.GetAllBcegTevSzunet();
+            int dolgkod = AktDolgKod();
+            List<Dolgnyug> nyugdijas = dbclient.GetNyugdijasIdoszakokForDolg(dolgkod);
+            List<BcegTevSzunet> szunetek = CsakSzunet ? dbclient.GetAllBcegTevSzunet() : new List<BcegTevSzunet>();
             int napok = 0;
-            foreach (AtalanyadozoIdoszakAdat i in AtalanyIdoszakok(Honap).Where(i => AtalanyJelleg(i) == ATALANY_FOALL))
+            foreach (AtalanyadozoIdoszakAdat i in dbclient.GetAtalanyadozoIdoszak(dolgkod, kezd, kezd.AddMonths(3).AddDays(-1), Honap))
+            {
+                short jelleg = AtalanyJelleg(i);
                 for (DateTime nap = i.KezdoDatum.Date; nap <= i.BefejezoDatum.Date; nap = nap.AddDays(1))
-                    if (szunetek.Any(sz => sz.szunet_tol.Date <= nap && (sz.szunet_ig == null || sz.szunet_ig.Value.Date >= nap))) napok++;
+                {
+                    Dolgnyug ny = nyugdijas.Where(n => n.dny_naptol.Date <= nap && (n.dny_napig == null || n.dny_napig.Value.Date >= nap)).OrderByDescending(n => n.dny_naptol).FirstOrDefault();
+                    if ((ny != null && (ny.dny_statusz ?? 0) != 0 ? ATALANY_NYUGDIJAS : jelleg) != Jelleg) continue;
+                    if (CsakSzunet && !szunetek.Any(sz => sz.szunet_tol.Date <= nap && (sz.szunet_ig == null || sz.szunet_ig.Value.Date >= nap))) continue;
+                    napok++;
+                }
+            }
             return napok;
         }
 
