@@ -527,7 +527,7 @@ namespace BerKifejezesKiertekelo
             return AtalanyKiesNap;
         }
 
-        /// <summary>ANYUGNAP1-3: the days beside a pension (a pensioner status other than 0 holds the day).</summary>
+        /// <summary>ANYUGNAP1-3: the days beside a pension (a pensioner period holds the day).</summary>
         public int GetAtalanyNyugdijasNap1()
         {
             return AtalanyNapok(1, ATALANY_NYUGDIJAS, false);
@@ -605,7 +605,7 @@ namespace BerKifejezesKiertekelo
         /// The kinds of the flat-rate taxpayer's days: the relationship type of the period (JogviszMin
         /// tipus, AtalanyadozoIdoszakAdat.Jelleg) in the order the variables name them (AFNAP, AMNAP,
         /// ATNAP, ATARSNAP); type 4 goes with code 1341 as type 0 does (EditableJogviszMinRecord.Tipus).
-        /// A day with a pensioner status counts as a pensioner's only.
+        /// A pensioner's day counts as a pensioner's only.
         /// </summary>
         private const short ATALANY_FOALL = 0;
         private const short ATALANY_MUNKAVISZONY = 1;
@@ -632,8 +632,8 @@ namespace BerKifejezesKiertekelo
 
         /// <summary>
         /// The flat-rate taxpayer's days of the kind in the Honap-th (1-3) month of the reference
-        /// quarter (the periods of GetAtalanyadozoIdoszak); a day is a pensioner's when the pensioner
-        /// period holding it (Dolgnyug, as the periods' NyugStatusz is read) has a status other than 0.
+        /// quarter (the periods of GetAtalanyadozoIdoszak); a day is a pensioner's when a pensioner
+        /// period (Dolgnyug, as NYUGDIJAS and the periods' NyugStatusz read it) holds it.
         /// CsakSzunet: only the days a suspension of activity (BcegTevSzunet, as TEVSZUNNAP) covers.
         /// </summary>
         private int AtalanyNapok(int Honap, short Jelleg, bool CsakSzunet)
@@ -648,8 +648,8 @@ namespace BerKifejezesKiertekelo
                 short jelleg = AtalanyJelleg(i);
                 for (DateTime nap = i.KezdoDatum.Date; nap <= i.BefejezoDatum.Date; nap = nap.AddDays(1))
                 {
-                    Dolgnyug ny = nyugdijas.Where(n => n.dny_naptol.Date <= nap && (n.dny_napig == null || n.dny_napig.Value.Date >= nap)).OrderByDescending(n => n.dny_naptol).FirstOrDefault();
-                    if ((ny != null && (ny.dny_statusz ?? 0) != 0 ? ATALANY_NYUGDIJAS : jelleg) != Jelleg) continue;
+                    bool nyugdijasnap = nyugdijas.Any(n => n.dny_naptol.Date <= nap && (n.dny_napig == null || n.dny_napig.Value.Date >= nap));
+                    if ((nyugdijasnap ? ATALANY_NYUGDIJAS : jelleg) != Jelleg) continue;
                     if (CsakSzunet && !szunetek.Any(sz => sz.szunet_tol.Date <= nap && (sz.szunet_ig == null || sz.szunet_ig.Value.Date >= nap))) continue;
                     napok++;
                 }
