@@ -909,7 +909,7 @@ namespace berdotnet
                         Atsorolhat = false;
                         // This editor is never stored in aktusercontrol, unlike the matching T0180
                         // editor.
-                        wind_idoadatNormal entity = new wind_idoadatNormal(dbclient, m_AktDolgAlk, m_KivalasztottEv, m_KivalasztottHonap);
+                        wind_efogl entity = new wind_efogl(dbclient, m_AktDolgAlk, m_KivalasztottEv, m_KivalasztottHonap);
                         entity.HonapCombo.SelectionChanged +=new System.Windows.Controls.SelectionChangedEventHandler(this.HonapCombo_SelectionChanged);
                         entity.kivevLabel.ContentChanged +=new DependencyPropertyChangedEventHandler(this.KivevLabel_ContentChanged);
                         st.Children.Add(entity);

@@ -879,7 +879,7 @@ namespace berdotnet.dolgozok
                     }
                     else
                     {
-                        wind_idoadatNormal wind6 = new wind_idoadatNormal(dbclient, m_DolgAlkRecord, m_SzfejRecord.FejDatum.Year, m_SzfejRecord.FejDatum.Month);
+                        wind_efogl wind6 = new wind_efogl(dbclient, m_DolgAlkRecord, m_SzfejRecord.FejDatum.Year, m_SzfejRecord.FejDatum.Month);
                         st.Children.Add(wind6);
                     }
 
