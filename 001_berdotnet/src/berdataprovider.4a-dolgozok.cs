@@ -100,11 +100,10 @@ namespace berdotnet
             return Ceg.Efoglalks.Any(r => r.dolg_alk_id == dolgalkid && r.ef_tol == d);
         }
 
-        /// <summary>Egy dolgozó törölhető, ha egyik alkalmazására sincs számfejtés.</summary>
+        /// <summary>Egy dolgozó törölhető, ha nem tartozik hozzá alkalmazás mód (azokat előbb kell törölni).</summary>
         public bool DolgozoTorolheto(int dolgkod)
         {
-            List<int> alkok = Ceg.Dolgalks.Where(r => r.dolg_kod == dolgkod).Select(r => r.dolg_alk_id).ToList();
-            return !Ceg.Szfejs.Any(r => alkok.Contains(r.dolg_alk_id));
+            return !Ceg.Dolgalks.Any(r => r.dolg_kod == dolgkod);
         }
 
         /// <summary>Egy alkalmazás törölhető, ha nincs rá számfejtés.</summary>
@@ -191,12 +190,24 @@ namespace berdotnet
             return Kozos.Naptar.Where(r => r.datum >= tol && r.datum <= ig).OrderBy(r => r.datum).ToList();
         }
 
-        /// <summary>Az alkalmazás hónapi időadatai; idotipus 0 = normál, 1 = munkaidőkeretes.</summary>
+        /// <summary>Az alkalmazás hónapi időadatai; idotipus (a hívók keretes jelzője) 0 = a munkaidőkereten kívüli, 1 = a munkaidőkeretbe eső napok (IdoadatKeretSzerint).</summary>
         public List<Idoadat> GetAllIdoadat(int dolgalkid, int ev, int honap, int idotipus)
         {
             DateTime tol = new DateTime(ev, honap, 1);
             DateTime ig = tol.AddMonths(1);
-            return Ceg.Idoadats.Where(r => r.dolg_alk_id == dolgalkid && r.idotipus == idotipus && r.datum >= tol && r.datum < ig).OrderBy(r => r.datum).ToList();
+            return IdoadatKeretSzerint(Ceg.Idoadats.Where(r => r.dolg_alk_id == dolgalkid && r.datum >= tol && r.datum < ig), idotipus).OrderBy(r => r.datum).ToList();
+        }
+
+        /// <summary>
+        /// A napok közül a keretes (1) vagy a nem keretes (0) napok: egy nap keretes, ha az alkalmazás
+        /// valamely munkaidőkeret-időszakába (DaIdokeret) esik, ahogy IdokeretIdoszakban is számol. Az
+        /// idotipus mező ezt nem jelzi: az időadat import 1-et ír a fájlban megadott tervű napokra is.
+        /// </summary>
+        private IQueryable<Idoadat> IdoadatKeretSzerint(IQueryable<Idoadat> napok, int keretes)
+        {
+            if (keretes == 1)
+                return napok.Where(r => Ceg.DaIdokerets.Any(d => d.dolg_alk_id == r.dolg_alk_id && d.keretkezd <= r.datum && (d.keretveg == null || d.keretveg >= r.datum)));
+            return napok.Where(r => !Ceg.DaIdokerets.Any(d => d.dolg_alk_id == r.dolg_alk_id && d.keretkezd <= r.datum && (d.keretveg == null || d.keretveg >= r.datum)));
         }
 
         /// <summary>Az alkalmazás hónapra eső egyszerűsített foglalkoztatási napjai.</summary>
@@ -1090,10 +1101,9 @@ namespace berdotnet
             return CegTarol(ref hiba);
         }
 
-        /// <summary>A dolgozó alkalmazásainak és minden saját adatának törlése; magát a dolgozót a hívó törli.</summary>
+        /// <summary>A dolgozó minden saját adatának törlése (alkalmazás módja már nincs, lásd DolgozoTorolheto); magát a dolgozót a hívó törli.</summary>
         public bool DeleteDolgozoOsszesAdat(int dolgkod, ref string hiba)
         {
-            foreach (int id in Ceg.Dolgalks.Where(a => a.dolg_kod == dolgkod).Select(a => a.dolg_alk_id).ToList()) AlkalmazasAdataiJelol(id);
             TorlesJelol(Ceg.DolgLevontLetilts, r => r.dolg_kod == dolgkod);
             TorlesJelol(Ceg.DolgLetiltMasutts, r => r.dolg_kod == dolgkod);
             TorlesJelol(Ceg.DolgLetiltKorlats, r => r.dolg_kod == dolgkod);
@@ -1126,7 +1136,6 @@ namespace berdotnet
             TorlesJelol(Ceg.bnyilatks, r => r.dolg_kod == dolgkod);
             TorlesJelol(Ceg.Nyilatk25, r => r.dolg_kod == dolgkod);
             TorlesJelol(Ceg.DolgElozs, r => r.dolg_kod == dolgkod);
-            TorlesJelol(Ceg.Dolgalks, r => r.dolg_kod == dolgkod);
             return CegTarol(ref hiba);
         }
 

@@ -72,22 +72,22 @@ namespace berdotnet
         public bool VanGyereke(int dolgkod) { return Ceg.Hozzats.Any(r => r.dolg_kod == dolgkod && r.hozzat_tipus == 0); }
         public bool VanLakhatasiDolgalkhozEvben(int dolgalkid, DateTime fejdatum) { short ev = (short)fejdatum.Year; return Ceg.LakhatasBontas.Any(r => r.dolg_alk_id == dolgalkid && r.ev == ev); }
 
-        /// <summary>Van-e az alkalmazási módnak a hónapban (idotipus: 0 normál, 1 keretes) időadata.</summary>
+        /// <summary>Van-e az alkalmazási módnak a hónapban (keretes: 0 kereten kívüli, 1 munkaidőkeretes) időadata.</summary>
         public bool IdoadatExist(int dolgalkid, int ev, int honap, int keretes)
         {
-            return Ceg.Idoadats.Any(r => r.dolg_alk_id == dolgalkid && r.datum.Year == ev && r.datum.Month == honap && r.idotipus == keretes);
+            return IdoadatKeretSzerint(Ceg.Idoadats.Where(r => r.dolg_alk_id == dolgalkid && r.datum.Year == ev && r.datum.Month == honap), keretes).Any();
         }
 
-        /// <summary>Van-e az alkalmazási módnak a két dátum közé eső (idotipus szerinti) időadata.</summary>
+        /// <summary>Van-e az alkalmazási módnak a két dátum közé eső (keretes szerinti) időadata.</summary>
         public bool IdoadatExist(int dolgalkid, DateTime kezd, DateTime? veg, int keretes)
         {
-            return Ceg.Idoadats.Any(r => r.dolg_alk_id == dolgalkid && r.datum >= kezd && (veg == null || r.datum <= veg) && r.idotipus == keretes);
+            return IdoadatKeretSzerint(Ceg.Idoadats.Where(r => r.dolg_alk_id == dolgalkid && r.datum >= kezd && (veg == null || r.datum <= veg)), keretes).Any();
         }
 
-        /// <summary>Van-e a hónapban bárkinek (idotipus szerinti) időadata.</summary>
+        /// <summary>Van-e a hónapban bárkinek (keretes szerinti) időadata.</summary>
         public bool IdoadatExist(int ev, int honap, int keretes)
         {
-            return Ceg.Idoadats.Any(r => r.datum.Year == ev && r.datum.Month == honap && r.idotipus == keretes);
+            return IdoadatKeretSzerint(Ceg.Idoadats.Where(r => r.datum.Year == ev && r.datum.Month == honap), keretes).Any();
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ namespace berdotnet
         /// </summary>
         public bool IdoadatExistNemTeljes(int dolgalkid, int ev, int honap, int keretes)
         {
-            int napok = Ceg.Idoadats.Count(r => r.dolg_alk_id == dolgalkid && r.datum.Year == ev && r.datum.Month == honap && r.idotipus == keretes);
+            int napok = IdoadatKeretSzerint(Ceg.Idoadats.Where(r => r.dolg_alk_id == dolgalkid && r.datum.Year == ev && r.datum.Month == honap), keretes).Count();
             return napok > 0 && napok < DateTime.DaysInMonth(ev, honap);
         }
 
@@ -110,8 +110,9 @@ namespace berdotnet
         #region Időadatok
 
         /// <summary>
-        /// Létrehozza az alkalmazási mód hónapjának napi időadatait a törvényes naptár szerint: a
-        /// munkanapokon (naptipus 0) a heti óraszám ötöde a terv és a tény, a többi napon nulla.
+        /// Létrehozza az alkalmazási mód hónapjának még hiányzó napi időadatait a törvényes naptár
+        /// szerint: a munkanapokon (naptipus 0) a heti óraszám ötöde a terv és a tény, a többi napon
+        /// nulla. A már rögzített napok (kulcs: dolg_alk_id, datum) maradnak.
         /// </summary>
         public bool IdoadatHonapLetrehoz(int dolgalkid, int ev, int honap, int keretes, int hetiora, ref string hiba)
         {
@@ -125,8 +126,10 @@ namespace berdotnet
                     return false;
                 }
                 decimal napiora = Math.Round(hetiora / 5m, 2);
+                List<DateTime> meglevok = Ceg.Idoadats.Where(r => r.dolg_alk_id == dolgalkid && r.datum >= kezd && r.datum <= veg).Select(r => r.datum).ToList();
                 foreach (Naptar n in naptar)
                 {
+                    if (meglevok.Contains(n.datum)) continue;
                     decimal ora = n.naptipus == 0 ? napiora : 0m;
                     Ceg.Idoadats.AddObject(new Idoadat() { dolg_alk_id = dolgalkid, datum = n.datum, idotipus = (short)keretes, tervfajta = n.naptipus, tervora = ora, tenyfajta = n.naptipus, tenyora = ora });
                 }
