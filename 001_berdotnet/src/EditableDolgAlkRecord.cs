@@ -1917,32 +1917,29 @@ namespace berdotnet
                                 break;
                             }
                         }
-                        // This runs only after both hour checks have passed. Because of the "||",
-                        // any odd FoglForma reaches this error on its own, even when TeljesResz
-                        // agrees with it.
-                        if (FoglForma == 1 || FoglForma == 3 || FoglForma == 5 || FoglForma == 7 || TeljesResz == 1)
+                        // This runs only after both hour checks have passed. An odd (full-time)
+                        // FoglForma goes with TeljesResz 0 and an even (part-time) one with
+                        // TeljesResz 1, as the FoglForma setter sets them; the other pairs differ.
+                        if ((FoglForma == 1 || FoglForma == 3 || FoglForma == 5 || FoglForma == 7) && TeljesResz == 1)
                         {
                             marre = "A foglalkoztatás formája nincs összhangban a munkaidő típusával";
                             break;
                         }
-                        // Any even FoglForma, or TeljesResz 0, also ends here. So an entry with
-                        // nonzero hours returns a mismatch message whenever FoglForma is 1 to 8 or
-                        // TeljesResz is 0 or 1.
-                        if (FoglForma == 2 || FoglForma == 4 || FoglForma == 6 || FoglForma == 8 || TeljesResz == 0)
+                        if ((FoglForma == 2 || FoglForma == 4 || FoglForma == 6 || FoglForma == 8) && TeljesResz == 0)
                         {
                             marre = "A foglalkoztatás formája nincs összhangban a munkaidő típusával";
                             break;
                         }
                         break;
                     case "TeljesResz":
-                        // This uses the same "||" conditions as the FoglForma case, but without
-                        // the hour guard, so it applies even when Hetiora is empty.
-                        if (FoglForma == 1 || FoglForma == 3 || FoglForma == 5 || FoglForma == 7 || TeljesResz == 1)
+                        // The same pairing as the FoglForma case, but without the hour guard, so it
+                        // applies even when Hetiora is empty.
+                        if ((FoglForma == 1 || FoglForma == 3 || FoglForma == 5 || FoglForma == 7) && TeljesResz == 1)
                         {
                             marre = "A foglalkoztatás formája nincs összhangban a munkaidő típusával";
                             break;
                         }
-                        if (FoglForma == 2 || FoglForma == 4 || FoglForma == 6 || FoglForma == 8 || TeljesResz == 0)
+                        if ((FoglForma == 2 || FoglForma == 4 || FoglForma == 6 || FoglForma == 8) && TeljesResz == 0)
                         {
                             marre = "A foglalkoztatás formája nincs összhangban a munkaidő típusával";
                             break;
