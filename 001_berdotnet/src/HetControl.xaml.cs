@@ -10,7 +10,8 @@ namespace berdotnet
     public partial class HetControl : UserControl
     {
         /// <summary>
-        /// Holds only an empty grid named HetRowGrid and has no logic of its own.
+        /// Holds only the week's grid HetRowGrid (the days in columns 1 to 7) and has no logic of
+        /// its own.
         /// </summary>
         public HetControl()
         {
