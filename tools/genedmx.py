@@ -21,7 +21,8 @@ TYPES = {
     'Byte[]': ('Binary', 'varbinary(max)', ''), 'Guid': ('Guid', 'uniqueidentifier', ''),
     'TimeSpan': ('Time', 'time', ''), 'DateTimeOffset': ('DateTimeOffset', 'datetimeoffset', ''),
 }
-# IDENTITY keys: no code sets them before an insert and the code reads them back after it (or its own CREATE TABLE says identity).
+# IDENTITY keys: no code sets them before an insert and the code reads them back after it, or no add path, import or
+# transfer gives a new row one and none inserts explicit ones that other rows point to (or its own CREATE TABLE says identity).
 IDENTITY = {
     'BerCegModel.AtalanySzamla.szamla_id', 'BerCegModel.BcegTevSzunet.szunet_azon', 'BerCegModel.Bcegadoz.adoz_azon',
     'BerCegModel.Beoszta.beosztas_azon', 'BerCegModel.DaIdokeret.daidokeretid', 'BerCegModel.EgyediParameter.egyedipar_azon',
@@ -36,6 +37,13 @@ IDENTITY = {
     'BerCegModel.AtalanyKiegy.kiegy_id', 'BerCegModel.DolgLetiltKorlat.dlkorlat_azon', 'BerCegModel.Nyilatk25.nyilatk_azon',
     'BerCegModel.Szulo30Kedv.szkedv_azon', 'BerCegModel.DolgAlkBeoszta.da_beoszt_azon', 'BerCegModel.UJEUOra.ujeurora_azon',
     'BerCegModel.Lakhata.lakhatas_azon', 'BerCegModel.SzfejLakhata.szlakhatas_azon',
+    # serial parts of child keys that every add window, the import and the employee transfer leave 0
+    'BerCegModel.Hazkedv.hkedv_azon', 'BerCegModel.Nyptag.nyptag_azon', 'BerCegModel.Kedvez.kedvez_azon', 'BerCegModel.GyedIdo.gyed_azon',
+    'BerCegModel.DolgMegj.megj_azon', 'BerCegModel.DolgAlkMegj.megj_azon', 'BerCegModel.DolgKep.kep_azon',
+    'BerCegModel.DolgLetiltFelbont.dlfelbont_azon', 'BerCegModel.DolgLetiltSzunet.lszunet_azon', 'BerCegModel.DolgLetiltMasutt.megfiz_azon',
+    'BerCegModel.BDolgszak.bdsz_azon', 'BerCegModel.Bakhmin.hmin_azon', 'BerCegModel.Dolgonkent.donkent_azon',
+    'BerCegModel.Bertam.btam_id', 'BerCegModel.Tamtanf.tanf_id', 'BerCegModel.Koltsterit.kolts_azon', 'BerCegModel.Mteremt.mt_id',
+    'BerCegModel.Tartosalla.tall_id', 'BerCegModel.Tartostav.ttav_id', 'BerCegModel.Efoglalk.ef_azon',
 }
 # Tables whose name the entity type shortened (the CREATE TABLE statements of wind_cegynyit and the table lists of
 # wind_parameterment name them); the rest are named as their entity types.

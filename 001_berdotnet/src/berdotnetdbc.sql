@@ -162,7 +162,7 @@ GO
 IF OBJECT_ID(N'[dbo].[DolgMegj]', N'U') IS NULL
 CREATE TABLE [dbo].[DolgMegj] (
     [dolg_kod] int NOT NULL,
-    [megj_azon] int NOT NULL,
+    [megj_azon] int IDENTITY(1,1) NOT NULL,
     [megj_datum] datetime NOT NULL,
     [megj] nvarchar(4000) NULL,
     PRIMARY KEY ([dolg_kod], [megj_azon])
@@ -184,7 +184,7 @@ IF OBJECT_ID(N'[dbo].[Nyptag]', N'U') IS NULL
 CREATE TABLE [dbo].[Nyptag] (
     [dolg_kod] int NOT NULL,
     [nyug_hivkod] int NOT NULL,
-    [nyptag_azon] int NOT NULL,
+    [nyptag_azon] int IDENTITY(1,1) NOT NULL,
     [ptag_tol] datetime NOT NULL,
     [ptag_ig] datetime NULL,
     [ptag_azon] nvarchar(4000) NULL,
@@ -216,7 +216,7 @@ IF OBJECT_ID(N'[dbo].[Kedvez]', N'U') IS NULL
 CREATE TABLE [dbo].[Kedvez] (
     [dolg_kod] int NOT NULL,
     [kedvez_tipus] smallint NOT NULL,
-    [kedvez_azon] int NOT NULL,
+    [kedvez_azon] int IDENTITY(1,1) NOT NULL,
     [kedvez_kezddat] datetime NOT NULL,
     [kedvez_vegdat] datetime NULL,
     [kedvez_egyeb] nvarchar(4000) NULL,
@@ -262,7 +262,7 @@ IF OBJECT_ID(N'[dbo].[GyedIdo]', N'U') IS NULL
 CREATE TABLE [dbo].[GyedIdo] (
     [dolg_kod] int NOT NULL,
     [gyed_tipus] smallint NOT NULL,
-    [gyed_azon] int NOT NULL,
+    [gyed_azon] int IDENTITY(1,1) NOT NULL,
     [gyed_tol] datetime NOT NULL,
     [gyed_ig] datetime NULL,
     PRIMARY KEY ([dolg_kod], [gyed_tipus], [gyed_azon])
@@ -385,7 +385,7 @@ GO
 IF OBJECT_ID(N'[dbo].[Tartostav]', N'U') IS NULL
 CREATE TABLE [dbo].[Tartostav] (
     [dolg_alk_id] int NOT NULL,
-    [ttav_id] int NOT NULL,
+    [ttav_id] int IDENTITY(1,1) NOT NULL,
     [ttav_naptol] datetime NOT NULL,
     [ttav_napig] datetime NULL,
     [ido_kodtb] nvarchar(4000) NULL,
@@ -479,7 +479,7 @@ GO
 IF OBJECT_ID(N'[dbo].[DolgAlkMegj]', N'U') IS NULL
 CREATE TABLE [dbo].[DolgAlkMegj] (
     [dolg_alk_id] int NOT NULL,
-    [megj_azon] int NOT NULL,
+    [megj_azon] int IDENTITY(1,1) NOT NULL,
     [megj_datum] datetime NOT NULL,
     [megj] nvarchar(4000) NULL,
     PRIMARY KEY ([dolg_alk_id], [megj_azon])
@@ -489,7 +489,7 @@ GO
 IF OBJECT_ID(N'[dbo].[DolgKep]', N'U') IS NULL
 CREATE TABLE [dbo].[DolgKep] (
     [dolg_kod] int NOT NULL,
-    [kep_azon] int NOT NULL,
+    [kep_azon] int IDENTITY(1,1) NOT NULL,
     [kep] varbinary(max) NULL,
     PRIMARY KEY ([dolg_kod], [kep_azon])
 )
@@ -499,7 +499,7 @@ IF OBJECT_ID(N'[dbo].[DolgLetiltFelbont]', N'U') IS NULL
 CREATE TABLE [dbo].[DolgLetiltFelbont] (
     [dolg_kod] int NOT NULL,
     [dletilt_azon] int NOT NULL,
-    [dlfelbont_azon] int NOT NULL,
+    [dlfelbont_azon] int IDENTITY(1,1) NOT NULL,
     [dlfelbont_nev] nvarchar(4000) NULL,
     [dlfelbont_fokovet] smallint NOT NULL,
     [dlfelbont_sorrend] decimal(18,4) NOT NULL,
@@ -549,7 +549,7 @@ IF OBJECT_ID(N'[dbo].[DolgLetiltSzunet]', N'U') IS NULL
 CREATE TABLE [dbo].[DolgLetiltSzunet] (
     [dolg_kod] int NOT NULL,
     [dletilt_azon] int NOT NULL,
-    [lszunet_azon] int NOT NULL,
+    [lszunet_azon] int IDENTITY(1,1) NOT NULL,
     [lszunet_kezd] datetime NOT NULL,
     [lszunet_veg] datetime NULL,
     [lszunet_megjegyzes] nvarchar(4000) NULL,
@@ -562,7 +562,7 @@ CREATE TABLE [dbo].[DolgLetiltMasutt] (
     [dolg_kod] int NOT NULL,
     [dletilt_azon] int NOT NULL,
     [dlfelbont_azon] int NOT NULL,
-    [megfiz_azon] int NOT NULL,
+    [megfiz_azon] int IDENTITY(1,1) NOT NULL,
     [megfiz_datum] datetime NOT NULL,
     [megfiz_osszeg] decimal(18,4) NULL,
     [megfiz_megj] nvarchar(4000) NULL,
@@ -597,7 +597,7 @@ GO
 IF OBJECT_ID(N'[dbo].[Efoglalk]', N'U') IS NULL
 CREATE TABLE [dbo].[Efoglalk] (
     [dolg_alk_id] int NOT NULL,
-    [ef_azon] int NOT NULL,
+    [ef_azon] int IDENTITY(1,1) NOT NULL,
     [fej_datum] datetime NULL,
     [ef_tol] datetime NOT NULL,
     [ef_ig] datetime NULL,
@@ -652,7 +652,7 @@ GO
 IF OBJECT_ID(N'[dbo].[BDolgszak]', N'U') IS NULL
 CREATE TABLE [dbo].[BDolgszak] (
     [dolg_kod] int NOT NULL,
-    [bdsz_azon] int NOT NULL,
+    [bdsz_azon] int IDENTITY(1,1) NOT NULL,
     [szakk_azon] int NOT NULL,
     [dolgszak_datum] datetime NULL,
     [vegzettseg] nvarchar(4000) NULL,
@@ -666,7 +666,7 @@ IF OBJECT_ID(N'[dbo].[Hazkedv]', N'U') IS NULL
 CREATE TABLE [dbo].[Hazkedv] (
     [dolg_kod] int NOT NULL,
     [hozzat_azon] int NOT NULL,
-    [hkedv_azon] int NOT NULL,
+    [hkedv_azon] int IDENTITY(1,1) NOT NULL,
     [hkedv_tol] datetime NOT NULL,
     [hkedv_ig] datetime NULL,
     [hkedv_jar] decimal(18,4) NULL,
@@ -683,7 +683,7 @@ CREATE TABLE [dbo].[Bakhmin] (
     [dolg_kod] int NOT NULL,
     [akedv_azon] int NOT NULL,
     [hozzat_azon] int NOT NULL,
-    [hmin_azon] int NOT NULL,
+    [hmin_azon] int IDENTITY(1,1) NOT NULL,
     [hmin_valt] datetime NULL,
     [hmin_min] smallint NULL,
     [hmin_jogcim] smallint NULL,
@@ -1018,7 +1018,7 @@ IF OBJECT_ID(N'[dbo].[Dolgonkent]', N'U') IS NULL
 CREATE TABLE [dbo].[Dolgonkent] (
     [dolg_kod] int NOT NULL,
     [onkent_azon] int NOT NULL,
-    [donkent_azon] int NOT NULL,
+    [donkent_azon] int IDENTITY(1,1) NOT NULL,
     [donkont_tol] datetime NOT NULL,
     [donkont_ig] datetime NULL,
     [donkont_tagazon] nvarchar(4000) NULL,
@@ -1079,7 +1079,7 @@ GO
 IF OBJECT_ID(N'[dbo].[Tartosalla]', N'U') IS NULL
 CREATE TABLE [dbo].[Tartosalla] (
     [dolg_alk_id] int NOT NULL,
-    [tall_id] int NOT NULL,
+    [tall_id] int IDENTITY(1,1) NOT NULL,
     [tall_naptol] datetime NOT NULL,
     [tall_napig] datetime NULL,
     [tall_tipus] smallint NULL,
@@ -1092,7 +1092,7 @@ GO
 IF OBJECT_ID(N'[dbo].[Tamtanf]', N'U') IS NULL
 CREATE TABLE [dbo].[Tamtanf] (
     [btam_id] int NOT NULL,
-    [tanf_id] int NOT NULL,
+    [tanf_id] int IDENTITY(1,1) NOT NULL,
     [tanf_naptol] datetime NOT NULL,
     [tanf_napig] datetime NULL,
     [tanf_leir] nvarchar(4000) NULL,
@@ -1104,7 +1104,7 @@ GO
 IF OBJECT_ID(N'[dbo].[Bertam]', N'U') IS NULL
 CREATE TABLE [dbo].[Bertam] (
     [dolg_alk_id] int NOT NULL,
-    [btam_id] int NOT NULL,
+    [btam_id] int IDENTITY(1,1) NOT NULL,
     [btam_naptol] datetime NOT NULL,
     [btam_napig] datetime NULL,
     [kepzes_kot] smallint NULL,
@@ -1118,7 +1118,7 @@ GO
 IF OBJECT_ID(N'[dbo].[Mteremt]', N'U') IS NULL
 CREATE TABLE [dbo].[Mteremt] (
     [dolg_alk_id] int NOT NULL,
-    [mt_id] int NOT NULL,
+    [mt_id] int IDENTITY(1,1) NOT NULL,
     [mt_naptol] datetime NOT NULL,
     [mt_ig6] datetime NULL,
     [mt_ig9] datetime NULL,
@@ -1136,7 +1136,7 @@ GO
 IF OBJECT_ID(N'[dbo].[Koltsterit]', N'U') IS NULL
 CREATE TABLE [dbo].[Koltsterit] (
     [dolg_alk_id] int NOT NULL,
-    [kolts_azon] int NOT NULL,
+    [kolts_azon] int IDENTITY(1,1) NOT NULL,
     [kezd_dat] datetime NOT NULL,
     [veg_dat] datetime NULL,
     [osszeg] decimal(18,4) NULL,
