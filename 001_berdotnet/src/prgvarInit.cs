@@ -55,6 +55,9 @@ namespace berdotnet
             KodtablakTolt2();
             KodtablakTolt3();
             KodtablakTolt4();
+            KodtablakTolt5();
+            KodtablakTolt6();
+            KodtablakTolt7();
 
             Programvaltozokalapraallit();
         }
