@@ -106,6 +106,8 @@ namespace berdotnet
             m_EgyszeruFoglJelleg.Add(new KodTablaStringClass() { Kod = "05", Nev = "Turisztikai idénymunka" });
             m_EgyszeruFoglJelleg.Add(new KodTablaStringClass() { Kod = "06", Nev = "Alkalmi munka" });
             m_EgyszeruFoglJelleg.Add(new KodTablaStringClass() { Kod = "07", Nev = "Filmipari statiszta" });
+            // EFOJelleg: the T1042 form's Efogl is the same code, EgyszeruFoglKozosPopup.xaml.cs:696 and 1196 (it must equal the employment's egyszeru_jelleg)
+            foreach (KodTablaStringClass j in m_EgyszeruFoglJelleg) m_EFOJelleg.Add(new KodTablaStringClass() { Kod = j.Kod, Nev = j.Nev });
 
             // CegAdozTipusok: Bcegadoz.adoz_tipus (EditableBcegAdozRecord.cs:88 KATAS is 1, the sick-pay option only for 1; a new row stays 0; KatasCeg);
             // name of 1: treeevdevio's "Kisadózó vállalkozás tételes adójáról szóló nyilatkozat"
@@ -118,6 +120,10 @@ namespace berdotnet
             // BelepoSzochoKedv: the new-employee sheet's SzochoKezdvezmenyreJogosult, recorded as the allowance of FelveteliAdatlapPopup.xaml.cs:1324-1350 (1 kedvez_tipus 25, 2 kedvez_tipus 27)
             m_BelepoSzochoKedv.Add(new KodTablaClass() { Kod = 1, Nev = "3 vagy több gyermekes, munkaerőpiacra lépő" });
             m_BelepoSzochoKedv.Add(new KodTablaClass() { Kod = 2, Nev = "Megváltozott munkaképességű" });
+
+            // Szulo30Igenybeveheto: Szulo30Kedv.szkedv_teljes (frmSzulo30Gyerek.xaml.cs: 1 "Törvény által meghatározott összeg", 0 asks the declared value, NyilatkErtekBeker)
+            m_Szulo30Igenybeveheto.Add(new KodTablaClass() { Kod = 0, Nev = "Nyilatkozatban megadott összeg" });
+            m_Szulo30Igenybeveheto.Add(new KodTablaClass() { Kod = 1, Nev = "Törvény által meghatározott összeg" });
 
             // EB_KerelmezoTipusok / EB_JogviszonyTipusok: the codes wind_ebigenyel_uj.xaml.cs writes to the claim form and branches on (egyebtipus.EBKerelmezo, EBJogviszonyTipus)
             m_EB_KerelmezoTipusok.Add(new KodTablaClass() { Kod = (short)egyebtipus.EBKerelmezo.Foglalkoztato, Nev = "Foglalkoztató" });

@@ -43,6 +43,10 @@ namespace berdotnet
             m_SzabadsagListaTipusok.Add(new KodTablaClass() { Kod = 0, Nev = "Szabadság nyilvántartás" });
             m_SzabadsagListaTipusok.Add(new KodTablaClass() { Kod = 1, Nev = "Szabadság óra nyilvántartás" });
 
+            // TanuloSzuresek: Par.DolgozoSzures of the student check list (wind_tanuloellenor.xaml.cs:95 and 132 "csak dolgozó kijelölés esetén" 1; any other value lists all)
+            m_TanuloSzuresek.Add(new KodTablaClass() { Kod = 0, Nev = "Összes dolgozó" });
+            m_TanuloSzuresek.Add(new KodTablaClass() { Kod = 1, Nev = "Kijelölt dolgozók" });
+
             // AlkmodSzuresek: Par.AlkmodSzures (EditableListaParameter.AlkmodraSzur, the Alkmodok check for 1; 2 is the head-count list's own, LetszamAlkmodSzuresek)
             m_AlkmodSzuresek.Add(new KodTablaClass() { Kod = 0, Nev = "Összes alkalmazás mód" });
             m_AlkmodSzuresek.Add(new KodTablaClass() { Kod = 1, Nev = "Kijelölt alkalmazás módok" });
