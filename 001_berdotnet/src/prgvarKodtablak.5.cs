@@ -51,14 +51,18 @@ namespace berdotnet
             m_NapTipusRovid.Add(new KodTablaClass() { Kod = 1, Nev = "H" });
             m_NapTipusRovid.Add(new KodTablaClass() { Kod = 2, Nev = "Ü" });
 
-            // IdoadatNapTipusokBeosztas: the work-schedule day types of DataModelEnums.NapTipusok (0, 3, 11, 12, 13, EditableBeosztasNaptarRecord.NapTipus and OraBeker),
-            // 1 the statutory rest day the schedule keeps (berdataprovider.2-parameterek.cs BeosztasFromTorvenyesNaptar); names: the enum members' words; no short name is written anywhere
+            // IdoadatNapTipusokBeosztas: the work-schedule day types (BeosztasNaptar.naptipus); the time-data import copies them into the time data's types
+            // (IdoadatKozosRogzitPopup.3.xaml.cs:152-158), so they bear the time-data names: the hour-taking 0, 11, 12 (BeosztasNaptarPopup.xaml.cs:274, 395-401),
+            // 3 the holiday "Munkaszüneti napok is" lets through (BeosztasNaptarPopup.xaml.cs:939), 1 the statutory rest day (BeosztasFromTorvenyesNaptar);
+            // IdoadatNapTipusokRovidBeosztas: their time-data short names
             m_IdoadatNapTipusBeosztas.Add(new KodTablaClass() { Kod = 0, Nev = "Munkanap" });
             m_IdoadatNapTipusBeosztas.Add(new KodTablaClass() { Kod = 1, Nev = "Pihenőnap" });
             m_IdoadatNapTipusBeosztas.Add(new KodTablaClass() { Kod = 3, Nev = "Munkaszüneti nap" });
-            m_IdoadatNapTipusBeosztas.Add(new KodTablaClass() { Kod = 11, Nev = "Norma feletti túlóra" });
-            m_IdoadatNapTipusBeosztas.Add(new KodTablaClass() { Kod = 12, Nev = "Norma feletti pihenőidőre" });
-            m_IdoadatNapTipusBeosztas.Add(new KodTablaClass() { Kod = 13, Nev = "Szabadnap, pénzbe váltható" });
+            m_IdoadatNapTipusBeosztas.Add(new KodTablaClass() { Kod = 11, Nev = "Kiküldetés" });
+            m_IdoadatNapTipusBeosztas.Add(new KodTablaClass() { Kod = 12, Nev = "Home office" });
+            foreach (KodTablaClass b in m_IdoadatNapTipusBeosztas)
+                foreach (KodTablaClass r in m_IdoadatNapTipusRovid)
+                    if (r.Kod == b.Kod) m_IdoadatNapTipusRovidBeosztas.Add(new KodTablaClass() { Kod = r.Kod, Nev = r.Nev });
         }
     }
 }
