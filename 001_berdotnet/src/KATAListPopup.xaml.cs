@@ -75,7 +75,8 @@ namespace berdotnet
         public static ObservableCollection<KodTablaClass> Honapok { get { return prgvar.Honapok; } }
 
         /// <summary>
-        /// The year and month selection applies only to the summary report (0).
+        /// The month selection applies only to the summary report (0); the per-business report
+        /// takes the whole chosen year.
         /// </summary>
         public bool KellIdoszak { get { 
                 return this.m_ListaFajta == 0;

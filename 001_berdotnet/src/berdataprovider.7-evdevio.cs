@@ -999,28 +999,29 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// A kisadózó vállalkozások, amelyeknek az év elejétől veg-ig kifizetett számlái az
-        /// értékhatárt a kezd..veg időszakban lépik túl: az időszakra jutó, értékhatár feletti
-        /// rész és annak adója (KATAErtekhatar, KATAAdoKulcs), a vállalkozás adataival.
+        /// A kisadózó vállalkozások, amelyeknek a kezd..veg időszak hónapjaiban adóalapjuk van, ahogy
+        /// a KATA ablak részletezése (KataAdoList) számolja: a kifizetett számlák (KATAKiegy) nettó
+        /// összege a kifizetés napja szerint, a kapcsolt vállalkozásé egészében, a többié az évi
+        /// értékhatár feletti része, és annak adója, a vállalkozás adataival.
         /// </summary>
         public List<KATAAdatok> GetKATAAdatok(DateTime kezd, DateTime veg)
         {
-            DateTime evelso = new DateTime(veg.Year, 1, 1);
+            DateTime kezdho = new DateTime(kezd.Year, kezd.Month, 1);
             List<KATAAdatok> lista = new List<KATAAdatok>();
             foreach (KATAVall v in Ceg.KATAValls.OrderBy(v => v.vall_nev).ToList())
             {
                 int id = v.vall_id;
-                var szamlak = Ceg.KATASzamlas.Where(s => s.vall_id == id && s.szamla_kiall_dat >= evelso && s.szamla_kiall_dat <= veg).ToList();
-                decimal eddig = szamlak.Where(s => s.szamla_kiall_dat < kezd).Sum(s => s.szamla_brutto);
-                decimal osszes = szamlak.Sum(s => s.szamla_brutto);
-                decimal alap = Math.Max(osszes - KATAErtekhatar, 0) - Math.Max(eddig - KATAErtekhatar, 0);
+                List<KATAErtek> honapok = new List<KATAErtek>();
+                for (int ev = kezd.Year; ev <= veg.Year; ev++)
+                    honapok.AddRange(KataAdoList(id, (short)ev).Where(e => new DateTime(ev, e.Honap, 1) >= kezdho && new DateTime(ev, e.Honap, 1) <= veg));
+                decimal alap = honapok.Sum(e => e.AdoAlap);
                 if (alap <= 0) continue;
                 cimtipus cim = CimXmlbol(v.vall_szekhely) ?? new cimtipus();
                 lista.Add(new KATAAdatok()
                 {
                     Vallid = id, KATAAdosz = v.vall_adoszam, KATANev = v.vall_nev, KATAOrszag = cim.Orszag, KATAIrsz = cim.Irszam, KATATelep = cim.Telepules,
                     KATAKozter = cim.Kozterulet, KATAJell = cim.KozteruletJelleg, KATAHazsz = cim.Hazszam, KATAEp = cim.Epulet, KATAEm = cim.Emelet,
-                    KATALp = cim.Lepcsohaz, KATAAjto = cim.Ajto, KATAAlap = alap, KATAAdo = Math.Round(alap * KATAAdoKulcs, 0, MidpointRounding.AwayFromZero)
+                    KATALp = cim.Lepcsohaz, KATAAjto = cim.Ajto, KATAAlap = alap, KATAAdo = honapok.Sum(e => e.Ado)
                 });
             }
             return lista;
