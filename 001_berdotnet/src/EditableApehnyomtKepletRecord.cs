@@ -861,9 +861,7 @@ namespace berdotnet
                     KepletOsszerak();
                     FirePropertyChanged("IsmetlodoAdat");
                     FirePropertyChanged("KiesIsmetles");
-                    // This name lacks an l, so no property with this name exists and the
-                    // notification reaches no binding.
-                    FirePropertyChanged("EvesIsmetodo");
+                    FirePropertyChanged("EvesIsmetlodo");
                     FirePropertyChanged("CsaladiIsmetles");
                     FirePropertyChanged("KerelemIsmetles");
                     FirePropertyChanged("KATAIsmetles");
