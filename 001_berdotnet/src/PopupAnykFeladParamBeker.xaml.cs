@@ -83,6 +83,9 @@ namespace berdotnet
             this.MouseLeftButtonDown += delegate { DragMove(); };
         }
 
+        /// <summary>The upload starts only while no date of the grid reports an error.</summary>
+        public bool Tarolhat { get { return m_ErrorCount == 0; } }
+
         private void Validation_Error(object sender, ValidationErrorEventArgs e)
         {
             // Keeps the number of bindings currently in error; Tarolhat is re-announced so that
