@@ -1039,7 +1039,8 @@ namespace berdotnet
 
         /// <summary>
         /// A tol..ig (a tárgyhónap) során élő, nem egyszerűsített alkalmazások az egyéni bérek
-        /// adatlapjaihoz, a dolgozó és az alkalmazás adataival. levalogfajta: 0 = minden teljes és
+        /// adatlapjaihoz, a dolgozó és az alkalmazás adataival (a FEOR és a munkakör kódja: V14, V15).
+        /// levalogfajta: 0 = minden teljes és
         /// részmunkaidős, 1 = az 50 fő felett figyelembe veendők (EgyeniBerekMintaNapok);
         /// reszmindenki: a részmunkaidősök mind bekerülnek; kapcsoltakkal: a belépés és kilépés
         /// (EBeDat, UKiDat) a kapcsolt (alk_kapcs) alkalmazások láncának első belépése és utolsó
@@ -1083,6 +1084,8 @@ namespace berdotnet
                 r.Neme = d.neme;
                 r.MSzerztip = a.mszerztip;
                 r.Hetiora = a.dolg_alk_ora;
+                r.V14 = a.feor08_kod;
+                r.V15 = a.dolg_alk_munk;
                 lista.Add(r);
             }
             return lista.OrderBy(r => r.DolgNevTitulusNelkul).ToList();
