@@ -658,30 +658,35 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Every right code the database knows (granted to any group or user), each marked van
-        /// where the group holds it. The right names are not in the model, so jognev stays empty.
+        /// The program's table of rights (ujogok.Jogok: name and code), each marked van where the
+        /// group holds it. Page 1 lists the parameters and master data (groups 0 and 1), page 2
+        /// the rest.
         /// </summary>
         public List<UserJog> GroupJogokKiolvas(int krusergroupid)
         {
             HashSet<short> van = new HashSet<short>(Ceg.krgrjog_ber.Where(j => j.krusergroupid == krusergroupid).Select(j => j.jog));
-            return JogKodok().Select(k => new UserJog() { jogkod = k, pager = 1, van = van.Contains(k) }).ToList();
+            return ProgramJogai().Select(j => { j.van = van.Contains(j.jogkod); return j; }).ToList();
         }
 
-        /// <summary>The user's temporary rights (kruserjog_ber) over the same list of codes, with their validity.</summary>
+        /// <summary>The user's temporary rights (kruserjog_ber) over the same table of rights, with their validity.</summary>
         public List<UserJog> UserJogokKiolvas(int kruserid)
         {
             Dictionary<short, kruserjog_ber> van = Ceg.kruserjog_ber.Where(j => j.kruserid == kruserid).ToList().ToDictionary(j => j.jog);
-            return JogKodok().Select(k => new UserJog()
+            return ProgramJogai().Select(j =>
             {
-                jogkod = k, pager = 1, van = van.ContainsKey(k),
-                ervkezd = van.ContainsKey(k) ? van[k].ervkezd : DateTime.Today,
-                ervveg = van.ContainsKey(k) ? van[k].ervveg : null
+                j.van = van.ContainsKey(j.jogkod);
+                j.ervkezd = j.van ? van[j.jogkod].ervkezd : DateTime.Today;
+                j.ervveg = j.van ? van[j.jogkod].ervveg : null;
+                return j;
             }).ToList();
         }
 
-        private List<short> JogKodok()
+        private static List<UserJog> ProgramJogai()
         {
-            return Ceg.krgrjog_ber.Select(j => j.jog).Union(Ceg.kruserjog_ber.Select(j => j.jog)).Distinct().OrderBy(j => j).ToList();
+            List<UserJog> jogok = new List<UserJog>();
+            for (int i = 0; i < ujogok.Jogok.GetLength(0); i++)
+                jogok.Add(new UserJog() { jognev = ujogok.Jogok[i, 0], jogkod = Convert.ToInt16(ujogok.Jogok[i, 1]), pager = (short)(Convert.ToInt16(ujogok.Jogok[i, 2]) <= 1 ? 1 : 2) });
+            return jogok;
         }
 
         /// <summary>Replaces the group's rights with those marked van; true when stored.</summary>
@@ -764,33 +769,42 @@ namespace berdotnet
                 case 2: xml = Ceg.Bcegs.Select(c => c.ceg_tovabbi).FirstOrDefault(); break;
                 case 3: xml = Kozos.Altalanos.Select(a => a.alt_tovabbi).FirstOrDefault(); break;
             }
-            // The "ta" elements that TovabbiAdatXmlbe writes: the value as text, and as a date or a
-            // number where it reads as one; ValtTipus tells the caller which to take.
-            List<TovabbiAdat> tarolt = new List<TovabbiAdat>();
+            // The "ta" elements that TovabbiAdatXmlbe writes: the value as text, read into the
+            // field that the descriptor's type (ValtTipus: C text, N number, D date) names.
+            Dictionary<string, string> tarolt = new Dictionary<string, string>();
             if (!string.IsNullOrWhiteSpace(xml))
             {
                 foreach (System.Xml.Linq.XElement ta in System.Xml.Linq.XDocument.Parse(xml).Descendants("ta"))
-                {
-                    DateTime d; double n;
-                    tarolt.Add(new TovabbiAdat()
-                    {
-                        ValtNev = (string)ta.Attribute("nev"), Certek = ta.Value,
-                        Dertek = DateTime.TryParseExact(ta.Value, "yyyy.MM.dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out d) ? d : (DateTime?)null,
-                        Nertek = double.TryParse(ta.Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out n) ? n : (double?)null
-                    });
-                }
+                    tarolt[(string)ta.Attribute("nev") ?? string.Empty] = ta.Value;
             }
             return GetAllBPValt(vcsoport).Where(b => (b.valt_evtol == null || b.valt_evtol <= ev) && (b.valt_evig == null || b.valt_evig >= ev))
                 .Select(b =>
                 {
-                    TovabbiAdat t = tarolt.FirstOrDefault(x => x.ValtNev == b.valt_nev);
-                    return new TovabbiAdat()
+                    TovabbiAdat t = new TovabbiAdat()
                     {
                         ValtNev = b.valt_nev, ValtMegnev = b.valt_megnev, ValtMegjegyzes = b.valt_megjegyzes, ValtTipus = b.valt_tipus,
-                        ValtHossz = b.valt_hossz ?? 0, ValtFormatum = b.valt_formatum,
-                        Certek = t == null ? null : t.Certek, Dertek = t == null ? null : t.Dertek, Nertek = t == null ? null : t.Nertek
+                        ValtHossz = b.valt_hossz ?? 0, ValtFormatum = b.valt_formatum
                     };
+                    string ertek;
+                    if (b.valt_nev != null && tarolt.TryGetValue(b.valt_nev, out ertek)) TovabbiAdatErtekbe(t, ertek);
+                    return t;
                 }).ToList();
+        }
+
+        /// <summary>
+        /// Sets the stored text ertek into the field of t that its type names: Dertek for D
+        /// (yyyy.MM.dd), Nertek for N (invariant number), Certek for the others; a date or number
+        /// that does not read as one stays null.
+        /// </summary>
+        public static void TovabbiAdatErtekbe(TovabbiAdat t, string ertek)
+        {
+            DateTime d; double n;
+            if (t.ValtTipus == "D")
+                t.Dertek = DateTime.TryParseExact(ertek, "yyyy.MM.dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out d) ? d : (DateTime?)null;
+            else if (t.ValtTipus == "N")
+                t.Nertek = double.TryParse(ertek, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out n) ? n : (double?)null;
+            else
+                t.Certek = ertek;
         }
 
         /// <summary>The weekly hours that the employments use, each once, in order.</summary>

@@ -145,8 +145,8 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// A szünetelés időszakát érintő számfejtések, számfejtési dátumonként egy: az elszámolási
-        /// időszak (ennek hiányában a számfejtés hónapja) metszi a szünetelés tól-ig időszakát.
+        /// A szünetelés időszakát érintő összes számfejtés: az elszámolási időszak (ennek hiányában
+        /// a számfejtés hónapja) metszi a szünetelés tól-ig időszakát.
         /// </summary>
         public List<Szfej> VanSzfejTevSzunethez(BcegTevSzunet szunet)
         {
@@ -168,13 +168,13 @@ namespace berdotnet
                 {
                     DateTime kezd = f.elsz_kezd ?? new DateTime(f.fej_datum.Year, f.fej_datum.Month, 1);
                     DateTime veg = f.elsz_veg ?? new DateTime(f.fej_datum.Year, f.fej_datum.Month, 1).AddMonths(1).AddDays(-1);
-                    if (kezd <= ig && veg >= tol && !eredmeny.Any(e => e.fej_datum == f.fej_datum))
+                    if (kezd <= ig && veg >= tol && !eredmeny.Contains(f))
                     {
                         eredmeny.Add(f);
                     }
                 }
             }
-            return eredmeny.OrderBy(f => f.fej_datum).ToList();
+            return eredmeny.OrderBy(f => f.fej_datum).ThenBy(f => f.dolg_alk_id).ToList();
         }
 
         /// <summary>A szünetelés időszakába eső legkorábbi időadat dátuma, vagy null.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -126,7 +127,7 @@ namespace berdotnet
                 if (szfejek != null && szfejek.Count > 0)
                 {
                     string Dbhalm = string.Empty;
-                    foreach (Szfej szf in szfejek)
+                    foreach (Szfej szf in szfejek.GroupBy(f => f.fej_datum).Select(g => g.First()))
                     {
                         if (Dbhalm != string.Empty) Dbhalm += ",";
                         Dbhalm += szf.fej_datum.ToString("yyyy.MM.dd");
@@ -265,7 +266,7 @@ namespace berdotnet
             if (szfejek != null && szfejek.Count > 0)
             {
                 string Dbhalm = string.Empty;
-                foreach (Szfej szf in szfejek)
+                foreach (Szfej szf in szfejek.GroupBy(f => f.fej_datum).Select(g => g.First()))
                 {
                     if (Dbhalm != string.Empty) Dbhalm += ",";
                     Dbhalm += szf.fej_datum.ToString("yyyy.MM.dd");

@@ -59,13 +59,34 @@ namespace berdotnet.Tests
             Assert.Equal(new DateTime(2021, 3, 5), oi.InvoiceData30.invoiceIssueDate);
             Assert.Contains("paymentMethod", oi.Invoicexml);
 
-            oi.InvoiceData30 = null;
             Assert.True(oi.GetInv("V2-77", "11112222"));
             var v2 = (navonline.InvoiceType)oi.InvoiceData.invoiceMain.Items[0];
             Assert.False(v2.invoiceHead.invoiceDetail.smallBusinessIndicator);
             Assert.Equal(navonline.PaymentMethodType.CASH, v2.invoiceHead.invoiceDetail.paymentMethod);
             Assert.Equal("Kárász", ((navonline.DetailedAddressType)v2.invoiceHead.supplierInfo.supplierAddress.Item).streetName);
             Assert.Equal(6350m, v2.invoiceSummary.summaryGrossData.invoiceGrossAmountHUF);
+        }
+
+        [Fact]
+        public void PeriodWithoutInvoicesGivesAnEmptyDigest()
+        {
+            var oi = Client();
+            Assert.True(oi.GetDigest(1, new DateTime(2030, 1, 1), new DateTime(2030, 12, 31), "INBOUND"));
+            Assert.Empty(oi.digest.invoiceDigestResult.invoiceDigest);
+        }
+
+        [Fact]
+        public void EachInvoiceQueryForgetsThePreviousInvoice()
+        {
+            var oi = Client();
+            Assert.True(oi.GetInv("V2-77", "11112222"));
+            Assert.NotNull(oi.InvoiceData);
+            Assert.True(oi.GetInv("KATA-2021/001", "87654321"));
+            Assert.Null(oi.InvoiceData);
+            Assert.NotNull(oi.InvoiceData30);
+            Assert.False(oi.GetInv("NINCS-ILYEN", "87654321"));
+            Assert.Null(oi.InvoiceData30);
+            Assert.Equal(string.Empty, oi.Invoicexml);
         }
 
         [Fact]

@@ -67,6 +67,9 @@ namespace navonline
             XElement resp = Post("queryInvoiceDigest", req);
             if (resp == null) return false;
             digest = (QueryInvoiceDigestResponse)new XmlSerializer(typeof(QueryInvoiceDigestResponse)).Deserialize(resp.CreateReader());
+            // A period without invoices answers no invoiceDigest element: that is an empty list.
+            if (digest.invoiceDigestResult != null && digest.invoiceDigestResult.invoiceDigest == null)
+                digest.invoiceDigestResult.invoiceDigest = new QueryInvoiceDigestResponseInvoiceDigestResultInvoiceDigest[0];
             return digest.invoiceDigestResult != null;
         }
 
@@ -84,6 +87,10 @@ namespace navonline
 
         private bool GetInvoiceData(string invoiceNumber, string direction, string supplierTaxNumber)
         {
+            // The invoice of the previous call must not be read for this one.
+            InvoiceData = null;
+            InvoiceData30 = null;
+            Invoicexml = string.Empty;
             XNamespace a = ApiNs;
             XElement query = new XElement(a + "invoiceNumberQuery",
                 new XElement(a + "invoiceNumber", invoiceNumber),

@@ -261,7 +261,7 @@ namespace berdotnet.parameterek
                 else if ((sender as TreeView).SelectedItem == T00434)
                 {
                     //300106
-                    wind_CegAlltalanosParam c = new wind_CegAlltalanosParam(dbclient);
+                    wind_onlineszamla c = new wind_onlineszamla(dbclient);
                     c.TarolButton.Click += new RoutedEventHandler(RogzitoButton_Click);
                     c.MegsemButton.Click += new RoutedEventHandler(RogzitoButton_Click);
                     c.ButtonModosit.Click += new RoutedEventHandler(ButtonModosit_Click);
@@ -277,7 +277,7 @@ namespace berdotnet.parameterek
                 }
                 else if ((sender as TreeView).SelectedItem == T010)
                 {
-                    wind_altalanosparam c = new wind_altalanosparam(dbclient);
+                    wind_smtpbeall c = new wind_smtpbeall(dbclient);
                     c.TarolButton.Click += new RoutedEventHandler(RogzitoButton_Click);
                     c.MegsemButton.Click += new RoutedEventHandler(RogzitoButton_Click);
                     c.ButtonModosit.Click += new RoutedEventHandler(ButtonModosit_Click);

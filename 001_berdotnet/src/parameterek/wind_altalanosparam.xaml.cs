@@ -108,7 +108,6 @@ namespace berdotnet.parameterek
 
             // The extra settings are written into the record as XML before it is stored.
             m_AltparRecord.Record.alt_egyeb = dbclient.AltalanosParameterXmlbe(m_AltparRecord.Egyebpar);
-            m_AltparRecord.Record.alt_smtp = dbclient.SmtpParameterXmlbe(m_AltparRecord.SmtpBeall);
 
             if (dbclient.AltalanosMuv(this.m_AltparRecord.Record, 1, ref rs) == true)
             {
