@@ -793,17 +793,19 @@ namespace berdotnet
 
         /// <summary>
         /// Sets the stored text ertek into the field of t that its type names: Dertek for D
-        /// (yyyy.MM.dd), Nertek for N (invariant number), Certek for the others; a date or number
-        /// that does not read as one stays null.
+        /// (yyyy.MM.dd), Nertek for N (invariant number), Certek for C; a date or number that does
+        /// not read as one stays null. Without a type the text goes to Certek, and to Dertek or
+        /// Nertek as well where it reads as one.
         /// </summary>
         public static void TovabbiAdatErtekbe(TovabbiAdat t, string ertek)
         {
             DateTime d; double n;
-            if (t.ValtTipus == "D")
+            bool tipus = t.ValtTipus == "C" || t.ValtTipus == "D" || t.ValtTipus == "N";
+            if (!tipus || t.ValtTipus == "D")
                 t.Dertek = DateTime.TryParseExact(ertek, "yyyy.MM.dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out d) ? d : (DateTime?)null;
-            else if (t.ValtTipus == "N")
+            if (!tipus || t.ValtTipus == "N")
                 t.Nertek = double.TryParse(ertek, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out n) ? n : (double?)null;
-            else
+            if (!tipus || t.ValtTipus == "C")
                 t.Certek = ertek;
         }
 

@@ -105,7 +105,8 @@ namespace berdotnet
         /// <summary>
         /// A további adatok XML-je: &lt;tovabbi&gt;&lt;ta nev="NÉV"&gt;érték&lt;/ta&gt;...&lt;/tovabbi&gt;, ahogy
         /// wind_tovabbiattolt és a képletek (GetBPValtErtek) olvassák. Az érték a típus (ValtTipus)
-        /// szerinti mező: D a dátum (éééé.hh.nn), N a szám, egyébként a szöveg.
+        /// szerinti mező: D a dátum (éééé.hh.nn), N a szám, C a szöveg; típus nélkül (import) a
+        /// szöveg, különben a dátum, különben a szám.
         /// </summary>
         public string TovabbiAdatXmlbe(List<TovabbiAdat> adatok)
         {
@@ -114,7 +115,8 @@ namespace berdotnet
                 adatok.Where(t => !string.IsNullOrWhiteSpace(t.ValtNev)).Select(t => new XElement("ta", new XAttribute("nev", t.ValtNev),
                     t.ValtTipus == "D" ? (t.Dertek.HasValue ? t.Dertek.Value.ToString("yyyy.MM.dd") : string.Empty)
                     : t.ValtTipus == "N" ? (t.Nertek.HasValue ? t.Nertek.Value.ToString(CultureInfo.InvariantCulture) : string.Empty)
-                    : (t.Certek ?? string.Empty))));
+                    : t.ValtTipus == "C" ? (t.Certek ?? string.Empty)
+                    : t.Certek ?? (t.Dertek.HasValue ? t.Dertek.Value.ToString("yyyy.MM.dd") : (t.Nertek.HasValue ? t.Nertek.Value.ToString(CultureInfo.InvariantCulture) : string.Empty)))));
             return root.ToString(SaveOptions.DisableFormatting);
         }
 
