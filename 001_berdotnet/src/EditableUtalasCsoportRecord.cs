@@ -42,7 +42,6 @@ namespace berdotnet
             dbclient = DBClient;
             m_Record = ucsoprec;
             m_utalparam = dbclient.UtalasCsoportParameterXmlbol(m_Record.ucsopparam);
-            prgvar.UtalandoJogcim = m_utalparam.BerUtalandoJogcim;
             // For the CitiDirect format with no stored identifier, one is derived from the
             // initiator account: dashes are removed, the digits are right-padded with '0' to 24,
             // and the 10 characters from index 14 are taken. For "11111111-22222222-33333333"

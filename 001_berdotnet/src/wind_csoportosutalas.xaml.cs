@@ -583,6 +583,8 @@ namespace berdotnet
                 if (m_UcsopRecord == value)
                     return;
                 m_UcsopRecord = value;
+                // A kiválasztott csoport paraméterében megadott utalandó jogcím (a bérek utalása ezt szűri).
+                if (value != null) prgvar.UtalandoJogcim = value.UtalasPar.BerUtalandoJogcim;
                 if (PropertyChanged != null)
                 {
                     PropertyChanged(this, new PropertyChangedEventArgs("UcsopRecord"));
@@ -764,7 +766,7 @@ namespace berdotnet
 
             #region Ellenörzés kimenő gridek feltöltése
 
-            m_UcsopRecord = new EditableUtalasCsoportRecord(dbclient, dbclient.GetUcsop(0));
+            UcsopRecord = new EditableUtalasCsoportRecord(dbclient, dbclient.GetUcsop(0));
 
 
             #endregion
