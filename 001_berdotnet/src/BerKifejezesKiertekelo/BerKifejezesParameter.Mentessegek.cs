@@ -245,7 +245,8 @@ namespace BerKifejezesKiertekelo
 
         /// <summary>
         /// The employee's simplified employment rows of the period summed by Tipus (wind_fuggvenyvalaszt
-        /// EF: N net, K public charge, D days, O hours; P the supplement (ef_potlek)); M is not written.
+        /// EF: N net, K public charge, D days, O hours; P the supplement (ef_potlek); M the foreign
+        /// minimum wage (ef_nber, "Külf. bér" of the simplified employment list, NemetBer of the record)).
         /// </summary>
         private bool EgyszeruFoglOsszeg(IEnumerable<Efoglalk> Sorok, string Tipus, ref double Ertek, ref string Hiba)
         {
@@ -256,7 +257,8 @@ namespace BerKifejezesKiertekelo
                 case "D": Ertek = EfoglalkNapok(Sorok); return true;
                 case "O": Ertek = (double)Sorok.Sum(e => e.ef_ora ?? 0m); return true;
                 case "P": Ertek = (double)Sorok.Sum(e => e.ef_potlek ?? 0m); return true;
-                default: return NincsMegirva("EF('" + Tipus + "')", ref Hiba);
+                case "M": Ertek = (double)Sorok.Sum(e => e.ef_nber ?? 0m); return true;
+                default: Hiba = "Hibás típus: " + Tipus; return false;
             }
         }
 

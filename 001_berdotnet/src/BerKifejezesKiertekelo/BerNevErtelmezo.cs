@@ -150,7 +150,7 @@ namespace BerKifejezesKiertekelo
                 case "STP":return new BerNevToken ( Nev,Kezdopozicio, 307, m_BerPar);
                 // Labels do not have to appear in code order. In a switch on strings, only the
                 // label text matters; their position in the list has no effect. STE (310) sits
-                // before STP1 (308), and SM (319) after STM (321).
+                // before STP1 (308).
                 case "STE":return new BerNevToken ( Nev,Kezdopozicio, 310, m_BerPar);
                 case "STP1":return new BerNevToken ( Nev,Kezdopozicio, 308, m_BerPar);
                 case "STP2":return new BerNevToken ( Nev,Kezdopozicio, 309, m_BerPar);
