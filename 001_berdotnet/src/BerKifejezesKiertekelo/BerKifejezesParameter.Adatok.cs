@@ -323,10 +323,7 @@ namespace BerKifejezesKiertekelo
                 if (da == null)
                     continue;
                 List<Kedvez> nemkert = dbclient.GetKedvezForDolg(da.dolg_kod).Where(k => k.kedvez_tipus >= 23 && k.kedvez_tipus <= 26 && k.kerelem != 1).ToList();
-                List<DateTime> datumok = dbclient.GetSzfejDatumok(id, Datumtol, Datumig);
-                if (KepletTipus == (short)KifejParTipus.Szamfejtes && id == DolgAlkId && Szamfejtdat >= Datumtol && Szamfejtdat <= Datumig && !datumok.Contains(Szamfejtdat))
-                    datumok.Add(Szamfejtdat);
-                foreach (DateTime nap in datumok)
+                foreach (DateTime nap in dbclient.GetSzfejDatumok(id, Datumtol, Datumig))
                 {
                     if (!nemkert.Any(k => k.kedvez_kezddat.Date <= nap.Date && (k.kedvez_vegdat == null || k.kedvez_vegdat.Value.Date >= nap.Date)))
                         continue;
@@ -531,15 +528,18 @@ namespace BerKifejezesKiertekelo
         /// <summary>
         /// The value of an ANYK form code for the current employee and period: the formula of the
         /// code (ApehNyomtKeplet of NyomtipAzon, else of NyomtatvanyAzonosito, in the year of the
-        /// reference day) as the form reads it (EditableApehnyomtKepletRecord.KiszamolandoKeplet),
-        /// evaluated here; null with the reason in Hiba. The settings the evaluation changes are
+        /// reference day; the code as written or with leading zeros) as the form reads it (EditableApehnyomtKepletRecord.KiszamolandoKeplet),
+        /// evaluated here over the row's own months (IntervallEv/IntervallKezd/IntervallVeg, as the
+        /// form sets them); null with the reason in Hiba. The settings the evaluation changes are
         /// restored.
         /// </summary>
         private Ertek NyomtatvanyMezoErtek(int Kod, ref string Hiba)
         {
             string azon = !string.IsNullOrWhiteSpace(NyomtipAzon) ? NyomtipAzon.Trim() : (NyomtatvanyAzonosito ?? "").Trim();
             string kulcs = azon + "|" + Kod;
-            ApehNyomtKeplet keplet = dbclient.GetApehNyomtKeplet(Vonatkozasi.Year, azon, Kod.ToString());
+            int k;
+            ApehNyomtKeplet keplet = dbclient.GetAllApehNyomtKeplet((short)Vonatkozasi.Year, azon)
+                .FirstOrDefault(r => r.kod != null && (r.kod.Trim() == Kod.ToString() || (int.TryParse(r.kod.Trim(), out k) && k == Kod)));
             if (keplet == null)
             {
                 Hiba = "Nem létező nyomtatvány kód: " + azon + " / " + Kod;
@@ -563,6 +563,13 @@ namespace BerKifejezesKiertekelo
             m_NyomtatvanyKodKiertekeles.Add(kulcs);
             try
             {
+                int ev = rec.IntervallEv != 0 ? rec.IntervallEv : Datumtol.Year;
+                int ho = NyomtatvanyIntervallumHo(kiert, rec.IntervallKezd);
+                if (ho > 0)
+                    Datumtol = new DateTime(ev, ho, 1);
+                ho = NyomtatvanyIntervallumHo(kiert, rec.IntervallVeg);
+                if (ho > 0)
+                    Datumig = new DateTime(ev, ho, DateTime.DaysInMonth(ev, ho));
                 kiert.Kifejezes = rec.KiszamolandoKeplet;
                 Ertek e = kiert.Kiertekeles();
                 if (e == null)
@@ -578,6 +585,21 @@ namespace BerKifejezesKiertekelo
                 Datumtol = tol;
                 Datumig = ig;
             }
+        }
+
+        /// <summary>
+        /// The month (1-12) of a form row's interval bound (IntervallKezd/IntervallVeg: a formula
+        /// after its first character, as the form reads it); 0 when not given or out of range.
+        /// </summary>
+        private static int NyomtatvanyIntervallumHo(KifejezesKiertekelo Kiert, string Intervallum)
+        {
+            if (string.IsNullOrEmpty(Intervallum) || Intervallum.Length < 2)
+                return 0;
+            Kiert.Kifejezes = Intervallum.Substring(1);
+            Ertek e = Kiert.Kiertekeles();
+            int ho = e == null ? 0 : e.ErtekTipus == KifejezesKiertekeloLib.Ertek.Tipus.EgeszErtek ? e.EgeszErtek
+                : e.ErtekTipus == KifejezesKiertekeloLib.Ertek.Tipus.LebegopontosErtek ? Convert.ToInt32(e.LebegopontosErtek) : 0;
+            return ho > 0 && ho < 13 ? ho : 0;
         }
 
         #endregion
