@@ -109,7 +109,8 @@ namespace berdotnet.parameterek
             // The extra settings are written into the record as XML before it is stored.
             m_AltparRecord.Record.alt_egyeb = dbclient.AltalanosParameterXmlbe(m_AltparRecord.Egyebpar);
 
-            if (dbclient.AltalanosMuv(this.m_AltparRecord.Record, 1, ref rs) == true)
+            // The first store inserts the row (no general settings stored yet); later ones update it.
+            if (dbclient.AltalanosMuv(this.m_AltparRecord.Record, (short)(dbclient.GetAltalanosAdat() == null ? 0 : 1), ref rs) == true)
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                 // EndEdit runs only after a successful store. On failure the edit stays open so
