@@ -128,8 +128,14 @@ namespace berdotnet
             return TorzsMuv(Kozos.Bexfejs, rec, (short)muv, ref hiba);
         }
 
-        /// <summary>The rows of a list head; with range_szulo given, the rows under that range.</summary>
-        public List<Bexsor> GetAllBexsor(int kexfejid, string range_szulo = "")
+        /// <summary>Every row of a list head, those inside the repeated tables too.</summary>
+        public List<Bexsor> GetAllBexsor(int kexfejid)
+        {
+            return Kozos.Bexsors.Where(s => s.kexfejid == kexfejid).OrderBy(s => s.munkafuzet_id).ThenBy(s => s.range_id).ToList();
+        }
+
+        /// <summary>The rows of a list head under the range range_szulo ("" the top-level rows).</summary>
+        public List<Bexsor> GetAllBexsor(int kexfejid, string range_szulo)
         {
             string szulo = range_szulo ?? string.Empty;
             return Kozos.Bexsors.Where(s => s.kexfejid == kexfejid && (s.range_szulo ?? "") == szulo)
@@ -223,7 +229,13 @@ namespace berdotnet
             return TorzsMuv(Kozos.Felh_Bexfej, rec, muv, ref hiba);
         }
 
-        public List<Felh_Bexsor> GetAllFelh_Bexsor(int kexfejid, string range_szulo = "")
+        /// <summary>Every row of a user list head, those inside the repeated tables too.</summary>
+        public List<Felh_Bexsor> GetAllFelh_Bexsor(int kexfejid)
+        {
+            return Kozos.Felh_Bexsor.Where(s => s.kexfejid == kexfejid).OrderBy(s => s.munkafuzet_id).ThenBy(s => s.range_id).ToList();
+        }
+
+        public List<Felh_Bexsor> GetAllFelh_Bexsor(int kexfejid, string range_szulo)
         {
             string szulo = range_szulo ?? string.Empty;
             return Kozos.Felh_Bexsor.Where(s => s.kexfejid == kexfejid && (s.range_szulo ?? "") == szulo)
@@ -849,6 +861,8 @@ namespace berdotnet
             List<int> alkidk = alk.Select(a => a.Alk.dolg_alk_id).ToList();
             ILookup<int, Idoadat> napok = Ceg.Idoadats.Where(i => alkidk.Contains(i.dolg_alk_id) && i.datum >= tol && i.datum <= ig).ToList().ToLookup(i => i.dolg_alk_id);
             ILookup<int, DaIdokeret> keretek = Ceg.DaIdokerets.Where(k => alkidk.Contains(k.dolg_alk_id) && k.keretkezd <= ig && (k.keretveg == null || k.keretveg >= tol)).ToList().ToLookup(k => k.dolg_alk_id);
+            ILookup<Tuple<int, DateTime>, Idopotlek> potlekok = Ceg.Idopotleks.Where(p => alkidk.Contains(p.dolg_alk_id) && p.datum >= tol && p.datum <= ig).ToList().ToLookup(p => Tuple.Create(p.dolg_alk_id, p.datum));
+            Dictionary<string, string> jnevek = Kozos.Jogcim.Where(j => j.ev == (short)tol.Year).ToList().GroupBy(j => j.jogcimkod).ToDictionary(g => g.Key, g => g.First().jogmegnev);
             Dictionary<string, string> alknevek = AlkmodNevek();
             Dictionary<string, string> szabnevek = Kozos.Szabtip.ToList().GroupBy(t => t.szabtip_azon).ToDictionary(g => g.Key, g => g.First().szabtip_megnev);
             Dictionary<string, string> idonevek = Kozos.Idokod.ToList().GroupBy(t => t.ido_kod).ToDictionary(g => g.Key, g => g.First().ido_megnev);
@@ -871,7 +885,8 @@ namespace berdotnet
                         TervKiesKod = i.tervtbkod, TervKiesNev = nev(idonevek, i.tervtbkod), TorvenyesFajta = i.tervfajta, Tenyfajta = i.tenyfajta, Tenyora = i.tenyora,
                         TenySzabtipKod = i.tenyszabtipkod, TenySzabtipNev = nev(szabnevek, i.tenyszabtipkod), TenyKiesKod = i.tenytbkod, TenyKiesNev = nev(idonevek, i.tenytbkod),
                         Tulora50 = i.tulora50, Tulora100 = i.tulora100, TulMunka = i.tulmunka, AllasIdo = i.allasidonormal, Hianyzas = i.hianyzas,
-                        AllasIdo0 = i.allasido0, AllasIdoEgy = i.allasidoegy
+                        AllasIdo0 = i.allasido0, AllasIdoEgy = i.allasidoegy,
+                        Potlekok = potlekok[Tuple.Create(i.dolg_alk_id, i.datum)].Select(p => new PotlekAdat { Jogcimkod = p.jogcimkod, Jogmegnev = jnevek.ContainsKey(p.jogcimkod) ? jnevek[p.jogcimkod] : p.jogcimkod, Potlekora = p.potlek_ora }).ToList()
                     }).ToList()
                 });
             }
@@ -939,9 +954,47 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// The pay slips of the pay day (FizBizDatum): per employment with a slip, the pay items
-        /// in the three columns set for the year (AltalanosParameter.FbJogcimParam), the missed times and
-        /// leave of the settlement period.
+        /// The pay items of a pay slip as its layout (FizbizListaFajta) reads them: the codes of the three
+        /// columns set for the year (FbJogcimParam; when none is stored for the year, or all three are
+        /// empty, the items' own jognyomt 1/2 and jogoszlop, as JogcimFizbizToltPopup places them), by pay
+        /// slip order, each with its value, yes/no values and earlier versions (verziok newest first, as
+        /// the self-revision slip chains them; an item missing from a version was 0 there). Layout 1
+        /// prints the three columns side by side; layouts 0 and 2 print Oszlop1 alone, each item in the
+        /// column its Jogoszlop names, so there Oszlop1 holds every item.
+        /// </summary>
+        public static void FizbizJogcimekBeallit(FizbizListaAdat adat, short listafajta, bool csaknemnulla, FizbizJogcimParam fbp, IEnumerable<Jogcim> jogcimek,
+            IEnumerable<Szamsor> sorok, IEnumerable<Szamsor_elozo> elozok, IEnumerable<int> verziok)
+        {
+            List<string> o1 = fbp == null ? null : fbp.Oszlop1, o2 = fbp == null ? null : fbp.Oszlop2, o3 = fbp == null ? null : fbp.Oszlop3;
+            bool mentett = (o1 ?? new List<string>()).Count + (o2 ?? new List<string>()).Count + (o3 ?? new List<string>()).Count > 0;
+            Func<Jogcim, short> oszlopa = j => mentett
+                ? (short)(o1 != null && o1.Contains(j.jogcimkod) ? 1 : o2 != null && o2.Contains(j.jogcimkod) ? 2 : o3 != null && o3.Contains(j.jogcimkod) ? 3 : 0)
+                : (short)((j.jognyomt == 1 || j.jognyomt == 2) && j.jogoszlop >= 1 && j.jogoszlop <= 3 ? j.jogoszlop.Value : 0);
+            List<int> vk = verziok.OrderByDescending(v => v).ToList();
+            List<Szamsor_elozo> ek = elozok.ToList();
+            List<FizbizSor> mind = jogcimek.OrderBy(j => j.jogsorrend)
+                .Select(j => new { j, o = oszlopa(j), sor = sorok.FirstOrDefault(x => x.jogcimkod == j.jogcimkod) })
+                .Where(x => x.o > 0 && x.sor != null && (!csaknemnulla || (x.sor.ertek ?? 0) != 0))
+                .Select(x => new FizbizSor
+                {
+                    JogcimKod = x.j.jogcimkod, JogMegnev = x.j.jogmegnev, Ertek = (double)(x.sor.ertek ?? 0), JogSorrend = x.j.jogsorrend, Jogoszlop = x.o,
+                    JogcimLogikai = x.j.jogcim_logikai, LogikaiIgen = x.j.logikai_igen, LogikaiNem = x.j.logikai_nem, JogcimPar = x.j.jogcimpar, JogcimTizedes = x.j.jogcim_tizedes,
+                    Elozmenyek = vk.Select(v => new FizbizElozmeny
+                    {
+                        Verzio = v, ElozmErtek = (double)(ek.Where(e => e.verzio == v && e.jogcimkod == x.j.jogcimkod).Select(e => e.ertek).FirstOrDefault() ?? 0m)
+                    }).ToList()
+                }).ToList();
+            adat.Oszlop1 = listafajta == 1 ? mind.Where(x => x.Jogoszlop == 1).ToList() : mind;
+            adat.Oszlop2 = mind.Where(x => x.Jogoszlop == 2).ToList();
+            adat.Oszlop3 = mind.Where(x => x.Jogoszlop == 3).ToList();
+        }
+
+        /// <summary>
+        /// The pay slips of the pay day (FizBizDatum): per employment with a slip, the address (lakcim, the
+        /// XML the writers read), the pay items as FizbizJogcimekBeallit gives them, the missed times and
+        /// leave of the settlement period, the work beside child-care benefit, and the foreign (EU) hours
+        /// with their minimum wage and rate against the Hungarian hourly minimum (the monthly minimum wage
+        /// of the pay day over the 174 hours of a full-time month).
         /// </summary>
         public List<FizbizListaAdat> GetFizbizListAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
         {
@@ -952,40 +1005,45 @@ namespace berdotnet
             List<Dolgalk> alk = Ceg.Dolgalks.Where(a => alkidk.Contains(a.dolg_alk_id) && kellDolg.Contains(a.dolg_kod)).ToList();
             Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => kellDolg.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
             ILookup<int, Szamsor> sorok = Ceg.Szamsors.Where(sz => alkidk.Contains(sz.dolg_alk_id) && sz.fej_datum == nap).ToList().ToLookup(sz => sz.dolg_alk_id);
-            Dictionary<string, Jogcim> jogcimek = Kozos.Jogcim.Where(j => j.ev == (short)nap.Year).ToList().GroupBy(j => j.jogcimkod).ToDictionary(g => g.Key, g => g.First());
+            ILookup<int, Szamsor_elozo> elozosorok = Ceg.Szamsor_elozo.Where(sz => alkidk.Contains(sz.dolg_alk_id) && sz.fej_datum == nap).ToList().ToLookup(sz => sz.dolg_alk_id);
+            ILookup<int, int> verziok = Ceg.Szfej_elozo.Where(f => alkidk.Contains(f.dolg_alk_id) && f.fej_datum == nap).Select(f => new { f.dolg_alk_id, f.verzio }).ToList().ToLookup(f => f.dolg_alk_id, f => f.verzio);
+            List<Jogcim> jogcimek = Kozos.Jogcim.Where(j => j.ev == (short)nap.Year).ToList().GroupBy(j => j.jogcimkod).Select(g => g.First()).ToList();
             Altalano alt = GetAltalanosAdat();
             FizbizJogcimParam fbp = alt == null ? null : (AltalanosParameterXmlbol(alt.alt_egyeb).FbJogcimParam ?? new List<FizbizJogcimParam>()).FirstOrDefault(f => f.Ev == nap.Year);
             Dictionary<string, string> idonevek = Kozos.Idokod.ToList().GroupBy(t => t.ido_kod).ToDictionary(g => g.Key, g => g.First().ido_megnev);
             Dictionary<string, string> szabnevek = Kozos.Szabtip.ToList().GroupBy(t => t.szabtip_azon).ToDictionary(g => g.Key, g => g.First().szabtip_megnev);
+            decimal haviminber = s_Minimalberek.Where(m => m.Key <= nap).Select(m => m.Value).LastOrDefault();
             List<FizbizListaAdat> res = new List<FizbizListaAdat>();
             foreach (Dolgalk a in alk)
             {
                 Szfej fej = fejek.First(f => f.dolg_alk_id == a.dolg_alk_id);
                 Dolgozo d = dolgozok[a.dolg_kod];
                 DateTime ekezd = fej.elsz_kezd ?? new DateTime(nap.Year, nap.Month, 1), eveg = fej.elsz_veg ?? ekezd.AddMonths(1).AddDays(-1);
-                Func<List<string>, short, List<FizbizSor>> oszlop = (kodok, o) => (kodok ?? new List<string>())
-                    .Select(k => new { k, sor = sorok[a.dolg_alk_id].FirstOrDefault(x => x.jogcimkod == k), j = jogcimek.ContainsKey(k) ? jogcimek[k] : null })
-                    .Where(x => x.sor != null && (par.CsakNullaNemKell != 1 || (x.sor.ertek ?? 0) != 0))
-                    .Select(x => new FizbizSor
-                    {
-                        JogcimKod = x.k, JogMegnev = x.j == null ? x.k : x.j.jogmegnev, Ertek = (double)(x.sor.ertek ?? 0), JogSorrend = x.j == null ? 0 : x.j.jogsorrend,
-                        Jogoszlop = o, JogcimLogikai = x.j == null ? (short)0 : x.j.jogcim_logikai, JogcimPar = x.j == null ? null : x.j.jogcimpar,
-                        JogcimTizedes = x.j == null ? (short)0 : x.j.jogcim_tizedes
-                    }).ToList();
                 List<Idoadat> napok = Ceg.Idoadats.Where(i => i.dolg_alk_id == a.dolg_alk_id && i.datum >= ekezd && i.datum <= eveg).ToList();
-                res.Add(new FizbizListaAdat
+                FizbizListaAdat adat = new FizbizListaAdat
                 {
                     DolgKod = a.dolg_kod, DolgNev = DolgNev(d), DolgNevTitulusNelkul = DolgNev(d, false), DolgAdoszam = d.adoszam,
-                    DolgCim = CimtipusToString(CimXmlbol(d.lakcim)), DolgAlkId = a.dolg_alk_id, AlkKar = a.alk_azon, Szuldat = d.szuldat,
-                    ElszKezd = ekezd, ElszVeg = eveg,
-                    Oszlop1 = oszlop(fbp == null ? null : fbp.Oszlop1, 1), Oszlop2 = oszlop(fbp == null ? null : fbp.Oszlop2, 2), Oszlop3 = oszlop(fbp == null ? null : fbp.Oszlop3, 3),
+                    DolgCim = d.lakcim, DolgAlkId = a.dolg_alk_id, AlkKar = a.alk_azon, Szuldat = d.szuldat,
+                    ElszKezd = ekezd, ElszVeg = eveg, MagyarMinOraber = Math.Round(haviminber / 174m, 0),
                     KiesoIdok = napok.Where(i => !string.IsNullOrEmpty(i.tenytbkod)).GroupBy(i => i.tenytbkod)
                         .SelectMany(g => Idoszakok(g.Select(i => i.datum)).Select(t => new KiesoIdoAdat { KiesTol = t.Item1, KiesIg = t.Item2, KiesNap = t.Item3, IdoKod = g.Key, IdoMegnev = idonevek.ContainsKey(g.Key) ? idonevek[g.Key] : "" })).ToList(),
                     Szabadsagok = napok.Where(i => !string.IsNullOrEmpty(i.tenyszabtipkod)).GroupBy(i => i.tenyszabtipkod)
                         .SelectMany(g => Idoszakok(g.Select(i => i.datum)).Select(t => new SzabadsagAdat { SzabTol = t.Item1, SzabIg = t.Item2, SzabNap = t.Item3, SzabtipAzon = g.Key, SzabtipNev = szabnevek.ContainsKey(g.Key) ? szabnevek[g.Key] : "" })).ToList(),
                     EgyszerusitettFoglNapok = Ceg.Efoglalks.Where(e => e.dolg_alk_id == a.dolg_alk_id && e.ef_torolt == 0 && e.ef_tol <= eveg && (e.ef_ig ?? e.ef_tol) >= ekezd).ToList(),
-                    GyedMelletiMunkaVegzes = new List<GyedIdo>(), EUOraberek = new List<EuoraBerAdat>()
-                });
+                    GyedMelletiMunkaVegzes = Ceg.GyedIdoes.Where(g => g.dolg_kod == a.dolg_kod && g.gyed_tol <= eveg && (g.gyed_ig == null || g.gyed_ig >= ekezd)).OrderBy(g => g.gyed_tol).ToList(),
+                    EUOraberek = Ceg.UJEUOras.Where(e => e.dolg_alk_id == a.dolg_alk_id && e.eu_datum >= ekezd && e.eu_datum <= eveg).OrderBy(e => e.eu_datum).ToList().Select(e =>
+                    {
+                        UJEUOraber ber = Ceg.UJEUOrabers.Where(b => b.ujeu_azon == e.ujeu_azon && b.eu_tol <= e.eu_datum).OrderByDescending(b => b.eu_tol).FirstOrDefault();
+                        string dev = ber == null ? "HUF" : ber.devrovnev;
+                        return new EuoraBerAdat
+                        {
+                            Datum = e.eu_datum, UjEUAzon = e.ujeu_azon, EUNev = UJEUNev(e.ujeu_azon), LedolgOra = e.ledolgora ?? 0, EUOraBer = ber == null ? 0 : ber.eu_oraber ?? 0,
+                            DevRovnev = dev, Arfolyam = string.IsNullOrEmpty(dev) || dev == "HUF" ? 1 : BSzfejArfolyamDatum(dev, nap) ?? 1
+                        };
+                    }).ToList()
+                };
+                FizbizJogcimekBeallit(adat, par.FizbizListaFajta, par.CsakNullaNemKell == 1, fbp, jogcimek, sorok[a.dolg_alk_id], elozosorok[a.dolg_alk_id], verziok[a.dolg_alk_id]);
+                res.Add(adat);
             }
             return res.OrderBy(r => r.DolgNevTitulusNelkul).ThenBy(r => r.DolgKod).ThenBy(r => r.DolgAlkId).ToList();
         }
@@ -1241,22 +1299,78 @@ namespace berdotnet
                          join d in Ceg.Dolgozoes on a.dolg_kod equals d.dolg_kod
                          where (jaras == null || jaras == "" || m.mt_jaras == jaras) && m.mt_tipus == par.MteremtTipus && m.mt_naptol <= ig
                          select new { m, a, d }).ToList();
-            return sorok.Select(x => new MunkahelyteremtoTamogatasListaAdat
+            List<int> alkidk = sorok.Select(x => x.a.dolg_alk_id).Distinct().ToList();
+            ILookup<int, Tartostav> tartos = Ceg.Tartostavs.Where(t => alkidk.Contains(t.dolg_alk_id) && (t.ttav_torolt == null || t.ttav_torolt == 0)).ToList().ToLookup(t => t.dolg_alk_id);
+            short ok;
+            return sorok.Select(x =>
             {
-                Jaras = x.m.mt_jaras, DolgKod = x.a.dolg_kod, DolgAlkId = x.a.dolg_alk_id, DolgNev = DolgNev(x.d), DolgNevTitulusNelkul = DolgNev(x.d, false),
-                DolgSzuldat = x.d.szuldat ?? DateTime.MinValue, Szulhely = x.d.szulhely, SzerzodesSzam = x.m.mt_szerzsz, Tajszam = x.d.tajszam,
-                Tavolletek = new List<MteremtTavollet>(),
-                KikerulOk = x.m.mt_megszok, KikerulDat = x.m.mt_megszdat, Naptol = x.m.mt_naptol,
-                Ig6 = x.m.mt_ig6 ?? x.m.mt_naptol.AddMonths(6).AddDays(-1), Ig9 = x.m.mt_ig9 ?? x.m.mt_naptol.AddMonths(9).AddDays(-1),
-                HaviIgeny = x.m.mt_igenyelt == null ? (double?)null : (double)x.m.mt_igenyelt.Value
+                DateTime ig9 = x.m.mt_ig9 ?? x.m.mt_naptol.AddMonths(9).AddDays(-1);
+                return new MunkahelyteremtoTamogatasListaAdat
+                {
+                    Jaras = x.m.mt_jaras, DolgKod = x.a.dolg_kod, DolgAlkId = x.a.dolg_alk_id, DolgNev = DolgNev(x.d), DolgNevTitulusNelkul = DolgNev(x.d, false),
+                    DolgSzuldat = x.d.szuldat ?? DateTime.MinValue, Szulhely = x.d.szulhely, SzerzodesSzam = x.m.mt_szerzsz, Tajszam = x.d.tajszam,
+                    // the employment's long absences (Tartostav) in the subsidy period, with their time code
+                    Tavolletek = tartos[x.a.dolg_alk_id].Where(t => t.ttav_naptol <= ig9 && (t.ttav_napig == null || t.ttav_napig >= x.m.mt_naptol)).OrderBy(t => t.ttav_naptol)
+                        .Select(t => new MteremtTavollet { Tol = t.ttav_naptol, Ig = t.ttav_napig ?? ig9, Ok = short.TryParse(t.ido_kodtb, out ok) ? ok : (short)0 }).ToList(),
+                    KikerulOk = x.m.mt_megszok, KikerulDat = x.m.mt_megszdat, Naptol = x.m.mt_naptol,
+                    Ig6 = x.m.mt_ig6 ?? x.m.mt_naptol.AddMonths(6).AddDays(-1), Ig9 = ig9,
+                    HaviIgeny = x.m.mt_igenyelt == null ? (double?)null : (double)x.m.mt_igenyelt.Value
+                };
             }).OrderBy(r => r.Jaras).ThenBy(r => r.DolgNevTitulusNelkul).ToList();
+        }
+
+        /// <summary>
+        /// The six monthly values (Ertek1..Ertek6, the months of hok) of a row of the absence fee list:
+        /// ertek gives each month's value from the records of that month.
+        /// </summary>
+        private static TavolletiErtekek TavolletiSor<T>(string kod, string nev, IEnumerable<T> rekordok, Func<T, DateTime> datum, DateTime[] hok, Func<IEnumerable<T>, double> ertek)
+        {
+            Func<int, double> ho = i => ertek(rekordok.Where(r => datum(r).Year == hok[i].Year && datum(r).Month == hok[i].Month));
+            return new TavolletiErtekek { Jogcimkod = kod, Megnevezes = nev, Ertek1 = ho(0), Ertek2 = ho(1), Ertek3 = ho(2), Ertek4 = ho(3), Ertek5 = ho(4), Ertek6 = ho(5) };
+        }
+
+        /// <summary>
+        /// The divisor rows of the absence fee from the day data of the six months: from 2020 (orak) in
+        /// hours, the hours worked (days without a leave or missed-time code), the overtime and extra work
+        /// and the paid leave (its planned hours) raise it, the hours of absence within a day reduce it;
+        /// before 2020 in days, the days worked and the days of paid leave raise it.
+        /// </summary>
+        public static void TavolletiNapokBeallit(TavolletiListaAdat adat, IEnumerable<Idoadat> napok, DateTime[] hok, bool orak)
+        {
+            List<Idoadat> n = napok.ToList();
+            Func<Idoadat, bool> dolgozott = i => string.IsNullOrEmpty(i.tenyszabtipkod) && string.IsNullOrEmpty(i.tenytbkod);
+            Func<Idoadat, bool> szabadsag = i => !string.IsNullOrEmpty(i.tenyszabtipkod);
+            Func<Idoadat, DateTime> nap = i => i.datum;
+            if (orak)
+            {
+                adat.NoveloNapok = new List<TavolletiErtekek>
+                {
+                    TavolletiSor(string.Empty, "Teljesített munkaórák", n.Where(dolgozott), nap, hok, e => (double)e.Sum(i => i.tenyora ?? 0)),
+                    TavolletiSor(string.Empty, "Túlóra, többletmunka", n, nap, hok, e => (double)e.Sum(i => (i.tulora50 ?? 0) + (i.tulora100 ?? 0) + (i.tulmunka ?? 0))),
+                    TavolletiSor(string.Empty, "Fizetett szabadság", n.Where(szabadsag), nap, hok, e => (double)e.Sum(i => i.tervora ?? 0))
+                };
+                adat.CsokkentoNapok = new List<TavolletiErtekek> { TavolletiSor(string.Empty, "Hiányzás", n, nap, hok, e => (double)e.Sum(i => i.hianyzas ?? 0)) };
+            }
+            else
+            {
+                adat.NoveloNapok = new List<TavolletiErtekek>
+                {
+                    TavolletiSor(string.Empty, "Ledolgozott napok", n.Where(i => dolgozott(i) && (i.tenyora ?? 0) > 0), nap, hok, e => e.Count()),
+                    TavolletiSor(string.Empty, "Fizetett szabadság napjai", n.Where(szabadsag), nap, hok, e => e.Count())
+                };
+                adat.CsokkentoNapok = new List<TavolletiErtekek>();
+            }
+            adat.NoveloNapok = adat.NoveloNapok.Where(r => r.Ertek1 + r.Ertek2 + r.Ertek3 + r.Ertek4 + r.Ertek5 + r.Ertek6 != 0).ToList();
+            adat.CsokkentoNapok = adat.CsokkentoNapok.Where(r => r.Ertek1 + r.Ertek2 + r.Ertek3 + r.Ertek4 + r.Ertek5 + r.Ertek6 != 0).ToList();
         }
 
         /// <summary>
         /// The absence fee base of the employments (DolgAlkSzuresTavolletihez 1: the selected ones, 2: of
         /// the selected units, 3: of the employment kinds in alkmodok): the six months before
-        /// TavolletiDatum (set into honapok) and per month the sums of the absence fee pay items
-        /// (TavolletiJogcim).
+        /// TavolletiDatum (set into honapok) and per month the sums of the year's absence fee pay items
+        /// (GetAllTavolletiJogcim, each with its "take into account" flag), the divisor's hours or days
+        /// (TavolletiNapokBeallit), and as "previous" the counted allowances and the divisor of the
+        /// employee's earlier linked employments (same alk_kapcs) in the six months.
         /// </summary>
         public List<TavolletiListaAdat> GetTavolletiListaAdat(ListaParameter par, List<int> szervkodok, List<int> dolgalkidk, List<string> alkmodok, ref TavolletiHonapok honapok)
         {
@@ -1276,34 +1390,68 @@ namespace berdotnet
             else if (par.DolgAlkSzuresTavolletihez == 2) q = q.Where(a => a.szerv_kod != null && szervkodok.Contains(a.szerv_kod.Value));
             List<Dolgalk> alk = q.ToList();
             if (par.DolgAlkSzuresTavolletihez == 3) alk = alk.Where(a => a.alk_azon != null && alkmodok != null && alkmodok.Contains(a.alk_azon)).ToList();
-            List<int> alkidk = alk.Select(a => a.dolg_alk_id).ToList();
-            List<string> tjogcimek = Ceg.TavolletiJogcims.Select(t => t.jogcimkod).ToList();
-            var sorok = Ceg.Szamsors.Where(sz => alkidk.Contains(sz.dolg_alk_id) && sz.fej_datum >= tol && sz.fej_datum <= ig && tjogcimek.Contains(sz.jogcimkod))
-                .Select(sz => new { sz.dolg_alk_id, sz.jogcimkod, sz.fej_datum, sz.ertek }).ToList();
             List<int> dk = alk.Select(a => a.dolg_kod).Distinct().ToList();
+            // the employees' earlier linked employments, whose six months count as "previous"
+            List<Dolgalk> kapcsolt = Ceg.Dolgalks.Where(a => dk.Contains(a.dolg_kod)).ToList();
+            List<int> alkidk = alk.Select(a => a.dolg_alk_id).Union(kapcsolt.Select(a => a.dolg_alk_id)).ToList();
+            Dictionary<string, TavolletiJogcimKijel> tjogcimek = GetAllTavolletiJogcim((short)nap.Year).GroupBy(t => t.Jogcimkod).ToDictionary(g => g.Key, g => g.First());
+            List<string> tkodok = tjogcimek.Keys.ToList();
+            var sorok = Ceg.Szamsors.Where(sz => alkidk.Contains(sz.dolg_alk_id) && sz.fej_datum >= tol && sz.fej_datum <= ig && tkodok.Contains(sz.jogcimkod))
+                .Select(sz => new { sz.dolg_alk_id, sz.jogcimkod, sz.fej_datum, sz.ertek }).ToList();
+            ILookup<int, Idoadat> idoadatok = Ceg.Idoadats.Where(i => alkidk.Contains(i.dolg_alk_id) && i.datum >= tol && i.datum <= ig).ToList().ToLookup(i => i.dolg_alk_id);
+            ILookup<int, Idopotlek> potlekorak = Ceg.Idopotleks.Where(p => alkidk.Contains(p.dolg_alk_id) && p.datum >= tol && p.datum <= ig).ToList().ToLookup(p => p.dolg_alk_id);
+            int vasarnapok = Enumerable.Range(0, (ig - tol).Days + 1).Count(i => tol.AddDays(i).DayOfWeek == DayOfWeek.Sunday);
             Dictionary<int, Dolgozo> dolgozok = Ceg.Dolgozoes.Where(d => dk.Contains(d.dolg_kod)).ToDictionary(d => d.dolg_kod);
             Dictionary<int, string> szervek = Ceg.Szervs.ToList().GroupBy(sz => sz.szerv_kod).ToDictionary(g => g.Key, g => g.First().szerv_megnev);
             Dictionary<string, string> alknevek = AlkmodNevek();
-            Dictionary<string, string> jnevek = Kozos.Jogcim.Where(j => j.ev == (short)nap.Year).ToList().GroupBy(j => j.jogcimkod).ToDictionary(g => g.Key, g => g.First().jogmegnev);
             Func<IEnumerable<decimal?>, double> osszeg = e => (double)e.Sum(x => x ?? 0m);
-            return alk.Where(a => dolgozok.ContainsKey(a.dolg_kod)).Select(a => new TavolletiListaAdat
+            List<TavolletiListaAdat> res = new List<TavolletiListaAdat>();
+            foreach (Dolgalk a in alk.Where(a => dolgozok.ContainsKey(a.dolg_kod)))
             {
-                Dolgkod = a.dolg_kod, AlkKapcs = a.alk_kapcs, DolgalkId = a.dolg_alk_id, DolgNev = DolgNev(dolgozok[a.dolg_kod]), DolgNevTitulusNelkul = DolgNev(dolgozok[a.dolg_kod], false),
-                DolgAdoszam = dolgozok[a.dolg_kod].adoszam, SzervKod = a.szerv_kod ?? 0, SzervNev = a.szerv_kod != null && szervek.ContainsKey(a.szerv_kod.Value) ? szervek[a.szerv_kod.Value] : "",
-                AlkKar = a.alk_azon, AlkMegnev = a.alk_azon != null && alknevek.ContainsKey(a.alk_azon) ? alknevek[a.alk_azon] : "", BelepDat = a.dolg_alk_belep ?? DateTime.MinValue,
-                Torzsszam = dolgozok[a.dolg_kod].torzsszam, HonapokSzama = 6,
-                Potlekok = sorok.Where(sz => sz.dolg_alk_id == a.dolg_alk_id).GroupBy(sz => sz.jogcimkod).Select(g => new TavolletiErtekek
+                TavolletiListaAdat adat = new TavolletiListaAdat
                 {
-                    Jogcimkod = g.Key, Megnevezes = jnevek.ContainsKey(g.Key) ? jnevek[g.Key] : g.Key, Tavolleti = 1, Figyelem = 1,
-                    Ertek1 = osszeg(g.Where(x => x.fej_datum.Year == hok[0].Year && x.fej_datum.Month == hok[0].Month).Select(x => x.ertek)),
-                    Ertek2 = osszeg(g.Where(x => x.fej_datum.Year == hok[1].Year && x.fej_datum.Month == hok[1].Month).Select(x => x.ertek)),
-                    Ertek3 = osszeg(g.Where(x => x.fej_datum.Year == hok[2].Year && x.fej_datum.Month == hok[2].Month).Select(x => x.ertek)),
-                    Ertek4 = osszeg(g.Where(x => x.fej_datum.Year == hok[3].Year && x.fej_datum.Month == hok[3].Month).Select(x => x.ertek)),
-                    Ertek5 = osszeg(g.Where(x => x.fej_datum.Year == hok[4].Year && x.fej_datum.Month == hok[4].Month).Select(x => x.ertek)),
-                    Ertek6 = osszeg(g.Where(x => x.fej_datum.Year == hok[5].Year && x.fej_datum.Month == hok[5].Month).Select(x => x.ertek))
-                }).ToList(),
-                NoveloNapok = new List<TavolletiErtekek>(), CsokkentoNapok = new List<TavolletiErtekek>()
-            }).ToList();
+                    Dolgkod = a.dolg_kod, AlkKapcs = a.alk_kapcs, DolgalkId = a.dolg_alk_id, DolgNev = DolgNev(dolgozok[a.dolg_kod]), DolgNevTitulusNelkul = DolgNev(dolgozok[a.dolg_kod], false),
+                    DolgAdoszam = dolgozok[a.dolg_kod].adoszam, SzervKod = a.szerv_kod ?? 0, SzervNev = a.szerv_kod != null && szervek.ContainsKey(a.szerv_kod.Value) ? szervek[a.szerv_kod.Value] : "",
+                    AlkKar = a.alk_azon, AlkMegnev = a.alk_azon != null && alknevek.ContainsKey(a.alk_azon) ? alknevek[a.alk_azon] : "", BelepDat = a.dolg_alk_belep ?? DateTime.MinValue,
+                    Torzsszam = dolgozok[a.dolg_kod].torzsszam, HonapokSzama = 6,
+                    Potlekok = sorok.Where(sz => sz.dolg_alk_id == a.dolg_alk_id).GroupBy(sz => sz.jogcimkod).OrderBy(g => tjogcimek[g.Key].JogSorrend)
+                        .Select(g =>
+                        {
+                            TavolletiErtekek t = TavolletiSor(g.Key, tjogcimek[g.Key].JogcimMegnev, g, x => x.fej_datum, hok, e => osszeg(e.Select(x => x.ertek)));
+                            t.Tavolleti = tjogcimek[g.Key].Tavolleti;
+                            t.Figyelem = tjogcimek[g.Key].Figyelem;
+                            return t;
+                        }).ToList()
+                };
+                TavolletiNapokBeallit(adat, idoadatok[a.dolg_alk_id], hok, nap.Year > 2019);
+                // the statutory tests of the allowances taken into account by law (Figyelem 2): Sundays worked on
+                // at least a third of the Sundays, shift/night hours at least 30% of the scheduled hours, on-call
+                // and standby hours 96 a month on average (the hours of the allowance codes prgvar lists for them)
+                List<Idopotlek> porak = potlekorak[a.dolg_alk_id].ToList();
+                Func<List<string>, double> potlekora = kodok => (double)porak.Where(p => kodok != null && kodok.Contains(p.jogcimkod)).Sum(p => p.potlek_ora);
+                adat.VanTorvenySzerintMeghatarozott = adat.Potlekok.Any(p => p.Figyelem == 2);
+                adat.Vasarnapokszama = vasarnapok;
+                adat.PotlekosVasarnapok = idoadatok[a.dolg_alk_id].Count(i => i.datum.DayOfWeek == DayOfWeek.Sunday && (i.tenyora ?? 0) > 0 && string.IsNullOrEmpty(i.tenyszabtipkod) && string.IsNullOrEmpty(i.tenytbkod));
+                adat.VasarnapipotlekKell = adat.PotlekosVasarnapok * 3 >= vasarnapok;
+                adat.BeosztasSzerintiOra = idoadatok[a.dolg_alk_id].Sum(i => i.tervora ?? 0);
+                adat.MuszakPotlekosOra = potlekora(prgvar.TavolletiMuszakEsEjszakaiOrak);
+                adat.MuszakpotlekKell = adat.MuszakPotlekosOra >= 0.3 * (double)adat.BeosztasSzerintiOra;
+                adat.KeszenletiPotlekOrak = potlekora(prgvar.TavolletiKeszenletiOrak);
+                adat.KeszenletipotlekKell = adat.KeszenletiPotlekOrak / adat.HonapokSzama >= 96;
+                List<int> elozok = kapcsolt.Where(k => k.dolg_kod == a.dolg_kod && k.alk_kapcs == a.alk_kapcs && k.dolg_alk_id != a.dolg_alk_id
+                    && (k.dolg_alk_belep ?? DateTime.MinValue) < (a.dolg_alk_belep ?? DateTime.MinValue)).Select(k => k.dolg_alk_id).ToList();
+                adat.ElozoPotlekok = TavolletiSor(string.Empty, "Előző pótlék", sorok.Where(sz => elozok.Contains(sz.dolg_alk_id) && tjogcimek[sz.jogcimkod].Figyelem == 1), x => x.fej_datum, hok, e => osszeg(e.Select(x => x.ertek)));
+                TavolletiListaAdat elozo = new TavolletiListaAdat();
+                TavolletiNapokBeallit(elozo, elozok.SelectMany(e => idoadatok[e]), hok, nap.Year > 2019);
+                adat.ElozoNapok = new TavolletiErtekek
+                {
+                    Ertek1 = elozo.NoveloNapok.Sum(r => r.Ertek1) - elozo.CsokkentoNapok.Sum(r => r.Ertek1), Ertek2 = elozo.NoveloNapok.Sum(r => r.Ertek2) - elozo.CsokkentoNapok.Sum(r => r.Ertek2),
+                    Ertek3 = elozo.NoveloNapok.Sum(r => r.Ertek3) - elozo.CsokkentoNapok.Sum(r => r.Ertek3), Ertek4 = elozo.NoveloNapok.Sum(r => r.Ertek4) - elozo.CsokkentoNapok.Sum(r => r.Ertek4),
+                    Ertek5 = elozo.NoveloNapok.Sum(r => r.Ertek5) - elozo.CsokkentoNapok.Sum(r => r.Ertek5), Ertek6 = elozo.NoveloNapok.Sum(r => r.Ertek6) - elozo.CsokkentoNapok.Sum(r => r.Ertek6)
+                };
+                res.Add(adat);
+            }
+            return res;
         }
         #endregion
 
