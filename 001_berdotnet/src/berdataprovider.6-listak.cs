@@ -989,6 +989,16 @@ namespace berdotnet
             adat.Oszlop3 = mind.Where(x => x.Jogoszlop == 3).ToList();
         }
 
+        /// <summary>The employee's part of a pay slip: name, tax number, address (lakcim, the XML the writers read), the settlement period.</summary>
+        public static FizbizListaAdat FizbizDolgozo(Dolgozo d, Dolgalk a, DateTime ekezd, DateTime eveg)
+        {
+            return new FizbizListaAdat
+            {
+                DolgKod = a.dolg_kod, DolgNev = DolgNev(d), DolgNevTitulusNelkul = DolgNev(d, false), DolgAdoszam = d.adoszam,
+                DolgCim = d.lakcim, DolgAlkId = a.dolg_alk_id, AlkKar = a.alk_azon, Szuldat = d.szuldat, ElszKezd = ekezd, ElszVeg = eveg
+            };
+        }
+
         /// <summary>
         /// The pay slips of the pay day (FizBizDatum): per employment with a slip, the address (lakcim, the
         /// XML the writers read), the pay items as FizbizJogcimekBeallit gives them, the missed times and
@@ -1020,28 +1030,24 @@ namespace berdotnet
                 Dolgozo d = dolgozok[a.dolg_kod];
                 DateTime ekezd = fej.elsz_kezd ?? new DateTime(nap.Year, nap.Month, 1), eveg = fej.elsz_veg ?? ekezd.AddMonths(1).AddDays(-1);
                 List<Idoadat> napok = Ceg.Idoadats.Where(i => i.dolg_alk_id == a.dolg_alk_id && i.datum >= ekezd && i.datum <= eveg).ToList();
-                FizbizListaAdat adat = new FizbizListaAdat
+                FizbizListaAdat adat = FizbizDolgozo(d, a, ekezd, eveg);
+                adat.MagyarMinOraber = Math.Round(haviminber / 174m, 0);
+                adat.KiesoIdok = napok.Where(i => !string.IsNullOrEmpty(i.tenytbkod)).GroupBy(i => i.tenytbkod)
+                    .SelectMany(g => Idoszakok(g.Select(i => i.datum)).Select(t => new KiesoIdoAdat { KiesTol = t.Item1, KiesIg = t.Item2, KiesNap = t.Item3, IdoKod = g.Key, IdoMegnev = idonevek.ContainsKey(g.Key) ? idonevek[g.Key] : "" })).ToList();
+                adat.Szabadsagok = napok.Where(i => !string.IsNullOrEmpty(i.tenyszabtipkod)).GroupBy(i => i.tenyszabtipkod)
+                    .SelectMany(g => Idoszakok(g.Select(i => i.datum)).Select(t => new SzabadsagAdat { SzabTol = t.Item1, SzabIg = t.Item2, SzabNap = t.Item3, SzabtipAzon = g.Key, SzabtipNev = szabnevek.ContainsKey(g.Key) ? szabnevek[g.Key] : "" })).ToList();
+                adat.EgyszerusitettFoglNapok = Ceg.Efoglalks.Where(e => e.dolg_alk_id == a.dolg_alk_id && e.ef_torolt == 0 && e.ef_tol <= eveg && (e.ef_ig ?? e.ef_tol) >= ekezd).ToList();
+                adat.GyedMelletiMunkaVegzes = Ceg.GyedIdoes.Where(g => g.dolg_kod == a.dolg_kod && g.gyed_tol <= eveg && (g.gyed_ig == null || g.gyed_ig >= ekezd)).OrderBy(g => g.gyed_tol).ToList();
+                adat.EUOraberek = Ceg.UJEUOras.Where(e => e.dolg_alk_id == a.dolg_alk_id && e.eu_datum >= ekezd && e.eu_datum <= eveg).OrderBy(e => e.eu_datum).ToList().Select(e =>
                 {
-                    DolgKod = a.dolg_kod, DolgNev = DolgNev(d), DolgNevTitulusNelkul = DolgNev(d, false), DolgAdoszam = d.adoszam,
-                    DolgCim = d.lakcim, DolgAlkId = a.dolg_alk_id, AlkKar = a.alk_azon, Szuldat = d.szuldat,
-                    ElszKezd = ekezd, ElszVeg = eveg, MagyarMinOraber = Math.Round(haviminber / 174m, 0),
-                    KiesoIdok = napok.Where(i => !string.IsNullOrEmpty(i.tenytbkod)).GroupBy(i => i.tenytbkod)
-                        .SelectMany(g => Idoszakok(g.Select(i => i.datum)).Select(t => new KiesoIdoAdat { KiesTol = t.Item1, KiesIg = t.Item2, KiesNap = t.Item3, IdoKod = g.Key, IdoMegnev = idonevek.ContainsKey(g.Key) ? idonevek[g.Key] : "" })).ToList(),
-                    Szabadsagok = napok.Where(i => !string.IsNullOrEmpty(i.tenyszabtipkod)).GroupBy(i => i.tenyszabtipkod)
-                        .SelectMany(g => Idoszakok(g.Select(i => i.datum)).Select(t => new SzabadsagAdat { SzabTol = t.Item1, SzabIg = t.Item2, SzabNap = t.Item3, SzabtipAzon = g.Key, SzabtipNev = szabnevek.ContainsKey(g.Key) ? szabnevek[g.Key] : "" })).ToList(),
-                    EgyszerusitettFoglNapok = Ceg.Efoglalks.Where(e => e.dolg_alk_id == a.dolg_alk_id && e.ef_torolt == 0 && e.ef_tol <= eveg && (e.ef_ig ?? e.ef_tol) >= ekezd).ToList(),
-                    GyedMelletiMunkaVegzes = Ceg.GyedIdoes.Where(g => g.dolg_kod == a.dolg_kod && g.gyed_tol <= eveg && (g.gyed_ig == null || g.gyed_ig >= ekezd)).OrderBy(g => g.gyed_tol).ToList(),
-                    EUOraberek = Ceg.UJEUOras.Where(e => e.dolg_alk_id == a.dolg_alk_id && e.eu_datum >= ekezd && e.eu_datum <= eveg).OrderBy(e => e.eu_datum).ToList().Select(e =>
+                    UJEUOraber ber = Ceg.UJEUOrabers.Where(b => b.ujeu_azon == e.ujeu_azon && b.eu_tol <= e.eu_datum).OrderByDescending(b => b.eu_tol).FirstOrDefault();
+                    string dev = ber == null ? "HUF" : ber.devrovnev;
+                    return new EuoraBerAdat
                     {
-                        UJEUOraber ber = Ceg.UJEUOrabers.Where(b => b.ujeu_azon == e.ujeu_azon && b.eu_tol <= e.eu_datum).OrderByDescending(b => b.eu_tol).FirstOrDefault();
-                        string dev = ber == null ? "HUF" : ber.devrovnev;
-                        return new EuoraBerAdat
-                        {
-                            Datum = e.eu_datum, UjEUAzon = e.ujeu_azon, EUNev = UJEUNev(e.ujeu_azon), LedolgOra = e.ledolgora ?? 0, EUOraBer = ber == null ? 0 : ber.eu_oraber ?? 0,
-                            DevRovnev = dev, Arfolyam = string.IsNullOrEmpty(dev) || dev == "HUF" ? 1 : BSzfejArfolyamDatum(dev, nap) ?? 1
-                        };
-                    }).ToList()
-                };
+                        Datum = e.eu_datum, UjEUAzon = e.ujeu_azon, EUNev = UJEUNev(e.ujeu_azon), LedolgOra = e.ledolgora ?? 0, EUOraBer = ber == null ? 0 : ber.eu_oraber ?? 0,
+                        DevRovnev = dev, Arfolyam = string.IsNullOrEmpty(dev) || dev == "HUF" ? 1 : BSzfejArfolyamDatum(dev, nap) ?? 1
+                    };
+                }).ToList();
                 FizbizJogcimekBeallit(adat, par.FizbizListaFajta, par.CsakNullaNemKell == 1, fbp, jogcimek, sorok[a.dolg_alk_id], elozosorok[a.dolg_alk_id], verziok[a.dolg_alk_id]);
                 res.Add(adat);
             }

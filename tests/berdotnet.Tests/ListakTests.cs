@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
+using System.Text.RegularExpressions;
 using alteto;
 using ClosedXML.Excel;
 using PdfSharpCore.Pdf.Content;
@@ -422,6 +425,195 @@ namespace berdotnet.Tests
             {
                 Assert.InRange(doc.PageCount, minlap, maxlap);
             }
+        }
+
+        /// <summary>
+        /// A BerPdf writing to fajl, as the list windows make it, without its constructor's company
+        /// lookup (no database here): its PDF report and the data provider, nothing else.
+        /// </summary>
+        static BerPdf Iro(string fajl)
+        {
+            BerPdf bpdf = (BerPdf)FormatterServices.GetUninitializedObject(typeof(BerPdf));
+            TPDFReport r = new TPDFReport("DebenuPDFLibraryDLL1014.dll", false);
+            r.fname = fajl;
+            r.cegnev = "Próba Kft.";
+            typeof(BerPdf).GetField("m_PdfReport", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(bpdf, r);
+            typeof(BerPdf).GetField("dbclient", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(bpdf, new berdataprovider(DataModelTests.CegConn, DataModelTests.KozosConn));
+            return bpdf;
+        }
+
+        /// <summary>The texts drawn in the PDF, one a line, read back through the fonts' ToUnicode maps.</summary>
+        static string PdfSzoveg(string fajl)
+        {
+            StringBuilder sb = new StringBuilder();
+            using (var doc = PdfReader.Open(fajl, PdfDocumentOpenMode.ReadOnly))
+            {
+                foreach (PdfSharpCore.Pdf.PdfPage lap in doc.Pages)
+                {
+                    var fontok = lap.Resources.Elements.GetDictionary("/Font");
+                    var mapok = new Dictionary<string, Dictionary<int, string>>();
+                    foreach (string nev in fontok.Elements.Keys)
+                    {
+                        var tu = fontok.Elements.GetDictionary(nev).Elements.GetDictionary("/ToUnicode");
+                        mapok[nev] = tu == null ? new Dictionary<int, string>() : CMap(Encoding.ASCII.GetString(tu.Stream.UnfilteredValue));
+                    }
+                    string font = null;
+                    Szovegbe(ContentReader.ReadContent(lap), mapok, ref font, sb);
+                }
+            }
+            return sb.ToString();
+        }
+
+        static Dictionary<int, string> CMap(string cmap)
+        {
+            var res = new Dictionary<int, string>();
+            Func<string, string> utf16 = h => Encoding.BigEndianUnicode.GetString(Enumerable.Range(0, h.Length / 2).Select(i => Convert.ToByte(h.Substring(2 * i, 2), 16)).ToArray());
+            foreach (Match m in Regex.Matches(cmap, @"beginbfchar(.*?)endbfchar", RegexOptions.Singleline))
+                foreach (Match c in Regex.Matches(m.Groups[1].Value, @"<([0-9A-Fa-f]+)>\s*<([0-9A-Fa-f]+)>"))
+                    res[Convert.ToInt32(c.Groups[1].Value, 16)] = utf16(c.Groups[2].Value);
+            foreach (Match m in Regex.Matches(cmap, @"beginbfrange(.*?)endbfrange", RegexOptions.Singleline))
+                foreach (Match c in Regex.Matches(m.Groups[1].Value, @"<([0-9A-Fa-f]+)>\s*<([0-9A-Fa-f]+)>\s*<([0-9A-Fa-f]+)>"))
+                {
+                    int tol = Convert.ToInt32(c.Groups[1].Value, 16), ig = Convert.ToInt32(c.Groups[2].Value, 16), cel = Convert.ToInt32(c.Groups[3].Value, 16);
+                    for (int g = tol; g <= ig; g++) res[g] = char.ConvertFromUtf32(cel + g - tol);
+                }
+            return res;
+        }
+
+        static void Szovegbe(CObject o, Dictionary<string, Dictionary<int, string>> mapok, ref string font, StringBuilder sb)
+        {
+            COperator op = o as COperator;
+            if (op != null)
+            {
+                if (op.OpCode.Name == "Tf") font = ((CName)op.Operands[0]).Name;
+                if (op.OpCode.Name == "Tj" || op.OpCode.Name == "TJ")
+                {
+                    IEnumerable<CString> reszek = op.Operands[0] is CArray ? ((CArray)op.Operands[0]).OfType<CString>() : new[] { (CString)op.Operands[0] };
+                    Dictionary<int, string> map = font != null && mapok.ContainsKey(font) ? mapok[font] : new Dictionary<int, string>();
+                    foreach (CString cs in reszek)
+                        for (int i = 0; i + 1 < cs.Value.Length; i += 2)
+                        {
+                            string ch;
+                            sb.Append(map.TryGetValue((cs.Value[i] << 8) | cs.Value[i + 1], out ch) ? ch : "?");
+                        }
+                    sb.Append('\n');
+                }
+                return;
+            }
+            CSequence sq = o as CSequence;
+            for (int i = 0; sq != null && i < sq.Count; i++) Szovegbe(sq[i], mapok, ref font, sb);
+        }
+
+        /// <summary>The pay slip list's parameters (its constructor reads prgvar, which holds WPF types: not under Mono).</summary>
+        static ListaParameter Parameter(short fajta)
+        {
+            ListaParameter par = (ListaParameter)FormatterServices.GetUninitializedObject(typeof(ListaParameter));
+            par.FizBizDatum = new DateTime(2024, 3, 10);
+            par.FizbizListaFajta = fajta;
+            par.FizbizSzoveg = "Átvettem";
+            return par;
+        }
+
+        static Jogcim Jogcim(string kod, string nev, decimal sorrend, short? nyomt, short? oszlop, short logikai = 0)
+        {
+            return new Jogcim { ev = 2024, jogcimkod = kod, jogmegnev = nev, jogsorrend = sorrend, jognyomt = nyomt, jogoszlop = oszlop, jogcim_logikai = logikai,
+                logikai_igen = logikai == 0 ? (short?)null : 1, logikai_nem = logikai == 0 ? (short?)null : 0 };
+        }
+
+        static Szamsor Sor(string kod, decimal ertek)
+        {
+            return new Szamsor { dolg_alk_id = 7, fej_datum = new DateTime(2024, 3, 10), jogcimkod = kod, ertek = ertek };
+        }
+
+        static readonly List<Jogcim> Jogcimek = new List<Jogcim>
+        {
+            Jogcim("1000", "Alapbér", 10, 1, 1), Jogcim("1400", "Munkába járás", 20, 1, 1, 1), Jogcim("5000", "Személyi jövedelemadó", 50, 2, 2),
+            Jogcim("9000", "Kifizetett nettó", 90, 1, 3), Jogcim("9900", "Belső segédjogcím", 99, 0, 1)
+        };
+
+        /// <summary>
+        /// The pay slip (FizbizIr, the "three columns" layout 0) of an employment as GetFizbizListAdat shapes it with no
+        /// columns stored for the year: the employee's address from its lakcim, every item the items' own print
+        /// settings place in a column (tax and net too), a yes/no item as "Igen"; an item not to be printed stays off.
+        /// </summary>
+        [Fact]
+        public void Fizetesi_bizonylat_cimmel_minden_oszlop_jogcimevel()
+        {
+            string fajl = Path.Combine(Mappa(), "fizbiz.pdf");
+            berdataprovider db = new berdataprovider(DataModelTests.CegConn, DataModelTests.KozosConn);
+            Dolgozo d = new Dolgozo { dolg_kod = 3, vezeteknev = "Kiss", utonev1 = "Anna", adoszam = "8123456789",
+                lakcim = db.CimXmlbe(new cimtipus { Irszam = "7621", Telepules = "Pécs", Kozterulet = "Király", KozteruletJelleg = "utca", Hazszam = "5." }) };
+            Dolgalk a = new Dolgalk { dolg_kod = 3, dolg_alk_id = 7, alk_azon = "01" };
+            FizbizListaAdat adat = berdataprovider.FizbizDolgozo(d, a, new DateTime(2024, 2, 1), new DateTime(2024, 2, 29));
+            adat.KiesoIdok = new List<KiesoIdoAdat>(); adat.Szabadsagok = new List<SzabadsagAdat>(); adat.EgyszerusitettFoglNapok = new List<Efoglalk>();
+            adat.GyedMelletiMunkaVegzes = new List<GyedIdo>(); adat.EUOraberek = new List<EuoraBerAdat>();
+            berdataprovider.FizbizJogcimekBeallit(adat, 0, false, new FizbizJogcimParam { Ev = 2024, Oszlop1 = new List<string>(), Oszlop2 = new List<string>(), Oszlop3 = new List<string>() },
+                Jogcimek, new[] { Sor("1000", 400000), Sor("1400", 1), Sor("5000", 60000), Sor("9000", 266000), Sor("9900", 5) }, new Szamsor_elozo[0], new int[0]);
+            ListaParameter par = Parameter(0);
+            string hiba = null;
+            Assert.True(Iro(fajl).FizbizIr(new List<FizbizListaAdat> { adat }, par, ref hiba), hiba);
+
+            string szoveg = PdfSzoveg(fajl);
+            Assert.Contains("Kiss Anna", szoveg);
+            Assert.Contains("7621 Pécs", szoveg);
+            Assert.Contains("Király utca 5.", szoveg);
+            foreach (string nev in new[] { "Alapbér", "Munkába járás", "Személyi jövedelemadó", "Kifizetett nettó" }) Assert.Contains(nev, szoveg);
+            Assert.DoesNotContain("Belső segédjogcím", szoveg);
+            Assert.Contains("\nIgen\n", szoveg);
+        }
+
+        /// <summary>
+        /// The self-revision pay slip (FizbizOnrevizioIr) of a pay slip corrected twice, as GetFizbizListAdat shapes
+        /// it: each item's earlier values newest version first, an item missing from a version as 0 there; a
+        /// version that changed the item prints its number and earlier value, one that did not prints nothing.
+        /// </summary>
+        [Fact]
+        public void Onrevizios_fizetesi_bizonylat_verziokkal()
+        {
+            string fajl = Path.Combine(Mappa(), "onreviz.pdf");
+            FizbizListaAdat adat = new FizbizListaAdat { DolgNev = "Kiss Anna", ElszKezd = new DateTime(2024, 2, 1), ElszVeg = new DateTime(2024, 2, 29),
+                KiesoIdok = new List<KiesoIdoAdat>(), Szabadsagok = new List<SzabadsagAdat>(), EgyszerusitettFoglNapok = new List<Efoglalk>() };
+            Func<int, string, decimal, Szamsor_elozo> elozo = (v, k, e) => new Szamsor_elozo { dolg_alk_id = 7, fej_datum = new DateTime(2024, 3, 10), verzio = v, jogcimkod = k, ertek = e };
+            berdataprovider.FizbizJogcimekBeallit(adat, 2, false, null, Jogcimek, new[] { Sor("1000", 400000), Sor("9000", 266000) },
+                new[] { elozo(1, "1000", 350000), elozo(2, "1000", 350000), elozo(2, "9000", 232750) }, new[] { 1, 2 });
+            Assert.Equal(new[] { "Alapbér", "Kifizetett nettó" }, adat.Oszlop1.Select(s => s.JogMegnev).ToArray());
+            ListaParameter par = Parameter(2);
+            string hiba = null;
+            Assert.True(Iro(fajl).FizbizOnrevizioIr(new List<FizbizListaAdat> { adat }, par, ref hiba), hiba);
+
+            // Alapbér: version 2 at 350 000 is printed, version 1 (the same value) is not; Kifizetett nettó: version 2
+            // at 232 750 and version 1, where it was missing, at 0
+            string[] sorok = PdfSzoveg(fajl).Split('\n');
+            Assert.Equal(new[] { "2.", "2.", "1." }, sorok.Where(s => Regex.IsMatch(s, @"^\d+\.$")).ToArray());
+            Assert.Contains("0", sorok);
+        }
+
+        /// <summary>
+        /// The divisor of the absence fee (TavolletiListaIr adds the raising rows and takes off the reducing ones)
+        /// from the day data of the six months, as GetTavolletiListaAdat fills it: from 2020 hours worked, overtime
+        /// and paid leave raise it, absence within a day reduces it, each in its month's column; before 2020 days.
+        /// </summary>
+        [Fact]
+        public void Tavolleti_dij_oszto_a_napi_adatokbol()
+        {
+            DateTime[] hok = Enumerable.Range(0, 6).Select(i => new DateTime(2024, 1, 1).AddMonths(i)).ToArray();
+            var napok = new List<Idoadat>
+            {
+                new Idoadat { datum = new DateTime(2024, 1, 2), tenyora = 8, tervora = 8, tulora50 = 2 },
+                new Idoadat { datum = new DateTime(2024, 1, 3), tenyora = 6, tervora = 8, hianyzas = 2 },
+                new Idoadat { datum = new DateTime(2024, 3, 4), tenyora = 0, tervora = 8, tenyszabtipkod = "01" },
+                new Idoadat { datum = new DateTime(2024, 6, 5), tenyora = 0, tervora = 8, tenytbkod = "24" },
+            };
+            TavolletiListaAdat adat = new TavolletiListaAdat();
+            berdataprovider.TavolletiNapokBeallit(adat, napok, hok, true);
+            Func<Func<TavolletiErtekek, double>, double> oszto = e => adat.NoveloNapok.Sum(e) - adat.CsokkentoNapok.Sum(e);
+            Assert.Equal(new double[] { 14, 0, 8, 0, 0, 0 }, new[] { oszto(r => r.Ertek1), oszto(r => r.Ertek2), oszto(r => r.Ertek3), oszto(r => r.Ertek4), oszto(r => r.Ertek5), oszto(r => r.Ertek6) });
+            Assert.Equal(2, adat.CsokkentoNapok.Single().Ertek1);
+
+            berdataprovider.TavolletiNapokBeallit(adat, napok, hok, false);
+            Assert.Equal(new double[] { 2, 1 }, new[] { adat.NoveloNapok.Sum(r => r.Ertek1), adat.NoveloNapok.Sum(r => r.Ertek3) });
+            Assert.Empty(adat.CsokkentoNapok);
         }
     }
 }
