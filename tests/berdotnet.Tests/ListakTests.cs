@@ -601,15 +601,15 @@ namespace berdotnet.Tests
             var napok = new List<Idoadat>
             {
                 new Idoadat { datum = new DateTime(2024, 1, 2), tenyora = 8, tervora = 8, tulora50 = 2 },
-                new Idoadat { datum = new DateTime(2024, 1, 3), tenyora = 6, tervora = 8, hianyzas = 2 },
+                new Idoadat { datum = new DateTime(2024, 1, 3), tenyora = 6, tervora = 8, hianyzas = 1 },
                 new Idoadat { datum = new DateTime(2024, 3, 4), tenyora = 0, tervora = 8, tenyszabtipkod = "01" },
                 new Idoadat { datum = new DateTime(2024, 6, 5), tenyora = 0, tervora = 8, tenytbkod = "24" },
             };
             TavolletiListaAdat adat = new TavolletiListaAdat();
             berdataprovider.TavolletiNapokBeallit(adat, napok, hok, true);
             Func<Func<TavolletiErtekek, double>, double> oszto = e => adat.NoveloNapok.Sum(e) - adat.CsokkentoNapok.Sum(e);
-            Assert.Equal(new double[] { 14, 0, 8, 0, 0, 0 }, new[] { oszto(r => r.Ertek1), oszto(r => r.Ertek2), oszto(r => r.Ertek3), oszto(r => r.Ertek4), oszto(r => r.Ertek5), oszto(r => r.Ertek6) });
-            Assert.Equal(2, adat.CsokkentoNapok.Single().Ertek1);
+            Assert.Equal(new double[] { 15, 0, 8, 0, 0, 0 }, new[] { oszto(r => r.Ertek1), oszto(r => r.Ertek2), oszto(r => r.Ertek3), oszto(r => r.Ertek4), oszto(r => r.Ertek5), oszto(r => r.Ertek6) });
+            Assert.Equal(1, adat.CsokkentoNapok.Single().Ertek1);
 
             berdataprovider.TavolletiNapokBeallit(adat, napok, hok, false);
             Assert.Equal(new double[] { 2, 1 }, new[] { adat.NoveloNapok.Sum(r => r.Ertek1), adat.NoveloNapok.Sum(r => r.Ertek3) });
