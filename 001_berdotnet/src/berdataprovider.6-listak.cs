@@ -1509,8 +1509,8 @@ namespace berdotnet
                 Parameterek = cj.Where(x => x.csop_kod == c.csop_kod).GroupBy(x => x.alk_kar).OrderBy(g => g.Key).Select(g => new AlkmodCsoportAdat
                 {
                     AlkAzon = g.Key,
-                    NoveloJogcimek = g.Where(x => !(x.jogcimkod ?? "").StartsWith("-")).Select(x => x.jogcimkod).ToList(),
-                    CsokkentoJogcimek = g.Where(x => (x.jogcimkod ?? "").StartsWith("-")).Select(x => x.jogcimkod.Substring(1)).ToList()
+                    NoveloJogcimek = g.Where(x => x.cskent_ncs == 1).Select(x => x.jogcimkod).ToList(),
+                    CsokkentoJogcimek = g.Where(x => x.cskent_ncs == -1).Select(x => x.jogcimkod).ToList()
                 }).ToList()
             }).ToList();
         }
@@ -1577,7 +1577,8 @@ namespace berdotnet
                 case 11:
                     Dictionary<string, string> csnevek = Kozos.Csoport.Where(c => c.ev == ev).ToList().GroupBy(c => c.csop_kod).ToDictionary(g => g.Key, g => g.First().csop_megnev);
                     res.AddRange(Kozos.CsoportJogcim.Where(c => c.ev == ev).ToList().Where(c => tartalmaz(c.jogcimkod) || tartalmaz(c.csop_kod))
-                        .Select(c => new EllenorzoAdat3 { Jogcim = c.jogcimkod, Megnevezes = jnev(c.jogcimkod), AlkKar = c.alk_kar, Csopkod = c.csop_kod, Csopnev = csnevek.ContainsKey(c.csop_kod) ? csnevek[c.csop_kod] : "", Keplet = c.jogcimkod }));
+                        .Select(c => new EllenorzoAdat3 { Jogcim = c.jogcimkod, Megnevezes = jnev(c.jogcimkod), AlkKar = c.alk_kar, Csopkod = c.csop_kod, Csopnev = csnevek.ContainsKey(c.csop_kod) ? csnevek[c.csop_kod] : "", Keplet = c.jogcimkod,
+                            NoCsokk = c.cskent_ncs == 1 ? "Növeli" : c.cskent_ncs == -1 ? "Csökkenti" : "" }));
                     break;
                 case 3:
                 case 8:
@@ -1595,7 +1596,7 @@ namespace berdotnet
                 case 4:
                 case 9:
                     res.AddRange(Kozos.ApehNyomtKeplets.Where(a => a.ev == ev).ToList().Where(a => !string.IsNullOrWhiteSpace(a.sorparam) && tartalmaz(a.sorparam))
-                        .Select(a => new EllenorzoAdat3 { Keplet = a.sorparam, NyomtipAzon = a.nyomtip_azon, Kod = a.kod, Lap = a.lap }));
+                        .Select(a => new EllenorzoAdat3 { Keplet = a.sorparam, NyomtipAzon = a.nyomtip_azon, Kod = a.kod, Lap = a.lap, Sor = a.sor == null ? "" : a.sor.ToString(), Oszlop = a.oszlop == null ? "" : a.oszlop.ToString() }));
                     break;
                 case 5:
                     res.AddRange(Kozos.FeladParam.Where(f => f.ev == ev).ToList().Where(f => !string.IsNullOrWhiteSpace(f.fp_keplet) && tartalmaz(f.fp_keplet))
