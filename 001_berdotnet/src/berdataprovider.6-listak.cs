@@ -881,11 +881,12 @@ namespace berdotnet
                     Hetiora = a.Alk.dolg_alk_ora ?? 0, Keretes = keret != null,
                     Idoadatok = napok[a.Alk.dolg_alk_id].OrderBy(i => i.datum).Select(i => new ListaIdoadat
                     {
-                        Datum = i.datum, Tervfajta = i.tervfajta, Tervora = i.tervora, TervSzabtipKod = i.tervszabtipkod, TervSzabtipNev = nev(szabnevek, i.tervszabtipkod),
-                        TervKiesKod = i.tervtbkod, TervKiesNev = nev(idonevek, i.tervtbkod), TorvenyesFajta = i.tervfajta, Tenyfajta = i.tenyfajta, Tenyora = i.tenyora,
-                        TenySzabtipKod = i.tenyszabtipkod, TenySzabtipNev = nev(szabnevek, i.tenyszabtipkod), TenyKiesKod = i.tenytbkod, TenyKiesNev = nev(idonevek, i.tenytbkod),
-                        Tulora50 = i.tulora50, Tulora100 = i.tulora100, TulMunka = i.tulmunka, AllasIdo = i.allasidonormal, Hianyzas = i.hianyzas,
-                        AllasIdo0 = i.allasido0, AllasIdoEgy = i.allasidoegy,
+                        // hours and codes not recorded stay 0 and empty, as ListaIdoadat starts them: MunkaIdoElszamolasIr sums every one
+                        Datum = i.datum, Tervfajta = i.tervfajta, Tervora = i.tervora ?? 0, TervSzabtipKod = i.tervszabtipkod ?? string.Empty, TervSzabtipNev = nev(szabnevek, i.tervszabtipkod),
+                        TervKiesKod = i.tervtbkod ?? string.Empty, TervKiesNev = nev(idonevek, i.tervtbkod), TorvenyesFajta = i.tervfajta, Tenyfajta = i.tenyfajta, Tenyora = i.tenyora ?? 0,
+                        TenySzabtipKod = i.tenyszabtipkod ?? string.Empty, TenySzabtipNev = nev(szabnevek, i.tenyszabtipkod), TenyKiesKod = i.tenytbkod ?? string.Empty, TenyKiesNev = nev(idonevek, i.tenytbkod),
+                        Tulora50 = i.tulora50 ?? 0, Tulora100 = i.tulora100 ?? 0, TulMunka = i.tulmunka ?? 0, AllasIdo = i.allasidonormal ?? 0, Hianyzas = i.hianyzas ?? 0,
+                        AllasIdo0 = i.allasido0 ?? 0, AllasIdoEgy = i.allasidoegy ?? 0,
                         Potlekok = potlekok[Tuple.Create(i.dolg_alk_id, i.datum)].Select(p => new PotlekAdat { Jogcimkod = p.jogcimkod, Jogmegnev = jnevek.ContainsKey(p.jogcimkod) ? jnevek[p.jogcimkod] : p.jogcimkod, Potlekora = p.potlek_ora }).ToList()
                     }).ToList()
                 });
@@ -1035,7 +1036,8 @@ namespace berdotnet
                 adat.KiesoIdok = napok.Where(i => !string.IsNullOrEmpty(i.tenytbkod)).GroupBy(i => i.tenytbkod)
                     .SelectMany(g => Idoszakok(g.Select(i => i.datum)).Select(t => new KiesoIdoAdat { KiesTol = t.Item1, KiesIg = t.Item2, KiesNap = t.Item3, IdoKod = g.Key, IdoMegnev = idonevek.ContainsKey(g.Key) ? idonevek[g.Key] : "" })).ToList();
                 adat.Szabadsagok = napok.Where(i => !string.IsNullOrEmpty(i.tenyszabtipkod)).GroupBy(i => i.tenyszabtipkod)
-                    .SelectMany(g => Idoszakok(g.Select(i => i.datum)).Select(t => new SzabadsagAdat { SzabTol = t.Item1, SzabIg = t.Item2, SzabNap = t.Item3, SzabtipAzon = g.Key, SzabtipNev = szabnevek.ContainsKey(g.Key) ? szabnevek[g.Key] : "" })).ToList();
+                    .SelectMany(g => Idoszakok(g.Select(i => i.datum)).Select(t => new SzabadsagAdat { SzabTol = t.Item1, SzabIg = t.Item2, SzabNap = t.Item3, SzabtipAzon = g.Key, SzabtipNev = szabnevek.ContainsKey(g.Key) ? szabnevek[g.Key] : "",
+                        SzabOra = g.Where(i => i.datum >= t.Item1 && i.datum <= t.Item2).Sum(i => (double)(i.tervora ?? 0)) })).ToList();
                 adat.EgyszerusitettFoglNapok = Ceg.Efoglalks.Where(e => e.dolg_alk_id == a.dolg_alk_id && e.ef_torolt == 0 && e.ef_tol <= eveg && (e.ef_ig ?? e.ef_tol) >= ekezd).ToList();
                 adat.GyedMelletiMunkaVegzes = Ceg.GyedIdoes.Where(g => g.dolg_kod == a.dolg_kod && g.gyed_tol <= eveg && (g.gyed_ig == null || g.gyed_ig >= ekezd)).OrderBy(g => g.gyed_tol).ToList();
                 adat.EUOraberek = Ceg.UJEUOras.Where(e => e.dolg_alk_id == a.dolg_alk_id && e.eu_datum >= ekezd && e.eu_datum <= eveg).OrderBy(e => e.eu_datum).ToList().Select(e =>
@@ -1599,8 +1601,10 @@ namespace berdotnet
                         .Select(a => new EllenorzoAdat3 { Keplet = a.sorparam, NyomtipAzon = a.nyomtip_azon, Kod = a.kod, Lap = a.lap, Sor = a.sor == null ? "" : a.sor.ToString(), Oszlop = a.oszlop == null ? "" : a.oszlop.ToString() }));
                     break;
                 case 5:
-                    res.AddRange(Kozos.FeladParam.Where(f => f.ev == ev).ToList().Where(f => !string.IsNullOrWhiteSpace(f.fp_keplet) && tartalmaz(f.fp_keplet))
-                        .Select(f => new EllenorzoAdat3 { Keplet = f.fp_keplet, FeladParamnev = f.fp_megnev, Tartozik = f.fp_T, Kovetel = f.fp_K }));
+                    // FeladParamnev is the posting type ("Feladás típus"), Megnevezes the row's name
+                    Dictionary<int, string> tipusnevek = Kozos.FeladParamTipus.Where(t => t.ev == ev).ToList().GroupBy(t => t.fpt_tip).ToDictionary(g => g.Key, g => g.First().fpt_megnev);
+                    res.AddRange(Kozos.FeladParam.Where(f => f.ev == ev).OrderBy(f => f.fpt_tip).ThenBy(f => f.fp_sorrend).ToList().Where(f => !string.IsNullOrWhiteSpace(f.fp_keplet) && tartalmaz(f.fp_keplet))
+                        .Select(f => new EllenorzoAdat3 { Keplet = f.fp_keplet, FeladParamnev = tipusnevek.ContainsKey(f.fpt_tip) ? tipusnevek[f.fpt_tip] : "", Megnevezes = f.fp_megnev, Tartozik = f.fp_T, Kovetel = f.fp_K }));
                     break;
                 case 6:
                     res.AddRange(Kozos.Utalando.Where(u => u.ev == ev).ToList().Where(u => !string.IsNullOrWhiteSpace(u.utalando_keplet) && tartalmaz(u.utalando_keplet))
