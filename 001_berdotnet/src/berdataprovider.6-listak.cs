@@ -956,8 +956,8 @@ namespace berdotnet
 
         /// <summary>
         /// The pay items of a pay slip as its layout (FizbizListaFajta) reads them: the codes of the three
-        /// columns set for the year (FbJogcimParam; when none is stored for the year, or all three are
-        /// empty, the items' own jognyomt 1/2 and jogoszlop, as JogcimFizbizToltPopup places them), by pay
+        /// columns set for the year (fbp; when it is not asked for or none is stored for the year, or all three
+        /// are empty, the items' own jognyomt 1/2 and jogoszlop, as JogcimFizbizToltPopup places them), by pay
         /// slip order, each with its value, yes/no values and earlier versions (verziok newest first, as
         /// the self-revision slip chains them; an item missing from a version was 0 there). Layout 1
         /// prints the three columns side by side; layouts 0 and 2 print Oszlop1 alone, each item in the
@@ -1002,7 +1002,8 @@ namespace berdotnet
 
         /// <summary>
         /// The pay slips of the pay day (FizBizDatum): per employment with a slip, the address (lakcim, the
-        /// XML the writers read), the pay items as FizbizJogcimekBeallit gives them, the missed times and
+        /// XML the writers read), the pay items as FizbizJogcimekBeallit gives them (the columns assigned for the
+        /// year when FizbizJogcimFrom is 1, the items' defaults when 0), the missed times and
         /// leave of the settlement period, the work beside child-care benefit, and the foreign (EU) hours
         /// with their minimum wage and rate against the Hungarian hourly minimum (the monthly minimum wage
         /// of the pay day over the 174 hours of a full-time month).
@@ -1020,7 +1021,8 @@ namespace berdotnet
             ILookup<int, int> verziok = Ceg.Szfej_elozo.Where(f => alkidk.Contains(f.dolg_alk_id) && f.fej_datum == nap).Select(f => new { f.dolg_alk_id, f.verzio }).ToList().ToLookup(f => f.dolg_alk_id, f => f.verzio);
             List<Jogcim> jogcimek = Kozos.Jogcim.Where(j => j.ev == (short)nap.Year).ToList().GroupBy(j => j.jogcimkod).Select(g => g.First()).ToList();
             Altalano alt = GetAltalanosAdat();
-            FizbizJogcimParam fbp = alt == null ? null : (AltalanosParameterXmlbol(alt.alt_egyeb).FbJogcimParam ?? new List<FizbizJogcimParam>()).FirstOrDefault(f => f.Ev == nap.Year);
+            // the columns assigned for the year ("Hozzárendelt jogcímek", FizbizJogcimFrom 1), else the items' own defaults
+            FizbizJogcimParam fbp = alt == null || par.FizbizJogcimFrom != 1 ? null : (AltalanosParameterXmlbol(alt.alt_egyeb).FbJogcimParam ?? new List<FizbizJogcimParam>()).FirstOrDefault(f => f.Ev == nap.Year);
             Dictionary<string, string> idonevek = Kozos.Idokod.ToList().GroupBy(t => t.ido_kod).ToDictionary(g => g.Key, g => g.First().ido_megnev);
             Dictionary<string, string> szabnevek = Kozos.Szabtip.ToList().GroupBy(t => t.szabtip_azon).ToDictionary(g => g.Key, g => g.First().szabtip_megnev);
             decimal haviminber = s_Minimalberek.Where(m => m.Key <= nap).Select(m => m.Value).LastOrDefault();
