@@ -1438,7 +1438,7 @@ namespace berdotnet
                 // at least a third of the Sundays, shift/night hours at least 30% of the scheduled hours, on-call
                 // and standby hours 96 a month on average (the hours of the allowance codes prgvar lists for them)
                 List<Idopotlek> porak = potlekorak[a.dolg_alk_id].ToList();
-                Func<List<string>, double> potlekora = kodok => (double)porak.Where(p => kodok != null && kodok.Contains(p.jogcimkod)).Sum(p => p.potlek_ora);
+                Func<List<string>, double> potlekora = kodok => (double)porak.Where(p => kodok.Contains(p.jogcimkod)).Sum(p => p.potlek_ora);
                 adat.VanTorvenySzerintMeghatarozott = adat.Potlekok.Any(p => p.Figyelem == 2);
                 adat.Vasarnapokszama = vasarnapok;
                 adat.PotlekosVasarnapok = idoadatok[a.dolg_alk_id].Count(i => i.datum.DayOfWeek == DayOfWeek.Sunday && (i.tenyora ?? 0) > 0 && string.IsNullOrEmpty(i.tenyszabtipkod) && string.IsNullOrEmpty(i.tenytbkod));
