@@ -863,6 +863,9 @@ namespace berdotnet
             ILookup<int, DaIdokeret> keretek = Ceg.DaIdokerets.Where(k => alkidk.Contains(k.dolg_alk_id) && k.keretkezd <= ig && (k.keretveg == null || k.keretveg >= tol)).ToList().ToLookup(k => k.dolg_alk_id);
             ILookup<Tuple<int, DateTime>, Idopotlek> potlekok = Ceg.Idopotleks.Where(p => alkidk.Contains(p.dolg_alk_id) && p.datum >= tol && p.datum <= ig).ToList().ToLookup(p => Tuple.Create(p.dolg_alk_id, p.datum));
             Dictionary<string, string> jnevek = Kozos.Jogcim.Where(j => j.ev == (short)tol.Year).ToList().GroupBy(j => j.jogcimkod).ToDictionary(g => g.Key, g => g.First().jogmegnev);
+            // the statutory kind of the day (M/P/U) from the calendar; a day missing from it by the week, as a new calendar day starts
+            Dictionary<DateTime, short> naptar = GetAllNaptar(tol, ig).GroupBy(n => n.datum.Date).ToDictionary(g => g.Key, g => g.First().naptipus);
+            Func<DateTime, short> torvenyes = d => naptar.ContainsKey(d.Date) ? naptar[d.Date] : (short)(d.DayOfWeek == DayOfWeek.Saturday || d.DayOfWeek == DayOfWeek.Sunday ? 1 : 0);
             Dictionary<string, string> alknevek = AlkmodNevek();
             Dictionary<string, string> szabnevek = Kozos.Szabtip.ToList().GroupBy(t => t.szabtip_azon).ToDictionary(g => g.Key, g => g.First().szabtip_megnev);
             Dictionary<string, string> idonevek = Kozos.Idokod.ToList().GroupBy(t => t.ido_kod).ToDictionary(g => g.Key, g => g.First().ido_megnev);
@@ -883,7 +886,7 @@ namespace berdotnet
                     {
                         // hours and codes not recorded stay 0 and empty, as ListaIdoadat starts them: MunkaIdoElszamolasIr sums every one
                         Datum = i.datum, Tervfajta = i.tervfajta, Tervora = i.tervora ?? 0, TervSzabtipKod = i.tervszabtipkod ?? string.Empty, TervSzabtipNev = nev(szabnevek, i.tervszabtipkod),
-                        TervKiesKod = i.tervtbkod ?? string.Empty, TervKiesNev = nev(idonevek, i.tervtbkod), TorvenyesFajta = i.tervfajta, Tenyfajta = i.tenyfajta, Tenyora = i.tenyora ?? 0,
+                        TervKiesKod = i.tervtbkod ?? string.Empty, TervKiesNev = nev(idonevek, i.tervtbkod), TorvenyesFajta = torvenyes(i.datum), Tenyfajta = i.tenyfajta, Tenyora = i.tenyora ?? 0,
                         TenySzabtipKod = i.tenyszabtipkod ?? string.Empty, TenySzabtipNev = nev(szabnevek, i.tenyszabtipkod), TenyKiesKod = i.tenytbkod ?? string.Empty, TenyKiesNev = nev(idonevek, i.tenytbkod),
                         Tulora50 = i.tulora50 ?? 0, Tulora100 = i.tulora100 ?? 0, TulMunka = i.tulmunka ?? 0, AllasIdo = i.allasidonormal ?? 0, Hianyzas = i.hianyzas ?? 0,
                         AllasIdo0 = i.allasido0 ?? 0, AllasIdoEgy = i.allasidoegy ?? 0,
