@@ -1224,7 +1224,7 @@ namespace berdotnet
         /// <summary>Az elszámolási időszakban rögzített külföldi (EU) órák órabéreinek forinttól eltérő devizái.</summary>
         public List<string> DevUJEUOraForDolgAlk(int dolgalkid, DateTime fejdatum, DateTime elszkezd, DateTime elszveg)
         {
-            List<int> azonok = Ceg.UJEUOras.Where(r => r.dolg_alk_id == dolgalkid && r.eu_datum >= elszkezd && r.eu_datum <= elszveg).Select(r => r.ujeurora_azon).Distinct().ToList();
+            List<int> azonok = Ceg.UJEUOras.Where(r => r.dolg_alk_id == dolgalkid && r.eu_datum >= elszkezd && r.eu_datum <= elszveg).Select(r => r.ujeu_azon).Distinct().ToList();
             List<string> devizak = new List<string>();
             foreach (int azon in azonok)
             {
