@@ -36,6 +36,8 @@ namespace berdotnet
                     XAttribute idoszak = XElement.Parse(user.userprofile).Attribute("aktidoszak");
                     if (idoszak != null) prgvar.Aktidoszak_id = Convert.ToInt16(idoszak.Value);
                 }
+                // Closing the company resets the user's fields, its key among them, which a tracked entity refuses.
+                Ceg.Detach(user);
                 return true;
             }
             catch (Exception)
