@@ -52,6 +52,8 @@ namespace berdotnet.nyitowindows
 					{
 						xml_parameterek xpr = new xml_parameterek();
 						xpr.Munkaallomas_ParamModi("LastLoginName", textBoxnev.Text);
+						// The company's list folders are per user, so they are set again now that the user is known.
+						prgvar.ParamsRead();
 						this.DialogResult = true;
 					}
 					else
