@@ -30,7 +30,7 @@ namespace berdotnet
         public static string MinovelBerExportXmlNev = "MinovelBerExport.xml";
         public static string MinovelBerExportKonyvtar = "MinovelBerExportOutput";
         public static string BerAlapParamNev = "AlkalmazottParameterXmlTablazat";
-        public static string BerEvesParamNev = "AlkalmazottParameterEvesXmlTablazat";
+        public static string BerEvesParamNev = "AlkalmazottParameterEvesXmlTablazat9999";
         public static string BerANYKParamNev = "AlkalmazottANYKParameterXmlTablazat";
         public static string BerListaParamNev = "BekerendoListaParameterek";
         public static string XlsPass = "XLS_PASSWORD_PLACEHOLDER";
