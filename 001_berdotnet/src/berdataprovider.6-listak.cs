@@ -1451,7 +1451,7 @@ namespace berdotnet
                 adat.MuszakpotlekKell = adat.MuszakPotlekosOra >= 0.3 * (double)adat.BeosztasSzerintiOra;
                 adat.KeszenletiPotlekOrak = potlekora(prgvar.TavolletiKeszenletiOrak);
                 adat.KeszenletipotlekKell = adat.KeszenletiPotlekOrak / adat.HonapokSzama >= 96;
-                List<int> elozok = kapcsolt.Where(k => k.dolg_kod == a.dolg_kod && k.alk_kapcs == a.alk_kapcs && k.dolg_alk_id != a.dolg_alk_id
+                List<int> elozok = kapcsolt.Where(k => k.dolg_kod == a.dolg_kod && a.alk_kapcs != 0 && k.alk_kapcs == a.alk_kapcs && k.dolg_alk_id != a.dolg_alk_id
                     && (k.dolg_alk_belep ?? DateTime.MinValue) < (a.dolg_alk_belep ?? DateTime.MinValue)).Select(k => k.dolg_alk_id).ToList();
                 adat.ElozoPotlekok = TavolletiSor(string.Empty, "Előző pótlék", sorok.Where(sz => elozok.Contains(sz.dolg_alk_id) && tjogcimek[sz.jogcimkod].Figyelem == 1), x => x.fej_datum, hok, e => osszeg(e.Select(x => x.ertek)));
                 TavolletiListaAdat elozo = new TavolletiListaAdat();

@@ -323,7 +323,11 @@ namespace BerKifejezesKiertekelo
                 if (da == null)
                     continue;
                 List<Kedvez> nemkert = dbclient.GetKedvezForDolg(da.dolg_kod).Where(k => k.kedvez_tipus >= 23 && k.kedvez_tipus <= 26 && k.kerelem != 1).ToList();
-                foreach (DateTime nap in dbclient.GetSzfejDatumok(id, Datumtol, Datumig))
+                List<DateTime> napok = dbclient.GetSzfejDatumok(id, Datumtol, Datumig);
+                // The payroll being calculated is stored only after its evaluation (SzamfejtClass), as Osszegez reads it.
+                if (KepletTipus == (short)KifejParTipus.Szamfejtes && id == DolgAlkId && Szamfejtdat >= Datumtol && Szamfejtdat <= Datumig && !napok.Contains(Szamfejtdat))
+                    napok.Add(Szamfejtdat);
+                foreach (DateTime nap in napok)
                 {
                     if (!nemkert.Any(k => k.kedvez_kezddat.Date <= nap.Date && (k.kedvez_vegdat == null || k.kedvez_vegdat.Value.Date >= nap.Date)))
                         continue;
@@ -424,7 +428,7 @@ namespace BerKifejezesKiertekelo
 
         /// <summary>
         /// The sum of Osszegzo over the months of Tol..Ig (each cut to the interval) whose last day
-        /// (or the interval's end in its last month) the condition lets through.
+        /// the condition lets through.
         /// </summary>
         private bool HonaponkentOsszegez(DateTime Tol, DateTime Ig, Func<DateTime, bool> Feltetel, IdoszakOsszegzo Osszegzo, ref double Ertek, ref string Hiba)
         {
