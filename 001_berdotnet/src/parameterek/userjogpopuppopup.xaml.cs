@@ -90,7 +90,7 @@ namespace berdotnet.parameterek
             foreach (var item in luj)
             {
                 if (item.jogkod == tfkze)
-                    item.ervveg = Convert.ToDateTime((sender as DatePicker).SelectedDate);
+                    item.ervveg = (sender as DatePicker).SelectedDate;
             }
         }
 
