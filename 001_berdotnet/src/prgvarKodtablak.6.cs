@@ -131,6 +131,12 @@ namespace berdotnet
             m_EB_JogviszonyTipusok.Add(new KodTablaClass() { Kod = (short)egyebtipus.EBJogviszonyTipus.Munkaviszony, Nev = "Munkaviszony" });
             m_EB_JogviszonyTipusok.Add(new KodTablaClass() { Kod = (short)egyebtipus.EBJogviszonyTipus.Vallalkozo, Nev = "Vállalkozó" });
             m_EB_JogviszonyTipusok.Add(new KodTablaClass() { Kod = (short)egyebtipus.EBJogviszonyTipus.KozossegiAdoszamos, Nev = "Közösségi adószámos" });
+
+            // Allasidok: Bceg Allasido (CegAltPar.Allasido), where the idle hours go: 0 allasidonormal, 1 allasido0, 2 allasidoegy (EditableIdoadatRecord.cs:686,
+            // IdoadatKozosRogzitPopup.3.xaml.cs:543); the names are the variables ALLNORM, ALL0, ALLEGY of those fields (wind_valtozovalaszt.xaml.cs:167-169)
+            m_Allasidok.Add(new KodTablaClass() { Kod = 0, Nev = "Állásidő normál" });
+            m_Allasidok.Add(new KodTablaClass() { Kod = 1, Nev = "Állásidő bérezés nélkül" });
+            m_Allasidok.Add(new KodTablaClass() { Kod = 2, Nev = "Állásidő megegyezés szerinti bérezéssel" });
         }
     }
 }
