@@ -2,14 +2,23 @@ namespace berdotnet
 {
     public partial class prgvar
     {
-        /// <summary>Code tables of the day types: the time data (Idoadat.tenyfajta/tervfajta), the work schedule (BeosztasNaptar.naptipus) and the statutory calendar (Naptar.naptipus); the codes are those the code branches on, the names the program's own texts for them.</summary>
+        /// <summary>
+        /// Code tables of the day types: the time data (Idoadat.tenyfajta/tervfajta), the work schedule
+        /// (BeosztasNaptar.naptipus) and the statutory calendar (Naptar.naptipus); the codes are those the code
+        /// branches on, the names the program's own texts for them.
+        /// </summary>
         private static void KodtablakTolt5()
         {
-            // IdoadatNapTipusok: the day types wind_idoadatnormal.xaml.cs counts (MunkaNapok 0/11/12, PihenoNapok 1, SzabadNapok 2, MunkaszunetiNapok 3, SzabadsagNapok 4,
-            // FizetettTavolletNapok 5, KiesoNapok 6, NemDolgozikNapok 7, KikuldetesNapok 11, HomeOfficeNapok 12; 4/5/6 ask a leave type / paid absence / time code, EditableIdoadatRecord.TenyFajta);
-            // names: the legend of the time-data export sheet, IdoAdatImportKiir.xaml.cs:540
+            // IdoadatNapTipusok: the day types wind_idoadatnormal.xaml.cs counts (MunkaNapok 0/11/12, PihenoNapok 1,
+            // SzabadNapok 2, MunkaszunetiNapok 3, SzabadsagNapok 4, FizetettTavolletNapok 5, KiesoNapok 6,
+            // NemDolgozikNapok 7, KikuldetesNapok 11, HomeOfficeNapok 12; 4/5/6 ask a leave type / paid absence /
+            // time code, EditableIdoadatRecord.TenyFajta); names: the legend of the time-data export sheet,
+            // IdoAdatImportKiir.CreateDolgList_Egyszeru
             string[] idoadatnevek = { "Munkanap", "Pihenőnap", "Szabadnap", "Munkaszüneti nap", "Szabadság", "Fizetett távollét", "Kieső idő", "Már/még nem dolgozik" };
-            // IdoadatNapTipusokRovid: the short names of the same sheet (IdoAdatImportKiir.xaml.cs:486-498 and 540), written and read back by code (IdoAdatImportKiir.xaml.cs:760, IdoadatKozosRogzitPopup.4/.6)
+            // IdoadatNapTipusokRovid: the short names of the same sheet (column AQ and the legend of
+            // IdoAdatImportKiir.CreateDolgList_Egyszeru), written and read back by code (IdoAdatImportKiir's
+            // CreateDolgList_Egyszeru and CreateDolgList, IdoadatKozosRogzitPopup's IdoadatBetolt and
+            // EgyediIdoadatBetolt)
             string[] idoadatrovidnevek = { "M", "P", "Szn", "Msz", "Sz", "Ftáv", "K", "Nemd" };
             for (short i = 0; i < idoadatnevek.Length; i++)
             {
@@ -19,13 +28,17 @@ namespace berdotnet
                 m_IdoadatNapTipusRovidX.Add(new KodTablaClass() { Kod = i, Nev = idoadatrovidnevek[i] });
                 m_IdoadatNapTipusRovid_Import.Add(new KodTablaClass() { Kod = i, Nev = idoadatrovidnevek[i] });
             }
-            // IdoadatNapTipusokX: the list of the "X" (student) employments (IdoadatNaptipusPopup.NapTipusok, EditableIdoadatRecord.TenyFajtaNev) adds the school days that
-            // wind_idoadatnormal counts only for them (KellIskola: IskolaNapok 8, IskolaSzunetNapok 9, GyakorlatUnnepNapok 10); names: the variables ISKNAP, ISKSZUNET, GYAKUNNEP
-            // that count them (wind_valtozovalaszt.xaml.cs:202-204, BerKifejezesParameter.Idoadatok.cs:184-186); no short name of theirs is written anywhere
+            // IdoadatNapTipusokX: the list of the "X" (student) employments (IdoadatNaptipusPopup.NapTipusok,
+            // EditableIdoadatRecord.TenyFajtaNev) adds the school days that wind_idoadatnormal counts only for them
+            // (KellIskola: IskolaNapok 8, IskolaSzunetNapok 9, GyakorlatUnnepNapok 10); names: the variables ISKNAP,
+            // ISKSZUNET, GYAKUNNEP that count them (the variable list of wind_valtozoValaszt;
+            // BerKifejezesParameter.GetIskolanap, GetIskolaSzunet, GetGyakorlatraEsoUnnep); no short name of theirs
+            // is written anywhere
             m_IdoadatNapTipusX.Add(new KodTablaClass() { Kod = 8, Nev = "Iskolában" });
             m_IdoadatNapTipusX.Add(new KodTablaClass() { Kod = 9, Nev = "Tanítás nélküli iskolanap" });
             m_IdoadatNapTipusX.Add(new KodTablaClass() { Kod = 10, Nev = "Gyakorlati napra eső ünnep" });
-            // 11 business trip and 12 home office (wind_idoadatnormal.xaml.cs KikuldetesNapok/HomeOfficeNapok; legend and short names IdoAdatImportKiir.xaml.cs:497-498, 540)
+            // 11 business trip and 12 home office (wind_idoadatnormal.xaml.cs KikuldetesNapok/HomeOfficeNapok; legend
+            // and short names IdoAdatImportKiir.CreateDolgList_Egyszeru)
             foreach (var t in new System.Collections.ObjectModel.ObservableCollection<KodTablaClass>[] { m_IdoadatNapTipus, m_IdoadatNapTipusX })
             {
                 t.Add(new KodTablaClass() { Kod = 11, Nev = "Kiküldetés" });
@@ -36,14 +49,17 @@ namespace berdotnet
                 t.Add(new KodTablaClass() { Kod = 11, Nev = "Kik" });
                 t.Add(new KodTablaClass() { Kod = 12, Nev = "HO" });
             }
-            // IdoadatNapTipusokRovid_Import: the import (IdoadatKozosRogzitPopup.3.xaml.cs:469-634) also takes the sheet's B (Beteg) as 100 (sick leave "04" while it lasts,
-            // then time code "11"), BGy (Beteg gyerek) as 101 (time code "I1") and E (Egyéb hiányzás) as 102 (reported as an undetermined absence)
+            // IdoadatNapTipusokRovid_Import: the import (IdoadatKozosRogzitPopup.IdoadatBetolt_Egyszeru) also takes
+            // the sheet's B (Beteg) as 100 (sick leave "04" while it lasts, then time code "11"), BGy (Beteg gyerek)
+            // as 101 (time code "I1") and E (Egyéb hiányzás) as 102 (reported as an undetermined absence)
             m_IdoadatNapTipusRovid_Import.Add(new KodTablaClass() { Kod = 100, Nev = "B" });
             m_IdoadatNapTipusRovid_Import.Add(new KodTablaClass() { Kod = 101, Nev = "BGy" });
             m_IdoadatNapTipusRovid_Import.Add(new KodTablaClass() { Kod = 102, Nev = "E" });
 
-            // NapTipusok / NapTipusokRovid: the statutory calendar (Naptar.naptipus) counted by wind_naptar.xaml.cs:128-143 (0 workday, 1 rest day, 2 holiday; NaptipusClass);
-            // names: wind_naptar.xaml's counters "Munkanapok", "Pihenőnapok", "Munkaszüneti napok"; short names: the first three of EditableNaptarRecord.cs:163 ("D, H, Ü")
+            // NapTipusok / NapTipusokRovid: the statutory calendar (Naptar.naptipus) counted by wind_naptar's
+            // MunkaNapok, PihenoNapok, MunkaszunetiNapok (0 workday, 1 rest day, 2 holiday; NaptipusClass); names:
+            // wind_naptar.xaml's counters "Munkanapok", "Pihenőnapok", "Munkaszüneti napok"; short names: the first
+            // three of the comment on EditableNaptarRecord.NapTipusRovidNev ("D, H, Ü")
             m_NapTipus.Add(new KodTablaClass() { Kod = 0, Nev = "Munkanap" });
             m_NapTipus.Add(new KodTablaClass() { Kod = 1, Nev = "Pihenőnap" });
             m_NapTipus.Add(new KodTablaClass() { Kod = 2, Nev = "Munkaszüneti nap" });
@@ -51,9 +67,11 @@ namespace berdotnet
             m_NapTipusRovid.Add(new KodTablaClass() { Kod = 1, Nev = "H" });
             m_NapTipusRovid.Add(new KodTablaClass() { Kod = 2, Nev = "Ü" });
 
-            // IdoadatNapTipusokBeosztas: the work-schedule day types (BeosztasNaptar.naptipus); the time-data import copies them into the time data's types
-            // (IdoadatKozosRogzitPopup.3.xaml.cs:152-158), so they bear the time-data names: the hour-taking 0, 11, 12 (BeosztasNaptarPopup.xaml.cs:274, 395-401),
-            // 3 the holiday "Munkaszüneti napok is" lets through (BeosztasNaptarPopup.xaml.cs:939), 1 the statutory rest day (BeosztasFromTorvenyesNaptar);
+            // IdoadatNapTipusokBeosztas: the work-schedule day types (BeosztasNaptar.naptipus); the time-data import
+            // copies them into the time data's types (IdoadatKozosRogzitPopup.IdoadatBetolt_Egyszeru), so they bear
+            // the time-data names: the hour-taking 0, 11, 12 (BeosztasNaptarPopup's NaptarRajzol and
+            // PopupNapTipus_Closed), 3 the holiday "Munkaszüneti napok is" lets through
+            // (BeosztasNaptarPopup.KijeloltButton_Click), 1 the statutory rest day (BeosztasFromTorvenyesNaptar);
             // IdoadatNapTipusokRovidBeosztas: their time-data short names
             m_IdoadatNapTipusBeosztas.Add(new KodTablaClass() { Kod = 0, Nev = "Munkanap" });
             m_IdoadatNapTipusBeosztas.Add(new KodTablaClass() { Kod = 1, Nev = "Pihenőnap" });

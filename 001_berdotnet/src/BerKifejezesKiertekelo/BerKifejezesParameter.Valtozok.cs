@@ -11,19 +11,28 @@ namespace BerKifejezesKiertekelo
     /// </summary>
     public partial class BerKifejezesParameter
     {
-        /// <summary>FMNAP: the workdays of the period (Datumtol..Datumig) by the company's social security calendar, whatever the employee's schedule.</summary>
+        /// <summary>
+        /// FMNAP: the workdays of the period (Datumtol..Datumig) by the company's social security calendar, whatever
+        /// the employee's schedule.
+        /// </summary>
         public int GetMunkanapokSzama_Fuggetlen()
         {
             return dbclient.NaptarGetMunkanapokSzama(Datumtol, Datumig);
         }
 
-        /// <summary>FUNNEP: "Ünnepnapok száma (H-P) egész hónapban" - the public holidays on weekdays in the whole month(s) of the period by the company's calendar.</summary>
+        /// <summary>
+        /// FUNNEP: "Ünnepnapok száma (H-P) egész hónapban" - the public holidays on weekdays in the whole month(s) of
+        /// the period by the company's calendar.
+        /// </summary>
         public int GetUnnepnapokSzama_Fuggetlen()
         {
             return dbclient.NaptarGetHetkoznapiUnnepSzama(new DateTime(Datumtol.Year, Datumtol.Month, 1), new DateTime(Datumig.Year, Datumig.Month, 1).AddMonths(1).AddDays(-1));
         }
 
-        /// <summary>HONAP: "Számfejtés hónap/időszak kezdő hónap" - the payroll month, else the period's first month (wind_anykfelad: HonapDat = Kezddat).</summary>
+        /// <summary>
+        /// HONAP: "Számfejtés hónap/időszak kezdő hónap" - the payroll month, else the period's first month
+        /// (wind_anykfelad: HonapDat = Kezddat).
+        /// </summary>
         public int GetHonap()
         {
             return KepletTipus == (short)KifejParTipus.Szamfejtes ? Szamfejtdat.Month : Datumtol.Month;
@@ -64,7 +73,11 @@ namespace BerKifejezesKiertekelo
             return NegyedevHonapNapjai(2);
         }
 
-        /// <summary>HKEPZESORA: the hours of the individual development time in the period: KEPZESORA's mandatory training hours (EditableBertamRecord.KotelezoKepzesOra) of the wage supports counted over their days within the period.</summary>
+        /// <summary>
+        /// HKEPZESORA: the hours of the individual development time in the period: KEPZESORA's mandatory training
+        /// hours (EditableBertamRecord.KotelezoKepzesOra) of the wage supports counted over their days within the
+        /// period.
+        /// </summary>
         public double GetHKepzesOra()
         {
             double ora = 0;
@@ -86,7 +99,9 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetNyugdijSzunetel");
         }
 
-        /// <summary>STO: a START card (import "start" tipus 0: kedvez_tipus 100 first, 104 second period) lasts in the period.</summary>
+        /// <summary>
+        /// STO: a START card (import "start" tipus 0: kedvez_tipus 100 first, 104 second period) lasts in the period.
+        /// </summary>
         public int GetStartKartyas()
         {
             return StartKartyaIdoszakban(START_ALAP, 0, -1);
@@ -121,7 +136,9 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetTartosanAllasKereso");
         }
 
-        /// <summary>STP: a START PLUSZ card (tipus 1: 101 / 105) lasts in the period; STP1, STP2 its first and second period.</summary>
+        /// <summary>
+        /// STP: a START PLUSZ card (tipus 1: 101 / 105) lasts in the period; STP1, STP2 its first and second period.
+        /// </summary>
         public int GetStartPlusz()
         {
             return StartKartyaIdoszakban(START_PLUSZ, 0, -1);
@@ -137,7 +154,9 @@ namespace BerKifejezesKiertekelo
             return StartKartyaIdoszakban(START_PLUSZ, 2, -1);
         }
 
-        /// <summary>STE: a START EXTRA card (tipus 2: 102 / 106) lasts in the period; STE1, STE2 its first and second period.</summary>
+        /// <summary>
+        /// STE: a START EXTRA card (tipus 2: 102 / 106) lasts in the period; STE1, STE2 its first and second period.
+        /// </summary>
         public int GetStartExtra()
         {
             return StartKartyaIdoszakban(START_EXTRA, 0, -1);
@@ -153,7 +172,9 @@ namespace BerKifejezesKiertekelo
             return StartKartyaIdoszakban(START_EXTRA, 2, -1);
         }
 
-        /// <summary>STF: a START 2010 card (tipus 3: 103 / 107) lasts in the period; STF1, STF2 its first and second period.</summary>
+        /// <summary>
+        /// STF: a START 2010 card (tipus 3: 103 / 107) lasts in the period; STF1, STF2 its first and second period.
+        /// </summary>
         public int GetStart2010()
         {
             return StartKartyaIdoszakban(START_2010, 0, -1);
@@ -169,7 +190,10 @@ namespace BerKifejezesKiertekelo
             return StartKartyaIdoszakban(START_2010, 2, -1);
         }
 
-        /// <summary>SB: a START Bónusz card lasts in the period: the start-card type 04 (EditableKedvezRecord.m_startosok), the one start card without a first and second period.</summary>
+        /// <summary>
+        /// SB: a START Bónusz card lasts in the period: the start-card type 04 (EditableKedvezRecord.m_startosok),
+        /// the one start card without a first and second period.
+        /// </summary>
         public int GetStartBonusz()
         {
             return dbclient.DolgozoKedvezmenyesFoglalkoztatasIdoszakban(AktDolgKod(), Datumtol, Datumig, new List<short>() { KEDVEZ_START_BONUSZ }).Count > 0 ? 1 : 0;
@@ -202,7 +226,9 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetKozceluAlkalmazott");
         }
 
-        /// <summary>NMA: the employment claims the tax allowance keeping the net wage (dolg_alk netto_adokedv).</summary>
+        /// <summary>
+        /// NMA: the employment claims the tax allowance keeping the net wage (dolg_alk netto_adokedv).
+        /// </summary>
         public int GetNettoMegorzestCelzoAdokedvezmeny()
         {
             return AktDolgalk().netto_adokedv == 1 ? 1 : 0;
@@ -345,7 +371,10 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetKutatasFejlesztes");
         }
 
-        /// <summary>JOGHO35: the months of the year in which the employee, not yet 35 (the month of the 35th birthday still counts), has a housing allowance (LakhatasBonta of the year, the month's amount not 0).</summary>
+        /// <summary>
+        /// JOGHO35: the months of the year in which the employee, not yet 35 (the month of the 35th birthday still
+        /// counts), has a housing allowance (LakhatasBonta of the year, the month's amount not 0).
+        /// </summary>
         public int GetJogosultsag35Honap()
         {
             return Jogosultsag35Honapok(false);
@@ -377,7 +406,9 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("Get11SzazalekosKedvezmeny");
         }
 
-        /// <summary>AKJOGC: the type (kedvez_tipus) of the latest preferential employment lasting in the period; 0 when none.</summary>
+        /// <summary>
+        /// AKJOGC: the type (kedvez_tipus) of the latest preferential employment lasting in the period; 0 when none.
+        /// </summary>
         public int GetAdokedvezmenyJogcim()
         {
             Kedvez k = dbclient.DolgozoUtolsoKedvezmenyesFoglalkoztatasIdoszakban(AktDolgKod(), Datumtol, Datumig);
@@ -394,14 +425,21 @@ namespace BerKifejezesKiertekelo
             throw NincsMegirva("GetEVA");
         }
 
-        /// <summary>KADO: the KATA taxpayer owes the tax on the reference day: the company's taxation mode in force (Bcegadoz, as KATA reads it) is KATA (type 1) and is not marked as the taxpayer's sick time (adoz_betegKATA, kept for type 1 only).</summary>
+        /// <summary>
+        /// KADO: the KATA taxpayer owes the tax on the reference day: the company's taxation mode in force (Bcegadoz,
+        /// as KATA reads it) is KATA (type 1) and is not marked as the taxpayer's sick time (adoz_betegKATA, kept for
+        /// type 1 only).
+        /// </summary>
         public int GetKATAVallAdo()
         {
             Bcegadoz adoz = dbclient.GetAllBcegAdoz().Where(r => r.adoz_tol == null || r.adoz_tol.Value.Date <= Vonatkozasi.Date).OrderByDescending(r => r.adoz_tol).FirstOrDefault();
             return adoz != null && adoz.adoz_tipus == 1 && adoz.adoz_betegKATA != 1 ? 1 : 0;
         }
 
-        /// <summary>JOGUTOD: the employment started on the company's date of succession (Bceg jogutod_utodlas, wind_bcegjogelod "Jogutódlás dátuma"), so its new relationship is declared because of the succession.</summary>
+        /// <summary>
+        /// JOGUTOD: the employment started on the company's date of succession (Bceg jogutod_utodlas,
+        /// wind_bcegjogelod "Jogutódlás dátuma"), so its new relationship is declared because of the succession.
+        /// </summary>
         public int GetJogutodlas()
         {
             Bceg ceg = dbclient.GetBcegAdat();
@@ -437,7 +475,9 @@ namespace BerKifejezesKiertekelo
             throw new KifejezesException(null, "A(z) " + Nev + " további adat nem szám: " + szoveg);
         }
 
-        /// <summary>AFNAP1-3: the flat-rate taxpayer's days in the quarter's month as a full-time sole trader.</summary>
+        /// <summary>
+        /// AFNAP1-3: the flat-rate taxpayer's days in the quarter's month as a full-time sole trader.
+        /// </summary>
         public int GetAtalanyFoallNap1()
         {
             return AtalanyNapok(1, ATALANY_FOALL, false);
@@ -453,7 +493,9 @@ namespace BerKifejezesKiertekelo
             return AtalanyNapok(3, ATALANY_FOALL, false);
         }
 
-        /// <summary>AFTEVSZUN1-3: of those days the ones a suspension of activity (BcegTevSzunet, as TEVSZUNNAP) covers.</summary>
+        /// <summary>
+        /// AFTEVSZUN1-3: of those days the ones a suspension of activity (BcegTevSzunet, as TEVSZUNNAP) covers.
+        /// </summary>
         public int GetAtalanyFoallSzunet1()
         {
             return AtalanyNapok(1, ATALANY_FOALL, true);
