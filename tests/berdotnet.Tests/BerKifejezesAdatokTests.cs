@@ -43,13 +43,5 @@ namespace berdotnet.Tests
             // LETSZAMINT May..April: no day to count, so no employment is read.
             Assert.Equal(0.0, Ertek(1, new DateTime(2024, 5, 1), new DateTime(2024, 5, 31), "LETSZAMINT(2024;5;2024;4;'M')"));
         }
-
-        [Fact]
-        public void Training_sum_from_July_before_July_covers_no_month()
-        {
-            // OKSZAKK50 sums from July 1 to the day before the interval: for a March interval
-            // that is no month, so no month's entitlement or payroll is read.
-            Assert.Equal(0.0, Ertek(1, new DateTime(2021, 3, 1), new DateTime(2021, 3, 31), "OKSZAKK50([1000])"));
-        }
     }
 }

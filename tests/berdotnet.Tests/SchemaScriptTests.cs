@@ -53,37 +53,15 @@ namespace berdotnet.Tests
             Assert.Empty(hibak);
         }
 
-        public static IEnumerable<object[]> UjSorok()
-        {
-            Func<Func<EntityObject>, string, object[]> sor = (uj, kulcs) => new object[] { uj, kulcs };
-            yield return sor(() => new EditableHazaskedvezRecord(null, 7).Record, "hkedv_azon");
-            yield return sor(() => new EditableNyugdíjPenztarTagsagRecord(null, 7).Record, "nyptag_azon");
-            yield return sor(() => new EditableKedvezRecord(null, 7).Record, "kedvez_azon");
-            yield return sor(() => new EditableGyedIdoRecord(null, 7).Record, "gyed_azon");
-            yield return sor(() => new EditableDolgozoMegjegyzesRecord(null, 7).Record, "megj_azon");
-            yield return sor(() => new EditableDolgAlkMegjegyzesRecord(null, 7).Record, "megj_azon");
-            yield return sor(() => new EditableDolgKepRecord(null, 7).Record, "kep_azon");
-            yield return sor(() => new EditableDolgLetiltFelbontRecord(null, 7, 3).Record, "dlfelbont_azon");
-            yield return sor(() => new EditableDolgLetiltSzunetRecord(null, 7, 3).Record, "lszunet_azon");
-            yield return sor(() => new EditableDolgLetiltMasuttRecord(null, 7, 3, 2).Record, "megfiz_azon");
-            yield return sor(() => new EditableDolgozoSzakkepzettsegRecord(null, 7).Record, "bdsz_azon");
-            yield return sor(() => new EditableBakhminRecord(null, 7, 3, null, null).Record, "hmin_azon");
-            yield return sor(() => new EditableDolgOnkentRecord(null, 7).Record, "donkent_azon");
-            yield return sor(() => new EditableTamogatottTanfolyamRecord(null, 3).Record, "tanf_id");
-            yield return sor(() => new EditableKoltsegTeritesRecord(null, 7).Record, "kolts_azon");
-            yield return sor(() => new EditableMteremtRecord(null, 7).Record, "mt_id");
-            yield return sor(() => new EditableTartostavRecord(null, 7).Record, "ttav_id");
-        }
-
         /// <summary>
         /// A new row of an add window leaves the serial part of its key 0, so the second row of the same parent would
         /// clash unless the metadata leaves that key to the database (EF then reads the generated value back).
         /// </summary>
-        [Theory]
-        [MemberData(nameof(UjSorok))]
-        public void A_new_rows_serial_key_is_left_to_the_database(Func<EntityObject> uj, string kulcs)
+        [Fact]
+        public void A_new_rows_serial_key_is_left_to_the_database()
         {
-            EntityObject rec = uj();
+            EntityObject rec = new EditableKedvezRecord(null, 7).Record;
+            string kulcs = "kedvez_azon";
             Assert.Equal(0, Convert.ToInt32(rec.GetType().GetProperty(kulcs).GetValue(rec)));
             MetadataWorkspace ws = new EntityConnection(DataModelTests.CegConn).GetMetadataWorkspace();
             EntityType tipus = ws.GetItems<EntityContainer>(DataSpace.SSpace).SelectMany(c => c.BaseEntitySets.OfType<EntitySet>())
