@@ -45,6 +45,9 @@ IDENTITY = {
     'BerCegModel.Bertam.btam_id', 'BerCegModel.Tamtanf.tanf_id', 'BerCegModel.Koltsterit.kolts_azon', 'BerCegModel.Mteremt.mt_id',
     'BerCegModel.Tartosalla.tall_id', 'BerCegModel.Tartostav.ttav_id', 'BerCegModel.Efoglalk.ef_azon',
 }
+# Identity seeds other than 1, as the CREATE TABLE statements of wind_cegynyit give them: the custom task codes start at
+# 100, the codes below are the program's own tasks.
+SEEDS = {'Utemezheto.kod': 100}
 # Tables whose name the entity type shortened (the CREATE TABLE statements of wind_cegynyit and the table lists of
 # wind_parameterment name them); the rest are named as their entity types.
 TABLES = {'EUTorz': 'EUTorzs', 'AtalanyBevetelBonta': 'AtalanyBevetelBontas', 'Beoszta': 'Beosztas', 'DolgAlkBeoszta': 'DolgAlkBeosztas',
@@ -209,7 +212,7 @@ def script(res):
         for col, typ, attrs in re.findall(r'<Property Name="(\w+)" Type="([\w()]+)"([^/]*)/>', body):
             facet = re.search(r'MaxLength="(\d+)"', attrs) or re.search(r'Precision="(\d+)" Scale="(\d+)"', attrs)
             typ += '(%s)' % ','.join(facet.groups()) if facet else ''
-            cols.append('    [%s] %s%s%s' % (col, typ, ' IDENTITY(1,1)' if 'StoreGeneratedPattern="Identity"' in attrs else '',
+            cols.append('    [%s] %s%s%s' % (col, typ, ' IDENTITY(%d,1)' % SEEDS.get(name + '.' + col, 1) if 'StoreGeneratedPattern="Identity"' in attrs else '',
                                             ' NULL' if 'Nullable="true"' in attrs else ' NOT NULL'))
         cols.append('    PRIMARY KEY (%s)' % ', '.join('[%s]' % k for k in keys))
         out.append("IF OBJECT_ID(N'[dbo].[%s]', N'U') IS NULL\nCREATE TABLE [dbo].[%s] (\n%s\n)\nGO\n" % (tables[name], tables[name], ',\n'.join(cols)))

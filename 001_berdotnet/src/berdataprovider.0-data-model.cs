@@ -550,26 +550,11 @@ namespace berdotnet
             return Ceg.Efoglalks.Count(r => alkok.Contains(r.dolg_alk_id) && r.ef_torolt == 0 && r.ef_tol >= hokezd && r.ef_tol < hoveg);
         }
 
-        /// <summary>The monthly minimum wage from the given date on (for the public charge from 2017).</summary>
-        private static readonly KeyValuePair<DateTime, decimal>[] s_Minimalberek =
-        {
-            new KeyValuePair<DateTime, decimal>(new DateTime(2017, 1, 1), 127500),
-            new KeyValuePair<DateTime, decimal>(new DateTime(2018, 1, 1), 138000),
-            new KeyValuePair<DateTime, decimal>(new DateTime(2019, 1, 1), 149000),
-            new KeyValuePair<DateTime, decimal>(new DateTime(2020, 1, 1), 161000),
-            new KeyValuePair<DateTime, decimal>(new DateTime(2021, 2, 1), 167400),
-            new KeyValuePair<DateTime, decimal>(new DateTime(2022, 1, 1), 200000),
-            new KeyValuePair<DateTime, decimal>(new DateTime(2023, 1, 1), 232000),
-            new KeyValuePair<DateTime, decimal>(new DateTime(2023, 12, 1), 266800),
-            new KeyValuePair<DateTime, decimal>(new DateTime(2024, 12, 1), 290800),
-            new KeyValuePair<DateTime, decimal>(new DateTime(2026, 1, 1), 322800),
-        };
-
         /// <summary>
         /// The daily public charge of simplified employment by its kind (03 agricultural and 05
         /// tourist seasonal work, 06 casual work, 07 film extra) on the date: from 2017 0.5%, 1%
-        /// and 3% of the minimum wage rounded to 5 forints, before that 500, 1000 and 1000 forints.
-        /// An unknown kind has no charge.
+        /// and 3% of the minimum wage (the parameter value MB in force on the date) rounded to 5 forints,
+        /// before that or without a stored MB 500, 1000 and 1000 forints. An unknown kind has no charge.
         /// </summary>
         public decimal EgyszerusitettFoglalkoztatásKozteherSzamol(string jelleg, DateTime datum)
         {
@@ -582,9 +567,9 @@ namespace berdotnet
                 case "07": szazalek = 3m; regi = 1000; break;
                 default: return 0;
             }
-            KeyValuePair<DateTime, decimal>[] ervenyes = s_Minimalberek.Where(m => m.Key <= datum).ToArray();
-            if (ervenyes.Length == 0) return regi;
-            decimal kozteher = ervenyes.Last().Value * szazalek / 100;
+            decimal minber = datum.Year < 2017 ? 0 : (decimal)GetUjEgyebvaltErtek(datum, "MB");
+            if (minber == 0) return regi;
+            decimal kozteher = minber * szazalek / 100;
             return Math.Round(kozteher / 5, 0, MidpointRounding.AwayFromZero) * 5;
         }
         #endregion

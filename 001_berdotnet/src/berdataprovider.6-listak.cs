@@ -1009,7 +1009,7 @@ namespace berdotnet
         /// year when FizbizJogcimFrom is 1, the items' defaults when 0), the missed times and
         /// leave of the settlement period, the work beside child-care benefit, and the foreign (EU) hours
         /// with their minimum wage and rate against the Hungarian hourly minimum (the monthly minimum wage
-        /// of the pay day over the 174 hours of a full-time month).
+        /// of the pay day, the parameter value MB, over the 174 hours of a full-time month).
         /// </summary>
         public List<FizbizListaAdat> GetFizbizListAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
         {
@@ -1028,7 +1028,7 @@ namespace berdotnet
             FizbizJogcimParam fbp = alt == null || par.FizbizJogcimFrom != 1 ? null : (AltalanosParameterXmlbol(alt.alt_egyeb).FbJogcimParam ?? new List<FizbizJogcimParam>()).FirstOrDefault(f => f.Ev == nap.Year);
             Dictionary<string, string> idonevek = Kozos.Idokod.ToList().GroupBy(t => t.ido_kod).ToDictionary(g => g.Key, g => g.First().ido_megnev);
             Dictionary<string, string> szabnevek = Kozos.Szabtip.ToList().GroupBy(t => t.szabtip_azon).ToDictionary(g => g.Key, g => g.First().szabtip_megnev);
-            decimal haviminber = s_Minimalberek.Where(m => m.Key <= nap).Select(m => m.Value).LastOrDefault();
+            decimal haviminber = (decimal)GetUjEgyebvaltErtek(nap, "MB");
             List<FizbizListaAdat> res = new List<FizbizListaAdat>();
             foreach (Dolgalk a in alk)
             {
@@ -1382,8 +1382,8 @@ namespace berdotnet
         /// the selected units, 3: of the employment kinds in alkmodok): the six months before
         /// TavolletiDatum (set into honapok) and per month the sums of the year's absence fee pay items
         /// (GetAllTavolletiJogcim, each with its "take into account" flag), the divisor's hours or days
-        /// (TavolletiNapokBeallit), and as "previous" the counted allowances and the divisor of the
-        /// employee's earlier linked employments (same alk_kapcs) in the six months.
+        /// (TavolletiNapokBeallit), and as "previous" the supplements and days brought over from the previous
+        /// system (Epotlek, as the formula functions PO and PN read them) in the six months.
         /// </summary>
         public List<TavolletiListaAdat> GetTavolletiListaAdat(ListaParameter par, List<int> szervkodok, List<int> dolgalkidk, List<string> alkmodok, ref TavolletiHonapok honapok)
         {
@@ -1404,9 +1404,7 @@ namespace berdotnet
             List<Dolgalk> alk = q.ToList();
             if (par.DolgAlkSzuresTavolletihez == 3) alk = alk.Where(a => a.alk_azon != null && alkmodok != null && alkmodok.Contains(a.alk_azon)).ToList();
             List<int> dk = alk.Select(a => a.dolg_kod).Distinct().ToList();
-            // the employees' earlier linked employments, whose six months count as "previous"
-            List<Dolgalk> kapcsolt = Ceg.Dolgalks.Where(a => dk.Contains(a.dolg_kod)).ToList();
-            List<int> alkidk = alk.Select(a => a.dolg_alk_id).Union(kapcsolt.Select(a => a.dolg_alk_id)).ToList();
+            List<int> alkidk = alk.Select(a => a.dolg_alk_id).ToList();
             Dictionary<string, TavolletiJogcimKijel> tjogcimek = GetAllTavolletiJogcim((short)nap.Year).GroupBy(t => t.Jogcimkod).ToDictionary(g => g.Key, g => g.First());
             List<string> tkodok = tjogcimek.Keys.ToList();
             var sorok = Ceg.Szamsors.Where(sz => alkidk.Contains(sz.dolg_alk_id) && sz.fej_datum >= tol && sz.fej_datum <= ig && tkodok.Contains(sz.jogcimkod))
@@ -1451,17 +1449,10 @@ namespace berdotnet
                 adat.MuszakpotlekKell = adat.MuszakPotlekosOra >= 0.3 * (double)adat.BeosztasSzerintiOra;
                 adat.KeszenletiPotlekOrak = potlekora(prgvar.TavolletiKeszenletiOrak);
                 adat.KeszenletipotlekKell = adat.KeszenletiPotlekOrak / adat.HonapokSzama >= 96;
-                List<int> elozok = kapcsolt.Where(k => k.dolg_kod == a.dolg_kod && a.alk_kapcs != 0 && k.alk_kapcs == a.alk_kapcs && k.dolg_alk_id != a.dolg_alk_id
-                    && (k.dolg_alk_belep ?? DateTime.MinValue) < (a.dolg_alk_belep ?? DateTime.MinValue)).Select(k => k.dolg_alk_id).ToList();
-                adat.ElozoPotlekok = TavolletiSor(string.Empty, "Előző pótlék", sorok.Where(sz => elozok.Contains(sz.dolg_alk_id) && tjogcimek[sz.jogcimkod].Figyelem == 1), x => x.fej_datum, hok, e => osszeg(e.Select(x => x.ertek)));
-                TavolletiListaAdat elozo = new TavolletiListaAdat();
-                TavolletiNapokBeallit(elozo, elozok.SelectMany(e => idoadatok[e]), hok, nap.Year > 2019);
-                adat.ElozoNapok = new TavolletiErtekek
-                {
-                    Ertek1 = elozo.NoveloNapok.Sum(r => r.Ertek1) - elozo.CsokkentoNapok.Sum(r => r.Ertek1), Ertek2 = elozo.NoveloNapok.Sum(r => r.Ertek2) - elozo.CsokkentoNapok.Sum(r => r.Ertek2),
-                    Ertek3 = elozo.NoveloNapok.Sum(r => r.Ertek3) - elozo.CsokkentoNapok.Sum(r => r.Ertek3), Ertek4 = elozo.NoveloNapok.Sum(r => r.Ertek4) - elozo.CsokkentoNapok.Sum(r => r.Ertek4),
-                    Ertek5 = elozo.NoveloNapok.Sum(r => r.Ertek5) - elozo.CsokkentoNapok.Sum(r => r.Ertek5), Ertek6 = elozo.NoveloNapok.Sum(r => r.Ertek6) - elozo.CsokkentoNapok.Sum(r => r.Ertek6)
-                };
+                List<Epotlek> epotlekok = hok.Select(h => (short)h.Year).Distinct().SelectMany(ev => GetAllEpotlekForEv(a.dolg_alk_id, ev)).ToList();
+                Func<Epotlek, DateTime> epotlekho = e => new DateTime(e.epotlek_ev, e.epotlek_honap, 1);
+                adat.ElozoPotlekok = TavolletiSor(string.Empty, "Előző pótlék", epotlekok, epotlekho, hok, e => osszeg(e.Select(x => x.epotlek_potlek)));
+                adat.ElozoNapok = TavolletiSor(string.Empty, "Előző napok", epotlekok, epotlekho, hok, e => osszeg(e.Select(x => x.epotlek_nap)));
                 res.Add(adat);
             }
             return res;

@@ -1316,7 +1316,7 @@ GO
 
 IF OBJECT_ID(N'[dbo].[Utemezheto]', N'U') IS NULL
 CREATE TABLE [dbo].[Utemezheto] (
-    [kod] int IDENTITY(1,1) NOT NULL,
+    [kod] int IDENTITY(100,1) NOT NULL,
     [megnevezes] nvarchar(4000) NULL,
     PRIMARY KEY ([kod])
 )

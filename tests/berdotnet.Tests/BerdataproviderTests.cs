@@ -124,12 +124,12 @@ namespace berdotnet.Tests
             }
         }
 
-        /// <summary>The public charge of simplified employment: a share of the minimum wage from 2017, fixed amounts before.</summary>
+        /// <summary>
+        /// The public charge of simplified employment before 2017: fixed amounts by kind (from 2017 a share of the
+        /// minimum wage stored as the parameter value MB, which needs the database).
+        /// </summary>
         [Theory]
-        [InlineData("03", "2024-06-01", 1335)]   // 0.5% of 266 800 = 1334, rounded to 5
         [InlineData("05", "2016-12-31", 500)]
-        [InlineData("06", "2024-12-01", 2910)]   // 1% of 290 800 = 2908, rounded to 5
-        [InlineData("07", "2026-03-01", 9685)]   // 3% of 322 800 = 9684, rounded to 5
         [InlineData("07", "2010-01-01", 1000)]
         [InlineData("01", "2024-06-01", 0)]
         public void Simplified_employment_charge_follows_kind_and_date(string jelleg, string datum, int kozteher)

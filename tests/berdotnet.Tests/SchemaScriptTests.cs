@@ -104,5 +104,16 @@ namespace berdotnet.Tests
             Assert.NotEmpty(jogok);
             Assert.Superset(jogok, seeded);
         }
+
+        /// <summary>
+        /// The company script gives the custom task codes (Utemezheto.kod) the seed of wind_cegynyit's own CREATE TABLE,
+        /// 100: the table then exists, that CREATE is skipped, and the codes below 100 stay the program's own tasks.
+        /// </summary>
+        [Fact]
+        public void The_company_script_starts_the_custom_task_codes_at_100()
+        {
+            string tabla = Regex.Match(Szkript("berdotnetdbc.sql"), @"CREATE TABLE \[dbo\]\.\[Utemezheto\] \((.*?)\n\)", RegexOptions.Singleline).Groups[1].Value;
+            Assert.Matches(@"\[kod\] int IDENTITY\(100,1\) NOT NULL", tabla);
+        }
     }
 }
