@@ -553,8 +553,9 @@ namespace berdotnet
         /// <summary>
         /// The daily public charge of simplified employment by its kind (03 agricultural and 05
         /// tourist seasonal work, 06 casual work, 07 film extra) on the date: from 2017 0.5%, 1%
-        /// and 3% of the minimum wage (the parameter value MB in force on the date) rounded to 5 forints,
-        /// before that or without a stored MB 500, 1000 and 1000 forints. An unknown kind has no charge.
+        /// and 3% of the minimum wage (the parameter value MB in force on the date, before 2021 the year's value)
+        /// rounded to 5 forints, before that or without a stored MB 500, 1000 and 1000 forints. An unknown kind
+        /// has no charge.
         /// </summary>
         public decimal EgyszerusitettFoglalkoztatásKozteherSzamol(string jelleg, DateTime datum)
         {
@@ -567,7 +568,7 @@ namespace berdotnet
                 case "07": szazalek = 3m; regi = 1000; break;
                 default: return 0;
             }
-            decimal minber = datum.Year < 2017 ? 0 : (decimal)GetUjEgyebvaltErtek(datum, "MB");
+            decimal minber = datum.Year < 2017 ? 0 : (decimal)(datum.Year < 2021 ? GetEgyebvaltErtek(datum.Year, "MB") : GetUjEgyebvaltErtek(datum, "MB"));
             if (minber == 0) return regi;
             decimal kozteher = minber * szazalek / 100;
             return Math.Round(kozteher / 5, 0, MidpointRounding.AwayFromZero) * 5;

@@ -1009,7 +1009,8 @@ namespace berdotnet
         /// year when FizbizJogcimFrom is 1, the items' defaults when 0), the missed times and
         /// leave of the settlement period, the work beside child-care benefit, and the foreign (EU) hours
         /// with their minimum wage and rate against the Hungarian hourly minimum (the monthly minimum wage
-        /// of the pay day, the parameter value MB, over the 174 hours of a full-time month).
+        /// of the pay day, the parameter value MB (before 2021 the year's value), over the 174 hours of a
+        /// full-time month).
         /// </summary>
         public List<FizbizListaAdat> GetFizbizListAdat(ListaParameter par, List<int> szervkodok, List<int> dolgkodok)
         {
@@ -1028,7 +1029,7 @@ namespace berdotnet
             FizbizJogcimParam fbp = alt == null || par.FizbizJogcimFrom != 1 ? null : (AltalanosParameterXmlbol(alt.alt_egyeb).FbJogcimParam ?? new List<FizbizJogcimParam>()).FirstOrDefault(f => f.Ev == nap.Year);
             Dictionary<string, string> idonevek = Kozos.Idokod.ToList().GroupBy(t => t.ido_kod).ToDictionary(g => g.Key, g => g.First().ido_megnev);
             Dictionary<string, string> szabnevek = Kozos.Szabtip.ToList().GroupBy(t => t.szabtip_azon).ToDictionary(g => g.Key, g => g.First().szabtip_megnev);
-            decimal haviminber = (decimal)GetUjEgyebvaltErtek(nap, "MB");
+            decimal haviminber = (decimal)(nap.Year < 2021 ? GetEgyebvaltErtek(nap.Year, "MB") : GetUjEgyebvaltErtek(nap, "MB"));
             List<FizbizListaAdat> res = new List<FizbizListaAdat>();
             foreach (Dolgalk a in alk)
             {
