@@ -31,8 +31,8 @@ namespace berdotnet
         public static string MinovelBerExportKonyvtar = "MinovelBerExportOutput";
         public static string BerAlapParamNev = "AlkalmazottParameterXmlTablazat";
         public static string BerEvesParamNev = "AlkalmazottParameterEvesXmlTablazat9999";
-        public static string BerANYKParamNev = "AlkalmazottANYKParameterXmlTablazat";
-        public static string BerListaParamNev = "BekerendoListaParameterek";
+        public static string BerANYKParamNev = "AlkalmazottANYKParameterXmlTablazat9999";
+        public static string BerListaParamNev = "BekerendoListaParameterek9999";
         public static string XlsPass = "XLS_PASSWORD_PLACEHOLDER";
         public static string ZipPass = "ZIP_PASSWORD_PLACEHOLDER";
         public static string PassPass = "PASS_PASSWORD_PLACEHOLDER";

@@ -568,7 +568,7 @@ namespace berdotnet
                 case "07": szazalek = 3m; regi = 1000; break;
                 default: return 0;
             }
-            decimal minber = datum.Year < 2017 ? 0 : (decimal)(datum.Year < 2021 ? GetEgyebvaltErtek(datum.Year, "MB") : GetUjEgyebvaltErtek(datum, "MB"));
+            decimal minber = datum.Year < 2017 ? 0 : (decimal)Minimalber(datum);
             if (minber == 0) return regi;
             decimal kozteher = minber * szazalek / 100;
             return Math.Round(kozteher / 5, 0, MidpointRounding.AwayFromZero) * 5;

@@ -689,12 +689,15 @@ namespace berdotnet
             return jogok;
         }
 
-        /// <summary>Replaces the group's rights with those marked van; true when stored.</summary>
+        /// <summary>
+        /// Replaces the group's rights that luj lists with those marked van (rights the table of rights does not
+        /// list, e.g. given by the schema script, stay); true when stored.
+        /// </summary>
         public bool GroupJogokWrite(List<UserJog> luj, int krusergroupid)
         {
             try
             {
-                foreach (krgrjog_ber j in Ceg.krgrjog_ber.Where(j => j.krusergroupid == krusergroupid).ToList()) Ceg.krgrjog_ber.DeleteObject(j);
+                foreach (krgrjog_ber j in Ceg.krgrjog_ber.Where(j => j.krusergroupid == krusergroupid).ToList().Where(j => luj.Any(u => u.jogkod == j.jog))) Ceg.krgrjog_ber.DeleteObject(j);
                 foreach (short k in luj.Where(j => j.van).Select(j => j.jogkod).Distinct())
                     Ceg.krgrjog_ber.AddObject(new krgrjog_ber() { krusergroupid = krusergroupid, jog = k });
                 Ceg.SaveChanges();
@@ -707,12 +710,15 @@ namespace berdotnet
             }
         }
 
-        /// <summary>Replaces the user's temporary rights with those marked van, with their validity; true when stored.</summary>
+        /// <summary>
+        /// Replaces the user's temporary rights that luj lists with those marked van, with their validity; true when
+        /// stored.
+        /// </summary>
         public bool JogokWrite(List<UserJog> luj, int kruserid)
         {
             try
             {
-                foreach (kruserjog_ber j in Ceg.kruserjog_ber.Where(j => j.kruserid == kruserid).ToList()) Ceg.kruserjog_ber.DeleteObject(j);
+                foreach (kruserjog_ber j in Ceg.kruserjog_ber.Where(j => j.kruserid == kruserid).ToList().Where(j => luj.Any(u => u.jogkod == j.jog))) Ceg.kruserjog_ber.DeleteObject(j);
                 foreach (UserJog j in luj.Where(j => j.van).GroupBy(j => j.jogkod).Select(g => g.First()))
                     Ceg.kruserjog_ber.AddObject(new kruserjog_ber() { kruserid = kruserid, jog = j.jogkod, ervkezd = j.ervkezd, ervveg = j.ervveg });
                 Ceg.SaveChanges();

@@ -220,9 +220,8 @@ namespace berdotnet
         /// </summary>
         private IQueryable<Idoadat> IdoadatKeretSzerint(IQueryable<Idoadat> napok, int keretes)
         {
-            if (keretes == 1)
-                return napok.Where(r => Ceg.DaIdokerets.Any(d => d.dolg_alk_id == r.dolg_alk_id && d.keretkezd <= r.datum && (d.keretveg == null || d.keretveg >= r.datum)));
-            return napok.Where(r => !Ceg.DaIdokerets.Any(d => d.dolg_alk_id == r.dolg_alk_id && d.keretkezd <= r.datum && (d.keretveg == null || d.keretveg >= r.datum)));
+            bool keretben = keretes == 1;
+            return napok.Where(r => Ceg.DaIdokerets.Any(d => d.dolg_alk_id == r.dolg_alk_id && d.keretkezd <= r.datum && (d.keretveg == null || d.keretveg >= r.datum)) == keretben);
         }
 
         /// <summary>Az alkalmazás hónapra eső egyszerűsített foglalkoztatási napjai.</summary>

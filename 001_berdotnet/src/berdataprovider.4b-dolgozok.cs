@@ -560,6 +560,12 @@ namespace berdotnet
             return ertek.HasValue ? (double)ertek.Value : 0;
         }
 
+        /// <summary>A minimálbér (MB) a dátumkor: 2021 előtt az év értéke, ahogy a BesorolasiBerPopup olvassa; 0, ha nincs.</summary>
+        public double Minimalber(DateTime datum)
+        {
+            return datum.Year < 2021 ? GetEgyebvaltErtek(datum.Year, "MB") : GetUjEgyebvaltErtek(datum, "MB");
+        }
+
         /// <summary>
         /// Az alkalmazási mód munkaszámos felbontás-előkészítését (MfelbElokesz) a számfejtés
         /// dátumára áttölti (Mfelb); a dátum korábbi felbontása helyére kerül.

@@ -1029,7 +1029,7 @@ namespace berdotnet
             FizbizJogcimParam fbp = alt == null || par.FizbizJogcimFrom != 1 ? null : (AltalanosParameterXmlbol(alt.alt_egyeb).FbJogcimParam ?? new List<FizbizJogcimParam>()).FirstOrDefault(f => f.Ev == nap.Year);
             Dictionary<string, string> idonevek = Kozos.Idokod.ToList().GroupBy(t => t.ido_kod).ToDictionary(g => g.Key, g => g.First().ido_megnev);
             Dictionary<string, string> szabnevek = Kozos.Szabtip.ToList().GroupBy(t => t.szabtip_azon).ToDictionary(g => g.Key, g => g.First().szabtip_megnev);
-            decimal haviminber = (decimal)(nap.Year < 2021 ? GetEgyebvaltErtek(nap.Year, "MB") : GetUjEgyebvaltErtek(nap, "MB"));
+            decimal haviminber = (decimal)Minimalber(nap);
             List<FizbizListaAdat> res = new List<FizbizListaAdat>();
             foreach (Dolgalk a in alk)
             {

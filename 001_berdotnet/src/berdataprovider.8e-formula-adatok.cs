@@ -27,7 +27,8 @@ namespace berdotnet
     {
         /// <summary>
         /// The items (kodok) of the payrolls dated tol..ig that have earlier versions: the value of
-        /// the first version (the lowest verzio) and the current one (a missing row counts 0).
+        /// the first version (the lowest verzio) and the current one (a missing row counts 0), every item a row, so
+        /// that an item the payroll being calculated adds counts too.
         /// dolgalkidk null: every employment; szervek non-null: only payrolls of those units.
         /// </summary>
         public List<SzamsorElteresAdat> GetSzamsorElteresek(List<int> dolgalkidk, List<string> kodok, DateTime tol, DateTime ig, List<int> szervek)
@@ -46,7 +47,7 @@ namespace berdotnet
                     .ToList().GroupBy(s => s.jogcimkod).ToDictionary(g => g.Key, g => g.Sum(s => s.ertek ?? 0m));
                 Dictionary<string, decimal> jelenlegi = Ceg.Szamsors.Where(s => s.dolg_alk_id == v.dolg_alk_id && s.fej_datum == v.fej_datum && kodok.Contains(s.jogcimkod))
                     .ToList().GroupBy(s => s.jogcimkod).ToDictionary(g => g.Key, g => g.Sum(s => s.ertek ?? 0m));
-                foreach (string kod in eredeti.Keys.Union(jelenlegi.Keys))
+                foreach (string kod in kodok)
                 {
                     decimal e, j;
                     eredeti.TryGetValue(kod, out e);
@@ -76,7 +77,7 @@ namespace berdotnet
         /// <summary>The employments whose span (entry..leaving) touches tol..ig.</summary>
         public List<Dolgalk> GetDolgAlkokIdoszakban(DateTime tol, DateTime ig)
         {
-            return Ceg.Dolgalks.Where(a => (a.dolg_alk_belep == null || a.dolg_alk_belep <= ig) && (a.dolg_alk_kilep == null || a.dolg_alk_kilep >= tol)).ToList();
+            return ErvenyesAlkalmazasok(tol, ig).ToList();
         }
     }
 }

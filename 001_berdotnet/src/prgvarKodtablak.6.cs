@@ -20,18 +20,23 @@ namespace berdotnet
             // SzfejHibaTipusok: the Szfej.fej_hibasszamfejt codes the code sets when a change makes a payroll to be
             // recalculated (0 is a correct payroll and has no text): 1 time data (wind_idoadatnormal,
             // KeretesIdoadatokWindow, IdoadatKozosRogzitPopup SzfejSetHibas), 2 long absence (wind_tartosallas),
-            // 4 employment data (AlkalmazasmodAlapAdatok "Módosítva"), 5 simplified employment days (e_szfejoldal),
-            // 6 deductions (DolgLetiltKorlatRogzitPopup, SzamfejtesWindow), 7 EU hours (EUOraBekerPopup), 9 calendar
-            // deviation (wind_naptarelter, PopupNaptarElter), 12 cost ratio (wind_koltseghanyad), 13 daily normative
+            // 3 item rows saved by hand (wind_szamfejtessorok), 4 employment data (AlkalmazasmodAlapAdatok
+            // "Módosítva"), 5 simplified employment days (e_szfejoldal), 6 deductions (DolgLetiltKorlatRogzitPopup,
+            // SzamfejtesWindow), 7 EU hours (EUOraBekerPopup), 8 classification wage (wind_besber), 9 calendar
+            // deviation (wind_naptarelter, PopupNaptarElter), 10 the company's suspended activity (wind_bcegtevszunet),
+            // 12 cost ratio (wind_koltseghanyad), 13 daily normative
             // (wind_normativa), 14 flat-rate income (wind_atalamybevetel), 15 housing support split
             // (LakhatasBontasRogzitPopup), 16 mothers under 30 (SzamfejtHibalist._30Kedv)
             m_SzfejHibaTipus.Add(new KodTablaClass() { Kod = 1, Nev = "Módosultak az időadatok" });
             m_SzfejHibaTipus.Add(new KodTablaClass() { Kod = 2, Nev = "Módosult a tartós távollét" });
+            m_SzfejHibaTipus.Add(new KodTablaClass() { Kod = 3, Nev = "Kézzel módosított számfejtési tételek" });
             m_SzfejHibaTipus.Add(new KodTablaClass() { Kod = 4, Nev = "Módosultak az alkalmazás adatai" });
             m_SzfejHibaTipus.Add(new KodTablaClass() { Kod = 5, Nev = "Módosult az egyszerűsített foglalkoztatás" });
             m_SzfejHibaTipus.Add(new KodTablaClass() { Kod = 6, Nev = "Módosultak a letiltások" });
             m_SzfejHibaTipus.Add(new KodTablaClass() { Kod = 7, Nev = "Módosultak az EU órák" });
+            m_SzfejHibaTipus.Add(new KodTablaClass() { Kod = 8, Nev = "Módosult a besorolási bér" });
             m_SzfejHibaTipus.Add(new KodTablaClass() { Kod = 9, Nev = "Módosult a naptár" });
+            m_SzfejHibaTipus.Add(new KodTablaClass() { Kod = 10, Nev = "Módosult a cég tevékenységének szüneteltetése" });
             m_SzfejHibaTipus.Add(new KodTablaClass() { Kod = 12, Nev = "Módosult a költséghányad" });
             m_SzfejHibaTipus.Add(new KodTablaClass() { Kod = 13, Nev = "Módosult a normatíva" });
             m_SzfejHibaTipus.Add(new KodTablaClass() { Kod = 14, Nev = "Módosultak az átalányadó bevételek" });

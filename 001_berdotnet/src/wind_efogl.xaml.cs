@@ -108,7 +108,6 @@ namespace berdotnet
             // both values are known by then.
             KivalasztottEv = KivalEv;
             KivalasztottHonap = (short)KivalHonap;
-            prgvar.NapszinAllit();
         }
 
         private void HonapCombo_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -183,7 +182,6 @@ namespace berdotnet
             {
                 for (DateTime _d = _ef.ef_tol.AddDays(1); _d <= _ef.ef_ig; _d = _d.AddDays(1)) _idoszakNapjai.Add(_d);
             }
-            bool _elozonap = dbclient.EfoglNapLetezik(m_Dolgalk.DolgAlkId, new DateTime(Ev, Honap, 1).AddDays(-1));
             for (int _aktnap = 1; _aktnap <= _honapnapjai; _aktnap++)
             {
                 DateTime _datum = new DateTime(Ev, Honap, _aktnap);
@@ -212,8 +210,6 @@ namespace berdotnet
                         eh.Modosithato = false;
                     }
                 }
-                eh.VanElozoNap = _elozonap;
-                _elozonap = eh.EfoglNap;
                 m_Naptars.Add(eh);
                 if (_aktnap != 1 && Math.IEEERemainder((double)(_aktnap + _honapHanyadikNapjaKezdetHetnek - 1), (double)7) == 0)
                 {
@@ -236,6 +232,7 @@ namespace berdotnet
                 Grid.SetColumn(enc, _aktnap - _aktivHetIndex * 7 + _honapHanyadikNapjaKezdetHetnek);
                 _akthet.HetRowGrid.Children.Add(enc);
             }
+            ElozoNapAllit();
             Grid.SetRow(_akthet, _aktivHetIndex);
             NapokGrid.Children.Add(_akthet);
         }

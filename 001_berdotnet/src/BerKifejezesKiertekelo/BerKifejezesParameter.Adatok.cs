@@ -322,7 +322,7 @@ namespace BerKifejezesKiertekelo
                 Dolgalk da = dbclient.GetDolgAlk(id);
                 if (da == null)
                     continue;
-                List<Kedvez> nemkert = dbclient.GetKedvezForDolg(da.dolg_kod).Where(k => k.kedvez_tipus >= 23 && k.kedvez_tipus <= 26 && k.kerelem != 1).ToList();
+                List<Kedvez> nemkert = dbclient.GetKedvezForDolg(da.dolg_kod).Where(k => new EditableKedvezRecord(dbclient, k).KellKerelemBeker && k.kerelem != 1).ToList();
                 List<DateTime> napok = dbclient.GetSzfejDatumok(id, Datumtol, Datumig);
                 // The payroll being calculated is stored only after its evaluation (SzamfejtClass), as Osszegez reads it.
                 if (KepletTipus == (short)KifejParTipus.Szamfejtes && id == DolgAlkId && Szamfejtdat >= Datumtol && Szamfejtdat <= Datumig && !napok.Contains(Szamfejtdat))
