@@ -351,9 +351,9 @@ namespace berdotnet
 
 		public bool KellNegyedevesBeker
 		{
-			// Throws while KapcsoltMegnev is null, i.e. for an unlinked form without an
-			// identifier. That is why NyomtipAzon also raises this property.
-			get { return KapcsoltMegnev.Contains("08A"); }
+			// Reads false while KapcsoltMegnev is null, i.e. for an unlinked form without an
+			// identifier. NyomtipAzon also raises this property.
+			get { return KapcsoltMegnev?.Contains("08A") == true; }
 		}
 
 
@@ -365,7 +365,7 @@ namespace berdotnet
 				if (m_FeladParameter.Datumtol == value) return;
 				m_FeladParameter.Datumtol = value;
 
-				if (m_EredetiXmlNev == m_FeladasFileName)
+				if (m_EredetiXmlNev == m_FeladasFileName && m_FeladParameter.Datumtol.HasValue)
 				{
 					m_FeladasFileName = m_EredetiXmlNev.Substring(0, m_EredetiXmlNev.Length - 2) + m_FeladParameter.Datumtol.Value.ToString("MM");
 					m_EredetiXmlNev = m_FeladasFileName;
