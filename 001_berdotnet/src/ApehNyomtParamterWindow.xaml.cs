@@ -484,7 +484,7 @@ namespace berdotnet
             m_SzerkesztettKezd = String.Empty;
 
             String vizsgkeplet = String.Empty;
-            if (keplet.Length > 0)
+            if (keplet.Trim().Length > 0)
             {
                 if (keplet.Trim().Substring(0, 1) == "=")
                 {
@@ -500,7 +500,7 @@ namespace berdotnet
                 }
                 else
                 {
-                    if (keplet.Length > 1)
+                    if (keplet.Trim().Length > 1)
                     {
                         if (keplet.Trim().Substring(0, 2) == "*=")
                         {
