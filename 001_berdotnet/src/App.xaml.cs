@@ -154,7 +154,7 @@ namespace berdotnet
             // Wrapping text boxes keep Enter for themselves and receive no Enter navigation.
             if (t.TextWrapping == TextWrapping.Wrap) return;
             UIElement keyDownedElement = e.OriginalSource as UIElement;
-            if (e.Key == Key.LeftShift) shift = true;
+            shift = Keyboard.IsKeyDown(Key.LeftShift);
             // While left Shift is held, Enter is left to the text box and no focus move happens;
             // the flag is set and cleared here and in the key-up handler, so it is shared by all
             // text boxes.
