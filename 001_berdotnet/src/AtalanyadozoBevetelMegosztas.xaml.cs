@@ -109,7 +109,7 @@ namespace berdotnet
                     }
                     // The closing range up to month end is added only when some change date moved
                     // the start past day 1, so a month with no changes gets no rows at all.
-                    if (datumkov < honaputolso && datumkov > honapelso)
+                    if (datumkov <= honaputolso && datumkov > honapelso)
                     {
                         EditableAtalanyAdozoBevetelBontasRecord peld = new EditableAtalanyAdozoBevetelBontasRecord(this.dbclient, this.m_Ev, this.m_Honap, datumkov, honaputolso);
                         peld.InEditMode = m_InEditMode;
@@ -152,7 +152,7 @@ namespace berdotnet
                             this.m_BevetelBontasok.Add(peld);
                         }
                     }
-                    if (datumkov < honaputolso && datumkov > honapelso)
+                    if (datumkov <= honaputolso && datumkov > honapelso)
                     {
                         EditableAtalanyAdozoBevetelBontasRecord peld = new EditableAtalanyAdozoBevetelBontasRecord(this.dbclient, this.m_Ev, this.m_Honap, datumkov, honaputolso);
                         peld.InEditMode = m_InEditMode;
@@ -164,9 +164,10 @@ namespace berdotnet
                 // not move to the new one.
                 this.BontasRecords = CollectionViewSource.GetDefaultView(this.m_BevetelBontasok);
             }
-            catch
+            catch (Exception ex)
             {
-                MessageBox.Show(this, "Hiba történt az adatok leválogatása közben!" + Environment.NewLine + txt, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+                this.BontasRecords = CollectionViewSource.GetDefaultView(this.m_BevetelBontasok);
+                MessageBox.Show(this, "Hiba történt az adatok leválogatása közben!" + Environment.NewLine + txt + Environment.NewLine + ex.Message, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -354,8 +355,11 @@ namespace berdotnet
 
 
             }
-            // Reached also when the user cancels the confirmation, which leaves edit mode without
-            // saving.
+            else
+            {
+                return;
+            }
+            // Reached only after a successful save.
             this.InEditMode = false;
         }
 
