@@ -148,10 +148,12 @@ namespace berdotnet
             string hibauzenet = string.Empty;
             List<string> hibak = new List<string>();
 
-            // The connection is opened here and not closed in this method; an exception thrown by
-            // any data call leaves the transaction neither committed nor rolled back.
+            // The connection is opened here and closed in the finally block; an exception thrown by
+            // any data call leaves the transaction uncommitted, and disposing it rolls it back.
             dbclient.wkdc.Connection.Open();
             System.Data.Common.DbTransaction transaction = dbclient.wkdc.Connection.BeginTransaction();
+            try
+            {
 
             Bceg ceg;
             ceg = dbclient.GetBcegAdat();
@@ -175,8 +177,8 @@ namespace berdotnet
                     if (!dbclient.AdoazonExists(((MarkableBeolvasottDolgozoAdat)item).Adoazon))
                     {
                         List<TovabbiAdat> tovabbi = new List<TovabbiAdat>();
-                        // Only the first character of i_tbjment is kept, stored as a
-                        // character-typed extra value; an empty string would throw here.
+                        // i_tbjment holds one value per employment slot; the first slot's value
+                        // is kept, stored as a character-typed extra value.
                         tovabbi.Add(new TovabbiAdat() { ValtNev = "i_tbjment", Certek = ((MarkableBeolvasottDolgozoAdat)item).Record.i_tbjment[0], ValtTipus = "C" });
 
                         ((MarkableBeolvasottDolgozoAdat)item).Record.dolgadat.dolg_tovabbi = dbclient.TovabbiAdatXmlbe(tovabbi);
@@ -441,6 +443,12 @@ namespace berdotnet
             {
                 transaction.Commit();
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
+            }
+            }
+            finally
+            {
+                transaction.Dispose();
+                dbclient.wkdc.Connection.Close();
             }
 
         }
