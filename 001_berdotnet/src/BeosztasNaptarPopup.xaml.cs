@@ -254,7 +254,7 @@ namespace berdotnet
                     int munkanap = dbclient.NaptarGetMunkanapokSzama((int)m_KivalasztottEv, aktualisHonap);
                     // Calendar hours for the month are working days times daily hours, e.g. 21
                     // working days × 8 hours = 168.
-                    aktualisHonapControl.NaptarOrak = (decimal)munkanap * m_BeosztOra.Value;
+                    aktualisHonapControl.NaptarOrak = (decimal)munkanap * (m_BeosztOra ?? 0m);
                     aktualisHonapControl.HaviBeosztOrak = 0m;
                     Grid.SetRow(aktualisHonapControl, aktualisHonap);
                     HonapokGrid.Children.Add(aktualisHonapControl);
