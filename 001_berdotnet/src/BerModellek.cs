@@ -587,14 +587,25 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Restores by swapping in the snapshot object taken in BeginEdit, so m_Record points to a
-        /// different Parameter afterwards; anyone holding the old Record reference keeps the edited
-        /// values. If BeginEdit was not called first, m_Cache is null here and m_Record becomes
-        /// null, which makes every property getter throw.
+        /// Restores by copying the snapshot fields taken in BeginEdit back into m_Record, so the
+        /// other columns of the record are kept. If BeginEdit was not called first, m_Cache is null
+        /// here and nothing is copied.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache != null)
+            {
+                m_Record.ev = m_Cache.ev;
+                m_Record.jogcimkod = m_Cache.jogcimkod;
+                m_Record.alk_kar = m_Cache.alk_kar;
+                m_Record.par_keplet = m_Cache.par_keplet;
+                m_Record.par_hmin = m_Cache.par_hmin;
+                m_Record.par_hminosszeg = m_Cache.par_hminosszeg;
+                m_Record.par_hmax = m_Cache.par_hmax;
+                m_Record.par_hmaxosszeg = m_Cache.par_hmaxosszeg;
+                m_Record.par_emax = m_Cache.par_emax;
+                m_Record.par_emaxosszeg = m_Cache.par_emaxosszeg;
+            }
             m_Cache = null;
             m_InEditMode = false;
             // Every field copied in BeginEdit is announced so bound grid cells re-read the

@@ -137,6 +137,23 @@ namespace berdotnet.Tests
         }
         #endregion
 
+        #region Bérparaméter
+        /// <summary>A pay parameter row edited and cancelled in the grid: the row's own record gets its values back.</summary>
+        [Fact]
+        public void Pay_parameter_edit_is_cancelled_on_its_record()
+        {
+            Parameter par = new Parameter { ev = 2024, jogcimkod = "1000", alk_kar = "01", par_keplet = "A*2", par_hmin = 1, par_hminosszeg = 1000m };
+            EditableBerParameterRecord rec = new EditableBerParameterRecord(Provider(), par, null);
+            rec.BeginEdit();
+            rec.ParKeplet = "A*3";
+            rec.HaviMinimum = 2000m;
+            rec.CancelEdit();
+            Assert.Same(par, rec.Record);
+            Assert.Equal("A*2", par.par_keplet);
+            Assert.Equal(1000m, par.par_hminosszeg);
+        }
+        #endregion
+
         #region Adókedvezmény
         /// <summary>A tax allowance may not end before it starts.</summary>
         [Theory]
