@@ -107,10 +107,10 @@ namespace berdotnet
                 int osszesOldal = alkalmidotorendezbevonatkoz.Count();
                 foreach (int kapcs in alkalmidotorendezbevonatkoz)
                 {
-                    // This takes the record with the latest DolgAlkBelep across the employee's
-                    // whole list, not only the records of the current kapcs. It is null only when
-                    // the list is empty, and then section II falls into the job-code branch.
-                    EditableDolgAlkRecord actdolgalk = dolgalklist.OrderByDescending(da => da.DolgAlkBelep).FirstOrDefault();
+                    // This takes the record with the latest DolgAlkBelep among the records of the
+                    // current kapcs only. It is not null, because kapcs was taken from dolgalklist
+                    // itself.
+                    EditableDolgAlkRecord actdolgalk = dolgalklist.Where(da => da.AlkKapcs == kapcs).OrderByDescending(da => da.DolgAlkBelep).FirstOrDefault();
                     // Every form after the first in the document begins on a fresh page.
                     if (elsooldalbanvame==false)
                     {
