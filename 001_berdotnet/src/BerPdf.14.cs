@@ -143,6 +143,7 @@ namespace berdotnet {
 						m_PdfReport.r[1].adat[5] = (sor.Ertek4 / 3).ToString("#,##0");
 						m_PdfReport.r[1].adat[6] = (sor.Ertek5 / 3).ToString("#,##0");
 						m_PdfReport.r[1].adat[7] = (sor.Ertek6 / 3).ToString("#,##0");
+						Sor = (sor.Ertek1 + sor.Ertek2 + sor.Ertek3 + sor.Ertek4 + sor.Ertek5 + sor.Ertek6) / 3;
 					} else if ((evjel > 2019) && (sor.Jogcimkod == "1017")) {
 						m_PdfReport.r[1].adat[1] = sor.Megnevezes + " -ból pótlék";
 						m_PdfReport.r[1].adat[2] = (sor.Ertek1 / 2).ToString("#,##0");
@@ -151,6 +152,7 @@ namespace berdotnet {
 						m_PdfReport.r[1].adat[5] = (sor.Ertek4 / 2).ToString("#,##0");
 						m_PdfReport.r[1].adat[6] = (sor.Ertek5 / 2).ToString("#,##0");
 						m_PdfReport.r[1].adat[7] = (sor.Ertek6 / 2).ToString("#,##0");
+						Sor = (sor.Ertek1 + sor.Ertek2 + sor.Ertek3 + sor.Ertek4 + sor.Ertek5 + sor.Ertek6) / 2;
 					} else {
 						m_PdfReport.r[1].adat[1] = sor.Megnevezes;
 						m_PdfReport.r[1].adat[2] = sor.Ertek1.ToString("#,##0");
@@ -159,6 +161,7 @@ namespace berdotnet {
 						m_PdfReport.r[1].adat[5] = sor.Ertek4.ToString("#,##0");
 						m_PdfReport.r[1].adat[6] = sor.Ertek5.ToString("#,##0");
 						m_PdfReport.r[1].adat[7] = sor.Ertek6.ToString("#,##0");
+						Sor = sor.Ertek1 + sor.Ertek2 + sor.Ertek3 + sor.Ertek4 + sor.Ertek5 + sor.Ertek6;
 					}
 					bool figykell = false;
 					// MF always counts and NF never counts. A Figyelem value other than 0, 1 or 2
@@ -202,8 +205,7 @@ namespace berdotnet {
 							Ertek4 += sor.Ertek4 / 3;
 							Ertek5 += sor.Ertek5 / 3;
 							Ertek6 += sor.Ertek6 / 3;
-							// Sor is assigned only when the row is counted, so a row that is not
-							// counted does not add to Osszeg.
+							// Only a counted row adds Sor to Osszeg.
 							Sor = (sor.Ertek1 + sor.Ertek2 + sor.Ertek3 + sor.Ertek4 + sor.Ertek5 + sor.Ertek6) / 3;
 							Osszeg += Sor;
 
