@@ -220,8 +220,9 @@ namespace berdotnet
                     foreach (var verz in versionSet)
                     {
                         // FirstOrDefault returns null when this item has no entry for a version
-                        // that another item has, and the next line then reads ElozmErtek from it.
+                        // that another item has; such a version is skipped for this item.
                         var elozmeny = sor.Elozmenyek.Where(ve => ve.Verzio == verz).FirstOrDefault();
+                        if (elozmeny == null) continue;
 
                         // A version whose value equals the last shown one is not printed, so only
                         // real changes make a row.
