@@ -402,6 +402,8 @@ namespace berdotnet
                     }
 
                     m_PdfReport.r[1].adat[1] = prec.DolgNev;
+                    for (int n = 2; n < napok.Count + 2; n++)
+                        m_PdfReport.r[1].adat[n] = string.Empty;
                     akt_dolgkod = prec.DolgAlkId;
                     // Day cells restart at column 2 for each employee.
                     icnt = 2;
