@@ -739,10 +739,9 @@ namespace berdotnet
 
                 m_PdfReport.Soremeles(5);
 
-                // The monthly summary in table 3 appears only when the employee is outside a frame
-                // and no frame total is requested. If only one of the two holds, no summary row
-                // appears.
-                if (!_adat.Keretes && par.MunkaIdoKeretOsszesen == 0)
+                // The monthly summary in table 3 appears whenever the frame table below is not
+                // printed, so every employee gets a summary.
+                if (!(_adat.Keretes && par.MunkaIdoKeretOsszesen == 1))
                 {
                     m_PdfReport.r[3].adat[1] = "Összesen:";
                     // Workable hours = daily hours × working days; for example 40 / 5 × 21 =
