@@ -307,6 +307,7 @@ namespace berdotnet
                 // szam is reused by the earlier-month loop below, so the current month's subsidy
                 // is kept here first.
                 decimal jelszam = szam;
+                var tamogatasKeplet = m_KifKiert.Kifejezes;
                 #region Eddig igenyelt
                 // Only the four IfiPlus types are checked against a per-employee ceiling built
                 // from the monthly claim.
@@ -471,8 +472,8 @@ namespace berdotnet
                         osszeog2 += szam;
                         #endregion
                         #region odaig jart osszeg szamitas
-                        // Within the detail rows, only the IfiPlus types set the subsidy formula
-                        // here. For any other type, Kifejezes stays as set just above.
+                        // Within the detail rows, the IfiPlus types set the subsidy formula
+                        // here. Any other type uses the subsidy formula chosen for the current month.
                         if (par.MteremtTipus == (int)MunkahelyMegtartasTipus.eIfiPlusBert)
                         {
                             m_KifKiert.Kifejezes = bertampar.IfiPlusBertam_Keplet;
@@ -488,6 +489,10 @@ namespace berdotnet
                         else if (par.MteremtTipus == (int)MunkahelyMegtartasTipus.eIftPlusKepz)
                         {
                             m_KifKiert.Kifejezes = bertampar.IfiPlusKepzes_Keplet;
+                        }
+                        else
+                        {
+                            m_KifKiert.Kifejezes = tamogatasKeplet;
                         }
                         if ((ertek = m_KifKiert.Kiertekeles()) != null)
                         {
