@@ -220,6 +220,7 @@ namespace berdotnet
 
             //Files beallitasok
 
+            m_PdfReport.Veglegesit();
             m_PdfReport.kellsave = true;
 
             //Pdf mentese.

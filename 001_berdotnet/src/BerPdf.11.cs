@@ -790,6 +790,7 @@ namespace berdotnet
             }
 
 
+            this.m_PdfReport.Veglegesit();
             // kellsave is set just before saving. mem is only a placeholder, passed by ref for
             // pdfSave to fill or replace.
             this.m_PdfReport.kellsave = true;

@@ -629,6 +629,7 @@ namespace berdotnet
          }
 
 
+         m_PdfReport.Veglegesit();
          m_PdfReport.kellsave = true;
          byte[] pdfBytes = new byte[1];
          if (!m_PdfReport.pdfSave(ref pdfBytes))

@@ -365,6 +365,7 @@ namespace berdotnet
                 this.m_PdfReport.TablazatSorRajzol(4, false);
             }
 
+            this.m_PdfReport.Veglegesit();
             // kellsave is set before pdfSave, which fills file through the ref argument; the
             // one-byte array is only its starting value.
             this.m_PdfReport.kellsave = true;

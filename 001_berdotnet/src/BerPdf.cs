@@ -131,8 +131,9 @@ namespace berdotnet
             m_PdfReport.r[1].adat[0] = "Összesen:";
             m_PdfReport.r[1].adat[1] = "";
             m_PdfReport.r[1].adat[2] = OsszOsszeg.ToString("#,##0");
-            // Unlike the other reports, this one calls pdfSave without calling Veglegesit first.
+            // Like the other reports, this one calls Veglegesit before pdfSave.
             m_PdfReport.TablazatSorRajzol(1, false);
+            m_PdfReport.Veglegesit();
             m_PdfReport.kellsave = true;
 
             byte[] res = new byte[1];

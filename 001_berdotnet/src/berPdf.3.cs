@@ -727,6 +727,7 @@ namespace berdotnet
 
             }
 
+            m_PdfReport.Veglegesit();
             // Everything is saved once after the loop, so an empty input list still produces a
             // save with only the first main header. The byte buffer is passed by reference and may
             // be replaced by the save call.
