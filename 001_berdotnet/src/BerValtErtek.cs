@@ -388,7 +388,7 @@ namespace berdotnet
                         bool tovabbikeres = false;
                         foreach (string valtnev in ValtNevek)
                         {
-                            string keresve = "$(" + alkodszov + ")" + valtnev;
+                            string keresve = "$(" + alkodszov.ToUpper() + ")" + valtnev;
                             int vanbenne = szoveg.ToUpper().IndexOf(keresve);
                             if (vanbenne >= 0)
                             {
@@ -439,7 +439,7 @@ namespace berdotnet
                         bool tovabbikeres = false;
                         foreach (string tovertnev in TovabbiAdatNevek)
                         {
-                            string keresve = "@(" + alkodszov + ")" + tovertnev;
+                            string keresve = "@(" + alkodszov.ToUpper() + ")" + tovertnev;
                             int vanbenne = szoveg.ToUpper().IndexOf(keresve);
                             if (vanbenne >= 0)
                             {
