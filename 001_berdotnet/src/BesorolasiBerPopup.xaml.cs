@@ -413,6 +413,8 @@ namespace berdotnet
 
         private void BesberDataGrid_SizeChanged(object sender, SizeChangedEventArgs e)
         {
+            m_BesberekView.CurrentChanging -= new CurrentChangingEventHandler(m_BesberekView_CurrentChanging);
+            m_BesberekView.CurrentChanged -= new EventHandler(m_BesberekView_CurrentChanged);
             m_BesberekView.CurrentChanging += new CurrentChangingEventHandler(m_BesberekView_CurrentChanging);
             m_BesberekView.CurrentChanged += new EventHandler(m_BesberekView_CurrentChanged);
 
