@@ -266,8 +266,9 @@ namespace berdotnet
             
 
             // The grid is synchronised with the current item, so the view's CurrentItem is the
-            // selected row. It is null if the list is empty, and then the KorabbanBetoltott checks
-            // below throw.
+            // selected row. It is null if the list is empty, and then nothing is imported.
+            if (BerImportRecords == null || BerImportRecords.CurrentItem == null)
+                return;
             m_KivalImportCeg = (EditableBerImportRecord)BerImportRecords.CurrentItem;
 
             if (m_vanadat)
