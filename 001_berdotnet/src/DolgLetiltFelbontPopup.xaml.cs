@@ -42,6 +42,7 @@ namespace berdotnet
             // application loses activation. Otherwise it would float above other programs'
             // windows.
             System.Windows.Application.Current.Deactivated += Current_Deactivated;
+            Closed += (s, e) => System.Windows.Application.Current.Deactivated -= Current_Deactivated;
         }
 
         private void Current_Deactivated(object sender, EventArgs e)
@@ -159,10 +160,9 @@ namespace berdotnet
                 switch (e.SystemKey)
                 {
                     case Key.T:
-                        // Raising Click directly bypasses IsEnabled, so Alt+T still runs
-                        // TarolButton_Click when Tarolhat is false. IsValid is then the only check
-                        // before saving.
-                        TarolButton.RaiseEvent(new RoutedEventArgs(ButtonBase.ClickEvent, TarolButton));
+                        // Raising Click directly bypasses IsEnabled, so Tarolhat is checked here
+                        // before TarolButton_Click runs.
+                        if (Tarolhat) TarolButton.RaiseEvent(new RoutedEventArgs(ButtonBase.ClickEvent, TarolButton));
                         break;
                     case Key.S:
                         MegsemButton.RaiseEvent(new RoutedEventArgs(ButtonBase.ClickEvent, MegsemButton));
@@ -301,6 +301,7 @@ namespace berdotnet
             if (disposing)
             {
             }
+            System.Windows.Application.Current.Deactivated -= Current_Deactivated;
             if (wkj != null)
             {
                 wkj.LocationChanged -= wkj_LocationChanged;
