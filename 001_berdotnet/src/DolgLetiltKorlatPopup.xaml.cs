@@ -265,6 +265,11 @@ namespace berdotnet
 
                     if (!hibastorles)
                     {
+                        m_LetiltKorlats.Remove(letkorrec);
+                        if (PropertyChanged != null)
+                        {
+                            PropertyChanged(this, new PropertyChangedEventArgs("VanLetiltKorlat"));
+                        }
                         LetiltKorlatRecords.Refresh();
                         // Keeps the selected-record property in step with the view's current item
                         // after the refresh.
