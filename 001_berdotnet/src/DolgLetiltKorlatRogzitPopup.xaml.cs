@@ -17,6 +17,7 @@ namespace berdotnet
         private int m_ErrorCount = 0;
 
         private EditableDolgLetiltKorlatRecord m_DolgLetiltKorlatRecord;
+        private bool m_LetiltKorlatTarolva = false;
 
         private berdataprovider dbclient = null;
         public DolgLetiltKorlatRogzitPopup(berdataprovider DBClient, EditableDolgLetiltKorlatRecord letoltkorlatrec)
@@ -31,6 +32,7 @@ namespace berdotnet
             // CancelEdit on Mégsem; a failed save leaves the edit open so the user can correct and
             // retry.
             DolgLetiltKorlatRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) DolgLetiltKorlatRecord.CancelEdit(); };
         }
 
         public string WindowTitle
@@ -95,9 +97,13 @@ namespace berdotnet
                 {
                     string sreturn = string.Empty;
                     // Operation code 0 inserts a new record and 1 updates an existing one.
-                    if (!dbclient.DolgLetiltKorlatMuv(DolgLetiltKorlatRecord.Record, DolgLetiltKorlatRecord.UjLetiltKorlat ? (short)0 : (short)1, ref sreturn))
+                    if (!dbclient.DolgLetiltKorlatMuv(DolgLetiltKorlatRecord.Record, (DolgLetiltKorlatRecord.UjLetiltKorlat && !m_LetiltKorlatTarolva) ? (short)0 : (short)1, ref sreturn))
                     {
                         mentesbolhiba = true;
+                    }
+                    else
+                    {
+                        m_LetiltKorlatTarolva = true;
                     }
                     // Runs are flagged only if the record itself was saved. A failure while
                     // flagging stops the loop, leaving the record saved and earlier runs flagged.
@@ -195,6 +201,7 @@ namespace berdotnet
             DolgLetiltMasuttRecord = megfizrec;
             // Paired with EndEdit on a successful save and CancelEdit on Mégsem.
             DolgLetiltMasuttRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) DolgLetiltMasuttRecord.CancelEdit(); };
         }
 
         public string WindowTitle
