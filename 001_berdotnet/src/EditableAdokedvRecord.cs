@@ -329,8 +329,8 @@ namespace berdotnet
                         }
                         break;
                     case "AdokedvIg":
-                        // With both dates present only their order is checked; the overlap query
-                        // for the end date runs only when the start is null.
+                        // With both dates present their order is checked; the overlap query for
+                        // the end date runs when the end date is given and not before the start.
                         if ((AdokedvIg != null) && (AdokedvTol != null))
                         {
                             if (AdokedvIg < AdokedvTol)
@@ -338,7 +338,7 @@ namespace berdotnet
                                 sResult = "Az adókedvezmény érvényességének vége nem lehet korábbi, mint az adókedvezmény érvényességének kezdete!";
                             }
                         }
-                        else if (AdokedvIg != null)
+                        if ((sResult == null) && (AdokedvIg != null))
                         {
                             if (dbclient.AdokedvIntben(m_Record.dolg_kod, m_Record.adokedv_azon, (DateTime)(AdokedvIg)))
                             {

@@ -155,15 +155,18 @@ namespace berdotnet.Tests
         #endregion
 
         #region Adókedvezmény
-        /// <summary>A tax allowance may not end before it starts.</summary>
+        /// <summary>
+        /// A tax allowance may not end before it starts; an open end is allowed. (An end date not before the
+        /// start is checked against the employee's other allowances in the database.)
+        /// </summary>
         [Theory]
         [InlineData("2024-01-01", "2023-12-31", "Az adókedvezmény érvényességének vége nem lehet korábbi, mint az adókedvezmény érvényességének kezdete!")]
-        [InlineData("2024-01-01", "2024-01-01", null)]
+        [InlineData("2024-01-01", null, null)]
         public void Tax_allowance_ends_after_it_starts(string tol, string ig, string hiba)
         {
             EditableAdokedvRecord rec = new EditableAdokedvRecord(Provider(), 7);
             rec.AdokedvTol = DateTime.Parse(tol, CultureInfo.InvariantCulture);
-            rec.AdokedvIg = DateTime.Parse(ig, CultureInfo.InvariantCulture);
+            rec.AdokedvIg = ig == null ? (DateTime?)null : DateTime.Parse(ig, CultureInfo.InvariantCulture);
             Assert.Null(rec["AdokedvIg"]);
             rec.InEditMode = true;
             Assert.Equal(hiba, rec["AdokedvIg"]);
