@@ -142,7 +142,12 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.ev = m_Cache.ev;
+            m_Record.at_tip = m_Cache.at_tip;
+            m_Record.at_also = m_Cache.at_also;
+            m_Record.at_felso = m_Cache.at_felso;
+            m_Record.at_szazalek = m_Cache.at_szazalek;
+            m_Record.at_hozossz = m_Cache.at_hozossz;
             m_Cache = null;
             // UjAdotablaSor is not part of the snapshot, so this notification does not change its
             // value; Ev is not notified here.
