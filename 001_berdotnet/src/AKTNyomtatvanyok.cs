@@ -496,10 +496,19 @@ namespace berdotnet
 
 		public override void CancelEdit()
 		{
-			// Swaps in the snapshot object rather than copying values back, so anyone holding the
-			// old Record keeps the edited instance. This requires a prior BeginEdit; otherwise
-			// m_Record becomes null.
-			m_Record = m_Cache;
+			// Copies the snapshot values back into the same Record object, so anyone holding it
+			// sees the restored values. This requires a prior BeginEdit.
+			m_Record.ev = m_Cache.ev;
+			m_Record.nyomtip_azon = m_Cache.nyomtip_azon;
+			m_Record.nyomt_anyknev = m_Cache.nyomt_anyknev;
+			m_Record.nyomt_fajta = m_Cache.nyomt_fajta;
+			m_Record.megnev = m_Cache.megnev;
+			m_Record.tablazat = m_Cache.tablazat;
+			m_Record.kapcs_azon = m_Cache.kapcs_azon;
+			m_Record.szulo = m_Cache.szulo;
+			m_Record.egyebpar = m_Cache.egyebpar;
+			m_Record.nyomtip_friss = m_Cache.nyomtip_friss;
+			m_Record.nyomtip_inf = m_Cache.nyomtip_inf;
 			m_Cache = null;
 			m_Kotegelt = string.IsNullOrWhiteSpace(m_Record.kapcs_azon) ? false : true;
 			FirePropertyChanged("NyomtipAzon");
@@ -695,9 +704,13 @@ namespace berdotnet
 
 		public override void CancelEdit()
 		{
-			// Restores the snapshot instance. The same BeginEdit precondition applies as in the
+			// Restores the snapshot values. The same BeginEdit precondition applies as in the
 			// form record.
-			m_Record = m_Cache;
+			m_Record.Ev = m_Cache.Ev;
+			m_Record.NyomtipAzon = m_Cache.NyomtipAzon;
+			m_Record.NyomtAnykNev = m_Cache.NyomtAnykNev;
+			m_Record.NyomtMegnev = m_Cache.NyomtMegnev;
+			m_Record.NyomtipNb = m_Cache.NyomtipNb;
 			m_Cache = null;
 			m_InEditMode = false;
 			FirePropertyChanged("Ev");
@@ -861,7 +874,11 @@ namespace berdotnet
 
 		public override void CancelEdit()
 		{
-			m_Record = m_Cache;
+			m_Record.ev = m_Cache.ev;
+			m_Record.honap = m_Cache.honap;
+			m_Record.bevetel = m_Cache.bevetel;
+			m_Record.datumtol = m_Cache.datumtol;
+			m_Record.datumig = m_Cache.datumig;
 			m_Cache = null;
 			m_Valtozott = false;
 			FirePropertyChanged("Valtozott");

@@ -255,9 +255,21 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Swaps the object rather than copying back, so an outside reference to the old Record
-            // keeps the edited values.
-            m_Record = m_Cache;
+            // Copies the snapshot values back, so an outside reference to Record sees the restored
+            // values.
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.adokedv_azon = m_Cache.adokedv_azon;
+            m_Record.akedv_tol = m_Cache.akedv_tol;
+            m_Record.akedv_ig = m_Cache.akedv_ig;
+            m_Record.akedv_jar = m_Cache.akedv_jar;
+            m_Record.akedv_igenybevevo = m_Cache.akedv_igenybevevo;
+            m_Record.akedv_igenybevett = m_Cache.akedv_igenybevett;
+            m_Record.akedv_megj = m_Cache.akedv_megj;
+            m_Record.akedv_adojel = m_Cache.akedv_adojel;
+            m_Record.akedv_tit = m_Cache.akedv_tit;
+            m_Record.akedv_veznev = m_Cache.akedv_veznev;
+            m_Record.akedv_unev1 = m_Cache.akedv_unev1;
+            m_Record.akedv_unev2 = m_Cache.akedv_unev2;
             m_Cache = null;
             FirePropertyChanged("AdokedvTol");
             FirePropertyChanged("AdokedvIg");

@@ -96,9 +96,10 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Swaps in the snapshot object, so callers holding the earlier Record reference keep
-            // the edited values.
-            m_Record = m_Cache;
+            // Copies the snapshot values back into the same Record object that callers hold.
+            if (m_Cache.alkmin_kod != null) m_Record.alkmin_kod = m_Cache.alkmin_kod;
+            m_Record.alkmin_megnev = m_Cache.alkmin_megnev;
+            m_Record.alkmin_haszn = m_Cache.alkmin_haszn;
             m_Cache = null;
 
             FirePropertyChanged("AlkminKod");

@@ -17,8 +17,8 @@ namespace berdotnet
     {
         private Alkmod m_Record;
         /// <summary>
-        /// Snapshot taken by BeginEdit; CancelEdit swaps it in as the live record, so it must hold
-        /// every field that an edit can change.
+        /// Snapshot taken by BeginEdit; CancelEdit copies it back into the live record, so it must
+        /// hold every field that an edit can change.
         /// </summary>
         private Alkmod m_Cache;	// Used to support edit cancel
         private bool m_UjAlkmod;
@@ -229,9 +229,14 @@ namespace berdotnet
         /// <summary>Cancels editing</summary>
         public override void CancelEdit()
         {
-            // The record object itself is replaced, so any outside reference taken through Record
-            // before the cancel still points to the edited instance.
-            m_Record = m_Cache;
+            // The snapshot values are copied back into the record object itself, so any outside
+            // reference taken through Record sees the restored values.
+            if (m_Cache.alk_kar != null) m_Record.alk_kar = m_Cache.alk_kar;
+            m_Record.alk_megnev = m_Cache.alk_megnev;
+            m_Record.alk_haszn = m_Cache.alk_haszn;
+            m_Record.alk_evtol = m_Cache.alk_evtol;
+            m_Record.alk_evig = m_Cache.alk_evig;
+            m_Record.alk_nincshetiora = m_Cache.alk_nincshetiora;
             m_Cache = null;
             // NincsHetiora, KezdEvString and VegEvString get no change event here, so bindings to
             // them keep their pre-cancel values until something else refreshes them.

@@ -97,12 +97,13 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Refreshes BakhminValt, which this class does not define. A second cancel without
-        /// BeginEdit leaves the record null.
+        /// Refreshes BakhminValt, which this class does not define. It needs a prior BeginEdit.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.hozzat_azon = m_Cache.hozzat_azon;
+            m_Record.anyakedv_azon = m_Cache.anyakedv_azon;
             m_Cache = null;
             FirePropertyChanged("HozzatAzon");
             FirePropertyChanged("HozzatNev");

@@ -83,12 +83,13 @@ namespace berdotnet {
         }
 
         /// <summary>
-        /// Swaps the snapshot in as the live record, so Record returns a different object
-        /// afterwards; callers holding the old reference keep the edited values. With no prior
-        /// BeginEdit the record becomes null.
+        /// Copies the snapshot back into the live record, so Record returns the same object
+        /// afterwards and callers holding it get the restored values. It needs a prior BeginEdit.
         /// </summary>
         public override void CancelEdit() {
-            this.m_Record = this.m_Cache;
+            this.m_Record.doktip_azon = this.m_Cache.doktip_azon;
+            this.m_Record.doktip_megnev = this.m_Cache.doktip_megnev;
+            this.m_Record.doktip_haszn = this.m_Cache.doktip_haszn;
             this.m_Cache = null;
             FirePropertyChanged("DoktipMegnev");
             FirePropertyChanged("DoktipHasznalt");
