@@ -214,8 +214,8 @@ namespace berdotnet
         /// <summary>Begins editing</summary>
         public override void BeginEdit()
         {
-            // alk_nincshetiora is not copied, so after CancelEdit it reverts to the default of a
-            // new Alkmod, not to the value held before the edit.
+            // Every field that an edit can change is copied, so CancelEdit restores the values
+            // held before the edit.
             m_Cache = new Alkmod();	// Create new for cache
 
             // Copy all data to cache
@@ -224,6 +224,7 @@ namespace berdotnet
             m_Cache.alk_haszn = m_Record.alk_haszn;
             m_Cache.alk_evtol = m_Record.alk_evtol;
             m_Cache.alk_evig = m_Record.alk_evig;
+            m_Cache.alk_nincshetiora = m_Record.alk_nincshetiora;
         }
 
         /// <summary>Cancels editing</summary>
