@@ -12,6 +12,7 @@ namespace berdotnet
         private AnyaGyerek m_Record;
         private AnyaGyerek m_Cache;
         private bool m_UjAnyaGyerek;
+        private int m_MentettHozzatAzon;
         private bool m_InEditMode = false;
         private berdataprovider dbclient = null;
         private DateTime? m_adokedvtol = default(DateTime?);
@@ -32,6 +33,7 @@ namespace berdotnet
         {
             dbclient = DBClient;
             m_Record = anyagyerek;
+            m_MentettHozzatAzon = anyagyerek.hozzat_azon;
             m_InEditMode = false;
             m_UjAnyaGyerek = false;
             m_adokedvtol = akedvtol;
@@ -60,6 +62,7 @@ namespace berdotnet
             {
                 if (m_UjAnyaGyerek == value) return;
                 m_UjAnyaGyerek = value;
+                if (!value) m_MentettHozzatAzon = m_Record.hozzat_azon;
                 FirePropertyChanged("UjAnyaGyerek");
             }
         }
@@ -148,8 +151,9 @@ namespace berdotnet
                     }
 
                     // Duplicate check by employee, allowance and dependant. An unchanged existing
-                    // record may find its own row and be reported as a duplicate.
-                    if (this.dbclient.AnyaGyerekExists(m_Record.dolg_kod, m_Record.anyakedv_azon, this.HozzatAzon))
+                    // record is not checked, so it does not find its own row.
+                    if ((m_UjAnyaGyerek || this.HozzatAzon != m_MentettHozzatAzon)
+                        && this.dbclient.AnyaGyerekExists(m_Record.dolg_kod, m_Record.anyakedv_azon, this.HozzatAzon))
                     {
                         error = "Ezt a gyereket már rögzítette a kedvezményhez!";
                     }
