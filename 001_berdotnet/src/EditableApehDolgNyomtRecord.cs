@@ -110,8 +110,7 @@ namespace berdotnet
         {
             // Set on the field, so no InEditMode event is raised, unlike the property setter.
             m_InEditMode = true;
-            // KapcsAzon and Szulo are not copied, so after CancelEdit they are lost and
-            // KapcsoltMegnev shows only the form type id.
+            // KapcsAzon and Szulo are copied as well, so KapcsoltMegnev is kept after CancelEdit.
             m_Cache = new ApehDolgNyomtAdat()
             {
                 Ev = m_Record.Ev,
@@ -119,6 +118,8 @@ namespace berdotnet
                 NyomtipAzon = m_Record.NyomtipAzon,
                 NyomtAnykNev = m_Record.NyomtAnykNev,
                 NyomtMegnev = m_Record.NyomtMegnev,
+                KapcsAzon = m_Record.KapcsAzon,
+                Szulo = m_Record.Szulo,
                 Hozzarendelt = m_Record.Hozzarendelt
 
             };
@@ -128,7 +129,7 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache != null) m_Record = m_Cache;
             m_Cache = null;
             m_InEditMode = false;
             FirePropertyChanged("Hozzarendelt");
