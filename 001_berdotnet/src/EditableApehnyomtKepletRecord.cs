@@ -1005,15 +1005,29 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Swaps in the snapshots instead of copying fields back, so references to the old
-            // Record object keep any edits. Calling this without BeginEdit sets both to null.
-            m_Record = m_Cache;
+            // Copies the record snapshot back into the same Record object, so references to it see
+            // the restored values; the row parameters are swapped in from their snapshot and the
+            // options are parsed again from the restored formula. Without a prior BeginEdit there
+            // is nothing to restore.
+            if (m_Cache == null) return;
+            m_Record.ev = m_Cache.ev;
+            m_Record.nyomtip_azon = m_Cache.nyomtip_azon;
+            m_Record.kod = m_Cache.kod;
+            m_Record.eazon = m_Cache.eazon;
+            m_Record.adoazon = m_Cache.adoazon;
+            m_Record.adattip = m_Cache.adattip;
+            m_Record.lap = m_Cache.lap;
+            m_Record.maxhossz = m_Cache.maxhossz;
+            m_Record.sorparam = m_Cache.sorparam;
+            m_Record.oszlop = m_Cache.oszlop;
+            m_Record.sor = m_Cache.sor;
             m_SorParam = m_SorParam_Cache;
+            KepletErtelmez();
             m_Cache = null;
             m_SorParam_Cache = null;
             InEditMode = false;
 
-            // Change notifications are needed because the backing objects were replaced without
+            // Change notifications are needed because the values were restored without
             // going through the setters.
             FirePropertyChanged("Ev");
             FirePropertyChanged("NyomtipAzon");
@@ -1034,6 +1048,34 @@ namespace berdotnet
             FirePropertyChanged("IntervallVeg");
             FirePropertyChanged("KellNulla");
             FirePropertyChanged("Hasznalt");
+            FirePropertyChanged("MezoTipus");
+            FirePropertyChanged("SzamoltMezo");
+            FirePropertyChanged("SzovegMezo");
+            FirePropertyChanged("FeltMezo");
+            FirePropertyChanged("FeltetelesenMegjelenitendMezo");
+            FirePropertyChanged("KepletFeltetel");
+            FirePropertyChanged("KiszamolandoKeplet");
+            FirePropertyChanged("Szoveg");
+            FirePropertyChanged("IgazSzoveg");
+            FirePropertyChanged("HamisSzoveg");
+            FirePropertyChanged("AlkmodraOsszesit");
+            FirePropertyChanged("AlkmodOldalElsoMezo");
+            FirePropertyChanged("AtalanyAdozoElsoHonapOldalElsoMezo");
+            FirePropertyChanged("AtalanyAdozoMasodikHonapOldalElsoMezo");
+            FirePropertyChanged("AtalanyAdozoHarmadikHonapOldalElsoMezo");
+            FirePropertyChanged("DolgozoOldalElsoMezo");
+            FirePropertyChanged("AlkmodSzures");
+            FirePropertyChanged("Alkmodok");
+            FirePropertyChanged("IsmetlodoAdat");
+            FirePropertyChanged("IsmetlodoJel");
+            FirePropertyChanged("EvesIsmetlodo");
+            FirePropertyChanged("BiztSzun");
+            FirePropertyChanged("IsmetlesUgras");
+            FirePropertyChanged("EgyoldalraKiirhatoIsmetlodoAdatokSzama");
+            FirePropertyChanged("KiesIsmetles");
+            FirePropertyChanged("CsaladiIsmetles");
+            FirePropertyChanged("KerelemIsmetles");
+            FirePropertyChanged("KATAIsmetles");
         }
 
         public override void EndEdit()
@@ -1337,6 +1379,12 @@ namespace berdotnet
             m_IsmetlesUgras = null;
             m_EvesIsmetlodo = false;
             m_EgyoldalraKiirhatoIsmetlodoAdatokSzama = null;
+            m_FeltetelesenMegjelenitendMezo = false;
+            m_Szoveg = string.Empty;
+            m_IgazSzoveg = string.Empty;
+            m_HamisSzoveg = string.Empty;
+            m_Alkmodok = string.Empty;
+            m_Biztszun = 0;
             // Clears every derived field before parsing so a re-read never keeps flags from a
             // previous formula; an empty or whitespace formula leaves all options at their
             // defaults with MezoTipus 0.
@@ -1536,7 +1584,7 @@ namespace berdotnet
                                     // Reaching the end without a $ keeps fejrekepletfigmaradt at
                                     // 0, so the whole text is kept. When the jump value does not
                                     // convert, the text is not shortened at all.
-                                    m_IsmetlesUgras = Convert.ToInt16(azton);
+                                    m_IsmetlesUgras = string.IsNullOrEmpty(azton) ? (short?)null : Convert.ToInt16(azton);
                                     m_FeltetelNelkuliKeplet = m_FeltetelNelkuliKeplet.Substring(fejrekepletfigmaradt, kepletlen - fejrekepletfigmaradt);
                                 }
                                 catch

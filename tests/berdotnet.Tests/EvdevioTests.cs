@@ -53,5 +53,22 @@ namespace berdotnet.Tests
             Assert.Equal((short)0, ujra.MezoTipus);
             Assert.Equal("$KIESOKEZD", ujra.Szoveg);
         }
+
+        /// <summary>
+        /// A count to a page without a jump is read back from the formula too, and the formula
+        /// composed again from the read choices is the same.
+        /// </summary>
+        [Fact]
+        public void Form_cell_count_without_jump_goes_back_unchanged()
+        {
+            EditableApehnyomtKepletRecord rec = new EditableApehnyomtKepletRecord(Provider(), null);
+            rec.Keplet = "^-5/$KIESOKEZD";
+            rec.KepletErtelmez();
+            Assert.Equal((short?)5, rec.EgyoldalraKiirhatoIsmetlodoAdatokSzama);
+            Assert.Null(rec.IsmetlesUgras);
+            Assert.Equal("$KIESOKEZD", rec.Szoveg);
+            rec.KepletOsszerak();
+            Assert.Equal("^-5/$KIESOKEZD", rec.Keplet);
+        }
     }
 }
