@@ -180,9 +180,18 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Restores the snapshot object as the record. If BeginEdit was never called, the
-            // record becomes null.
-            m_Record = m_Cache;
+            // Copies the snapshot values back into the record. If BeginEdit was never called, there
+            // is no snapshot and nothing is changed.
+            if (m_Cache == null) return;
+            m_Record.szamla_id = m_Cache.szamla_id;
+            m_Record.szamla_kiall_dat = m_Cache.szamla_kiall_dat;
+            m_Record.szamla_fiz_hatarido = m_Cache.szamla_fiz_hatarido;
+            m_Record.szamla_brutto = m_Cache.szamla_brutto;
+            m_Record.szamla_netto = m_Cache.szamla_netto;
+            m_Record.szamla_szam = m_Cache.szamla_szam;
+            m_Record.szamla_rogzdat = m_Cache.szamla_rogzdat;
+            m_Record.szamla_vevonev = m_Cache.szamla_vevonev;
+            m_Record.szamla_vevoadoszam = m_Cache.szamla_vevoadoszam;
             m_Cache = null;
             m_InEditMode = false;
             FirePropertyChanged("SzamlaKiallDat");
