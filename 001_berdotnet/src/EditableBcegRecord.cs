@@ -1760,19 +1760,19 @@ namespace berdotnet
                     // groups. Each part goes through AllTrim, is right-padded with zeros, and is
                     // cut to 8 characters. Example: "1177-22-33" becomes
                     // "11770000-22000000-33000000-", which is cut to 26 characters as
-                    // "11770000-22000000-33000000". Inputs of 26 characters or more are stored
-                    // unchanged.
+                    // "11770000-22000000-33000000". Empty inputs and inputs of 26 characters or
+                    // more are stored unchanged.
                     if (value != null)
                     {
                         string cp = "";
-                        if (value.Length < 26)
+                        if (value.Length > 0 && value.Length < 26)
                         {
                             foreach (string ch in value.Split('-'))
                             {
                                 cp = cp + (ch.AllTrim() + new string('0', 8)).Substring(0, 8) + "-";
                             }
 
-                            cp = cp.Substring(0, 26);
+                            cp = cp.Substring(0, Math.Min(26, cp.Length - 1));
                         }
                         else
                         {
@@ -2435,7 +2435,7 @@ namespace berdotnet
          public override  void BeginEdit() {
 
 
-            // Snapshots every entity column that this class edits, so CancelEdit can swap the
+            // Snapshots every entity column that this class edits, so CancelEdit can copy the
             // whole record back. Address and parameter fields are copied as their raw stored
             // values here; the editable copies are cached separately below.
             m_Cache = new Bceg() { ceg_nev = m_Record.ceg_nev, titulus = m_Record.titulus, vezeteknev = m_Record.vezeteknev, utonev1 = m_Record.utonev1,
@@ -2446,7 +2446,8 @@ namespace berdotnet
                 ceg_alapdat = m_Record.ceg_alapdat, meghat_titulus = m_Record.meghat_titulus, meghat_vezeteknev = m_Record.meghat_vezeteknev, meghat_utonev1 = m_Record.meghat_utonev1, meghat_utonev2 = m_Record.meghat_utonev2,
                 ceg_tipus = m_Record.ceg_tipus, Ceg_tbkifhely = m_Record.Ceg_tbkifhely, Ceg_cstkifhely = m_Record.Ceg_cstkifhely, jogelod_nev = m_Record.jogelod_nev, jogelod_adoszam = m_Record.jogelod_adoszam,
                 jogelod_cim = m_Record.jogelod_cim, munkarendkapcs = m_Record.munkarendkapcs, cegaltpar = m_Record.cegaltpar, ceg_termszem = m_Record.ceg_termszem,
-                kata = m_Record.kata, kiva = m_Record.kiva, ceg_tevkezd = m_Record.ceg_tevkezd, ceg_tevveg = m_Record.ceg_tevveg
+                kata = m_Record.kata, kiva = m_Record.kiva, ceg_tevkezd = m_Record.ceg_tevkezd, ceg_tevveg = m_Record.ceg_tevveg,
+                jogutod_alapdat = m_Record.jogutod_alapdat, jogutod_utodlas = m_Record.jogutod_utodlas
 
             };
 
@@ -2557,10 +2558,20 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit() {
 
-            // Cancel replaces the live objects with the snapshots instead of copying values back.
-            // Anything holding the old Record, Telephely or parameter instances keeps the edited
-            // data. BeginEdit must have run first, or these become null.
-            m_Record = m_Cache;
+            // Cancel copies the snapshot values back into Record and replaces the address and
+            // parameter objects with their snapshots. Anything holding the old Telephely or
+            // parameter instances keeps the edited data. BeginEdit must have run first, or these
+            // become null.
+            m_Record.ceg_nev = m_Cache.ceg_nev; m_Record.titulus = m_Cache.titulus; m_Record.vezeteknev = m_Cache.vezeteknev; m_Record.utonev1 = m_Cache.utonev1;
+            m_Record.utonev2 = m_Cache.utonev2; m_Record.ceg_telephely = m_Cache.ceg_telephely; m_Record.ceg_levelezesicim = m_Cache.ceg_levelezesicim;
+            m_Record.ceg_bankszam = m_Cache.ceg_bankszam; m_Record.ceg_adoszam = m_Cache.ceg_adoszam; m_Record.ceg_adojel = m_Cache.ceg_adojel; m_Record.Ceg_StatisztikaiJel = m_Cache.Ceg_StatisztikaiJel; m_Record.Ceg_Cegjegyzekszam = m_Cache.Ceg_Cegjegyzekszam; m_Record.Ceg_TBTorzsszam = m_Cache.Ceg_TBTorzsszam; m_Record.Ceg_Megjegyzes = m_Cache.Ceg_Megjegyzes;
+            m_Record.ceg_logo = m_Cache.ceg_logo; m_Record.kapcstart_titulus = m_Cache.kapcstart_titulus; m_Record.kapcstart_vezeteknev = m_Cache.kapcstart_vezeteknev; m_Record.kapcstart_utonev1 = m_Cache.kapcstart_utonev1; m_Record.kapcstart_utonev2 = m_Cache.kapcstart_utonev2;
+            m_Record.kapcstart_telefon = m_Cache.kapcstart_telefon; m_Record.kapcstart_email = m_Cache.kapcstart_email; m_Record.ceg_kulnev = m_Cache.ceg_kulnev; m_Record.ceg_kulcim = m_Cache.ceg_kulcim; m_Record.ceg_nb = m_Cache.ceg_nb;
+            m_Record.ceg_alapdat = m_Cache.ceg_alapdat; m_Record.meghat_titulus = m_Cache.meghat_titulus; m_Record.meghat_vezeteknev = m_Cache.meghat_vezeteknev; m_Record.meghat_utonev1 = m_Cache.meghat_utonev1; m_Record.meghat_utonev2 = m_Cache.meghat_utonev2;
+            m_Record.ceg_tipus = m_Cache.ceg_tipus; m_Record.Ceg_tbkifhely = m_Cache.Ceg_tbkifhely; m_Record.Ceg_cstkifhely = m_Cache.Ceg_cstkifhely; m_Record.jogelod_nev = m_Cache.jogelod_nev; m_Record.jogelod_adoszam = m_Cache.jogelod_adoszam;
+            m_Record.jogelod_cim = m_Cache.jogelod_cim; m_Record.munkarendkapcs = m_Cache.munkarendkapcs; m_Record.cegaltpar = m_Cache.cegaltpar; m_Record.ceg_termszem = m_Cache.ceg_termszem;
+            m_Record.kata = m_Cache.kata; m_Record.kiva = m_Cache.kiva; m_Record.ceg_tevkezd = m_Cache.ceg_tevkezd; m_Record.ceg_tevveg = m_Cache.ceg_tevveg;
+            m_Record.jogutod_alapdat = m_Cache.jogutod_alapdat; m_Record.jogutod_utodlas = m_Cache.jogutod_utodlas;
             m_Telephely = m_TelephelyCache;
             m_LevelezesiCim = m_LevelezesiCimCache;
             m_KulfoldiCim = m_KulfoldiCimCache;
@@ -2577,8 +2588,8 @@ namespace berdotnet
             m_munkarendCache = null;
             m_cegaltparCache = null;
 
-            // Every bound property is re-raised because the underlying objects were swapped, not
-            // assigned through the setters.
+            // Every bound property is re-raised because the values were copied back or the
+            // underlying objects were swapped, not assigned through the setters.
             FirePropertyChanged("Cegnev"); FirePropertyChanged("Titulus"); FirePropertyChanged("Vezeteknev"); FirePropertyChanged("Utonev1"); FirePropertyChanged("Utonev2");
             FirePropertyChanged("CegBankszam"); FirePropertyChanged("CegAdoszam"); FirePropertyChanged("CegAdojel"); FirePropertyChanged("CegStatisztikaiJel"); 
             FirePropertyChanged("CegJegyzekszam"); FirePropertyChanged("CegTbTorzsszam"); FirePropertyChanged("CegMegjegyzes");
@@ -2588,6 +2599,15 @@ namespace berdotnet
             FirePropertyChanged("MeghatTitulus"); FirePropertyChanged("MeghatVezeteknev"); FirePropertyChanged("MeghatUtonev1"); FirePropertyChanged("MeghatUtonev2");
             FirePropertyChanged("CegTipus"); FirePropertyChanged("CegTbKifhely"); FirePropertyChanged("CegCstKifhely"); FirePropertyChanged("JogelodNev"); FirePropertyChanged("JogelodAdoszam");
             FirePropertyChanged("CegTermszem"); FirePropertyChanged("Kiva"); FirePropertyChanged("Kata");
+            FirePropertyChanged("JogutodAlapitasDatuma"); FirePropertyChanged("JogutodUtodlasDatuma");
+
+            FirePropertyChanged("TelephelyOrszag"); FirePropertyChanged("TelephelyIrszam"); FirePropertyChanged("TelephelyTelepules"); FirePropertyChanged("TelephelyKozterulet");
+            FirePropertyChanged("TelephelyKozteruletJelleg"); FirePropertyChanged("TelephelyHazszam"); FirePropertyChanged("TelephelyEpulet"); FirePropertyChanged("TelephelyLepcsohaz");
+            FirePropertyChanged("TelephelyEmelet"); FirePropertyChanged("TelephelyAjto");
+
+            FirePropertyChanged("LevelezesiCimOrszag"); FirePropertyChanged("LevelezesiCimIrszam"); FirePropertyChanged("LevelezesiCimTelepules"); FirePropertyChanged("LevelezesiCimKozterulet");
+            FirePropertyChanged("LevelezesiCimKozteruletJelleg"); FirePropertyChanged("LevelezesiCimHazszam"); FirePropertyChanged("LevelezesiCimEpulet"); FirePropertyChanged("LevelezesiCimLepcsohaz");
+            FirePropertyChanged("LevelezesiCimEmelet"); FirePropertyChanged("LevelezesiCimAjto");
                
 
             FirePropertyChanged("JogelodCimOrszag");FirePropertyChanged("JogelodCimIrszam");FirePropertyChanged("JogelodCimTelepules");FirePropertyChanged("JogelodCimKozterulet");

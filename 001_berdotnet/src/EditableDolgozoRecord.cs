@@ -1288,8 +1288,8 @@ namespace berdotnet
         /// <summary>
         /// The account number is normalised when it is stored. Each group separated by '-' is
         /// padded with '0' or cut to 8 characters and joined again, and the result is cut to 26
-        /// characters. Example: "1234-5678-9" becomes "12340000-56780000-90000000". Input of 26 or
-        /// more characters is stored unchanged, and so is null.
+        /// characters. Example: "1234-5678-9" becomes "12340000-56780000-90000000". Empty input and
+        /// input of 26 or more characters are stored unchanged, and so is null.
         /// </summary>
         public string Bankszam
         {
@@ -1302,7 +1302,7 @@ namespace berdotnet
                 if (value != null)
                 {
                     string s = "";
-                    if (value.Length < 26)
+                    if (value.Length > 0 && value.Length < 26)
                     {
                         string[] sar = value.Split('-');
                         foreach (string s2 in sar)
@@ -1312,8 +1312,8 @@ namespace berdotnet
                             s += (s2.AllTrim() + new string('0', 8)).Substring(0, 8) + "-";
                         }
                         // Three groups give 27 characters including the trailing '-'. Cutting to
-                        // 26 removes that trailing dash.
-                        s = s.Substring(0, 26);
+                        // 26 removes that trailing dash; fewer groups only lose the trailing dash.
+                        s = s.Substring(0, Math.Min(26, s.Length - 1));
                     }
                     else
                     {
@@ -1490,7 +1490,11 @@ namespace berdotnet
                 email = m_Record.email,
                 dolg_ucsop = m_Record.dolg_ucsop,
                 dolg_tipus = m_Record.dolg_tipus,
-                nemtermadat = m_Record.nemtermadat
+                nemtermadat = m_Record.nemtermadat,
+                evesnyug = m_Record.evesnyug,
+                nyugjkezd = m_Record.nyugjkezd,
+                dolg_tovabbi = m_Record.dolg_tovabbi,
+                dolg_egyeb = m_Record.dolg_egyeb
             };
             m_ideigleneslakcimCache = new cimtipus()
             {
@@ -1549,7 +1553,11 @@ namespace berdotnet
                 UtalasKozlemeny = m_dolgegyeb.UtalasKozlemeny,
                 KoltsOnallo = m_dolgegyeb.KoltsOnallo,
                 KoltsNemOnallo = m_dolgegyeb.KoltsNemOnallo,
-                KoltsKulfoldi = m_dolgegyeb.KoltsKulfoldi
+                KoltsKulfoldi = m_dolgegyeb.KoltsKulfoldi,
+                KulfoldiIlletosegu = m_dolgegyeb.KulfoldiIlletosegu,
+                KulfoldiAllam = m_dolgegyeb.KulfoldiAllam,
+                // Not edited here, so the same object is kept.
+                EBIgenyles = m_dolgegyeb.EBIgenyles
             };
         }
 
@@ -1653,6 +1661,12 @@ namespace berdotnet
             FirePropertyChanged("KoltsOnallo");
             FirePropertyChanged("KoltsNemOnallo");
             FirePropertyChanged("KoltsKulfoldi");
+            FirePropertyChanged("AllampolgNev");
+            FirePropertyChanged("FELIRAzonosito");
+            FirePropertyChanged("NEBIHAzonosito");
+            FirePropertyChanged("KulfoldiIlletosegu");
+            FirePropertyChanged("KulfoldiAllamBeker");
+            FirePropertyChanged("KulfoldiAllam");
         }
 
         /// <summary>

@@ -86,6 +86,21 @@ namespace berdotnet.Tests
             Assert.Equal("11773016-11111018-00000000", rec.Bankszam);
         }
 
+        /// <summary>The company's bank account of two blocks of eight is stored as typed; an account, the employee's or the company's, can be cleared.</summary>
+        [Fact]
+        public void Bank_account_of_two_blocks_is_kept()
+        {
+            EditableDolgozoRecord rec = new EditableDolgozoRecord(Provider());
+            rec.Bankszam = "11773016-11111018";
+            rec.Bankszam = "";
+            Assert.Equal("", rec.Bankszam);
+            EditableBcegRecord ceg = new EditableBcegRecord(Provider());
+            ceg.CegBankszam = "11773016-11111018";
+            Assert.Equal("11773016-11111018", ceg.CegBankszam);
+            ceg.CegBankszam = "";
+            Assert.Equal("", ceg.CegBankszam);
+        }
+
         /// <summary>
         /// A stored employee opened as the employee window does: the address comes from its XML;
         /// CancelEdit brings back the name and the address, EndEdit keeps the edit and notes a new tax number.
@@ -112,6 +127,20 @@ namespace berdotnet.Tests
             rec.EndEdit();
             Assert.Equal("8123456790", rec.Adoszam);
             Assert.True(rec.AdoazonValtozott);
+        }
+
+        /// <summary>CancelEdit keeps what the edit did not touch: the further data and the foreign residence.</summary>
+        [Fact]
+        public void Employee_cancel_keeps_the_untouched_data()
+        {
+            Dolgozo dolg = new Dolgozo { dolg_kod = 7, vezeteknev = "Kovács", dolg_tovabbi = "<TovabbiAdatok />" };
+            EditableDolgozoRecord rec = new EditableDolgozoRecord(Provider(), dolg);
+            rec.KulfoldiIlletosegu = true;
+            rec.BeginEdit();
+            rec.Vezeteknev = "Szabó";
+            rec.CancelEdit();
+            Assert.Equal("<TovabbiAdatok />", rec.Record.dolg_tovabbi);
+            Assert.True(rec.KulfoldiIlletosegu);
         }
         #endregion
 
