@@ -43,7 +43,7 @@ namespace berdotnet
             m_Record.naptipus = (hetnap == 6) || (hetnap == 0) ? (short)NapTipusok.Munkaszuneti : (short)NapTipusok.Munkanap;
             m_BeosztasOra = beosztora;
             // Only day type 0 gets the default hours; every other type starts at zero hours. A
-            // null default stays null here, and the Ora getter would then throw when it casts.
+            // null default stays null here, and the Ora getter then reads it as zero.
             m_Record.ora = m_Record.naptipus == 0 ? beosztora : 0;
             m_Potlekok = new List<BeosztasPotlek>();
         }
@@ -287,7 +287,7 @@ namespace berdotnet
         {
             get
             {
-                return (decimal)m_Record.ora;
+                return m_Record.ora == null ? 0 : (decimal)m_Record.ora;
             }
             set
             {
@@ -374,7 +374,10 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.datum = m_Cache.datum;
+            m_Record.naptipus = m_Cache.naptipus;
+            m_Record.beosztas_azon = m_Cache.beosztas_azon;
+            m_Record.ora = m_Cache.ora;
             m_Cache = null;
             FirePropertyChanged("Datum");
             FirePropertyChanged("NapTipus");
