@@ -15,6 +15,7 @@ namespace berdotnet
 
         bool m_InEditMode = false;
         string m_JogcimMegnev = string.Empty;
+        string m_JogcimMegnevCache = string.Empty;
         bool m_UjBeosztasPotlek = false;
 
         public EditableBeosztasPotlekRecord(berdataprovider DBClient, int BeosztasAzon, DateTime Datum)
@@ -51,6 +52,7 @@ namespace berdotnet
 
                 m_InEditMode = value;
                 FirePropertyChanged("InEditMode");
+                FirePropertyChanged("JogcimNevBeker");
             }
         }
 
@@ -140,6 +142,7 @@ namespace berdotnet
 
         public override void BeginEdit()
         {
+            m_JogcimMegnevCache = m_JogcimMegnev;
             m_Cache = new BeosztasPotlek
             {
                 beosztas_azon = m_Record.beosztas_azon,
@@ -151,8 +154,14 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null) return;
+            m_Record.beosztas_azon = m_Cache.beosztas_azon;
+            m_Record.datum = m_Cache.datum;
+            m_Record.jogcimkod = m_Cache.jogcimkod;
+            m_Record.potlek_ora = m_Cache.potlek_ora;
             m_Cache = null;
+            m_JogcimMegnev = m_JogcimMegnevCache;
+            FirePropertyChanged("JogcimNevBeker");
             FirePropertyChanged("JogcimKod");
             FirePropertyChanged("JogcimMegnev");
             FirePropertyChanged("Potlekora");
