@@ -142,6 +142,7 @@ namespace berdotnet
             m_Cache = null;
             FirePropertyChanged("SzunetTol");
             FirePropertyChanged("SzunetIg");
+            FirePropertyChanged("SzunetMegjegyzes");
         }
 
         public override void EndEdit()

@@ -126,11 +126,15 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Only the name is announced after the swap, so bound comment and hour fields may keep
-            // showing edited values.
-            m_Record = m_Cache;
+            // The edited fields are announced after the copy back, so bound controls show the restored values.
+            m_Record.beosztas_azon = m_Cache.beosztas_azon;
+            m_Record.beosztas_nev = m_Cache.beosztas_nev;
+            m_Record.beosztas_megjegyz = m_Cache.beosztas_megjegyz;
+            m_Record.beosztas_ora = m_Cache.beosztas_ora;
             m_Cache = null;
             FirePropertyChanged("BeosztasNev");
+            FirePropertyChanged("BeosztasMegjegyz");
+            FirePropertyChanged("BeosztasOra");
         }
 
         public override void EndEdit()

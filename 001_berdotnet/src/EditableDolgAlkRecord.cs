@@ -1736,6 +1736,8 @@ namespace berdotnet
             FirePropertyChanged("FoglFormaNev");
             FirePropertyChanged("MunkszerzTipus");
             FirePropertyChanged("MunkszerzTipusNev");
+            FirePropertyChanged("SikeresVizsga");
+            FirePropertyChanged("EkhoAlaEsoBevetelErtekHatara");
 
         }
 
