@@ -342,10 +342,13 @@ namespace berdotnet
         }
         public override void CancelEdit()
         {
-            // Swaps in the snapshot objects rather than copying values back. Any reference taken
-            // earlier from Record or BertamPar still points to the edited object, not the restored
-            // one.
-            m_Record = m_Cache;
+            // Copies the row's snapshot values back into Record, but swaps in the formula snapshot
+            // object. Any reference taken earlier from BertamPar still points to the edited object,
+            // not the restored one.
+            if (m_Cache == null || m_BertamParCache == null) return;
+            m_Record.ev = m_Cache.ev;
+            m_Record.tipus = m_Cache.tipus;
+            m_Record.parameter = m_Cache.parameter;
             m_BertamPar = m_BertamParCache;
 
             m_BertamParCache = null;
