@@ -104,10 +104,15 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // The whole record object is swapped for the snapshot; it expects BeginEdit to have
-            // run first, or Record becomes null.
-            m_Record = m_Cache;
+            // The snapshot values are copied back into the record; without a prior BeginEdit
+            // there is nothing to restore.
+            if (m_Cache == null)
+                return;
+            m_Record.berez_kod = m_Cache.berez_kod;
+            m_Record.berez_megnev = m_Cache.berez_megnev;
+            m_Record.berez_haszn = m_Cache.berez_haszn;
             m_Cache = null;
+            FirePropertyChanged("BerezKod");
             FirePropertyChanged("BerezMegnev");
             FirePropertyChanged("BerezHasznalt");
         }
