@@ -352,8 +352,10 @@ namespace berdotnet
 
         public override void BeginEdit()
         {
-            // Field-by-field snapshot so that CancelEdit can swap it back in. Any field added to
-            // Bertam must be added here too, or it is lost on cancel.
+            if (m_InEditMode)
+                return;
+            // Field-by-field snapshot so that CancelEdit can copy it back. Any field added to
+            // Bertam must be added here too, or its edits are kept on cancel.
             m_Cache = new Bertam()
             {
                 dolg_alk_id = m_Record.dolg_alk_id,
@@ -371,9 +373,16 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Replaces the wrapped object itself. Anyone holding the previous Record reference
-            // keeps the edited values.
-            m_Record = m_Cache;
+            // Copies the snapshot values back into the wrapped object itself, so anyone holding
+            // the Record reference sees the restored values.
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.btam_id = m_Cache.btam_id;
+            m_Record.btam_megj = m_Cache.btam_megj;
+            m_Record.btam_napig = m_Cache.btam_napig;
+            m_Record.btam_naptol = m_Cache.btam_naptol;
+            m_Record.kieso_ora = m_Cache.kieso_ora;
+            m_Record.kepzes_kot = m_Cache.kepzes_kot;
+            m_Record.fejl_brutto = m_Cache.fejl_brutto;
             m_Cache = null;
             InEditMode = false;
             FirePropertyChanged("BertamNaptol");
