@@ -188,6 +188,8 @@ namespace berdotnet
         }
          public override void BeginEdit()
         {
+            if (m_Cache != null)
+                return;
             // The snapshot has no key field beyond dolg_alk_id, kezd_dat, tipus, ber and
             // devrovnev, so cancel restores only these.
             m_Cache = new Besber()
@@ -202,7 +204,13 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null)
+                return;
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.kezd_dat = m_Cache.kezd_dat;
+            m_Record.tipus = m_Cache.tipus;
+            m_Record.ber = m_Cache.ber;
+            m_Record.devrovnev = m_Cache.devrovnev;
             m_Cache = null;
             FirePropertyChanged("Tipus");
             FirePropertyChanged("Kezddat");
@@ -266,9 +274,8 @@ namespace berdotnet
                         }
                        break;
                     case "Ber":
-                        // A null wage compares false and so passes; only zero or negative values
-                        // are rejected.
-                        if (Ber <= 0)
+                        // An empty wage is rejected, as are zero and negative values.
+                        if (Ber == null || Ber <= 0)
                         {
                             ret = "Hibás besorolási bér!";
                         }
