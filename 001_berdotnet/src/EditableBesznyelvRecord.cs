@@ -224,8 +224,8 @@ namespace berdotnet
     
         public override void BeginEdit()
         {
-            // The record key fields are copied so that the object swapped back in on cancel still
-            // identifies the same row.
+            // The record key fields are copied so that the values copied back on cancel still
+            // identify the same row.
             m_Cache = new Besznyelv()
             {
                 dolg_kod = m_Record.dolg_kod,
@@ -241,7 +241,13 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.nyelv_azon = m_Cache.nyelv_azon;
+            m_Record.bny_helye = m_Cache.bny_helye;
+            m_Record.bny_datum = m_Cache.bny_datum;
+            m_Record.bny_foka = m_Cache.bny_foka;
+            m_Record.bny_tipus = m_Cache.bny_tipus;
+            m_Record.bny_szakirany = m_Cache.bny_szakirany;
             m_Cache = null;
             // The cached name is not part of the snapshot and is rebuilt from the restored id.
             if (m_Record.nyelv_azon == 0)
@@ -299,9 +305,10 @@ namespace berdotnet
                                 ret = "Nem létező nyelv!";
                             }
                             else {
-                                // This check runs for existing records as well, with no own-row
-                                // exclusion, so it depends on DolgBesznyelvExists.
-                                if (dbclient.DolgBesznyelvExists(m_Record.dolg_kod, NyelvAzon))
+                                // New records are always checked; an existing record only when its
+                                // language differs from the one it had when editing began.
+                                if ((m_UjBesznyelv || (m_Cache != null && m_Cache.nyelv_azon != NyelvAzon))
+                                    && dbclient.DolgBesznyelvExists(m_Record.dolg_kod, NyelvAzon))
                                 {
                                     ret = "Ezt a nyelvet már hozzárendelte a dolgozóhoz!";
                                 }
