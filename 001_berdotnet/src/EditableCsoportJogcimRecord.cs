@@ -221,6 +221,9 @@ namespace berdotnet
             FirePropertyChanged("CsoportMegnev");
             FirePropertyChanged("Ev");
             FirePropertyChanged("CsoportNoCsokken");
+            FirePropertyChanged("Novelo");
+            FirePropertyChanged("Csokkento");
+            FirePropertyChanged("NemBef");
         }
 
         public override void EndEdit()
