@@ -286,6 +286,21 @@ namespace berdotnet
             // Only the record is restored; Kijelolt and Valtozott keep whatever the edit set them
             // to.
             m_Record = m_Cache;
+
+            FirePropertyChanged("Adoazonosito");
+            FirePropertyChanged("Nev");
+            FirePropertyChanged("DolgKod");
+            FirePropertyChanged("DolgAlkId");
+            FirePropertyChanged("Hetiora");
+            FirePropertyChanged("Alkazon");
+            FirePropertyChanged("BesberKezd");
+            FirePropertyChanged("UtolsoSzdat");
+            FirePropertyChanged("BesberRegi");
+            FirePropertyChanged("BesberTipus");
+            FirePropertyChanged("BesberTipusNev");
+            FirePropertyChanged("DevrovNevRegi");
+            FirePropertyChanged("DevrovNevUj");
+            FirePropertyChanged("BesberUj");
         }
 
         public override void EndEdit()
