@@ -249,6 +249,8 @@ namespace berdotnet
                 DolgAlkId = m_Record.DolgAlkId,
                 DolgKod = m_Record.DolgKod,
                 UtolsoSzdat = m_Record.UtolsoSzdat,
+                BelepDat = m_Record.BelepDat,
+                Bertamok = m_Record.Bertamok,
                 Allasidok = m_Record.Allasidok,
                 Hetiora = m_Record.Hetiora,
                 Tavolletek = m_Record.Tavolletek
