@@ -116,18 +116,23 @@ namespace berdotnet {
                 dolg_alk_id = this.m_Record.dolg_alk_id,
                 datumtol = this.m_Record.datumtol,
                 datumig = this.m_Record.datumig,
+                da_beoszt_azon = this.m_Record.da_beoszt_azon,
                 beosztas_azon= this.m_Record.beosztas_azon
             };
         }
 
         /// <summary>
-        /// The restored snapshot is a new object, so Record changes identity. The cached
-        /// BeosztasNev is not recomputed here, so it still holds the name for the edited
-        /// BeosztasAzon.
+        /// The snapshot values are copied back into Record, which keeps its identity. The cached
+        /// BeosztasNev is looked up again for the restored BeosztasAzon.
         /// </summary>
         public override void CancelEdit() {
-            this.m_Record = this.m_Cache;
+            this.m_Record.dolg_alk_id = this.m_Cache.dolg_alk_id;
+            this.m_Record.datumtol = this.m_Cache.datumtol;
+            this.m_Record.datumig = this.m_Cache.datumig;
+            this.m_Record.da_beoszt_azon = this.m_Cache.da_beoszt_azon;
+            this.m_Record.beosztas_azon = this.m_Cache.beosztas_azon;
             this.m_Cache = null;
+            m_BeosztasNev = m_Record.beosztas_azon == 0 ? "" : dbclient.BeosztasNev(m_Record.beosztas_azon);
             FirePropertyChanged("Datumtol");
             FirePropertyChanged("Datumig");
             FirePropertyChanged("BeosztasAzon");

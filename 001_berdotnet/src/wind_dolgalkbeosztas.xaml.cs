@@ -242,13 +242,12 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// EndEdit is called here, not CancelEdit, so values typed before cancelling stay on the
-        /// record object until the next reload.
+        /// CancelEdit brings back the values the record had before the edit.
         /// </summary>
         private void MegsemButton_Click(object sender, RoutedEventArgs e)
         {
             BeosztasRecord.InEditMode = false;
-            BeosztasRecord.EndEdit();
+            BeosztasRecord.CancelEdit();
             if (PropertyChanged != null)
             {
                 PropertyChanged(this, new PropertyChangedEventArgs("RogzitoLatszik"));
