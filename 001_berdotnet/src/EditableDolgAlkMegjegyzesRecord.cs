@@ -123,13 +123,16 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Swaps the copy in as the record itself, so after a cancel Record returns a different
-            // instance from the one passed to the constructor.
-            m_Record = m_Cache;
+            // Copies the saved values back into the record itself, so Record keeps returning the
+            // instance passed to the constructor.
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.megj_azon = m_Cache.megj_azon;
+            m_Record.megj_datum = m_Cache.megj_datum;
+            m_Record.megj = m_Cache.megj;
             m_Cache = null;
 
-            // Bindings reread both edited values, because the object behind them has been
-            // replaced.
+            // Bindings reread both edited values, because the values behind them have been
+            // restored.
             FirePropertyChanged("MegjDatum");
             FirePropertyChanged("Megj");
         }
