@@ -18,6 +18,8 @@ namespace berdotnet
 
         private String m_MunkakorNev = "";
 
+        private String m_CacheMunkakorNev = "";
+
         private berdataprovider dbclient = null;
 
         // az új üres EditableDolgAlkMunkakorRecord rekord konstruktora
@@ -166,7 +168,8 @@ namespace berdotnet
 
         public override void BeginEdit()
         {
-            // The copy holds only the record fields; the name is kept separately in m_MunkakorNev.
+            // The copy holds only the record fields; the name is kept separately in m_CacheMunkakorNev.
+            m_CacheMunkakorNev = m_MunkakorNev;
             m_Cache = new DolgAlkMunkakor() {
                 dolg_alk_id = this.m_Record.dolg_alk_id,
                 kezd_dat = this.m_Record.kezd_dat,
@@ -176,9 +179,13 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // The copy becomes the record itself, and the four notifications that follow make the
-            // bindings reread the start date, code, name and name-prompt flag.
-            m_Record = m_Cache;
+            // The copied fields and name are written back into the record, and the four
+            // notifications that follow make the bindings reread the start date, code, name and
+            // name-prompt flag.
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.kezd_dat = m_Cache.kezd_dat;
+            m_Record.munkak_kod = m_Cache.munkak_kod;
+            m_MunkakorNev = m_CacheMunkakorNev;
             m_Cache = null;
 
             FirePropertyChanged("Kezddat");

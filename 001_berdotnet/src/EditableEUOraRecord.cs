@@ -14,6 +14,7 @@ namespace berdotnet
         private EUORARecord m_Cache;
         private bool m_InEditMode = false;
         private string m_EUNev = string.Empty;
+        private string m_EUNevCache = string.Empty;
         private bool m_UjEUOra = false;
         private bool m_EfoglHiv = false;
         private berdataprovider dbclient = null;
@@ -333,6 +334,7 @@ namespace berdotnet
         /// </summary>
         public override void BeginEdit()
         {
+            m_EUNevCache = m_EUNev;
             m_Cache = new EUORARecord
             {
                 dolg_alk_id = m_Record.dolg_alk_id,
@@ -352,13 +354,14 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Relies on BeginEdit having run. Otherwise m_Record would become null. m_EUNev is not
-        /// restored, so the name raised here is the one from the cancelled edit.
+        /// Relies on BeginEdit having run. Otherwise m_Record would become null. m_EUNev is
+        /// restored from its own snapshot, so the name raised here matches the restored code.
         /// </summary>
         public override void CancelEdit()
         {
             m_Record = m_Cache;
             m_Cache = null;
+            m_EUNev = m_EUNevCache;
 
             FirePropertyChanged( "EUAzon" );
             FirePropertyChanged( "UJEUAzon" );
