@@ -216,7 +216,7 @@ namespace berdotnet
         /// </summary>
         public override void BeginEdit()
         {
-            // Snapshot of every persisted field, so that CancelEdit can swap it back in.
+            // Snapshot of every persisted field, so that CancelEdit can copy it back.
             this.m_Cache = new DolgIskVeg()
             {
                 dolg_kod = this.m_Record.dolg_kod,
@@ -232,13 +232,19 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit()
         {
-            // The record object is replaced rather than reset field by field, so anyone still
-            // holding the old Record reference keeps the edited values. Calling this without
-            // BeginEdit sets the record to null.
-            this.m_Record = this.m_Cache;
+            // The record is reset field by field, so anyone holding the Record reference sees
+            // the restored values. BeginEdit must have run first.
+            this.m_Record.dolg_kod = this.m_Cache.dolg_kod;
+            this.m_Record.megj = this.m_Cache.megj;
+            this.m_Record.erv_kezd = this.m_Cache.erv_kezd;
+            this.m_Record.isk_veg = this.m_Cache.isk_veg;
+            this.m_Record.szakk_szint = this.m_Cache.szakk_szint;
+            this.m_Record.isk_veg_KSH = this.m_Cache.isk_veg_KSH;
             this.m_Cache = null;
-            // Every bound property is announced, because the whole record has changed underneath
-            // them.
+            m_IskVegNev = m_Record.isk_veg == 0 ? "" : dbclient.IskvegNev(m_Record.isk_veg);
+            m_IskVegKSHNev = (m_Record.isk_veg_KSH == 0) || (m_Record.isk_veg_KSH == null) ? "" : dbclient.Iskveg_KSHNev(m_Record.isk_veg_KSH.Value);
+            // Every bound property is announced, because the record's values were restored
+            // underneath them.
             this.FirePropertyChanged("ErvKezd");
             this.FirePropertyChanged("IskVegKod");
             this.FirePropertyChanged("IskVegNev");

@@ -1579,6 +1579,11 @@ namespace berdotnet
             m_Cache = null;
             m_lakcimCache = null;
             m_ideigleneslakcimCache = null;
+            // The names looked up from the codes are looked up again for the restored codes.
+            m_SzulorszagNev = String.IsNullOrWhiteSpace(m_Record.szulorszag) ? "" : dbclient.AllamNev(m_Record.szulorszag);
+            m_AllampolgNev = String.IsNullOrWhiteSpace(m_Record.allampolg) ? "" : dbclient.AllamPolgNev(m_Record.allampolg);
+            m_UcsopNev = m_Record.dolg_ucsop == null ? "" : dbclient.UcsopNev((int)m_Record.dolg_ucsop);
+            m_IskvegNev = m_Record.iskkod == null ? "" : dbclient.IskvegNev((int)m_Record.iskkod);
             // The field is set directly, so no InEditMode notification is raised. From here on,
             // IsValid reports no errors.
             m_InEditMode = false;
