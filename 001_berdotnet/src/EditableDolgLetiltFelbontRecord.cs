@@ -707,10 +707,29 @@ namespace berdotnet
         //DataGrid Esc lenyomasra lefutó visszalepes
         public override void CancelEdit()
         {
-            // Restores the snapshot taken in BeginEdit by swapping the reference, so the grid sees
-            // every field as it was. This assumes BeginEdit ran first; without it m_Cache is null
-            // and the row loses its record.
-            m_Record = m_Cache;
+            // Restores the snapshot taken in BeginEdit by copying it back into the record, so the
+            // grid sees every field as it was. Without a prior BeginEdit there is nothing to restore.
+            if (m_Cache == null)
+                return;
+
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.dletilt_azon = m_Cache.dletilt_azon;
+            m_Record.dlfelbont_azon = m_Cache.dlfelbont_azon;
+            m_Record.dlfelbont_nev = m_Cache.dlfelbont_nev;
+            m_Record.dlfelbont_fokovet = m_Cache.dlfelbont_fokovet;
+            m_Record.dlfelbont_sorrend = m_Cache.dlfelbont_sorrend;
+            m_Record.dlfelbont_fixszaz = m_Cache.dlfelbont_fixszaz;
+            m_Record.dlfelbont_idoszakos = m_Cache.dlfelbont_idoszakos;
+            m_Record.dlfelbont_idoszakosvege = m_Cache.dlfelbont_idoszakosvege;
+            m_Record.dlfelbont_osszeg = m_Cache.dlfelbont_osszeg;
+            m_Record.dlfelbont_szaz = m_Cache.dlfelbont_szaz;
+            m_Record.dlfelbont_minosszeg = m_Cache.dlfelbont_minosszeg;
+            m_Record.dlfelbont_jogosult = m_Cache.dlfelbont_jogosult;
+            m_Record.dlfelbont_cim = m_Cache.dlfelbont_cim;
+            m_Record.dlfelbont_jogszamla = m_Cache.dlfelbont_jogszamla;
+            m_Record.dlfelbont_utalando = m_Cache.dlfelbont_utalando;
+            m_Record.dlfelbont_kozl = m_Cache.dlfelbont_kozl;
+            m_Record.dlfelbont_bejut = m_Cache.dlfelbont_bejut;
             m_Cache = null;
             m_InEditMode = false;
 
