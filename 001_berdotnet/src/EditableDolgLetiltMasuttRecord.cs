@@ -21,8 +21,7 @@ namespace berdotnet
 
         /// <summary>
         /// Creates a new, unsaved payment dated today. This constructor does not set the
-        /// garnishment or the breakdown records, so MegfizBehajtasiJutalek relies on them being
-        /// present.
+        /// garnishment or the breakdown records, so MegfizBehajtasiJutalek reports zero for it.
         /// </summary>
         public EditableDolgLetiltMasuttRecord(berdataprovider DBClient, int DolgKod, int DLetiltAzon, int DLFelbontAzon)
         {
@@ -134,7 +133,8 @@ namespace berdotnet
         {
             get
             {
-                if (m_DolgLetiltFelbontRecord.dlfelbont_bejut == (int)BehajtasiJutalek.None)
+                if (m_DolgLetiltFelbontRecord == null || m_DolgLetiltRecord == null || !m_Record.megfiz_osszeg.HasValue
+                    || m_DolgLetiltFelbontRecord.dlfelbont_bejut == (int)BehajtasiJutalek.None)
                 {
                     return decimal.Zero;
                 }
@@ -163,12 +163,14 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Replaces the record with the snapshot and raises notifications for every bound field,
+        /// Copies the snapshot back into the record and raises notifications for every bound field,
         /// including the derived fee.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.megfiz_datum = m_Cache.megfiz_datum;
+            m_Record.megfiz_osszeg = m_Cache.megfiz_osszeg;
+            m_Record.megfiz_megj = m_Cache.megfiz_megj;
             m_Cache = null;
 
             FirePropertyChanged("MegfizDatum");

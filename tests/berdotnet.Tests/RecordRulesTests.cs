@@ -326,6 +326,20 @@ namespace berdotnet.Tests
             Assert.Equal("Budapest", rec.BehajtasiJutalekTelepules);
             Assert.Equal("Magyarország", rec.BehajtasiJutalekCim.Orszag);
         }
+
+        /// <summary>A payment made elsewhere, edited and cancelled: the row object the list holds gets its amount back.</summary>
+        [Fact]
+        public void Garnishment_payment_edit_is_cancelled_into_its_row()
+        {
+            DolgLetiltMasutt sor = new DolgLetiltMasutt { dolg_kod = 7, dletilt_azon = 1, dlfelbont_azon = 1, megfiz_azon = 3, megfiz_datum = new DateTime(2024, 3, 5), megfiz_osszeg = 11000m };
+            EditableDolgLetiltMasuttRecord rec = new EditableDolgLetiltMasuttRecord(Provider(), sor, new DolgLetilt { bj_szaz = 10m }, new DolgLetiltFelbont { dlfelbont_bejut = 1 });
+            Assert.Equal(1000m, rec.MegfizBehajtasiJutalek);
+            rec.BeginEdit();
+            rec.MegfizOsszeg = 22000m;
+            rec.CancelEdit();
+            Assert.Same(sor, rec.Record);
+            Assert.Equal(11000m, sor.megfiz_osszeg);
+        }
         #endregion
 
         #region Szabályok, szövegkezelés
