@@ -8,7 +8,7 @@ namespace berdotnet
 {
     /// <summary>
     /// Editable wrapper around one garnishment deduction row. BeginEdit snapshots the row,
-    /// CancelEdit swaps the snapshot back in, and EndEdit drops it. Errors are reported per
+    /// CancelEdit copies the snapshot back, and EndEdit drops it. Errors are reported per
     /// property through the string indexer.
     /// </summary>
     public class EditableDolgLevontLetiltRecord : ModelBase, IEditableObject, IDataErrorInfo
@@ -326,6 +326,8 @@ namespace berdotnet
         /// </summary>
         public override void BeginEdit()
         {
+            if (m_Cache != null)
+                return;
             m_Cache = new DolgLevontLetilt()
             {
                 dolg_kod = m_Record.dolg_kod,
@@ -341,14 +343,38 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Replaces the record object with the snapshot, so a Record reference held from before now
-        /// points to the abandoned copy. The cached garnishment, breakdown and type rows are not
-        /// reloaded, and only the listed properties are re-announced.
+        /// Copies the snapshot back into the record object, so a Record reference held from before
+        /// sees the restored values. The garnishment, breakdown and type rows are reloaded when
+        /// their ids were changed, and only the listed properties are re-announced.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null)
+                return;
+            bool letiltValtozott = m_Cache.dletilt_azon != m_Record.dletilt_azon;
+            bool felbontValtozott = m_Cache.dlfelbont_azon != m_Record.dlfelbont_azon;
+            m_Record.dletilt_azon = m_Cache.dletilt_azon;
+            m_Record.dlfelbont_azon = m_Cache.dlfelbont_azon;
+            m_Record.fej_datum = m_Cache.fej_datum;
+            m_Record.levont_letilt = m_Cache.levont_letilt;
+            m_Record.levont_fajta = m_Cache.levont_fajta;
+            m_Record.levont_korlatfigy = m_Cache.levont_korlatfigy;
             m_Cache = null;
+            if (letiltValtozott)
+            {
+                m_DolgLetiltRecord = dbclient.GetDolgLetilt(m_Record.dletilt_azon);
+                m_LetiltTipusRecord = dbclient.GetLetiltTipus(m_DolgLetiltRecord.letilt_tipus);
+            }
+            if (felbontValtozott)
+                m_DolgLetiltFelbontRecord = dbclient.GetDolgLetiltFelbont(m_Record.dlfelbont_azon);
+            FirePropertyChanged("LetiltAzon");
+            FirePropertyChanged("FelbontAzon");
+            FirePropertyChanged("LevontFajta");
+            FirePropertyChanged("LevontFajtaNev");
+            FirePropertyChanged("LetiltMegnevezes");
+            FirePropertyChanged("LetiltTipusNev");
+            FirePropertyChanged("LetiltFelbontNev");
+            FirePropertyChanged("Jogcimkod");
             FirePropertyChanged("LevontLetilt");
             FirePropertyChanged("FejDatum");
             FirePropertyChanged("BehajtasiJutalek");
