@@ -239,7 +239,14 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null)
+                return;
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.donkent_azon = m_Cache.donkent_azon;
+            m_Record.donkont_ig = m_Cache.donkont_ig;
+            m_Record.donkont_tol = m_Cache.donkont_tol;
+            m_Record.donkont_tagazon = m_Cache.donkont_tagazon;
+            m_Record.onkent_azon = m_Cache.onkent_azon;
             if (m_Record.onkent_azon == 0)
             {
                 m_OnkentesNev = string.Empty;
