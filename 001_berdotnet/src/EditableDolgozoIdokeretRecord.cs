@@ -131,11 +131,14 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// The restored snapshot becomes the record object, and the previous object is dropped.
+        /// The snapshot's dates are copied back into the record object.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null)
+                return;
+            m_Record.keretkezd = m_Cache.keretkezd;
+            m_Record.keretveg = m_Cache.keretveg;
             m_Cache = null;
             FirePropertyChanged("KeretKezd");
             FirePropertyChanged("KeretVeg");
