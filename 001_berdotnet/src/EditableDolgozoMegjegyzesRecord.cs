@@ -113,11 +113,14 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Swaps the snapshot in as the record object and re-announces both fields.
+        /// Copies the snapshot back into the record object and re-announces both fields.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null)
+                return;
+            m_Record.megj_datum = m_Cache.megj_datum;
+            m_Record.megj = m_Cache.megj;
             m_Cache = null;
             FirePropertyChanged("MegjDatum");
             FirePropertyChanged("Megj");
