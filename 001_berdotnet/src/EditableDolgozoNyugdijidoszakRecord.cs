@@ -175,10 +175,13 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Cancelling swaps the snapshot in as the record instead of copying values back, so
-            // any outside reference taken from Record before the edit still holds the edited
-            // values.
-            this.m_Record = this.m_Cache;
+            if (this.m_Cache == null)
+                return;
+            // Cancelling copies the snapshot values back into the record, so an outside reference
+            // taken from Record before the edit sees them too.
+            this.m_Record.dny_naptol = this.m_Cache.dny_naptol;
+            this.m_Record.dny_napig = this.m_Cache.dny_napig;
+            this.m_Record.dny_statusz = this.m_Cache.dny_statusz;
             this.m_Cache = null;
             this.m_NyugTorzsSzam = this.m_NyugTorzsSzam_Cache;
             this.m_NyugTorzsSzam_Cache = null;
