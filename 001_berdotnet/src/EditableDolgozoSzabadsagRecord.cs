@@ -166,7 +166,10 @@ namespace berdotnet
 
                 // A blank name leaves the stored type code unchanged rather than clearing it.
                 if (!string.IsNullOrWhiteSpace(m_SzabtipNev))
-                    m_Record.szabtip_azon = dbclient.SzabtipAzon(m_SzabtipNev);
+                    SzabtipAzon = dbclient.SzabtipAzon(m_SzabtipNev);
+                // The type setter names the type by its code; the name being typed stays, even
+                // where it finds no code yet.
+                m_SzabtipNev = value;
                 FirePropertyChanged("SzabtipAzon");
                 FirePropertyChanged("SzabtipNev");
             }
@@ -205,10 +208,15 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Cancel swaps in the snapshot object itself. After cancelling, Record is a different
-            // instance from the one passed to the constructor, so callers holding the old entity
-            // keep the edited values. Calling this without BeginEdit leaves Record null.
-            m_Record = m_Cache;
+            // Cancel copies the snapshot values back onto the wrapped entity, so Record stays the
+            // instance passed to the constructor. Without BeginEdit there is no snapshot and
+            // nothing is restored.
+            if (m_Cache == null)
+                return;
+            m_Record.ev = m_Cache.ev;
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.szabtip_azon = m_Cache.szabtip_azon;
+            m_Record.szab_nap = m_Cache.szab_nap;
             m_Cache = null;
             // The name is rebuilt from the restored code, because the cached name still belongs to
             // the edited state.
@@ -278,7 +286,7 @@ namespace berdotnet
                             {
                                 valid = "Nem létező szabadság típus!";
                             }
-                            else if ( dbclient.DolgSzabExists( m_Record.dolg_alk_id, m_Record.ev, SzabtipAzon) )
+                            else if ( m_UjSzabadsag && dbclient.DolgSzabExists( m_Record.dolg_alk_id, m_Record.ev, SzabtipAzon) )
                             {
                                 valid = "Ezt a szabadság típust ebben az évben már hozzárendelte a dolgozóhoz!";
                             }
