@@ -175,9 +175,13 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Cancel replaces Record with the snapshot instance instead of copying its values back
-            // into the original entity. Calling it without BeginEdit leaves Record null.
-            m_Record = m_Cache;
+            // Cancel copies the snapshot values back into the original entity. Calling it without
+            // BeginEdit fails, as there is no snapshot.
+            m_Record.dolgszak_datum = m_Cache.dolgszak_datum;
+            m_Record.szakk_azon = m_Cache.szakk_azon;
+            m_Record.vegzettseg = m_Cache.vegzettseg;
+            m_Record.kibocsato = m_Cache.kibocsato;
+            m_Record.okiratsz = m_Cache.okiratsz;
             m_SzakkNev = m_Record.szakk_azon == 0 ? "" : dbclient.SzakkNev(m_Record.szakk_azon);
             m_Cache = null;
             FirePropertyChanged("DolgSzakDatum");
