@@ -54,16 +54,17 @@ namespace berdotnet
 
         /// <summary>
         /// Igenybejelentes and Folyamatos are two faces of one flag, meant for a radio-button pair.
-        /// Each setter ignores the value it is given and only switches to its own state, so writing
-        /// false does nothing. Binding writes true on the checked button.
+        /// Igenybejelentes stores the value it is given, so the false that its binding writes when
+        /// the other button is checked switches to Folyamatos. The Folyamatos setter only switches
+        /// to its own state.
         /// </summary>
         public bool Igenybejelentes
         {
             get { return m_Igenybejelentes; }
             set {
-                if (m_Igenybejelentes)
+                if (m_Igenybejelentes == value)
                     return;
-                m_Igenybejelentes = true;
+                m_Igenybejelentes = value;
                 FirePropertyChanged("Igenybejelentes");
                 FirePropertyChanged("Folyamatos");
                 FirePropertyChanged("KellGyerekadat");
@@ -536,12 +537,12 @@ namespace berdotnet
 
         /// <summary>
         /// Child data is needed only in a new claim for benefit 2 or 12, and only when the employee
-        /// has relatives to choose from. This throws if read before an employee is set, because the
+        /// has relatives to choose from. Before an employee is set it is false, because the
         /// list is still null.
         /// </summary>
         public bool KellGyerekadat
         {
-            get { return ( m_IgenyeltEllatas == 2 || m_IgenyeltEllatas == 12 ) && m_Hozzatartozok.Count > 0 && m_Igenybejelentes; }
+            get { return ( m_IgenyeltEllatas == 2 || m_IgenyeltEllatas == 12 ) && m_Hozzatartozok != null && m_Hozzatartozok.Count > 0 && m_Igenybejelentes; }
         }
         /// <summary>
         /// Unlike the others, this flag does not depend on the claim mode.
