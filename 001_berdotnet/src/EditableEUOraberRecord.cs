@@ -306,7 +306,7 @@ namespace berdotnet
 
                 case "Oraber":
                     // A null wage is neither below nor equal to 0 in lifted comparisons, so an
-                    // empty wage gets no error here.
+                    // empty wage is checked explicitly as missing.
                     if (Oraber < 0)
                     {
                         Hibauzenet = "A minimálbér nem lehet negatív!";
@@ -314,7 +314,7 @@ namespace berdotnet
                     else
                     {
                      
-                        if (Oraber == 0)
+                        if (Oraber == null || Oraber == 0)
                         {
                             Hibauzenet = "Az órabért kötelező kitölteni!";
                         }
