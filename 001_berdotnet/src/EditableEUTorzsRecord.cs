@@ -103,11 +103,13 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Relies on BeginEdit having created the snapshot. Without it the record becomes null.
+        /// Relies on BeginEdit having created the snapshot. Without it the call fails.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.eu_azon = m_Cache.eu_azon;
+            m_Record.eu_nev = m_Cache.eu_nev;
+            m_Record.ujeu_azon = m_Cache.ujeu_azon;
             m_Cache = null;
 
             FirePropertyChanged( "EUAzon" );
