@@ -464,6 +464,7 @@ namespace berdotnet
         {
             // Takes a field-by-field snapshot of the record so that CancelEdit can restore it.
             // Each field of Efoglalk has to be listed here, or a cancel will lose it.
+            if (m_Cache != null) return;
             m_Cache = new Efoglalk()
             {
                 dolg_alk_id = m_Record.dolg_alk_id,
