@@ -111,9 +111,14 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Restores the snapshot object itself, so anything still holding the old Record sees
-            // the uncommitted values.
-            m_Record = m_Cache;
+            // Copies the snapshot values back into the record object, so anything holding the
+            // Record sees the original values again.
+            if (m_Cache != null)
+            {
+                m_Record.ValtNev = m_Cache.ValtNev;
+                m_Record.ValtLeir = m_Cache.ValtLeir;
+                m_Record.ValtErtek = m_Cache.ValtErtek;
+            }
             m_Cache = null;
             m_InEditMode = false;
             FirePropertyChanged("ValtNev");
