@@ -131,13 +131,19 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Swaps in the snapshot object instead of copying its values back, so Record returns a
-        /// different instance after a cancel. If BeginEdit was not called first, m_Record becomes
-        /// null.
+        /// Copies the snapshot values back into the wrapped entity, so Record keeps returning the
+        /// same instance after a cancel. Without BeginEdit there is no snapshot and nothing is
+        /// restored.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null)
+                return;
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.epotlek_ev = m_Cache.epotlek_ev;
+            m_Record.epotlek_honap = m_Cache.epotlek_honap;
+            m_Record.epotlek_nap = m_Cache.epotlek_nap;
+            m_Record.epotlek_potlek = m_Cache.epotlek_potlek;
             m_Cache = null;
             FirePropertyChanged("Potlek");
             FirePropertyChanged("Nap");
