@@ -247,8 +247,8 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Adoazon, DolgEgyeb and OsszefuzendoPdfk are not in the snapshot; a cancel swaps in the
-        /// snapshot and leaves them unset there. Setting InEditMode turns on validation.
+        /// Adoazon, DolgEgyeb and OsszefuzendoPdfk are not in the snapshot; a cancel copies the
+        /// snapshot values back and leaves them as they are. Setting InEditMode turns on validation.
         /// </summary>
         public override void BeginEdit()
         {
@@ -267,12 +267,22 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Swaps in the snapshot object; without an earlier BeginEdit, m_Record becomes null and
-        /// the property getters fail. Validation turns off again afterwards.
+        /// Copies the snapshot values back into the record; without an earlier BeginEdit nothing
+        /// is restored. Validation turns off again afterwards.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache != null)
+            {
+                m_Record.CimzettId = m_Cache.CimzettId;
+                m_Record.CimzettEmail = m_Cache.CimzettEmail;
+                m_Record.CimzettKod = m_Cache.CimzettKod;
+                m_Record.CimzettMegjegyzes = m_Cache.CimzettMegjegyzes;
+                m_Record.CimzettNev = m_Cache.CimzettNev;
+                m_Record.CimzettTipus = m_Cache.CimzettTipus;
+                m_Record.KellEmail = m_Cache.KellEmail;
+                m_Record.Kijelolt = m_Cache.Kijelolt;
+            }
             m_Cache = null;
             FirePropertyChanged("CimzettNev");
             FirePropertyChanged("CimzettId");
