@@ -293,17 +293,27 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// The record is replaced by the snapshot rather than copied back into the old instance.
-        /// Anything else still holding the previous FeladParam keeps the edited values. Calling
-        /// this without a prior BeginEdit sets m_Record to null.
+        /// The snapshot values are copied back into the same record instance, so anything else
+        /// holding that FeladParam sees the restored values. Without a prior BeginEdit there is
+        /// no snapshot and the record is left as it is.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache != null)
+            {
+                m_Record.ev = m_Cache.ev;
+                m_Record.fpt_tip = m_Cache.fpt_tip;
+                m_Record.fp_kod = m_Cache.fp_kod;
+                m_Record.fp_K = m_Cache.fp_K;
+                m_Record.fp_T = m_Cache.fp_T;
+                m_Record.fp_keplet = m_Cache.fp_keplet;
+                m_Record.fp_megnev = m_Cache.fp_megnev;
+                m_Record.fp_sorrend = m_Cache.fp_sorrend;
+            }
             m_Cache = null;
             InEditMode = false;
 
-            // Every bound field is raised because the whole object behind the properties changed.
+            // Every bound field is raised because the values behind the properties were restored.
             FirePropertyChanged("Ev");
             FirePropertyChanged("FeladParamTipusKod");
             FirePropertyChanged("FeladParamKod");
