@@ -108,13 +108,14 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Swaps in the snapshot object, so the previously bound instance is left holding the
-        /// edited values. FeladParamTipusKod has no setter but is raised as well, because the
-        /// record object changed.
+        /// Copies the snapshot values back into the bound record instance. FeladParamTipusKod
+        /// has no setter but is raised as well, because its value is restored too.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.ev = m_Cache.ev;
+            m_Record.fpt_tip = m_Cache.fpt_tip;
+            m_Record.fpt_megnev = m_Cache.fpt_megnev;
             m_Cache = null;
 
             FirePropertyChanged("FeladParamTipusNev");
