@@ -651,7 +651,7 @@ namespace berdotnet
             m_InEditMode = true;
             // Takes a field-by-field snapshot so that later setters, which write straight into
             // m_Record, leave the copy untouched. A new column on DolgLetilt has to be added here
-            // too, or CancelEdit will lose it.
+            // too, or CancelEdit will not restore it.
             m_Cache = new DolgLetilt() { dolg_kod = m_Record.dolg_kod, dletilt_azon =  m_Record.dletilt_azon, dletilt_megnev = m_Record.dletilt_megnev, letilt_tipus = m_Record.letilt_tipus,
                                             max_szaz = m_Record.max_szaz, nincs_minnetto = m_Record.nincs_minnetto, dletilt_beerk = m_Record.dletilt_beerk, dletilt_prior = m_Record.dletilt_prior, arany_szaz = m_Record.arany_szaz,
                                             hatarozatszam = m_Record.hatarozatszam, vegrehajtaskero = m_Record.vegrehajtaskero, bj_jogosult = m_Record.bj_jogosult, bj_cim = m_Record.bj_cim, bj_szamla = m_Record.bj_szamla, 
@@ -667,14 +667,33 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Rolls back by swapping in the snapshot object made in BeginEdit. After a cancel, Record
-        /// returns that copy, not the instance given to the constructor. It assumes BeginEdit ran
-        /// first, because it reads m_Cache and m_BehajtasiJutalekCimCache without checking them.
+        /// Rolls back by copying the snapshot made in BeginEdit back into the record, so Record
+        /// still returns the instance given to the constructor. It assumes BeginEdit ran first,
+        /// because it reads m_Cache and m_BehajtasiJutalekCimCache without checking them.
         /// </summary>
         public override void CancelEdit()
         {
             
-            m_Record  = m_Cache;
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.dletilt_azon = m_Cache.dletilt_azon;
+            m_Record.dletilt_megnev = m_Cache.dletilt_megnev;
+            m_Record.letilt_tipus = m_Cache.letilt_tipus;
+            m_Record.max_szaz = m_Cache.max_szaz;
+            m_Record.nincs_minnetto = m_Cache.nincs_minnetto;
+            m_Record.dletilt_beerk = m_Cache.dletilt_beerk;
+            m_Record.dletilt_prior = m_Cache.dletilt_prior;
+            m_Record.arany_szaz = m_Cache.arany_szaz;
+            m_Record.hatarozatszam = m_Cache.hatarozatszam;
+            m_Record.vegrehajtaskero = m_Cache.vegrehajtaskero;
+            m_Record.bj_jogosult = m_Cache.bj_jogosult;
+            m_Record.bj_cim = m_Cache.bj_cim;
+            m_Record.bj_szamla = m_Cache.bj_szamla;
+            m_Record.bj_kozl = m_Cache.bj_kozl;
+            m_Record.bj_szaz = m_Cache.bj_szaz;
+            m_Record.dletilt_megszun = m_Cache.dletilt_megszun;
+            m_Record.dletilt_megj = m_Cache.dletilt_megj;
+            m_Record.dletilt_egyeb = m_Cache.dletilt_egyeb;
+            m_Record.birosagi_vegzes = m_Cache.birosagi_vegzes;
             m_Cache = null;
             m_InEditMode = false;
 
@@ -686,7 +705,7 @@ namespace berdotnet
             m_LetiltTipus = (m_Record.letilt_tipus == 0) ? new LetiltTipus() : dbclient.GetLetiltTipus(m_Record.letilt_tipus);
             m_LetiltTipusNev = m_LetiltTipus.letilt_nev;
             // Every bound property is raised, because the whole backing record and the address
-            // object were replaced at once. Any property added later must also be raised here, or
+            // object were restored at once. Any property added later must also be raised here, or
             // the UI keeps showing the cancelled value.
             FirePropertyChanged("DolgKod");
             FirePropertyChanged("DLetiltMegnev");
@@ -969,9 +988,14 @@ namespace berdotnet
         public override void CancelEdit()
         {
 
-            // Replaces the record with the snapshot, so it assumes BeginEdit ran first. Only the
-            // two date properties are raised afterward.
-            m_Record = m_Cache;
+            // Copies the snapshot back into the record, so it assumes BeginEdit ran first. Only
+            // the two date properties are raised afterward.
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.dletilt_azon = m_Cache.dletilt_azon;
+            m_Record.lszunet_azon = m_Cache.lszunet_azon;
+            m_Record.lszunet_kezd = m_Cache.lszunet_kezd;
+            m_Record.lszunet_veg = m_Cache.lszunet_veg;
+            m_Record.lszunet_megjegyzes = m_Cache.lszunet_megjegyzes;
             m_Cache = null;
             FirePropertyChanged("LetiltSzunetKezd");
             FirePropertyChanged("LetiltSzunetVeg");

@@ -123,9 +123,12 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Replaces the wrapped object instead of copying values back, so any outside reference
-            // to the previous Record still holds the edited values.
-            m_Record = m_Cache;
+            if (m_Cache == null) return;
+            // Copies the snapshot's values back into the wrapped object, so any outside reference
+            // to Record sees the restored values.
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.bevall_ev = m_Cache.bevall_ev;
+            m_Record.ceges_bevall = m_Cache.ceges_bevall;
             m_Cache = null;
             m_InEditMode = false;
 

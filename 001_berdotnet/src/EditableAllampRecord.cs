@@ -149,9 +149,14 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Restores by swapping objects; ApehOep is notified after the swap so the check box
-            // shows the restored flag.
-            m_Record = m_Cache;
+            // Restores by copying the snapshot's values back; ApehOep is notified after the
+            // restore so the check box shows the restored flag.
+            if (m_Cache.allamkod != null) m_Record.allamkod = m_Cache.allamkod;
+            m_Record.allamkod2 = m_Cache.allamkod2;
+            m_Record.allamkod_oep = m_Cache.allamkod_oep;
+            m_Record.allamnev = m_Cache.allamnev;
+            m_Record.allamnev_szov = m_Cache.allamnev_szov;
+            m_Record.apeh_oep = m_Cache.apeh_oep;
             m_Cache = null;
 
             FirePropertyChanged("Allamkod");

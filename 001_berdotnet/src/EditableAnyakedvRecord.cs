@@ -119,7 +119,11 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.akedv_tol = m_Cache.akedv_tol;
+            m_Record.akedv_ig = m_Cache.akedv_ig;
+            m_Record.akedv_megj = m_Cache.akedv_megj;
+            m_Record.anyakedv_azon = m_Cache.anyakedv_azon;
             m_Cache = null;
             InEditMode = false;
             FirePropertyChanged("AnyakedvTol");

@@ -127,13 +127,15 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Swaps the snapshot back in rather than copying fields, so Record then returns a
-        /// different object than before the edit. Calling this without a preceding BeginEdit leaves
-        /// m_Record null.
+        /// Copies the snapshot's fields back, so Record returns the same object as before the
+        /// edit. A preceding BeginEdit is required.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.ev = m_Cache.ev;
+            m_Record.honap = m_Cache.honap;
+            m_Record.bevetel = m_Cache.bevetel;
+            m_Record.bevetel_megjegyzes = m_Cache.bevetel_megjegyzes;
             m_Cache = null;
             FirePropertyChanged("Bevetel");
             FirePropertyChanged("Megjegyzes");

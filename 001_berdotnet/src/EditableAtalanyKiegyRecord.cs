@@ -136,9 +136,14 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Restores the snapshot object itself. Without an earlier BeginEdit, the record
-            // becomes null.
-            m_Record = m_Cache;
+            // Copies the snapshot's values back into the record. An earlier BeginEdit is
+            // required.
+            m_Record.szamla_id = m_Cache.szamla_id;
+            m_Record.kiegy_id = m_Cache.kiegy_id;
+            m_Record.kiegy_dat = m_Cache.kiegy_dat;
+            m_Record.kiegy_brutto = m_Cache.kiegy_brutto;
+            m_Record.kiegy_netto = m_Cache.kiegy_netto;
+            m_Record.kiegy_rogzdat = m_Cache.kiegy_rogzdat;
             m_Cache = null;
             m_InEditMode = false;
             FirePropertyChanged("KiegyDat");

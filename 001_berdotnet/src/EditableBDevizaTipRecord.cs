@@ -107,7 +107,9 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.devrovnev = m_Cache.devrovnev;
+            m_Record.devnev = m_Cache.devnev;
+            m_Record.hasznalt = m_Cache.hasznalt;
             m_Cache = null;
             FirePropertyChanged("DevrovNev");
             FirePropertyChanged("DevNev");

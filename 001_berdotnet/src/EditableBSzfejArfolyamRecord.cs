@@ -156,9 +156,10 @@ namespace berdotnet
 
     public override void CancelEdit()
       {
-      // Restores by swapping in the snapshot object; without a preceding BeginEdit the record
-      // becomes null.
-      this.m_Record = m_Cache;
+      // Restores by copying the snapshot's values back; a preceding BeginEdit is required.
+      if (m_Cache.devrovnev != null) this.m_Record.devrovnev = m_Cache.devrovnev;
+      this.m_Record.fej_datum = m_Cache.fej_datum;
+      this.m_Record.devertk = m_Cache.devertk;
       m_Cache = null;
       this.FirePropertyChanged(nameof(FejDatum));
       this.FirePropertyChanged(nameof(DevrovNev));

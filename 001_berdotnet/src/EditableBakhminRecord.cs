@@ -227,12 +227,18 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Assigns the snapshot object back as the record. Calling this without BeginEdit leaves
-        /// the record null.
+        /// Copies the snapshot's values back into the record. BeginEdit must come first.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.hozzat_azon = m_Cache.hozzat_azon;
+            m_Record.akedv_azon = m_Cache.akedv_azon;
+            m_Record.hmin_azon = m_Cache.hmin_azon;
+            m_Record.hmin_jogcim = m_Cache.hmin_jogcim;
+            m_Record.hmin_min = m_Cache.hmin_min;
+            m_Record.hmin_tud = m_Cache.hmin_tud;
+            m_Record.hmin_valt = m_Cache.hmin_valt;
             m_Cache = null;
 
             FirePropertyChanged("HozzatAzon");

@@ -168,10 +168,12 @@ namespace berdotnet
         public override void CancelEdit()
         {
 
-            // Swaps in the snapshot rather than copying back, so Record returns a different
-            // instance after a cancel. CancelEdit assumes BeginEdit ran first; otherwise m_Record
-            // becomes null.
-            m_Record = m_Cache;
+            // Copies the snapshot back, so Record returns the same instance after a cancel.
+            // CancelEdit assumes BeginEdit ran first.
+            m_Record.adoz_azon = m_Cache.adoz_azon;
+            m_Record.adoz_tipus = m_Cache.adoz_tipus;
+            m_Record.adoz_tol = m_Cache.adoz_tol;
+            m_Record.adoz_betegKATA = m_Cache.adoz_betegKATA;
             m_Cache = null;
 
             // Every derived property is raised, because the whole record changed at once.

@@ -135,10 +135,12 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // CancelEdit replaces the wrapped record with the snapshot object rather than copying
-            // values back, so any outside holder of the old Record keeps the edited values. It
-            // expects BeginEdit to have run first, otherwise Record becomes null.
-            m_Record = m_Cache;
+            // CancelEdit copies the snapshot's values back into the wrapped record, so any outside
+            // holder of Record sees the restored values. It expects BeginEdit to have run first.
+            m_Record.szunet_azon = m_Cache.szunet_azon;
+            m_Record.szunet_tol = m_Cache.szunet_tol;
+            m_Record.szunet_ig = m_Cache.szunet_ig;
+            m_Record.szunet_megj = m_Cache.szunet_megj;
             m_Cache = null;
             FirePropertyChanged("SzunetTol");
             FirePropertyChanged("SzunetIg");

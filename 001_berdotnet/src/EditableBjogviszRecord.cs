@@ -116,12 +116,14 @@ namespace berdotnet
       }
 
     /// <summary>
-    /// Swaps in the snapshot object rather than copying back, so Record returns a different
-    /// instance afterwards; calling this without a prior BeginEdit leaves m_Record null.
+    /// Copies the snapshot's values back, so Record returns the same instance afterwards; a
+    /// prior BeginEdit is required.
     /// </summary>
     public override void CancelEdit()
       {
-      this.m_Record = m_Cache;
+      this.m_Record.bjogvisz_kod = m_Cache.bjogvisz_kod;
+      this.m_Record.bjogvisz_megnev = m_Cache.bjogvisz_megnev;
+      this.m_Record.bjogvisz_haszn = m_Cache.bjogvisz_haszn;
       m_Cache = null;
       this.FirePropertyChanged("BjogviszKod");
       this.FirePropertyChanged("BjogviszMegnev");

@@ -237,12 +237,19 @@ namespace berdotnet
       }
 
     /// <summary>
-    /// Replaces the record object with the snapshot and raises change events for every bound field
-    /// so the view rereads the restored values.
+    /// Copies the snapshot's values back into the record and raises change events for every bound
+    /// field so the view rereads the restored values.
     /// </summary>
     public override void CancelEdit()
       {
-      this.m_Record = m_Cache;
+      this.m_Record.dolg_kod = m_Cache.dolg_kod;
+      this.m_Record.nyilatk_kezddat = m_Cache.nyilatk_kezddat;
+      this.m_Record.nyilatk_alk_tvadosz = m_Cache.nyilatk_alk_tvadosz;
+      this.m_Record.nyilatk_alk_nev = m_Cache.nyilatk_alk_nev;
+      this.m_Record.nyilatk_ev_munkadosz = m_Cache.nyilatk_ev_munkadosz;
+      this.m_Record.nyilatk_tv_adosz = m_Cache.nyilatk_tv_adosz;
+      this.m_Record.nyilatk_tv_jarkot = m_Cache.nyilatk_tv_jarkot;
+      this.m_Record.nyilatk_ev_szakkepz = m_Cache.nyilatk_ev_szakkepz;
       m_Cache = null;
       this.FirePropertyChanged(nameof(NyilatkKezdDat));
       this.FirePropertyChanged(nameof(TarsasVallJarkot));

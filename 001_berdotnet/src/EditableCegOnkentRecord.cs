@@ -210,7 +210,8 @@ namespace berdotnet
     public override void CancelEdit()
       {
       // The cached name and type must be recomputed because they are not stored in the record.
-      this.m_Record = m_Cache;
+      this.m_Record.conkont_cegazon = m_Cache.conkont_cegazon;
+      this.m_Record.onkent_azon = m_Cache.onkent_azon;
       if (m_Record.onkent_azon == 0)
         {
         m_OnkentesNev = string.Empty;

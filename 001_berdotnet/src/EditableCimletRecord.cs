@@ -107,8 +107,9 @@ namespace berdotnet
 
     public override void CancelEdit()
       {
-      // Swaps in the snapshot object, so Record returns a different instance after cancelling.
-      this.m_Record = m_Cache;
+      // Copies the snapshot's values back, so Record returns the same instance after cancelling.
+      this.m_Record.cim_ertek = m_Cache.cim_ertek;
+      this.m_Record.cim_megnev = m_Cache.cim_megnev;
       m_Cache = null;
       this.FirePropertyChanged(nameof(CimletErtek));
       this.FirePropertyChanged(nameof(CimletMegnev));

@@ -132,7 +132,10 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.ev = m_Cache.ev;
+            m_Record.csop_kod = m_Cache.csop_kod;
+            m_Record.csop_megnev = m_Cache.csop_megnev;
+            m_Record.csop_haszn = m_Cache.csop_haszn;
             m_Cache = null;
             // The field is set directly, so InEditMode listeners are not notified here.
             m_InEditMode = false;

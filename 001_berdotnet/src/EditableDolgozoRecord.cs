@@ -1562,16 +1562,53 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Rolls back by swapping the snapshot objects back in, not by copying values field by
-        /// field. Any outside reference to the old Record, Lakcim, IdeigLenesLakcim or DolgEgyeb
-        /// object still points to the edited instance. Each name is then announced so that bindings
-        /// read the restored values.
+        /// Rolls back by copying the record snapshot back field by field and swapping the other
+        /// snapshot objects back in. Any outside reference to the old Lakcim, IdeigLenesLakcim or
+        /// DolgEgyeb object still points to the edited instance. Each name is then announced so
+        /// that bindings read the restored values. Without a BeginEdit first nothing is restored.
         /// </summary>
         public override void CancelEdit()
         {
-            // The cached objects become the live ones. The caches are then cleared, so a second
-            // CancelEdit without a new BeginEdit needs new snapshots first.
-            m_Record = m_Cache;
+            if (m_Cache == null) return;
+            // The cached values and objects become the live ones. The caches are then cleared, so
+            // a second CancelEdit without a new BeginEdit needs new snapshots first.
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.titulus = m_Cache.titulus;
+            m_Record.vezeteknev = m_Cache.vezeteknev;
+            m_Record.utonev1 = m_Cache.utonev1;
+            m_Record.utonev2 = m_Cache.utonev2;
+            m_Record.torzsszam = m_Cache.torzsszam;
+            m_Record.dolg_kezddat = m_Cache.dolg_kezddat;
+            m_Record.adoszam = m_Cache.adoszam;
+            m_Record.tajszam = m_Cache.tajszam;
+            m_Record.szvezeteknev = m_Cache.szvezeteknev;
+            m_Record.szutonev1 = m_Cache.szutonev1;
+            m_Record.szutonev2 = m_Cache.szutonev2;
+            m_Record.avezeteknev = m_Cache.avezeteknev;
+            m_Record.autonev1 = m_Cache.autonev1;
+            m_Record.autonev2 = m_Cache.autonev2;
+            m_Record.szulorszag = m_Cache.szulorszag;
+            m_Record.szulhely = m_Cache.szulhely;
+            m_Record.szuldat = m_Cache.szuldat;
+            m_Record.neme = m_Cache.neme;
+            m_Record.szemelyiszam = m_Cache.szemelyiszam;
+            m_Record.nytorzsszam = m_Cache.nytorzsszam;
+            m_Record.iskkod = m_Cache.iskkod;
+            m_Record.nevnap = m_Cache.nevnap;
+            m_Record.ekhos = m_Cache.ekhos;
+            m_Record.lakcim = m_Cache.lakcim;
+            m_Record.ideigleneslakcim = m_Cache.ideigleneslakcim;
+            m_Record.csaladiallapot = m_Cache.csaladiallapot;
+            m_Record.allampolg = m_Cache.allampolg;
+            m_Record.szemigszam = m_Cache.szemigszam;
+            m_Record.utlevel = m_Cache.utlevel;
+            m_Record.bankszam = m_Cache.bankszam;
+            m_Record.kedvezmenyezett = m_Cache.kedvezmenyezett;
+            m_Record.telefon = m_Cache.telefon;
+            m_Record.email = m_Cache.email;
+            m_Record.dolg_ucsop = m_Cache.dolg_ucsop;
+            m_Record.dolg_tipus = m_Cache.dolg_tipus;
+            m_Record.nemtermadat = m_Cache.nemtermadat;
             m_ideigleneslakcim = m_ideigleneslakcimCache;
             m_lakcim = m_lakcimCache;
             m_dolgegyeb = m_dolgegyebCache;

@@ -117,11 +117,14 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Swaps in the snapshot object; without an earlier BeginEdit, m_Record becomes null.
+        /// Copies the snapshot's values back into the record; an earlier BeginEdit is required.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.sablon_id = m_Cache.sablon_id;
+            m_Record.sablon_megnev = m_Cache.sablon_megnev;
+            m_Record.sablon_targy = m_Cache.sablon_targy;
+            m_Record.sablon_szoveg = m_Cache.sablon_szoveg;
             m_Cache = null;
             FirePropertyChanged("SablonMegnev");
             FirePropertyChanged("SablonTargy");

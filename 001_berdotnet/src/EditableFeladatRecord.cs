@@ -198,8 +198,8 @@ namespace berdotnet
 
         public override void BeginEdit()
         {
-            // Snapshot used by CancelEdit. Fields of Feladat that are not copied here will be lost
-            // when an edit is cancelled.
+            // Snapshot used by CancelEdit. Fields of Feladat that are not copied here are not
+            // restored when an edit is cancelled.
             m_Cache = new Feladat
             {
                 ev = m_Record.ev,
@@ -212,7 +212,14 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if( m_Cache != null )
+            {
+                m_Record.ev = m_Cache.ev;
+                m_Record.honap = m_Cache.honap;
+                m_Record.feladat1 = m_Cache.feladat1;
+                m_Record.megjegyzes = m_Cache.megjegyzes;
+                m_Record.elvegezve = m_Cache.elvegezve;
+            }
             m_Cache = null;
 
             FirePropertyChanged( "Ev" );

@@ -174,12 +174,16 @@ namespace berdotnet {
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null) return;
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.erv_kezd = m_Cache.erv_kezd;
+            m_Record.tipus = m_Cache.tipus;
+            m_Record.jogvisz_bjogvisz_kod = m_Cache.jogvisz_bjogvisz_kod;
             m_Cache = null;
             FirePropertyChanged("ErvKezd");
             FirePropertyChanged("Tipus");
             FirePropertyChanged("TipusNev");
-            // Must run after m_Record is replaced, so the name is looked up from the restored
+            // Must run after m_Record is restored, so the name is looked up from the restored
             // code.
             m_BjogviszNev = string.IsNullOrWhiteSpace(m_Record.jogvisz_bjogvisz_kod) ? "" : dbclient.BJogviszNev(m_Record.jogvisz_bjogvisz_kod);
             FirePropertyChanged("BjogviszKod");

@@ -135,7 +135,13 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.vall_id = m_Cache.vall_id;
+            m_Record.szamla_id = m_Cache.szamla_id;
+            m_Record.kiegy_id = m_Cache.kiegy_id;
+            m_Record.kiegy_dat = m_Cache.kiegy_dat;
+            m_Record.kiegy_brutto = m_Cache.kiegy_brutto;
+            m_Record.kiegy_netto = m_Cache.kiegy_netto;
+            m_Record.kiegy_rogzdat = m_Cache.kiegy_rogzdat;
             m_Cache = null;
             m_InEditMode = false;
             FirePropertyChanged("KiegyDat");

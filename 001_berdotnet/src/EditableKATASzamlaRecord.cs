@@ -157,9 +157,16 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // The cached copy becomes the live record. Each bound field is then announced, because
-            // the instance was replaced.
-            m_Record = m_Cache;
+            // The cached values are copied back into the live record. Each bound field is then
+            // announced, because no setter ran.
+            m_Record.vall_id = m_Cache.vall_id;
+            m_Record.szamla_id = m_Cache.szamla_id;
+            m_Record.szamla_kiall_dat = m_Cache.szamla_kiall_dat;
+            m_Record.szamla_fiz_hatarido = m_Cache.szamla_fiz_hatarido;
+            m_Record.szamla_brutto = m_Cache.szamla_brutto;
+            m_Record.szamla_netto = m_Cache.szamla_netto;
+            m_Record.szamla_szam = m_Cache.szamla_szam;
+            m_Record.szamla_rogzdat = m_Cache.szamla_rogzdat;
             m_Cache = null;
             m_InEditMode = false;
             FirePropertyChanged("SzamlaKiallDat");

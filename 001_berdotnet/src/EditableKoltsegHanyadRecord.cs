@@ -138,9 +138,11 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // The cached copy becomes the record itself, so Record returns a new instance after a
+            // The cached values are copied back, so Record returns the same instance after a
             // cancel.
-            m_Record = m_Cache;
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.erv_kezd = m_Cache.erv_kezd;
+            m_Record.koltseg_szaz = m_Cache.koltseg_szaz;
             m_Cache = null;
             FirePropertyChanged("ErvKezd");
             FirePropertyChanged("KoltsegSzaz");

@@ -106,8 +106,11 @@ namespace berdotnet
 
         public override void CancelEdit()
         {            
-            // The cached copy becomes the record, so Record returns a new instance after a cancel.
-            m_Record = m_Cache;
+            // The cached values are copied back, so Record returns the same instance after a
+            // cancel.
+            m_Record.korkedv_kod = m_Cache.korkedv_kod;
+            m_Record.korkedv_megnev = m_Cache.korkedv_megnev;
+            m_Record.korkedv_haszn = m_Cache.korkedv_haszn;
             m_Cache = null;
             FirePropertyChanged("KorkedvKod");
             FirePropertyChanged("KorkedvMegnev");

@@ -187,12 +187,16 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // The snapshot becomes the live record, and the object that was being edited is
-            // dropped. This relies on BeginEdit having run first; otherwise m_Cache is null.
-            m_Record = m_Cache;
+            // The snapshot's values are copied back into the live record. This relies on
+            // BeginEdit having run first; otherwise m_Cache is null.
+            m_Record.letilt_kod = m_Cache.letilt_kod;
+            m_Record.letilt_nev = m_Cache.letilt_nev;
+            m_Record.letilt_prior = m_Cache.letilt_prior;
+            m_Record.letilt_jogcim = m_Cache.letilt_jogcim;
+            m_Record.letilt_haszn = m_Cache.letilt_haszn;
             m_Cache = null;  
             // The cached name is rebuilt from the restored code. Every property is then raised so
-            // bound controls reread the swapped record.
+            // bound controls reread the restored record.
             m_LetiltJogcimNev = string.IsNullOrWhiteSpace(m_Record.letilt_jogcim) ? string.Empty : dbclient.JogcimNev(m_Ev, m_Record.letilt_jogcim);
             FirePropertyChanged(nameof(LetiltNev));
             FirePropertyChanged(nameof(LetiltJogcim));

@@ -466,10 +466,20 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // The snapshot object replaces the wrapped record instead of copying back into it. Any
-            // outside holder of the earlier Record keeps the edited instance. Calling this without
-            // BeginEdit sets the record to null.
-            m_Record = m_Cache;
+            // The snapshot's values are copied back into the wrapped record, so any outside holder
+            // of Record sees the restored values. BeginEdit must come first.
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.mt_id = m_Cache.mt_id;
+            m_Record.mt_megj = m_Cache.mt_megj;
+            m_Record.mt_ig6 = m_Cache.mt_ig6;
+            m_Record.mt_ig9 = m_Cache.mt_ig9;
+            m_Record.mt_naptol = m_Cache.mt_naptol;
+            m_Record.mt_jaras = m_Cache.mt_jaras;
+            m_Record.mt_igenyelt = m_Cache.mt_igenyelt;
+            m_Record.mt_megszdat = m_Cache.mt_megszdat;
+            m_Record.mt_megszok = m_Cache.mt_megszok;
+            m_Record.mt_szerzsz = m_Cache.mt_szerzsz;
+            m_Record.mt_tipus = m_Cache.mt_tipus;
             m_Cache = null;
             InEditMode = false;
             FirePropertyChanged("MteremtNaptol");

@@ -113,7 +113,10 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.munkaszam = m_Cache.munkaszam;
+            m_Record.munksz_megnev = m_Cache.munksz_megnev;
+            m_Record.munksz_idegen = m_Cache.munksz_idegen;
+            m_Record.munksz_haszn = m_Cache.munksz_haszn;
             m_Cache = null;
             FirePropertyChanged("Munkaszam");
             FirePropertyChanged("MunkszMegnev");

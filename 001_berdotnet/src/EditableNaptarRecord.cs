@@ -190,9 +190,9 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Replaces the record object with the snapshot; calling this without BeginEdit leaves
-            // Record null.
-            m_Record = m_Cache;
+            // Copies the snapshot's values back into the record; BeginEdit must come first.
+            m_Record.datum = m_Cache.datum;
+            m_Record.naptipus = m_Cache.naptipus;
             m_Cache = null;
             FirePropertyChanged("Datum");
             FirePropertyChanged("NapTipus");

@@ -99,7 +99,9 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.nyelv_azon = m_Cache.nyelv_azon;
+            m_Record.nyelv_megnev = m_Cache.nyelv_megnev;
+            m_Record.nyelv_haszn = m_Cache.nyelv_haszn;
             m_Cache = null;
             // NyelvAzon is not re-announced after cancel; the restored id equals the cached one.
             FirePropertyChanged("NyelvMegnev");

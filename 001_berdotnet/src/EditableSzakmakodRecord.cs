@@ -103,10 +103,11 @@ namespace berdotnet
     }
     public override void CancelEdit()
     {
-      // Record is swapped for the snapshot object, so a reference to the old Record taken by a
-      // caller no longer matches this wrapper. Calling this without a prior BeginEdit sets Record
-      // to null.
-      m_Record = m_Cache;
+      // The snapshot's values are copied back into Record, so a reference to Record taken by a
+      // caller still matches this wrapper. A prior BeginEdit is required.
+      if (m_Cache.szakkj_kod != null) m_Record.szakkj_kod = m_Cache.szakkj_kod;
+      m_Record.szakkj_megnev = m_Cache.szakkj_megnev;
+      m_Record.szakkj_haszn = m_Cache.szakkj_haszn;
       m_Cache = null;
       FirePropertyChanged("SzakmaKod");
       FirePropertyChanged("SzakmaMegnev");

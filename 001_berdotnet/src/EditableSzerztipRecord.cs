@@ -106,12 +106,15 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// The record is replaced by the snapshot copy. The code is not re-raised because it cannot
-        /// change.
+        /// The snapshot's values are copied back into the record. The code is not re-raised
+        /// because it cannot change.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.szerztip_kod = m_Cache.szerztip_kod;
+            m_Record.szerztip_megnev = m_Cache.szerztip_megnev;
+            m_Record.szerztip_szov = m_Cache.szerztip_szov;
+            m_Record.szerztip_haszn = m_Cache.szerztip_haszn;
             m_Cache = null;
             FirePropertyChanged("SzerztipMegnev");
             FirePropertyChanged("SzerztipSzov");

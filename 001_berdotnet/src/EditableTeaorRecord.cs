@@ -117,8 +117,10 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit()
         {
-            // The snapshot object replaces the record and the screen re-reads all three fields.
-            m_Record = m_Cache;
+            // The snapshot's values are copied back and the screen re-reads all three fields.
+            if (m_Cache.teaor_kod != null) m_Record.teaor_kod = m_Cache.teaor_kod;
+            m_Record.teaor_megnev = m_Cache.teaor_megnev;
+            m_Record.teaor_haszn = m_Cache.teaor_haszn;
             m_Cache = null;
             FirePropertyChanged("TeaorKod");
             FirePropertyChanged("TeaorMegnev");

@@ -278,8 +278,12 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit()
         {
-            // Both the record and the address object are swapped back to their snapshots.
-            m_Record = m_Cache;
+            // The record gets its snapshot values back and the address object is swapped back.
+            m_Record.telephely_id = m_Cache.telephely_id;
+            m_Record.telephely_nev = m_Cache.telephely_nev;
+            m_Record.telephely_cim = m_Cache.telephely_cim;
+            m_Record.telephely_egyeb = m_Cache.telephely_egyeb;
+            m_Record.ksh_kod = m_Cache.ksh_kod;
             m_TelephelyCim = m_TelephelyCimCache;
             m_Cache = null;
             m_TelephelyCimCache = null;

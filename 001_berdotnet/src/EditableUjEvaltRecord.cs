@@ -70,9 +70,9 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Swaps in the BeginEdit snapshot. CancelEdit must follow BeginEdit, or m_Record
-            // becomes null.
-            m_Record = m_Cache;
+            // Copies the BeginEdit snapshot back. CancelEdit must follow BeginEdit.
+            m_Record.vnev = m_Cache.vnev;
+            m_Record.vleir = m_Cache.vleir;
             m_Cache = null;
             FirePropertyChanged("VNev");
             FirePropertyChanged("VLeir");

@@ -270,8 +270,16 @@ namespace berdotnet
             m_InEditMode = false;                    
             // Restores the snapshot and notifies every record-backed property, including the
             // derived UtalandoGyakNev. EsedekesUtalando, Utalando and Felad are not in the
-            // snapshot and keep their values. Calling this without BeginEdit leaves m_Record null.
-            m_Record = m_Cache;
+            // snapshot and keep their values. BeginEdit must come first.
+            m_Record.ev = m_Cache.ev;
+            m_Record.utalando_azon = m_Cache.utalando_azon;
+            m_Record.utalando_megnev = m_Cache.utalando_megnev;
+            m_Record.utalando_kerek = m_Cache.utalando_kerek;
+            m_Record.utalando_keplet = m_Cache.utalando_keplet;
+            m_Record.utalando_gyakor = m_Cache.utalando_gyakor;
+            m_Record.utalando_szamla = m_Cache.utalando_szamla;
+            m_Record.utalando_kozlemeny = m_Cache.utalando_kozlemeny;
+            m_Record.utalando_kedvezmenyezett = m_Cache.utalando_kedvezmenyezett;
             m_Cache = null;
             FirePropertyChanged("Ev");
             FirePropertyChanged("UtalandoMegnev");

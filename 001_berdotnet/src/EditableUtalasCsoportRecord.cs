@@ -462,12 +462,14 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Swaps the snapshot objects back in instead of copying values. Calling this without a
-        /// preceding BeginEdit leaves m_Record null. m_utalparamCache is not cleared.
+        /// Copies the record snapshot back and swaps the parameter snapshot back in. A preceding
+        /// BeginEdit is required. m_utalparamCache is not cleared.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.ucsopkod = m_Cache.ucsopkod;
+            m_Record.ucsopnev = m_Cache.ucsopnev;
+            m_Record.ucsopparam = m_Cache.ucsopparam;
             m_Cache = null;
             m_utalparam = m_utalparamCache;
             FirePropertyChanged("UcsopKod");

@@ -263,9 +263,15 @@ namespace berdotnet
         }
         public override void CancelEdit()
         {
-            // Restores the snapshot and resets the change flag; called without BeginEdit, this
-            // would set the record to null.
-            m_Record = m_Cache;
+            // Copies the snapshot's values back and resets the change flag; BeginEdit must come
+            // first.
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.szkedv_azon = m_Cache.szkedv_azon;
+            m_Record.szkedv_ig = m_Cache.szkedv_ig;
+            m_Record.szkedv_tol = m_Cache.szkedv_tol;
+            m_Record.szkedv_megj = m_Cache.szkedv_megj;
+            m_Record.szkedv_teljes = m_Cache.szkedv_teljes;
+            m_Record.szkedv_nyilatk_ertek = m_Cache.szkedv_nyilatk_ertek;
             m_Cache = null;
             this.InEditMode = false;
             FirePropertyChanged("SzuloKedvTol");

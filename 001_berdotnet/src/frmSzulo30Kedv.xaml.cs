@@ -164,9 +164,12 @@ namespace berdotnet
         }
         public override void CancelEdit()
         {
-            // Restores the snapshot from BeginEdit; without a prior BeginEdit the record becomes
-            // null.
-            m_Record = m_Cache;
+            // Copies the snapshot from BeginEdit back into the record; a prior BeginEdit is
+            // required.
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.hozzat_azon = m_Cache.hozzat_azon;
+            m_Record.szkedv_azon = m_Cache.szkedv_azon;
+            m_Record.szkedv_jogcim = m_Cache.szkedv_jogcim;
             m_Cache = null;
             FirePropertyChanged("HozzatAzon");
             FirePropertyChanged("HozzatNev");
