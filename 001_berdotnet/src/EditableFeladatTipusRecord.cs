@@ -73,7 +73,8 @@ namespace berdotnet
         {
             // Restores the snapshot from BeginEdit. Only Megnevezes is raised, so a control bound
             // to Kod keeps showing the cancelled value.
-            m_Record = m_Cache;
+            m_Record.kod = m_Cache.kod;
+            m_Record.megnevezes = m_Cache.megnevezes;
             m_Cache = null;
 
             FirePropertyChanged( "Megnevezes" );
