@@ -107,11 +107,13 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Restores by swapping the object, so the earlier instance keeps the edited values.
+        /// Restores by copying the cached values back into the same object.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache.feor_kod != null) m_Record.feor_kod = m_Cache.feor_kod;
+            m_Record.feor_megnev = m_Cache.feor_megnev;
+            m_Record.feor_haszn = m_Cache.feor_haszn;
             m_Cache = null;
             FirePropertyChanged("FeorKod");
             FirePropertyChanged("FeorMegnev");
