@@ -83,12 +83,14 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Restores by swapping in the snapshot object. Without a BeginEdit first, m_Record becomes
-        /// null.
+        /// Restores the values saved by BeginEdit into the record. Without a BeginEdit first,
+        /// nothing changes.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null) return;
+            if (m_Cache.fiztav_azon != null) m_Record.fiztav_azon = m_Cache.fiztav_azon;
+            m_Record.fiztav_megnev = m_Cache.fiztav_megnev;
             m_Cache = null;
             FirePropertyChanged("FiztavAzon");
             FirePropertyChanged("FiztavMegnev");
