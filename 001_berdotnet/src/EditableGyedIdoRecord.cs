@@ -177,7 +177,9 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.gyed_tipus = m_Cache.gyed_tipus;
+            m_Record.gyed_tol = m_Cache.gyed_tol;
+            m_Record.gyed_ig = m_Cache.gyed_ig;
             m_Cache = null;
             m_InEditMode = false;
 
