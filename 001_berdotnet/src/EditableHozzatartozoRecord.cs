@@ -640,7 +640,7 @@ namespace berdotnet
         public override void BeginEdit()
         {
             // The snapshot copies each column by hand. A column added to Hozzat must be added here
-            // too, or a cancel silently loses its value.
+            // too, or a cancel does not restore its value.
             m_Cache = new Hozzat()
             {
                 dolg_kod = m_Record.dolg_kod,
@@ -697,10 +697,34 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Cancelling swaps in the snapshot object instead of copying fields back, so after a
-            // cancel Record returns a different Hozzat instance than before BeginEdit. Callers
-            // that kept the old reference still see the edited values.
-            m_Record = m_Cache;
+            // Without a BeginEdit there is nothing to restore.
+            if (m_Cache == null) return;
+            // Cancelling copies the snapshot's fields back into the record, so Record keeps
+            // returning the same Hozzat instance, now holding its values from before BeginEdit.
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.hozzat_azon = m_Cache.hozzat_azon;
+            m_Record.hozzat_titulus = m_Cache.hozzat_titulus;
+            m_Record.hozzat_vezeteknev = m_Cache.hozzat_vezeteknev;
+            m_Record.hozzat_utonev1 = m_Cache.hozzat_utonev1;
+            m_Record.hozzat_utonev2 = m_Cache.hozzat_utonev2;
+            m_Record.hozzat_atitulus = m_Cache.hozzat_atitulus;
+            m_Record.hozzat_avezeteknev = m_Cache.hozzat_avezeteknev;
+            m_Record.hozzat_autonev1 = m_Cache.hozzat_autonev1;
+            m_Record.hozzat_autonev2 = m_Cache.hozzat_autonev2;
+            m_Record.hozzat_cim = m_Cache.hozzat_cim;
+            m_Record.hozzat_ideiglenes = m_Cache.hozzat_ideiglenes;
+            m_Record.hozzat_szulhely = m_Cache.hozzat_szulhely;
+            m_Record.hozzat_szuldat = m_Cache.hozzat_szuldat;
+            m_Record.hozzat_tipus = m_Cache.hozzat_tipus;
+            m_Record.hozzat_allamp = m_Cache.hozzat_allamp;
+            m_Record.hozzat_gyszabi_tol = m_Cache.hozzat_gyszabi_tol;
+            m_Record.hozzat_gyszabi_ig = m_Cache.hozzat_gyszabi_ig;
+            m_Record.hozzat_adokedv_tol = m_Cache.hozzat_adokedv_tol;
+            m_Record.hozzat_adokedv_ig = m_Cache.hozzat_adokedv_ig;
+            m_Record.hozzat_adosz = m_Cache.hozzat_adosz;
+            m_Record.hozzat_taj = m_Cache.hozzat_taj;
+            m_Record.hozzat_fogyszab_tol = m_Cache.hozzat_fogyszab_tol;
+            m_Record.hozzat_fogyszab_ig = m_Cache.hozzat_fogyszab_ig;
             m_ideigleneslakcim = m_ideigleneslakcimCache;
             m_lakcim = m_lakcimCache;
             // The citizenship display name is not cached, so it is looked up again from the
@@ -709,7 +733,7 @@ namespace berdotnet
             m_Cache = null;
             m_lakcimCache = null;
             m_ideigleneslakcimCache = null;
-            // Every bound property is raised after the swap because the backing objects were
+            // Every bound property is raised after the restore because the backing values were
             // replaced wholesale. No setter fires on a cancel, so without these events the UI
             // would keep showing the edited values.
             FirePropertyChanged("CimIrszam");
@@ -752,6 +776,9 @@ namespace berdotnet
             FirePropertyChanged("HozzatGyszabiIg");
             FirePropertyChanged("HozzatAdokedvTol");
             FirePropertyChanged("HozzatAdokedvIg");
+            FirePropertyChanged("HozzatFogyszabTol");
+            FirePropertyChanged("HozzatFogyszabIg");
+            FirePropertyChanged("HozzatNevForCskedv");
         }
 
         /// <summary>
@@ -834,6 +861,16 @@ namespace berdotnet
             {
                 retval = false;
                 FirePropertyChanged("HozzatAdokedvIg");
+            }
+            if (!string.IsNullOrEmpty(IsValid("HozzatFogyszabTol")))
+            {
+                retval = false;
+                FirePropertyChanged("HozzatFogyszabTol");
+            }
+            if (!string.IsNullOrEmpty(IsValid("HozzatFogyszabIg")))
+            {
+                retval = false;
+                FirePropertyChanged("HozzatFogyszabIg");
             }
 
             return retval;
@@ -927,9 +964,7 @@ namespace berdotnet
                             }
                         }
                         break;
-                    // These disability leave dates are checked by the indexer, but IsValid() does
-                    // not include them. An inverted period here can still pass the full-record
-                    // check.
+                    // These disability leave dates are checked by the indexer and by IsValid().
                     case "HozzatFogyszabTol":
                     case "HozzatFogyszabIg":
                         if ((HozzatFogyszabTol != null) && (HozzatFogyszabIg != null))

@@ -265,6 +265,22 @@ namespace berdotnet.Tests
         }
         #endregion
 
+        #region Hozzátartozó
+        /// <summary>A relative's disability leave may not end before it starts, in the field check and in the whole-record check.</summary>
+        [Fact]
+        public void Relative_disability_leave_ends_after_it_starts()
+        {
+            EditableHozzatartozoRecord rec = new EditableHozzatartozoRecord(Provider(), 7) { HozzatVezeteknev = "Kovács", HozzatUtonev1 = "Bence" };
+            rec.InEditMode = true;
+            rec.HozzatFogyszabTol = new DateTime(2024, 3, 10);
+            rec.HozzatFogyszabIg = new DateTime(2024, 3, 5);
+            Assert.Equal("A fogyatékkal élő gyerek után járó szabadság vége nem lehet korábbi, mint a kezdete!", rec["HozzatFogyszabIg"]);
+            Assert.False(rec.IsValid());
+            rec.HozzatFogyszabIg = new DateTime(2024, 3, 10);
+            Assert.True(rec.IsValid());
+        }
+        #endregion
+
         #region Letiltás
         /// <summary>A new garnishment in edit mode: name, type and date required, percentages 0-100, a checked account.</summary>
         [Theory]
