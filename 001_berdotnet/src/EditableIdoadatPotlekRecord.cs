@@ -9,7 +9,7 @@ namespace berdotnet
 {
     /// <summary>
     /// Editable row wrapping one Idopotlek entity. Edits write straight into the wrapped entity;
-    /// BeginEdit keeps a copy so CancelEdit can swap it back.
+    /// BeginEdit keeps a copy so CancelEdit can copy its values back.
     /// </summary>
     public class EditableIdoadatPotlekRecord : ModelBase, IEditableObject, IDataErrorInfo
     {
@@ -151,6 +151,8 @@ namespace berdotnet
         {
             // Copies only these four fields; any other field on the entity is not restored by
             // CancelEdit.
+            if (m_Cache != null)
+                return;
             m_Cache = new Idopotlek
             {
                 dolg_alk_id = m_Record.dolg_alk_id,
@@ -162,10 +164,16 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // After cancel, Record returns the copy made by BeginEdit, not the entity passed to
-            // the constructor, so callers holding the old reference still see the edited values.
-            m_Record = m_Cache;
+            // Copies the values saved by BeginEdit back into the wrapped entity, so Record stays
+            // the entity passed to the constructor, and looks the name up again.
+            if (m_Cache == null)
+                return;
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.datum = m_Cache.datum;
+            m_Record.jogcimkod = m_Cache.jogcimkod;
+            m_Record.potlek_ora = m_Cache.potlek_ora;
             m_Cache = null;
+            m_JogcimMegnev = dbclient.JogcimNev(m_Record.datum.Year, m_Record.jogcimkod);
 
             FirePropertyChanged("JogcimKod");
             FirePropertyChanged("JogcimMegnev");
