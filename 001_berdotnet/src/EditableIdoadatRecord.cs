@@ -204,7 +204,7 @@ namespace berdotnet
                 if (m_Record.tenyfajta == 0 || m_Record.tenyfajta == 4 || m_Record.tenyfajta == 5 || m_Record.tenyfajta == 11 || m_Record.tenyfajta == 12)
                 {
                     // A value the user has already entered is kept when only the day type changes.
-                    if (this.Tenyora == decimal.Zero)
+                    if (!m_Record.tenyora.HasValue || m_Record.tenyora.Value == decimal.Zero)
                     {
                         // This assignment goes through Tenyora, so for types 0, 11 and 12 it also
                         // runs OraChange and splits the difference from planned hours.
@@ -770,7 +770,7 @@ namespace berdotnet
 
         /// <summary>
         /// A field-by-field copy of the record so that CancelEdit can restore it. A field left out
-        /// of this list is not copied and will come back empty after a cancel.
+        /// of this list is not copied and is not restored by a cancel.
         /// </summary>
         public override void BeginEdit()
         {
@@ -804,10 +804,31 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // The record object itself is replaced by the snapshot. Any outside reference to the
-            // old Record still points at the edited copy. Calling this without BeginEdit sets
-            // m_Record to null.
-            m_Record = m_Cache;
+            // The snapshot's fields are copied back into the record object, so outside references
+            // to Record see the restored values. BeginEdit must come first.
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.datum = m_Cache.datum;
+            m_Record.idotipus = m_Cache.idotipus;
+            m_Record.tervfajta = m_Cache.tervfajta;
+            m_Record.tervora = m_Cache.tervora;
+            m_Record.tervszabtipkod = m_Cache.tervszabtipkod;
+            m_Record.tervtbkod = m_Cache.tervtbkod;
+            m_Record.tenyfajta = m_Cache.tenyfajta;
+            m_Record.tenyora = m_Cache.tenyora;
+            m_Record.tenyszabtipkod = m_Cache.tenyszabtipkod;
+            m_Record.tenytbkod = m_Cache.tenytbkod;
+            m_Record.tulora100 = m_Cache.tulora100;
+            m_Record.tulora50 = m_Cache.tulora50;
+            m_Record.tulmunka = m_Cache.tulmunka;
+            m_Record.allasidonormal = m_Cache.allasidonormal;
+            m_Record.vasarnapipotlek = m_Cache.vasarnapipotlek;
+            m_Record.potlek100 = m_Cache.potlek100;
+            m_Record.potlek50 = m_Cache.potlek50;
+            m_Record.tenyfiztav = m_Cache.tenyfiztav;
+            m_Record.tervfiztav = m_Cache.tervfiztav;
+            m_Record.hianyzas = m_Cache.hianyzas;
+            m_Record.allasido0 = m_Cache.allasido0;
+            m_Record.allasidoegy = m_Cache.allasidoegy;
             m_Cache = null;
             // The display names are rebuilt from the restored codes. The private fields are used
             // so that the setters do not look the codes up again in reverse.
