@@ -98,8 +98,9 @@ namespace berdotnet
 
         public override void BeginEdit()
         {
+            if (m_Cache != null) return;
             // The snapshot holds only start, end and id, so CancelEdit restores just these three
-            // fields onto a new object that replaces the record.
+            // fields onto the record.
             m_Cache = new Idokeret() { keretkezd = m_Record.keretkezd, keretveg = m_Record.keretveg, keretazon = m_Record.keretazon };
             // Set through the field, so no InEditMode change notification is raised here, unlike
             // in CancelEdit.
@@ -108,9 +109,12 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // After cancelling, Record returns the snapshot object, not the instance passed to the
-            // constructor. Callers holding the old reference keep the edited values.
-            m_Record = m_Cache;
+            if (m_Cache == null) return;
+            // After cancelling, Record still returns the same instance, with the snapshot values
+            // copied back onto it.
+            m_Record.keretkezd = m_Cache.keretkezd;
+            m_Record.keretveg = m_Cache.keretveg;
+            m_Record.keretazon = m_Cache.keretazon;
             m_Cache = null;
             m_InEditMode = false;
 
