@@ -179,15 +179,25 @@ namespace berdotnet
 
         public override void BeginEdit()
         {
+            if (m_Cache != null) return;
+
             // Every field is copied into the snapshot, so a cancel restores the whole record.
             m_Cache = new Idokod() { ido_kod = m_Record.ido_kod, ido_megnev = m_Record.ido_megnev, ido_oep = m_Record.ido_oep, ido_haszn = m_Record.ido_haszn, biztszun = m_Record.biztszun, ido_nav = m_Record.ido_nav, nem_letszam = m_Record.nem_letszam };
         }
 
         public override void CancelEdit()
         {
-            // The snapshot object replaces the record, so Record returns a different instance
-            // after a cancel.
-            m_Record = m_Cache;
+            // The snapshot's values are copied back, so Record returns the same instance after a
+            // cancel.
+            if (m_Cache == null) return;
+
+            m_Record.ido_kod = m_Cache.ido_kod;
+            m_Record.ido_megnev = m_Cache.ido_megnev;
+            m_Record.ido_oep = m_Cache.ido_oep;
+            m_Record.ido_haszn = m_Cache.ido_haszn;
+            m_Record.biztszun = m_Cache.biztszun;
+            m_Record.ido_nav = m_Cache.ido_nav;
+            m_Record.nem_letszam = m_Cache.nem_letszam;
             m_Cache = null;
 
             FirePropertyChanged("IdoKod");
