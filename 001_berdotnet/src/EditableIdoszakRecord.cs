@@ -90,10 +90,12 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // There are no change notifications here, so bound controls keep showing the edited
-            // values until they are refreshed another way.
+            // Restores the cached values and notifies the bound properties.
+            if (m_Cache == null) return;
             m_Record = m_Cache;
             m_Cache = null;
+            FirePropertyChanged("IdoszakNev");
+            FirePropertyChanged("IdoszakAzonosito");
         }
 
         public override void EndEdit()
