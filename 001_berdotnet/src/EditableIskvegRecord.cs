@@ -112,7 +112,11 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null) return;
+
+            m_Record.isk_azon = m_Cache.isk_azon;
+            m_Record.isk_megnev = m_Cache.isk_megnev;
+            m_Record.isk_haszn = m_Cache.isk_haszn;
             m_Cache = null;
 
             FirePropertyChanged("IskAzon");

@@ -138,11 +138,11 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
+            if (m_Cache == null) return;
             // Reassigns to the snapshot instead of copying fields back, so Record afterwards
             // returns a different object from the one passed to the constructor. Callers holding
-            // the old reference, such as an Entity Framework context, keep the edited values. If
-            // CancelEdit runs without a prior BeginEdit, m_Record becomes null and every property
-            // getter then throws.
+            // the old reference, such as an Entity Framework context, keep the edited values.
+            // Without a prior BeginEdit there is no snapshot and nothing is restored.
             m_Record = m_Cache;
             m_Cache = null;
             InEditMode = false;
