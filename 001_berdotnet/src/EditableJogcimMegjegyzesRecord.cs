@@ -192,8 +192,16 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // The snapshot replaces the record, so Record returns a new instance after a cancel.
-            m_Record = m_Cache;
+            // The snapshot's values are copied back, so Record returns the same instance after a
+            // cancel.
+            if (m_Cache == null) return;
+            m_Record.ev = m_Cache.ev;
+            m_Record.jogcimkod = m_Cache.jogcimkod;
+            m_Record.modidat = m_Cache.modidat;
+            m_Record.megj_azon = m_Cache.megj_azon;
+            m_Record.modosito = m_Cache.modosito;
+            m_Record.megjegyzes = m_Cache.megjegyzes;
+            m_Record.statusz = m_Cache.statusz;
             m_Cache = null;
 
             FirePropertyChanged("Megjegyzes");
