@@ -169,8 +169,9 @@ namespace berdotnet
 
             // egyéb mentések
             m_KifKiert = null;
-            // This constructor does not derive the non-regular income flag from the record, so it
-            // stays false even when nemrendsz_oep is set.
+            // The non-regular income flag is derived from the record's OEP code; a null code gives
+            // false.
+            m_NemRendszeresJovedelem = Convert.ToInt16(m_Record.nemrendsz_oep) != 0;
             m_JogMegnevInfo = m_Record.jogmegnev;
             m_JogcimPar = dbclient.JogcimparXmlbol(jogc.jogcimpar);
         }
@@ -963,7 +964,7 @@ namespace berdotnet
         public override void BeginEdit()
         {
             // Field-by-field snapshot of the record for undo. A field added to Jogcim but left out
-            // here is lost on CancelEdit, and fields not listed are also not restored. jogcimpar
+            // here is not restored by CancelEdit. jogcimpar
             // is copied as stored, while the live option values sit in m_JogcimPar and are copied
             // separately below.
             m_Cache = new Jogcim(){
@@ -1002,24 +1003,49 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
+            if (m_Cache == null) return;
             m_JogMegnevInfo = m_JogMegnevInfoCache;
             m_JogMegnevInfoCache = null;
 
-            // Undo swaps in the snapshot taken by BeginEdit as the new record instance. Anyone
-            // still holding the object returned by Record before the undo keeps the edited copy,
-            // not the restored one. CancelEdit must therefore follow a BeginEdit, or m_Record
-            // becomes null.
-            m_Record = m_Cache;
+            // Undo copies the snapshot taken by BeginEdit back into the record, so anyone holding
+            // the object returned by Record sees the restored values. Without a BeginEdit first
+            // there is nothing to restore.
+            m_Record.ev = m_Cache.ev;
+            m_Record.jogcimkod = m_Cache.jogcimkod;
+            m_Record.jogmegnev = m_Cache.jogmegnev;
+            m_Record.jogsorrend = m_Cache.jogsorrend;
+            m_Record.jogszamrog = m_Cache.jogszamrog;
+            m_Record.jogmegjegyz = m_Cache.jogmegjegyz;
+            m_Record.jognyomt = m_Cache.jognyomt;
+            m_Record.jogoszlop = m_Cache.jogoszlop;
+            m_Record.jogosszesitendo = m_Cache.jogosszesitendo;
+            m_Record.jog_haszn = m_Cache.jog_haszn;
+            m_Record.jogstilus = m_Cache.jogstilus;
+            m_Record.jogcim_bekero = m_Cache.jogcim_bekero;
+            m_Record.jogelokesz = m_Cache.jogelokesz;
+            m_Record.szamfejtful = m_Cache.szamfejtful;
+            m_Record.tavolleti = m_Cache.tavolleti;
+            m_Record.jogcimpar = m_Cache.jogcimpar;
+            m_Record.jogtip_kod = m_Cache.jogtip_kod;
+            m_Record.lathato = m_Cache.lathato;
+            m_Record.megjel_felhaszn = m_Cache.megjel_felhaszn;
+            m_Record.jogkartonnemossz = m_Cache.jogkartonnemossz;
+            m_Record.nemrendsz_oep = m_Cache.nemrendsz_oep;
+            m_Record.jogcim_tizedes = m_Cache.jogcim_tizedes;
+            m_Record.jogcim_logikai = m_Cache.jogcim_logikai;
+            m_Record.logikai_igen = m_Cache.logikai_igen;
+            m_Record.logikai_nem = m_Cache.logikai_nem;
             m_JogcimPar = m_JogcimPar_Cache;
             m_Cache = null;
             m_JogcimPar_Cache = null;
             m_InEditMode = false;
+            MegjelKiolvas();
 
             // The flag is not a record field, so it has to be rebuilt from the restored OEP code.
             // A null code converts to 0 and gives false; any non-zero code gives true.
             m_NemRendszeresJovedelem = Convert.ToInt16(m_Record.nemrendsz_oep) != 0;
 
-            // The whole view is refreshed because the record object itself was replaced, and no
+            // The whole view is refreshed because the record's values were restored, and no
             // individual setter ran to raise these notifications.
             FirePropertyChanged("Ev");
             FirePropertyChanged("JogcimKod");
@@ -1040,6 +1066,7 @@ namespace berdotnet
             FirePropertyChanged("Szamfejtful");
             FirePropertyChanged("Tavolleti");
             FirePropertyChanged("JogtipKod");
+            FirePropertyChanged("Megjelenites");
             FirePropertyChanged("LathatoKeplet");
             FirePropertyChanged("MegjelFelhaszn");
             FirePropertyChanged("BerkartononNemkellOssz");
