@@ -180,25 +180,28 @@ namespace berdotnet
                 jogtip_megnev = m_Record.jogtip_megnev,
                 jogtip_megjel = m_Record.jogtip_megjel
             };
-            // Only these four style fields are copied into the snapshot. A cancel therefore brings
-            // back the bold and italic values of m_megjelCache's new object, not the values before
-            // the edit.
+            // These style fields are copied into the snapshot, so a cancel brings back the values
+            // from before the edit.
             m_megjelCache = new megjeltipus
             {
                 FontName = m_megjel.FontName, 
                 FontSize = m_megjel.FontSize, 
+                FontBold = m_megjel.FontBold, 
+                FontItalic = m_megjel.FontItalic, 
                 BackColor = m_megjel.BackColor, 
                 FontColor = m_megjel.FontColor
             };
         }
 
         /// <summary>
-        /// Swaps the snapshots back in as the live objects. Every bound property is then
-        /// re-announced, because the instances themselves were replaced.
+        /// Copies the record snapshot back into the record and swaps the style snapshot back in.
+        /// Every bound property is then re-announced, because no setter ran.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.jogtip_kod = m_Cache.jogtip_kod;
+            m_Record.jogtip_megnev = m_Cache.jogtip_megnev;
+            m_Record.jogtip_megjel = m_Cache.jogtip_megjel;
             m_megjel = m_megjelCache;
             m_Cache = null;
             FirePropertyChanged("JogtipMegnev");
@@ -206,6 +209,10 @@ namespace berdotnet
             FirePropertyChanged("FontSize");
             FirePropertyChanged("FontColor");
             FirePropertyChanged("BackColor");
+            FirePropertyChanged("FontBold");
+            FirePropertyChanged("FontWeight");
+            FirePropertyChanged("FontItalic");
+            FirePropertyChanged("FontStyle");
         }
 
         public override void EndEdit()
