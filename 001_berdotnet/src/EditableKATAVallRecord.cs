@@ -284,6 +284,8 @@ namespace berdotnet
         /// </summary>
         public override void BeginEdit()
         {
+            if (m_InEditMode)
+                return;
             // vall_szekhely is copied as it stands. Address edits only change m_szekhely, so the
             // XML in the cache still holds the pre-edit address.
             m_Cache = new KATAVall() { vall_id = m_Record.vall_id, vall_adoszam = m_Record.vall_adoszam, vall_nev = m_Record.vall_nev
@@ -294,13 +296,17 @@ namespace berdotnet
             m_InEditMode = true;
         }
         /// <summary>
-        /// Swaps in the snapshot objects and then re-raises every bound property, so the UI reads
-        /// the restored values. The cache must come from BeginEdit; without it, m_Record and
-        /// m_szekhely become null and the later getters fail.
+        /// Copies the record snapshot back into the record, swaps in the address snapshot and then
+        /// re-raises every bound property, so the UI reads the restored values. The cache must
+        /// come from BeginEdit.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.vall_id = m_Cache.vall_id;
+            m_Record.vall_adoszam = m_Cache.vall_adoszam;
+            m_Record.vall_nev = m_Cache.vall_nev;
+            m_Record.vall_megj = m_Cache.vall_megj;
+            m_Record.vall_szekhely = m_Cache.vall_szekhely;
             m_szekhely = m_szekhelyCache;
             m_Cache = null;
             m_szekhelyCache = null;
