@@ -85,6 +85,7 @@ namespace berdotnet
 
         public override void BeginEdit()
         {
+            if (m_Cache != null) return;
             m_Cache = new KapcsoltKATA 
             { 
                 vall_id = m_Record.vall_id, 
@@ -97,7 +98,13 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache != null)
+            {
+                m_Record.vall_id = m_Cache.vall_id;
+                m_Record.kapcs_id = m_Cache.kapcs_id;
+                m_Record.kapcs_tol = m_Cache.kapcs_tol;
+                m_Record.kapcs_ig = m_Cache.kapcs_ig;
+            }
             m_Cache = null;
             // Leaving edit mode also turns validation off for this row.
             m_InEditMode = false;
@@ -150,15 +157,15 @@ namespace berdotnet
                         break;
 
                     case "KapcsIg":
-                        // KapcsTol is never null, so whenever an end date is set, only the
-                        // ordering is checked here.
+                        // KapcsTol is never null, so whenever an end date is set, both the
+                        // ordering and the overlap are checked here.
                         if (KapcsIg != null && KapcsTol != null)
                         {
                             if (KapcsIg < KapcsTol)
                             {
                                 strErrorMessage = "Az érvényesség vége nem lehet korábbi, mint az érvényesség kezdete!";
                             }
-                        } else
+                        }
                         {
                             if (KapcsIg != null && dbclient.KapcsoltKataIntben(m_Record.vall_id, m_Record.kapcs_id, (DateTime)KapcsIg))
                             {
