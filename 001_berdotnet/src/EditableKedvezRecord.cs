@@ -88,7 +88,7 @@ namespace berdotnet
         /// </summary>
         public static IEnumerable<KedvezKodTablaClass> KedvezmenyTipusok
         {
-            get { return prgvar.KedvezTipusok.Where(cs => cs.Evig >= prgvar.Aktidoszak.idoszak_kezdete.Year && cs.Evtol <= prgvar.Aktidoszak.idoszak_kezdete.Year); }
+            get { return prgvar.KedvezTipusok.Where(cs => (cs.Evig == 0 || cs.Evig >= prgvar.Aktidoszak.idoszak_kezdete.Year) && cs.Evtol <= prgvar.Aktidoszak.idoszak_kezdete.Year); }
         }
 
         public bool StartAdat
@@ -277,12 +277,19 @@ namespace berdotnet
             };
         }
         /// <summary>
-        /// Restore requires a preceding BeginEdit, otherwise the record becomes null. After the
-        /// swap, every bound property is re-raised.
+        /// Restore requires a preceding BeginEdit. The snapshot's values are copied back into the
+        /// record, then every bound property is re-raised.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.kedvez_azon = m_Cache.kedvez_azon;
+            m_Record.kedvez_tipus = m_Cache.kedvez_tipus;
+            m_Record.kedvez_kezddat = m_Cache.kedvez_kezddat;
+            m_Record.kedvez_vegdat = m_Cache.kedvez_vegdat;
+            m_Record.kedvez_egyeb = m_Cache.kedvez_egyeb;
+            m_Record.kerelem = m_Cache.kerelem;
+            m_Record.cspotlek_igaz = m_Cache.cspotlek_igaz;
             m_Cache = null;
             m_kedvezegyeb = m_kedvezegyebCache;
             m_kedvezegyebCache = null;
@@ -356,14 +363,14 @@ namespace berdotnet
                         break;
                     case "KedvezVegdat":
                         // InEditMode is always true here and KedvezKezddat is never null, so
-                        // whenever an end date exists only the ordering check runs. The overlap
-                        // and year checks in the else branch are then never reached.
+                        // whenever an end date exists the ordering check runs. The overlap
+                        // and year checks below then run as well.
                         if (KedvezVegdat!=null && InEditMode && KedvezKezddat != null)
                         {
                             if (KedvezVegdat < KedvezKezddat)
                                 msg = "A kedvezményes foglalkoztatás vége nem lehet korábbi, mint a kedvezményes foglalkoztatás kezdete!";
                         }
-                        else if (KedvezVegdat != null)
+                        if (KedvezVegdat != null)
                         {
                             if (dbclient.KedvezIntben(m_Record.dolg_kod, m_Record.kedvez_azon, (DateTime)KedvezVegdat))
                                 msg = "A kedvezményes foglalkoztatás vége beleesik egy másik kedvezményes foglalkoztatás időszakba!";
