@@ -257,6 +257,8 @@ namespace berdotnet {
 						// recomputed.
 						if (Tervora == 0)
 							Tervora = ((decimal)m_hetiora / 5);
+						else
+							OraChange();
 					} else
 						Tervora = 0;
 				}
@@ -1026,11 +1028,35 @@ namespace berdotnet {
 		}
 
 		/// <summary>
-		/// The snapshot object becomes the record, so callers holding the old Record reference keep
-		/// the edited instance. Calling this without a prior BeginEdit sets the record to null.
+		/// The snapshot's values are copied back into the record, so callers holding the Record
+		/// reference see the restored values. Calling this without a prior BeginEdit does nothing.
 		/// </summary>
 		public override void CancelEdit() {
-			m_Record = m_Cache;
+			if (m_Cache == null)
+				return;
+			m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+			m_Record.datum = m_Cache.datum;
+			m_Record.idotipus = m_Cache.idotipus;
+			m_Record.tervfajta = m_Cache.tervfajta;
+			m_Record.tervora = m_Cache.tervora;
+			m_Record.tervszabtipkod = m_Cache.tervszabtipkod;
+			m_Record.tervtbkod = m_Cache.tervtbkod;
+			m_Record.tenyfajta = m_Cache.tenyfajta;
+			m_Record.tenyora = m_Cache.tenyora;
+			m_Record.tenyszabtipkod = m_Cache.tenyszabtipkod;
+			m_Record.tenytbkod = m_Cache.tenytbkod;
+			m_Record.tulora100 = m_Cache.tulora100;
+			m_Record.tulora50 = m_Cache.tulora50;
+			m_Record.tulmunka = m_Cache.tulmunka;
+			m_Record.allasidonormal = m_Cache.allasidonormal;
+			m_Record.vasarnapipotlek = m_Cache.vasarnapipotlek;
+			m_Record.potlek100 = m_Cache.potlek100;
+			m_Record.potlek50 = m_Cache.potlek50;
+			m_Record.tervfiztav = m_Cache.tervfiztav;
+			m_Record.tenyfiztav = m_Cache.tenyfiztav;
+			m_Record.hianyzas = m_Cache.hianyzas;
+			m_Record.allasido0 = m_Cache.allasido0;
+			m_Record.allasidoegy = m_Cache.allasidoegy;
 			m_Cache = null;
 
 			// Cached display names are rebuilt from the restored codes because the snapshot holds
