@@ -20,6 +20,7 @@ namespace berdotnet {
         private berdataprovider dbclient = null;
         private bool m_Kedvenc = false;
         private string m_DoktipNev = String.Empty;
+        private string m_DoktipNev_Cache = String.Empty;
         /// <summary>
         /// Output format 0 is PDF and 1 is Excel; it is set from the PDF/Excel flags when loaded
         /// but never written back to them.
@@ -630,6 +631,7 @@ namespace berdotnet {
                 megnevezes = m_Record.megnevezes,
                 doktip = m_Record.doktip
             };
+            m_DoktipNev_Cache = m_DoktipNev;
             m_FejParam_Cache = new KexfejParameter{
                 Excel = m_FejParam.Excel,
                 Pdf = m_FejParam.Pdf,
@@ -659,11 +661,35 @@ namespace berdotnet {
         public override void CancelEdit() {
             m_Record = m_Cache;
             m_FejParam = m_FejParam_Cache;
+            m_DoktipNev = m_DoktipNev_Cache;
             m_Cache = null;
             m_FejParam_Cache = null;
-            // Only the record fields are announced; the parameter-backed properties (Osszesit,
-            // ANYKLista, Formatum and the others) are restored but bindings are not notified of
-            // them.
+            // The record fields and the parameter-backed properties (Osszesit, ANYKLista and the
+            // others) are restored and announced to the bindings.
+            FirePropertyChanged("KexFejId");
+            FirePropertyChanged("KivalMegnevezes");
+            FirePropertyChanged("SablonNevEleresiUttal");
+            FirePropertyChanged("DoktipNev");
+            FirePropertyChanged("AlCsoport");
+            FirePropertyChanged("NullaMegjelFeltetelOszlop");
+            FirePropertyChanged("SorMegjelFeltetelOszlop");
+            FirePropertyChanged("SablonEleresiUt");
+            FirePropertyChanged("Osszesit");
+            FirePropertyChanged("Kapcsolva");
+            FirePropertyChanged("KellKapcsolvaBekeres");
+            FirePropertyChanged("JogcimBeker");
+            FirePropertyChanged("NegyedevKerdesKell");
+            FirePropertyChanged("Devizanem");
+            FirePropertyChanged("NemPublikus");
+            FirePropertyChanged("NemPublikusSzoveg");
+            FirePropertyChanged("EgyoldalasLista");
+            FirePropertyChanged("ANYKLista");
+            FirePropertyChanged("NyomtipAzon");
+            FirePropertyChanged("ListaFajta");
+            FirePropertyChanged("ExcelbeIr");
+            FirePropertyChanged("PdfbeIr");
+            FirePropertyChanged("Szamfejtdat");
+            FirePropertyChanged("KellFormatumBekeres");
             FirePropertyChanged("KexFejKod");
             FirePropertyChanged("Megnevezes");
             FirePropertyChanged("Sablonnev");
