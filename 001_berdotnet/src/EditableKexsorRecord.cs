@@ -693,6 +693,7 @@ namespace berdotnet
                 range_din = m_Record.range_din,
                 range_keplet = m_Record.range_keplet,
                 range_type = m_Record.range_type,
+                range_param = m_Record.range_param,
                 range_szulo = m_Record.range_szulo
             };
 
@@ -711,7 +712,19 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.kexfejid = m_Cache.kexfejid;
+            m_Record.range_id = m_Cache.range_id;
+            m_Record.munkafuzet_id = m_Cache.munkafuzet_id;
+            m_Record.range_name = m_Cache.range_name;
+            m_Record.range_col1 = m_Cache.range_col1;
+            m_Record.range_row1 = m_Cache.range_row1;
+            m_Record.range_col2 = m_Cache.range_col2;
+            m_Record.range_row2 = m_Cache.range_row2;
+            m_Record.range_din = m_Cache.range_din;
+            m_Record.range_keplet = m_Cache.range_keplet;
+            m_Record.range_type = m_Cache.range_type;
+            m_Record.range_param = m_Cache.range_param;
+            m_Record.range_szulo = m_Cache.range_szulo;
             m_Cache = null;
             m_InEditMode = false;
 
