@@ -106,9 +106,11 @@ namespace berdotnet
 
         public override void CancelEdit()
         {            
-            // The snapshot object replaces the record instead of copying values back, so Record
-            // afterwards returns a different instance than the one passed to the constructor.
-            m_Record = m_Cache;
+            // The snapshot values are copied back into the record, so Record keeps returning the
+            // instance passed to the constructor.
+            m_Record.kilep_kod = m_Cache.kilep_kod;
+            m_Record.kilep_megnev = m_Cache.kilep_megnev;
+            m_Record.kilep_haszn = m_Cache.kilep_haszn;
             m_Cache = null;
             // KilepKod is not raised here, so a binding to it keeps showing the pre-cancel value
             // until it is read again.
