@@ -213,6 +213,7 @@ namespace berdotnet
         {            
             m_Cache = new Koltsterit()
             {
+                kolts_azon = m_Record.kolts_azon,
                 dolg_alk_id = m_Record.dolg_alk_id,                
                 kezd_dat = m_Record.kezd_dat,
                 veg_dat = m_Record.veg_dat,
@@ -224,8 +225,14 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // The cached copy becomes the record, so Record returns a new instance after a cancel.
-            m_Record = m_Cache;
+            // The cached values are copied back, so Record keeps returning the same instance.
+            m_Record.kolts_azon = m_Cache.kolts_azon;
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.kezd_dat = m_Cache.kezd_dat;
+            m_Record.veg_dat = m_Cache.veg_dat;
+            m_Record.kolts_megj = m_Cache.kolts_megj;
+            m_Record.osszeg = m_Cache.osszeg;
+            m_Record.devrovnev = m_Cache.devrovnev;
             m_Cache = null;
             FirePropertyChanged("KoltsteritMegjegyzes");
             FirePropertyChanged("Osszeg");
@@ -309,9 +316,8 @@ namespace berdotnet
                         }
                         break;
                     case "Osszeg":
-                        // A null amount makes this comparison false, so an empty amount passes
-                        // while 0 or a negative amount fails.
-                        if (this.Osszeg <= 0)
+                        // An empty amount fails, as do 0 and a negative amount.
+                        if (this.Osszeg == null || this.Osszeg <= 0)
                         {
                             result = "Hibás havi költségtérítés összeg!";
                         }

@@ -222,7 +222,7 @@ namespace berdotnet
         private void MegsemButton_Click(object sender, RoutedEventArgs e)
         {
             m_KoltsteritRecord.InEditMode = false;
-            m_KoltsteritRecord.EndEdit();
+            m_KoltsteritRecord.CancelEdit();
             if (PropertyChanged != null)
             {
                 PropertyChanged(this, new PropertyChangedEventArgs("RogzitoLatszik"));
