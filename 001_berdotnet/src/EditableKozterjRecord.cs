@@ -85,6 +85,7 @@ namespace berdotnet
         {           
             m_Cache = new Kozterj()
             {
+                kozter_azon = m_Record.kozter_azon,
                 kozter_megnev = m_Record.kozter_megnev,
                 kozter_haszn = m_Record.kozter_haszn               
             };
@@ -92,8 +93,11 @@ namespace berdotnet
 
         public override void CancelEdit()
         {            
-            // The cached copy becomes the record, so Record returns a new instance after a cancel.
-            m_Record = m_Cache;
+            // The cached values are copied back, so Record returns the same instance after a
+            // cancel.
+            m_Record.kozter_azon = m_Cache.kozter_azon;
+            m_Record.kozter_megnev = m_Cache.kozter_megnev;
+            m_Record.kozter_haszn = m_Cache.kozter_haszn;
             m_Cache = null;
             FirePropertyChanged("KozterMegnev");
             FirePropertyChanged("KozterHasznalt");
