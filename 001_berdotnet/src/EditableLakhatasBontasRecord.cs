@@ -445,13 +445,30 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Cancelling swaps in the snapshot object rather than copying values back, so Record
-            // returns a different instance afterwards and any caller still holding the old one
-            // keeps the edited values.
-            m_Record = m_Cache;
+            // Cancelling copies the snapshot's values back, so Record returns the same instance
+            // afterwards and any caller holding it sees the restored values.
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.lakhatas_azon = m_Cache.lakhatas_azon;
+            m_Record.hokozi = m_Cache.hokozi;
+            m_Record.devrovnev = m_Cache.devrovnev;
+            m_Record.ertek1 = m_Cache.ertek1;
+            m_Record.ertek2 = m_Cache.ertek2;
+            m_Record.ertek3 = m_Cache.ertek3;
+            m_Record.ertek4 = m_Cache.ertek4;
+            m_Record.ertek5 = m_Cache.ertek5;
+            m_Record.ertek6 = m_Cache.ertek6;
+            m_Record.ertek7 = m_Cache.ertek7;
+            m_Record.ertek8 = m_Cache.ertek8;
+            m_Record.ertek9 = m_Cache.ertek9;
+            m_Record.ertek10 = m_Cache.ertek10;
+            m_Record.ertek11 = m_Cache.ertek11;
+            m_Record.ertek12 = m_Cache.ertek12;
+            m_Record.ev = m_Cache.ev;
             m_Cache = null;
+            m_AlkmodSzoveg = m_Record.dolg_alk_id != 0 ? dbclient.GetDolgAlkNev(m_Record.dolg_alk_id) : string.Empty;
 
-            // Every bound property is raised because the whole underlying record was replaced, so
+            // Every bound property is raised because the whole underlying record was restored, so
             // no single setter ran to announce the change.
             FirePropertyChanged("Ev"); 
             FirePropertyChanged("DolgKod");
@@ -474,6 +491,7 @@ namespace berdotnet
             FirePropertyChanged("Ertek10");
             FirePropertyChanged("Ertek11");
             FirePropertyChanged("Ertek12");
+            FirePropertyChanged("OsszTamogatas");
         }
 
         public override void EndEdit()
