@@ -77,7 +77,7 @@ namespace berdotnet
             dbclient = DBClient;
 
             // The passed entity is edited in place, so changes made through the setters are
-            // visible on the caller's object until CancelEdit swaps in the snapshot.
+            // visible on the caller's object until CancelEdit copies the snapshot back.
             m_Record = lakhatas;
 
             // The address and landlord fields live inside lakhatas_adatok and are rebuilt into an
@@ -718,19 +718,27 @@ namespace berdotnet
         public override void CancelEdit()
         {
             //volt változtatás, ezért vissza kell állítani az elmentett adatokat
-            m_Record = m_Cache;
-            // CancelEdit replaces m_Record with the snapshot instance rather than copying values
-            // back. After a cancel, Record returns a different object from the one passed to the
-            // constructor.
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.lakhatas_adatok = m_Cache.lakhatas_adatok;
+            m_Record.lakhatas_azon = m_Cache.lakhatas_azon;
+            m_Record.lakhatas_dolgozonak = m_Cache.lakhatas_dolgozonak;
+            m_Record.lakhatas_kedvezmenyezett = m_Cache.lakhatas_kedvezmenyezett;
+            m_Record.lakhatas_keszpenz = m_Cache.lakhatas_keszpenz;
+            m_Record.lakhatas_megj = m_Cache.lakhatas_megj;
+            m_Record.lakhatas_megnev = m_Cache.lakhatas_megnev;
+            m_Record.lakhatas_szamlaszam = m_Cache.lakhatas_szamlaszam;
+            m_Record.lakhatas_tipus = m_Cache.lakhatas_tipus;
+            // CancelEdit copies the snapshot values back into m_Record. After a cancel, Record
+            // still returns the object passed to the constructor.
             m_Cache = null;
 
             m_InEditMode = false;
 
-            // The detail object is restored the same way, by swapping in the snapshot instance.
+            // The detail object is restored by swapping in the snapshot instance.
             m_LakhatasAdat = m_LakhatasAdatCache;
             m_LakhatasAdatCache = null;
 
-            // Every bound property is notified because both backing objects were replaced, so any
+            // Every bound property is notified because both backing objects were restored, so any
             // displayed value may have changed.
             FirePropertyChanged("DolgKod");
             FirePropertyChanged("LakhatasMegnev");

@@ -222,6 +222,19 @@ namespace berdotnet.Tests
             Assert.Null(rec[property]);
         }
 
+        /// <summary>A cancelled edit of a stored housing support puts the values back into the caller's entity itself.</summary>
+        [Fact]
+        public void Housing_support_edit_is_cancelled_in_the_stored_entity()
+        {
+            Lakhata lakhatas = new Lakhata { dolg_kod = 7, lakhatas_azon = 3, lakhatas_megnev = "Albérlet" };
+            EditableLakhatasRecord rec = new EditableLakhatasRecord(Provider(), lakhatas);
+            rec.BeginEdit();
+            rec.LakhatasMegnev = "Szálló";
+            rec.CancelEdit();
+            Assert.Same(lakhatas, rec.Record);
+            Assert.Equal("Albérlet", lakhatas.lakhatas_megnev);
+        }
+
         /// <summary>A long absence may end on the day it starts, not before; an open end is allowed.</summary>
         [Theory]
         [InlineData("2024-03-10", "2024-03-05", "A tartós távollét kezdete nem lehet későbbi, mint a tartós távollét vége!", "A tartós távollét vége nem lehet korábbi, mint a tartós távollét kezdete!")]
