@@ -288,6 +288,8 @@ namespace berdotnet
         public override void BeginEdit()
         {
             m_InEditMode = true;
+            if (m_Cache != null)
+                return;
             m_Cache = new LetiltParam();
 
             // The row snapshot keeps the serialized parameter text; the parsed values are copied
@@ -312,10 +314,16 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit()
         {
+            if (m_Cache == null || m_LetiltParCache == null)
+            {
+                m_InEditMode = false;
+                return;
+            }
             //volt változtatás, ezért vissza kell állítani az elmentett adatokat
-            m_Record = m_Cache;
-            // The snapshot instances are swapped in rather than copied back, so Record and
-            // LetiltPar return new objects after a cancel.
+            m_Record.ev = m_Cache.ev;
+            m_Record.parameter = m_Cache.parameter;
+            // The row's fields are copied back into Record; the parsed parameter object is
+            // swapped in, so LetiltPar returns a new object after a cancel.
             m_LetiltPar = m_LetiltParCache;
 
             m_LetiltParCache = null;
