@@ -1106,7 +1106,8 @@ namespace berdotnet {
                 && string.IsNullOrEmpty(IsValid("FeladParamTipus"))
                 && string.IsNullOrEmpty(IsValid("Formatum"))
                 && string.IsNullOrEmpty(IsValid("FizbizListaFajta"))
-                && string.IsNullOrEmpty(IsValid("TavolletiDatum"));
+                && string.IsNullOrEmpty(IsValid("TavolletiDatum"))
+                && string.IsNullOrEmpty(IsValid("KeszitDat"));
         }
         /// <summary>
         /// Returns null when the entry is valid, otherwise a message for the screen. Checks run in
