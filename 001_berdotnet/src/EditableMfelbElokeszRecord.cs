@@ -150,9 +150,11 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Swaps in the snapshot object rather than copying values back. Anyone still holding
-            // the old Record reference keeps the edited values.
-            m_Record = m_Cache;
+            // Copies the snapshot values back, so the object the list holds is restored as well.
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.m_kod = m_Cache.m_kod;
+            m_Record.felbont_ertek = m_Cache.felbont_ertek;
+            m_Record.felbont_szaz = m_Cache.felbont_szaz;
             m_Cache = null;
             // The name is not part of the snapshot, so it is recomputed from the restored code.
             m_MunkaszamNev = String.IsNullOrWhiteSpace(m_Record.m_kod) ? "" : dbclient.MunkszNev(m_Record.m_kod);
@@ -214,7 +216,7 @@ namespace berdotnet
                             {
                                 isok = "Nem létező munkaszám!";
                             }
-                            else if(dbclient.DolgMfelbElokeszExists(m_Record.dolg_alk_id, Munkaszam))
+                            else if((m_UjMfelb || m_Cache == null || m_Cache.m_kod != Munkaszam) && dbclient.DolgMfelbElokeszExists(m_Record.dolg_alk_id, Munkaszam))
                             {
                                 isok = "Ezt a munkaszámot már hozzárendelte a dolgozó alkalmazás módhoz!";
                             }
@@ -235,7 +237,7 @@ namespace berdotnet
                             // stored remainder already counts it. Example: remainder 30 and
                             // original 20 allow up to 50; 51 is rejected. This relies on BeginEdit
                             // having filled m_Cache.
-                            decimal? orgSz = m_Cache.felbont_szaz;
+                            decimal? orgSz = m_UjMfelb ? 0m : m_Cache.felbont_szaz;
                             if(fennSzaz + orgSz < aktuals)
                             {
                                 isok = "A felbontás százalék összesen nem haladhatja meg a 100%-ot!";
