@@ -201,9 +201,12 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Replaces the record object with the snapshot. Any external reference to the previous
-            // Record keeps the edited values.
-            m_Record = m_Cache;
+            // Copies the snapshot values back, so the object the list holds is restored as well.
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.fej_datum = m_Cache.fej_datum;
+            m_Record.m_kod = m_Cache.m_kod;
+            m_Record.Felbont_ertek = m_Cache.Felbont_ertek;
+            m_Record.felbont_szaz = m_Cache.felbont_szaz;
             m_Cache = null;
             // The name is not kept in the snapshot, so it is looked up again from the restored
             // code.
@@ -266,7 +269,8 @@ namespace berdotnet
                             {
                                 isok = "Nem létező munkaszám!";
                             }
-                            else if (dbclient.DolgMfelbSzamfejtExists(m_Record.dolg_alk_id, Munkaszam, m_Record.fej_datum))
+                            else if (!(!m_UjMfelb && m_Cache != null && Munkaszam == m_Cache.m_kod)
+                                && dbclient.DolgMfelbSzamfejtExists(m_Record.dolg_alk_id, Munkaszam, m_Record.fej_datum))
                             {
                                 isok = "Ezt a munkaszámot már hozzárendelte a számfejtéshez!";
                             }
@@ -285,8 +289,8 @@ namespace berdotnet
                             decimal fennSzaz = dbclient.DolgMfelbFennMaradoSzazalek(m_Record.dolg_alk_id, m_Record.fej_datum);
                             // The pre-edit percentage is added back, because the remainder already
                             // includes it. Example: remainder 25 and original 15 allow up to 40.
-                            // This relies on BeginEdit having been called first.
-                            decimal? orgSz = m_Cache.felbont_szaz;
+                            // A new row, or one without a BeginEdit snapshot, adds nothing back.
+                            decimal? orgSz = (m_UjMfelb || m_Cache == null) ? 0m : m_Cache.felbont_szaz;
                             if(fennSzaz + orgSz < aktuals)
                             {
                                 isok = "A felbontás százalék összesen nem haladhatja meg a 100%-ot!";
