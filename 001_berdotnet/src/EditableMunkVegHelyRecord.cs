@@ -6,7 +6,7 @@ namespace berdotnet
 {
     /// <summary>
     /// Wraps a work-location record for editing in a grid; BeginEdit snapshots the fields,
-    /// CancelEdit swaps the snapshot back in, and IDataErrorInfo reports errors only while
+    /// CancelEdit copies the snapshot back, and IDataErrorInfo reports errors only while
     /// InEditMode is set.
     /// </summary>
     public class EditableMunkVegHelyRecord : ModelBase, IEditableObject, IDataErrorInfo
@@ -15,6 +15,7 @@ namespace berdotnet
         bool m_UjMunkVegHely;
         bool m_InEditMode = false;
         String m_TelephelyNev = string.Empty;
+        String m_CacheTelephelyNev = string.Empty;
         berdataprovider dbclient = null;
         /// <summary>
         /// New record for the given employment id, starting today, with no site and not hazardous.
@@ -146,6 +147,7 @@ namespace berdotnet
         public override void BeginEdit()
         {
 
+            m_CacheTelephelyNev = m_TelephelyNev;
             m_Cache = new MunkVegHely()
             {
                 dolg_alk_id = m_Record.dolg_alk_id,
@@ -158,13 +160,16 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // After cancel, Record returns the snapshot object, not the instance passed in the
-            // constructor; callers holding the old reference keep the edited values. CancelEdit
-            // without a prior BeginEdit sets the record to null.
-            m_Record = m_Cache;
+            // The snapshot values are copied back, so Record stays the instance passed in the
+            // constructor. CancelEdit needs a prior BeginEdit.
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.erv_kezd = m_Cache.erv_kezd;
+            m_Record.telephely_id = m_Cache.telephely_id;
+            m_Record.megj = m_Cache.megj;
+            m_Record.veszelyes = m_Cache.veszelyes;
             m_Cache = null;
-            // The site name is not cached, so after cancel TelephelyNev still holds the edited
-            // name while TelephelyId holds the restored id.
+            // The site name is restored from its own snapshot alongside the id.
+            m_TelephelyNev = m_CacheTelephelyNev;
             FirePropertyChanged("ErvKezd");
             FirePropertyChanged("TelephelyId");
             FirePropertyChanged("TelephelyNev");
