@@ -2,7 +2,7 @@ namespace berdotnet
 {
     /// <summary>
     /// Editable wrapper around one Munkakor row. Setters write through to the record, and edits are
-    /// undone by swapping in the snapshot taken by BeginEdit.
+    /// undone by copying back the fields of the snapshot taken by BeginEdit.
     /// </summary>
     public class EditableMunkakorRecord : ModelBase, System.ComponentModel.IEditableObject, System.ComponentModel.IDataErrorInfo
     {
@@ -73,12 +73,14 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Replaces the record with the snapshot, which holds only the code and the name. Without a
-        /// prior BeginEdit the record becomes null.
+        /// Copies the code and the name from the snapshot back into the record. Without a
+        /// prior BeginEdit nothing is changed.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null) return;
+            m_Record.munkak_kod = m_Cache.munkak_kod;
+            m_Record.munkak_megnev = m_Cache.munkak_megnev;
             m_Cache = null;
             FirePropertyChanged("MunkakorKod");
             FirePropertyChanged("MunkakorMegnev");
