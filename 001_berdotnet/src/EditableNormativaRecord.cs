@@ -120,8 +120,10 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // The edited entity is replaced by the snapshot, not overwritten field by field.
-            m_Record = m_Cache;
+            // The snapshot is copied back into the edited entity field by field.
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.kezd_dat = m_Cache.kezd_dat;
+            m_Record.normativa = m_Cache.normativa;
             m_Cache = null;
             FirePropertyChanged("Kezddat");
             FirePropertyChanged("Normativa");
@@ -176,9 +178,8 @@ namespace berdotnet
                         }
                         break;
                     case "Normativa":
-                        // A null value makes this comparison false, so an empty norm passes; only
-                        // zero and negative values are rejected.
-                        if (this.Normativa <= 0)
+                        // An empty norm is rejected, as are zero and negative values.
+                        if (this.Normativa == null || this.Normativa <= 0)
                         {
                             result = "Hibás normativa!";
                         }

@@ -371,6 +371,46 @@ namespace berdotnet.Tests
         }
         #endregion
 
+        #region Normatíva
+        /// <summary>A norm being edited needs a value above zero; an emptied field is reported too.</summary>
+        [Fact]
+        public void Norm_may_not_be_left_empty()
+        {
+            EditableNormativaRecord rec = new EditableNormativaRecord(Provider(), 7);
+            rec.InEditMode = true;
+            rec.Normativa = null;
+            Assert.Equal("Hibás normativa!", rec["Normativa"]);
+        }
+        #endregion
+
+        #region Szabadság típus
+        /// <summary>The three modes are radio buttons: the button being unchecked is written false and leaves the mode just chosen.</summary>
+        [Fact]
+        public void Leave_type_mode_follows_the_checked_button()
+        {
+            EditableSzabtipRecord rec = new EditableSzabtipRecord(Provider());
+            rec.SzabtipFix = true;
+            rec.SzabtipAranyos = false;
+            Assert.True(rec.SzabtipFix);
+            Assert.False(rec.SzabtipAranyos);
+        }
+        #endregion
+
+        #region Szervezeti egység
+        /// <summary>A cancelled edit goes back into the unit object the list holds, so the cancelled name is not saved with it.</summary>
+        [Fact]
+        public void Unit_edit_is_cancelled_in_the_held_unit()
+        {
+            Szerv szerv = new Szerv { szerv_kod = 3, szerv_megnev = "Bérszámfejtés" };
+            EditableSzervRecord rec = new EditableSzervRecord(szerv);
+            rec.BeginEdit();
+            rec.SzervMegnev = "Könyvelés";
+            rec.CancelEdit();
+            Assert.Same(szerv, rec.Record);
+            Assert.Equal("Bérszámfejtés", szerv.szerv_megnev);
+        }
+        #endregion
+
         #region Szabályok, szövegkezelés
         /// <summary>Company names become database, XML and folder names: accents go plain, separators go.</summary>
         [Theory]
