@@ -169,9 +169,14 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // The record becomes the snapshot object; without a preceding BeginEdit it becomes
-            // null.
-            m_Record = m_Cache;
+            // The snapshot values are copied back into the record.
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.nyilatk_azon = m_Cache.nyilatk_azon;
+            m_Record.nyilatk_ertek = m_Cache.nyilatk_ertek;
+            m_Record.nyilatk_tol = m_Cache.nyilatk_tol;
+            m_Record.nyilatk_ig = m_Cache.nyilatk_ig;
+            m_Record.nyilatk_torolt = m_Cache.nyilatk_torolt;
+            m_Record.nyilatk_megj = m_Cache.nyilatk_megj;
             m_Cache = null;
             // Validation is switched off before the notifications, so the re-read properties
             // report no errors.
@@ -226,10 +231,9 @@ namespace berdotnet
                             result = "A dolgozó 25. életévének betöltése után már nem jár a kedvezmény!";
                         } else  
                         {
-                                // The overlap with earlier declarations is checked only when the
-                                // end date is empty; with an end date set, only the order of the
-                                // two dates is checked.
-                                if (NyilatkIg != null) 
+                                // The overlap with earlier declarations is checked unless the
+                                // end date precedes the start date.
+                                if (NyilatkIg != null && NyilatkIg < NyilatkTol) 
                                 { if (NyilatkIg < NyilatkTol) {
                                         result = "A nyilatkozat érvényességének kezdete nem lehet későbbi, mint a nyilatkozat érvényességének vége!";
                                     } 
@@ -251,10 +255,9 @@ namespace berdotnet
                         } else if (NyilatkIg !=  new DateTime(NyilatkIg.Value.Year,NyilatkIg.Value.Month,DateTime.DaysInMonth(NyilatkIg.Value.Year, NyilatkIg.Value.Month))) 
                         { result = "A nyilatkozat érvényességének vége  csak a hónap utolsó napja lehet !"; } else 
                         {
-                            // Always true at this point, since NyilatkIg was checked for null
-                            // above and NyilatkTol is non-nullable, so only the order check runs
-                            // here.
-                            if (NyilatkIg != null && NyilatkTol != null)
+                            // NyilatkIg was checked for null above; the overlap and age checks
+                            // run when the end date does not precede the start date.
+                            if (NyilatkIg < NyilatkTol)
                             {
                                 if (NyilatkIg < NyilatkTol)
                                 {
@@ -274,9 +277,9 @@ namespace berdotnet
                         }
                         break;
                     case "NyilatkErtek":
-                        // Throws if the value is null; the comparison is made in double against
+                        // A null value is not compared; the comparison is made in double against
                         // the limit loaded in the constructor.
-                        if ((double)NyilatkErtek.Value > Maxkedv)
+                        if (NyilatkErtek != null && (double)NyilatkErtek.Value > Maxkedv)
                         {
                             result = "A kedvezmény értéke nem haladhatja meg a megelőző évi KSH átlag bruttó kereset összegét!";
                         }     
