@@ -308,10 +308,12 @@ namespace berdotnet
         /// <summary>
         /// Snapshots every field and the address into new objects, so later edits to the live
         /// record do not reach the snapshot. A second BeginEdit before EndEdit or CancelEdit
-        /// replaces the snapshot, so cancel returns only to the latest one.
+        /// keeps the first snapshot, so cancel returns to the state before the edit began.
         /// </summary>
         public override void BeginEdit()
         {
+            if (m_Cache != null)
+                return;
             m_Cache = new Nyug()
             {
                 nyug_hivkod = m_Record.nyug_hivkod,
@@ -338,19 +340,28 @@ namespace berdotnet
             };
         }
         /// <summary>
-        /// Swaps the snapshot in as the live record instead of copying values back. After a cancel,
-        /// Record returns a different object from the one passed to the constructor, and callers
-        /// holding the old reference still see the edited values. CancelEdit needs a prior
-        /// BeginEdit, since otherwise both caches are null and later property access fails.
+        /// Copies the snapshot values back into the live record, so Record stays the object passed
+        /// to the constructor; the address object is swapped in from its snapshot. CancelEdit
+        /// without a prior BeginEdit does nothing, since there is no snapshot to return to.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null)
+                return;
+            m_Record.nyug_hivkod = m_Cache.nyug_hivkod;
+            m_Record.nyug_nev = m_Cache.nyug_nev;
+            m_Record.nyug_szsz = m_Cache.nyug_szsz;
+            m_Record.nyug_onelszsz = m_Cache.nyug_onelszsz;
+            m_Record.nyug_keskszsz = m_Cache.nyug_keskszsz;
+            m_Record.nyug_szktagdij = m_Cache.nyug_szktagdij;
+            m_Record.nyug_szkonell = m_Cache.nyug_szkonell;
+            m_Record.nyug_szkkesk = m_Cache.nyug_szkkesk;
+            m_Record.nyug_cim = m_Cache.nyug_cim;
             m_nyugcim = m_nyugcimCache;
             m_Cache = null;
             m_nyugcimCache = null;
-            // Every bound property is raised because the backing objects were replaced as a whole,
-            // and the screen must reread all of them.
+            // Every bound property is raised because the record's values were restored and the
+            // address object was replaced as a whole, and the screen must reread all of them.
             FirePropertyChanged("CimIrszam");
             FirePropertyChanged("CimTelepules");
             FirePropertyChanged("CimKozterulet");
