@@ -159,12 +159,17 @@ namespace berdotnet
             };
         }
         /// <summary>
-        /// Replaces the live record with the snapshot object, so Record changes identity. Requires
-        /// a prior BeginEdit.
+        /// Copies the snapshot values back into the live record, so Record keeps its identity. Does
+        /// nothing without a prior BeginEdit.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null)
+                return;
+            m_Record.onkent_tipus = m_Cache.onkent_tipus;
+            m_Record.onkent_egyeb = m_Cache.onkent_egyeb;
+            m_Record.onkent_nev = m_Cache.onkent_nev;
+            m_Record.onkent_szsz = m_Cache.onkent_szsz;
             m_Cache = null;
             FirePropertyChanged("OnkentesNev");
             FirePropertyChanged("OnkentesSzamlaszam");
