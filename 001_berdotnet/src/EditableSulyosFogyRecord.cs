@@ -266,8 +266,8 @@ namespace berdotnet
         #region IEditableObject membersNE
 
         /// <summary>
-        /// Snapshot of every field so that CancelEdit can swap it back in; a field added to
-        /// SulyosFogy has to be added here too or it is lost on cancel.
+        /// Snapshot of every field so that CancelEdit can copy it back; a field added to
+        /// SulyosFogy has to be added here and in CancelEdit too or it is not restored on cancel.
         /// </summary>
         public override void BeginEdit()
         {
@@ -286,12 +286,19 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // The snapshot replaces m_Record, so the Record property returns a different object
-            // after a cancel; callers holding the old reference keep the edited values.
-            m_Record = m_Cache;
+            // The snapshot values are copied back, so the Record property keeps returning the same
+            // object.
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.sfogy_tol = m_Cache.sfogy_tol;
+            m_Record.sfogy_ig = m_Cache.sfogy_ig;
+            m_Record.sfogy_igaz = m_Cache.sfogy_igaz;
+            m_Record.sfogy_idosz = m_Cache.sfogy_idosz;
+            m_Record.sfogy_oka = m_Cache.sfogy_oka;
+            m_Record.sfogy_jar = m_Cache.sfogy_jar;
+            m_Record.rehab_jar = m_Cache.rehab_jar;
+            m_Record.potszab_jar = m_Cache.potszab_jar;
             m_Cache = null;
-            // The notifications list the bound properties; PotszabJar and SulyosFogyIdoszakosNev
-            // are not in it, so their bindings are not refreshed by this method.
+            // The notifications list the bound properties so that their bindings are refreshed.
             FirePropertyChanged("SulyosFogyTol");
             FirePropertyChanged("SulyosFogyIg");
             FirePropertyChanged("SulyosFogyIdoszakos");
@@ -299,6 +306,8 @@ namespace berdotnet
             FirePropertyChanged("SulyosFogyIgazolo");
             FirePropertyChanged("SulyosFogyJar");
             FirePropertyChanged("RehabJar");
+            FirePropertyChanged("PotszabJar");
+            FirePropertyChanged("SulyosFogyIdoszakosNev");
         }
 
         public override void EndEdit()
