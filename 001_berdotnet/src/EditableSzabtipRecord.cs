@@ -131,7 +131,7 @@ namespace berdotnet
             {
                 // Every mode change raises all three flags and the display name, because one
                 // stored value drives all of them.
-                if (m_Record.szabtip_arfix == 0) return;
+                if (!value || m_Record.szabtip_arfix == 0) return;
                 m_Record.szabtip_arfix = (short)0;
                 FirePropertyChanged("SzabtipAranyos");
                 FirePropertyChanged("SzabtipFix");
@@ -147,7 +147,7 @@ namespace berdotnet
             }
             set
             {
-                if (m_Record.szabtip_arfix == 1) return;
+                if (!value || m_Record.szabtip_arfix == 1) return;
                 m_Record.szabtip_arfix = (short)1;
                 FirePropertyChanged("SzabtipAranyos");
                 FirePropertyChanged("SzabtipFix");
@@ -163,7 +163,7 @@ namespace berdotnet
             }
             set
             {
-                if (m_Record.szabtip_arfix == 2) return;
+                if (!value || m_Record.szabtip_arfix == 2) return;
                 m_Record.szabtip_arfix = (short)2;
                 FirePropertyChanged("SzabtipAranyos");
                 FirePropertyChanged("SzabtipFix");
@@ -235,8 +235,8 @@ namespace berdotnet
 
         public override void BeginEdit()
         {
-            // The snapshot holds only these four columns; CancelEdit replaces m_Record with it, so
-            // any other Szabtip column is lost after a cancel.
+            // The snapshot holds only these four columns; CancelEdit copies all but the key back
+            // into m_Record.
             m_Cache = new Szabtip()
             {
                 szabtip_azon = m_Record.szabtip_azon,
@@ -248,7 +248,11 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            // szabtip_azon can be edited only on a new record, whose snapshot holds null, which
+            // the key setter rejects; a cancelled new record is dropped, so the key is not copied.
+            m_Record.szabtip_megnev = m_Cache.szabtip_megnev;
+            m_Record.szabtip_arfix = m_Cache.szabtip_arfix;
+            m_Record.szabtip_haszn = m_Cache.szabtip_haszn;
             m_Cache = null;
             // SzabtipBelepeskorAranyos is not in this list, so a binding on it may keep the edited
             // value after a cancel.
