@@ -127,9 +127,11 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            // Swaps in the snapshot object; SzakkAzon and UjSzakk are not notified, so those
+            // Copies the snapshot values back; SzakkAzon and UjSzakk are not notified, so those
             // bindings are not refreshed.
-            m_Record = m_Cache;
+            m_Record.szakk_azon = m_Cache.szakk_azon;
+            m_Record.szakk_megnev = m_Cache.szakk_megnev;
+            m_Record.szakk_haszn = m_Cache.szakk_haszn;
             m_Cache = null;
             FirePropertyChanged("SzakkMegnev");
             FirePropertyChanged("SzakkHasznalt");
