@@ -109,9 +109,14 @@ namespace berdotnet
     }
     public override void CancelEdit()
     {
-      // Record becomes the snapshot object, so a reference to the old Bmegj no longer tracks this
-      // row. Without a preceding BeginEdit this sets Record to null.
-      m_Record = m_Cache;
+      // The snapshot's fields are copied back into Record, so it stays the same Bmegj object.
+      // Without a preceding BeginEdit nothing changes.
+      if (m_Cache == null)
+        return;
+      m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+      m_Record.fej_datum = m_Cache.fej_datum;
+      m_Record.jogcimkod = m_Cache.jogcimkod;
+      m_Record.szamsor_megjegyzes = m_Cache.szamsor_megjegyzes;
       m_Cache = null;
       FirePropertyChanged("Megj");
     }
