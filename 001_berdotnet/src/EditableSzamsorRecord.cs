@@ -111,12 +111,12 @@ namespace berdotnet
       //Paraméter vissza másolása
       m_Record.Keplet = par.par_keplet;
       m_Record.ParHmin = par.par_hmin;
-      // The casts throw if the parameter amount is null.
-      m_Record.ParHminOsszeg = (double)par.par_hminosszeg;
+      // A null parameter amount is kept as null.
+      m_Record.ParHminOsszeg = (double?)par.par_hminosszeg;
       m_Record.ParHmax = par.par_hmax;
-      m_Record.ParHmaxOsszeg = (double)par.par_hmaxosszeg;
+      m_Record.ParHmaxOsszeg = (double?)par.par_hmaxosszeg;
       m_Record.ParEmax = par.par_emax;
-      m_Record.ParEmaxOsszeg = (double)par.par_emaxosszeg;
+      m_Record.ParEmaxOsszeg = (double?)par.par_emaxosszeg;
       m_Record.EgyediParAzon = egyedi == 1 ? egyediazon : 0;
       m_Record.AlkalmazasEgyediParAzon = egyedi == 2 ? egyediazon : 0;
       FirePropertyChanged("EgyediParameterezes");
@@ -619,7 +619,7 @@ namespace berdotnet
     public override void BeginEdit()
     {
       // Snapshot of every displayed field. Parameter ids, the formula and limits are included so a
-      // cancel also undoes ParameterezesAllit. Nullazott is not copied and reverts to its default.
+      // cancel also undoes ParameterezesAllit. Nullazott is copied as well.
       m_Cache = new SzamsorMegjelAdat
       {
         FejDatum = m_Record.FejDatum,
@@ -645,6 +645,7 @@ namespace berdotnet
         JogcimBekero = m_Record.JogcimBekero,
         AlkKar = m_Record.AlkKar,
         EgyediParAzon = m_Record.EgyediParAzon,
+        Nullazott = m_Record.Nullazott,
         AlkalmazasEgyediParAzon = m_Record.AlkalmazasEgyediParAzon,
         FelhasznaloLetiltotta = m_Record.FelhasznaloLetiltotta,
         MegjelFelhaszn = m_Record.MegjelFelhaszn,
