@@ -274,8 +274,8 @@ namespace berdotnet
         #region Framework Overrides
 
         /// <summary>
-        /// The snapshot copies only the listed fields. Fields left out, such as FejDatum, are lost
-        /// on CancelEdit because the whole record is replaced by this copy.
+        /// The snapshot copies only the listed fields. Fields left out, such as FejDatum, are kept
+        /// as they are on CancelEdit because only the listed fields are copied back.
         /// </summary>
         public override void BeginEdit()
         {
@@ -300,12 +300,26 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// The wrapper now points at the cached copy instead of the original record, so anyone
-        /// holding the old Record reference will not see the rollback.
+        /// The cached values are copied back into the original record, so anyone holding the
+        /// Record reference sees the rollback.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.Ev = m_Cache.Ev;
+            m_Record.Jogcimkod = m_Cache.Jogcimkod;
+            m_Record.JogcimMegnev = m_Cache.JogcimMegnev;
+            m_Record.DolgAlkId = m_Cache.DolgAlkId;
+            m_Record.ElokeszErtek = m_Cache.ElokeszErtek;
+            m_Record.JogSorrend = m_Cache.JogSorrend;
+            m_Record.ParHmin = m_Cache.ParHmin;
+            m_Record.ParHminOsszeg = m_Cache.ParHminOsszeg;
+            m_Record.ParHmax = m_Cache.ParHmax;
+            m_Record.ParHmaxOsszeg = m_Cache.ParHmaxOsszeg;
+            m_Record.JogtipKod = m_Cache.JogtipKod;
+            m_Record.JogcimLogikai = m_Cache.JogcimLogikai;
+            m_Record.LogikaiIgen = m_Cache.LogikaiIgen;
+            m_Record.LogikaiNem = m_Cache.LogikaiNem;
+            m_Record.DevrovNev = m_Cache.DevrovNev;
             m_Cache = null;
             FirePropertyChanged("JogcimKod");
             FirePropertyChanged("JogcimMegnev");
