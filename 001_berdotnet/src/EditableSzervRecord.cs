@@ -103,12 +103,15 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Restores the snapshot object itself, so the wrapper stops sharing the original Szerv
-        /// instance.
+        /// Copies the snapshot values back into the original Szerv instance, which the wrapper
+        /// keeps sharing.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.szerv_kod = m_Cache.szerv_kod;
+            m_Record.szerv_azon = m_Cache.szerv_azon;
+            m_Record.szerv_haszn = m_Cache.szerv_haszn;
+            m_Record.szerv_megnev = m_Cache.szerv_megnev;
             m_Cache = null;
             FirePropertyChanged("SzervKod");
             FirePropertyChanged("SzervAzon");
