@@ -139,8 +139,8 @@ namespace berdotnet
         #region Framework Overrides
 
         /// <summary>
-        /// The snapshot does not include the cached type name. After CancelEdit, SzerztipNev keeps
-        /// the value it had before the cancel.
+        /// The snapshot does not include the cached type name. CancelEdit looks the name up again
+        /// from the restored type code.
         /// </summary>
         public override void BeginEdit()
         {
@@ -157,6 +157,7 @@ namespace berdotnet
         {
             m_Record = m_Cache;
             m_Cache = null;
+            m_SzerztipNev = m_Record.szerztip_kod == 0 ? "" : dbclient.SzerztipNev(m_Record.szerztip_kod);
 
             FirePropertyChanged("SzerztipNev");
             FirePropertyChanged("SzerztipKod");
@@ -210,9 +211,9 @@ namespace berdotnet
                         else
                         {
                             // Rejects a second contract of the same type with the same date for
-                            // the same employee. The shown check does not exclude the record
-                            // itself.
-                            if (dbclient.DolgAlkSzerzExists(m_Record.dolg_alk_id, SzerztipKod, SzerzDatum))
+                            // the same employee. An existing record that keeps its type and date
+                            // is not counted against itself.
+                            if (DuplikaltSzerz())
                             {
                                 error = "Ezt a szerződés típust ezzel a dátummal már hozzárendelte a dolgozóhoz!";
                             }
@@ -226,7 +227,7 @@ namespace berdotnet
                         }
                         else
                         {
-                            if (dbclient.DolgAlkSzerzExists(m_Record.dolg_alk_id, SzerztipKod, SzerzDatum))
+                            if (DuplikaltSzerz())
                             {
                                 error = "Ezt a szerződés típust ezzel a dátummal már hozzárendelte a dolgozóhoz!";
                             }
@@ -234,7 +235,7 @@ namespace berdotnet
                         break;
 
                     case "SzerzDatum":
-                        if (dbclient.DolgAlkSzerzExists(m_Record.dolg_alk_id, SzerztipKod, SzerzDatum))
+                        if (DuplikaltSzerz())
                         {
                             error = "Ezt a szerződés típust ezzel a dátummal már hozzárendelte a dolgozóhoz!";
                         }
@@ -243,6 +244,13 @@ namespace berdotnet
             }
 
             return error;
+        }
+
+        private bool DuplikaltSzerz()
+        {
+            if (!m_UjSzerz && m_Cache != null && m_Cache.szerztip_kod == SzerztipKod && m_Cache.szerz_datum == SzerzDatum)
+                return false;
+            return dbclient.DolgAlkSzerzExists(m_Record.dolg_alk_id, SzerztipKod, SzerzDatum);
         }
         #endregion
 
