@@ -418,8 +418,7 @@ namespace berdotnet
 
         public override void BeginEdit()
         {
-            // This snapshot copies fields one by one. attoltott is not copied, so CancelEdit puts
-            // back a record whose attoltott has the default value. Any field added to Szfej must
+            // This snapshot copies fields one by one. Any field added to Szfej must
             // also be added here to survive a cancel.
             m_Cache = new Szfej
             {
@@ -434,6 +433,7 @@ namespace berdotnet
                 fej_kezi = m_Record.fej_kezi,
                 fej_hibasszamfejt = m_Record.fej_hibasszamfejt,
                 fej_lastupdate = m_Record.fej_lastupdate,
+                attoltott = m_Record.attoltott,
                 elsz_kezd = m_Record.elsz_kezd,
                 elsz_veg = m_Record.elsz_veg
             };
@@ -444,6 +444,8 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
+            if (m_Cache == null)
+                return;
             // The cached copy becomes the live record. Anything outside that holds the old Record
             // reference keeps the edited object, not the restored one.
             m_Record = m_Cache;
@@ -508,11 +510,11 @@ namespace berdotnet
                             rv = "Ez az alkalmazás mód csak negyedévente számfejthető!";
                         break;
                     case "FejDatum":
-                        // DateTime is a value type, so this null test never holds and the
-                        // duplicate-date check always runs.
+                        // DateTime is a value type, so this null test never holds. The
+                        // duplicate-date check runs for a new header or a changed date.
                         if (FejDatum == null)
                             rv = "Számfejtés dátumának kitöltése kötelező!";
-                        else if (dbclient.SzfejDatumExists(DolgAlkId, FejDatum))
+                        else if ((m_UjSzfej || m_Cache == null || m_Cache.fej_datum != FejDatum) && dbclient.SzfejDatumExists(DolgAlkId, FejDatum))
                             rv = "Erre a dátumra már történt számfejtés!";
                         else if (FejDatum.Year != prgvar.Aktidoszak_id)
                             rv = "Nem aktuális időszakban lévő számfejtés dátumot adott meg";
@@ -545,17 +547,24 @@ namespace berdotnet
                             }
                             else if (SzfejMod == 4)
                             {
-                                // Finding the quarter of the start updates m_ElszKezdNegyedevben
-                                // as a side effect. The end's quarter is only set while validating
-                                // ElszVeg, so this comparison uses whatever was stored when
-                                // ElszVeg was last checked. If no quarter matches, the old value
-                                // is kept.
+                                // Finding the quarters of the start and the end updates
+                                // m_ElszKezdNegyedevben and m_ElszVegNegyedevben as a side effect.
+                                // If no quarter matches, the old value is kept.
                                 foreach( NegyedevAdat ngv in prgvar.Negyedevek)
                                 {
                                     if (new DateTime(ElszKezd.Value.Year, (int)ngv.TolHo, (int)ngv.TolNap) <= ElszKezd.Value
                                         && new DateTime(ElszKezd.Value.Year, (int)ngv.IgHo, (int)ngv.IgNap) >= ElszKezd.Value)
                                     {
                                         m_ElszKezdNegyedevben = ngv.Sorszam;
+                                        break;
+                                    }
+                                }
+                                foreach (NegyedevAdat ngv in prgvar.Negyedevek)
+                                {
+                                    if (new DateTime(ElszVeg.Value.Year, (int)ngv.TolHo, (int)ngv.TolNap) <= ElszVeg.Value
+                                        && new DateTime(ElszVeg.Value.Year, (int)ngv.IgHo, (int)ngv.IgNap) >= ElszVeg.Value)
+                                    {
+                                        m_ElszVegNegyedevben = ngv.Sorszam;
                                         break;
                                     }
                                 }
