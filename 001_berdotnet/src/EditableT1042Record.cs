@@ -561,6 +561,9 @@ namespace berdotnet
         /// </summary>
         public override void BeginEdit()
         {
+            if (m_InEditMode)
+                return;
+
             m_Cache = new T1042ImportAdat()
             {
                 Adoazonosito = m_Record.Adoazonosito,
