@@ -144,12 +144,17 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Puts the snapshot back as Record; the original Tamtanf instance passed in keeps the
-        /// cancelled edits.
+        /// Copies the snapshot back into Record, so the original Tamtanf instance passed in loses
+        /// the cancelled edits.
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            m_Record.btam_id = m_Cache.btam_id;
+            m_Record.tanf_id = m_Cache.tanf_id;
+            m_Record.tanf_leir = m_Cache.tanf_leir;
+            m_Record.tanf_naptol = m_Cache.tanf_naptol;
+            m_Record.tanf_napig = m_Cache.tanf_napig;
+            m_Record.tanf_teljora = m_Cache.tanf_teljora;
             m_Cache = null;
             InEditMode = false;
             FirePropertyChanged("TanfNaptol");
