@@ -178,7 +178,15 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit()
         {
-            m_Record = m_Cache;
+            if (m_Cache == null)
+                return;
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.tall_id = m_Cache.tall_id;
+            m_Record.tall_naptol = m_Cache.tall_naptol;
+            m_Record.tall_napig = m_Cache.tall_napig;
+            m_Record.tall_megj = m_Cache.tall_megj;
+            m_Record.tall_tipus = m_Cache.tall_tipus;
+            m_Record.tall_torolt = m_Cache.tall_torolt;
             m_Cache = null;
             FirePropertyChanged("TartosallasNaptol");
             FirePropertyChanged("TartosallasNapig");
