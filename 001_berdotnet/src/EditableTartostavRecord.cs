@@ -198,8 +198,14 @@ namespace berdotnet
                 // was, so code and name can then disagree.
                 if (!string.IsNullOrWhiteSpace(m_IdokodNev)) m_Record.ido_kodtb = dbclient.IdokodAzon(m_IdokodNev);
 
+                //ha nem betegszabadság-i idokod kerül kiválasztásra, akkor TKJ korona értéke hamis
+                if (m_Record.ido_kodtb != "71") TartostavKorona = false;
+
                 FirePropertyChanged("Idokod");
                 FirePropertyChanged("IdokodNev");
+                FirePropertyChanged("IdokodNevBeker");
+                FirePropertyChanged("TartostavKorona");
+                FirePropertyChanged("TartostavKoronaBeker");
             }
         }
 
@@ -301,9 +307,17 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit()
         {
-            // The snapshot object itself becomes the record. Anyone still holding the earlier
-            // Record reference keeps the edited values.
-            m_Record = m_Cache;
+            // The snapshot values are copied back into the record, so the object first passed in
+            // loses the cancelled edits.
+            if (m_Cache == null) return;
+            m_Record.dolg_alk_id = m_Cache.dolg_alk_id;
+            m_Record.ttav_id = m_Cache.ttav_id;
+            m_Record.ttav_naptol = m_Cache.ttav_naptol;
+            m_Record.ttav_napig = m_Cache.ttav_napig;
+            m_Record.ttav_megj = m_Cache.ttav_megj;
+            m_Record.ido_kodtb = m_Cache.ido_kodtb;
+            m_Record.ttav_korona = m_Cache.ttav_korona;
+            m_Record.ttav_torolt = m_Cache.ttav_torolt;
             m_Cache = null;
             // The name is not part of the snapshot, so it is recomputed from the restored code.
             m_IdokodNev = string.IsNullOrWhiteSpace(m_Record.ido_kodtb) ? "" : dbclient.IdokodNev(m_Record.ido_kodtb);

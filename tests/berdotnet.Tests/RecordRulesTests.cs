@@ -249,6 +249,27 @@ namespace berdotnet.Tests
             Assert.Equal(kezdhiba, rec["TartostavNaptol"]);
             Assert.Equal(veghiba, rec["TartostavNapig"]);
         }
+
+        /// <summary>A cancelled edit of a stored long absence or idle period puts the old values back into the stored row itself.</summary>
+        [Fact]
+        public void Long_absence_edit_is_cancelled_on_the_stored_row()
+        {
+            Tartostav ttav = new Tartostav { dolg_alk_id = 3, ttav_id = 1, ttav_naptol = new DateTime(2024, 3, 10), ttav_megj = "Gyes" };
+            EditableTartostavRecord rec = new EditableTartostavRecord(Provider(), ttav);
+            rec.BeginEdit();
+            rec.TartostavMegj = "Gyed";
+            rec.CancelEdit();
+            Assert.Same(ttav, rec.Record);
+            Assert.Equal("Gyes", ttav.ttav_megj);
+
+            Tartosalla tall = new Tartosalla { dolg_alk_id = 3, tall_id = 1, tall_naptol = new DateTime(2024, 3, 10), tall_megj = "Állásidő" };
+            EditableTartosallasRecord allas = new EditableTartosallasRecord(Provider(), tall);
+            allas.BeginEdit();
+            allas.TartosallasMegj = "Leállás";
+            allas.CancelEdit();
+            Assert.Same(tall, allas.Record);
+            Assert.Equal("Állásidő", tall.tall_megj);
+        }
         #endregion
 
         #region További adatok
