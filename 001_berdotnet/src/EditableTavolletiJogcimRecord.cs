@@ -241,9 +241,14 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit()
         {
-            // The snapshot object becomes the record, and every bound property is re-raised,
+            // The snapshot values are copied back into the record, and every bound property is re-raised,
             // including the derived ones.
-            m_Record = m_Cache;
+            m_Record.Ev = m_Cache.Ev;
+            m_Record.Jogcimkod = m_Cache.Jogcimkod;
+            m_Record.JogcimMegnev = m_Cache.JogcimMegnev;
+            m_Record.JogSorrend = m_Cache.JogSorrend;
+            m_Record.Tavolleti = m_Cache.Tavolleti;
+            m_Record.Figyelem = m_Cache.Figyelem;
             m_Cache = null;
             InEditMode = false;
             FirePropertyChanged("Ev");
