@@ -99,8 +99,10 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit()
         {
-            // The snapshot object replaces the record and both bound fields are re-raised.
-            m_Record = m_Cache;
+            // The snapshot values are copied back into the record and both bound fields are re-raised.
+            if (m_Cache == null) return;
+            if (m_Cache.titulus != null) m_Record.titulus = m_Cache.titulus;
+            m_Record.titulus_jelentes = m_Cache.titulus_jelentes;
             m_Cache = null;
             FirePropertyChanged("TitulusNev");
             FirePropertyChanged("TitulusJelentes");
