@@ -46,7 +46,7 @@ namespace berdotnet
         {
             dbclient = DBClient;
             // The caller's object is edited in place, so setters change it directly. CancelEdit
-            // later swaps in a copy instead of restoring this instance.
+            // later copies the cached values back into this instance.
             m_Record = bpvalt;
             if (m_Idokorlatok == null)
                 IdokorlatTolt();
@@ -406,14 +406,24 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit()
         {
-            // The cached copy becomes the live record; the original object is not rolled back. A
-            // caller holding the old Record still sees the edited values. If BeginEdit was not
-            // called first, m_Cache is null and every getter will then throw.
-            m_Record = m_Cache;
+            // The cached values are copied back into the live record, so a caller holding Record
+            // sees the original values again. If BeginEdit was not called first, m_Cache is null
+            // and this throws.
+            m_Record.valt_nev = m_Cache.valt_nev;
+            m_Record.valt_dolgalk = m_Cache.valt_dolgalk;
+            m_Record.valt_megnev = m_Cache.valt_megnev;
+            m_Record.valt_megjegyzes = m_Cache.valt_megjegyzes;
+            m_Record.valt_tipus = m_Cache.valt_tipus;
+            m_Record.valt_hossz = m_Cache.valt_hossz;
+            m_Record.valt_formatum = m_Cache.valt_formatum;
+            m_Record.valt_nulla = m_Cache.valt_nulla;
+            m_Record.valt_evtol = m_Cache.valt_evtol;
+            m_Record.valt_evig = m_Cache.valt_evig;
+            m_Record.valt_sorrend = m_Cache.valt_sorrend;
             m_Cache = null;
 
-            // Every bound property is raised, because the whole record object was replaced rather
-            // than single fields.
+            // Every bound property is raised, because all fields of the record were restored at
+            // once.
             this.FirePropertyChanged("ValtNev");
             this.FirePropertyChanged("ValtEvig");
             this.FirePropertyChanged("ValtEvtol");
@@ -502,9 +512,9 @@ namespace berdotnet
                                 else
                                 {
                                     // The length check uses the untrimmed text but the prefix
-                                    // check trims it first. After Trim fewer than 2 characters may
-                                    // remain, and Substring then throws.
-                                    if (this.ValtNev.ToLower().Trim().Substring(0, 2) != "i_")
+                                    // check trims it first. A trimmed text shorter than 2
+                                    // characters fails the prefix check.
+                                    if (!this.ValtNev.ToLower().Trim().StartsWith("i_", StringComparison.Ordinal))
                                         ret = "Az Infotékás további adat azonosító i_ -al kell kezdődjön!";
                                 }
                             }
@@ -513,7 +523,7 @@ namespace berdotnet
                                 // nem Infotéka esetén i_ -al nem kezdődhet
                                 if (this.ValtNev.Length > 2)
                                 {
-                                    if (this.ValtNev.ToLower().Trim().Substring(0, 2) == "i_")
+                                    if (this.ValtNev.ToLower().Trim().StartsWith("i_", StringComparison.Ordinal))
                                         ret = "A i_ kezdetű azonosító az Infotéka számára fenntartott.";
                                 }
                             }
