@@ -319,8 +319,11 @@ namespace berdotnet
         public override void CancelEdit()
         {
             // The record is replaced by the snapshot rather than restored in place, so the
-            // TovabbiAdat object first passed in keeps the edited values. This throws if BeginEdit
-            // was not called first.
+            // TovabbiAdat object first passed in keeps the edited values. Without a preceding
+            // BeginEdit there is no snapshot, and nothing is changed.
+            if (m_Cache == null)
+                return;
+
             m_Record = m_Cache;
             m_Cache = null;
 
