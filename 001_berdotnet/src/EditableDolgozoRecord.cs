@@ -1287,9 +1287,10 @@ namespace berdotnet
 
         /// <summary>
         /// The account number is normalised when it is stored. Each group separated by '-' is
-        /// padded with '0' or cut to 8 characters and joined again, and the result is cut to 26
-        /// characters. Example: "1234-5678-9" becomes "12340000-56780000-90000000". Empty input and
-        /// input of 26 or more characters are stored unchanged, and so is null.
+        /// padded with '0' or cut to 8 characters and joined again, missing groups are filled with
+        /// zeros, and the result is cut to 26 characters. Example: "1234-5678-9" becomes
+        /// "12340000-56780000-90000000". Empty input and input of 26 or more characters are stored
+        /// unchanged, and so is null.
         /// </summary>
         public string Bankszam
         {
@@ -1311,9 +1312,9 @@ namespace berdotnet
                             // group longer than 8 characters loses its tail.
                             s += (s2.AllTrim() + new string('0', 8)).Substring(0, 8) + "-";
                         }
-                        // Three groups give 27 characters including the trailing '-'. Cutting to
-                        // 26 removes that trailing dash; fewer groups only lose the trailing dash.
-                        s = s.Substring(0, Math.Min(26, s.Length - 1));
+                        // Missing groups are filled with zeros. Three groups give 27 characters
+                        // including the trailing '-'. Cutting to 26 removes that trailing dash.
+                        s = (s + "00000000-00000000-").Substring(0, 26);
                     }
                     else
                     {

@@ -742,11 +742,12 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Normalizes a giro account number of fewer than 26 characters into three dash-separated
-        /// blocks of 8 digits. Each block is trimmed and right-padded with '0'. For example,
+        /// Normalizes a non-empty giro account number of fewer than 26 characters into three
+        /// dash-separated blocks of 8 digits. Each block is trimmed and right-padded with '0', and
+        /// missing blocks are filled with zeros. For example,
         /// "11773016-1111-2" becomes "11773016-11110000-20000000", which is 8+1+8+1+8 = 26
-        /// characters. Values of 26 or more characters are stored as typed, and null is stored as
-        /// null. The equality check runs before normalization, so re-entering the already
+        /// characters. Empty values and values of 26 or more characters are stored as typed, and
+        /// null is stored as null. The equality check runs before normalization, so re-entering the already
         /// normalized string is a no-op.
         /// </summary>
         public string Bankszam
@@ -761,7 +762,7 @@ namespace berdotnet
                 if (value != null)
                 {
                     string tempbankszam = "";
-                    if (value.Length < 26)
+                    if (value.Length > 0 && value.Length < 26)
                     {
                         string[] blokkok = value.Split('-');
                         foreach (var v in blokkok)
@@ -771,9 +772,9 @@ namespace berdotnet
                             // than 8 characters is cut to 8.
                             tempbankszam += (v.AllTrim() + new string('0', 8)).Substring(0, 8) + "-";
                         }
-                        // Drops the trailing dash and any blocks past the third, so the stored
-                        // form is exactly 26 characters.
-                        tempbankszam = tempbankszam.Substring(0, 26);
+                        // Fills missing blocks with zeros, then drops the trailing dash and any
+                        // blocks past the third, so the stored form is exactly 26 characters.
+                        tempbankszam = (tempbankszam + "00000000-00000000-").Substring(0, 26);
                     }
                     else
                     {

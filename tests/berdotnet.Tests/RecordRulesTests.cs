@@ -84,6 +84,11 @@ namespace berdotnet.Tests
             EditableDolgozoRecord rec = new EditableDolgozoRecord(Provider());
             rec.Bankszam = "11773016-11111018-0";
             Assert.Equal("11773016-11111018-00000000", rec.Bankszam);
+            rec.Bankszam = "11773016-11111018";
+            Assert.Equal("11773016-11111018-00000000", rec.Bankszam);
+            EditableUjDolgozoRecord uj = new EditableUjDolgozoRecord(Provider(), new UjDolgozoAdat());
+            uj.Bankszam = "11773016-11111018";
+            Assert.Equal("11773016-11111018-00000000", uj.Bankszam);
         }
 
         /// <summary>The company's bank account of two blocks of eight is stored as typed; an account, the employee's or the company's, can be cleared.</summary>
