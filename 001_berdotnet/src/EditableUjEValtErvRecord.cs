@@ -91,7 +91,7 @@ namespace berdotnet
         public override void BeginEdit()
         {
             // Snapshot copies only the three editable fields into a new detached object, so
-            // CancelEdit can swap it in without touching the original.
+            // CancelEdit can copy them back into the original record.
             m_Cache = new UjEValtErv() {
                 vnev=m_Record.vnev,
                 erv_tol = m_Record.erv_tol,
@@ -102,9 +102,12 @@ namespace berdotnet
         public override void CancelEdit()
         {
             // Restores the snapshot taken by BeginEdit, then raises change events so bindings
-            // re-read it. If BeginEdit was not called first, m_Cache is null and the wrapper loses
-            // its record.
-            m_Record = m_Cache;
+            // re-read it. If BeginEdit was not called first, m_Cache is null and there is nothing
+            // to restore.
+            if (m_Cache == null) return;
+            if (m_Cache.vnev != null) m_Record.vnev = m_Cache.vnev;
+            m_Record.erv_tol = m_Cache.erv_tol;
+            m_Record.ertek = m_Cache.ertek;
             m_Cache = null;
             FirePropertyChanged("ErvTol");
             FirePropertyChanged("VNev");
