@@ -595,6 +595,8 @@ namespace berdotnet
                                 // The end date is inclusive. For example, 3 days starting on the
                                 // 10th end on the 12th.
                                 r.Vegdat = r.Kezddat.Value.AddDays(r.NapokSzama - 1);
+                                r.Belepdat = r.Kezddat;
+                                r.KilepDat = r.Vegdat;
                                 string efofogl = sheet.Range[i, 7].Value2.ToString().ToLower();
                                 // The text is lower-cased before matching. Any text not listed
                                 // leaves FoglForma unset.
@@ -1203,6 +1205,7 @@ namespace berdotnet
             if (MessageBox.Show("Ha ezt a folyamatot elindítja a program automatikusan rögzíti a dolgozó adatokat, létrehozza a dolgozó alkalmazás mód rekordot, ha ezek nem léteznek, s tárolja az egyszerűsített foglalkoztatás adatokat. Biztos elindítja? ", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
                 string errormess = string.Empty;
+                bool lefutott = false;
                 // Runs on the progress dialog's worker. errormess is shared across rows and holds
                 // the last failure text.
                 ProgressDialogResult result = ProgressDialog.ProgressDialog.Execute(Application.Current.MainWindow, "Adatok tárolása...", (bw) =>
@@ -1357,6 +1360,7 @@ namespace berdotnet
                             rec.Tarolt = true;
                         }
                     }
+                    lefutott = true;
 
                 }, ProgressDialogSettings.WithSubLabel);
                 // Walks backwards so that RemoveAt does not shift indexes still to be visited.
@@ -1369,6 +1373,11 @@ namespace berdotnet
                 }
                 // This is shown after the dialog even if some rows failed. Those rows remain in
                 // the grid.
+                if (!lefutott)
+                {
+                    MessageBox.Show("Hiba történt az adatok tárolása közben!", "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    return;
+                }
                 MessageBox.Show("Az adatok tárolása sikeresen megtörtént!", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }

@@ -1100,7 +1100,11 @@ namespace berdotnet
                         }
                     }
                 }, ProgressDialog.ProgressDialogSettings.WithSubLabel);
-                if (!volthiba)
+                if (result.OperationFailed)
+                {
+                    MessageBox.Show("Hiba történt az adatok tárolása közben!", "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
+                }
+                else if (!volthiba)
                 {
                     MessageBox.Show("Az adatok tárolása sikeresen megtörtént!", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
