@@ -58,7 +58,10 @@ namespace berdotnet
             dbclient = DBClient;
             CimzettRecord = cimzettrec;
             CimzettRecord.BeginEdit();
+            this.Closed += (s, e) => { if (!m_EditLezarva) CimzettRecord.CancelEdit(); };
         }
+
+        private bool m_EditLezarva = false;
 
         private EditableEmailCimzettRecord m_CimzettRecord;
         public EditableEmailCimzettRecord CimzettRecord
@@ -93,6 +96,7 @@ namespace berdotnet
                     // save assigned once the edit is committed.
                     CimzettRecord.CimzettId = rec.cimzett_id;
                     CimzettRecord.EndEdit();
+                    m_EditLezarva = true;
                     this.DialogResult = true;
                 }
                 else
@@ -110,6 +114,7 @@ namespace berdotnet
         {
             // Cancel undoes the changes made since BeginEdit in the constructor.
             CimzettRecord.CancelEdit();
+            m_EditLezarva = true;
             this.DialogResult = false;
         }
 
