@@ -227,7 +227,7 @@ namespace berdotnet
                     return;
                 }
             }
-            if (Par.DolgAlkSzures == 2)
+            if (Par.DolgAlkSzures == 2 || Par.DolgAlkSzures == 3)
             {
                 int kijelSzervek = 0;
                 if (m_Szervs != null)
@@ -274,8 +274,8 @@ namespace berdotnet
             List<int> KijeloltSzervek = new List<int>();
             if (Par.DolgAlkSzures == 2 || Par.DolgAlkSzures == 3)
             {
-                // m_Szervs is read without a null check here. For filter 2 the check above has
-                // already returned when nothing is selected; filter 3 has no such check.
+                // For filters 2 and 3 the check above has already returned when nothing is
+                // selected, so m_Szervs is loaded here.
                 KijeloltSzervek = (from sz in m_Szervs
                                    where sz.SzervKijelolt
                                    select sz.SzervKod).ToList();
@@ -356,6 +356,7 @@ namespace berdotnet
                 if (msgbox.SablonComboTolt(0))
                 {
                     tovabb = (bool)(msgbox.ShowDialog());
+                    if (!tovabb) return;
                     megjelenit = msgbox.Megjelenit;
 
                     m_CimzettTipus = msgbox.KivalTipusSzures;
@@ -568,6 +569,7 @@ namespace berdotnet
                                         if (!m_PdfReport.PdfElkodol(fileneve, melleklete, enkod, ref _errormess))
                                         {
                                             MessageBox.Show("Hiba történt a pdf kódolása közben", "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+                                            tovabb = false;
                                             // An encryption or copy error stops the rest of the
                                             // sending loop. Recipients already mailed stay mailed
                                             // and logged.
@@ -583,6 +585,7 @@ namespace berdotnet
                                         catch (Exception ex)
                                         {
                                             MessageBox.Show("Hiba történt a pdf másolása közben: " + ex.ToString(), "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+                                            tovabb = false;
                                             break;
                                         }
                                     }
