@@ -1416,13 +1416,13 @@ namespace berdotnet
                     // Informational notes, such as the requests to complete relatives' data, are
                     // also added to hibauzenetek. So after any note, the problem window appears
                     // instead of the success message, and DialogResult is true either way.
-                    if (hibauzenetek.Count == 0)
+                    if (ok && hibauzenetek.Count == 0)
                     {
                         MessageBox.Show(this, "Az adatok tárolása sikeresen megtörtént","Információ",
                            MessageBoxButton.OK,MessageBoxImage.Information);
                         DialogResult = true;
                     }
-                    else
+                    else if (ok)
                     {
                         HibauzWindow hibau = new HibauzWindow();
                         hibau.Owner = Window.GetWindow(this);
