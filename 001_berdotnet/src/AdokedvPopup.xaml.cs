@@ -30,6 +30,7 @@ namespace berdotnet
             // BeginEdit must come before any binding writes to the record. Otherwise CancelEdit on
             // the cancel button has no snapshot to restore.
             AdokedvRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) AdokedvRecord.CancelEdit(); };
 
             tituluswind = new wind_titulus(dbclient);
             // The title picker grid is hosted inside the popup's panel. It lives for the whole

@@ -29,6 +29,7 @@ namespace berdotnet
             dbclient = DBClient;
             AdotablaRecord = adotablarec;
             AdotablaRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) AdotablaRecord.CancelEdit(); };
         }
 
         public string WindowTitle

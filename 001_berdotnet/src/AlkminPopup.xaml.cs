@@ -29,6 +29,7 @@ namespace berdotnet
             // BeginEdit is called here, so Tárol or Mégsem has to end the session with EndEdit or
             // CancelEdit.
             AlkminRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) AlkminRecord.CancelEdit(); };
         }
 
         public string WindowTitle

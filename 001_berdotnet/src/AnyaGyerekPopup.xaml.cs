@@ -32,6 +32,7 @@ namespace berdotnet
             // Starts the edit so that cancel can restore the record's values from before the
             // dialog opened.
             AnyaGyerekRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) AnyaGyerekRecord.CancelEdit(); };
 
             m_Hozzatartozok = hozzatok;
         }

@@ -46,6 +46,7 @@ namespace berdotnet
             // BeginEdit stores a snapshot, so Mégsem can roll back through CancelEdit and only a
             // successful save commits through EndEdit.
             ApehNyomtRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) ApehNyomtRecord.CancelEdit(); };
         }
 
         public string WindowTitle

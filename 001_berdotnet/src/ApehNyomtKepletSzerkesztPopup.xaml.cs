@@ -52,6 +52,7 @@ namespace berdotnet
             m_ApehKepletRecord = kepletrec;
             m_ApehKepletRecord.KepletErtelmez();
             m_ApehKepletRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) m_ApehKepletRecord.CancelEdit(); };
         }
 
         public string WindowTitle

@@ -29,6 +29,7 @@ namespace berdotnet
             dbclient = DBClient;
             m_ArfolyamRecord = arfrec;
             m_ArfolyamRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) m_ArfolyamRecord.CancelEdit(); };
             m_ArfolyamRecord.IsValid();
         }
 

@@ -27,6 +27,7 @@ namespace berdotnet
             dbclient = DBClient;
             m_AtalanyKiegyRecord = kiegyrec;
             m_AtalanyKiegyRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) m_AtalanyKiegyRecord.CancelEdit(); };
             // Validates once at start so the record's validation state is set before the first
             // binding pass.
             m_AtalanyKiegyRecord.IsValid();

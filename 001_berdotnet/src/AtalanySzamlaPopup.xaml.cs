@@ -52,6 +52,7 @@ namespace berdotnet {
             dbclient = DBClient;
             m_AtalanySzamlaRecord = szamlarec;
             m_AtalanySzamlaRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) m_AtalanySzamlaRecord.CancelEdit(); };
             m_AtalanySzamlaRecord.IsValid();
         }
 

@@ -35,6 +35,7 @@ namespace berdotnet
             // Edit starts at construction so that Cancel can roll back every change made in the
             // dialog; EndEdit or CancelEdit must follow on each exit path.
             BeosztasRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) BeosztasRecord.CancelEdit(); };
 
             m_Beosztasok = beosztasok;
         }

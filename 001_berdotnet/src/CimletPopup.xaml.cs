@@ -34,6 +34,7 @@ namespace berdotnet
 
 			this.CimletRecord = cimletrec;
 			this.CimletRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) this.CimletRecord.CancelEdit(); };
 		}
 
 		public string WindowTitle

@@ -66,6 +66,7 @@ namespace berdotnet
             // The edit is opened here and is closed by either EndEdit on save or CancelEdit on
             // cancel.
             SzamsorRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) SzamsorRecord.CancelEdit(); };
         }
 
         // Az ablak nevének lekérdezésére és beállítására szolgáló tulajdonság:
@@ -165,7 +166,6 @@ namespace berdotnet
         private void TarolButton_Click(object sender, RoutedEventArgs e)
         {
             bool hibavan = false;
-            SzamsorRecord.EndEdit();
 
             Szamsor sz = new Szamsor
             {
@@ -218,6 +218,7 @@ namespace berdotnet
             // Ha minden rendben ment:
             if (!hibavan)
             {
+                SzamsorRecord.EndEdit();
                 this.DialogResult = true;
             }
         }

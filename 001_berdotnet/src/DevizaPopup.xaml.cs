@@ -32,6 +32,7 @@ namespace berdotnet
 
 			this.DevizaRecord = drec;
 			this.DevizaRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) this.DevizaRecord.CancelEdit(); };
 		}
 
 		public string WindowTitle

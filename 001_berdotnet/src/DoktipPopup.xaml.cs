@@ -60,6 +60,7 @@ namespace berdotnet
             dbclient = DBClient;
             DoktipRecord = doktiprec;
             DoktipRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) DoktipRecord.CancelEdit(); };
         }
         
         private EditableDoktipRecord m_DoktipRecord;

@@ -26,6 +26,7 @@ namespace berdotnet
             // BeginEdit snapshots the record so that Mégsem can restore its state through
             // CancelEdit.
             DolgAlkMegjRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) DolgAlkMegjRecord.CancelEdit(); };
         }
         #region Public Properties
 

@@ -35,6 +35,7 @@ namespace berdotnet
             dbclient = DBClient;
             CimzettRecord = cimzettrec;
             CimzettRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) CimzettRecord.CancelEdit(); };
         }
         #endregion
         #region class prop

@@ -24,6 +24,7 @@ namespace berdotnet
             dbclient = DBClient;
             this.EUTorzsRecord = trec;
             this.EUTorzsRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) this.EUTorzsRecord.CancelEdit(); };
         }
 
         // Implement INotifyPropertyChanged interface

@@ -32,6 +32,7 @@ namespace berdotnet
 
 			this.m_EgyebParRecord = eprec;
 			this.EgyebParRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) this.EgyebParRecord.CancelEdit(); };
 		}
 
 		public string WindowTitle

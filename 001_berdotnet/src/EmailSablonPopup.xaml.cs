@@ -26,6 +26,7 @@ namespace berdotnet
             // Editing starts before the dialog is shown so that Mégsem can roll back every change
             // made through the bindings; the caller's record is edited in place.
             SablonRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) SablonRecord.CancelEdit(); };
         }
 
         // Implement INotifyPropertyChanged interface

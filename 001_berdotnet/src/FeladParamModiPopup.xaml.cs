@@ -36,6 +36,7 @@ namespace berdotnet
             dbclient = DBClient;
             FeladParamRecord = feladparrec;
             FeladParamRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) FeladParamRecord.CancelEdit(); };
         }
 
         public String WindowTitle

@@ -37,6 +37,7 @@ namespace berdotnet
             // Set before BeginEdit so that a CancelEdit does not restore the new-type flag.
             m_FeladParamTipusRecord.UjFeladParamTipus = false;
             FeladParamTipusRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) FeladParamTipusRecord.CancelEdit(); };
         }
 
         public String WindowTitle

@@ -35,6 +35,7 @@ namespace berdotnet
             FeladatRecord.Feladatok = valaszthato;
             FeladatRecord.Ev = ev;
             FeladatRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) FeladatRecord.CancelEdit(); };
         }
 
         /// <summary>

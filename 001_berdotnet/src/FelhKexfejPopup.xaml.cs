@@ -42,6 +42,7 @@ namespace berdotnet
             // Starts the edit transaction that TarolButton_Click commits with EndEdit and
             // MegsemButton_Click rolls back with CancelEdit.
             KexfejRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) KexfejRecord.CancelEdit(); };
         }
 
         public string WindowTitle

@@ -58,6 +58,7 @@ namespace berdotnet
             dbclient = DBClient;
             FiztavRecord = fiztavrec;
             FiztavRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) FiztavRecord.CancelEdit(); };
         }
         
         private EditableFiztavTipRecord m_FiztavRecord;

@@ -46,6 +46,7 @@ namespace berdotnet
         }
 
         private berdataprovider dbclient = null;
+        private bool m_EditLezarva = false;
 
         /// <summary>
         /// The record passed in is edited in place and BeginEdit runs here, so every close path
@@ -58,6 +59,7 @@ namespace berdotnet
             dbclient = DBClient;
             HozjogRecord = hozjogrec;
             HozjogRecord.BeginEdit();
+            this.Closed += (s, e) => { if (!m_EditLezarva) HozjogRecord.CancelEdit(); };
         }
         
         private EditableHozjogRecord m_HozjogRecord;
@@ -89,6 +91,7 @@ namespace berdotnet
                     // EndEdit runs only after a successful save, so a failed save leaves the edit
                     // open and the dialog open for another try.
                     HozjogRecord.EndEdit();
+                    m_EditLezarva = true;
 
                     this.DialogResult = true;
                 }
@@ -107,6 +110,7 @@ namespace berdotnet
         {
             // Cancel undoes the changes made since BeginEdit in the constructor.
             HozjogRecord.CancelEdit();
+            m_EditLezarva = true;
             this.DialogResult = false;
         }
 

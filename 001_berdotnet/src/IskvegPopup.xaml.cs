@@ -32,6 +32,7 @@ namespace berdotnet
 
             IskvegRecord = iskvegrec;
             IskvegRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) IskvegRecord.CancelEdit(); };
         }
 
         #endregion

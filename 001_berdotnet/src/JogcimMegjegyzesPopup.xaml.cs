@@ -28,6 +28,7 @@ namespace berdotnet
             dbclient = DBClient;
             JogcimMegjRecord = jmegjrec;
             JogcimMegjRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) JogcimMegjRecord.CancelEdit(); };
             }
 
         public string WindowTitle

@@ -31,6 +31,7 @@ namespace berdotnet
             dbclient = DBClient;
             this.JogcimRecord = jogcrec;
             this.JogcimRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) this.JogcimRecord.CancelEdit(); };
 
         }
 

@@ -28,6 +28,7 @@ namespace berdotnet
             // BeginEdit must come before any binding can change the record, so that CancelEdit can
             // restore the values it had on opening.
             m_KATAKiegyRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) m_KATAKiegyRecord.CancelEdit(); };
             // Called once so the record's own validation state is set up before the user edits
             // anything.
             m_KATAKiegyRecord.IsValid();

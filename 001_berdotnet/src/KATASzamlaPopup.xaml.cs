@@ -30,6 +30,7 @@ namespace berdotnet
             // BeginEdit must come before any binding writes into the record, so that
             // MegsemButton_Click can roll every field back with CancelEdit.
             m_KATASzamlaRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) m_KATASzamlaRecord.CancelEdit(); };
             // Runs validation once up front, so a new, empty record shows its errors from the
             // first frame.
             m_KATASzamlaRecord.IsValid();

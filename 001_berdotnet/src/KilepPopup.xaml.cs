@@ -37,6 +37,7 @@ namespace berdotnet
 
             KilepRecord = kileprec;
             KilepRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) KilepRecord.CancelEdit(); };
         }
 
         private EditableKilepRecord m_KilepRecord;

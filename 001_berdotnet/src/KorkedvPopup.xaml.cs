@@ -26,6 +26,7 @@ namespace berdotnet{
 			dbclient = DBClient;
 			KorkedvRecord = korkedvrec;
 			KorkedvRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) KorkedvRecord.CancelEdit(); };
 		}
 
 		public string WindowTitle{

@@ -25,6 +25,7 @@ namespace berdotnet{
 			dbclient = DBClient;
 			KozterjRecord = kozterjrec;
 			KozterjRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) KozterjRecord.CancelEdit(); };
 		}
 
 		public string WindowTitle{

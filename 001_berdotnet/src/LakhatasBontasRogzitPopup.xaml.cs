@@ -48,6 +48,7 @@ namespace berdotnet
             // Starts an edit session on the record. Cancel rolls it back with CancelEdit and a
             // successful save commits it with EndEdit.
             LakhatasBontasRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) LakhatasBontasRecord.CancelEdit(); };
         }
 
         #endregion // Constructors

@@ -45,6 +45,7 @@ namespace berdotnet
 
             this.m_DolgLetiltRecord = letiltrecord;
             this.m_DolgLetiltRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) this.DolgLetiltRecord.CancelEdit(); };
 
             m_LetiltFelbonts = new ObservableCollection<EditableDolgLetiltFelbontRecord>();
             m_Jogosultak = new ObservableCollection<LetiltJogosultAdat>();

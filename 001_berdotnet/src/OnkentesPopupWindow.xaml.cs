@@ -31,6 +31,7 @@ namespace berdotnet
 
             OnkentesRecord = onkentrec;
             OnkentesRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) OnkentesRecord.CancelEdit(); };
         }
 
         public string WindowTitle

@@ -72,6 +72,7 @@ namespace berdotnet
             // Taken before BeginEdit so it holds the value the dialog opened with.
             m_EredetiTipus = naptarrec.NapTipus;
             NapRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) NapRecord.CancelEdit(); };
         }
 
         private void TarolButton_Click(object sender, RoutedEventArgs e)

@@ -56,6 +56,7 @@ namespace berdotnet
             // changed.
             m_EredetiTipus = naptarrec.NapTipus;
             NapRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) NapRecord.CancelEdit(); };
         }
 
         private void TarolButton_Click(object sender, RoutedEventArgs e)

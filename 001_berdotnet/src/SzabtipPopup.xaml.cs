@@ -25,6 +25,7 @@ namespace berdotnet{
 			dbclient = DBClient;
 			SzabtipRecord = szabtiprec;
 			SzabtipRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) SzabtipRecord.CancelEdit(); };
 		}
 
 		public string WindowTitle{

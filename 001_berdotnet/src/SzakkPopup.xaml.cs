@@ -22,6 +22,7 @@ namespace berdotnet{
 			dbclient = DBClient;
 			SzakkRecord = szakkrec;
 			SzakkRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) SzakkRecord.CancelEdit(); };
 		}
 
 		public string WindowTitle{

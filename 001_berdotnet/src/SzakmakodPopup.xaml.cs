@@ -27,6 +27,7 @@ namespace berdotnet{
 			m_tipus = tipus;
 			SzakmakodRecord = szakmakodrec;
 			SzakmakodRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) SzakmakodRecord.CancelEdit(); };
 		}
 
 		public string WindowTitle{

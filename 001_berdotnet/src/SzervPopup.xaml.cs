@@ -22,6 +22,7 @@ namespace berdotnet{
 			dbclient = DBClient;
 			SzervRecord = szervrec;
 			SzervRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) SzervRecord.CancelEdit(); };
 		}
 
 		public string WindowTitle{

@@ -25,6 +25,7 @@ namespace berdotnet{
 			dbclient = DBClient;
 			SzerztipRecord = szerztiprec;
 			SzerztipRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) SzerztipRecord.CancelEdit(); };
 		}
 
 		public string WindowTitle{

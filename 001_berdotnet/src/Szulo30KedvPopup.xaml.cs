@@ -37,6 +37,7 @@ namespace berdotnet
             // Edit starts here, so every close path must end it: Tárol calls EndEdit after a
             // successful save, Mégsem calls CancelEdit.
             SzuloKedvRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) SzuloKedvRecord.CancelEdit(); };
         }
 
         public string WindowTitle

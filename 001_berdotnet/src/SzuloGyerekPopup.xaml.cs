@@ -35,6 +35,7 @@ namespace berdotnet
             // Edit starts here and is closed either by EndEdit after a successful save or by
             // CancelEdit on Mégsem.
             SzuloGyerekRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) SzuloGyerekRecord.CancelEdit(); };
             m_Hozzatartozok = hozzatok;
         }
 

@@ -33,6 +33,7 @@ namespace berdotnet
             // Starts the edit that EndEdit commits after a successful save and CancelEdit rolls
             // back on Mégsem.
             TanfRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) TanfRecord.CancelEdit(); };
         }
 
         public string WindowTitle

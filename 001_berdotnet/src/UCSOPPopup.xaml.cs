@@ -25,6 +25,7 @@ namespace berdotnet
 			dbclient = DBClient;
 			this.UcsopRecord = ucsoprec;
 			UcsopRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) UcsopRecord.CancelEdit(); };
 		}
 		public string WindowTitle
 		{

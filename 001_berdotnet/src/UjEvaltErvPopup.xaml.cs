@@ -60,6 +60,7 @@ namespace berdotnet
             // BeginEdit comes before IsValid so the snapshot holds the values as received, and
             // validation starts with errors showing for empty or wrong fields.
             m_UjEvaltErvRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) m_UjEvaltErvRecord.CancelEdit(); };
             m_UjEvaltErvRecord.IsValid();
             
         }

@@ -56,6 +56,7 @@ namespace berdotnet
 			// Editing starts here so that Mégsem can roll the record back with CancelEdit. The
 			// caller must pass a non-null record, because it is dereferenced at once.
 			UjEvaltRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) UjEvaltRecord.CancelEdit(); };
 		}
 
 		private void TarolButton_Click(object sender, RoutedEventArgs e)

@@ -39,6 +39,7 @@ namespace berdotnet
             m_FeladParamTipusRecord = new EditableFeladParamTipusRecord(dbclient) { FeladParamTipusEv = ev };
             FeladParamTipusRecord.UjFeladParamTipus = true;
             FeladParamTipusRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) FeladParamTipusRecord.CancelEdit(); };
             m_AktFeladParamTipusok = new List<EditableFeladParamTipusRecord>();
             m_ElozoFeladParamTipusok = new List<EditableFeladParamTipusRecord>();
             FeladParamTipusComboTolt();

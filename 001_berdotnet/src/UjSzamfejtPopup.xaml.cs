@@ -33,6 +33,7 @@ namespace berdotnet
       m_SzfejRecord = szfejrecord;
       m_hetiora = hetiora;
       m_SzfejRecord.BeginEdit();
+      this.Closing += (s, e) => { if (this.DialogResult == null) m_SzfejRecord.CancelEdit(); };
 			}
 
 		public event PropertyChangedEventHandler PropertyChanged;

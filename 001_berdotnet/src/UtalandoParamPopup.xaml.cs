@@ -63,6 +63,7 @@ namespace berdotnet
 			// CancelEdit in MegsemButton_Click relies on this BeginEdit. Both the X button and
 			// Mégsem route through that handler.
 			UtalandoRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) UtalandoRecord.CancelEdit(); };
 		}
 
 		private void TarolButton_Click(object sender, RoutedEventArgs e)

@@ -38,6 +38,7 @@ namespace berdotnet
             // Opens an edit session that EndEdit closes on a successful save or CancelEdit closes
             // on Mégsem. After a failed save the record stays in edit so the user can retry.
             AlkmodRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) AlkmodRecord.CancelEdit(); };
         }
 
         public String WindowTitle

@@ -38,6 +38,7 @@ namespace berdotnet
             // Opens an edit session that EndEdit closes on a successful save or CancelEdit closes
             // on Mégsem. After a failed save the record stays in edit so the user can retry.
             AllampRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) AllampRecord.CancelEdit(); };
         }
 
         public String WindowTitle

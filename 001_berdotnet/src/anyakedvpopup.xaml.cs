@@ -39,6 +39,7 @@ namespace berdotnet
             // Starts the edit transaction; it is closed by EndEdit after a successful save or by
             // CancelEdit from the cancel button.
             AnyakedvRecord.BeginEdit(); 
+            this.Closing += (s, e) => { if (this.DialogResult == null) AnyakedvRecord.CancelEdit(); };
        }
 
       private void Window_PreviewKeyDown(object sender, KeyEventArgs e)

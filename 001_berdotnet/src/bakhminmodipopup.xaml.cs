@@ -42,6 +42,7 @@ namespace berdotnet
             // Starts the edit transaction; closed by EndEdit after a successful save or by
             // CancelEdit on cancel.
             BakhminRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) BakhminRecord.CancelEdit(); };
 
             m_Hozzatartozok = hozzatok;
        }

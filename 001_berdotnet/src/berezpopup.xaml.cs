@@ -42,6 +42,7 @@ namespace berdotnet
             // Opens an edit session that EndEdit closes on a successful save or CancelEdit closes
             // on Mégsem. After a failed save the record stays in edit so the user can retry.
             BerezRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) BerezRecord.CancelEdit(); };
         }
 
         #region Properties

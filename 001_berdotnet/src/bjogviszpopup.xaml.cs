@@ -25,6 +25,7 @@ namespace berdotnet
             // The popup always starts an edit, and Cancel rolls it back, so closing through Mégsem
             // restores the record.
             BjogviszRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) BjogviszRecord.CancelEdit(); };
         }
 
         public string WindowTitle

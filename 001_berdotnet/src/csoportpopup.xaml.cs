@@ -29,6 +29,7 @@ namespace berdotnet
             dbclient = DBClient;
             CsoportRecord = csoprec;
             CsoportRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) CsoportRecord.CancelEdit(); };
         }
       
         public string WindowTitle

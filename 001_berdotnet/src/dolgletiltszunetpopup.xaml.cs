@@ -56,6 +56,7 @@ namespace berdotnet
             dbclient = DBClient;
             DolgLetiltSzunetRecord = dolgszunetrec;
             DolgLetiltSzunetRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) DolgLetiltSzunetRecord.CancelEdit(); };
         }
 
         /// <summary>

@@ -56,6 +56,7 @@ namespace berdotnet
             dbclient = DBClient;
             DolgMegjRecord = dolgmegjrec;
             DolgMegjRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) DolgMegjRecord.CancelEdit(); };
         }
 
         /// <summary>

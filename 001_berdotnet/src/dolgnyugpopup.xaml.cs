@@ -56,6 +56,7 @@ namespace berdotnet
             dbclient = DBClient;
             DolgnyugRecord = dolgnyugrec;
             DolgnyugRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) DolgnyugRecord.CancelEdit(); };
         }
 
         /// <summary>

@@ -30,6 +30,7 @@ namespace berdotnet
             
             FeladatTipusRecord = nyelvrec;
             FeladatTipusRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) FeladatTipusRecord.CancelEdit(); };
 
         }
 

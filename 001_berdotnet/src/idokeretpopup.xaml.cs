@@ -26,6 +26,7 @@ namespace berdotnet
             // Starts the edit at construction so that Mégsem can restore the frame dates the
             // caller passed in.
             IdokeretRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) IdokeretRecord.CancelEdit(); };
         }
 
         // Implement INotifyPropertyChanged interface

@@ -35,6 +35,7 @@ namespace berdotnet
             dbclient = DBClient;
             KexfejRecord = kexfejrec;
             KexfejRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) KexfejRecord.CancelEdit(); };
             LoadSablons();
             NyomtatvanyComboTolt();
 

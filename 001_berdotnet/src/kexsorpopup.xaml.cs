@@ -24,6 +24,7 @@ namespace berdotnet
             dbclient = DBClient;
             KexsorRecord = kexsorrec;
             KexsorRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) KexsorRecord.CancelEdit(); };
         }
         public string WindowTitle { get { return m_WindowTitle; } set { m_WindowTitle = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("WindowTitle")); } }
         public EditableKexsorRecord KexsorRecord { get { return m_KexsorRecord; } set { m_KexsorRecord = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("KexsorRecord")); } }

@@ -44,6 +44,7 @@ namespace berdotnet
             LetiltTipusRecord = letilttiprec;
 
             LetiltTipusRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) LetiltTipusRecord.CancelEdit(); };
 
             jogcimwind = new wind_jogcimValaszt(dbclient,letilttiprec.Ev, false,4);
             stJogcim.Children.Add(jogcimwind);

@@ -31,6 +31,7 @@ namespace berdotnet
 			// Edit begins here, so every exit must end in EndEdit on a successful save or
 			// CancelEdit on cancel.
 			this.MunkakorRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) this.MunkakorRecord.CancelEdit(); };
 		}
 
 		public string WindowTitle

@@ -28,6 +28,7 @@ namespace berdotnet
 			this.MunkszRecord = munkszrec;
 			// Edit starts on open. Save ends it and Cancel rolls it back.
 			this.MunkszRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) this.MunkszRecord.CancelEdit(); };
 		}
 
 		public string WindowTitle

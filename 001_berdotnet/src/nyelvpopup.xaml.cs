@@ -29,6 +29,7 @@ namespace berdotnet
 			// Edit starts on open and ends in EndEdit on a successful save or CancelEdit on
 			// cancel.
 			this.NyelvRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) this.NyelvRecord.CancelEdit(); };
 		}
 
 		public string WindowTitle

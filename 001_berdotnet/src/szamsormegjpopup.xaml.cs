@@ -28,6 +28,7 @@ namespace berdotnet
       dbclient = DBClient;
       BMegjRecord = bmegjrec;
       BMegjRecord.BeginEdit();
+      this.Closing += (s, e) => { if (this.DialogResult == null) BMegjRecord.CancelEdit(); };
     }
 
     public string WindowTitle

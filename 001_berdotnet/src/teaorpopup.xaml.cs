@@ -64,6 +64,7 @@ namespace berdotnet
 			// BeginEdit must run after the record is assigned, so that Mégsem can roll the fields
 			// back with CancelEdit.
 			TeaorRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) TeaorRecord.CancelEdit(); };
 		}
 		#endregion
 

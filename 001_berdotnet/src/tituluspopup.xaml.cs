@@ -58,6 +58,7 @@ namespace berdotnet
 			dbclient = DBClient;
 			TitulusRecord = titulusrec;
 			TitulusRecord.BeginEdit();
+			this.Closing += (s, e) => { if (this.DialogResult == null) TitulusRecord.CancelEdit(); };
 		}
 		#endregion
 

@@ -30,6 +30,7 @@ namespace berdotnet.parameterek
             DevizaComboTolt();
             m_EUOraberRecord = oraberrec;
             m_EUOraberRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) m_EUOraberRecord.CancelEdit(); };
 
             m_EUOraberRecord.IsValid();
         }
