@@ -1557,7 +1557,7 @@ namespace berdotnet
                             cc.IsWrapText = true;
                             cc.IgnoreErrorOptions = IgnoreErrorType.NumberStoredAsText;
                             cc.NumberFormat = "00";
-                            if (!string.IsNullOrWhiteSpace(nap.tervtbkod))
+                            if (!string.IsNullOrWhiteSpace(nap.tervfiztav))
                             {
                                 cc.Value2 = nap.tervfiztav;
                             }
@@ -1677,7 +1677,7 @@ namespace berdotnet
                         cc1.IgnoreErrorOptions = IgnoreErrorType.NumberStoredAsText;
                         cc1.NumberFormat = "00";
 
-                        if (!string.IsNullOrWhiteSpace(nap.tenytbkod))
+                        if (!string.IsNullOrWhiteSpace(nap.tenyfiztav))
                         {
                             cc1.Value2 = nap.tenyfiztav;
                         }
