@@ -293,6 +293,7 @@ namespace berdotnet
             st.Children.Clear();
             this.PreviewKeyDown -= Window_PreviewKeyDown;
 
+            System.Windows.Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
 

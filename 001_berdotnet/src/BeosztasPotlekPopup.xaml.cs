@@ -63,9 +63,10 @@ namespace berdotnet
             BeosztasPotlekRecords = CollectionViewSource.GetDefaultView(m_BeosztasPotlekRecords);
 
             this.Loaded +=new RoutedEventHandler(BeosztasPotlekPopup_Loaded);
-            // Hides the popup when the application loses focus; the handler is never removed, so
-            // it keeps this window referenced after closing.
+            // Hides the popup when the application loses focus; the handler is removed when the
+            // window closes, so it does not keep this window referenced.
             Application.Current.Deactivated += new EventHandler(Current_Deactivated);
+            this.Closed += (s, e) => Application.Current.Deactivated -= new EventHandler(Current_Deactivated);
         }
 
         private void Current_Deactivated(object sender, EventArgs e)

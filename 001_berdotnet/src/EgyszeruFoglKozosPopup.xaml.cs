@@ -88,6 +88,7 @@ namespace berdotnet
             DolgozoRecord = new EditableT1042Record(dbclient);
             this.Loaded += efo_Loaded;
             Application.Current.Deactivated += Current_Deactivated;
+            this.Closed += (s, e) => Application.Current.Deactivated -= Current_Deactivated;
             m_Dolgozok=new List<MarkableDolgozoRecord>();
             List <DolgozoKijelolAdat > dolgok=dbclient.GetAllDolgozoForEfogl();
             foreach(DolgozoKijelolAdat rec in dolgok)

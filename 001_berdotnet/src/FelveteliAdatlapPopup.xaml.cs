@@ -79,6 +79,7 @@ namespace berdotnet
             // Every lookup popup is closed when the application loses activation, so no popup is
             // left floating over other programs.
             Application.Current.Deactivated += new EventHandler(Current_Deactivated);
+            this.Closed += (s, e) => Application.Current.Deactivated -= new EventHandler(Current_Deactivated);
         }
 
         private void Current_Deactivated(object sender, EventArgs e)

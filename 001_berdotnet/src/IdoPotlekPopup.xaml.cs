@@ -457,6 +457,7 @@ namespace berdotnet
                 {
                     
                 }
+                Application.Current.Deactivated -= Current_Deactivated;
                 if (wj != null)
                 {
                     wj.LocationChanged -= new EventHandler(wj_LocationChanged);

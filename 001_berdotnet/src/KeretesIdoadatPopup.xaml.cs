@@ -74,6 +74,7 @@ namespace berdotnet
             // The popups use StaysOpen="True" and would otherwise stay on screen over other
             // applications; this closes all three when the application loses activation.
             Application.Current.Deactivated += new EventHandler(Current_Deactivated);
+            this.Closed += (s, e) => Application.Current.Deactivated -= new EventHandler(Current_Deactivated);
 
             // Hátra kell kérdezni a szabadság típusb nap várható keretét, ha kitöltötték
             if (!String.IsNullOrWhiteSpace(KeretesIdoadatRecord.TenySzabtipKod))

@@ -88,6 +88,7 @@ namespace berdotnet
             // The popups use StaysOpen=True and would stay on top when another application is
             // activated, so all three are closed on deactivation.
             App.Current.Deactivated += Current_Deactivated;
+            this.Closed += (s, e) => App.Current.Deactivated -= Current_Deactivated;
             KeretErtekBeallit();
             LoadDataToIdoadatGrid();
             LoadDataToSzabtipGrid();

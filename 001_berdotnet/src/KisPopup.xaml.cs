@@ -64,8 +64,9 @@ namespace berdotnet
             this.Loaded += new RoutedEventHandler(Telephely_Loaded);
             // The popups use StaysOpen="True", so they would float above other applications after
             // switching away; closing them on deactivation prevents that. This handler is attached
-            // to the application and is never removed here.
+            // to the application and removed when the window closes.
             Application.Current.Deactivated += new System.EventHandler(Current_Deactivated);
+            this.Closed += (s, e) => Application.Current.Deactivated -= new System.EventHandler(Current_Deactivated);
         }
 
         void Current_Deactivated(object sender, System.EventArgs e)

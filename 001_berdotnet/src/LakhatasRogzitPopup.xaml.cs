@@ -333,6 +333,7 @@ namespace berdotnet
             PropertyChanged = null;
 
             // Indicate that the instance has been disposed.
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
 

@@ -607,6 +607,7 @@ namespace berdotnet
 
             PropertyChanged = null;
 
+            System.Windows.Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
 

@@ -46,6 +46,7 @@ namespace berdotnet
             // Switching to another application closes the street-type popup; StaysOpen is true, so
             // nothing else would close it.
             Application.Current.Deactivated += Current_Deactivated;
+            this.Closed += (s, e) => Application.Current.Deactivated -= Current_Deactivated;
         }
 
         private void Current_Deactivated(object sender, EventArgs e)

@@ -566,6 +566,7 @@ namespace berdotnet
             this.m_MfelbElokeszs = null;
 
 
+            Application.Current.Deactivated -= new EventHandler(Current_Deactivated);
             disposed = true;
         }
 

@@ -321,7 +321,7 @@ namespace berdotnet
         /// Host window handlers and the lookup's grid handler are removed so the host and the
         /// lookup stop referencing this dialog. Because the work runs even when disposing is false,
         /// calling it from a finalizer would touch managed objects. The
-        /// Application.Current.Deactivated handler is not removed here.
+        /// Application.Current.Deactivated handler is removed here too.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -344,6 +344,7 @@ namespace berdotnet
             jogcimwind = null;
             stJogcim.Children.Clear();
             PropertyChanged = null;
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
     }

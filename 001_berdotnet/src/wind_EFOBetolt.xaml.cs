@@ -893,7 +893,7 @@ namespace berdotnet
         #endregion
         /// <summary>
         /// Unsubscribes from the host windows and the picker grids, so this control is not kept
-        /// alive by the window events. The Application.Deactivated handler stays attached.
+        /// alive by the window events. The Application.Deactivated handler is removed too.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -920,6 +920,7 @@ namespace berdotnet
             st.Children.Clear();
             stAllamp.Children.Clear();
             this.PreviewKeyDown -= new KeyEventHandler(UserControl_PreviewKeyDown);
+            Application.Current.Deactivated -= new EventHandler(Current_Deactivated);
             disposed = true;
         }
 

@@ -270,6 +270,7 @@ namespace berdotnet
             st.Children.Clear();
             PropertyChanged = null;
             PreviewKeyDown -= UserControl_PreviewKeyDown;
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
 

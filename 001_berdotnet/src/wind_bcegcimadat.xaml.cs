@@ -693,6 +693,7 @@ namespace berdotnet
 
             PreviewKeyDown -= UserControl_PreviewKeyDown;
 
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
     }

@@ -450,6 +450,7 @@ namespace berdotnet
             // Unsubscribe from the events
             this.PreviewKeyDown -= UserControl_PreviewKeyDown;
 
+            System.Windows.Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
 

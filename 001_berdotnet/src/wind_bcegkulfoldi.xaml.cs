@@ -481,6 +481,7 @@ namespace berdotnet
             this.PreviewKeyDown -= new KeyEventHandler(UserControl_PreviewKeyDown);
 
             // Indicate that the instance has been disposed.
+            Application.Current.Deactivated -= new EventHandler(Current_Deactivated);
             disposed = true;
         }
         #endregion

@@ -509,6 +509,7 @@ namespace berdotnet
             m_CegOnkentesek.Clear();
             m_CegOnkentesek = null;
 
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
     }

@@ -894,7 +894,7 @@ namespace berdotnet
             }
 
             // Handlers are unhooked so the window and the selector do not keep this control alive.
-            // The Application.Deactivated handler is not removed here.
+            // The Application.Deactivated handler is removed below.
             if (wu != null)
             {
                 wu.LocationChanged -= new EventHandler(wu_LocationChanged);
@@ -905,6 +905,7 @@ namespace berdotnet
             ucsopwind = null;
             PropertyChanged = null;
             stUcsop.Children.Clear();
+            Application.Current.Deactivated -= new EventHandler(Current_Deactivated);
             disposed = true;
         }
 

@@ -423,6 +423,7 @@ namespace berdotnet {
             this.PreviewKeyDown -= UserControl_PreviewKeyDown;
             m_Szerzs.Clear();
             m_Szerzs = null;
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
     }

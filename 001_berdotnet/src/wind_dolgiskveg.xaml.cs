@@ -572,6 +572,7 @@ namespace berdotnet
             m_IskVegs.Clear();
             m_IskVegs = null;
 
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
         #endregion

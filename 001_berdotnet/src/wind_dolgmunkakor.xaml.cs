@@ -482,6 +482,7 @@ namespace berdotnet
             m_Munkakors.Clear();
             m_Munkakors = null;
 
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
         #endregion Destruktor

@@ -573,6 +573,7 @@ namespace berdotnet
 
             m_DolgOnkentesek.Clear();
             m_DolgOnkentesek = null;
+            System.Windows.Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
         #endregion

@@ -408,6 +408,7 @@ namespace berdotnet
             PropertyChanged = null;
             this.PreviewKeyDown -= new KeyEventHandler(UserControl_PreviewKeyDown);
 
+            Application.Current.Deactivated -= new EventHandler(Current_Deactivated);
             disposed = true;
         }
     }

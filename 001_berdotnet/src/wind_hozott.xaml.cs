@@ -930,6 +930,7 @@ namespace berdotnet
             this.stAlkmod.Children.Clear();
 
             this.PreviewKeyDown -= UserControl_PreviewKeyDown;
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
 

@@ -71,7 +71,7 @@ namespace berdotnet
             this.Loaded += new RoutedEventHandler(wind_hozzat_Loaded);
             // Closes every popup when the application loses activation, so none stays floating
             // over other programs. The handler is attached to the Application, which outlives this
-            // control; Dispose does not detach it.
+            // control; Dispose detaches it.
             Application.Current.Deactivated += new EventHandler(Current_Deactivated);
         }
 
@@ -844,6 +844,7 @@ namespace berdotnet
             this.PreviewKeyDown -= new KeyEventHandler(UserControl_PreviewKeyDown);
             m_Hozzats.Clear();
             m_Hozzats = null;
+            Application.Current.Deactivated -= new EventHandler(Current_Deactivated);
             disposed = true;
         }
         #endregion

@@ -91,6 +91,7 @@ namespace berdotnet
             m_Mfelbs.Clear();
             m_Mfelbs = null;
 
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
 

@@ -461,6 +461,7 @@ namespace berdotnet
       m_MunkVegHelys.Clear();
       m_MunkVegHelys = null;
 
+      Application.Current.Deactivated -= Current_Deactivated;
       disposed = true;
     }
     #endregion

@@ -626,7 +626,7 @@ namespace berdotnet
         /// <summary>
         /// The cleanup runs whether or not disposing is true. It unhooks from the host window and
         /// the lookup grid so they stop holding this control alive; the Application.Deactivated
-        /// subscription is not removed here.
+        /// subscription is removed too.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -651,6 +651,7 @@ namespace berdotnet
             // throwing.
             m_Tartostavs.Clear();
             m_Tartostavs = null;
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
     }

@@ -2254,6 +2254,7 @@ namespace berdotnet.dolgozok
             // the view after disposal.
             PropertyChanged = null;
             this.PreviewKeyDown -= UserControl_PreviewKeyDown;
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
         #endregion

@@ -548,6 +548,7 @@ namespace berdotnet.dolgozok
             sti.Children.Clear();
             this.PreviewKeyDown -= UserControl_PreviewKeyDown;
 
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
     }

@@ -840,6 +840,7 @@ namespace berdotnet.dolgozok
 
             this.PreviewKeyDown -= UserControl_PreviewKeyDown;
 
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
 

@@ -80,8 +80,8 @@ namespace berdotnet.dolgozok
             szervwind.SzervListDataGrid.MouseDoubleClick += SzervListDataGrid_MouseDoubleClick;
 
             Loaded += EgyebDolgAlkmodAdatok_Loaded;
-            // Application.Current outlives this control and this subscription is not removed in
-            // Dispose, so the application keeps a reference to the control.
+            // Application.Current outlives this control, so this subscription is removed in
+            // Dispose.
             Application.Current.Deactivated += Current_Deactivated;
 
         }
@@ -566,6 +566,7 @@ namespace berdotnet.dolgozok
             this.PreviewKeyDown -= UserControl_PreviewKeyDown;
 
 
+            Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
     }

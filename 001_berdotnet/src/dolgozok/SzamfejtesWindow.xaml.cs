@@ -207,6 +207,7 @@ namespace berdotnet.dolgozok
             // The calendar popup stays open (StaysOpen) until it is closed explicitly, so it is
             // hidden whenever the application loses focus.
             Application.Current.Deactivated += new EventHandler(Current_Deactivated);
+            this.Closed += (s, e) => Application.Current.Deactivated -= new EventHandler(Current_Deactivated);
 
         }
         
