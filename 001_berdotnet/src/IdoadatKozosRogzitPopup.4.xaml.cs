@@ -62,9 +62,9 @@ namespace berdotnet
                 {
                     // Day columns start at column 8, so day 1 of the month is read from column H.
                     elsonaposzlop = 8;
-                    // For example, a 30-day month gives 8 + 30 = 38. Every day loop below runs
+                    // For example, a 30-day month gives 8 + 30 - 1 = 37. Every day loop below runs
                     // while the column is at most this value.
-                    int utolsonaposzlop = elsonaposzlop + DateTime.DaysInMonth(KivalasztottEv,KivalasztottHonap);
+                    int utolsonaposzlop = elsonaposzlop + DateTime.DaysInMonth(KivalasztottEv,KivalasztottHonap) - 1;
                     // This lookup resolves the GUIDs in column B to employments that belong to the
                     // company for the selected year and month.
                     List<DolgAlkGuid> dolgalkguidlist = dbclient.GetAllGuidForDolgalks(m_KivalasztottEv, KivalasztottHonap);
@@ -172,7 +172,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_terv2];
                                     if (cell.HasNumber)
                                     {
-                                        IEnumerable<Idoadat> ilist2 = da.Idoadatok.Where(i => i.datum.Day == oszlop_terv2 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist2 = da.Idoadatok.Where(i => i.datum.Day == oszlop_terv2 - elsonaposzlop+1);
                                         foreach (Idoadat i in ilist2)
                                         {
                                             i.tervora = Convert.ToDecimal(cell.Value2);
@@ -188,7 +188,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_terv3];
                                     if (cell.HasNumber)
                                     {
-                                        IEnumerable<Idoadat> ilist3 = da.Idoadatok.Where(i => i.datum.Day == oszlop_terv3 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist3 = da.Idoadatok.Where(i => i.datum.Day == oszlop_terv3 - elsonaposzlop+1);
                                         foreach (Idoadat i in ilist3)
                                         {
                                             // Codes are stored as two-digit strings, so a cell
@@ -207,7 +207,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_terv4];
                                     if (cell.HasNumber)
                                     {
-                                        IEnumerable<Idoadat> ilist4 = da.Idoadatok.Where(i => i.datum.Day == oszlop_terv4 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist4 = da.Idoadatok.Where(i => i.datum.Day == oszlop_terv4 - elsonaposzlop+1);
                                         foreach (Idoadat i in ilist4)
                                         {
                                             i.tervtbkod = Convert.ToInt16(cell.Value2).ToString("00");
@@ -223,7 +223,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_terv5];
                                     if (cell.HasNumber)
                                     {
-                                        IEnumerable<Idoadat> ilist5 = da.Idoadatok.Where(i => i.datum.Day == oszlop_terv5 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist5 = da.Idoadatok.Where(i => i.datum.Day == oszlop_terv5 - elsonaposzlop+1);
                                         foreach (Idoadat i in ilist5)
                                         {
                                             i.tervfiztav = Convert.ToInt16(cell.Value2).ToString("00");
@@ -239,7 +239,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_teny1];
                                     if (cell.HasString)
                                     {
-                                        IEnumerable<Idoadat> ilist1 = da.Idoadatok.Where(i => i.datum.Day == oszlop_teny1 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist1 = da.Idoadatok.Where(i => i.datum.Day == oszlop_teny1 - elsonaposzlop+1);
                                         short? ido1 = prgvar.IdoadatNapTipusokRovid.Where(nt => nt.Nev == cell.Value2.ToString()).Select(nt => nt.Kod).FirstOrDefault();
                                         if (ido1 != null)
                                         {
@@ -259,7 +259,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_teny2];
                                     if (cell.HasNumber)
                                     {
-                                        IEnumerable<Idoadat> ilist2 = da.Idoadatok.Where(i => i.datum.Day == oszlop_teny2 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist2 = da.Idoadatok.Where(i => i.datum.Day == oszlop_teny2 - elsonaposzlop+1);
                                         foreach (Idoadat i in ilist2)
                                         {
                                             i.tenyora = Convert.ToDecimal(cell.Value2);
@@ -275,7 +275,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_teny3];
                                     if (cell.HasNumber)
                                     {
-                                        IEnumerable<Idoadat> ilist3 = da.Idoadatok.Where(i => i.datum.Day == oszlop_teny3 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist3 = da.Idoadatok.Where(i => i.datum.Day == oszlop_teny3 - elsonaposzlop+1);
                                         foreach (Idoadat i in ilist3)
                                         {
                                             i.tenyszabtipkod = Convert.ToInt16(cell.Value2).ToString("00");
@@ -291,7 +291,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_teny4];
                                     if (cell.HasNumber)
                                     {
-                                        IEnumerable<Idoadat> ilist4 = da.Idoadatok.Where(i => i.datum.Day == oszlop_teny4 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist4 = da.Idoadatok.Where(i => i.datum.Day == oszlop_teny4 - elsonaposzlop+1);
                                         foreach (Idoadat i in ilist4)
                                         {
                                             i.tenytbkod = Convert.ToInt16(cell.Value2).ToString("00");
@@ -307,7 +307,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_teny5];
                                     if (cell.HasNumber)
                                     {
-                                        IEnumerable<Idoadat> ilist5 = da.Idoadatok.Where(i => i.datum.Day == oszlop_teny5 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist5 = da.Idoadatok.Where(i => i.datum.Day == oszlop_teny5 - elsonaposzlop+1);
                                         foreach (Idoadat i in ilist5)
                                         {
                                             i.tenyfiztav = Convert.ToInt16(cell.Value2).ToString("00");
@@ -325,7 +325,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_tervteny1];
                                     if (cell.HasString)
                                     {
-                                        IEnumerable<Idoadat> ilist1 = da.Idoadatok.Where(i => i.datum.Day == oszlop_tervteny1 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist1 = da.Idoadatok.Where(i => i.datum.Day == oszlop_tervteny1 - elsonaposzlop+1);
                                         short? ido1 = prgvar.IdoadatNapTipusokRovid.Where(nt => nt.Nev == cell.Value2.ToString()).Select(nt => nt.Kod).FirstOrDefault();
                                         if (ido1!=null)
                                         {
@@ -347,7 +347,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_tervteny2];
                                     if (cell.HasNumber)
                                     {
-                                        IEnumerable<Idoadat> ilist2 = da.Idoadatok.Where(i => i.datum.Day == oszlop_tervteny2 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist2 = da.Idoadatok.Where(i => i.datum.Day == oszlop_tervteny2 - elsonaposzlop+1);
                                         foreach (Idoadat i in ilist2)
                                         {
                                             i.tenyora = Convert.ToDecimal(cell.Value2);
@@ -364,7 +364,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_tervteny3];
                                     if (cell.HasNumber)
                                     {
-                                        IEnumerable<Idoadat> ilist3 = da.Idoadatok.Where(i => i.datum.Day == oszlop_tervteny3 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist3 = da.Idoadatok.Where(i => i.datum.Day == oszlop_tervteny3 - elsonaposzlop+1);
                                         foreach (Idoadat i in ilist3)
                                         {
                                             i.tervszabtipkod = Convert.ToInt16(cell.Value2).ToString("00");
@@ -381,7 +381,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_tervteny4];
                                     if (cell.HasNumber)
                                     {
-                                        IEnumerable<Idoadat> ilist4 = da.Idoadatok.Where(i => i.datum.Day == oszlop_tervteny4 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist4 = da.Idoadatok.Where(i => i.datum.Day == oszlop_tervteny4 - elsonaposzlop+1);
                                         foreach (Idoadat i in ilist4)
                                         {
                                             i.tervtbkod = Convert.ToInt16(cell.Value2).ToString("00");
@@ -398,7 +398,7 @@ namespace berdotnet
                                     Spire.Xls.CellRange cell = wks.Range[row, oszlop_tervteny5];
                                     if (cell.HasNumber)
                                     {
-                                        IEnumerable<Idoadat> ilist5 = da.Idoadatok.Where(i => i.datum.Day == oszlop_tervteny5 - elsonaposzlop);
+                                        IEnumerable<Idoadat> ilist5 = da.Idoadatok.Where(i => i.datum.Day == oszlop_tervteny5 - elsonaposzlop+1);
                                         foreach (Idoadat i in ilist5)
                                         {
                                             i.tenyfiztav = Convert.ToInt16(cell.Value2).ToString("00");
