@@ -71,8 +71,9 @@ namespace berdotnet
 							}
 							else
 	                        {
-								// Once this flag is set, it stays set for every later sheet as
-								// well.
+								// The flag is set only for a sheet whose employee has more than
+								// one record.
+								hibaVane = false;
 								if (dolgozoAdatai.Count() > 1)
 	                            {
 									hibaVane = true;
@@ -85,11 +86,12 @@ namespace berdotnet
 								DolgAlkImportAdat.KilepDat = ačtAdat.KilepDat;
 								short keretes = ačtAdat.Keretes;
 								List<string> potlekjogcimok = new List<string>();
+								List<int> potlekoszlopok = new List<int>();
 								int lastcolumn = worksheet.LastColumn;
-								// Allowance codes are read from row 4, from column 7 up to but not
+								// Allowance codes are read from row 4, from column 7 up to and
 								// including the last column. An unknown code blocks the whole save
 								// but is left out of the list.
-								for (int col = 7; col < lastcolumn; col++)
+								for (int col = 7; col <= lastcolumn; col++)
 								{
 									var potlekerteks = worksheet.Range[4, col];
 									string potlekkod = ((dynamic)potlekerteks.Value2).ToString();
@@ -98,6 +100,7 @@ namespace berdotnet
 										if (joglista.Where(j => j.jogcimkod == potlekkod).Count() > 0)
 	                                    {
 											potlekjogcimok.Add(potlekkod);
+											potlekoszlopok.Add(col);
 										}
 										else
 	                                    {
@@ -140,7 +143,7 @@ namespace berdotnet
 										if (hibaVane)
 	                                    {
 											DateTime vizsgaldat = egynap.datum;
-											if (vizsgaldat > ačtAdat.KilepDat && ačtAdat.KilepDat != null)
+											if (ačtAdat != null && vizsgaldat > ačtAdat.KilepDat && ačtAdat.KilepDat != null)
 											{
 												for (DateTime i = egynap.datum; i <= new DateTime(m_KivalasztottEv, KivalasztottHonap, DateTime.DaysInMonth(m_KivalasztottEv, KivalasztottHonap)); i = i.AddDays(1))
 												{
@@ -343,7 +346,7 @@ namespace berdotnet
 										{
 											// A bad allowance value blocks the save, but the day
 											// itself has already been added.
-											var konvcell = worksheet.Range[row, pcol];
+											var konvcell = worksheet.Range[row, potlekoszlopok[pcol - 7]];
 											string konv = ((dynamic)konvcell.Value2).ToString();
 											if (!String.IsNullOrWhiteSpace(konv))
 											{
