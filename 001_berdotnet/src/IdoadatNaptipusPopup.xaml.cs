@@ -236,9 +236,12 @@ namespace berdotnet
                 switch (e.SystemKey)
                 {
                     case Key.T:
-                        // Alt+T raises the Click event directly, so it goes through
+                        // Alt+T clicks Tárol only while that button is enabled, so it goes through
                         // TarolButton_Click and its validation.
-                        TarolButton.RaiseEvent(new RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, TarolButton));
+                        if (TarolButton.IsEnabled)
+                        {
+                            TarolButton.RaiseEvent(new RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, TarolButton));
+                        }
                         break;
                     case Key.S:
                         // Alt+S clicks Mégsem only while that button is enabled.
@@ -453,6 +456,8 @@ namespace berdotnet
             PropertyChanged = null;
 
             this.PreviewKeyDown -= Window_PreviewKeyDown;
+            if (Application.Current != null)
+                Application.Current.Deactivated -= Current_Deactivated;
             disposed = true;
         }
         #endregion
