@@ -638,8 +638,9 @@ namespace berdotnet
                 KivJogcimRecords.MoveCurrentTo(r);
 
                 // This relies on the grid selection already following the MoveCurrentTo call
-                // above. If nothing is selected, a null item is passed.
-                KivJogcimDataGrid.ScrollIntoView(KivJogcimDataGrid.SelectedItem);
+                // above. If nothing is selected, no scrolling is done.
+                if (KivJogcimDataGrid.SelectedItem != null)
+                    KivJogcimDataGrid.ScrollIntoView(KivJogcimDataGrid.SelectedItem);
             }
         }
 
@@ -659,16 +660,16 @@ namespace berdotnet
 
                 NemKivJogcimRecords.MoveCurrentTo(r);
 
-                NemKivJogcimDataGrid.ScrollIntoView(NemKivJogcimDataGrid.SelectedItem);
+                if (NemKivJogcimDataGrid.SelectedItem != null)
+                    NemKivJogcimDataGrid.ScrollIntoView(NemKivJogcimDataGrid.SelectedItem);
             }
         }
 
         private void OsszesAdButton_Click(object sender, RoutedEventArgs e)
         {
-            // This loop goes through the view, so when a filter is active only the visible rows
-            // are added to the selected list. The Clear below still empties the whole underlying
-            // list, and the rows hidden by the filter are removed from both lists.
-            foreach (EditableJogcimRecord r in NemKivJogcimRecords)
+            // This loop goes through the underlying list, so rows hidden by a filter are added to
+            // the selected list as well before the Clear below empties the available list.
+            foreach (EditableJogcimRecord r in m_NemKivJogcim)
             {
                 m_KivJogcim.Add(r);
             }
@@ -679,8 +680,8 @@ namespace berdotnet
         private void OsszesVisszaButton_Click(object sender, RoutedEventArgs e)
         {
             // The same applies in this direction: rows hidden by a filter on the selected view are
-            // lost from both lists when the underlying collection is cleared.
-            foreach (EditableJogcimRecord r in KivJogcimRecords)
+            // moved back as well before the underlying collection is cleared.
+            foreach (EditableJogcimRecord r in m_KivJogcim)
             {
                 m_NemKivJogcim.Add(r);
             }
@@ -889,7 +890,7 @@ namespace berdotnet
                             // missing from the file, or not found among the available records, end
                             // up unselected. If reading a jc element fails midway, the items moved
                             // so far stay moved and nothing is restored.
-                            foreach (EditableJogcimRecord r in KivJogcimRecords)
+                            foreach (EditableJogcimRecord r in m_KivJogcim)
                             {
                                 m_NemKivJogcim.Add(r);
                             }
