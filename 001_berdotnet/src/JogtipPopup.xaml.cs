@@ -104,6 +104,13 @@ namespace berdotnet
             this.DialogResult = false;
         }
 
+        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            if (!e.Cancel && this.DialogResult == null)
+                JogtipRecord.CancelEdit();
+        }
+
         /// <summary>
         /// Added raises the count, Removed lowers it; Tarolhat is raised after each change because
         /// it is computed.
