@@ -146,6 +146,7 @@ namespace berdotnet
             // The Popups use StaysOpen="True", so they would float over other applications;
             // closing them when the application loses activation prevents that.
             Application.Current.Deactivated += Current_Deactivated;
+            this.Closed += (s, e) => Application.Current.Deactivated -= Current_Deactivated;
 
 
         }
@@ -437,6 +438,9 @@ namespace berdotnet
             PropertyChanged = null;
 
             this.PreviewKeyDown -= Window_PreviewKeyDown;
+
+            if (Application.Current != null)
+                Application.Current.Deactivated -= Current_Deactivated;
 
             disposed = true;
         }
