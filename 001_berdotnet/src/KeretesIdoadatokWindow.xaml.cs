@@ -1231,6 +1231,10 @@ namespace berdotnet
                     // Refresh makes the grid show the values written into the flagged days.
                     IdoadatRecords.Refresh();
                 }
+                else
+                {
+                    foreach (EditableKeretesIdoadatRecord idorec in m_Idoadats) idorec.Selected = false;
+                }
             }
             NapokDataGrid.Focus();
             LoadDataToSzabtipGrid();
