@@ -286,6 +286,7 @@ namespace berdotnet
                                 reszkif += "[" + jk + "]";
                                 elso = false;
                             }
+                            reszkif += ")";
                         }
                     }
                 }
@@ -309,6 +310,7 @@ namespace berdotnet
                             reszkif += "[" + jk + "]";
                             elso = false;
                         }
+                        reszkif += ")";
                     }
                     if (keketcsopjogcimk2 != null && keketcsopjogcimk2.Count > 0)
                     {
@@ -323,6 +325,7 @@ namespace berdotnet
                             reszkif += "[" + jk + "]";
                             elso = false;
                         }
+                        reszkif += ")";
                     }
                 }
                 // A sub-expression that fails the syntax check is dropped without a message and

@@ -132,6 +132,7 @@ namespace berdotnet
                                 ujkepl += "[" + belepojc + "]";
                                 elsedb = false;
                             }
+                            ujkepl += ")";
                         }
                     }
                 }
@@ -158,6 +159,7 @@ namespace berdotnet
                                 ujkepl += "[" + belepojc + "]";
                                 elsedb = false;
                             }
+                            ujkepl += ")";
                         }
                         if (csokkento_jogcimlist != null && csokkento_jogcimlist.Count > 0)
                         {
@@ -176,6 +178,7 @@ namespace berdotnet
                                 ujkepl += "[" + belepojc + "]";
                                 elsedb = false;
                             }
+                            ujkepl += ")";
                         }
                     }
                 }
