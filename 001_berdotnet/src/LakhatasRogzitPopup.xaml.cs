@@ -58,6 +58,7 @@ namespace berdotnet
             // BeginEdit here pairs with EndEdit on save and CancelEdit on cancel; every way out of
             // the dialog must close the edit through one of these.
             LakhatasRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) LakhatasRecord.CancelEdit(); };
 
             kozterjwind = new wind_kozterj(dbclient);
             stKozter.Children.Add(kozterjwind);
