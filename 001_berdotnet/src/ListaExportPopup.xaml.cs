@@ -8,7 +8,7 @@ namespace berdotnet
     /// <summary>
     /// Interaction logic for ListaExportPopup.xaml
     /// </summary>
-    public partial class ListaExportPopup : Window
+    public partial class ListaExportPopup : Window, INotifyPropertyChanged
     {
         string m_WindowTitle = "";
         /// <summary>
