@@ -408,8 +408,10 @@ namespace berdotnet
         /// </summary>
         private void comboBoxidoszak_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // The code dereferences SelectedItem directly, so it expects an idoszakwidthparams to
-            // be selected whenever this event runs.
+            // The handler does nothing while no idoszakwidthparams is selected, for example while
+            // the period list is being reloaded.
+            if (!(comboBoxidoszak.SelectedItem is idoszakwidthparams))
+                return;
             prgvar.Aktidoszak = comboBoxidoszak.SelectedItem as idoszakwidthparams;
             prgvar.Aktidoszak_id = prgvar.Aktidoszak.idoszak_azonosito;
             using (berdataprovider dp = new berdataprovider())
