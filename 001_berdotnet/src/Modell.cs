@@ -287,13 +287,22 @@ namespace berdotnet
 
         /// <summary>
         /// Puts back the copy taken in BeginEdit and re-raises every bound property so the form
-        /// shows the restored values. Needs a prior BeginEdit; otherwise m_Cache is null and Record
-        /// becomes null. Unlike EditableHozjogRecord, InEditMode stays as it was here.
+        /// shows the restored values. Needs a prior BeginEdit; otherwise m_Cache is null and the
+        /// call fails. Unlike EditableHozjogRecord, InEditMode stays as it was here.
         /// </summary>
         public override void CancelEdit()
         {
             //Restore the cache
-            m_Record = m_Cache;
+            m_Record.dolg_kod = m_Cache.dolg_kod;
+            m_Record.hkedv_azon = m_Cache.hkedv_azon;
+            m_Record.hozzat_azon = m_Cache.hozzat_azon;
+            m_Record.hkedv_tol = m_Cache.hkedv_tol;
+            m_Record.hkedv_ig = m_Cache.hkedv_ig;
+            m_Record.hkedv_jar = m_Cache.hkedv_jar;
+            m_Record.hkedv_igenybevevo = m_Cache.hkedv_igenybevevo;
+            m_Record.hkedv_igenybevett = m_Cache.hkedv_igenybevett;
+            m_Record.hkedv_megj = m_Cache.hkedv_megj;
+            m_Record.hkedv_tud = m_Cache.hkedv_tud;
             m_Cache = null;
 
             FirePropertyChanged("HozzatAzon");
@@ -614,12 +623,17 @@ namespace berdotnet
 
         /// <summary>
         /// Restores the copy from BeginEdit, leaves edit mode and refreshes every bound property.
-        /// Calling it without a prior BeginEdit sets Record to null.
+        /// Calling it without a prior BeginEdit fails.
         /// </summary>
         public override void CancelEdit()
         {
             //Restore the cache
-            m_Record = m_Cache;
+            m_Record.ev = m_Cache.ev;
+            m_Record.hozjog_kod = m_Cache.hozjog_kod;
+            m_Record.hozjog_megnev = m_Cache.hozjog_megnev;
+            m_Record.hozjog_megj = m_Cache.hozjog_megj;
+            m_Record.hozjog_haszn = m_Cache.hozjog_haszn;
+            m_Record.hozjog_sorr = m_Cache.hozjog_sorr;
             m_Cache = null;
 
             // The field is set directly, so no change notice is raised for InEditMode.
@@ -895,12 +909,13 @@ namespace berdotnet
         #region IEditableObject Interface publikus metódusok
         public override void BeginEdit()
         {
-            // Copy used by CancelEdit. HozjogMegj is not in it, so after a cancel the note is not
+            // Copy used by CancelEdit. HozjogMegj is in it, so after a cancel the note is
             // carried over from the saved copy.
             m_Cache = new HozottMegjelAdat()
             {
                 HozjogKod = this.m_Record.HozjogKod,
                 HozjogNev = this.m_Record.HozjogNev,
+                HozjogMegj = this.m_Record.HozjogMegj,
                 DolgAlkId = this.m_Record.DolgAlkId, 
                 HozottErtek = this.m_Record.HozottErtek,
                 HozjogSorrend = this.m_Record.HozjogSorrend,
@@ -920,10 +935,11 @@ namespace berdotnet
 
             FirePropertyChanged("HozjogKod");
             FirePropertyChanged("HozjogNev");
-            // The notices use the names here, so a binding to a property whose name is not listed,
-            // such as HozottTorthaviErtek, is not told about the restored value.
+            // The notices use the names here, so a binding to a property whose name is not listed
+            // is not told about the restored value.
+            FirePropertyChanged("HozjogMegj");
             FirePropertyChanged("HozottErtek");
-            FirePropertyChanged("TorthaviErtek");
+            FirePropertyChanged("HozottTorthaviErtek");
             FirePropertyChanged("DolgAlkId");
             FirePropertyChanged("HozjogSorrend");
         }
