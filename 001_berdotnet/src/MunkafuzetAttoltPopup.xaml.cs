@@ -39,7 +39,7 @@ namespace berdotnet
             tpath = mproc.ParameterezoTemplatePath();
             // The sheet names come from the target's template file in the template folder, not
             // from the database.
-            m_Munkafuzetek = exceltools.GetDefinedWorksheetNames(tpath + celkexfej.Sablonnev);
+            Munkafuzetek = exceltools.GetDefinedWorksheetNames(tpath + celkexfej.Sablonnev);
             if (m_Munkafuzetek.Count > 0)
                 MunkafuzetId = m_Munkafuzetek[0].Kod;
             ListaComboTolt();
