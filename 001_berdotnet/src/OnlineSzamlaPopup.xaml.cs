@@ -58,6 +58,8 @@ namespace berdotnet
                 m_Atalanyadozas = value;
 
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Atalanyadozas"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Kezddat"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Vegdat"));
             }
         }
 
