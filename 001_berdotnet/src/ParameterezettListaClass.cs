@@ -248,7 +248,7 @@ namespace berdotnet
                             m_BerPar.DolgSzamsorListakhoz(); //Ez beállítja az utófeldolgozó számsort
                             if (ProgressDialog.ProgressDialog.ReportWithCancellationCheck(bw, we, kfej.Megnevezes + " " + m_bv.ValtErtek("NEV")))
                                 return false;
-                            sikerult = EgyNyomtKitolt(kfej, dkod, 0, bexlista, ref errormess, "_" + m_bv.ValtErtek("NEV") + "_", ListaKezddat, ListaVegdat);
+                            sikerult = EgyNyomtKitolt(kfej, dkod, 0, bexlista, ref errormess, "_" + m_bv.ValtErtek("NEV") + "_", ListaKezddat, ListaVegdat) && sikerult;
                             m_KiIrtDb++;
                         }
                         break;
@@ -268,7 +268,7 @@ namespace berdotnet
                                 m_BerPar.KapcsoltDolgAlkLevalogat(); //Csak a legmagasabb alkalmazásmódot tartja meg
                                 if (ProgressDialog.ProgressDialog.ReportWithCancellationCheck(bw, we, kfej.Megnevezes + " " + m_bv.ValtErtek("NEV")))
                                     return false;
-                                sikerult = EgyNyomtKitolt(kfej, dkodok.DolgKod, dkodok.DolgAlkId, bexlista, ref errormess, "_" + m_bv.ValtErtek("NEV") + "_" + m_bv.DolgAlkAdat.alkmin_kod + "_", ListaKezddat, ListaVegdat);
+                                sikerult = EgyNyomtKitolt(kfej, dkodok.DolgKod, dkodok.DolgAlkId, bexlista, ref errormess, "_" + m_bv.ValtErtek("NEV") + "_" + m_bv.DolgAlkAdat.alkmin_kod + "_", ListaKezddat, ListaVegdat) && sikerult;
                                 m_KiIrtDb++;
                             }
                         }
@@ -283,7 +283,7 @@ namespace berdotnet
                                 m_BerPar.DolgSzamsorListakhoz();
                                 if (ProgressDialog.ProgressDialog.ReportWithCancellationCheck(bw, we, kfej.Megnevezes + " " + m_bv.ValtErtek("NEV")))
                                     return false;
-                                sikerult = EgyNyomtKitolt(kfej, dkodok.DolgKod, dkodok.DolgAlkId, bexlista, ref errormess, "_" + m_bv.ValtErtek("NEV") + "_" + m_bv.DolgAlkAdat.alkmin_kod + "_", ListaKezddat, ListaVegdat);
+                                sikerult = EgyNyomtKitolt(kfej, dkodok.DolgKod, dkodok.DolgAlkId, bexlista, ref errormess, "_" + m_bv.ValtErtek("NEV") + "_" + m_bv.DolgAlkAdat.alkmin_kod + "_", ListaKezddat, ListaVegdat) && sikerult;
                                 m_KiIrtDb++;
                             }
                         }
@@ -313,6 +313,9 @@ namespace berdotnet
             KexsorParameter exs;
 
             KifejezesKiertekeloLib.Ertek eredmeny;
+            var eredetiKapcsolva = m_BerPar.Kapcsolva;
+            var eredetiSzamfejtdat = m_BerPar.Szamfejtdat;
+            var eredetiIsmetlodesbol = m_BerPar.ListaSzamfejtesenkentIsmetlodesbolHivtak;
 
             try
             {
@@ -942,6 +945,9 @@ namespace berdotnet
                                         }
                                         exc.IsmetlendoVege();
                                     }
+                                    m_BerPar.Kapcsolva = eredetiKapcsolva;
+                                    m_BerPar.Szamfejtdat = eredetiSzamfejtdat;
+                                    m_BerPar.ListaSzamfejtesenkentIsmetlodesbolHivtak = eredetiIsmetlodesbol;
                                 }
                                 break;
                     } //switch vége
@@ -1007,6 +1013,13 @@ namespace berdotnet
                 sikerult = false;
             }
 
+
+            finally
+            {
+                m_BerPar.Kapcsolva = eredetiKapcsolva;
+                m_BerPar.Szamfejtdat = eredetiSzamfejtdat;
+                m_BerPar.ListaSzamfejtesenkentIsmetlodesbolHivtak = eredetiIsmetlodesbol;
+            }
 
             return sikerult;
         }
