@@ -187,6 +187,7 @@ namespace berdotnet
             // document being edited.
             var mStream = new MemoryStream();
             range.Save(mStream, DataFormats.Xaml);
+            mStream.Position = 0;
             var doc = new FlowDocument();
             var _docTextRange = new TextRange(doc.ContentStart, doc.ContentEnd);
             _docTextRange.Load(mStream, DataFormats.Xaml);
