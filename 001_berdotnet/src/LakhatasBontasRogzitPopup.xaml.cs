@@ -257,7 +257,10 @@ void Window_PreviewKeyDown(object sender, KeyEventArgs e)
         switch (e.SystemKey)
         {
             case Key.T:
-                this.TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, this.TarolButton));
+                if (this.TarolButton.IsEnabled)
+                {
+                    this.TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, this.TarolButton));
+                }
                 break;
             case Key.S:
                 this.MegsemButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, this.MegsemButton));

@@ -179,8 +179,11 @@ namespace berdotnet
                 switch (e.SystemKey)
                 {
                     case Key.T:
-                        TarolButton.RaiseEvent(
-                            new RoutedEventArgs(Button.ClickEvent, TarolButton));
+                        if (TarolButton.IsEnabled)
+                        {
+                            TarolButton.RaiseEvent(
+                                new RoutedEventArgs(Button.ClickEvent, TarolButton));
+                        }
                         break;
                     case Key.S:
                         MegsemButton.RaiseEvent(

@@ -95,12 +95,14 @@ namespace berdotnet
                 switch (e.SystemKey)
                 {
                     case Key.T:
-                        TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
+                        if (TarolButton.IsEnabled)
+                        {
+                            TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
+                        }
                         break;
                     case Key.S:
-                        // Alt+S only fires when the button is enabled, so the shortcut cannot
-                        // bypass a disabled cancel button. Alt+T has no such check and stores even
-                        // while validation errors are present.
+                        // Alt+S and Alt+T only fire when their button is enabled, so the shortcuts
+                        // cannot bypass a disabled button.
                         if (MegsemButton.IsEnabled)
                         {
                             MegsemButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, MegsemButton));

@@ -86,7 +86,10 @@ namespace berdotnet
                     case Key.T:
                         // Raising ClickEvent runs TarolButton_Click, so the shortcut closes the
                         // dialog with DialogResult true exactly as the button does.
-                        TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
+                        if (TarolButton.IsEnabled)
+                        {
+                            TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
+                        }
                         break;
                     case Key.S:
                         if (MegsemButton.IsEnabled)

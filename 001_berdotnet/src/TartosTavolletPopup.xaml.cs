@@ -127,8 +127,11 @@ namespace berdotnet
                 switch (e.SystemKey)
                 {
                     case Key.T:
-                        // explicit button click
-                        this.TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, this.TarolButton));
+                        // explicit button click, but respect IsEnabled flag
+                        if (this.TarolButton.IsEnabled)
+                        {
+                            this.TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, this.TarolButton));
+                        }
                         break;
                     case Key.S:
                         // explicit button click, but respect IsEnabled flag
