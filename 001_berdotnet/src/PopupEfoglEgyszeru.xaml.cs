@@ -34,11 +34,12 @@ namespace berdotnet
             EFORecord = eforec;
 
             m_Dolgozok = dolgok;
+            if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs("Dolgozok"));
         }
 
         /// <summary>
-        /// Has no setter and raises no change notification, so the list must be supplied through
-        /// the constructor.
+        /// Has no setter, so the list must be supplied through the constructor, which raises its
+        /// change notification.
         /// </summary>
         public List<MarkableDolgozoRecord> Dolgozok
         {
@@ -82,8 +83,11 @@ namespace berdotnet
                 {
                     case Key.T:
                         // Goes through TarolButton_Click, so the caller sees DialogResult true
-                        // either way.
-                        TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
+                        // only when saving is allowed.
+                        if (Tarolhat)
+                        {
+                            TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
+                        }
                         break;
                     case Key.S:
                         if (MegsemButton.IsEnabled)
