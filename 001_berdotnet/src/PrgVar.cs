@@ -747,8 +747,9 @@ namespace berdotnet
                 // which viewer shows a downloaded file.
                 var rt = PdfView(pdfFileName);
                 // The file is removed only after PdfView returns. The built-in viewer is modal, so
-                // it has already closed by this point.
-                if (File.Exists(pdfFileName)) File.Delete(pdfFileName);
+                // it has already closed by this point. The external program does not block, so the
+                // temporary file is kept for it.
+                if (AcrobatKulso != 1 && File.Exists(pdfFileName)) File.Delete(pdfFileName);
                 return rt;
             }
             catch (Exception ex)
