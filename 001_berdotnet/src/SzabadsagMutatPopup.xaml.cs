@@ -132,7 +132,7 @@ namespace berdotnet
             {
                 HibauzWindow hibablak = new HibauzWindow();
                 hibablak.WindowTitle = "Szabadság tárolás hibák";
-                hibablak.Owner = Window.GetWindow(this);
+                hibablak.Owner = this.Owner;
                 hibablak.Hibauzenetek = errsor;
                 hibablak.Show();
             }
