@@ -272,9 +272,9 @@ namespace berdotnet
 				}
 
 			}
-			// An all-zero number, or one of the wrong length, is reported valid here without any
-			// check.
-			if (!alap) { GiroEllR = true; }
+			// An empty number, or an all-zero one of the right length, is reported valid here
+			// without any check.
+			if (!alap) { GiroEllR = GiroEllR && (bn.Length == 0 || bn.Length == 16 || bn.Length == 24); }
 			else  
 			{ 
 				if (GiroEllR == true)

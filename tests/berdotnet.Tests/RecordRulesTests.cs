@@ -215,6 +215,7 @@ namespace berdotnet.Tests
         [InlineData("Adoszam", "12345676242", null)]
         [InlineData("Adoszam", "12345676245", "Hibás adószám!")]
         [InlineData("LakhatasSzamlaszam", "11773016-11111019", "Hibás bankszámlaszám!")]
+        [InlineData("LakhatasSzamlaszam", "11773016-1111101", "Hibás bankszámlaszám!")]
         [InlineData("LakhatasSzamlaszam", "", null)]
         public void Housing_support_fields_are_checked_in_edit_mode(string property, string value, string hiba)
         {
