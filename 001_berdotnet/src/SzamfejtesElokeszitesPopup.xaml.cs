@@ -562,7 +562,7 @@ namespace berdotnet
         /// </summary>
         private void LetarolButton_Click(object sender, RoutedEventArgs e)
         {
-            // Edit mode ends below whether the user confirms or cancels this question.
+            // Edit mode ends below only when the user confirms this question.
             if (MessageBox.Show("Biztosan szeretné tárolni a módosított számfejtés előkészítés értékeket? ", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
                 List<string> hibadolgozok_list = new List<string>();
@@ -703,7 +703,14 @@ namespace berdotnet
                     }
                 }
 
-
+                if (hibadolgozok_list.Count > 0)
+                {
+                    MessageBox.Show(this, "Hiba történt az adatok tárolása közben!" + Environment.NewLine + string.Join(Environment.NewLine, hibadolgozok_list), "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+            }
+            else
+            {
+                return;
             }
 
             InEditMode = false;
