@@ -44,6 +44,7 @@ namespace berdotnet
             // Closes the picker when the application loses focus, since a popup with StaysOpen set
             // stays on screen over other applications otherwise.
             Application.Current.Deactivated += Current_Deactivated;
+            this.Closed += (s, e) => Application.Current.Deactivated -= Current_Deactivated;
         }
 
         private void Current_Deactivated(object sender, EventArgs e)
@@ -265,6 +266,7 @@ namespace berdotnet
                 iw.SizeChanged -= iw_SizeChanged;
             }
             idokodwind.IdokodListDataGrid.MouseDoubleClick -= IdokodListDataGrid_MouseDoubleClick;
+            Application.Current.Deactivated -= Current_Deactivated;
             idokodwind = null;
             stIdokod.Children.Clear();
             PropertyChanged = null;
