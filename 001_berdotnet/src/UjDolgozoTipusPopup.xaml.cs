@@ -25,7 +25,7 @@ namespace berdotnet
             // The window is its own binding source, so WindowTitle and DolgozoRecord bind straight
             // from XAML without a separate view model.
             this.DataContext = this;
-            m_DolgozoRecord = dolgozorecord;
+            DolgozoRecord = dolgozorecord;
         }
         public string WindowTitle
         {
