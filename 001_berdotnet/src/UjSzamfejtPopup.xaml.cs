@@ -236,9 +236,9 @@ namespace berdotnet
           m_idokeret = időkeret_volt ? (Int16)1 : (Int16)0;
           DateTime d = SzfejRecord.ElszKezd.Value;
 					// Steps month by month from ElszKezd and creates any missing time record. Only
-					// months in the year of ElszVeg are visited. For example, 15 Jan to 10 Mar of
+					// months up to and including the month of ElszVeg are visited. For example, 15 Jan to 10 Mar of
 					// one year gives Jan, Feb and Mar. A failed month does not stop the loop.
-					while ((d.Month <= SzfejRecord.ElszVeg.Value.Month) && (d.Year == SzfejRecord.ElszVeg.Value.Year))
+					while ((d.Year < SzfejRecord.ElszVeg.Value.Year) || ((d.Month <= SzfejRecord.ElszVeg.Value.Month) && (d.Year == SzfejRecord.ElszVeg.Value.Year)))
 						{
 						if (!dbclient.IdoadatExist(SzfejRecord.DolgAlkId, d.Year, d.Month, m_idokeret))
 							{
