@@ -52,6 +52,8 @@ SEEDS = {'Utemezheto.kod': 100}
 # wind_parameterment name them); the rest are named as their entity types.
 TABLES = {'EUTorz': 'EUTorzs', 'AtalanyBevetelBonta': 'AtalanyBevetelBontas', 'Beoszta': 'Beosztas', 'DolgAlkBeoszta': 'DolgAlkBeosztas',
           'Lakhata': 'Lakhatas', 'LakhatasBonta': 'LakhatasBontas', 'SzfejLakhata': 'SzfejLakhatas', 'UJEUTorz': 'UJEUTorzs'}
+# Columns whose property the entity type renamed (wind_cegynyit's CREATE TABLE Feladat names the column feladat).
+COLUMNS = {'Feladat.feladat1': 'feladat'}
 ALIAS = {'string': 'String', 'short': 'Int16', 'int': 'Int32', 'long': 'Int64', 'byte': 'Byte', 'decimal': 'Decimal',
          'double': 'Double', 'float': 'Single', 'bool': 'Boolean', 'byte[]': 'Byte[]'}
 
@@ -132,6 +134,7 @@ def write(ctxfile, container, ns, res, entities, relationships):
     bytype = {e['cls']: name for _, name, e in used}
     for setname, name, e in used:
         keys = ''.join('<PropertyRef Name="%s" />' % p[0] for p in e['props'] if p[3])
+        col = lambda p: COLUMNS.get(name + '.' + p[0], p[0])
         ident = lambda p, attr: (' %sStoreGeneratedPattern="Identity"' % attr) if '%s.%s.%s' % (ns, name, p[0]) in IDENTITY else ''
         cprops = ''.join('<Property Name="%s" Type="%s" Nullable="%s"%s />' % (p[0], TYPES[p[1]][0], str(p[2]).lower(), ident(p, 'annotation:'))
                          for p in e['props'])
@@ -139,11 +142,11 @@ def write(ctxfile, container, ns, res, entities, relationships):
             prop, ns, relname, next(r[2][0][0] if r[2][1][0] == role else r[2][1][0] for r in rels if r[1] == relname), role)
             for relname, role, prop in e['navs'])
         csdl.append('<EntityType Name="%s"><Key>%s</Key>%s%s</EntityType>' % (name, keys, cprops, navs))
-        sprops = ''.join('<Property Name="%s" Type="%s"%s Nullable="%s"%s />' % (p[0], TYPES[p[1]][1], TYPES[p[1]][2], str(p[2]).lower(), ident(p, ''))
+        sprops = ''.join('<Property Name="%s" Type="%s"%s Nullable="%s"%s />' % (col(p), TYPES[p[1]][1], TYPES[p[1]][2], str(p[2]).lower(), ident(p, ''))
                          for p in e['props'])
-        ssdl.append('<EntityType Name="%s"><Key>%s</Key>%s</EntityType>' % (name, keys, sprops))
+        ssdl.append('<EntityType Name="%s"><Key>%s</Key>%s</EntityType>' % (name, ''.join('<PropertyRef Name="%s" />' % col(p) for p in e['props'] if p[3]), sprops))
         msl.append('<EntitySetMapping Name="%s"><EntityTypeMapping TypeName="%s.%s"><MappingFragment StoreEntitySet="%s">%s</MappingFragment></EntityTypeMapping></EntitySetMapping>' % (
-            setname, ns, name, name, ''.join('<ScalarProperty Name="%s" ColumnName="%s" />' % (p[0], p[0]) for p in e['props'])))
+            setname, ns, name, name, ''.join('<ScalarProperty Name="%s" ColumnName="%s" />' % (p[0], col(p)) for p in e['props'])))
     csets = ''.join('<EntitySet Name="%s" EntityType="%s.%s" />' % (s, ns, n) for s, n, _ in used)
     ssets = ''.join('<EntitySet Name="%s" EntityType="%s.%s" Schema="dbo" Table="%s" />' % (n, store, n, TABLES.get(n, n)) for _, n, _ in used)
     setof = {bytype[c]: s for c, s in sets}

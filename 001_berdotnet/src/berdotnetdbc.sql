@@ -1307,10 +1307,10 @@ IF OBJECT_ID(N'[dbo].[Feladat]', N'U') IS NULL
 CREATE TABLE [dbo].[Feladat] (
     [ev] int NOT NULL,
     [honap] smallint NOT NULL,
-    [feladat1] smallint NOT NULL,
+    [feladat] smallint NOT NULL,
     [megjegyzes] nvarchar(4000) NULL,
     [elvegezve] smallint NOT NULL,
-    PRIMARY KEY ([ev], [honap], [feladat1])
+    PRIMARY KEY ([ev], [honap], [feladat])
 )
 GO
 

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Data.Entity.Core.EntityClient;
 using System.IO;
@@ -92,6 +92,18 @@ namespace berdotnet.Tests
         {
             string tabla = Regex.Match(Szkript("berdotnetdbc.sql"), @"CREATE TABLE \[dbo\]\.\[Utemezheto\] \((.*?)\n\)", RegexOptions.Singleline).Groups[1].Value;
             Assert.Matches(@"\[kod\] int IDENTITY\(100,1\) NOT NULL", tabla);
+        }
+
+        /// <summary>
+        /// The task list of a year (GetAllFeladat) reads the task number from the column feladat, as wind_cegynyit's
+        /// CREATE TABLE Feladat names it on an opened company database; the entity calls that property feladat1.
+        /// </summary>
+        [Fact]
+        public void The_task_list_reads_the_task_column_that_the_company_opening_creates()
+        {
+            MetadataWorkspace ws = new EntityConnection(DataModelTests.CegConn).GetMetadataWorkspace();
+            EntityType tabla = ws.GetItem<EntityType>("BerCegModel.Store.Feladat", DataSpace.SSpace);
+            Assert.Equal(new[] { "ev", "honap", "feladat" }, tabla.KeyMembers.Select(k => k.Name));
         }
     }
 }
