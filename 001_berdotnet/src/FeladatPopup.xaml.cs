@@ -51,6 +51,7 @@ namespace berdotnet
             m_CsakMegjegyzestModosit = true;
             m_Gyakorisag = 1;
             FeladatRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) FeladatRecord.CancelEdit(); };
         }
 
         public string WindowTitle
