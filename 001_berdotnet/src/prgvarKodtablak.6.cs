@@ -111,12 +111,14 @@ namespace berdotnet
             m_SzamoltRogzitendoTipusok.Add(new KodTablaClass() { Kod = 5, Nev = "Fejléc" });
 
             // MteremtTipusok: Mteremt.mt_tipus, named by the comments of EditableMteremtRecord.MteremtNaptol;
-            // 12-15 share one comment (EditableListaParameter.ReszletesKell); 5 has none
+            // 12-15 share one comment (EditableListaParameter.ReszletesKell); 5 (eDiak10_200Munkanap, DiakMunka_Keplet in
+            // BerPdf.MunkahelyTeremtoBertamogatasListaIr) by the text wind_berkoltselszamoloparam gives its formula
             m_MteremtTipusok.Add(new KodTablaClass() { Kod = 0, Nev = "Bértámogatás 12-03 intenzív dra képzés" });
             m_MteremtTipusok.Add(new KodTablaClass() { Kod = 1, Nev = "Bértámogatás 03-03 idős" });
             m_MteremtTipusok.Add(new KodTablaClass() { Kod = 2, Nev = "Bértámogatás 12-05 gyakornok" });
             m_MteremtTipusok.Add(new KodTablaClass() { Kod = 3, Nev = "Bértámogatás 07-10 gyakornok" });
             m_MteremtTipusok.Add(new KodTablaClass() { Kod = 4, Nev = "Bértámogatás 20-24 gyakornok" });
+            m_MteremtTipusok.Add(new KodTablaClass() { Kod = 5, Nev = "Nyári diákmunka" });
             m_MteremtTipusok.Add(new KodTablaClass() { Kod = 6, Nev = "Bértámogatás 25 év feletti szakképzetlen" });
             m_MteremtTipusok.Add(new KodTablaClass() { Kod = 7, Nev = "Bértámogatás Gysz 12-29 év kö szakképzetlen állásbabocsátás" });
             m_MteremtTipusok.Add(new KodTablaClass() { Kod = 8, Nev = "Bértámogatás Gysz cigány szakképzetlen" });
