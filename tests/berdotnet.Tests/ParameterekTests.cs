@@ -44,5 +44,16 @@ namespace berdotnet.Tests
                 Assert.Null(szoveg.Dertek);
             }
         }
+
+        /// <summary>An imported row has no type: its text is kept as text.</summary>
+        [Fact]
+        public void Further_data_without_a_type_keep_their_text()
+        {
+            using (berdataprovider db = Provider())
+            {
+                string xml = db.TovabbiAdatXmlbe(new List<TovabbiAdat> { new TovabbiAdat { ValtNev = "IMP", Certek = "123" } });
+                Assert.Equal("123", XDocument.Parse(xml).Descendants("ta").Single().Value);
+            }
+        }
     }
 }
