@@ -191,7 +191,7 @@ namespace berdotnet
             // cancel.
             if (m_Cache == null) return;
 
-            m_Record.ido_kod = m_Cache.ido_kod;
+            if (m_Cache.ido_kod != null) m_Record.ido_kod = m_Cache.ido_kod;
             m_Record.ido_megnev = m_Cache.ido_megnev;
             m_Record.ido_oep = m_Cache.ido_oep;
             m_Record.ido_haszn = m_Cache.ido_haszn;
