@@ -60,8 +60,8 @@ namespace berdotnet
 
 			UtalandoRecord = utalandorec;
 
-			// CancelEdit in MegsemButton_Click relies on this BeginEdit. Both the X button and
-			// Mégsem route through that handler.
+			// CancelEdit in MegsemButton_Click relies on this BeginEdit; the X button reaches
+			// CancelEdit through the Closing handler below.
 			UtalandoRecord.BeginEdit();
 			this.Closing += (s, e) => { if (this.DialogResult == null) UtalandoRecord.CancelEdit(); };
 		}
