@@ -27,7 +27,7 @@ namespace berdotnet
 
         /// <summary>
         /// Wraps the given entity directly, so setters write straight into it until CancelEdit
-        /// swaps in the snapshot.
+        /// copies the snapshot back.
         /// </summary>
         public EditableAdobevallasRecord(berdataprovider DBClient, Adobev abev)
         {

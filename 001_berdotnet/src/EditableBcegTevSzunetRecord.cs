@@ -122,7 +122,7 @@ namespace berdotnet
 
         public override void BeginEdit()
         {
-            // Snapshot taken before editing, including the key, so CancelEdit can swap it back in
+            // Snapshot taken before editing, including the key, so CancelEdit can copy it back
             // whole.
             m_Cache = new BcegTevSzunet
             {

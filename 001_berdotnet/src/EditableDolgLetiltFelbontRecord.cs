@@ -738,7 +738,7 @@ namespace berdotnet
             m_JogosultCim = m_JogosultCimCache;
             m_JogosultCimCache = null;
 
-            // After the swap every bound property may have changed, so change notices go out for
+            // After the restore every bound property may have changed, so change notices go out for
             // all of them, derived texts included, or the grid keeps showing the edited values.
             this.FirePropertyChanged("DolgKod");
             this.FirePropertyChanged("FelbontAzon");

@@ -8,7 +8,7 @@ namespace berdotnet
 {
     /// <summary>
     /// Editable wrapper around one Idoadat day record. BeginEdit snapshots the record, CancelEdit
-    /// swaps the snapshot back in, and IDataErrorInfo reports per-property messages for data-bound
+    /// copies the snapshot back, and IDataErrorInfo reports per-property messages for data-bound
     /// editing.
     /// </summary>
     public class EditableIdoadatRecord : ModelBase, IEditableObject, IDataErrorInfo
