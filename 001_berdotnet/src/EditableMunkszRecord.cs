@@ -95,9 +95,8 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// The snapshot copies only these four fields. CancelEdit swaps the whole record for this
-        /// copy, so any other fields of the row are lost. Without a prior BeginEdit the record
-        /// becomes null.
+        /// The snapshot copies only these four fields, which CancelEdit copies back into the
+        /// record. CancelEdit needs a prior BeginEdit.
         /// </summary>
         public override void BeginEdit()
         {

@@ -183,8 +183,8 @@ namespace berdotnet
  
         public override void BeginEdit()
         {
-            // Only date and day type are copied; any other columns of the entity are lost after
-            // CancelEdit.
+            // Only date and day type are copied; any other columns of the entity are left as they
+            // are by CancelEdit.
             m_Cache = new Naptar() {datum = m_Record.datum, naptipus = m_Record.naptipus };
         }
 

@@ -94,8 +94,7 @@ namespace berdotnet
 
     /// <summary>
     /// Snapshot holds only code, name and usage flag, so CancelEdit restores just these three
-    /// fields on a fresh object. Any other field of the wrapped record comes back at its default
-    /// value.
+    /// fields into the wrapped record and leaves any other field as it is.
     /// </summary>
     public override void BeginEdit()
     {
