@@ -31,6 +31,7 @@ namespace berdotnet
             // BeginEdit snapshots the record so that Mégsem can roll back every change made
             // through the bindings.
             LetiltFelbontRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) LetiltFelbontRecord.CancelEdit(); };
             
             // The street-type list is built in code and hosted inside the popup's Grid.
             // Double-clicking a row accepts the highlighted street type.

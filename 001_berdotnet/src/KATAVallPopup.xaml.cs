@@ -129,6 +129,7 @@ namespace berdotnet
             KATAVallRecord = trec;
             // BeginEdit must precede any editing so Mégsem can roll back through CancelEdit.
             KATAVallRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) KATAVallRecord.CancelEdit(); };
 
             szekhelykozterjwind = new wind_kozterj(dbclient);
             szekhelyorszwind = new wind_allamp(dbclient);

@@ -47,6 +47,7 @@ namespace berdotnet
             // Pairs with EndEdit in TarolButton_Click and CancelEdit in MegsemButton_Click, so
             // edits made in the dialog are either committed or rolled back together.
             KeretesIdoadatRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) KeretesIdoadatRecord.CancelEdit(); };
             m_TervFajtaIsFocused = true;
             // Idokód kereső ablak létrehozása
             idokodwind = new wind_idokod(dbclient);

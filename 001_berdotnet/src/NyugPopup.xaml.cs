@@ -35,6 +35,7 @@ namespace berdotnet
 
             NyugRecord = nyugrec;
             NyugRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) NyugRecord.CancelEdit(); };
 
             // beillesztjük a csak ebben használt kozter lISTAABLAKot
             cimkozterjwind = new wind_kozterj(dbclient);
