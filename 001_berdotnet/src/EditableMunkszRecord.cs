@@ -112,7 +112,7 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
-            m_Record.munkaszam = m_Cache.munkaszam;
+            if (m_Cache.munkaszam != null) m_Record.munkaszam = m_Cache.munkaszam;
             m_Record.munksz_megnev = m_Cache.munksz_megnev;
             m_Record.munksz_idegen = m_Cache.munksz_idegen;
             m_Record.munksz_haszn = m_Cache.munksz_haszn;

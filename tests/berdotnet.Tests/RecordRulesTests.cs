@@ -438,6 +438,20 @@ namespace berdotnet.Tests
         }
         #endregion
 
+        #region Munkaszám
+        /// <summary>A new work number whose code was typed can be cancelled: the name goes back, the unsaved record is dropped.</summary>
+        [Fact]
+        public void New_work_number_edit_can_be_cancelled()
+        {
+            EditableMunkszRecord rec = new EditableMunkszRecord(Provider());
+            rec.BeginEdit();
+            rec.Munkaszam = "M1";
+            rec.MunkszMegnev = "Raktár";
+            rec.CancelEdit();
+            Assert.Null(rec.MunkszMegnev);
+        }
+        #endregion
+
         #region Szabályok, szövegkezelés
         /// <summary>Company names become database, XML and folder names: accents go plain, separators go.</summary>
         [Theory]
