@@ -108,7 +108,7 @@ namespace berdotnet
         {            
             // The cached values are copied back, so Record returns the same instance after a
             // cancel.
-            m_Record.korkedv_kod = m_Cache.korkedv_kod;
+            if (m_Cache.korkedv_kod != null) m_Record.korkedv_kod = m_Cache.korkedv_kod;
             m_Record.korkedv_megnev = m_Cache.korkedv_megnev;
             m_Record.korkedv_haszn = m_Cache.korkedv_haszn;
             m_Cache = null;

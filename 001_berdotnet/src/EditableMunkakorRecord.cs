@@ -79,7 +79,7 @@ namespace berdotnet
         public override void CancelEdit()
         {
             if (m_Cache == null) return;
-            m_Record.munkak_kod = m_Cache.munkak_kod;
+            if (m_Cache.munkak_kod != null) m_Record.munkak_kod = m_Cache.munkak_kod;
             m_Record.munkak_megnev = m_Cache.munkak_megnev;
             m_Cache = null;
             FirePropertyChanged("MunkakorKod");

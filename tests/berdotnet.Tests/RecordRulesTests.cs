@@ -438,10 +438,10 @@ namespace berdotnet.Tests
         }
         #endregion
 
-        #region Munkaszám
-        /// <summary>A new work number whose code was typed can be cancelled: the name goes back, the unsaved record is dropped.</summary>
+        #region Kódtáblák
+        /// <summary>A new work number, age discount or job code whose code was typed can be cancelled: the name goes back, the unsaved record is dropped.</summary>
         [Fact]
-        public void New_work_number_edit_can_be_cancelled()
+        public void New_code_edit_can_be_cancelled()
         {
             EditableMunkszRecord rec = new EditableMunkszRecord(Provider());
             rec.BeginEdit();
@@ -449,6 +449,16 @@ namespace berdotnet.Tests
             rec.MunkszMegnev = "Raktár";
             rec.CancelEdit();
             Assert.Null(rec.MunkszMegnev);
+
+            EditableKorkedvRecord kor = new EditableKorkedvRecord(Provider());
+            kor.BeginEdit();
+            kor.KorkedvKod = "K1";
+            kor.CancelEdit();
+
+            EditableMunkakorRecord mkor = new EditableMunkakorRecord(Provider());
+            mkor.BeginEdit();
+            mkor.MunkakorKod = "1234";
+            mkor.CancelEdit();
         }
         #endregion
 
