@@ -439,7 +439,7 @@ namespace berdotnet.Tests
         #endregion
 
         #region Kódtáblák
-        /// <summary>A new work number, age discount or job code whose code was typed can be cancelled: the name goes back, the unsaved record is dropped.</summary>
+        /// <summary>A new work number, age discount, job code or time code whose code was typed can be cancelled: the name goes back, the unsaved record is dropped.</summary>
         [Fact]
         public void New_code_edit_can_be_cancelled()
         {
@@ -459,6 +459,11 @@ namespace berdotnet.Tests
             mkor.BeginEdit();
             mkor.MunkakorKod = "1234";
             mkor.CancelEdit();
+
+            EditableIdokodRecord ido = new EditableIdokodRecord(Provider());
+            ido.BeginEdit();
+            ido.IdoKod = "T1";
+            ido.CancelEdit();
         }
         #endregion
 
