@@ -36,6 +36,7 @@ namespace berdotnet
             // Starts the edit transaction; closed by EndEdit after a successful save or by
             // CancelEdit on cancel.
             BertamRecord.BeginEdit(); 
+            this.Closing += (s, e) => { if (this.DialogResult == null) BertamRecord.CancelEdit(); };
        }
 
       public string WindowTitle
