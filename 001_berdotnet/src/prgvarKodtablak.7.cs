@@ -85,6 +85,20 @@ namespace berdotnet
             m_KonyvelesFeladasSzervSzures.Add(new KodTablaClass() { Kod = 0, Nev = "Összes dolgozó" });
             m_KonyvelesFeladasSzervSzures.Add(new KodTablaClass() { Kod = 1, Nev = "Kijelölt szervezeti egységek" });
             m_KonyvelesFeladasSzervSzures.Add(new KodTablaClass() { Kod = 2, Nev = "Szervezeti egységhez nem tartozók" });
+
+            // KedvezTipusok: Kedvez.kedvez_tipus, only the start cards (EditableKedvezRecord.m_startosok): the import's
+            // "start" tipus 0-3 gives the first period 100-103 and the second 104-107 (xmlimport), 04 is the card
+            // without periods; named by the variables that read them (wind_valtozovalaszt STN1..STF2, SB). The other
+            // codes stay out, as FelveteliAdatlapPopup and wind_08Betolt give them conflicting meanings
+            m_KedvezTipus.Add(new KedvezKodTablaClass() { Kod = 4, Nev = "Start-kártya Bónusz" });
+            m_KedvezTipus.Add(new KedvezKodTablaClass() { Kod = 100, Nev = "Start-kártya 1. év" });
+            m_KedvezTipus.Add(new KedvezKodTablaClass() { Kod = 101, Nev = "Start-kártya Plusz 1. év" });
+            m_KedvezTipus.Add(new KedvezKodTablaClass() { Kod = 102, Nev = "Start-kártya Extra 1. év" });
+            m_KedvezTipus.Add(new KedvezKodTablaClass() { Kod = 103, Nev = "Start-kártya 2010 1. időszak" });
+            m_KedvezTipus.Add(new KedvezKodTablaClass() { Kod = 104, Nev = "Start-kártya 2. év" });
+            m_KedvezTipus.Add(new KedvezKodTablaClass() { Kod = 105, Nev = "Start-kártya Plusz 2. év" });
+            m_KedvezTipus.Add(new KedvezKodTablaClass() { Kod = 106, Nev = "Start-kártya Extra 2. év" });
+            m_KedvezTipus.Add(new KedvezKodTablaClass() { Kod = 107, Nev = "Start-kártya 2010 2. időszak" });
         }
     }
 }
