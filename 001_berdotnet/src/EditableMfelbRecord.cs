@@ -269,8 +269,7 @@ namespace berdotnet
                             {
                                 isok = "Nem létező munkaszám!";
                             }
-                            else if (!(!m_UjMfelb && m_Cache != null && Munkaszam == m_Cache.m_kod)
-                                && dbclient.DolgMfelbSzamfejtExists(m_Record.dolg_alk_id, Munkaszam, m_Record.fej_datum))
+                            else if ((m_UjMfelb || m_Cache == null || m_Cache.m_kod != Munkaszam) && dbclient.DolgMfelbSzamfejtExists(m_Record.dolg_alk_id, Munkaszam, m_Record.fej_datum))
                             {
                                 isok = "Ezt a munkaszámot már hozzárendelte a számfejtéshez!";
                             }
