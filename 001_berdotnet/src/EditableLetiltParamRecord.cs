@@ -314,7 +314,7 @@ namespace berdotnet
         /// </summary>
         public override void CancelEdit()
         {
-            if (m_Cache == null || m_LetiltParCache == null)
+            if (m_Cache == null)
             {
                 m_InEditMode = false;
                 return;
