@@ -266,7 +266,6 @@ namespace berdotnet
                 iw.SizeChanged -= iw_SizeChanged;
             }
             idokodwind.IdokodListDataGrid.MouseDoubleClick -= IdokodListDataGrid_MouseDoubleClick;
-            Application.Current.Deactivated -= Current_Deactivated;
             idokodwind = null;
             stIdokod.Children.Clear();
             PropertyChanged = null;
