@@ -909,8 +909,7 @@ namespace berdotnet
         #region IEditableObject Interface publikus metódusok
         public override void BeginEdit()
         {
-            // Copy used by CancelEdit. HozjogMegj is in it, so after a cancel the note is
-            // carried over from the saved copy.
+            // Copy used by CancelEdit.
             m_Cache = new HozottMegjelAdat()
             {
                 HozjogKod = this.m_Record.HozjogKod,
