@@ -550,24 +550,8 @@ namespace berdotnet
                                 // Finding the quarters of the start and the end updates
                                 // m_ElszKezdNegyedevben and m_ElszVegNegyedevben as a side effect.
                                 // If no quarter matches, the old value is kept.
-                                foreach( NegyedevAdat ngv in prgvar.Negyedevek)
-                                {
-                                    if (new DateTime(ElszKezd.Value.Year, (int)ngv.TolHo, (int)ngv.TolNap) <= ElszKezd.Value
-                                        && new DateTime(ElszKezd.Value.Year, (int)ngv.IgHo, (int)ngv.IgNap) >= ElszKezd.Value)
-                                    {
-                                        m_ElszKezdNegyedevben = ngv.Sorszam;
-                                        break;
-                                    }
-                                }
-                                foreach (NegyedevAdat ngv in prgvar.Negyedevek)
-                                {
-                                    if (new DateTime(ElszVeg.Value.Year, (int)ngv.TolHo, (int)ngv.TolNap) <= ElszVeg.Value
-                                        && new DateTime(ElszVeg.Value.Year, (int)ngv.IgHo, (int)ngv.IgNap) >= ElszVeg.Value)
-                                    {
-                                        m_ElszVegNegyedevben = ngv.Sorszam;
-                                        break;
-                                    }
-                                }
+                                m_ElszKezdNegyedevben = Negyedeve(ElszKezd.Value, m_ElszKezdNegyedevben);
+                                m_ElszVegNegyedevben = Negyedeve(ElszVeg.Value, m_ElszVegNegyedevben);
                                 // The year test comes before the quarter test because quarter
                                 // numbers alone would match across years, for example Q1 in two
                                 // different years.
@@ -613,15 +597,7 @@ namespace berdotnet
                                 // Sets the field that the ElszKezd check compares against.
                                 // Checking the start and end may give different results depending
                                 // on which column the grid validates first.
-                                foreach (NegyedevAdat ngv in prgvar.Negyedevek)
-                                {
-                                    if (new DateTime(ElszVeg.Value.Year, (int)ngv.TolHo, (int)ngv.TolNap) <= ElszVeg.Value
-                                        && new DateTime(ElszVeg.Value.Year, (int)ngv.IgHo, (int)ngv.IgNap) >= ElszVeg.Value)
-                                    {
-                                        m_ElszVegNegyedevben = ngv.Sorszam;
-                                        break;
-                                    }
-                                }
+                                m_ElszVegNegyedevben = Negyedeve(ElszVeg.Value, m_ElszVegNegyedevben);
                                 if (ElszKezd.Value.Year != ElszVeg.Value.Year)
                                     rv = "Az elszámolás kezdetének és végének ugynabba az évbe kell esnie";
                                 else if (m_ElszKezdNegyedevben != m_ElszVegNegyedevben)
@@ -636,6 +612,18 @@ namespace berdotnet
                 }
             }
             return rv;
+        }
+
+        // The number of the quarter that holds the date; the given value if none does.
+        private short Negyedeve(DateTime datum, short regi)
+        {
+            foreach (NegyedevAdat ngv in prgvar.Negyedevek)
+            {
+                if (new DateTime(datum.Year, (int)ngv.TolHo, (int)ngv.TolNap) <= datum
+                    && new DateTime(datum.Year, (int)ngv.IgHo, (int)ngv.IgNap) >= datum)
+                    return ngv.Sorszam;
+            }
+            return regi;
         }
         public string Error
         {
