@@ -233,10 +233,9 @@ namespace berdotnet
                         {
                                 // The overlap with earlier declarations is checked unless the
                                 // end date precedes the start date.
-                                if (NyilatkIg != null && NyilatkIg < NyilatkTol) 
-                                { if (NyilatkIg < NyilatkTol) {
+                                if (NyilatkIg < NyilatkTol) 
+                                {
                                         result = "A nyilatkozat érvényességének kezdete nem lehet későbbi, mint a nyilatkozat érvényességének vége!";
-                                    } 
                                 } else 
                                 { if (dbclient.Nyilatk25Intben(m_Record.dolg_kod, m_Record.nyilatk_azon, NyilatkTol))
                                     {
@@ -259,10 +258,7 @@ namespace berdotnet
                             // run when the end date does not precede the start date.
                             if (NyilatkIg < NyilatkTol)
                             {
-                                if (NyilatkIg < NyilatkTol)
-                                {
-                                    result = "A nyilatkozat érvényességének vége nem lehet korábbi, mint a nyilatkozat érvényességének kezdete!";
-                                }
+                                result = "A nyilatkozat érvényességének vége nem lehet korábbi, mint a nyilatkozat érvényességének kezdete!";
                             } else 
                             { if (NyilatkIg != null) 
                                 { if (dbclient.Nyilatk25Intben(m_Record.dolg_kod, m_Record.nyilatk_azon, NyilatkIg.Value)) 
