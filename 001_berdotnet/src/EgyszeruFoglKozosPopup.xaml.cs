@@ -1206,7 +1206,6 @@ namespace berdotnet
             if (MessageBox.Show("Ha ezt a folyamatot elindítja a program automatikusan rögzíti a dolgozó adatokat, létrehozza a dolgozó alkalmazás mód rekordot, ha ezek nem léteznek, s tárolja az egyszerűsített foglalkoztatás adatokat. Biztos elindítja? ", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
                 string errormess = string.Empty;
-                bool lefutott = false;
                 // Runs on the progress dialog's worker. errormess is shared across rows and holds
                 // the last failure text.
                 ProgressDialogResult result = ProgressDialog.ProgressDialog.Execute(Application.Current.MainWindow, "Adatok tárolása...", (bw) =>
@@ -1361,7 +1360,6 @@ namespace berdotnet
                             rec.Tarolt = true;
                         }
                     }
-                    lefutott = true;
 
                 }, ProgressDialogSettings.WithSubLabel);
                 // Walks backwards so that RemoveAt does not shift indexes still to be visited.
@@ -1374,7 +1372,7 @@ namespace berdotnet
                 }
                 // This is shown after the dialog even if some rows failed. Those rows remain in
                 // the grid.
-                if (!lefutott)
+                if (result.OperationFailed)
                 {
                     MessageBox.Show("Hiba történt az adatok tárolása közben!", "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
                     return;
