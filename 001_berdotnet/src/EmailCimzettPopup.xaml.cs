@@ -58,10 +58,8 @@ namespace berdotnet
             dbclient = DBClient;
             CimzettRecord = cimzettrec;
             CimzettRecord.BeginEdit();
-            this.Closed += (s, e) => { if (!m_EditLezarva) CimzettRecord.CancelEdit(); };
+            this.Closing += (s, e) => { if (this.DialogResult == null) CimzettRecord.CancelEdit(); };
         }
-
-        private bool m_EditLezarva = false;
 
         private EditableEmailCimzettRecord m_CimzettRecord;
         public EditableEmailCimzettRecord CimzettRecord
@@ -96,7 +94,6 @@ namespace berdotnet
                     // save assigned once the edit is committed.
                     CimzettRecord.CimzettId = rec.cimzett_id;
                     CimzettRecord.EndEdit();
-                    m_EditLezarva = true;
                     this.DialogResult = true;
                 }
                 else
@@ -114,7 +111,6 @@ namespace berdotnet
         {
             // Cancel undoes the changes made since BeginEdit in the constructor.
             CimzettRecord.CancelEdit();
-            m_EditLezarva = true;
             this.DialogResult = false;
         }
 

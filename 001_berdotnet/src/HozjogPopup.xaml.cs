@@ -46,7 +46,6 @@ namespace berdotnet
         }
 
         private berdataprovider dbclient = null;
-        private bool m_EditLezarva = false;
 
         /// <summary>
         /// The record passed in is edited in place and BeginEdit runs here, so every close path
@@ -59,7 +58,7 @@ namespace berdotnet
             dbclient = DBClient;
             HozjogRecord = hozjogrec;
             HozjogRecord.BeginEdit();
-            this.Closed += (s, e) => { if (!m_EditLezarva) HozjogRecord.CancelEdit(); };
+            this.Closing += (s, e) => { if (this.DialogResult == null) HozjogRecord.CancelEdit(); };
         }
         
         private EditableHozjogRecord m_HozjogRecord;
@@ -91,7 +90,6 @@ namespace berdotnet
                     // EndEdit runs only after a successful save, so a failed save leaves the edit
                     // open and the dialog open for another try.
                     HozjogRecord.EndEdit();
-                    m_EditLezarva = true;
 
                     this.DialogResult = true;
                 }
@@ -110,7 +108,6 @@ namespace berdotnet
         {
             // Cancel undoes the changes made since BeginEdit in the constructor.
             HozjogRecord.CancelEdit();
-            m_EditLezarva = true;
             this.DialogResult = false;
         }
 

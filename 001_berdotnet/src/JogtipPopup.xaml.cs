@@ -26,6 +26,7 @@ namespace berdotnet
             dbclient = DBClient;
             this.JogtipRecord = jogtiprec;
             this.JogtipRecord.BeginEdit();
+            this.Closing += (s, e) => { if (this.DialogResult == null) this.JogtipRecord.CancelEdit(); };
 
         }
 
@@ -102,13 +103,6 @@ namespace berdotnet
         {
             JogtipRecord.CancelEdit();
             this.DialogResult = false;
-        }
-
-        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
-        {
-            base.OnClosing(e);
-            if (!e.Cancel && this.DialogResult == null)
-                JogtipRecord.CancelEdit();
         }
 
         /// <summary>
