@@ -440,9 +440,6 @@ namespace berdotnet
 
             this.PreviewKeyDown -= Window_PreviewKeyDown;
 
-            if (Application.Current != null)
-                Application.Current.Deactivated -= Current_Deactivated;
-
             disposed = true;
         }
     }
