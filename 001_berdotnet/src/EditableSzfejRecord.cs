@@ -594,9 +594,7 @@ namespace berdotnet
                                     rv = "Az elszámolás vége beleesik valamely másik hóvégi számfejtés elszámolási időszakába";
                             }  else if (SzfejMod == 4)
                             {
-                                // Sets the field that the ElszKezd check compares against.
-                                // Checking the start and end may give different results depending
-                                // on which column the grid validates first.
+                                m_ElszKezdNegyedevben = Negyedeve(ElszKezd.Value, m_ElszKezdNegyedevben);
                                 m_ElszVegNegyedevben = Negyedeve(ElszVeg.Value, m_ElszVegNegyedevben);
                                 if (ElszKezd.Value.Year != ElszVeg.Value.Year)
                                     rv = "Az elszámolás kezdetének és végének ugynabba az évbe kell esnie";
