@@ -43,7 +43,6 @@ namespace berdotnet
             // application loses activation. Otherwise it would float above other programs'
             // windows.
             System.Windows.Application.Current.Deactivated += Current_Deactivated;
-            Closed += (s, e) => System.Windows.Application.Current.Deactivated -= Current_Deactivated;
         }
 
         private void Current_Deactivated(object sender, EventArgs e)
