@@ -352,15 +352,10 @@ namespace berdotnet
                     MessageBox.Show("Hiba történt a korábban rögzített bevétel bontások törlése  közben: " + Environment.NewLine + txt, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
+                this.InEditMode = false;
 
 
             }
-            else
-            {
-                return;
-            }
-            // Reached only after a successful save.
-            this.InEditMode = false;
         }
 
         private void MegsemButton_Click(object sender, RoutedEventArgs e)
