@@ -121,8 +121,7 @@ namespace berdotnet
                 ev= m_Record.ev,
                 honap = m_Record.honap,
                 bevetel = m_Record.bevetel,
-                bevetel_megjegyzes = m_Record.bevetel_megjegyzes,
-                bevetel_modidat = m_Record.bevetel_modidat
+                bevetel_megjegyzes = m_Record.bevetel_megjegyzes
             };
         }
 
