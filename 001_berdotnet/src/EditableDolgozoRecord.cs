@@ -1442,7 +1442,6 @@ namespace berdotnet
         cimtipus m_lakcimCache;
         cimtipus m_ideigleneslakcimCache;
         dolgegyebtipus m_dolgegyebCache;
-        string m_SzulorszagNevCache, m_AllampolgNevCache, m_UcsopNevCache, m_IskvegNevCache;
 
         /// <summary>
         /// Takes a snapshot of the record, both addresses and the extra data for CancelEdit. Nested
@@ -1452,10 +1451,6 @@ namespace berdotnet
         /// </summary>
         public override void BeginEdit()
         {
-            m_SzulorszagNevCache = m_SzulorszagNev;
-            m_AllampolgNevCache = m_AllampolgNev;
-            m_UcsopNevCache = m_UcsopNev;
-            m_IskvegNevCache = m_IskvegNev;
             // Strings are immutable, so copying their references is enough for a snapshot.
             m_Cache = new Dolgozo()
             {
@@ -1618,10 +1613,6 @@ namespace berdotnet
             m_ideigleneslakcim = m_ideigleneslakcimCache;
             m_lakcim = m_lakcimCache;
             m_dolgegyeb = m_dolgegyebCache;
-            m_SzulorszagNev = m_SzulorszagNevCache;
-            m_AllampolgNev = m_AllampolgNevCache;
-            m_UcsopNev = m_UcsopNevCache;
-            m_IskvegNev = m_IskvegNevCache;
             m_dolgegyebCache = null;
             m_Cache = null;
             m_lakcimCache = null;
