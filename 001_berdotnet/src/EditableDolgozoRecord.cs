@@ -1491,11 +1491,7 @@ namespace berdotnet
                 email = m_Record.email,
                 dolg_ucsop = m_Record.dolg_ucsop,
                 dolg_tipus = m_Record.dolg_tipus,
-                nemtermadat = m_Record.nemtermadat,
-                evesnyug = m_Record.evesnyug,
-                nyugjkezd = m_Record.nyugjkezd,
-                dolg_tovabbi = m_Record.dolg_tovabbi,
-                dolg_egyeb = m_Record.dolg_egyeb
+                nemtermadat = m_Record.nemtermadat
             };
             m_ideigleneslakcimCache = new cimtipus()
             {
