@@ -100,8 +100,7 @@ namespace berdotnet
       m_Cache = new Cimlet
         {
         cim_ertek = this.m_Record.cim_ertek,
-        cim_megnev = this.m_Record.cim_megnev,
-        cim_dev = this.m_Record.cim_dev
+        cim_megnev = this.m_Record.cim_megnev
         };
       }
 
