@@ -344,29 +344,21 @@ namespace berdotnet
 
         /// <summary>
         /// Copies the snapshot back into the record object, so a Record reference held from before
-        /// sees the restored values. The garnishment, breakdown and type rows are reloaded when
-        /// their ids were changed, and only the listed properties are re-announced.
+        /// sees the restored values. The ids go back through their setters, which reload the
+        /// garnishment, breakdown and type rows when they change. Only the listed properties are
+        /// re-announced.
         /// </summary>
         public override void CancelEdit()
         {
             if (m_Cache == null)
                 return;
-            bool letiltValtozott = m_Cache.dletilt_azon != m_Record.dletilt_azon;
-            bool felbontValtozott = m_Cache.dlfelbont_azon != m_Record.dlfelbont_azon;
-            m_Record.dletilt_azon = m_Cache.dletilt_azon;
-            m_Record.dlfelbont_azon = m_Cache.dlfelbont_azon;
+            LetiltAzon = m_Cache.dletilt_azon;
+            FelbontAzon = m_Cache.dlfelbont_azon;
             m_Record.fej_datum = m_Cache.fej_datum;
             m_Record.levont_letilt = m_Cache.levont_letilt;
             m_Record.levont_fajta = m_Cache.levont_fajta;
             m_Record.levont_korlatfigy = m_Cache.levont_korlatfigy;
             m_Cache = null;
-            if (letiltValtozott)
-            {
-                m_DolgLetiltRecord = dbclient.GetDolgLetilt(m_Record.dletilt_azon);
-                m_LetiltTipusRecord = dbclient.GetLetiltTipus(m_DolgLetiltRecord.letilt_tipus);
-            }
-            if (felbontValtozott)
-                m_DolgLetiltFelbontRecord = dbclient.GetDolgLetiltFelbont(m_Record.dlfelbont_azon);
             FirePropertyChanged("LetiltAzon");
             FirePropertyChanged("FelbontAzon");
             FirePropertyChanged("LevontFajta");
