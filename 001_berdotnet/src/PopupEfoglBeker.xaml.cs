@@ -21,7 +21,7 @@ namespace berdotnet
         private bool m_EgyKijelolt = false;
 
         /// <summary>
-        /// The window is its own DataContext, so XAML paths such as EfoglRecord.Ber resolve against
+        /// The window is its own DataContext, so XAML paths such as EfoglRecord.Netto resolve against
         /// this class. The record is assigned after that, and its setter notifies the
         /// already-attached bindings.
         /// </summary>
