@@ -806,9 +806,14 @@ namespace berdotnet
                         {
                             ValtozoSorrend2 = ((EditableTovabbiAdatLeiroRecord)m_BPValtsView.CurrentItem).ValtSorrend;
                         }
+                        else
+                        {
+                            ValtozoSorrend2 = ValtozoSorrend1 + (ValtozoSorrend1 - aktrow.ValtSorrend);
+                        }
                         // This mirrors the Előre case: the row goes halfway between the next two
                         // rows. Example: with 30 and 40 below, it gets 35. With only one row below
-                        // at 30, it gets 15, which can place it above rows it was meant to pass.
+                        // at 30, the second bound lies as far past 30 as the row sat before it, so
+                        // a row at 20 gets 35.
                         aktrow.ValtSorrend = (ValtozoSorrend1 + ValtozoSorrend2) / 2;
                         string hibastr = string.Empty;
                         dbclient.BPValtMuv(aktrow.Record, 1, ref hibastr);
