@@ -144,7 +144,7 @@ namespace berdotnet
                     }
                     // The check is against the start of today, so a date on any later calendar day
                     // is rejected.
-                    if (Verzio > DateTime.Today)
+                    if (Verzio.Date > DateTime.Today)
                     {
                         s = "A verzió dátuma nem lehet későbbi az aktuális napi dátumnál!";
                     }
