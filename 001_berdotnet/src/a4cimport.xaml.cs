@@ -324,13 +324,15 @@ namespace berdotnet
                         mytranzakcio.Commit();
                     }
             }
-            catch
+            catch (Exception ex)
             {
                 // Any exception, including malformed XML or a bad date, rolls back everything and
-                // returns false without a message. Validation messages collected so far are not
-                // handed back in that case.
+                // returns false with the exception text shown. Validation messages collected so far
+                // are still handed back.
                 if (mytranzakcio != null) mytranzakcio.Rollback();
                 ered = false;
+                _hibalista = hibalist;
+                MessageBox.Show(ex.Message, "Figyelmeztetés", MessageBoxButton.OK, MessageBoxImage.Exclamation);
             }
             finally
             {
@@ -405,8 +407,10 @@ namespace berdotnet
 
                 //végigmegyünk az xml-en:
                 List<OsszErtek> lista = new List<OsszErtek>();
-                while (ddr.Read())
+                bool ddrTovabblepett = false;
+                while (ddrTovabblepett || ddr.Read())
                 {
+                    ddrTovabblepett = false;
                     if (ddr.NodeType == XmlNodeType.Element)
                     {
                         switch (ddr.Name)
@@ -415,8 +419,10 @@ namespace berdotnet
                                 {
                                     using (XmlReader nv = ddr.ReadSubtree())
                                     {
-                                        while (nv.Read())
+                                        bool nvTovabblepett = false;
+                                        while (nvTovabblepett || nv.Read())
                                         {
+                                            nvTovabblepett = false;
                                             if (nv.NodeType == XmlNodeType.Element)
                                             {
                                                 switch (nv.Name)
@@ -433,7 +439,10 @@ namespace berdotnet
                                                     case "unev2":
                                                         d.utonev2 = nv.ReadElementContentAsString();
                                                         break;
+                                                    default:
+                                                        continue;
                                                 }
+                                                nvTovabblepett = true;
                                             }
                                         }
                                     }
@@ -454,8 +463,10 @@ namespace berdotnet
                                 {
                                     using (XmlReader nv = ddr.ReadSubtree())
                                     {
-                                        while (nv.Read())
+                                        bool nvTovabblepett = false;
+                                        while (nvTovabblepett || nv.Read())
                                         {
+                                            nvTovabblepett = false;
                                             if (nv.NodeType == XmlNodeType.Element)
                                             {
                                                 switch (nv.Name)
@@ -469,7 +480,10 @@ namespace berdotnet
                                                     case "unev2":
                                                         d.szutonev2 = nv.ReadElementContentAsString();
                                                         break;
+                                                    default:
+                                                        continue;
                                                 }
+                                                nvTovabblepett = true;
                                             }
                                         }
                                     }
@@ -479,16 +493,20 @@ namespace berdotnet
                                 // The file codes gender starting from 1, while the stored value
                                 // starts from 0, so 1 becomes 0 and 2 becomes 1.
                                 d.neme = (short?)(ddr.ReadElementContentAsInt() - 1);
+                                ddrTovabblepett = true;
                                 break;
                             case "allamp":
                                 d.allampolg = dbclient.AllamKod3(ddr.ReadElementContentAsString());
+                                ddrTovabblepett = true;
                                 break;
                             case "anev":
                                 {
                                     using (XmlReader nv = ddr.ReadSubtree())
                                     {
-                                        while (nv.Read())
+                                        bool nvTovabblepett = false;
+                                        while (nvTovabblepett || nv.Read())
                                         {
+                                            nvTovabblepett = false;
                                             if (nv.NodeType == XmlNodeType.Element)
                                             {
                                                 switch (nv.Name)
@@ -502,7 +520,10 @@ namespace berdotnet
                                                     case "unev2":
                                                         d.autonev2 = nv.ReadElementContentAsString();
                                                         break;
+                                                    default:
+                                                        continue;
                                                 }
+                                                nvTovabblepett = true;
                                             }
                                         }
                                     }
@@ -510,19 +531,24 @@ namespace berdotnet
                                 break;
                             case "szhely":
                                 d.szulhely = ddr.ReadElementContentAsString();
+                                ddrTovabblepett = true;
                                 break;
                             case "szdat":
                                 d.szuldat = ddr.ReadElementContentAsDateTime();
+                                ddrTovabblepett = true;
                                 break;
                             case "taj":
                                 d.tajszam = ddr.ReadElementContentAsString();
+                                ddrTovabblepett = true;
                                 break;
                             case "cim":
                                 {
                                     using (XmlReader cim = ddr.ReadSubtree())
                                     {
-                                        while (cim.Read())
+                                        bool cimTovabblepett = false;
+                                        while (cimTovabblepett || cim.Read())
                                         {
+                                            cimTovabblepett = false;
                                             if (cim.NodeType == XmlNodeType.Element)
                                             {
                                                 switch (cim.Name)
@@ -555,7 +581,10 @@ namespace berdotnet
                                                         otl.Ajto = cim.ReadElementContentAsString();
                                                         break;
 
+                                                    default:
+                                                        continue;
                                                 }
+                                                cimTovabblepett = true;
                                             }
                                         }
                                         // The address is stored serialized through CimXmlbe.
@@ -569,8 +598,10 @@ namespace berdotnet
                                 {
                                     using (XmlReader cim = ddr.ReadSubtree())
                                     {
-                                        while (cim.Read())
+                                        bool cimTovabblepett = false;
+                                        while (cimTovabblepett || cim.Read())
                                         {
+                                            cimTovabblepett = false;
                                             if (cim.NodeType == XmlNodeType.Element)
                                             {
                                                 switch (cim.Name)
@@ -603,7 +634,10 @@ namespace berdotnet
                                                         ohtl.Ajto = cim.ReadElementContentAsString();
                                                         break;
 
+                                                    default:
+                                                        continue;
                                                 }
+                                                cimTovabblepett = true;
                                             }
                                         }
                                         d.ideigleneslakcim = dbclient.CimXmlbe(ohtl);
@@ -612,24 +646,31 @@ namespace berdotnet
                                 break;
                             case "banksz":
                                 d.bankszam = ddr.ReadElementContentAsString();
+                                ddrTovabblepett = true;
                                 break;
                             case "kedv":
                                 d.kedvezmenyezett = ddr.ReadElementContentAsString();
+                                ddrTovabblepett = true;
                                 break;
                             case "bedat":
                                 belepdat = ddr.ReadElementContentAsDateTime();
+                                ddrTovabblepett = true;
                                 break;
                             case "alkmin":
                                 alkmin = ddr.ReadElementContentAsString();
+                                ddrTovabblepett = true;
                                 break;
                             case "feor":
                                 feor = ddr.ReadElementContentAsString();
+                                ddrTovabblepett = true;
                                 break;
                             case "mido":
                                 using (XmlReader perc = ddr.ReadSubtree())
                                 {
-                                    while (perc.Read())
+                                    bool percTovabblepett = false;
+                                    while (percTovabblepett || perc.Read())
                                     {
+                                        percTovabblepett = false;
                                         if (perc.NodeType == XmlNodeType.Element)
                                         {
                                             switch (perc.Name)
@@ -640,7 +681,10 @@ namespace berdotnet
                                                 case "tipus":
                                                     idotart_tipus = perc.ReadElementContentAsInt();
                                                     break;
+                                                default:
+                                                    continue;
                                             }
+                                            percTovabblepett = true;
                                         }
                                     }
                                 }
@@ -648,8 +692,10 @@ namespace berdotnet
                             case "szadat":
                                 using (XmlReader perc = ddr.ReadSubtree())
                                 {
-                                    while (perc.Read())
+                                    bool percTovabblepett = false;
+                                    while (percTovabblepett || perc.Read())
                                     {
+                                        percTovabblepett = false;
                                         if (perc.NodeType == XmlNodeType.Element)
                                         {
                                             switch (perc.Name)
@@ -660,6 +706,7 @@ namespace berdotnet
                                                     // content moves the reader past the element and its
                                                     // attributes.
                                                     lista.Add(new OsszErtek { Jogcimkod = perc.GetAttribute("jc"), Ertek = perc.ReadElementContentAsDouble() });
+                                                    percTovabblepett = true;
                                                     break;
                                             }
                                         }
