@@ -223,7 +223,7 @@ namespace alteto
             foreach(Spire.Xls.Core.IWorksheet ws in TemplateWorkbook.Worksheets)
             {
                 Spire.Xls.Worksheet tempws = (Spire.Xls.Worksheet)ws;
-                for (int row = 1; row<tempws.LastRow;row++)
+                for (int row = 1; row<=tempws.LastRow;row++)
                 {
                     Spire.Xls.CellRange tempr = tempws.Range[felteteloszlop + row.ToString()];
                     if (tempr.HasFormula)
@@ -474,8 +474,7 @@ namespace alteto
 
         /// <summary>
         /// Returns one entry per visible cell. A merged area appears once, as its first cell, and
-        /// the index then jumps past as many cells as the merge area holds. For example, a merge of
-        /// 3 cells advances i by 3.
+        /// the other cells of the merge area are skipped.
         /// </summary>
         public List<Spire.Xls.CellRange> GetCellsInNamedRange(string rangename)
         {
@@ -490,12 +489,12 @@ namespace alteto
                     //Ha Merged akkor a teljes mergelt, és kihagyni a mergelt cellákat utána
                     if (mycella.HasMerged)
                     {
-                        rlist.Add(mycella);
                         Spire.Xls.CellRange mycellam = mycella.MergeArea;
-                        for (int i2 = 0; i2 < mycellam.CellsCount; i2++)
+                        if (mycella.Row == Math.Max(mycellam.Row, myrange.Row) && mycella.Column == Math.Max(mycellam.Column, myrange.Column))
                         {
-                            i++;
+                            rlist.Add(mycella);
                         }
+                        i++;
                     }
                     else
                     {
@@ -529,13 +528,13 @@ namespace alteto
                         //Ha Merged akkor annyiszor adja hozzá a kukuricát amennyi mergelt területen belül van, és kihagyni a mergelt cellákat utána
                         if (mycella.HasMerged)
                         {
-                            hossz += 1;
                             Spire.Xls.CellRange mycellam = mycella.MergeArea;
-                            for (int i2 = 0; i2 < mycellam.CellsCount; i2++)
+                            //A mergelt területről csak 1x adja hozzá
+                            if (mycella.Row == Math.Max(mycellam.Row, myrange.Row) && mycella.Column == Math.Max(mycellam.Column, myrange.Column))
                             {
-                                //A mergelt területről csak 1x adja hozzá, utána inkrementálja, hogy ne adja hozzá
-                                i++;
+                                hossz += 1;
                             }
+                            i++;
                         }
                         else
                         {
@@ -1054,6 +1053,11 @@ namespace alteto
                     // Both the target and staging ranges are resized so that the copy in
                     // IsmetlendoVege moves every added row. For example, a 3-row block with 4
                     // added rows gives 7 rows.
+                    int beszurt = skiprow > 1 ? (skiprow - 1) * reccount1 : 0;
+                    if (beszurt > 0)
+                    {
+                        TemplateSheet.InsertRow(dstRange.LastRow + 1, beszurt, InsertOptionsType.FormatDefault);
+                    }
                     int r1 = dstRange.Row;
                     int c1 = dstRange.Column;
                     dstRange = TemplateSheet.Range[r1, c1, r1 + ismRangeRowCount + ismXmlRowCount - 1, c1 + ismRangeColCount - 1];
