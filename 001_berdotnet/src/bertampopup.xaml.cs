@@ -86,9 +86,12 @@ namespace berdotnet
           {
              switch ( e.SystemKey )
               {
-                 // Unlike the other dialogs, Alt+T does not check Tarolhat; IsValid in the click
-                 // handler still blocks an invalid save.
-                 case Key.T: TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton)); break;
+                 // Alt+T raises the save click only while Tarolhat reports no validation errors.
+                 case Key.T: if ( Tarolhat )
+                              {
+                                 TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
+                              }
+                             break;
                  // Alt+S raises the cancel click only while the button is enabled.
                  case Key.S: if ( MegsemButton.IsEnabled ) 
                               {
