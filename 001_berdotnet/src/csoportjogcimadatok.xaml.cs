@@ -339,7 +339,7 @@ public partial class CsoportJogcimAdatok : UserControl, INotifyPropertyChanged
         cskent_ncs = rec.Record.CskentNcs
       };
 
-      // The error text filled in by CsoportJogcimMuv is not read afterwards, so a failed write
+      // The error text filled in by CsoportJogcimMuv is shown to the user, but a failed write
       // does not stop the loop.
       string hiba = string.Empty;
 
@@ -369,7 +369,8 @@ public partial class CsoportJogcimAdatok : UserControl, INotifyPropertyChanged
           break;
       }
 
-
+      if (!string.IsNullOrEmpty(hiba))
+        System.Windows.MessageBox.Show(hiba);
 
     }
   }
