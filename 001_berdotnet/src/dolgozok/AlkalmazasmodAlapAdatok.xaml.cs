@@ -780,7 +780,10 @@ namespace berdotnet.dolgozok
                             erv_kezd = (DateTime)m_DolgAlkRecord.DolgAlkBelep,
                             tipus = 0
                         };
-                        tarolhato = dbclient.JogviszminMuv(felvitelre, 0, ref hibaszoveg);
+                        if (!dbclient.JogviszminMuv(felvitelre, 0, ref hibaszoveg))
+                        {
+                            tarolhato = false;
+                        }
                     }
                     // A szabadság rögzítése
                     if (m_DolgAlkRecord.UjDolgAlk && m_DolgAlkRecord.DolgAlkKilep == null && !prgvar.NemkellSzabadsagotLetrehozni.Contains(m_DolgAlkRecord.AlkAzon))
@@ -839,7 +842,10 @@ namespace berdotnet.dolgozok
                                     szabtip_azon = "04",
                                     szab_nap = ev1szab
                                 };
-                                tarolhato = dbclient.SzabMuv(ev1szabadsag, 0, ref hibaszoveg);
+                                if (!dbclient.SzabMuv(ev1szabadsag, 0, ref hibaszoveg))
+                                {
+                                    tarolhato = false;
+                                }
                             }
                         }
                     }
