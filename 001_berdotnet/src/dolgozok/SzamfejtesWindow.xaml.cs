@@ -41,6 +41,8 @@ namespace berdotnet.dolgozok
 
         private bool m_CsoportosbolHivtak = false;
 
+        private bool m_Bezart = false;
+
         private KifejezesKiertekelo m_KifKiert=null;
         private BerKifejezesParameter m_BerPar = null;
 
@@ -308,6 +310,7 @@ namespace berdotnet.dolgozok
             {
                 if (MessageBox.Show("Kilépés előtt szeretné újraszámoltatni a számfejtést?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
+                    m_Bezart = true;
                     Atszamol();
                 }
             }
@@ -660,7 +663,7 @@ namespace berdotnet.dolgozok
             if (Kezi)
             {
 
-                if(st.Children!=null && st.Children.Count==1)
+                if(st.Children!=null && st.Children.Count==1 && st.Children[0] is wind_szamfejtessorok)
                 {
                     wind_szamfejtessorok wind_szs = (st.Children[0] as wind_szamfejtessorok);
 
@@ -1074,8 +1077,7 @@ namespace berdotnet.dolgozok
         /// <summary>
         /// Updates NemAtszamolando from the checkboxes of the displayed item list and then
         /// recalculates only the items still marked. This only works when the single child of st is
-        /// a wind_szamfejtessorok. On any other tab the method does nothing except leave the wait
-        /// cursor set.
+        /// a wind_szamfejtessorok. On any other tab the method does nothing.
         /// </summary>
         private void KeziAtszamol()
         {
@@ -1086,8 +1088,8 @@ namespace berdotnet.dolgozok
 
     
 
-                // The wait cursor set above is only cleared inside this branch.
-                if (st.Children != null && st.Children.Count == 1)
+                // The wait cursor set above is cleared after this branch too.
+                if (st.Children != null && st.Children.Count == 1 && st.Children[0] is wind_szamfejtessorok)
                 {
 
                     wind_szamfejtessorok wind_szs = (st.Children[0] as wind_szamfejtessorok);
@@ -1136,6 +1138,7 @@ namespace berdotnet.dolgozok
 
 
                 }
+                Mouse.OverrideCursor = null;
 
 
                 
@@ -1244,7 +1247,7 @@ namespace berdotnet.dolgozok
                     {
                         Mouse.OverrideCursor = null;
                         HibauzWindow HibaU = new HibauzWindow();
-                        HibaU.Owner = this;
+                        if (!m_Bezart) HibaU.Owner = this;
                         HibaU.Height = 400;
                         HibaU.WindowTitle = "Letiltás hibák";
                         HibaU.Hibauzenetek = uzenetek;
@@ -1255,7 +1258,7 @@ namespace berdotnet.dolgozok
                 {
                     Mouse.OverrideCursor = null;
                     HibauzWindow HibaU = new HibauzWindow();
-                    HibaU.Owner = this;
+                    if (!m_Bezart) HibaU.Owner = this;
                     HibaU.Height = 400;
                     HibaU.WindowTitle = "Sikertelen számfejtés kiértékelési hibák";
                     HibaU.Hibauzenetek = uzenetek;
