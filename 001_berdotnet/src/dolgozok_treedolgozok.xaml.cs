@@ -29,10 +29,9 @@ namespace berdotnet
 		{
 			if (System.Windows.MessageBox.Show("Amennyiben ezt a funkciót választja, a számfejtés korábbi adatai eltárolódnak egy másik táblában, a későbbieken visszanézhetők lesznek, s segítségükkel elkészíthető a korrekciós bevallás." + Environment.NewLine + "Biztosan korrekciós számfejtést szeretne létrehozni?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
 			{
-				// HibasSzamfejt codes 2, 4 and 9 block the correction until the time data are
-				// refreshed. The edit path in KivalasztButton_Click also blocks code 10, but this
-				// check does not.
-				if (m_KivalasztottSzamfejtes.HibasSzamfejt == 2 || m_KivalasztottSzamfejtes.HibasSzamfejt == 4 || m_KivalasztottSzamfejtes.HibasSzamfejt == 9)
+				// HibasSzamfejt codes 2, 4, 9 and 10 block the correction until the time data are
+				// refreshed. The edit path in KivalasztButton_Click blocks the same codes.
+				if (m_KivalasztottSzamfejtes.HibasSzamfejt == 2 || m_KivalasztottSzamfejtes.HibasSzamfejt == 4 || m_KivalasztottSzamfejtes.HibasSzamfejt == 9 || m_KivalasztottSzamfejtes.HibasSzamfejt == 10)
 				{
 					System.Windows.MessageBox.Show(m_KivalasztottSzamfejtes.HibaSzoveg + Environment.NewLine + "Kérem a számfejtés módosítása előtt frissítse az időadatokat", "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
 					return;
@@ -208,7 +207,7 @@ namespace berdotnet
 			if (messageBoxResult == MessageBoxResult.Yes)
 			{
 				bool flag = true;
-				// Code 10 is blocked here in addition to the codes blocked for corrections.
+				// Codes 2, 4, 9 and 10 are blocked here, as for corrections.
 				if (m_KivalasztottSzamfejtes.HibasSzamfejt == 2 || m_KivalasztottSzamfejtes.HibasSzamfejt == 4 || m_KivalasztottSzamfejtes.HibasSzamfejt == 9 || m_KivalasztottSzamfejtes.HibasSzamfejt == 10)
 				{
 					System.Windows.MessageBox.Show(m_KivalasztottSzamfejtes.HibaSzoveg + Environment.NewLine + "Kérem a számfejtés módosítása előtt frissítse az időadatokat", "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
