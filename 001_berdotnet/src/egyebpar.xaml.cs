@@ -505,13 +505,14 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// The button is enabled only when Karbantarthat is true, which requires rows, so a current
-        /// item is expected here.
+        /// The button is enabled only when Karbantarthat is true, which requires rows, but the
+        /// current item can still be missing.
         /// </summary>
         private void ButtonModosit_Click(object sender, RoutedEventArgs e)
         {
             InEditMode = true;
-            ((EditableEgyebvaltRecord)EgyebParRecords.CurrentItem).ErtekIsFocused = true;
+            EditableEgyebvaltRecord aktrec = EgyebParRecords.CurrentItem as EditableEgyebvaltRecord;
+            if (aktrec != null) aktrec.ErtekIsFocused = true;
         }
 
         /// <summary>
