@@ -168,6 +168,8 @@ namespace berdotnet
             get { return m_KivalTipusSzures; }
             set
             {
+                if (m_KivalTipusSzures != value)
+                    m_CimzettekKuldeshez.Clear();
                 m_KivalTipusSzures = value;
                 if (PropertyChanged != null) 
                     {
