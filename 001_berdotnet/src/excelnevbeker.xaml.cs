@@ -21,10 +21,10 @@ namespace berdotnet
         {
             InitializeComponent();
 
-            this.DataContext = this;
             // The backing field is set directly, so no change notification fires; the binding
             // reads the initial value after the DataContext is set.
             m_FileNev = filenev;
+            this.DataContext = this;
         }
 
         public string WindowTitle
@@ -97,7 +97,15 @@ namespace berdotnet
                 save = MessageBox.Show("A " + m_FileNev + " már létezik. Felülírja?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK;
                 if (save)
                 {
-                    System.IO.File.Delete(m_FileNev);
+                    try
+                    {
+                        System.IO.File.Delete(m_FileNev);
+                    }
+                    catch (Exception ex) when (ex is System.IO.IOException || ex is UnauthorizedAccessException)
+                    {
+                        MessageBox.Show(ex.Message, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+                        save = false;
+                    }
                 }
             }
 
