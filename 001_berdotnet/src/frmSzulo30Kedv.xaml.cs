@@ -20,6 +20,7 @@ namespace berdotnet
         private berdataprovider dbclient = null;
         private DateTime? m_szulokedvtol = null;
         private DateTime? m_szulokedvig = null;
+        private Int32 m_EredetiHozzatAzon = 0;
         /// <summary>
         /// Creates a new child link for the allowance identified by SzkedvAzon; the allowance dates
         /// are kept but not used by the shown validation.
@@ -42,6 +43,7 @@ namespace berdotnet
         {
             dbclient = DBClient;
             m_Record = szulogyerek;
+            m_EredetiHozzatAzon = szulogyerek.hozzat_azon;
             m_InEditMode = false;
             m_UjSzulo30Gyerek = false;
             m_szulokedvtol = szkedvtol;
@@ -212,8 +214,8 @@ namespace berdotnet
                     }
 
                     // Rejects a child already linked to the same employee and allowance; the query
-                    // also runs for a record that was loaded for editing.
-                    if (dbclient.Szulo30GyerekExists(m_Record.dolg_kod, m_Record.szkedv_azon, this.HozzatAzon))
+                    // is skipped when a record loaded for editing keeps its original child.
+                    if (HozzatAzon != m_EredetiHozzatAzon && dbclient.Szulo30GyerekExists(m_Record.dolg_kod, m_Record.szkedv_azon, this.HozzatAzon))
                     {
                         message = "Ezt a gyereket már rögzítette a kedvezményhez!";                        
                         break;
