@@ -7,11 +7,11 @@ using System.Windows.Controls;
 
 namespace berdotnet
 {
-    public partial class HibauzWindow : Window
+    public partial class HibauzWindow : Window, INotifyPropertyChanged
     {
         /// <summary>
-        /// Modal-style window that lists error messages and can copy them to the clipboard. It does
-        /// not implement INotifyPropertyChanged, so the bindings do not see later changes to these
+        /// Modal-style window that lists error messages and can copy them to the clipboard. It
+        /// implements INotifyPropertyChanged, so the bindings see later changes to these
         /// properties.
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
