@@ -95,7 +95,15 @@ namespace berdotnet
                 save = MessageBox.Show("A " + m_FileNev + " már létezik. Felülírja?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK;
                 if (save)
                 {
-                    System.IO.File.Delete(m_FileNev);
+                    try
+                    {
+                        System.IO.File.Delete(m_FileNev);
+                    }
+                    catch (Exception ex) when (ex is System.IO.IOException || ex is UnauthorizedAccessException)
+                    {
+                        MessageBox.Show("A " + m_FileNev + " nem törölhető: " + ex.Message, "Hiba", MessageBoxButton.OK);
+                        save = false;
+                    }
                 }
             }
 
