@@ -262,6 +262,7 @@ namespace berdotnet
                     {
                         PropertyChanged(this, new PropertyChangedEventArgs("TitulusRecords"));
                         PropertyChanged(this, new PropertyChangedEventArgs("VanTitulus"));
+                        PropertyChanged(this, new PropertyChangedEventArgs("Torolheto"));
                     }
                 }
             }
