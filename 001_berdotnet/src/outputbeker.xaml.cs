@@ -268,7 +268,7 @@ namespace berdotnet
 
                 dlg.Filter = "Pdf Files (*.pdf)|*.pdf;";
                 dlg.DefaultExt = "pdf";
-                dlg.InitialDirectory = System.IO.Path.GetDirectoryName(m_FileNev);
+                dlg.InitialDirectory = string.IsNullOrWhiteSpace(m_FileNev) ? null : System.IO.Path.GetDirectoryName(m_FileNev);
                 dlg.FileName = m_FileNev;
                 // The overwrite prompt is turned off because TarolButton_Click asks about
                 // overwriting itself.
@@ -286,7 +286,7 @@ namespace berdotnet
 
                 dlg.Filter = "Excel Files (*.xlsx)|*.xlsx;";
                 dlg.DefaultExt = "xlsx";
-                dlg.InitialDirectory = System.IO.Path.GetDirectoryName(m_FileNev);
+                dlg.InitialDirectory = string.IsNullOrWhiteSpace(m_FileNev) ? null : System.IO.Path.GetDirectoryName(m_FileNev);
                 dlg.FileName = m_FileNev;
                 dlg.OverwritePrompt = false;
 
