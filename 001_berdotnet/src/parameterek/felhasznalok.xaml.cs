@@ -75,6 +75,12 @@ namespace berdotnet.parameterek
                     btn_felhasznalojog.IsEnabled = (slq.kruserid != 1);
                     btn_felhasznalomodi.IsEnabled = true;
                 }
+                else
+                {
+                    btn_felhasznalodel.IsEnabled = false;
+                    btn_felhasznalojog.IsEnabled = false;
+                    btn_felhasznalomodi.IsEnabled = false;
+                }
             }
             else
             {
