@@ -323,7 +323,7 @@ namespace berdotnet.parameterek
         }
 
         /// <summary>
-        /// Deletion is refused while wages exist for the country, checked by EUAzon in both modes;
+        /// Deletion is refused while wages exist for the country, checked by the key of the current mode;
         /// the value 2 passed to the table operation selects deletion.
         /// </summary>
         private void TorolButton_Click(object sender, RoutedEventArgs e)
@@ -331,7 +331,7 @@ namespace berdotnet.parameterek
             EditableEUTorzsRecord akteurekord = (EditableEUTorzsRecord)(m_EUTorzsView.CurrentItem);
             if (akteurekord != null)
             {
-                if (dbclient.VanBerEUTorzshoz(akteurekord.EUAzon))
+                if (prgvar.Aktidoszak_id < prgvar.EUValtEv ? dbclient.VanBerEUTorzshoz(akteurekord.EUAzon) : dbclient.GetAllUjEUOraberForOrszag(akteurekord.UJEUAzon).Count > 0)
                 {
                     MessageBox.Show("Az ország nem törölhető mert már van órabér rögzítve hozzá!", "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
