@@ -31,7 +31,7 @@ namespace berdotnet
         /// closing period.
         /// </summary>
         public static string[] honapok = { "Nyitó", "Január", "Február", "Március", "Április", "Május", "Június", "Július", "Augusztus", "Szeptember", "Október", "November", "December", "Záró" };
-        public const string T = "\09";
+        public const string T = "\t";
         public const string NSP = "inft:"; //{nem siman print}
 
         /// <summary>
@@ -477,9 +477,9 @@ namespace berdotnet
 
             while (hol > 0 && !befejez)
             {
-                // hol starts at Length, so the first index read is one past the end.
-                if ((new ArrayList(nums).Contains(aSorSzam[hol])))
-                    aSorszam = aSorSzam[hol] + aSorszam;
+                // hol starts at Length, so the character read is the one just before hol.
+                if ((new ArrayList(nums).Contains(aSorSzam[hol - 1].ToString())))
+                    aSorszam = aSorSzam[hol - 1] + aSorszam;
                 else
                 {
                     befejez = true;
