@@ -278,9 +278,8 @@ namespace berdotnet.tools
         }
         public string GetParamString()
         {
-            // XElement.Value joins the text nodes of the descendants. It is not the markup, and
-            // attribute values are not part of it.
-            return param.Value;
+            // XElement.ToString returns the markup, attribute values included.
+            return param.ToString();
 
         }
 
