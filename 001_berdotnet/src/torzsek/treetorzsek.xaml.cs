@@ -787,13 +787,11 @@ namespace berdotnet.torzsek
 
         private void ButtonModosit_Click(object sender, RoutedEventArgs e)
         {//A Módosítás gombok eseménye
-            (sender as Button).Click -= ButtonModosit_Click;
             Edital = true;
         }
 
         private void RogzitoButton_Click(object sender, RoutedEventArgs e)
         {//A Tárolás gombok eseménye
-            (sender as Button).Click -= RogzitoButton_Click;
             Edital = false;
         }
 
