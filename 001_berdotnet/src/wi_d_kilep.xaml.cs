@@ -227,8 +227,8 @@ namespace berdotnet
 
         /// <summary>
         /// With the IsMinovels flag set, every exit mode can be modified. Otherwise only codes of
-        /// 1000 or more can, so lower codes stay read-only. This getter casts CurrentItem without a
-        /// null check.
+        /// 1000 or more can, so lower codes stay read-only. With no current item this getter gives
+        /// false.
         /// </summary>
         public bool Modosithat
         {
@@ -237,7 +237,7 @@ namespace berdotnet
                 if (prgvar.IsMinovels)
                     return true;
                 else
-                    return ((EditableKilepRecord)m_KilepsView.CurrentItem).KilepKod >= 1000;
+                    return m_KilepsView.CurrentItem != null && ((EditableKilepRecord)m_KilepsView.CurrentItem).KilepKod >= 1000;
             }
         }
 
