@@ -164,9 +164,9 @@ namespace berdotnet
         {
             string errormess = string.Empty;
             List<string> hibalista = new List<string>();
-            // The file is opened before the try block, so an unreadable or missing path throws
-            // from here rather than returning false.
-            XmlReader reader = XmlReader.Create(xmlfilename);
+            // The file is opened inside the try block, so an unreadable or missing path returns
+            // false.
+            XmlReader reader = null;
             bool retVal = true;
             bool talalt = false;
             string nyomtfajta = string.Empty; // 08A
@@ -174,6 +174,7 @@ namespace berdotnet
 
             try
             {
+                reader = XmlReader.Create(xmlfilename);
                 // The whole parse runs inside the progress dialog's callback, and the reader is
                 // closed only after the dialog returns.
                 var result = ProgressDialog.ProgressDialog.Execute(Application.Current.MainWindow, "Adatok importálása...", (bw) =>
@@ -237,7 +238,8 @@ namespace berdotnet
                                     {
                                         XmlReader reader_2 = reader1.ReadSubtree();
                                         string dolgneve = string.Empty;
-                                        EgyDolgozoAdd(reader_2, nyev, ref dolgneve, ref hibalista, ref errormess);
+                                        if (!EgyDolgozoAdd(reader_2, nyev, ref dolgneve, ref hibalista, ref errormess) && !String.IsNullOrEmpty(errormess))
+                                            hibalista.Add(errormess);
                                         // The progress sub-label shows the name built in
                                         // EgyDolgozoAdd. It is empty when the employee was skipped
                                         // or failed.
@@ -321,8 +323,10 @@ namespace berdotnet
             #region --- XmlReaderrel bejarjuk az egész node-ot ---
             try
             {
-                while (ddr.Read()) // mindent beolvasunk
+                bool tovabblepett = false;
+                while (tovabblepett || ddr.Read()) // mindent beolvasunk
                 {
+                    tovabblepett = false;
                     if (ddr.NodeType == XmlNodeType.Element && ddr.Name == "mezo")
                     {
                         string eazon = ddr.GetAttribute("eazon");
@@ -837,6 +841,7 @@ namespace berdotnet
                             // Cleared on every pass, for every slot.
                             ddat.dolgalkok[aszaml - 1].dolg_alk_egyeb = null;
                         }
+                        tovabblepett = !(ddr.NodeType == XmlNodeType.Element && ddr.Name == "mezo" && ddr.GetAttribute("eazon") == eazon);
 
                     }
                     
