@@ -606,7 +606,8 @@ namespace berdotnet
                             rekord.Adoazonosito = emp.GetAttribute("fiscalCode");
                             using (XmlReader empdr = emp.ReadSubtree())
                             {
-                                while (empdr.Read())
+                                empdr.Read();
+                                while (!empdr.EOF)
                                 {
                                     if (empdr.NodeType == XmlNodeType.Element)
                                     {
@@ -614,10 +615,10 @@ namespace berdotnet
                                         {
                                             case "Name":
                                                 rekord.Nev = empdr.ReadElementContentAsString();
-                                                break;
+                                                continue;
                                             case "SocialInsuranceNumber":
                                                 rekord.TAJSzam = empdr.ReadElementContentAsString();
-                                                break;
+                                                continue;
                                             case "Gender":
                                                 string neme = empdr.ReadElementContentAsString();
                                                 if (neme == "Male")
@@ -628,21 +629,22 @@ namespace berdotnet
                                                 {
                                                     rekord.Neme = 1;
                                                 }
-                                                break;
+                                                continue;
                                             case "Citizenship":
                                                 rekord.AllampolgNev = empdr.ReadElementContentAsString();
-                                                break;
+                                                continue;
                                             case "MothersMaidenName":
                                                 rekord.AnyjaNeve = empdr.ReadElementContentAsString();
-                                                break;
+                                                continue;
                                             case "BirthPlace":
                                                 rekord.Szulhely = empdr.ReadElementContentAsString();
-                                                break;
+                                                continue;
                                             case "BirthDate":
                                                 rekord.Szuldat = empdr.ReadElementContentAsDateTime();
-                                                break;
+                                                continue;
                                         }
                                     }
+                                    empdr.Read();
                                 }
                             }
                             break;
@@ -739,7 +741,7 @@ namespace berdotnet
 
         private void tbTitulus_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (tituluswind != null)
+            if (tituluswind != null && m_DolgozoRecord != null)
             {
                 tituluswind.Keresett = m_DolgozoRecord.Titulus;
             }
@@ -819,7 +821,7 @@ namespace berdotnet
 
         private void tbAllamp_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (allampwind != null)
+            if (allampwind != null && m_DolgozoRecord != null)
             {
                 allampwind.Keresett = m_DolgozoRecord.AllampolgNev;
             }
