@@ -86,7 +86,7 @@ namespace berdotnet
                 m_AdokedvsView = value;
                 if (PropertyChanged != null)
                 {
-                    PropertyChanged(this, new PropertyChangedEventArgs("AdokedvsRecords"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("AdokedvRecords"));
                     PropertyChanged(this, new PropertyChangedEventArgs("VanAdokedv"));
                     PropertyChanged(this, new PropertyChangedEventArgs("AdokedvRecord"));
                 }
