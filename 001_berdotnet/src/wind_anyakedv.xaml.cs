@@ -305,12 +305,15 @@ namespace berdotnet
             if ((EditableAnyakedvRecord)AnyakedvRecords.CurrentItem != null)
             {
                 AnyakedvRecord = (EditableAnyakedvRecord)AnyakedvRecords.CurrentItem;
+                LoadDataToAnyaGyerekGrid(AnyakedvRecord);
             }
             else
             {
                 // With no periods, AnyakedvRecord gets a blank record for this employee, so
                 // bindings to it never see null.
                 AnyakedvRecord = new EditableAnyakedvRecord(dbclient, m_Dolgkod);
+                m_AnyaGyereks.Clear();
+                AnyaGyerekRecords = CollectionViewSource.GetDefaultView(m_AnyaGyereks);
             }
 
 
