@@ -707,7 +707,8 @@ namespace berdotnet
                     }
                     // ApehNyomtRecord is null until a form has been selected, and
                     // LoadDataToDolgozoGrid dereferences it.
-                    LoadDataToDolgozoGrid(ApehNyomtRecord, dolgkod);
+                    if (ApehNyomtRecord != null)
+                        LoadDataToDolgozoGrid(ApehNyomtRecord, dolgkod);
                 }
             }
         }
@@ -734,7 +735,8 @@ namespace berdotnet
                     if (m_DolgozosView.CurrentItem != null)
                         dolgkod = ((MarkableDolgozoRecord)m_DolgozosView.CurrentItem).DolgKod;
                 }
-                LoadDataToDolgozoGrid(ApehNyomtRecord, dolgkod);
+                if (ApehNyomtRecord != null)
+                    LoadDataToDolgozoGrid(ApehNyomtRecord, dolgkod);
             }
         }
 
@@ -789,7 +791,7 @@ namespace berdotnet
         private void DolgozoKeresesTextbox_TextChanged(object sender, TextChangedEventArgs e)
         {
             var szoveg = (sender as TextBox).Text;
-            if (szoveg != "")
+            if (szoveg != "" && DolgozoRecords != null)
             {
                 foreach (MarkableDolgozoRecord rec in DolgozoRecords)
                 {
