@@ -1079,7 +1079,7 @@ namespace berdotnet
                         }
                         else
                         {
-                            item.NyomtatvanyhozFeladandoDolgozok = m_OsszesApehDolgNyomt.Where(d => m_MarKivalasztottDolgKodok.Contains(d.DolgKod) && d.NyomtTipAzon == item.NyomtipAzon).Select(d => d.DolgKod).ToList();
+                            item.NyomtatvanyhozFeladandoDolgozok = m_ApehDolgNyomts.Where(d => m_MarKivalasztottDolgKodok.Contains(d.DolgKod) && d.Hozzarendelt && d.NyomtTipAzon == item.NyomtipAzon).Select(d => d.DolgKod).ToList();
                         }
                         // Minden dolgozóhoz elvileg van számfejtés
                         if (item.NyomtipAzon == item.Ev.ToString().Substring(2,2) + "08M" || item.NyomtipAzon == item.Ev.ToString().Substring(2,2) + "08A")
@@ -1179,7 +1179,7 @@ namespace berdotnet
                                     }
                                     else
                                     {
-                                        item.NyomtatvanyhozFeladandoDolgozok = m_OsszesApehDolgNyomt.Where(d => m_MarKivalasztottDolgKodok.Contains(d.DolgKod) && d.NyomtTipAzon == item.NyomtipAzon).Select(d => d.DolgKod).ToList();
+                                        item.NyomtatvanyhozFeladandoDolgozok = m_ApehDolgNyomts.Where(d => m_MarKivalasztottDolgKodok.Contains(d.DolgKod) && d.Hozzarendelt && d.NyomtTipAzon == item.NyomtipAzon).Select(d => d.DolgKod).ToList();
                                     }
                                     switch (item.Tablazat)
                                     {
@@ -1320,7 +1320,7 @@ namespace berdotnet
                                     }
                                     else
                                     {
-                                        item.NyomtatvanyhozFeladandoDolgozok = m_OsszesApehDolgNyomt.Where(d => m_MarKivalasztottDolgKodok.Contains(d.DolgKod) && d.NyomtTipAzon == item.NyomtipAzon).Select(d => d.DolgKod).ToList();
+                                        item.NyomtatvanyhozFeladandoDolgozok = m_ApehDolgNyomts.Where(d => m_MarKivalasztottDolgKodok.Contains(d.DolgKod) && d.Hozzarendelt && d.NyomtTipAzon == item.NyomtipAzon).Select(d => d.DolgKod).ToList();
                                     }
                                     switch (item.Tablazat)
                                     {
@@ -1465,6 +1465,7 @@ namespace berdotnet
         /// </summary>
         private void EgyNyomtatvanyFelad(EditableApehNyomtRecord nyomt, bool egydolgozo, int dolgkod, List<int> kijeloltdolgkodok, ref List<string> errorlist, ref StringBuilder sb, BackgroundWorker bw, string _dolgnev = null, string _dolgadoazon=null, string _dolgnevtitulusnelkul = null)
         {
+            int sbkezdhossz = sb.Length;
             try
             {
                 int DolgAlk = 0;
@@ -2734,6 +2735,8 @@ namespace berdotnet
             }
             catch (Exception ex)
             {
+                sb.Length = sbkezdhossz;
+                errorlist.Add("Hiba történt a(z) " + nyomt.NyomtipAzon + " nyomtatvány készítése közben: " + ex.Message);
                 MessageBox.Show(ex.ToString());
             }
         }
