@@ -165,7 +165,7 @@ namespace berdotnet
                 this.m_ApehDolgNyomtsView = value;
                 if ((this.PropertyChanged != null))
                 {
-                    this.PropertyChanged(this, new PropertyChangedEventArgs("ApeDolghNyomtRecords"));
+                    this.PropertyChanged(this, new PropertyChangedEventArgs("ApehDolgNyomtRecords"));
                     this.PropertyChanged(this, new PropertyChangedEventArgs("VanApehDolgNyomt"));
                     this.PropertyChanged(this, new PropertyChangedEventArgs("ApehDolgNyomtRecord"));                    
                 }
