@@ -626,9 +626,8 @@ namespace berdotnet
                         else if (a_kod.AllTrim() == "^fields")
                         {
 
-                            // An exception from one line only records its message. ok keeps its
-                            // last value, so the loop goes on and the transaction can still
-                            // commit.
+                            // An exception from one line records its message and stops this
+                            // form, so its transaction is rolled back.
                             try
                             {
                                 if (strproc.kikap(0, Sor) == NyomtipAzon)
@@ -643,6 +642,8 @@ namespace berdotnet
                             catch (Exception ex)
                             {
                                 errormess = ex.Message;
+                                ok = false;
+                                break;
                             }
                         }
 
@@ -654,8 +655,10 @@ namespace berdotnet
             }
         
            
-            catch 
+            catch (Exception ex)
             {
+                ok = false;
+                errormess = ex.Message;
                 if (transaction != null) transaction.Rollback();
             }
             finally
@@ -952,6 +955,11 @@ namespace berdotnet
                                                 if (!betoltve)
                                                 {
                                                     betoltve = !dbc.ApehNyomtMuv(akttorzs, töltötte,ref errormess);
+                                                    if (betoltve)
+                                                    {
+                                                        MessageBox.Show("Hiba történt CSV fájl betöltése közben!" + Environment.NewLine + errormess, "Hiba",
+                                                              MessageBoxButton.OK, MessageBoxImage.Hand);
+                                                    }
                                                 }
                                            
                                             }
@@ -1000,6 +1008,7 @@ namespace berdotnet
                                             sorparams.IntervallVeg = regiparam.IntervallVeg;
                                             sorparams.Feltetel = regiparam.Feltetel ;
                                             sorparams.DinamikusIsm = regiparam.DinamikusIsm;
+                                            sorparams.Hasznalt = regiparam.Hasznalt;
                                         }
                                         aktkeplet.sorparam = dbc.ApehnyomtparXmlbe(sorparams);
 
@@ -1018,9 +1027,11 @@ namespace berdotnet
                                 if(!betoltve)
                                     transaction.Commit(); else transaction.Rollback();
                             }
-                            catch 
+                            catch (Exception ex)
                             {
                                 if (transaction != null) transaction.Rollback();
+                                MessageBox.Show("Hiba történt CSV fájl betöltése közben!" + Environment.NewLine + ex.Message, "Hiba",
+                                    MessageBoxButton.OK, MessageBoxImage.Hand);
                             }
                             finally
                             {
@@ -1203,9 +1214,9 @@ namespace berdotnet
             bool ok = true;
             Mouse.OverrideCursor = Cursors.Wait;
             int ii = 1;
-            // This covers all listed forms, not just the selected ones. A form with no date makes
-            // .Value throw before anything is written.
-            DateTime VerzioDat = Kiirandok.Select(ny => ny.NyomtipFriss.Value).Max();
+            // This covers all listed forms, not just the selected ones. Forms with no date are
+            // left out when the latest date is taken.
+            DateTime? VerzioDat = Kiirandok.Select(ny => ny.NyomtipFriss).Max();
             ProgressDialog.ProgressDialogResult pd = ProgressDialog.ProgressDialog.Execute(Application.Current.MainWindow, "Apeh nyomtatvány paraméterek kiírása...", (bw) =>
             {
 
@@ -1218,7 +1229,7 @@ namespace berdotnet
                     writetext.WriteLine("^name     APEH nyomtatványok");
                     writetext.WriteLine("^ev       " + NyEv.ToString());
                     writetext.WriteLine("^program  BER.NET");
-                    writetext.WriteLine("^ver      " + VerzioDat.ToString("yyyy.MM.dd"));
+                    writetext.WriteLine("^ver      " + (VerzioDat.HasValue ? VerzioDat.Value.ToString("yyyy.MM.dd") : string.Empty));
                     writetext.WriteLine(";Apeh nyomtatvány típus");
                     // "^tablename" is 10 characters long, so the table code starts at column 10,
                     // which is where the reader takes its three characters.
@@ -1333,8 +1344,13 @@ namespace berdotnet
             Mouse.OverrideCursor = null;
 
 
-            // ok is never changed, so this always returns true. Errors inside the writer surface
-            // through the progress dialog, not through errormess.
+            if (pd.OperationFailed)
+            {
+                ok = false;
+                errormess = pd.Error.Message;
+            }
+
+            // A failure while writing the file sets ok to false and puts its message in errormess.
             return ok;
         }
 
