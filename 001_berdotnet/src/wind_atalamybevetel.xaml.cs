@@ -396,6 +396,10 @@ namespace berdotnet
                 item.EndEdit();
                 item.InEditMode = false;
             }
+            if (errors.Count > 0)
+            {
+                MessageBox.Show("Hiba történt a bevételek tárolása közben!" + Environment.NewLine + string.Join(Environment.NewLine, errors), "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
             if (HonapsSzamfejtesek.Count > 0)
             {
                 error = string.Empty;
