@@ -976,9 +976,9 @@ namespace berdotnet
             if (cegadat == null) m_AltparRecord = new EditableBcegRecord(dbclient);
             else m_AltparRecord = new EditableBcegRecord(dbclient, cegadat);
             // The default file name starts with the first 8 characters of the tax number so the
-            // import can recognise the company; this dereferences cegadat even when it was null
-            // above.
-            string XlsName = prgvar.ListaDirCeg + cegadat.ceg_adoszam.Substring(0, 8) + "_"+strproc.CegNevToXmlNev(cegadat.ceg_nev) +"_"+DateTime.Today.ToString("yyyyMMdd")+".xlsx";
+            // import can recognise the company; without stored company data these parts are
+            // empty.
+            string XlsName = prgvar.ListaDirCeg + (cegadat?.ceg_adoszam ?? "").SafeSubstring(0, 8) + "_"+strproc.CegNevToXmlNev(cegadat?.ceg_nev ?? "") +"_"+DateTime.Today.ToString("yyyyMMdd")+".xlsx";
             if (m_ExportTipus == 1) //emailben küldeni a listát
             {
                 smtp = dbclient.SmtpKiolvasKiolvas();
@@ -1172,7 +1172,7 @@ namespace berdotnet
                                     mailkuldo.Targy = m_SablonKuldeshez.SablonTargy;
                                     string mailszoveg = m_SablonKuldeshez.SablonSzoveg;
                                     mailszoveg = mailszoveg.Replace("$nev", aujcim.CimzettNev);
-                                    mailszoveg = mailszoveg.Replace("$cegnev", cegadat.ceg_nev);
+                                    mailszoveg = mailszoveg.Replace("$cegnev", cegadat?.ceg_nev ?? "");
                                     mailkuldo.MailSzoveg = mailszoveg;
                                     mailkuldo.CimzettNev = aujcim.CimzettNev;
                                     mailkuldo.FileNev = csatoltfilenev2;
