@@ -243,9 +243,10 @@ namespace berdotnet
 
         private void BcegAdozDataGrid_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // CurrentItem can be null when the selection is cleared, which leaves the edit panel
-            // without a record.
-            BcegAdozRecord = (EditableBcegAdozRecord)BcegAdozRecords.CurrentItem;
+            // CurrentItem can be null when the selection is cleared; the edit panel then keeps its
+            // current record.
+            if (BcegAdozRecords.CurrentItem != null)
+                BcegAdozRecord = (EditableBcegAdozRecord)BcegAdozRecords.CurrentItem;
         }
         #endregion
 
