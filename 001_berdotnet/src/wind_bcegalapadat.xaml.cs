@@ -209,6 +209,7 @@ namespace berdotnet
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
 
                 m_BcegRecord.EndEdit();
+                m_ujadat = 1;
                 BcegRecord.InEditMode = false;
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Tarolhat"));
             }
