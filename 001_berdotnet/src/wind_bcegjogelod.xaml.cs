@@ -326,6 +326,7 @@ namespace berdotnet
                 // The edit is committed and edit mode left only after a successful save. On
                 // failure the record stays in edit mode with the user's input intact.
                 m_BcegRecord.EndEdit();
+                m_ujadat = (short)1;
                 BcegRecord.InEditMode = false;
                 if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs("Tarolhat"));
             }
