@@ -346,11 +346,12 @@ namespace berdotnet
         {
             // itt lezáródik a doboz
             String hiba = String.Empty;
-            // m_ujadat is 0 when no stored record was found at construction and 1 otherwise;
+            // m_ujadat is 0 while no record has been stored yet and 1 once one exists;
             // BcegMuv receives it along with the record. On failure hiba carries the message shown
             // to the user.
             if (dbclient.BcegMuv(m_BcegRecord.Record, m_ujadat, ref hiba))
             {
+                m_ujadat = 1;
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                 // EndEdit and leaving edit mode happen only after a successful store. On failure
                 // the edits stay open, so the user can retry or cancel.
