@@ -361,13 +361,14 @@ namespace berdotnet
             // record handed to BcegMuv carries the current address; skipping this step would store
             // whatever ceg_kulcim held before the edit.
             m_BcegRecord.Record.ceg_kulcim = dbclient.CimXmlbe(m_BcegRecord.KulfoldiCim);
-            // m_ujadat is passed through as chosen in the constructor. If the save fails, neither
-            // EndEdit nor leaving edit mode runs, so the user keeps the edited values and can
-            // retry or cancel.
+            // m_ujadat is passed through as chosen in the constructor, and is 1 after a successful
+            // save. If the save fails, neither EndEdit nor leaving edit mode runs, so the user keeps
+            // the edited values and can retry or cancel.
             if (dbclient.BcegMuv(m_BcegRecord.Record,m_ujadat,ref err))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ",
                     MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                m_ujadat = 1;
                 m_BcegRecord.EndEdit();
                 BcegRecord.InEditMode = false;
                 if (PropertyChanged != null)
