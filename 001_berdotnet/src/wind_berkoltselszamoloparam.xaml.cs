@@ -428,6 +428,7 @@ namespace berdotnet
                 // mode with the changes kept, so the user can retry or cancel.
                 m_BertamParRecord.EndEdit();
                 BertamParRecord.InEditMode = false;
+                m_UjRecord = 1;
 
                 if (PropertyChanged != null)
                     PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("Tarolhat"));
