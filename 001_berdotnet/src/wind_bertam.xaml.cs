@@ -188,6 +188,8 @@ namespace berdotnet
                 // With no subsidies, a blank record for this employment record stands in so that
                 // FennMarado can still read KotelezoKepzesOra instead of failing on null.
                 BertamRecord = new EditableBertamRecord(dbclient, m_DolgAlkId);
+                m_Tanfs.Clear();
+                TanfRecords = System.Windows.Data.CollectionViewSource.GetDefaultView(m_Tanfs);
             }
         }
 
