@@ -135,9 +135,9 @@ namespace berdotnet
 
         private void TorolButton_Click(object sender, RoutedEventArgs e)
         {
-            // The affected payroll runs are found from m_BesberRecord, while the row deleted below
-            // is the view's current item; selecting a grid row keeps the two the same.
-            List<Szfej> AktSzfejtesek = dbclient.ValtozasAltalBefolyasoltSzamfejtek(m_BesberRecord.DolgAlkId, m_BesberRecord.Kezddat);
+            // The affected payroll runs are found from the view's current item, the same row that
+            // is deleted below.
+            List<Szfej> AktSzfejtesek = dbclient.ValtozasAltalBefolyasoltSzamfejtek(((EditableBesorolasiBerRecord)m_BesbersView.CurrentItem).DolgAlkId, ((EditableBesorolasiBerRecord)m_BesbersView.CurrentItem).Kezddat);
             bool Tarol = true;
             if (AktSzfejtesek != null && AktSzfejtesek.Count != 0)
             {
