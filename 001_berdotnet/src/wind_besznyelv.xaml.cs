@@ -385,9 +385,9 @@ namespace berdotnet
                 switch (e.SystemKey)
                 {
                     case Key.T: //Tárolás...
-                        // This checks Tarolhat only, not edit mode; outside edit mode the store
-                        // handler would still run on the current record.
-                        if (Tarolhat) TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
+                        // This checks Tarolhat and the button's enabled state, so outside edit
+                        // mode the store handler does not run.
+                        if (Tarolhat && TarolButton.IsEnabled) TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
                         break;
                     case Key.S: //Mégsem...
                         if (MegsemButton.IsEnabled)
