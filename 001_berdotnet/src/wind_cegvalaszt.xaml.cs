@@ -149,7 +149,7 @@ namespace berdotnet
         {
             string m_KeresettSzoveg = (sender as TextBox).Text;
 
-            if (m_KeresettSzoveg != "")
+            if (m_KeresettSzoveg != "" && CegRecords != null)
             {
                 foreach (cegadat xnev in CegRecords)
                 {
@@ -208,7 +208,7 @@ namespace berdotnet
         {
             // AktCegAdat stays null when nothing is current, so callers must check it after the
             // window closes.
-            if (CegRecords.CurrentItem != null) m_AktCegAdat = CegRecords.CurrentItem as cegadat;
+            if (CegRecords?.CurrentItem != null) m_AktCegAdat = CegRecords.CurrentItem as cegadat;
             Close();
         }
 
