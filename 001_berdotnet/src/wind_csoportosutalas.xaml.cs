@@ -1082,10 +1082,12 @@ namespace berdotnet
             }
 
 
-            // The unit list is taken only in unit mode. m_Szervs is filled only by the unit
-            // picker, so this mode needs a selection first.
+            // The unit list is taken only in unit mode. m_Szervs is loaded here when the unit
+            // picker was never opened, leaving no unit selected.
             if (m_Kijelolt == 2)
             {
+                if (m_Szervs == null)
+                    SzervBetolt();
                 kivalszervek =
                 m_Szervs.Where(sz => sz.SzervKijelolt).Select(sz => sz.SzervKod).ToList();
             }
@@ -1776,9 +1778,11 @@ namespace berdotnet
 
             string errmess = string.Empty;
 
-            // siker is overwritten by each kind that runs, so the final message reflects only the
-            // last writer that ran. An earlier failure can be masked.
+            // siker holds the result of the current kind. Each failure is recorded in osszsiker and
+            // its message is collected in hibak, so the final message covers every kind.
             bool siker = true;
+            bool osszsiker = true;
+            string hibak = string.Empty;
 
             if (BerekUtalasa)
             {
@@ -1842,6 +1846,7 @@ namespace berdotnet
                             siker = XmlIr(kivalszervek, ref errmess);
                         }
                     }
+                    if (!siker) { osszsiker = false; hibak += errmess + Environment.NewLine; siker = true; }
 
                 }
             }
@@ -1873,6 +1878,7 @@ namespace berdotnet
                         default:
                             break;
                     }
+                    if (!siker) { osszsiker = false; hibak += errmess + Environment.NewLine; siker = true; }
 
                 }
             }
@@ -1911,6 +1917,7 @@ namespace berdotnet
 
                             break;
                     }
+                    if (!siker) { osszsiker = false; hibak += errmess + Environment.NewLine; siker = true; }
                 }
             }
 
@@ -1967,6 +1974,7 @@ namespace berdotnet
                         default:
                             break;
                     }
+                    if (!siker) { osszsiker = false; hibak += errmess + Environment.NewLine; siker = true; }
                 }
             }
 
@@ -2023,17 +2031,18 @@ namespace berdotnet
                         default:
                             break;
                     }
+                    if (!siker) { osszsiker = false; hibak += errmess + Environment.NewLine; siker = true; }
                 }
             }
 
-            if (siker)
+            if (osszsiker)
             {
                 MessageBox.Show("A feladás fájl elkészítése sikeresen megtörtént.", "Információ",
                     MessageBoxButton.OK, MessageBoxImage.Information);
             }
             else
             {
-                MessageBox.Show("Hiba történt feladás fájl elkészítése közben!" + Environment.NewLine + errmess, "Hiba",
+                MessageBox.Show("Hiba történt feladás fájl elkészítése közben!" + Environment.NewLine + hibak, "Hiba",
                     MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
