@@ -33,6 +33,9 @@ namespace berdotnet
                 {
                     PropertyChanged(this, new PropertyChangedEventArgs("DolgLevontLetiltRecords"));
                     PropertyChanged(this, new PropertyChangedEventArgs("VanDolgLevontLetilt"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("OsszesLevont"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("OsszesBehajtJutalek"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("FenmaradoOsszeg"));
                 }
             }
         }
@@ -118,8 +121,8 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Recomputed on every read, with no change notification for this and the other totals, so
-        /// the footer shows values from when the binding last read them.
+        /// Recomputed on every read; change notification for this and the other totals is raised
+        /// whenever the rows are reloaded.
         /// </summary>
         public decimal OsszesLevont
         {
