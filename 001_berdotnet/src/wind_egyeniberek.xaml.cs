@@ -146,9 +146,9 @@ namespace berdotnet
             Borito = new EditableEgyeniBerekBoritoRecord();
             // This throws if the tax number is shorter than 8 characters.
             Borito.Szamjel = Ceg.ceg_adoszam.Substring(0, 8);
-            // Reads the 4 characters after position 8. This throws if the statistical code is
-            // shorter than 12 characters.
-            Borito.Szakagazat = Ceg.Ceg_StatisztikaiJel.Substring(8, 4);
+            // Reads the 4 characters after position 8. This is left empty if the statistical code
+            // is shorter than 12 characters.
+            Borito.Szakagazat = (Ceg.Ceg_StatisztikaiJel != null && Ceg.Ceg_StatisztikaiJel.Length >= 12) ? Ceg.Ceg_StatisztikaiJel.Substring(8, 4) : string.Empty;
 
             // The headcounts are taken for May of the selected year.
             m_BerPar.Datumtol = new DateTime(m_Ev, 5, 1);
