@@ -155,21 +155,22 @@ namespace berdotnet
         {
             Borito = new EditableEgyeniBerekBoritoRecord();
             Borito.Ev = m_Ev;
-            // The tax number must have at least 8 characters and the statistical code at least 17,
-            // or Substring throws and the screen cannot build its cover.
+            // The tax number must have at least 8 characters, or Substring throws and the screen
+            // cannot build its cover. A missing or short statistical code leaves the parts taken
+            // from it empty.
             Borito.Szamjel = Ceg.ceg_adoszam.Substring(0, 8);
-            Borito.Szakagazat = Ceg.Ceg_StatisztikaiJel.Substring(8, 4);
-            Borito.Megye = Ceg.Ceg_StatisztikaiJel.Substring(15, 2);
+            Borito.Szakagazat = (Ceg.Ceg_StatisztikaiJel != null && Ceg.Ceg_StatisztikaiJel.Length >= 12) ? Ceg.Ceg_StatisztikaiJel.Substring(8, 4) : string.Empty;
+            Borito.Megye = (Ceg.Ceg_StatisztikaiJel != null && Ceg.Ceg_StatisztikaiJel.Length >= 17) ? Ceg.Ceg_StatisztikaiJel.Substring(15, 2) : string.Empty;
             Borito.CegNev = Ceg.ceg_nev;
             cimtipus thely = dbclient.CimXmlbol(Ceg.ceg_telephely);
             Borito.CegIrsz = thely.Irszam;
             Borito.CegCim = dbclient.CimtipusToStringIrszamNelkul(thely);
             // The filing deadline is 30 January of the following year.
             Borito.BeerkezesiHatarido = new DateTime(m_Ev + 1, 1, 30);
-            // The evaluator range is set to May before the headcount formulas run.
-            // DolgozokLevalogat later moves it to October.
-            m_BerPar.Datumtol = new DateTime(m_Ev, 5, 1);
-            m_BerPar.Datumig = new DateTime(m_Ev, 5, 31);
+            // The evaluator range is set to October before the headcount formulas run.
+            // DolgozokLevalogat later sets it to October again.
+            m_BerPar.Datumtol = new DateTime(m_Ev, 10, 1);
+            m_BerPar.Datumig = new DateTime(m_Ev, 10, 31);
             m_Borito.Letszam = 0;
             m_Borito.Resz = 0;
             m_Borito.MindenMunkaVallaloEgyTelephelyen = 1;
@@ -204,7 +205,7 @@ namespace berdotnet
             }
             // The selection mode follows the headcount: above 50 it switches to counting only the
             // people relevant over 50. The user can still change it in the combo box. The field is
-            // set directly, so no change notification is raised here.
+            // set directly and the change is announced afterwards.
             if (Borito.Letszam > 50)
             {
                 m_LevalogFajta = 1;
@@ -213,6 +214,7 @@ namespace berdotnet
             {
                 m_LevalogFajta = 0;
             }
+            if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs("LevalogFajta"));
             // A fresh cover gets exactly one site. DolgozokLevalogat relies on this and always
             // works on the first site.
             Borito.m_TelepHelyek.Add(new EditableEgyeniBerekTelephelyRecord() { Sorszam = 1, Szakagazat = Borito.Szakagazat });
