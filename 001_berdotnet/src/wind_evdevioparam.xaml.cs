@@ -21,8 +21,8 @@ namespace berdotnet
         private KifejezesKiertekeloLib.KifejezesKiertekelo m_KifKiert = null;
         private bool m_IsV09Focused = false;
         /// <summary>
-        /// Passed to EvdeVioParamParamMuv on save: 0 when no stored record was found for the
-        /// year, 1 when one was loaded.
+        /// Passed to EvdeVioParamParamMuv on save: 0 when no stored record exists yet for the
+        /// year, 1 when one was loaded or has been saved.
         /// </summary>
         private Int16 m_UjRecord = 0;
         /// <summary>
@@ -144,6 +144,7 @@ namespace berdotnet
                 // EndEdit runs only after a successful save. On failure the record stays in edit
                 // mode, so the user can correct it and try again.
                 m_EvdeVioParRecord.EndEdit();
+                this.m_UjRecord = 1;
                 EvdeVioParRecord.InEditMode = false;
                 if (this.PropertyChanged != null)
                     this.PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("Tarolhat"));
