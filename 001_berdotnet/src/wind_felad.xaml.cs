@@ -750,9 +750,8 @@ namespace berdotnet
                 // A difference under 10 between the total and the sum of the splits is treated as
                 // rounding and moved onto the work number with the largest share. For example, a
                 // total of 1000 with splits of 667 and 334 (sum 1001) gives d3 = 1, so the 667
-                // becomes 666. The difference is also below 10 when the splits add up to more than
-                // the total.
-                if (feladandok.Ertek - d1 < new Decimal(10) && feladandok.Ertek - d1 != Decimal.Zero)
+                // becomes 666. The size of the difference is compared, whichever side is larger.
+                if (Math.Abs(feladandok.Ertek - d1) < new Decimal(10) && feladandok.Ertek - d1 != Decimal.Zero)
                 {
                   decimal d3 = d1 - feladandok.Ertek;
                   foreach (EditableMfelbRecord editableMfelbRecord in feladandok.MunkaszamosBontas)
