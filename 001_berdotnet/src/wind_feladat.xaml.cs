@@ -289,15 +289,17 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Acts on the view's current item, which is not necessarily the row whose button was
-        /// clicked. The flag is flipped in memory before saving with operation code 1. If the save
+        /// Acts on the row whose button was clicked, or on the view's current item if the sender
+        /// carries no row. The flag is flipped in memory before saving with operation code 1. If the save
         /// fails, the in-memory flag stays flipped.
         /// </summary>
         private void Elvegez_Click(object sender, RoutedEventArgs e)
         {
-            if (m_FeladatsView.CurrentItem != null)
+            FrameworkElement clicked = sender as FrameworkElement;
+            EditableFeladatRecord editrec = (clicked != null ? clicked.DataContext as EditableFeladatRecord : null)
+                ?? (EditableFeladatRecord)m_FeladatsView.CurrentItem;
+            if (editrec != null)
             {
-                EditableFeladatRecord editrec = (EditableFeladatRecord)m_FeladatsView.CurrentItem;
                 if (editrec.Elvegezve)
                 {
                     editrec.Elvegezve = false;
