@@ -541,7 +541,7 @@ namespace berdotnet
 		/// <summary>
 		/// Moves the current row one place down, mirroring EloreButton_Click. If two rows follow,
 		/// Sorrend becomes their midpoint: 3000 and 4000 give 3500. If only one row follows, the
-		/// bound stays 0, so one row at 3000 gives 1500.
+		/// bound is that row + 1000, so one row at 3000 gives 3500.
 		/// </summary>
 		private void VisszaButton_Click(object sender, RoutedEventArgs e)
 		{
@@ -560,6 +560,10 @@ namespace berdotnet
 						if (!m_FeladParamsView.IsCurrentAfterLast)
 						{
 							lSorHata = ((EditableFeladParamRecord)m_FeladParamsView.CurrentItem).Sorrend;
+						}
+						else
+						{
+							lSorHata = lSorKozt + (new Decimal(1000));
 						}
 						lFeladParam.Sorrend = (lSorHata + lSorKozt) / (new Decimal(2));
 						string Vissza = string.Empty;
