@@ -54,14 +54,33 @@ namespace berdotnet
       if (ofd.ShowDialog() == true )
       {
         
-        var asd = new BitmapImage(new Uri(ofd.FileName));
-        photo.Source = asd;
-        KepRecord.Kep = File.ReadAllBytes(ofd.FileName);
+        BitmapImage asd;
+        byte[] ujKep;
+        try
+        {
+          asd = new BitmapImage(new Uri(ofd.FileName));
+          ujKep = File.ReadAllBytes(ofd.FileName);
+        }
+        catch (Exception ex)
+        {
+          MessageBox.Show(ex.Message);
+          return;
+        }
+        byte[] regiKep = KepRecord.Kep;
+        KepRecord.Kep = ujKep;
 
         string errMsg = String.Empty;
         // Operation code 0 inserts a new photo row and 1 updates the existing one; m_UjKep was set
         // in LoadData from whether a row already existed.
         dbclient.DolgKepMuv(KepRecord.Record, m_UjKep ? (short)0 : (short)1, ref errMsg);
+        if (!String.IsNullOrEmpty(errMsg))
+        {
+          KepRecord.Kep = regiKep;
+          MessageBox.Show(errMsg);
+          return;
+        }
+        m_UjKep = false;
+        photo.Source = asd;
       }
     }
 
