@@ -260,9 +260,8 @@ namespace berdotnet
                 switch (e.SystemKey)
                 {
                     case Key.T:
-                        // The store shortcut checks Tarolhat directly, mirroring the button's
-                        // bound enabled state.
-                        if (Tarolhat)
+                        // The store shortcut works only in edit mode and when Tarolhat allows it.
+                        if (Tarolhat && m_HazaskedvRecord.InEditMode)
                             TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
                         break;
                     case Key.S:
