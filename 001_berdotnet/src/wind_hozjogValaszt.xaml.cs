@@ -156,9 +156,11 @@ namespace berdotnet
             m_HozjogsView.MoveCurrentToPosition(index);
             plus = ((EditableHozjogRecord)m_HozjogsView.CurrentItem).HozjogSorr;
 
-			// The record is removed before the database write and reinserted only on success. When
-			// HozjogMuv returns false, the record stays out of m_Hozjogs with its HozjogSorr
-			// already changed, and errmess is not shown.
+			// The record is removed before the database write and reinserted at the drop index on
+			// success. When HozjogMuv returns false, the old HozjogSorr is restored, the record
+			// goes back to its former place and errmess is shown.
+			decimal oldSorr = tomoveEmployee.HozjogSorr;
+			int oldIndex = m_Hozjogs.IndexOf(tomoveEmployee);
 			m_Hozjogs.Remove(tomoveEmployee);
 			// Midpoint of the neighbours' order values, so no other row's HozjogSorr is rewritten.
 			// Example: neighbours 1000 and 2000 give 1500. When the drop target is row 0, minus
@@ -174,6 +176,13 @@ namespace berdotnet
 				// sorts by the new HozjogSorr.
 				m_Hozjogs.Insert(index, tomoveEmployee);
 				m_HozjogsView.MoveCurrentTo(tomoveEmployee);
+			}
+			else
+			{
+				tomoveEmployee.HozjogSorr = oldSorr;
+				m_Hozjogs.Insert(oldIndex, tomoveEmployee);
+				m_HozjogsView.MoveCurrentTo(tomoveEmployee);
+				MessageBox.Show("Hiba történt mentés közben!" + Environment.NewLine + errmess, "Hiba", MessageBoxButton.OK, MessageBoxImage.Stop);
 			}
 
 		}
