@@ -510,6 +510,10 @@ namespace berdotnet
                         }
                     }
                 }
+                if (hibak.Count > 0)
+                {
+                    MessageBox.Show("Hiba történt az adatok tárolása közben!" + Environment.NewLine + string.Join(Environment.NewLine, hibak), "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
             }
             else
             {
