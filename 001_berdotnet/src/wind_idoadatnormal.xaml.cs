@@ -686,7 +686,8 @@ namespace berdotnet
                     ((IdoadatNapControl)e.Source).NapRecord.Selected = true;
                     List<DateTime> _pots = new List<DateTime>();
                     // Hours planned for the first selected day serve as the reference value.
-                    // m_ElsoKijelolt is assumed to have been set by the mouse-down handler.
+                    // If the mouse-down handler did not set m_ElsoKijelolt, the released day is used.
+                    if (m_ElsoKijelolt == null) m_ElsoKijelolt = ((IdoadatNapControl)e.Source).NapRecord;
                     decimal _ora = m_ElsoKijelolt.Tervora;
                     bool _mashoraval = false;
                     int _kijelolt = 0;
@@ -700,12 +701,11 @@ namespace berdotnet
                                 _pots.Add(n.Datum);
                             }
                             // If any selected day's planned hours differ from the first day's, the
-                            // dialog is told so. The loop stops at that day, so days after it are
-                            // not checked for existing supplements.
+                            // dialog is told so. The loop goes on, so every selected day is
+                            // checked for existing supplements.
                             if (n.Tervora != _ora)
                             {
                                 _mashoraval = true;
-                                break;
                             }
                         }
                     }
