@@ -187,8 +187,19 @@ namespace berdotnet
             }
             else
             {
-                m_JogcimsView.MoveCurrentToPosition(currentRowIndex - 1);
-                w_srend = ((EditableJogcimRecord)m_JogcimsView.CurrentItem).JogSorrend;
+                // Dragged downward, the row goes after the target, so the row below the target is
+                // the other neighbour. After the last row, 1000 is added as a gap.
+                int szomszed = currentRowIndex > prevRowIndex ? currentRowIndex + 1 : currentRowIndex - 1;
+                if (szomszed < JogcimListDataGrid.Items.Count)
+                {
+                    m_JogcimsView.MoveCurrentToPosition(szomszed);
+                    w_srend = ((EditableJogcimRecord)m_JogcimsView.CurrentItem).JogSorrend;
+                }
+                else
+                {
+                    m_JogcimsView.MoveCurrentToPosition(currentRowIndex);
+                    w_srend = ((EditableJogcimRecord)m_JogcimsView.CurrentItem).JogSorrend + 1000;
+                }
             }
             m_JogcimsView.MoveCurrentToPosition(currentRowIndex);
             currentemp_srend = ((EditableJogcimRecord)m_JogcimsView.CurrentItem).JogSorrend;
@@ -985,6 +996,8 @@ namespace berdotnet
                 LoadDataToGrid(ujrec);
                 JogcimListDataGrid.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(JogcimListDataGrid_SelectionChanged);
                 AlkmodListDataGrid.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(AlkmodListDataGrid_SelectionChanged);
+                if (m_JogcimsView.CurrentItem != null)
+                    m_AktJogcim = (EditableJogcimRecord)m_JogcimsView.CurrentItem;
 
             }
             if ((EditableAlkmodRecord)AlkmodRecords.CurrentItem != null)
