@@ -445,7 +445,7 @@ namespace berdotnet
 				{
 					JogcimNevValt remjc = null;
 					//IdoszakParameterbe kiiras
-					foreach (JogcimNevValt jogcnev in ipar.ValtozottJogcimek)
+					foreach (JogcimNevValt jogcnev in ipar.ValtozottJogcimek ?? Enumerable.Empty<JogcimNevValt>())
 					{
 						if (jogcnev.JogcimKod == rv.JogcimKod)
 						{
