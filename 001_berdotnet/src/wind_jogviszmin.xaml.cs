@@ -264,8 +264,8 @@ namespace berdotnet
         private void TarolButton_Click(object sender, RoutedEventArgs e)
         {
             string errmess = string.Empty;
-            // The record leaves edit mode and the list reloads whether the save succeeded or not,
-            // so on failure the entered values are lost from the form.
+            // The record leaves edit mode and the list reloads only after a successful save, so
+            // on failure the entered values stay in the form.
             if (dbclient.JogviszminMuv(m_JogviszMinRecord.Record, (m_JogviszMinRecord.UjJogviszMin) ? (short)0 : (short)1, ref errmess))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -273,6 +273,7 @@ namespace berdotnet
             else
             {
                 MessageBox.Show("Hiba történt az adatok tárolása közben!" + Environment.NewLine + errmess, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
+                return;
             }
             m_JogviszMinRecord.InEditMode = false;
             m_JogviszMinRecord.EndEdit();
