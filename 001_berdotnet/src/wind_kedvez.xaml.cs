@@ -28,9 +28,7 @@ namespace berdotnet
         m_KedvezsView = value;
         if (PropertyChanged != null)
         {
-          // This notice names "KedvezsRecords", which is not this property's name, so it does not
-          // refresh bindings to KedvezRecords.
-          PropertyChanged(this, new PropertyChangedEventArgs("KedvezsRecords"));
+          PropertyChanged(this, new PropertyChangedEventArgs("KedvezRecords"));
           PropertyChanged(this, new PropertyChangedEventArgs("VanKedvez"));
           PropertyChanged(this, new PropertyChangedEventArgs("KedvezRecord"));
         }
