@@ -217,9 +217,10 @@ namespace berdotnet
 			else
 			{
 				MessageBox.Show("Hiba történt az adatok tárolása közben!" + Environment.NewLine + sMessage, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+				return;
 			}
-            // Edit mode ends and the grid reloads whether or not saving failed, so any unsaved
-            // input is dropped.
+            // Edit mode ends and the grid reloads only after a successful save, so failed input
+            // stays in place for correction.
             m_KoltsegHanyadRecord.InEditMode = false;
             m_KoltsegHanyadRecord.EndEdit();
             // Passing the edited record makes the reload select the row with the same valid-from
