@@ -278,12 +278,12 @@ namespace berdotnet
                 }
             }
 
-            // All entries of the same type and priority get the same flag, including ones that
-            // don't overlap this period. A later call for another entry of the same group can
-            // overwrite the result.
+            // Only entries of the same type and priority with exactly this period get the flag,
+            // so each entry's flag reflects the shares overlapping its own period.
             foreach (EditableDolgLetiltRecord items in m_Letilts)
             {
-                if (items.LetiltTipus == letilttipus && items.DolgLetiltPrior == dletiltprior)
+                if (items.LetiltTipus == letilttipus && items.DolgLetiltPrior == dletiltprior &&
+                    items.BeerkezesDatuma == letilttol && items.MegszunDat == letiltig)
                 {
                     if (sum != 100)
                         items.Hibas = "!";
