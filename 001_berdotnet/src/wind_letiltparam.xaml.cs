@@ -146,6 +146,7 @@ namespace berdotnet
                 // the user stays in edit mode with the changes kept.
                 m_LetiltParRecord.EndEdit();
                 LetiltParRecord.InEditMode = false;
+                m_UjRecord = (short)1;
                 if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs("Tarolhat"));
             }
             else
