@@ -31,8 +31,8 @@ namespace berdotnet
         {
             InitializeComponent();
 
-            // Set before Par exists; the bindings are evaluated after the constructor finishes,
-            // once m_Par has been assigned.
+            // Set before Par exists; assigning Par below raises PropertyChanged so the bindings
+            // pick up the parameter object.
             this.DataContext = this;
 
             dbclient = DBClient;
@@ -45,7 +45,7 @@ namespace berdotnet
             }
             
 
-            m_Par = new EditableListaParameter(m_ListaKod, lf);
+            Par = new EditableListaParameter(m_ListaKod, lf);
         }
 
 
