@@ -125,6 +125,7 @@ namespace berdotnet
                 // The edit is committed only on success. A failed save keeps the changes and
                 // leaves edit mode on.
                 m_BcegRecord.EndEdit();
+                m_ujadat = (short)1;
                 BcegRecord.InEditMode = false;
                 if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs("Tarolhat"));
             }
