@@ -327,10 +327,10 @@ namespace berdotnet
                 }
                 bool fajl_nyitas = true;
                 List<MunkaszamosKartonAdat> listaadatok = dbclient.GetMunkaszamosKartonAdat(m_Par.Record, szervkodok, KijeloltDolgkodok);
-                // With breakdown 1 the summed data is read from the first record only; First()
-                // throws if the list is empty.
+                // With breakdown 1 the summed data is read from the first record only; an empty
+                // list also counts as no data.
                 if (Par.MunkaszamKartonBontas == 0 && listaadatok.Count == 0 ||
-                    (Par.MunkaszamKartonBontas == 1 && listaadatok.First().MunkaszamBontas.Count==0))
+                    (Par.MunkaszamKartonBontas == 1 && (listaadatok.Count == 0 || listaadatok.First().MunkaszamBontas.Count==0)))
                 {
                     MessageBox.Show("Nincs a feltételeknek megfelelő adat", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                     fajl_nyitas = false;
