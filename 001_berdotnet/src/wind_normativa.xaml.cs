@@ -153,7 +153,7 @@ namespace berdotnet
 
 			// Pay runs affected by a change from this start date onward; the same list is flagged
 			// for recalculation after the delete succeeds.
-			List<Szfej> szfejtekresin = dbclient.ValtozasAltalBefolyasoltSzamfejtek(m_NormativaRecord.DolgAlkId, m_NormativaRecord.Kezddat);
+			List<Szfej> szfejtekresin = dbclient.ValtozasAltalBefolyasoltSzamfejtek(((EditableNormativaRecord)m_NormativasView.CurrentItem).DolgAlkId, ((EditableNormativaRecord)m_NormativasView.CurrentItem).Kezddat);
 
 			bool tovabb = true;
 
@@ -180,9 +180,8 @@ namespace berdotnet
 
 					bool hiba = false;
 
-					// The row deleted is the view's current item, while the affected pay runs
-					// above were looked up from m_NormativaRecord; the two only match when
-					// selection and edited record agree.
+					// The row deleted is the view's current item, the same row the affected
+					// pay runs above were looked up from.
 					EditableNormativaRecord tmpnrec = (EditableNormativaRecord)m_NormativasView.CurrentItem;
 
 					string errmsg = string.Empty;
