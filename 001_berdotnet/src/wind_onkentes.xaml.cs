@@ -232,10 +232,10 @@ namespace berdotnet
                             OnkentTip = aonk.OnkentesTipus;
                         }
                         LoadDataToGrid(aonk);
-                        // aonk is not an element of the reloaded collection, so this call cannot
-                        // find it. The record is already current through the match on OnkentesAzon
-                        // in LoadDataToGrid.
-                        OnkentesRecords.MoveCurrentTo(aonk);
+                        // aonk is not an element of the reloaded collection, so moving to it would
+                        // clear the current position. The record is already current through the
+                        // match on OnkentesAzon in LoadDataToGrid.
+                        if (OnkentesRecords.Contains(aonk)) OnkentesRecords.MoveCurrentTo(aonk);
                         if (PropertyChanged != null)
                         {
                             PropertyChanged(this, new PropertyChangedEventArgs("OnkentesRecords"));
