@@ -1395,6 +1395,19 @@ namespace berdotnet
                 }
             }
 
+            // Kerek zárójeleken kívül álló szögletes zárójeles kódok
+            var anyRoundBracketRegex = new System.Text.RegularExpressions.Regex(@"\([^()]*\)");
+            string outside = input;
+            while (anyRoundBracketRegex.IsMatch(outside))
+            {
+                outside = anyRoundBracketRegex.Replace(outside, " ");
+            }
+            var outsideSquareRegex = new System.Text.RegularExpressions.Regex(@"\[(.*?)\]");
+            foreach (System.Text.RegularExpressions.Match outsideMatch in outsideSquareRegex.Matches(outside))
+            {
+                result.Add(outsideMatch.Groups[1].Value);
+            }
+
             return result;
         }
 
