@@ -201,15 +201,16 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Reads CurrentItem without a null check, so it expects a current item whenever the
-        /// binding asks for it.
+        /// Gives false for a non-privileged user when there is no current item.
         /// </summary>
         public bool Modosithat
         {
             get
             {
                 if (prgvar.IsPelnevexas) return true;
-                return prgvar.FelhSzabtipKodok.Contains(((EditableSzabtipRecord)m_SzabtipsView.CurrentItem).SzabtipAzon);
+                EditableSzabtipRecord akt = m_SzabtipsView == null ? null : m_SzabtipsView.CurrentItem as EditableSzabtipRecord;
+                if (akt == null) return false;
+                return prgvar.FelhSzabtipKodok.Contains(akt.SzabtipAzon);
             }
         }
 
