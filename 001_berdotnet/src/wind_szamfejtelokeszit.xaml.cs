@@ -292,6 +292,7 @@ namespace berdotnet
             // empty.
             if (m_Fajta == 1 && m_Datum == null)
             {
+                SzelokeszitRecords = CollectionViewSource.GetDefaultView(m_Szelokeszits);
                 return;
             }
 
@@ -606,6 +607,10 @@ namespace berdotnet
                         }
                     }
                 }
+            }
+            if (hibalista.Count > 0)
+            {
+                MessageBox.Show(string.Join(Environment.NewLine, hibalista), "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
