@@ -350,12 +350,14 @@ namespace berdotnet
             if ((EditableSzulo30KedvRecord)SzuloKedvRecords.CurrentItem != null)
             {
                 SzuloKedvRecord = (EditableSzulo30KedvRecord)SzuloKedvRecords.CurrentItem;
+                LoadDataToSzuloGyerekGrid(SzuloKedvRecord);
             }
             else
             {
                 // With no periods, a blank record keeps SzuloKedvRecord non-null for bindings, but
                 // it is not added to the list.
                 SzuloKedvRecord = new EditableSzulo30KedvRecord(dbclient, m_Dolgkod,m_Szuldat);
+                m_SzuloGyereks.Clear();
             }
 
             if (SzulokedvDataGrid.SelectedItem != null) SzulokedvDataGrid.ScrollIntoView(SzulokedvDataGrid.SelectedItem);
