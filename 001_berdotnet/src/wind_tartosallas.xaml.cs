@@ -106,10 +106,9 @@ namespace berdotnet
         {
             get
             {
-                // This dereferences m_TartosallasRecord without a null check. LoadDataToGrid
-                // always assigns a record, either the current row or an empty new one, so this
-                // holds once the constructor has finished.
-                return VanTartosallas || m_TartosallasRecord.InEditMode;
+                // LoadDataToGrid assigns a record after each reload, either the current row or an
+                // empty new one, but the record can be null while the grid is being rebuilt.
+                return VanTartosallas || (m_TartosallasRecord != null && m_TartosallasRecord.InEditMode);
             }
         }
 
