@@ -180,6 +180,10 @@ namespace berdotnet
                     }
                     m_Par.Alkmodok = alkmods;
                 }
+                else
+                {
+                    AlkmodKijeloltAllit();
+                }
             }
         }
 
