@@ -53,7 +53,7 @@ namespace berdotnet
                 m_TelephelysView = value;
                 if (PropertyChanged != null)
                 {
-                    PropertyChanged(this, new PropertyChangedEventArgs("RRecords"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("TRecords"));
                     PropertyChanged(this, new PropertyChangedEventArgs("VanTelephely"));
                 }
             }
