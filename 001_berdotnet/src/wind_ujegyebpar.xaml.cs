@@ -46,7 +46,10 @@ namespace berdotnet
 		   set { 
 				m_UjEvaltsView = value;
 				if (this.PropertyChanged != null)
+				{
 				   this.PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("UjEvaltRecords"));
+				   this.PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("VanUjEvalt"));
+				}
 			 
 		}
 		}
@@ -227,10 +230,13 @@ namespace berdotnet
 		
 		private void UjErvButton_Click(object sender, RoutedEventArgs e)
 		{
+			// The button is enabled only while the list is non-empty, but the current item is
+			// still re-checked.
+			EditableUjEvaltRecord akteval = (EditableUjEvaltRecord)m_UjEvaltsView.CurrentItem;
+			if (akteval == null)
+				return;
 			UjEvaltErvPopup dlg = new UjEvaltErvPopup(dbclient, new EditableUjEValtErvRecord(dbclient));
-			// Casts CurrentItem without a null check; the button is enabled only while the list is
-			// non-empty, so a current item is expected.
-			dlg.UjEvaltErvRecord.VNev = ((EditableUjEvaltRecord)m_UjEvaltsView.CurrentItem).VNev;
+			dlg.UjEvaltErvRecord.VNev = akteval.VNev;
 			dlg.Owner = Window.GetWindow(this);
 			dlg.WindowTitle = "Új érték megadása";
 			dlg.UjEvaltErvRecord.UjErv = true;
