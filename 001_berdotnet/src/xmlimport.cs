@@ -359,7 +359,7 @@ namespace berdotnet
                             dolgozorec.iskkod = dolgxml.ReadElementContentAsInt();
                             break;
                         case "megj":
-                            dmegjrec.megj = dolgxml.Value.ToString();
+                            dmegjrec.megj = dolgxml.ReadElementContentAsString();
                             string dmegjerr = string.Empty;
                             if (!dbclient.DolgMegjMuv(dmegjrec, 0, ref dmegjerr))
                             {
@@ -876,34 +876,34 @@ namespace berdotnet
                                                             switch (xr2.Name)
                                                             {
                                                                 case "orsz":
-                                                                    hozcit.Orszag = xr.ReadElementContentAsString();
+                                                                    hozcit.Orszag = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "irsz":
-                                                                    hozcit.Irszam = xr.ReadElementContentAsString();
+                                                                    hozcit.Irszam = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "telep":
-                                                                    hozcit.Telepules = xr.ReadElementContentAsString();
+                                                                    hozcit.Telepules = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "kter":
-                                                                    hozcit.Kozterulet = xr.ReadElementContentAsString();
+                                                                    hozcit.Kozterulet = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "kjel":
-                                                                    hozcit.KozteruletJelleg = xr.ReadElementContentAsString();
+                                                                    hozcit.KozteruletJelleg = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "hsz":
-                                                                    hozcit.Hazszam = xr.ReadElementContentAsString();
+                                                                    hozcit.Hazszam = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "ep":
-                                                                    hozcit.Epulet = xr.ReadElementContentAsString();
+                                                                    hozcit.Epulet = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "lh":
-                                                                    hozcit.Lepcsohaz = xr.ReadElementContentAsString();
+                                                                    hozcit.Lepcsohaz = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "em":
-                                                                    hozcit.Emelet = xr.ReadElementContentAsString();
+                                                                    hozcit.Emelet = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "aj":
-                                                                    hozcit.Ajto = xr.ReadElementContentAsString();
+                                                                    hozcit.Ajto = xr2.ReadElementContentAsString();
                                                                     break;
                                                             }
                                                         }
@@ -921,34 +921,34 @@ namespace berdotnet
                                                             switch (xr2.Name)
                                                             {
                                                                 case "orsz":
-                                                                    hoztartozkodas.Orszag = xr.ReadElementContentAsString();
+                                                                    hoztartozkodas.Orszag = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "irsz":
-                                                                    hoztartozkodas.Irszam = xr.ReadElementContentAsString();
+                                                                    hoztartozkodas.Irszam = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "telep":
-                                                                    hoztartozkodas.Telepules = xr.ReadElementContentAsString();
+                                                                    hoztartozkodas.Telepules = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "kter":
-                                                                    hoztartozkodas.Kozterulet = xr.ReadElementContentAsString();
+                                                                    hoztartozkodas.Kozterulet = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "kjel":
-                                                                    hoztartozkodas.KozteruletJelleg = xr.ReadElementContentAsString();
+                                                                    hoztartozkodas.KozteruletJelleg = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "hsz":
-                                                                    hoztartozkodas.Hazszam = xr.ReadElementContentAsString();
+                                                                    hoztartozkodas.Hazszam = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "ep":
-                                                                    hoztartozkodas.Epulet = xr.ReadElementContentAsString();
+                                                                    hoztartozkodas.Epulet = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "lh":
-                                                                    hoztartozkodas.Lepcsohaz = xr.ReadElementContentAsString();
+                                                                    hoztartozkodas.Lepcsohaz = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "em":
-                                                                    hoztartozkodas.Emelet = xr.ReadElementContentAsString();
+                                                                    hoztartozkodas.Emelet = xr2.ReadElementContentAsString();
                                                                     break;
                                                                 case "aj":
-                                                                    hoztartozkodas.Ajto = xr.ReadElementContentAsString();
+                                                                    hoztartozkodas.Ajto = xr2.ReadElementContentAsString();
                                                                     break;
                                                             }
                                                         }
@@ -1629,8 +1629,8 @@ namespace berdotnet
                         // The employment note is stored both on the employment row and as a
                         // separate dated note record.
                         case "megj":
-                            dodrec.dolg_alk_megj = daxml.Value.ToString();
-                            dalkmegjrec.megj = daxml.Value.ToString();
+                            dodrec.dolg_alk_megj = daxml.ReadElementContentAsString();
+                            dalkmegjrec.megj = dodrec.dolg_alk_megj;
                             string dalkmegjerr = string.Empty;
                             if (!dbclient.DolgAlkMegjMuv(dalkmegjrec, 0, ref dalkmegjerr))
                             {
