@@ -113,11 +113,15 @@ namespace infinstall
                         catch (Exception ex1)
                         {
                             MessageBox.Show(ex1.Message);
+                            // The archive is kept and the program not restarted, as the update may be only half
+                            // applied. The temporary folder is emptied, because the next update copies all of it.
+                            if (Directory.Exists(TempDir)) ClearFolder(TempDir);
+                            App.Current.Shutdown();
+                            return;
                         }
                     }
 
-                    // Cleanup runs even when extraction or copying failed, because the inner catch
-                    // swallows that error.
+                    // The archive is deleted only after extraction and copying succeeded.
                     if (Directory.Exists(TempDir)) ClearFolder(TempDir);
                     DirectoryInfo dir = new DirectoryInfo(TempDir);
                     dir.Delete();
