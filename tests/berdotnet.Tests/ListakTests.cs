@@ -345,6 +345,54 @@ namespace berdotnet.Tests
             }
         }
 
+        /// <summary>The condition cell in the sheet's last used row is checked too.</summary>
+        [Fact]
+        public void Sor_rejtese_az_utolso_soron()
+        {
+            string dir = Mappa();
+            string sablon = Path.Combine(dir, "sablon.xlsx"), cel = Path.Combine(dir, "lista.xlsx");
+            using (var wb = new XLWorkbook())
+            {
+                var ws = wb.AddWorksheet("Lista");
+                ws.Cell("A1").Value = "Név";
+                ws.Cell("A2").Value = "Kiss Anna";
+                ws.Cell("C2").Value = false;
+                wb.SaveAs(sablon);
+            }
+            BerCsvcreate exc = new BerCsvcreate(sablon, Jelszo);
+            exc.FileName = cel;
+            exc.HideNullRows("C");
+            exc.SaveasXlsx();
+            Assert.Equal(string.Empty, exc.ErrorMess);
+            using (var wb = new XLWorkbook(cel))
+            {
+                Assert.True(wb.Worksheet(1).Row(2).IsHidden);
+            }
+        }
+
+        /// <summary>
+        /// A named range of several columns with a vertically merged cell: the merge is listed and
+        /// counted once, as its top cell, and every other cell of the range once, row by row.
+        /// </summary>
+        [Fact]
+        public void Nevesitett_tartomany_cellai_fuggoleges_osszevonassal()
+        {
+            string dir = Mappa();
+            string sablon = Path.Combine(dir, "sablon.xlsx");
+            using (var wb = new XLWorkbook())
+            {
+                var ws = wb.AddWorksheet("Lista");
+                ws.Range("A1:A2").Merge();
+                wb.DefinedNames.Add("tabla", ws.Range("A1:C2"));
+                wb.SaveAs(sablon);
+            }
+            BerCsvcreate exc = new BerCsvcreate(sablon, Jelszo);
+            var cellak = exc.GetCellsInNamedRange("tabla").Select(c => Tuple.Create(c.Row, c.Column)).ToArray();
+            Assert.Equal(new[] { Tuple.Create(1, 1), Tuple.Create(1, 2), Tuple.Create(1, 3), Tuple.Create(2, 2), Tuple.Create(2, 3) }, cellak);
+            Assert.Equal(5, exc.GetCellCountInNamedRange("tabla"));
+            Assert.Equal(string.Empty, exc.ErrorMess);
+        }
+
         /// <summary>The sheets of a template and the names on the chosen one, as wind_listapar and ListaParameterWindow offer them.</summary>
         [Fact]
         public void Sablon_munkalapjai_es_nevei()
