@@ -793,9 +793,9 @@ namespace berdotnet {
                     if (Verzio == null) {
                         error = "A verzió dátum megadása kötelező!";
                     } else {
-                        // Compares the full value with today's midnight, so a version date later
-                        // than 00:00 today already counts as a future date.
-                        if (Verzio > DateTime.Today) {
+                        // Only the date is compared with today, so a version dated today is
+                        // accepted whatever its time of day.
+                        if (Verzio.Value.Date > DateTime.Today) {
                             error = "A verzió dátuma nem lehet későbbi az aktuális napi dátumnál!";
                         }
                     }
