@@ -438,6 +438,19 @@ namespace berdotnet.Tests
         }
         #endregion
 
+        #region Lista
+        /// <summary>A new list's version taken as the current time, later than midnight today, is accepted; tomorrow is not.</summary>
+        [Fact]
+        public void List_version_today_with_a_time_is_valid()
+        {
+            EditableKexfejRecord rec = new EditableKexfejRecord(Provider());
+            rec.Verzio = DateTime.Today.AddHours(12);
+            Assert.True(string.IsNullOrEmpty(rec["Verzio"]));
+            rec.Verzio = DateTime.Today.AddDays(1);
+            Assert.False(string.IsNullOrEmpty(rec["Verzio"]));
+        }
+        #endregion
+
         #region Kódtáblák
         /// <summary>A new work number, age discount, job code or time code whose code was typed can be cancelled: the name goes back, the unsaved record is dropped.</summary>
         [Fact]
