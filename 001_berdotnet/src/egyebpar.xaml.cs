@@ -530,6 +530,7 @@ namespace berdotnet
         }
         private void ButtonNevModi_Click(object sender, RoutedEventArgs e)
         {
+            if (EgyebParRecords.CurrentItem == null) return;
             EgyebParPopup egyebparpopup = new EgyebParPopup(sqlkapcs, (EditableEgyebvaltRecord)EgyebParRecords.CurrentItem);
             egyebparpopup.Owner = Window.GetWindow(this);
             egyebparpopup.WindowTitle = "Paraméter módosítása";
