@@ -21,10 +21,10 @@ namespace berdotnet
         {
             InitializeComponent();
 
-            this.DataContext = this;
             // The backing field is set without a notification; the binding picks up the value when
-            // it first reads it.
+            // it first reads it, after the DataContext is set.
             m_FileNev = filenev;
+            this.DataContext = this;
         }
 
         public string WindowTitle

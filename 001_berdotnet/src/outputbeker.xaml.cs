@@ -22,11 +22,11 @@ namespace berdotnet
         {
             InitializeComponent();
 
-            this.DataContext = this;
             m_FileNev = filenev;
             // The constructor sets the fields directly, so the extension of filenev is not changed
             // to match formatum here, unlike in the Formatum setter.
             m_Formatum = formatum;
+            this.DataContext = this;
         }
 
         public string WindowTitle
