@@ -203,7 +203,7 @@ namespace berdotnet
 
             dlg.Filter = "Excel Files (*.xlsx)|*.xlsx;";
             dlg.DefaultExt = "xlsx";
-            dlg.InitialDirectory = System.IO.Path.GetDirectoryName(m_FileNev);
+            dlg.InitialDirectory = string.IsNullOrWhiteSpace(m_FileNev) ? null : System.IO.Path.GetDirectoryName(m_FileNev);
             dlg.FileName = m_FileNev;
             // The overwrite prompt is turned off here because TarolButton_Click asks about
             // overwriting itself.

@@ -202,7 +202,7 @@ namespace berdotnet
 
             dlg.Filter = "Pdf Files (*.pdf)|*.pdf;";
             dlg.DefaultExt = "pdf";
-            dlg.InitialDirectory = System.IO.Path.GetDirectoryName(m_FileNev);
+            dlg.InitialDirectory = string.IsNullOrWhiteSpace(m_FileNev) ? null : System.IO.Path.GetDirectoryName(m_FileNev);
             dlg.FileName = m_FileNev;
             // The overwrite prompt is turned off here because TarolButton_Click handles
             // overwriting itself.
