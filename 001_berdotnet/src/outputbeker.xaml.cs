@@ -148,7 +148,15 @@ namespace berdotnet
                 save = MessageBox.Show("A " + m_FileNev + " már létezik. Felülírja?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK;
                 if (save)
                 {
-                    System.IO.File.Delete(m_FileNev);
+                    try
+                    {
+                        System.IO.File.Delete(m_FileNev);
+                    }
+                    catch (Exception ex) when (ex is System.IO.IOException || ex is UnauthorizedAccessException)
+                    {
+                        MessageBox.Show(ex.Message, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+                        save = false;
+                    }
                 }
             }
 
