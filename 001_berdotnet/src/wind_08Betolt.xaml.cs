@@ -1004,8 +1004,10 @@ namespace berdotnet
             #region --- XmlReaderrel bejarjuk az egész node-ot ---
             try
             {
-                while (ddr.Read())
+                bool tovabblepett = false;
+                while (tovabblepett || ddr.Read())
                 {                   
+                    tovabblepett = false;
                     if (ddr.NodeType == XmlNodeType.Element && ddr.Name == "mezo")
                     {
                         string eazon = ddr.GetAttribute("eazon");
@@ -1077,6 +1079,7 @@ namespace berdotnet
                                     break;
                             }
                         }
+                        tovabblepett = !(ddr.NodeType == XmlNodeType.Element && ddr.Name == "mezo" && ddr.GetAttribute("eazon") == eazon);
                     }
                 }
 

@@ -596,7 +596,8 @@ namespace berdotnet
         private EditableT1042Record EmployBeolvas(XmlReader emp)
         {
             EditableT1042Record rekord = new EditableT1042Record(dbclient);
-            while (emp.Read())
+            emp.Read();
+            while (!emp.EOF)
             {
                 if (emp.NodeType == XmlNodeType.Element)
                 {
@@ -650,9 +651,10 @@ namespace berdotnet
                             break;
                         case "Salary":
                             rekord.Fizetes = emp.ReadElementContentAsInt();
-                            break;
+                            continue;
                     }
                 }
+                emp.Read();
             }
             return rekord;
         }
