@@ -57,9 +57,7 @@ namespace berdotnet
                 m_ImportFajta = value ? (Int16)0 : (Int16)1;
                 if (null != PropertyChanged)
                 {
-                    // The notice name is "Paremeter", not "Parameter", so bindings to Parameter
-                    // are not told to refresh by this call.
-                    PropertyChanged(this, new PropertyChangedEventArgs("Paremeter"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("Parameter"));
                     PropertyChanged(this, new PropertyChangedEventArgs("CSV"));
                 }
             }
@@ -75,7 +73,7 @@ namespace berdotnet
                 m_ImportFajta = value ? (Int16)1 : (Int16)0;
                 if (null != PropertyChanged)
                 {
-                    PropertyChanged(this, new PropertyChangedEventArgs("Paremeter"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("Parameter"));
                     PropertyChanged(this, new PropertyChangedEventArgs("CSV"));
                 }
             }

@@ -360,8 +360,7 @@ namespace berdotnet
                     return;
 
                 m_Record.dlfelbont_minosszeg = value;
-                // The notice name differs from the property name MinimumOssszeg.
-                this.FirePropertyChanged("MinimumOsszeg");
+                this.FirePropertyChanged("MinimumOssszeg");
             }
         }
 
@@ -750,7 +749,7 @@ namespace berdotnet
             this.FirePropertyChanged("IdoszakosVege");
             this.FirePropertyChanged("Osszeg");
             this.FirePropertyChanged("Szazalek");
-            this.FirePropertyChanged("MinimumOsszeg");
+            this.FirePropertyChanged("MinimumOssszeg");
             this.FirePropertyChanged("Jogosult");
             this.FirePropertyChanged("JogosultSzamlaszama");
             this.FirePropertyChanged("Utalando");

@@ -345,7 +345,7 @@ namespace berdotnet {
                     return;
                 m_Record.TeljesMunkaidos = (short)(value ? 1 : 0);
                 FirePropertyChanged("TeljesMunkaidos");
-                FirePropertyChanged("ReszMunkaidos");
+                FirePropertyChanged("Reszmunkaidos");
                 FirePropertyChanged("Reszmunkaidos15alatt");
             }
         }
@@ -356,7 +356,7 @@ namespace berdotnet {
                     || (m_Record.Reszmunkaidos == 0 && !value))
                     return;
                 m_Record.Reszmunkaidos = (short)(value ? 1 : 0);
-                FirePropertyChanged("ReszMunkaidos");
+                FirePropertyChanged("Reszmunkaidos");
                 FirePropertyChanged("TeljesMunkaidos");
                 FirePropertyChanged("Reszmunkaidos15alatt");
             }
@@ -369,7 +369,7 @@ namespace berdotnet {
                     return;
                 m_Record.Reszmunkaidos15alatt = (short)(value ? 1 : 0);
                 FirePropertyChanged("Reszmunkaidos15alatt");
-                FirePropertyChanged("ReszMunkaidos");
+                FirePropertyChanged("Reszmunkaidos");
                 FirePropertyChanged("TeljesMunkaidos");
             }
         }
@@ -1094,7 +1094,7 @@ namespace berdotnet {
                 && string.IsNullOrEmpty(IsValid("Magyar"))
                 && string.IsNullOrEmpty(IsValid("Kulfoldi"))
                 && string.IsNullOrEmpty(IsValid("TeljesMunkaidos"))
-                && string.IsNullOrEmpty(IsValid("ReszMunkaidos"))
+                && string.IsNullOrEmpty(IsValid("Reszmunkaidos"))
                 && string.IsNullOrEmpty(IsValid("Reszmunkaidos15alatt"))
                 && string.IsNullOrEmpty(IsValid("Datumtol"))
                 && string.IsNullOrEmpty(IsValid("Datumig"))
@@ -1248,7 +1248,7 @@ namespace berdotnet {
                         break;
                     }
                 case "TeljesMunkaidos":
-                case "ReszMunkaidos":
+                case "Reszmunkaidos":
                 case "Reszmunkaidos15alatt": {
                         // At least one of the three working-time flags must be set. Clearing the
                         // last one flags all three fields.
