@@ -137,6 +137,7 @@ namespace berdotnet
             // Edit mode is closed only after a successful store. On failure the user stays in edit
             // mode with the entered values kept.
             m_BcegRecord.EndEdit();
+            m_ujadat = 1;
             BcegRecord.InEditMode = false;
             // The stored parameters are read back so the rest of the program sees the new values.
             dbclient.BCegAltparKiolvas();

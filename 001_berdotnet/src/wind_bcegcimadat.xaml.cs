@@ -568,6 +568,7 @@ namespace berdotnet
                 // EndEdit runs only after a successful save. The edited values become the new
                 // baseline for the next CancelEdit.
                 this.m_BcegRecord.EndEdit();
+                m_ujadat = 1;
                 BcegRecord.InEditMode = false;
                 if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs("Tarolhat"));
             }
