@@ -234,8 +234,8 @@ namespace berdotnet
                 {
                     case Key.T:
                         // Alt+T goes through the same click handler as the button, but only while
-                        // there are no validation errors.
-                        if (Tarolhat) TarolButton.RaiseEvent(new RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, TarolButton));
+                        // there are no validation errors and the button is enabled (edit mode).
+                        if (Tarolhat && TarolButton.IsEnabled) TarolButton.RaiseEvent(new RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, TarolButton));
                         break;
                 }
             }

@@ -165,9 +165,9 @@ namespace berdotnet
 				switch (e.SystemKey)
 				{
 					case Key.T:
-						// Alt+T checks Tarolhat rather than the button's IsEnabled, so it does not
-						// also require edit mode the way the button style does.
-						if (Tarolhat) TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
+						// Alt+T checks Tarolhat and the button's IsEnabled, so like the button style it
+						// also requires edit mode.
+						if (Tarolhat && TarolButton.IsEnabled) TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
 						break;
 					case Key.S:
 						if (MegsemButton.IsEnabled)

@@ -356,8 +356,9 @@ namespace berdotnet {
             if (e.KeyboardDevice.Modifiers == ModifierKeys.Alt) {
                 switch (e.SystemKey) {
                     case Key.T:
-                        // Alt+T saves only when no validation errors are pending.
-                        if (Tarolhat) TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
+                        // Alt+T saves only when no validation errors are pending and the button is
+                        // enabled, that is in edit mode.
+                        if (Tarolhat && TarolButton.IsEnabled) TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
                         break;
                     case Key.S:
                         if (MegsemButton.IsEnabled) {

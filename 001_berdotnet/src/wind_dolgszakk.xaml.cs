@@ -347,10 +347,9 @@ namespace berdotnet
                 switch (e.SystemKey)
                 {
                     case Key.T:
-                        // The Tárol shortcut checks Tarolhat, which means no validation errors.
-                        // The other shortcuts check the button's IsEnabled instead, so Alt+T does
-                        // not check edit mode.
-                        if (Tarolhat) TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
+                        // The Tárol shortcut checks Tarolhat, which means no validation errors,
+                        // and the button's IsEnabled, so outside edit mode it does not store.
+                        if (Tarolhat && TarolButton.IsEnabled) TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
                         break;
                     case Key.S:
                         if (MegsemButton.IsEnabled)
