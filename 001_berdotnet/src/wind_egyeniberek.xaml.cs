@@ -203,8 +203,8 @@ namespace berdotnet
             }
 
             // With more than 50 full-time plus part-time staff, selection mode 1 is preselected;
-            // otherwise mode 0 is used. The backing field is set directly, so no PropertyChanged
-            // is raised for LevalogFajta.
+            // otherwise mode 0 is used. The backing field is set directly, and the change is
+            // announced afterwards.
             if (Borito.Teljes + Borito.Resz > 50)
             {
                 //50 fő felett figyelemvevendő
@@ -215,6 +215,7 @@ namespace berdotnet
                 //minden dolgozót lehoz
                 m_LevalogFajta = 0;
             }
+            if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs(nameof(LevalogFajta)));
             //telephely
             Borito.m_TelepHelyek.Add(new EditableEgyeniBerekTelephelyRecord { Sorszam = 1, Szakagazat = Borito.Szakagazat });
 
