@@ -148,8 +148,18 @@ namespace berdotnet
 			decimal minus = 0;
 			decimal plus = 0;
             // minus and plus are read from view positions before the record is removed, so they
-            // are the rows at index-1 and index in the list as it was shown during the drag.
-            if (index != 0) {
+            // are the target row and its neighbour in the list as it was shown during the drag.
+            // Dragged upward, the neighbour is the row above the target. Dragged downward, the row
+            // goes after the target, so it is the row below. After the last row, 1000 is added.
+            if (index > prevRowIndex) {
+                if (index + 1 < m_Hozjogs.Count) {
+                    m_HozjogsView.MoveCurrentToPosition(index + 1);
+                    minus = ((EditableHozjogRecord)m_HozjogsView.CurrentItem).HozjogSorr;
+                } else {
+                    m_HozjogsView.MoveCurrentToPosition(index);
+                    minus = ((EditableHozjogRecord)m_HozjogsView.CurrentItem).HozjogSorr + 1000;
+                }
+            } else if (index != 0) {
                 m_HozjogsView.MoveCurrentToPosition(index - 1);
                 minus = ((EditableHozjogRecord)m_HozjogsView.CurrentItem).HozjogSorr;
             }
