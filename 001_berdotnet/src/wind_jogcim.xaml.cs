@@ -203,8 +203,10 @@ namespace berdotnet
             }
             m_JogcimsView.MoveCurrentToPosition(currentRowIndex);
             currentemp_srend = ((EditableJogcimRecord)m_JogcimsView.CurrentItem).JogSorrend;
-            // Removed before the new key is saved. It is put back in the list only if the save
-            // succeeds.
+            // Removed before the new key is saved. If the save fails, the old key and place come
+            // back and the error is shown.
+            decimal regiSorrend = selectedEmp.JogSorrend;
+            int regiHely = m_Jogcims.IndexOf(selectedEmp);
             m_Jogcims.Remove(selectedEmp);
             
             selectedEmp.JogSorrend = (w_srend + currentemp_srend)/2;
@@ -215,6 +217,13 @@ namespace berdotnet
             {
                 m_Jogcims.Insert(currentRowIndex, selectedEmp);
                 m_JogcimsView.MoveCurrentTo(selectedEmp);
+            }
+            else
+            {
+                selectedEmp.JogSorrend = regiSorrend;
+                m_Jogcims.Insert(regiHely, selectedEmp);
+                m_JogcimsView.MoveCurrentTo(selectedEmp);
+                MessageBox.Show("Hiba történt a tárolás közben!" + Environment.NewLine + hibauzi, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
         /// <summary>
