@@ -363,6 +363,7 @@ namespace berdotnet
 					bool benntalalto = false;
 					// Updates the user title of an existing entry; a new entry also stores the
 					// supplier's original title so it can be restored later.
+					if (ipar.ValtozottJogcimek == null) ipar.ValtozottJogcimek = new List<JogcimNevValt>();
 					foreach (JogcimNevValt jogcnev in ipar.ValtozottJogcimek)
 					{
 						if (jogcnev.JogcimKod == popup.JogcimRecord.JogcimKod)
