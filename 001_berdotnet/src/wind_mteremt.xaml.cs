@@ -194,7 +194,7 @@ namespace berdotnet
         {
             string message = string.Empty;
             // Code 0 is sent for a record created with the new button and 1 for an edited existing
-            // one. The edit is closed and the grid reloaded whether or not the save succeeded.
+            // one. The edit is closed and the grid reloaded only after a successful save.
             if (dbclient.MteremtMuv(m_MteremtRecord.Record, m_MteremtRecord.UjMteremt ? (short)0 : (short)1, ref message))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
@@ -202,6 +202,7 @@ namespace berdotnet
             else
             {
                 MessageBox.Show("Hiba történt az adatok tárolása közben!"+Environment.NewLine+message, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
             }
             m_MteremtRecord.InEditMode = false;
             m_MteremtRecord.EndEdit();
