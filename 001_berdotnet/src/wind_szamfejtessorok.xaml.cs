@@ -672,7 +672,10 @@ namespace berdotnet
           }
         }
       }
-
+      if (hibak.Count > 0)
+      {
+        System.Windows.MessageBox.Show("Hiba történt az adatok tárolása közben!" + Environment.NewLine + string.Join(Environment.NewLine, hibak), "Hiba", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+      }
     }
 
     private void MegsemButton_Click(object sender, RoutedEventArgs e)
