@@ -102,7 +102,7 @@ namespace berdotnet
     public ICollectionView MunkVegHelyRecords { get => m_MunkVegHelysView; set { m_MunkVegHelysView = value;
         if (PropertyChanged != null)
         {
-          PropertyChanged(this, new PropertyChangedEventArgs("MunkVeghelyRecords"));
+          PropertyChanged(this, new PropertyChangedEventArgs("MunkVegHelyRecords"));
           // VanMunkVegHely is also announced because the Módosít and Töröl buttons bind their
           // IsEnabled to it.
           PropertyChanged(this, new PropertyChangedEventArgs("VanMunkVegHely"));
