@@ -98,7 +98,7 @@ namespace berdotnet
                 m_NyptagsView = value;
                 if (PropertyChanged != null)
                 {
-                    PropertyChanged(this, new PropertyChangedEventArgs("NyptagsRecords"));
+                    PropertyChanged(this, new PropertyChangedEventArgs("NyptagRecords"));
                     PropertyChanged(this, new PropertyChangedEventArgs("VanNyptag"));
                     PropertyChanged(this, new PropertyChangedEventArgs("NyptagRecord"));
                 }

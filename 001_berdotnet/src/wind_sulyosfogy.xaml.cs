@@ -55,7 +55,7 @@ namespace berdotnet
 				m_SulyosFogysView = value;
 				if (PropertyChanged != null)
 				{
-					PropertyChanged(this, new PropertyChangedEventArgs("SulyosFogysRecords"));
+					PropertyChanged(this, new PropertyChangedEventArgs("SulyosFogyRecords"));
 					PropertyChanged(this, new PropertyChangedEventArgs("VanSulyosFogy"));
 					PropertyChanged(this, new PropertyChangedEventArgs("SulyosFogyRecord"));
 				}
