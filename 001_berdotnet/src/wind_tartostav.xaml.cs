@@ -100,8 +100,8 @@ namespace berdotnet
             get
             {
                 // The input panel shows whenever any record exists, or while a new record is being
-                // entered on an empty list. m_TartostavRecord must not be null here.
-                return VanTartostav || m_TartostavRecord.InEditMode;
+                // entered on an empty list. m_TartostavRecord is null while the grid is rebuilt.
+                return VanTartostav || (m_TartostavRecord != null && m_TartostavRecord.InEditMode);
             }
         }
         public DateTime? ElsoModositandoIdoadatDatum
@@ -431,6 +431,7 @@ namespace berdotnet
             {
                 TartostavRecord = new EditableTartostavRecord(dbclient, m_DolgAlkId);
             }
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("RogzitoLatszik"));
         }
 
         private void MegsemButton_Click(object sender, RoutedEventArgs e)
@@ -494,7 +495,7 @@ namespace berdotnet
             {
                 // Enter or Tab on an empty field does not pick the current lookup row, so leaving
                 // the field blank never fills in a code.
-                if (!string.IsNullOrWhiteSpace(TartostavRecord.Idokod))
+                if (TartostavRecord != null && !string.IsNullOrWhiteSpace(TartostavRecord.Idokod))
                     IdokodVisszaAd();
             }
             else
@@ -532,7 +533,7 @@ namespace berdotnet
         {
             if (Key.Return == e.Key || Key.Tab == e.Key)
             {
-                if (!string.IsNullOrWhiteSpace(TartostavRecord.IdokodNev))
+                if (TartostavRecord != null && !string.IsNullOrWhiteSpace(TartostavRecord.IdokodNev))
                     IdokodVisszaAd();
             }
             else
