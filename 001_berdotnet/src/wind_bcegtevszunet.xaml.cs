@@ -122,7 +122,7 @@ namespace berdotnet
                 // Deleting a suspension can change the payroll runs it overlaps, so the affected
                 // runs are fetched before the delete and the user is asked to confirm with their
                 // dates listed, for example "2023.01.31,2023.02.28".
-                List<Szfej> szfejek = dbclient.VanSzfejTevSzunethez(m_BcegTevSzunetRecord.Record);
+                List<Szfej> szfejek = dbclient.VanSzfejTevSzunethez(((EditableBcegTevSzunetRecord)BcegTevSzunetRecords.CurrentItem).Record);
                 bool lehext = true;
                 if (szfejek != null && szfejek.Count > 0)
                 {
@@ -141,9 +141,8 @@ namespace berdotnet
                     if (MessageBox.Show("Biztos törölni szeretné?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                     {
                         bool hiba = false;
-                        // The record is taken again from the view's current item rather than the
-                        // field; the two match only while selection changes keep the field in
-                        // step.
+                        // The record is the view's current item, the same row the affected runs
+                        // above were looked up from.
                         EditableBcegTevSzunetRecord tevszunet = (EditableBcegTevSzunetRecord)m_BcegTevSzunetsView.CurrentItem;
                         string szHiba = string.Empty;
                         // Operation code 2 deletes; the save handler passes 0 for a new record and

@@ -157,7 +157,7 @@ namespace berdotnet
             // The date is reset on every delete, so a value left over from an earlier save or
             // delete is never reported.
             m_ElsoModositandoIdoadatDatum = null;
-            List<Szfej> lstSzfej = dbclient.VanSzfejTartosAllashoz(m_TartosallasRecord.Record);
+            List<Szfej> lstSzfej = dbclient.VanSzfejTartosAllashoz(((EditableTartosallasRecord)m_TartosallasView.CurrentItem).Record);
 
             bool bFolytat = true;
             if (lstSzfej != null && lstSzfej.Count > 0)
@@ -179,9 +179,8 @@ namespace berdotnet
                 {
                     bool bHiba = false;
 
-                    // The provider check above uses m_TartosallasRecord, but the delete uses the
-                    // grid's current item. These are the same record only while the selection and
-                    // the edit panel agree.
+                    // The delete uses the grid's current item, the same row the affected runs
+                    // above were looked up from.
                     EditableTartosallasRecord xTartosallasRecord = (EditableTartosallasRecord)m_TartosallasView.CurrentItem;
                     string sError = string.Empty;
 

@@ -167,7 +167,7 @@ namespace berdotnet
         private void TorolButton_Click(object sender, RoutedEventArgs e)
         {
             m_ElsoModositandoIdoadatDatum = null;
-            List<Szfej> SzfejNemTartosEsTartos = dbclient.VanSzfejTartosTavhoz(m_TartostavRecord.Record);
+            List<Szfej> SzfejNemTartosEsTartos = dbclient.VanSzfejTartosTavhoz(((EditableTartostavRecord)m_TartostavsView.CurrentItem).Record);
             bool KellAkkor = true;
 
             if (SzfejNemTartosEsTartos != null && SzfejNemTartosEsTartos.Count != 0)
@@ -193,9 +193,8 @@ namespace berdotnet
                     MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
                 {
                     bool Hiba = false;
-                    // The record deleted is the view's current item, while the affected payrolls
-                    // were looked up from m_TartostavRecord. Both are the same object only while
-                    // the grid selection and TartostavRecord stay in sync.
+                    // The record deleted is the view's current item, the same row the affected
+                    // payrolls above were looked up from.
                     EditableTartostavRecord rec = (EditableTartostavRecord)m_TartostavsView.CurrentItem;
                     string hiba_uzenet = string.Empty;
                     // Operation code 2 deletes the record; TarolButton_Click uses 0 for insert and
