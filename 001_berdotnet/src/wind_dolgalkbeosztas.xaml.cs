@@ -89,12 +89,12 @@ namespace berdotnet
 
         /// <summary>
         /// The entry panel is shown when the list has rows or a record is being edited, so a new
-        /// entry can be typed into an empty list. Reads m_BeosztasRecord, so a record must be bound
-        /// first.
+        /// entry can be typed into an empty list. m_BeosztasRecord is null while the grid is
+        /// rebuilt.
         /// </summary>
         public Boolean RogzitoLatszik
         {
-            get { return VanBeosztas || m_BeosztasRecord.InEditMode; }
+            get { return VanBeosztas || (m_BeosztasRecord != null && m_BeosztasRecord.InEditMode); }
         }
 
         public EditableDolgAlkBeosztasRecord BeosztasRecord

@@ -56,8 +56,9 @@ namespace berdotnet
 			get
 			{
 				// The input panel stays visible once any entry exists. With an empty list, it is
-				// shown only while a new entry is being typed.
-				return VanKoltsegHanyad || m_KoltsegHanyadRecord.InEditMode;
+				// shown only while a new entry is being typed. The record is null while the grid is
+				// rebuilt.
+				return VanKoltsegHanyad || (m_KoltsegHanyadRecord != null && m_KoltsegHanyadRecord.InEditMode);
 			}
 		}
 

@@ -68,9 +68,9 @@ namespace berdotnet
         {
             get
             {
-                // This relies on m_KoltsteritRecord being non-null. LoadDataToGrid always assigns
-                // one, either the current row or a blank record.
-                return VanKoltsterit || m_KoltsteritRecord.InEditMode;
+                // LoadDataToGrid assigns a record, either the current row or a blank one, but the
+                // record is null while the grid is rebuilt.
+                return VanKoltsterit || (m_KoltsteritRecord != null && m_KoltsteritRecord.InEditMode);
             }
         }
 
