@@ -42,7 +42,9 @@ namespace berdotnet
             List<string> hibalist = new List<string>();
             List<string> figyelmlist = new List<string>();
             dbclient = new berdataprovider();
-            XmlReader xr = XmlReader.Create(xmlfilename);
+            // The readers below call Read() after ReadElementContentAs*, which already stands on the next
+            // node, so an export written without whitespace between elements is read indented.
+            XmlReader xr = XmlReader.Create(new System.IO.StringReader(System.Xml.Linq.XDocument.Load(xmlfilename, System.Xml.Linq.LoadOptions.PreserveWhitespace).ToString()));
             // The connection is opened and the transaction started before reading, so every write
             // made by the readers below belongs to this transaction.
             dbclient.wkdc.Connection.Open();
@@ -4932,7 +4934,9 @@ namespace berdotnet
             Boolean ered = true;
             List<string> hibalist = new List<string>();
             dbclient = new berdataprovider();
-            XmlReader xr = XmlReader.Create(xmlfilename);
+            // The readers below call Read() after ReadElementContentAs*, which already stands on the next
+            // node, so an export written without whitespace between elements is read indented.
+            XmlReader xr = XmlReader.Create(new System.IO.StringReader(System.Xml.Linq.XDocument.Load(xmlfilename, System.Xml.Linq.LoadOptions.PreserveWhitespace).ToString()));
             dbclient.kkdc.Connection.Open();
             DbTransaction t = dbclient.kkdc.Connection.BeginTransaction();
             try
