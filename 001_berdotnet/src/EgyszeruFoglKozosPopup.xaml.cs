@@ -846,7 +846,8 @@ namespace berdotnet
         private EditableT1042Record EmployBeolvas(XmlReader emp)
         {
             EditableT1042Record rec = new EditableT1042Record(dbclient);
-            while (emp.Read())
+            emp.Read();
+            while (!emp.EOF)
             {
                 if (emp.NodeType == XmlNodeType.Element)
                 {
@@ -856,7 +857,8 @@ namespace berdotnet
                             rec.Adoazonosito = emp.GetAttribute("fiscalCode");
                             using (XmlReader employee = emp.ReadSubtree())
                             {
-                                while (employee.Read())
+                                employee.Read();
+                                while (!employee.EOF)
                                 {
                                     if (employee.NodeType == XmlNodeType.Element)
                                     {
@@ -864,10 +866,10 @@ namespace berdotnet
                                         {
                                             case "Name":
                                                 rec.Nev = employee.ReadElementContentAsString();
-                                                break;
+                                                continue;
                                             case "SocialInsuranceNumber":
                                                 rec.TAJSzam = employee.ReadElementContentAsString();
-                                                break;
+                                                continue;
                                             case "Gender":
                                                 string nem = employee.ReadElementContentAsString();
                                                 // Gender values other than "Male" or "Female" leave
@@ -880,29 +882,31 @@ namespace berdotnet
                                                 {
                                                     rec.Neme = 1;
                                                 }
-                                                break;
+                                                continue;
                                             case "Citizenship":
                                                 rec.AllampolgNev = employee.ReadElementContentAsString();
-                                                break;
+                                                continue;
                                             case "MothersMaidenName":
                                                 rec.AnyjaNeve = employee.ReadElementContentAsString();
-                                                break;
+                                                continue;
                                             case "BirthPlace":
                                                 rec.Szulhely = employee.ReadElementContentAsString();
-                                                break;
+                                                continue;
                                             case "BirthDate":
                                                 rec.Szuldat = employee.ReadElementContentAsDateTime();
-                                                break;
+                                                continue;
                                         }
                                     }
+                                    employee.Read();
                                 }
                             }
                             break;
                         case "Salary":
                             rec.Fizetes = emp.ReadElementContentAsInt();
-                            break;
+                            continue;
                     }
                 }
+                emp.Read();
             }
             return rec;
         }
