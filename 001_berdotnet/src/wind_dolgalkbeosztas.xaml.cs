@@ -234,6 +234,7 @@ namespace berdotnet
             else
             {
                 MessageBox.Show("Hiba történt az adatok tárolása közben!"+ System.Environment.NewLine + hibastr, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
             }
             BeosztasRecord.InEditMode = false;
             BeosztasRecord.EndEdit();

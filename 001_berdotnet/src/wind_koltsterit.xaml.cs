@@ -211,9 +211,10 @@ namespace berdotnet
             else
             {                
                 MessageBox.Show("Hiba történt az adatok tárolása közben!" + Environment.NewLine + err, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);                   
+                return;
             }
-            // Edit mode ends whether or not the save succeeded. The reload then discards unsaved
-            // edits and reselects the record by its id.
+            // Edit mode ends only after a successful save. The reload then reselects the record
+            // by its id.
             m_KoltsteritRecord.InEditMode = false;
             m_KoltsteritRecord.EndEdit();
             LoadDataToGrid(m_DolgAlkId, m_KoltsteritRecord);
