@@ -116,9 +116,8 @@ namespace berdotnet
                     PropertyChanged(this, new PropertyChangedEventArgs("JogviszMinRecords"));
                     PropertyChanged(this, new PropertyChangedEventArgs("VanJogviszMin"));
                     PropertyChanged(this, new PropertyChangedEventArgs("JogviszMinRecord"));
-                    // RogzitoLatszik reads m_JogviszMinRecord.InEditMode, so it throws if this
-                    // fires before a record has been assigned; LoadDataToGrid assigns one right
-                    // after setting this view.
+                    // RogzitoLatszik allows a null m_JogviszMinRecord, as this fires before the first
+                    // load assigns a record; LoadDataToGrid assigns one right after setting this view.
                     PropertyChanged(this, new PropertyChangedEventArgs("RogzitoLatszik"));
                 }
             }
@@ -130,7 +129,7 @@ namespace berdotnet
             {
                 // The edit area shows when rows exist or when a new record is being entered into
                 // an empty list.
-                return (VanJogviszMin || m_JogviszMinRecord.InEditMode);
+                return (VanJogviszMin || (m_JogviszMinRecord != null && m_JogviszMinRecord.InEditMode));
             }
         }
 
