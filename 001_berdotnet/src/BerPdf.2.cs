@@ -23,102 +23,102 @@ namespace berdotnet
 
             // The page and column layout below is set once and reused for every period; only the
             // adat cells are refilled per row.
-            m_PdfReport.Oldaltipus = (int)0;
+            m_PdfReport.Oldaltipus = 0;
             m_PdfReport.Oldalszamkell = true;
             m_PdfReport.Oldalszampos = 1;
             m_PdfReport.FoFejlec.listanev = "Önrevíziós fizetési bizonylat " + par.FizBizDatum.Value.ToString("yyyy.MM.dd");
             m_PdfReport.FoFejlec.tablak = "dolgozo,szfej,szamsor,idoadat,szfej_elozo,szamsor_elozo";
             this.m_PdfReport.FoFejlecPrint(false);
-            this.m_PdfReport.r[1].tablaszelesseg = (double)100.00;
-            this.m_PdfReport.r[1].oszlopokszama = (int)3;
-            this.m_PdfReport.r[1].fontsize = (int)9;
-            this.m_PdfReport.r[1].fontstyle = (int)2;
-            this.m_PdfReport.r[1].fejfontstyle = (int)2;
-            this.m_PdfReport.r[1].fejfontsize = (int)10;
-            this.m_PdfReport.r[1].szelesseg[0] = (double)30.00;
-            this.m_PdfReport.r[1].szelesseg[1] = (double)40.00;
-            this.m_PdfReport.r[1].szelesseg[2] = (double)30.00;
-            this.m_PdfReport.r[1].igazitas[2] = (int)2;
+            this.m_PdfReport.r[1].tablaszelesseg = 100.00;
+            this.m_PdfReport.r[1].oszlopokszama = 3;
+            this.m_PdfReport.r[1].fontsize = 9;
+            this.m_PdfReport.r[1].fontstyle = 2;
+            this.m_PdfReport.r[1].fejfontstyle = 2;
+            this.m_PdfReport.r[1].fejfontsize = 10;
+            this.m_PdfReport.r[1].szelesseg[0] = 30.00;
+            this.m_PdfReport.r[1].szelesseg[1] = 40.00;
+            this.m_PdfReport.r[1].szelesseg[2] = 30.00;
+            this.m_PdfReport.r[1].igazitas[2] = 2;
 
-            this.m_PdfReport.r[2].tablaszelesseg = (double)100.00;
-            this.m_PdfReport.r[2].oszlopokszama = (int)5;
-            this.m_PdfReport.r[2].fontsize = (int)8;
-            this.m_PdfReport.r[2].fontstyle = (int)0;
-            this.m_PdfReport.r[2].fejfontstyle = (int)2;
-            this.m_PdfReport.r[2].fejfontsize = (int)8;
-            this.m_PdfReport.r[2].szelesseg[0] = (double)48.00;
-            this.m_PdfReport.r[2].szelesseg[1] = (double)12.00;
-            this.m_PdfReport.r[2].szelesseg[2] = (double)6.00;
-            this.m_PdfReport.r[2].szelesseg[3] = (double)12.00;
-            this.m_PdfReport.r[2].szelesseg[4] = (double)12.00;
-            this.m_PdfReport.r[2].igazitas[1] = (int)2;
-            this.m_PdfReport.r[2].igazitas[2] = (int)2;
-            this.m_PdfReport.r[2].igazitas[3] = (int)2;
-            this.m_PdfReport.r[2].igazitas[4] = (int)2;
+            this.m_PdfReport.r[2].tablaszelesseg = 100.00;
+            this.m_PdfReport.r[2].oszlopokszama = 5;
+            this.m_PdfReport.r[2].fontsize = 8;
+            this.m_PdfReport.r[2].fontstyle = 0;
+            this.m_PdfReport.r[2].fejfontstyle = 2;
+            this.m_PdfReport.r[2].fejfontsize = 8;
+            this.m_PdfReport.r[2].szelesseg[0] = 48.00;
+            this.m_PdfReport.r[2].szelesseg[1] = 12.00;
+            this.m_PdfReport.r[2].szelesseg[2] = 6.00;
+            this.m_PdfReport.r[2].szelesseg[3] = 12.00;
+            this.m_PdfReport.r[2].szelesseg[4] = 12.00;
+            this.m_PdfReport.r[2].igazitas[1] = 2;
+            this.m_PdfReport.r[2].igazitas[2] = 2;
+            this.m_PdfReport.r[2].igazitas[3] = 2;
+            this.m_PdfReport.r[2].igazitas[4] = 2;
             this.m_PdfReport.r[2].fejlecadat[0] = "Jogcím";
             this.m_PdfReport.r[2].fejlecadat[1] = "Érték";
             this.m_PdfReport.r[2].fejlecadat[2] = "Verzió";
             this.m_PdfReport.r[2].fejlecadat[3] = "Előző érték";
             this.m_PdfReport.r[2].fejlecadat[4] = "Eltérés";
 
-            this.m_PdfReport.r[3].tablaszelesseg = (double)100.00;
-            this.m_PdfReport.r[3].oszlopokszama = (int)4;
-            this.m_PdfReport.r[3].fontsize = (int)8;
-            this.m_PdfReport.r[3].fontstyle = (int)0;
-            this.m_PdfReport.r[3].fejfontstyle = (int)2;
-            this.m_PdfReport.r[3].fejfontsize = (int)8;
-            this.m_PdfReport.r[3].szelesseg[0] = (double)10.00;
-            this.m_PdfReport.r[3].szelesseg[1] = (double)10.00;
-            this.m_PdfReport.r[3].szelesseg[2] = (double)8.00;
-            this.m_PdfReport.r[3].szelesseg[3] = (double)72.00;
+            this.m_PdfReport.r[3].tablaszelesseg = 100.00;
+            this.m_PdfReport.r[3].oszlopokszama = 4;
+            this.m_PdfReport.r[3].fontsize = 8;
+            this.m_PdfReport.r[3].fontstyle = 0;
+            this.m_PdfReport.r[3].fejfontstyle = 2;
+            this.m_PdfReport.r[3].fejfontsize = 8;
+            this.m_PdfReport.r[3].szelesseg[0] = 10.00;
+            this.m_PdfReport.r[3].szelesseg[1] = 10.00;
+            this.m_PdfReport.r[3].szelesseg[2] = 8.00;
+            this.m_PdfReport.r[3].szelesseg[3] = 72.00;
             this.m_PdfReport.r[3].fejlecadat[0] = "Dátumtól";
             this.m_PdfReport.r[3].fejlecadat[1] = "Dátumig";
             this.m_PdfReport.r[3].fejlecadat[2] = "Nap";
             this.m_PdfReport.r[3].fejlecadat[3] = "Típus";
             this.m_PdfReport.r[3].fejlecalavonal = false;
 
-            this.m_PdfReport.r[4].tablaszelesseg = (double)100.00;
-            this.m_PdfReport.r[4].oszlopokszama = (int)1;
-            this.m_PdfReport.r[4].fontsize = (int)8;
-            this.m_PdfReport.r[4].fontstyle = (int)2;
-            this.m_PdfReport.r[4].fejfontstyle = (int)2;
-            this.m_PdfReport.r[4].fejfontsize = (int)8;
-            this.m_PdfReport.r[4].szelesseg[0] = (double)100.00;
+            this.m_PdfReport.r[4].tablaszelesseg = 100.00;
+            this.m_PdfReport.r[4].oszlopokszama = 1;
+            this.m_PdfReport.r[4].fontsize = 8;
+            this.m_PdfReport.r[4].fontstyle = 2;
+            this.m_PdfReport.r[4].fejfontstyle = 2;
+            this.m_PdfReport.r[4].fejfontsize = 8;
+            this.m_PdfReport.r[4].szelesseg[0] = 100.00;
 
-            this.m_PdfReport.r[5].tablaszelesseg = (double)100.00;
-            this.m_PdfReport.r[5].oszlopokszama = (int)5;
-            this.m_PdfReport.r[5].fontsize = (int)8;
-            this.m_PdfReport.r[5].fontstyle = (int)0;
-            this.m_PdfReport.r[5].fejfontstyle = (int)2;
-            this.m_PdfReport.r[5].fejfontsize = (int)8;
-            this.m_PdfReport.r[5].szelesseg[0] = (double)10.00;
-            this.m_PdfReport.r[5].szelesseg[1] = (double)10.00;
-            this.m_PdfReport.r[5].szelesseg[2] = (double)8.00;
-            this.m_PdfReport.r[5].szelesseg[3] = (double)8.00;
-            this.m_PdfReport.r[5].szelesseg[4] = (double)66.00;
+            this.m_PdfReport.r[5].tablaszelesseg = 100.00;
+            this.m_PdfReport.r[5].oszlopokszama = 5;
+            this.m_PdfReport.r[5].fontsize = 8;
+            this.m_PdfReport.r[5].fontstyle = 0;
+            this.m_PdfReport.r[5].fejfontstyle = 2;
+            this.m_PdfReport.r[5].fejfontsize = 8;
+            this.m_PdfReport.r[5].szelesseg[0] = 10.00;
+            this.m_PdfReport.r[5].szelesseg[1] = 10.00;
+            this.m_PdfReport.r[5].szelesseg[2] = 8.00;
+            this.m_PdfReport.r[5].szelesseg[3] = 8.00;
+            this.m_PdfReport.r[5].szelesseg[4] = 66.00;
             this.m_PdfReport.r[5].fejlecadat[0] = "Dátumtól";
             this.m_PdfReport.r[5].fejlecadat[1] = "Dátumig";
             this.m_PdfReport.r[5].fejlecadat[2] = "Nap";
             this.m_PdfReport.r[5].fejlecadat[3] = "Óra";
             this.m_PdfReport.r[5].fejlecadat[4] = "Típus";
-            this.m_PdfReport.r[5].igazitas[2] = (int)2;
-            this.m_PdfReport.r[5].igazitas[3] = (int)2;
+            this.m_PdfReport.r[5].igazitas[2] = 2;
+            this.m_PdfReport.r[5].igazitas[3] = 2;
             this.m_PdfReport.r[5].fejlecalavonal = false;
 
-            this.m_PdfReport.r[6].tablaszelesseg = (double)100.00;
-            this.m_PdfReport.r[6].oszlopokszama = (int)8;
-            this.m_PdfReport.r[6].fontsize = (int)8;
-            this.m_PdfReport.r[6].fontstyle = (int)0;
-            this.m_PdfReport.r[6].fejfontstyle = (int)2;
-            this.m_PdfReport.r[6].fejfontsize = (int)8;
-            this.m_PdfReport.r[6].szelesseg[0] = (double)8.00;
-            this.m_PdfReport.r[6].szelesseg[1] = (double)8.00;
-            this.m_PdfReport.r[6].szelesseg[2] = (double)8.00;
-            this.m_PdfReport.r[6].szelesseg[3] = (double)10.00;
-            this.m_PdfReport.r[6].szelesseg[4] = (double)10.00;
-            this.m_PdfReport.r[6].szelesseg[5] = (double)10.00;
-            this.m_PdfReport.r[6].szelesseg[6] = (double)10.00;
-            this.m_PdfReport.r[6].szelesseg[7] = (double)36.00;
+            this.m_PdfReport.r[6].tablaszelesseg = 100.00;
+            this.m_PdfReport.r[6].oszlopokszama = 8;
+            this.m_PdfReport.r[6].fontsize = 8;
+            this.m_PdfReport.r[6].fontstyle = 0;
+            this.m_PdfReport.r[6].fejfontstyle = 2;
+            this.m_PdfReport.r[6].fejfontsize = 8;
+            this.m_PdfReport.r[6].szelesseg[0] = 8.00;
+            this.m_PdfReport.r[6].szelesseg[1] = 8.00;
+            this.m_PdfReport.r[6].szelesseg[2] = 8.00;
+            this.m_PdfReport.r[6].szelesseg[3] = 10.00;
+            this.m_PdfReport.r[6].szelesseg[4] = 10.00;
+            this.m_PdfReport.r[6].szelesseg[5] = 10.00;
+            this.m_PdfReport.r[6].szelesseg[6] = 10.00;
+            this.m_PdfReport.r[6].szelesseg[7] = 36.00;
             this.m_PdfReport.r[6].fejlecadat[0] = "Dátumtól";
             this.m_PdfReport.r[6].fejlecadat[1] = "Dátumig";
             this.m_PdfReport.r[6].fejlecadat[2] = "Ledolg. óra";
@@ -127,21 +127,21 @@ namespace berdotnet
             this.m_PdfReport.r[6].fejlecadat[5] = "Pótlékok";
             this.m_PdfReport.r[6].fejlecadat[6] = "Külf. bér";
             this.m_PdfReport.r[6].fejlecadat[7] = "Megjegyzés";
-            this.m_PdfReport.r[6].igazitas[2] = (int)2;
-            this.m_PdfReport.r[6].igazitas[3] = (int)2;
-            this.m_PdfReport.r[6].igazitas[4] = (int)2;
-            this.m_PdfReport.r[6].igazitas[5] = (int)2;
-            this.m_PdfReport.r[6].igazitas[6] = (int)2;
+            this.m_PdfReport.r[6].igazitas[2] = 2;
+            this.m_PdfReport.r[6].igazitas[3] = 2;
+            this.m_PdfReport.r[6].igazitas[4] = 2;
+            this.m_PdfReport.r[6].igazitas[5] = 2;
+            this.m_PdfReport.r[6].igazitas[6] = 2;
             this.m_PdfReport.r[6].fejlecalavonal = false;
 
-            this.m_PdfReport.r[8].tablaszelesseg = (double)100.00;
-            this.m_PdfReport.r[8].oszlopokszama = (int)1;
-            this.m_PdfReport.r[8].fontsize = (int)8;
-            this.m_PdfReport.r[8].fontstyle = (int)2;
-            this.m_PdfReport.r[8].fejfontstyle = (int)2;
-            this.m_PdfReport.r[8].fejfontsize = (int)8;
-            this.m_PdfReport.r[8].szelesseg[0] = (double)100.00;
-            this.m_PdfReport.r[8].igazitas[1] = (int)1;
+            this.m_PdfReport.r[8].tablaszelesseg = 100.00;
+            this.m_PdfReport.r[8].oszlopokszama = 1;
+            this.m_PdfReport.r[8].fontsize = 8;
+            this.m_PdfReport.r[8].fontstyle = 2;
+            this.m_PdfReport.r[8].fejfontstyle = 2;
+            this.m_PdfReport.r[8].fejfontsize = 8;
+            this.m_PdfReport.r[8].szelesseg[0] = 100.00;
+            this.m_PdfReport.r[8].igazitas[1] = 1;
 
             bool element = true;
 
@@ -289,7 +289,7 @@ namespace berdotnet
                     // Table 4 is shared by the section titles and the closing text, so its font
                     // style is set again before each use; the closing text switches it to 0, and
                     // the next period's titles set it back.
-                    this.m_PdfReport.r[4].fontstyle = (int)2;
+                    this.m_PdfReport.r[4].fontstyle = 2;
                     this.m_PdfReport.r[4].adat[0] = "Kieső idő";
                     this.m_PdfReport.TablazatSorRajzol(4, false);
                     var elsoKieso = true;
@@ -308,7 +308,7 @@ namespace berdotnet
                 {
                     this.m_PdfReport.Soremeles(4.0);
                     this.m_PdfReport.r[4].adat[0] = "Szabadság";
-                    this.m_PdfReport.r[4].fontstyle = (int)2;
+                    this.m_PdfReport.r[4].fontstyle = 2;
                     this.m_PdfReport.TablazatSorRajzol(4, false);
                     var elsoSzab = true;
                     foreach (var szab in listaAdat.Szabadsagok)
@@ -331,7 +331,7 @@ namespace berdotnet
                 {
                     this.m_PdfReport.Soremeles(4.0);
                     this.m_PdfReport.r[4].adat[0] = "Egyszerűsített foglalkoztatás";
-                    this.m_PdfReport.r[4].fontstyle = (int)2;
+                    this.m_PdfReport.r[4].fontstyle = 2;
                     this.m_PdfReport.TablazatSorRajzol(4, false);
                     var actElso = true;
                     foreach (var efogl in listaAdat.EgyszerusitettFoglNapok)
@@ -358,7 +358,7 @@ namespace berdotnet
                 }
 
                 this.m_PdfReport.Soremeles(10.0);
-                this.m_PdfReport.r[4].fontstyle = (int)0;
+                this.m_PdfReport.r[4].fontstyle = 0;
                 // The closing text from the parameters is printed at the end of every period, not
                 // once per document.
                 this.m_PdfReport.r[4].adat[0] = par.FizbizSzoveg;
