@@ -162,8 +162,7 @@ namespace berdotnet
         {
             get
             {
-                string result = IsValid(propertyName);
-                return result;
+                return IsValid(propertyName);
             }
         }
 

@@ -153,8 +153,7 @@ namespace berdotnet
         /// </summary>
         public bool IsValid()
         {
-            bool megfelelo = IsValid("FileNev") == null;
-            return megfelelo;
+            return IsValid("FileNev") == null;
         }
 
 
