@@ -33,16 +33,16 @@ namespace berdotnet.parameterek
             dgItems.ItemsSource = dbclient.GaetAllGroupInUser(uid);
             if ((dgItems.ItemsSource as List<kruser_ber>).Count > 0)
             {
-                List<kruser_ber> slql = (dgItems.ItemsSource as List<kruser_ber>);
+                List<kruser_ber> lista = (dgItems.ItemsSource as List<kruser_ber>);
                 if (kruserid > 0)
                 {
-                    kruser_ber c1;
-                    for (int i1 = 0; i1 < slql.Count; i1++)
+                    kruser_ber felhasznalo;
+                    for (int i = 0; i < lista.Count; i++)
                     {
-                        c1 = slql[i1];
-                        if (c1.kruserid == kruserid)
+                        felhasznalo = lista[i];
+                        if (felhasznalo.kruserid == kruserid)
                         {
-                            dgItems.SelectedItem = c1;
+                            dgItems.SelectedItem = felhasznalo;
                             dgItems.UpdateLayout();
                             dgItems.ScrollIntoView(dgItems.SelectedItem, dgItems.Columns[0]);
                         }
@@ -50,7 +50,7 @@ namespace berdotnet.parameterek
                 }
                 else
                 {
-                    dgItems.SelectedItem = slql[0];
+                    dgItems.SelectedItem = lista[0];
                     dgItems.UpdateLayout();
                     dgItems.ScrollIntoView(dgItems.SelectedItem, dgItems.Columns[0]);
                 }
@@ -228,16 +228,16 @@ namespace berdotnet.parameterek
             dgGroupItems.ItemsSource = dbclient.GaetAllUsergroup();
             if ((dgGroupItems.ItemsSource as List<krusergroup_ber>).Count > 0)
             {
-                List<krusergroup_ber> slql = (dgGroupItems.ItemsSource as List<krusergroup_ber>);
+                List<krusergroup_ber> lista = (dgGroupItems.ItemsSource as List<krusergroup_ber>);
                 if (krgroupid > 0)
                 {
-                    krusergroup_ber c1;
-                    for (int i1 = 0; i1 < slql.Count; i1++)
+                    krusergroup_ber csoport;
+                    for (int i = 0; i < lista.Count; i++)
                     {
-                        c1 = slql[i1];
-                        if (c1.krusergroupid == krgroupid)
+                        csoport = lista[i];
+                        if (csoport.krusergroupid == krgroupid)
                         {
-                            dgGroupItems.SelectedItem = c1;
+                            dgGroupItems.SelectedItem = csoport;
                             dgGroupItems.UpdateLayout();
                             dgGroupItems.ScrollIntoView(dgGroupItems.SelectedItem, dgGroupItems.Columns[0]);
                         }
@@ -245,7 +245,7 @@ namespace berdotnet.parameterek
                 }
                 else
                 {
-                    dgGroupItems.SelectedItem = slql[0];
+                    dgGroupItems.SelectedItem = lista[0];
                     dgGroupItems.UpdateLayout();
                     dgGroupItems.ScrollIntoView(dgGroupItems.SelectedItem, dgGroupItems.Columns[0]);
                 }

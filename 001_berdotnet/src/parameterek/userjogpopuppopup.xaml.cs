@@ -75,10 +75,10 @@ namespace berdotnet.parameterek
         {
             // The Tag carries the jogkod of the row, so every entry with that code gets the new
             // date.
-            int tfkze = Convert.ToInt32((sender as DatePicker).Tag); ;
+            int jogkod = Convert.ToInt32((sender as DatePicker).Tag); ;
             foreach (var item in luj)
             {
-                if (item.jogkod == tfkze)
+                if (item.jogkod == jogkod)
                     item.ervkezd = Convert.ToDateTime((sender as DatePicker).SelectedDate);
             }
         }
@@ -86,10 +86,10 @@ namespace berdotnet.parameterek
 
         private void DatePicker_SelectedDateChanged_1(object sender, SelectionChangedEventArgs e)
         {
-            int tfkze = Convert.ToInt32((sender as DatePicker).Tag); ;
+            int jogkod = Convert.ToInt32((sender as DatePicker).Tag); ;
             foreach (var item in luj)
             {
-                if (item.jogkod == tfkze)
+                if (item.jogkod == jogkod)
                     item.ervveg = (sender as DatePicker).SelectedDate;
             }
         }
@@ -103,10 +103,10 @@ namespace berdotnet.parameterek
         {
             // The checkbox binding is OneWay, so this handler is what writes the new state back
             // into luj.
-            int tfkze = Convert.ToInt32((sender as CheckBox).Tag);
+            int jogkod = Convert.ToInt32((sender as CheckBox).Tag);
             foreach (var item in luj)
             {
-                if (item.jogkod == tfkze)
+                if (item.jogkod == jogkod)
                     item.van = Convert.ToBoolean((sender as CheckBox).IsChecked);
             }
         }
