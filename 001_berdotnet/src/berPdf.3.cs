@@ -9,7 +9,7 @@ namespace berdotnet
     {
         public bool FizbizIr(List<FizbizListaAdat> listaadatok, ListaParameter par, ref string _errormess)
         {
-            int posSorszam = 1;
+            int alapArfolyam = 1;
             bool result = true;
             _errormess = string.Empty;
             
@@ -251,10 +251,10 @@ namespace berdotnet
                 m_PdfReport.Soremeles(1);
 
 
-                // The rate starts at posSorszam, which is 1, so dividing by it leaves amounts
+                // The rate starts at alapArfolyam, which is 1, so dividing by it leaves amounts
                 // unchanged. This is the rate used whenever no foreign currency listing is
                 // requested.
-                decimal? arfolyam = posSorszam;
+                decimal? arfolyam = alapArfolyam;
                 if(par.DevizaLista == 1)
                 {
                     // The rate is looked up for the slip date, not for each employee's settlement
@@ -266,7 +266,7 @@ namespace berdotnet
                     // currency name.
                     if (arfolyam == null)
                     {
-                        arfolyam = posSorszam;
+                        arfolyam = alapArfolyam;
                     }
                     m_PdfReport.r[8].adat[0] = "Devizanem:" + par.DevrovNev + "   Árfolyam: " + ((decimal)arfolyam).ToString("#,##0.00");
                     m_PdfReport.TablazatSorRajzol(8, false);
