@@ -345,12 +345,12 @@ namespace berdotnet
                         // Worked hours show with no decimals when whole and two decimals
                         // otherwise, e.g. 8 prints as "8" and 7.5 as "7.50".
                         var oraBuha = System.Math.Round(ora, 0);
-                        this.m_PdfReport.r[6].adat[2] = (ora == oraBuha) ? ((decimal)ora).ToString("#0") : ((decimal)ora).ToString("#0.00");
+                        this.m_PdfReport.r[6].adat[2] = (ora == oraBuha) ? ora.ToString("#0") : ora.ToString("#0.00");
 
-                        this.m_PdfReport.r[6].adat[3] = ((decimal)efogl.ef_netto.Value).ToString("#,##0");
-                        this.m_PdfReport.r[6].adat[4] = ((decimal)efogl.ef_kozteher.Value).ToString("#,##0");
-                        this.m_PdfReport.r[6].adat[5] = ((decimal)efogl.ef_potlek.Value).ToString("#,##0");
-                        this.m_PdfReport.r[6].adat[6] = ((decimal)efogl.ef_nber.Value).ToString("#,##0");
+                        this.m_PdfReport.r[6].adat[3] = efogl.ef_netto.Value.ToString("#,##0");
+                        this.m_PdfReport.r[6].adat[4] = efogl.ef_kozteher.Value.ToString("#,##0");
+                        this.m_PdfReport.r[6].adat[5] = efogl.ef_potlek.Value.ToString("#,##0");
+                        this.m_PdfReport.r[6].adat[6] = efogl.ef_nber.Value.ToString("#,##0");
                         this.m_PdfReport.r[6].adat[7] = efogl.ef_megj;
                         this.m_PdfReport.TablazatSorRajzol(6, actElso);
                         actElso = false;

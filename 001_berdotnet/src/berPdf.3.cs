@@ -334,7 +334,7 @@ namespace berdotnet
                                     // requested. Example: 350,000 at a rate of 390.00 gives
                                     // 897.44, always shown with two decimals. JogcimTizedes is
                                     // ignored here.
-                                    double devert = Math.Round((double)((double)adat.Oszlop1.ElementAt(i).Ertek / (double)arfolyam), 2);
+                                    double devert = Math.Round(adat.Oszlop1.ElementAt(i).Ertek / (double)arfolyam, 2);
                                     m_PdfReport.r[2].adat[1] = devert.ToString("#,##0.00") + " " + par.DevrovNev;
                                 }
                                 else
@@ -385,7 +385,7 @@ namespace berdotnet
                                 JogcimParameter jp = dbclient.JogcimparXmlbol(adat.Oszlop2.ElementAt(i).JogcimPar);
                                 if (jp.LehetDeviza == 1 & par.DevizaLista == 1)
                                 {
-                                    double devert = Math.Round((double)((double)adat.Oszlop2.ElementAt(i).Ertek / (double)arfolyam), 2);
+                                    double devert = Math.Round(adat.Oszlop2.ElementAt(i).Ertek / (double)arfolyam, 2);
                                     m_PdfReport.r[2].adat[4] = devert.ToString("#,##0.00") + " " + par.DevrovNev;
                                 }
                                 else
@@ -434,7 +434,7 @@ namespace berdotnet
                                 JogcimParameter jp = dbclient.JogcimparXmlbol(adat.Oszlop3.ElementAt(i).JogcimPar);
                                 if (jp.LehetDeviza == 1 & par.DevizaLista == 1)
                                 {
-                                    double devert = Math.Round((double)((double)adat.Oszlop3.ElementAt(i).Ertek / (double)arfolyam), 2);
+                                    double devert = Math.Round(adat.Oszlop3.ElementAt(i).Ertek / (double)arfolyam, 2);
                                     m_PdfReport.r[2].adat[7] = devert.ToString("#,##0.00") + " " + par.DevrovNev;
                                 }
                                 else
@@ -491,7 +491,7 @@ namespace berdotnet
                             JogcimParameter jp = dbclient.JogcimparXmlbol(fs.JogcimPar);
                             if (jp.LehetDeviza == 1 & par.DevizaLista == 1)
                             {
-                                double devert = Math.Round((double)((double)fs.Ertek / (double)arfolyam), 2);
+                                double devert = Math.Round(fs.Ertek / (double)arfolyam, 2);
                                 // Jogoszlop picks which of the three value cells (1 to 3) gets the
                                 // amount. Cell 0 holds the name, so a Jogoszlop of 0 would
                                 // overwrite it, and anything above 3 is outside this four-column
@@ -626,7 +626,7 @@ namespace berdotnet
                         m_PdfReport.r[9].adat[4] = euoraberadat.DevRovnev;
                         // The rate is printed with no decimals, even though the row amount is
                         // calculated with the full rate.
-                        m_PdfReport.r[9].adat[5] = ((decimal)euoraberadat.Arfolyam).ToString("#,##0");
+                        m_PdfReport.r[9].adat[5] = euoraberadat.Arfolyam.ToString("#,##0");
                         m_PdfReport.r[9].adat[6] = euorabefor.ToString("#,##0");
                         m_PdfReport.r[9].adat[7] = adat.MagyarMinOraber.ToString("#,##0");
                         decimal senor = 0;
@@ -650,7 +650,7 @@ namespace berdotnet
                             // it is added. The currency total is therefore the sum of the rounded
                             // row values and can differ by a few hundredths from ossz9 divided by
                             // the rate.
-                            double devert = Math.Round((double)((double)senor / (double)arfolyam), 2);
+                            double devert = Math.Round((double)senor / (double)arfolyam, 2);
                             ossz9D += devert;
                             m_PdfReport.r[9].adat[9] = devert.ToString("#,##0.00") + " " + par.DevrovNev;
                         }

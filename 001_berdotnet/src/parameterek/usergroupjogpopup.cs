@@ -29,7 +29,7 @@ namespace berdotnet.parameterek
         }
         private void btOk_Click(object sender, RoutedEventArgs e)
         {
-            this.DialogResult = (bool)(sender == btOk); // check for ok or cancel button
+            this.DialogResult = sender == btOk; // check for ok or cancel button
         }
         /// <summary>
         /// This can fire during InitializeComponent, when the XAML preselects an item and luj is
