@@ -257,32 +257,32 @@ namespace berdotnet
               m_BerPar.NegyedevesBerenKivuliAtad = negyedevesberenkivuliatad;
               m_BerPar.DolgSzamsorListakhoz();
 
-              decimal num = 0;
+              decimal ertek = 0;
               m_KifKiert.Kifejezes = ll.KiszamolandoKeplet;
-              // A null result means the evaluation failed; num stays 0, so the employee is skipped
+              // A null result means the evaluation failed; ertek stays 0, so the employee is skipped
               // and only the last failure message is kept. Only integer (2) and floating (3)
               // results are used; any other type also counts as 0.
-              var value = m_KifKiert.Kiertekeles();
-              if (value != null)
+              var eredmeny = m_KifKiert.Kiertekeles();
+              if (eredmeny != null)
               {
-                if (value.ErtekTipus == 2)
-                  num = Convert.ToDecimal(value.EgeszErtek);
-                else if (value.ErtekTipus == 3)
-                  num = Convert.ToDecimal(value.LebegopontosErtek);
+                if (eredmeny.ErtekTipus == 2)
+                  ertek = Convert.ToDecimal(eredmeny.EgeszErtek);
+                else if (eredmeny.ErtekTipus == 3)
+                  ertek = Convert.ToDecimal(eredmeny.LebegopontosErtek);
               }
               else
                 _errormess = "Hiba történt a kiértékelés közben " + m_KifKiert.Hibauzenet;
 
               // Employees whose result is zero are left off the list and out of the total.
-              if (num != 0)
+              if (ertek != 0)
               {
                 m_PdfReport.r[1].adat[0] = nya.Adoazon;
                 m_PdfReport.r[1].adat[1] = nya.DolgNev;
-                m_PdfReport.r[1].adat[2] = num.ToString("#,##0");
+                m_PdfReport.r[1].adat[2] = ertek.ToString("#,##0");
                 m_PdfReport.r[1].adat[3] = "";
                 m_PdfReport.TablazatSorRajzol(1, false);
 
-                sumErt3 += num;
+                sumErt3 += ertek;
               }
             }
             m_PdfReport.Vonalrajzol(0, 100);
@@ -306,21 +306,21 @@ namespace berdotnet
             m_BerPar.KijeloltDolgozoKodok = DolgozokNyomtatvanyon.Select(dny => dny.DolgKod).ToList();
             m_BerPar.NegyedevesBerenKivuliAtad = negyedevesberenkivuliatad;
 
-            decimal num2 = 0;
+            decimal kijeloltErtek = 0;
             m_KifKiert.Kifejezes = ll.KiszamolandoKeplet;
-            var value2 = m_KifKiert.Kiertekeles();
-            if (value2 != null)
+            var kijeloltEredmeny = m_KifKiert.Kiertekeles();
+            if (kijeloltEredmeny != null)
             {
-              if (value2.ErtekTipus == 2)
-                num2 = Convert.ToDecimal(value2.EgeszErtek);
-              else if (value2.ErtekTipus == 3)
-                num2 = Convert.ToDecimal(value2.LebegopontosErtek);
+              if (kijeloltEredmeny.ErtekTipus == 2)
+                kijeloltErtek = Convert.ToDecimal(kijeloltEredmeny.EgeszErtek);
+              else if (kijeloltEredmeny.ErtekTipus == 3)
+                kijeloltErtek = Convert.ToDecimal(kijeloltEredmeny.LebegopontosErtek);
             }
             else
               _errormess = "Hiba történt a kiértékelés közben " + m_KifKiert.Hibauzenet;
 
             m_PdfReport.r[3].adat[0] = ll.Szoveg;
-            m_PdfReport.r[3].adat[1] = num2.ToString("#,##0");
+            m_PdfReport.r[3].adat[1] = kijeloltErtek.ToString("#,##0");
             m_PdfReport.r[3].adat[2] = "";
             m_PdfReport.TablazatSorRajzol(3, false);
             m_PdfReport.Soremeles(3);
@@ -350,28 +350,28 @@ namespace berdotnet
               m_BerPar.NegyedevesBerenKivuliAtad = negyedevesberenkivuliatad;
               m_BerPar.DolgSzamsorListakhoz();
 
-              decimal num = 0;
+              decimal ertek = 0;
               m_KifKiert.Kifejezes = ll.KiszamolandoKeplet;
-              var value = m_KifKiert.Kiertekeles();
-              if (value != null)
+              var eredmeny = m_KifKiert.Kiertekeles();
+              if (eredmeny != null)
               {
-                if (value.ErtekTipus == 2)
-                  num = Convert.ToDecimal(value.EgeszErtek);
-                else if (value.ErtekTipus == 3)
-                  num = Convert.ToDecimal(value.LebegopontosErtek);
+                if (eredmeny.ErtekTipus == 2)
+                  ertek = Convert.ToDecimal(eredmeny.EgeszErtek);
+                else if (eredmeny.ErtekTipus == 3)
+                  ertek = Convert.ToDecimal(eredmeny.LebegopontosErtek);
               }
               else
                 _errormess = "Hiba történt a kiértékelés közben " + m_KifKiert.Hibauzenet;
 
-              if (num != 0)
+              if (ertek != 0)
               {
                 m_PdfReport.r[1].adat[0] = nya.Adoazon;
                 m_PdfReport.r[1].adat[1] = nya.DolgNev;
-                m_PdfReport.r[1].adat[2] = num.ToString("#,##0");
+                m_PdfReport.r[1].adat[2] = ertek.ToString("#,##0");
                 m_PdfReport.r[1].adat[3] = "";
                 m_PdfReport.TablazatSorRajzol(1, false);
 
-                sumErt4 += num;
+                sumErt4 += ertek;
               }
             }
             m_PdfReport.Vonalrajzol(0, 100);
@@ -393,21 +393,21 @@ namespace berdotnet
             m_BerPar.KijeloltDolgozoKodok = DolgozokSzuloNyomtatvanyon.Select(dny => dny.DolgKod).ToList();
             m_BerPar.NegyedevesBerenKivuliAtad = negyedevesberenkivuliatad;
 
-            decimal num3 = 0;
+            decimal szuloKijeloltErtek = 0;
             m_KifKiert.Kifejezes = ll.KiszamolandoKeplet;
-            var value3 = m_KifKiert.Kiertekeles();
-            if (value3 != null)
+            var szuloKijeloltEredmeny = m_KifKiert.Kiertekeles();
+            if (szuloKijeloltEredmeny != null)
             {
-              if (value3.ErtekTipus == 2)
-                num3 = Convert.ToDecimal(value3.EgeszErtek);
-              else if (value3.ErtekTipus == 3)
-                num3 = Convert.ToDecimal(value3.LebegopontosErtek);
+              if (szuloKijeloltEredmeny.ErtekTipus == 2)
+                szuloKijeloltErtek = Convert.ToDecimal(szuloKijeloltEredmeny.EgeszErtek);
+              else if (szuloKijeloltEredmeny.ErtekTipus == 3)
+                szuloKijeloltErtek = Convert.ToDecimal(szuloKijeloltEredmeny.LebegopontosErtek);
             }
             else
               _errormess = "Hiba történt a kiértékelés közben " + m_KifKiert.Hibauzenet;
 
             m_PdfReport.r[3].adat[0] = ll.Szoveg;
-            m_PdfReport.r[3].adat[1] = num3.ToString("#,##0");
+            m_PdfReport.r[3].adat[1] = szuloKijeloltErtek.ToString("#,##0");
             m_PdfReport.r[3].adat[2] = "";
             m_PdfReport.TablazatSorRajzol(3, false);
             m_PdfReport.Soremeles(3);
@@ -440,28 +440,28 @@ namespace berdotnet
               m_BerPar.NegyedevesBerenKivuliAtad = negyedevesberenkivuliatad;
               m_BerPar.DolgSzamsorListakhoz();
 
-              decimal num = 0;
+              decimal ertek = 0;
               m_KifKiert.Kifejezes = ll.KiszamolandoKeplet;
-              var value = m_KifKiert.Kiertekeles();
-              if (value != null)
+              var eredmeny = m_KifKiert.Kiertekeles();
+              if (eredmeny != null)
               {
-                if (value.ErtekTipus == 2)
-                  num = Convert.ToDecimal(value.EgeszErtek);
-                else if (value.ErtekTipus == 3)
-                  num = Convert.ToDecimal(value.LebegopontosErtek);
+                if (eredmeny.ErtekTipus == 2)
+                  ertek = Convert.ToDecimal(eredmeny.EgeszErtek);
+                else if (eredmeny.ErtekTipus == 3)
+                  ertek = Convert.ToDecimal(eredmeny.LebegopontosErtek);
               }
               else
                 _errormess = "Hiba történt a kiértékelés közben " + m_KifKiert.Hibauzenet;
 
-              if (num != 0)
+              if (ertek != 0)
               {
                 m_PdfReport.r[1].adat[0] = nya.Adoazon;
                 m_PdfReport.r[1].adat[1] = nya.DolgNev;
-                m_PdfReport.r[1].adat[2] = num.ToString("#,##0");
+                m_PdfReport.r[1].adat[2] = ertek.ToString("#,##0");
                 m_PdfReport.r[1].adat[3] = "";
                 m_PdfReport.TablazatSorRajzol(1, false);
 
-                sumErt5 += num;
+                sumErt5 += ertek;
               }
             }
             m_PdfReport.Vonalrajzol(0, 100);
