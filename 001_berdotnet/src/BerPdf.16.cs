@@ -265,9 +265,9 @@ namespace berdotnet
               var eredmeny = m_KifKiert.Kiertekeles();
               if (eredmeny != null)
               {
-                if (eredmeny.ErtekTipus == 2)
+                if (eredmeny.ErtekTipus == Ertek.Tipus.EgeszErtek)
                   ertek = Convert.ToDecimal(eredmeny.EgeszErtek);
-                else if (eredmeny.ErtekTipus == 3)
+                else if (eredmeny.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                   ertek = Convert.ToDecimal(eredmeny.LebegopontosErtek);
               }
               else
@@ -311,9 +311,9 @@ namespace berdotnet
             var kijeloltEredmeny = m_KifKiert.Kiertekeles();
             if (kijeloltEredmeny != null)
             {
-              if (kijeloltEredmeny.ErtekTipus == 2)
+              if (kijeloltEredmeny.ErtekTipus == Ertek.Tipus.EgeszErtek)
                 kijeloltErtek = Convert.ToDecimal(kijeloltEredmeny.EgeszErtek);
-              else if (kijeloltEredmeny.ErtekTipus == 3)
+              else if (kijeloltEredmeny.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                 kijeloltErtek = Convert.ToDecimal(kijeloltEredmeny.LebegopontosErtek);
             }
             else
@@ -355,9 +355,9 @@ namespace berdotnet
               var eredmeny = m_KifKiert.Kiertekeles();
               if (eredmeny != null)
               {
-                if (eredmeny.ErtekTipus == 2)
+                if (eredmeny.ErtekTipus == Ertek.Tipus.EgeszErtek)
                   ertek = Convert.ToDecimal(eredmeny.EgeszErtek);
-                else if (eredmeny.ErtekTipus == 3)
+                else if (eredmeny.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                   ertek = Convert.ToDecimal(eredmeny.LebegopontosErtek);
               }
               else
@@ -398,9 +398,9 @@ namespace berdotnet
             var szuloKijeloltEredmeny = m_KifKiert.Kiertekeles();
             if (szuloKijeloltEredmeny != null)
             {
-              if (szuloKijeloltEredmeny.ErtekTipus == 2)
+              if (szuloKijeloltEredmeny.ErtekTipus == Ertek.Tipus.EgeszErtek)
                 szuloKijeloltErtek = Convert.ToDecimal(szuloKijeloltEredmeny.EgeszErtek);
-              else if (szuloKijeloltEredmeny.ErtekTipus == 3)
+              else if (szuloKijeloltEredmeny.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                 szuloKijeloltErtek = Convert.ToDecimal(szuloKijeloltEredmeny.LebegopontosErtek);
             }
             else
@@ -445,9 +445,9 @@ namespace berdotnet
               var eredmeny = m_KifKiert.Kiertekeles();
               if (eredmeny != null)
               {
-                if (eredmeny.ErtekTipus == 2)
+                if (eredmeny.ErtekTipus == Ertek.Tipus.EgeszErtek)
                   ertek = Convert.ToDecimal(eredmeny.EgeszErtek);
-                else if (eredmeny.ErtekTipus == 3)
+                else if (eredmeny.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                   ertek = Convert.ToDecimal(eredmeny.LebegopontosErtek);
               }
               else
