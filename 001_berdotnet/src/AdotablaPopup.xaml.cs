@@ -80,7 +80,7 @@ namespace berdotnet
             {
                 string hiba = string.Empty;
                 // The operation code is 0 for a new tax table row and 1 for an existing one.
-                if (dbclient.AdotablaMuv(AdotablaRecord.Record,(AdotablaRecord.UjAdotablaSor ? (short)0 : (short)1), ref hiba))
+                if (dbclient.AdotablaMuv(AdotablaRecord.Record,(AdotablaRecord.UjAdotablaSor ? (short)MuvType.Rogzites : (short)MuvType.Modositas), ref hiba))
                 {
                     // EndEdit is called only after the database call succeeds. On failure the
                     // dialog stays open and the edit can still be cancelled.

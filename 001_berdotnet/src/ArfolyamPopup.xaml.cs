@@ -93,7 +93,7 @@ namespace berdotnet
             {
                 string hiba = string.Empty;
                 // The operation code is 0 for a new exchange rate and 1 for an existing one.
-                if (dbclient.BSzfejArfolyamMuv(ArfolyamRecord.Record, (ArfolyamRecord.UjArfolyam ? (short)0 : (short)1), ref hiba))
+                if (dbclient.BSzfejArfolyamMuv(ArfolyamRecord.Record, (ArfolyamRecord.UjArfolyam ? (short)MuvType.Rogzites : (short)MuvType.Modositas), ref hiba))
                 {
                     // EndEdit is called only after the database call succeeds, so a failed save
                     // keeps the record cancellable.

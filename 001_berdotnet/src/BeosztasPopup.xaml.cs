@@ -119,7 +119,7 @@ namespace berdotnet
                 String strHiba = String.Empty;
                 // Operation code 0 is sent for a new schedule and 1 for an existing one; strHiba
                 // receives the provider's error text on failure.
-                if (dbclient.BeosztasMuv(BeosztasRecord.Record, BeosztasRecord.UjBeosztas ? (Int16)0 : (Int16)1, ref strHiba))
+                if (dbclient.BeosztasMuv(BeosztasRecord.Record, BeosztasRecord.UjBeosztas ? (Int16)MuvType.Rogzites : (Int16)MuvType.Modositas, ref strHiba))
                 {
                     // EndEdit is called only after the database accepted the record, so a failed
                     // save leaves the edit open and the user can retry or cancel.

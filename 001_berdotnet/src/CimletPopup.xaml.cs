@@ -70,7 +70,7 @@ namespace berdotnet
 				// The operation code is 0 for a new denomination and 1 for an existing one; on
 				// failure the record stays in edit mode and the dialog stays open with the
 				// returned message.
-				if (dbclient.CimletMuv(this.CimletRecord.Record, this.CimletRecord.UjCimlet ? (short)0 : (short)1, ref message))
+				if (dbclient.CimletMuv(this.CimletRecord.Record, this.CimletRecord.UjCimlet ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref message))
 				{
 					this.CimletRecord.EndEdit();
 					DialogResult = true;

@@ -67,7 +67,7 @@ namespace berdotnet
 				string message = string.Empty;
 				// The operation code is 0 for a new currency type and 1 for an existing one; if
 				// storing fails the edit stays open so the user can correct and retry.
-				if (dbclient.BDevizaTipMuv(this.DevizaRecord.Record, this.DevizaRecord.UjDevizaTip ? (short)0 : (short)1, ref message))
+				if (dbclient.BDevizaTipMuv(this.DevizaRecord.Record, this.DevizaRecord.UjDevizaTip ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref message))
 				{
 					this.DevizaRecord.EndEdit();
 					DialogResult = true;

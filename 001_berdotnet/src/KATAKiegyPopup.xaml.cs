@@ -83,7 +83,7 @@ namespace berdotnet
                 String hibauzi = String.Empty;
                 // The second argument selects the operation: 0 for a new record, 1 for an existing
                 // one. On failure the provider fills hibauzi with the reason, which is then shown.
-                if (dbclient.KATAKiegyMuv(KATAKiegyRecord.Record, KATAKiegyRecord.UjKATAKiegy ? (short)0 : (short)1, ref hibauzi))
+                if (dbclient.KATAKiegyMuv(KATAKiegyRecord.Record, KATAKiegyRecord.UjKATAKiegy ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibauzi))
                 {
                     // EndEdit runs only after a successful save, so a failed save leaves the edit
                     // open and the user can correct the data and retry.

@@ -80,7 +80,7 @@ namespace berdotnet
                 string valaszuzenet = String.Empty;
                 // The operation code is 0 for a new invoice and 1 for a change; valaszuzenet
                 // carries the data layer's message, which is shown on failure.
-                if (dbclient.KATASzamlaMuv(KATASzamlaRecord.Record, KATASzamlaRecord.UjKATASzamla ? (short)0 : (short)1, ref valaszuzenet))
+                if (dbclient.KATASzamlaMuv(KATASzamlaRecord.Record, KATASzamlaRecord.UjKATASzamla ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref valaszuzenet))
                 {
                     // EndEdit runs only after a successful save; on failure the edit stays open so
                     // the user can correct it and retry.

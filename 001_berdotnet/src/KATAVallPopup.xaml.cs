@@ -57,7 +57,7 @@ namespace berdotnet
 
                 // Operation code 0 is sent for a new declaration and 1 for an existing one;
                 // mehetErr carries the provider's error text back for the message box.
-                if (dbclient.KATAVallMuv(this.KATAVallRecord.Record, this.KATAVallRecord.UjVall ? (short)0 : (short)1, ref mehetErr))
+                if (dbclient.KATAVallMuv(this.KATAVallRecord.Record, this.KATAVallRecord.UjVall ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref mehetErr))
                 {
                     // EndEdit runs only after the provider reports success, so a failed save
                     // leaves the record still in edit mode and the dialog open.

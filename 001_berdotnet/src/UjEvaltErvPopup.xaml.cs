@@ -87,7 +87,7 @@ namespace berdotnet
                 string mu_azon = string.Empty;
                 // UjErv selects the operation: 0 inserts a new validity period, 1 updates an
                 // existing one.
-                if (dbclient.UjEValtErvMuv(UjEvaltErvRecord.Record, UjEvaltErvRecord.UjErv ? (short)0 : (short)1, ref mu_azon))
+                if (dbclient.UjEValtErvMuv(UjEvaltErvRecord.Record, UjEvaltErvRecord.UjErv ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref mu_azon))
                 {
                     // EndEdit only after a successful save; on failure the edit stays open with
                     // the user's values.

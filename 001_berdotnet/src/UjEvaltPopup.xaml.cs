@@ -67,7 +67,7 @@ namespace berdotnet
 				// The mode argument is 0 when UjUjEValt is true and 1 otherwise. EndEdit and
 				// closing happen only after the store succeeds, so a failed save leaves the dialog
 				// open with the edit still pending.
-				if (dbclient.UjEvaltMuv(UjEvaltRecord.Record, (UjEvaltRecord.UjUjEValt == true) ? (short)0 : (short)1, ref errstring))
+				if (dbclient.UjEvaltMuv(UjEvaltRecord.Record, (UjEvaltRecord.UjUjEValt == true) ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errstring))
 				{
 					UjEvaltRecord.EndEdit();
 					this.DialogResult = true;

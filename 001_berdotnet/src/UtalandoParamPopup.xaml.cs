@@ -75,7 +75,7 @@ namespace berdotnet
 				//vigyázat! a tárolás előtt hozzunk létre egy utalandoazonosítót, mert ha már a tárolás közben hoznánk létre akkor a
 				//'TransactNTC scope'-ban más kapcsolaton lenne a ValtBsorAzon Iroda tábla frissítése
 				if (UtalandoRecord.UjUtalando == true) UtalandoRecord.UtalandoAzon =  dbclient.UjUtalandoAzon(prgvar.IsPelnevexas, UtalandoRecord.Ev);
-				if (dbclient.UtalandoMuv(UtalandoRecord.Record, (UtalandoRecord.UjUtalando == true) ? (short)0 : (short)1, ref errstring))
+				if (dbclient.UtalandoMuv(UtalandoRecord.Record, (UtalandoRecord.UjUtalando == true) ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errstring))
 				{
 					UtalandoRecord.EndEdit();
 					this.DialogResult = true;

@@ -531,7 +531,7 @@ namespace berdotnet
             // Whether this is an insert (0) or an update (1) depends on UjKapcsoltKATA, which is
             // set by the New or Modify button.
             if (dbclient.KapcsoltKATAMuv(this.m_KapcsoltKATARecord.Record,
-                this.m_KapcsoltKATARecord.UjKapcsoltKATA ? (short)0 : (short)1, ref err))
+                this.m_KapcsoltKATARecord.UjKapcsoltKATA ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref err))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.","Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                 this.m_KapcsoltKATARecord.InEditMode = false;

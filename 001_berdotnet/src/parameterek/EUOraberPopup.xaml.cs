@@ -108,12 +108,12 @@ namespace berdotnet.parameterek
                 if (EUOraberRecord.EUTol.Year < prgvar.EUValtEv)
                 {
                     EUOraber parameter = new EUOraber() { eu_azon = EUOraberRecord.EUAzon, eu_tol = EUOraberRecord.EUTol, eu_oraber = EUOraberRecord.Oraber };
-                    Result = dbclient.EUOraberMuv(parameter, ((EUOraberRecord.UjOraber) ? (short)0 : (short)1), ref Error);
+                    Result = dbclient.EUOraberMuv(parameter, ((EUOraberRecord.UjOraber) ? (short)MuvType.Rogzites : (short)MuvType.Modositas), ref Error);
                 }
                 else
                 {
                     UJEUOraber parameter = new UJEUOraber() { ujeu_azon = EUOraberRecord.UJEUAzon, eu_tol = EUOraberRecord.EUTol, eu_oraber = EUOraberRecord.Oraber, devrovnev = EUOraberRecord.DevRovnev };
-                    Result = dbclient.UJEUOraberMuv(parameter, ((EUOraberRecord.UjOraber) ? (short)0 : (short)1), ref Error);
+                    Result = dbclient.UJEUOraberMuv(parameter, ((EUOraberRecord.UjOraber) ? (short)MuvType.Rogzites : (short)MuvType.Modositas), ref Error);
                 }
 
                 if (Result)
