@@ -322,7 +322,7 @@ namespace berdotnet
                     var CsoportJogcim = dbclient.GetCsoportJogcim(seged3);
                     // A code has one row per year, mode, group and code, so moving it from the
                     // other side rewrites its sign instead of adding a second row.
-                    if (CsoportJogcim.cskent_ncs != (short)NoCsokk)
+                    if (CsoportJogcim.cskent_ncs != NoCsokk)
                     {
                         if (!dbclient.CsoportJogcimMuv(seged3, 1, ref _errormess))
                         {
@@ -349,7 +349,7 @@ namespace berdotnet
                 if (dbclient.CsoportJogcimExists(seged3))
                 {
                     var CsoportJogcim = dbclient.GetCsoportJogcim(seged3);
-                    if (CsoportJogcim.cskent_ncs == (short)NoCsokk)
+                    if (CsoportJogcim.cskent_ncs == NoCsokk)
                     {
                         // The stored record is passed to the delete, not the freshly built key
                         // object.

@@ -386,7 +386,7 @@ namespace berdotnet
                     // After a reload, the current row is found again by HozjogKod, because the old
                     // record objects have been replaced. If no row matches, the first row becomes
                     // current.
-                    if (((EditableHozjogRecord)hozjog).HozjogKod == ((EditableHozjogRecord)aktrec).HozjogKod)
+                    if (((EditableHozjogRecord)hozjog).HozjogKod == aktrec.HozjogKod)
                     {
                         HozjogRecords.MoveCurrentTo(hozjog);
                         megvanmeg = true;

@@ -75,7 +75,7 @@ namespace berdotnet
                     {
                         // A null LetiltHasznalt compares unequal to 1, so such a record counts as
                         // deletable.
-                        if ((short?)((EditableLetiltTipusRecord)m_LetiltTipussView.CurrentItem).LetiltHasznalt == 1) return false; else return true;
+                        if (((EditableLetiltTipusRecord)m_LetiltTipussView.CurrentItem).LetiltHasznalt == 1) return false; else return true;
                     }
                     else
                     {
@@ -202,11 +202,11 @@ namespace berdotnet
                 // cancel.
                 if (LetiltTipus.DialogResult.HasValue && LetiltTipus.DialogResult.Value)
                 {
-                    if (((EditableLetiltTipusRecord)LetiltTipus.LetiltTipusRecord).UjLetiltTipus)
+                    if (LetiltTipus.LetiltTipusRecord.UjLetiltTipus)
                     {
                         // A new wrapper is built around the saved Record rather than reusing the
                         // popup's editable object, and it carries the current period id.
-                        EditableLetiltTipusRecord LetiltTipusRecord = new EditableLetiltTipusRecord(dbclient, (berdotnet.LetiltTipus)LetiltTipus.LetiltTipusRecord.Record, m_Ev);
+                        EditableLetiltTipusRecord LetiltTipusRecord = new EditableLetiltTipusRecord(dbclient, LetiltTipus.LetiltTipusRecord.Record, m_Ev);
                         m_LetiltTipuss.Add(LetiltTipusRecord);
                         // The view applies the LetiltPrior sort, so the new item lands at its
                         // priority position, not at the end.
@@ -228,7 +228,7 @@ namespace berdotnet
                 // Always true inside the outer null check, so the popup is always disposed.
                 if (LetiltTipus != null)
                 {
-                    ((IDisposable)LetiltTipus).Dispose();
+                    LetiltTipus.Dispose();
                 }
             }
         }
@@ -279,7 +279,7 @@ namespace berdotnet
                         if (item.LetiltNev.Substring(0, Math.Min(Keres.Length, item.LetiltNev.Length)).ToUpper() == Keres.ToUpper())
                         {
                             // Jumps to the first match in sorted view order, not collection order.
-                            LetiltTipusRecords.MoveCurrentTo((object)item);
+                            LetiltTipusRecords.MoveCurrentTo(item);
                             // SelectedItem already follows the view's current item because the
                             // grid has IsSynchronizedWithCurrentItem set.
                             LetiltTipusListDataGrid.ScrollIntoView(LetiltTipusListDataGrid.SelectedItem);

@@ -320,11 +320,11 @@ namespace berdotnet
                 // A null DialogResult, from closing without accepting, counts as cancel.
                 if (Munkakor.DialogResult.HasValue && Munkakor.DialogResult.Value)
                 {
-                    if (((EditableMunkakorRecord)Munkakor.MunkakorRecord).UjMunkakor)
+                    if (Munkakor.MunkakorRecord.UjMunkakor)
                     {
                         // A new wrapper is built around the saved Record instead of reusing the
                         // popup's editable object.
-                        EditableMunkakorRecord MunkakorRecord = new EditableMunkakorRecord(dbclient, (berdotnet.Munkakor)Munkakor.MunkakorRecord.Record);
+                        EditableMunkakorRecord MunkakorRecord = new EditableMunkakorRecord(dbclient, Munkakor.MunkakorRecord.Record);
                         m_Munkakors.Add(MunkakorRecord);
                         MunkakorRecords.MoveCurrentTo(MunkakorRecord);
                         if (PropertyChanged != null)
