@@ -121,15 +121,15 @@ namespace berdotnet
 			prevRowIndex = GetDataGridItemCurrentRowIndex(e.GetPosition);
 			if (prevRowIndex < 0) return;
 			HozjogListDataGrid.SelectedIndex = prevRowIndex;
-			EditableHozjogRecord selectedEmployee = HozjogListDataGrid.Items[prevRowIndex] as EditableHozjogRecord;
+			EditableHozjogRecord selectedHozjog = HozjogListDataGrid.Items[prevRowIndex] as EditableHozjogRecord;
 
-			if (selectedEmployee == null) return;
+			if (selectedHozjog == null) return;
 			DragDropEffects dragdropeffects = DragDropEffects.Move;
 			// DoDragDrop blocks until the drop finishes. The Drop handler has therefore already
 			// run when the selection is restored here.
-			if (DragDrop.DoDragDrop(HozjogListDataGrid, selectedEmployee, dragdropeffects) != DragDropEffects.None)
+			if (DragDrop.DoDragDrop(HozjogListDataGrid, selectedHozjog, dragdropeffects) != DragDropEffects.None)
 			{
-				HozjogListDataGrid.SelectedItem = selectedEmployee;
+				HozjogListDataGrid.SelectedItem = selectedHozjog;
 			}
 		}
 
@@ -143,7 +143,7 @@ namespace berdotnet
 			if (index < 0 || index == prevRowIndex) return;
 
 			m_HozjogsView.MoveCurrentToPosition(prevRowIndex);
-			EditableHozjogRecord tomoveEmployee = (EditableHozjogRecord)m_HozjogsView.CurrentItem;
+			EditableHozjogRecord movedHozjog = (EditableHozjogRecord)m_HozjogsView.CurrentItem;
 
 			decimal minus = 0;
 			decimal plus = 0;
@@ -169,29 +169,29 @@ namespace berdotnet
 			// The record is removed before the database write and reinserted at the drop index on
 			// success. When HozjogMuv returns false, the old HozjogSorr is restored, the record
 			// goes back to its former place and errmess is shown.
-			decimal oldSorr = tomoveEmployee.HozjogSorr;
-			int oldIndex = m_Hozjogs.IndexOf(tomoveEmployee);
-			m_Hozjogs.Remove(tomoveEmployee);
+			decimal oldSorr = movedHozjog.HozjogSorr;
+			int oldIndex = m_Hozjogs.IndexOf(movedHozjog);
+			m_Hozjogs.Remove(movedHozjog);
 			// Midpoint of the neighbours' order values, so no other row's HozjogSorr is rewritten.
 			// Example: neighbours 1000 and 2000 give 1500. When the drop target is row 0, minus
 			// stays 0, so a target sorted at 1000 yields 500. Repeated drops into the same gap
 			// halve it each time, so the values keep gaining decimal places.
-			tomoveEmployee.HozjogSorr = (minus + plus) / 2;
+			movedHozjog.HozjogSorr = (minus + plus) / 2;
 
 			var errmess = string.Empty;
-			if (dbclient.HozjogMuv(tomoveEmployee.Record, 1, ref errmess))
+			if (dbclient.HozjogMuv(movedHozjog.Record, 1, ref errmess))
 			{
 				// Inserting at index in the source collection does not fix its displayed place.
 				// The view's sort decides that, and only the Rögzítési sorrend choice (code 0)
 				// sorts by the new HozjogSorr.
-				m_Hozjogs.Insert(index, tomoveEmployee);
-				m_HozjogsView.MoveCurrentTo(tomoveEmployee);
+				m_Hozjogs.Insert(index, movedHozjog);
+				m_HozjogsView.MoveCurrentTo(movedHozjog);
 			}
 			else
 			{
-				tomoveEmployee.HozjogSorr = oldSorr;
-				m_Hozjogs.Insert(oldIndex, tomoveEmployee);
-				m_HozjogsView.MoveCurrentTo(tomoveEmployee);
+				movedHozjog.HozjogSorr = oldSorr;
+				m_Hozjogs.Insert(oldIndex, movedHozjog);
+				m_HozjogsView.MoveCurrentTo(movedHozjog);
 				MessageBox.Show("Hiba történt mentés közben!" + Environment.NewLine + errmess, "Hiba", MessageBoxButton.OK, MessageBoxImage.Stop);
 			}
 

@@ -145,14 +145,14 @@ namespace berdotnet
             // A click outside any row neither starts a drag nor changes the selection.
             if (prevRowIndex < 0) return;
             JogcimListDataGrid.SelectedIndex = prevRowIndex;
-            EditableJogcimRecord selectedEmp = JogcimListDataGrid.Items[prevRowIndex] as EditableJogcimRecord;
-            if (selectedEmp == null)
+            EditableJogcimRecord selectedJogcim = JogcimListDataGrid.Items[prevRowIndex] as EditableJogcimRecord;
+            if (selectedJogcim == null)
                 return;
             DragDropEffects dragdropeffects = DragDropEffects.Move;
-            if (DragDrop.DoDragDrop(JogcimListDataGrid, selectedEmp, dragdropeffects)
+            if (DragDrop.DoDragDrop(JogcimListDataGrid, selectedJogcim, dragdropeffects)
                                 != DragDropEffects.None)
             {
-                JogcimListDataGrid.SelectedItem = selectedEmp;
+                JogcimListDataGrid.SelectedItem = selectedJogcim;
             }
         }
 
@@ -174,9 +174,9 @@ namespace berdotnet
             // The view's current item is moved to read records by position, so the selection moves
             // as a side effect.
             m_JogcimsView.MoveCurrentToPosition(prevRowIndex);
-            EditableJogcimRecord selectedEmp = (EditableJogcimRecord)m_JogcimsView.CurrentItem;
-            decimal currentemp_srend;
-            currentemp_srend = 0;
+            EditableJogcimRecord selectedJogcim = (EditableJogcimRecord)m_JogcimsView.CurrentItem;
+            decimal current_srend;
+            current_srend = 0;
             decimal w_srend;
             w_srend = 0;
             // With the first row as target there is no row above it, so 0 is the lower bound. A
@@ -202,27 +202,27 @@ namespace berdotnet
                 }
             }
             m_JogcimsView.MoveCurrentToPosition(currentRowIndex);
-            currentemp_srend = ((EditableJogcimRecord)m_JogcimsView.CurrentItem).JogSorrend;
+            current_srend = ((EditableJogcimRecord)m_JogcimsView.CurrentItem).JogSorrend;
             // Removed before the new key is saved. If the save fails, the old key and place come
             // back and the error is shown.
-            decimal regiSorrend = selectedEmp.JogSorrend;
-            int regiHely = m_Jogcims.IndexOf(selectedEmp);
-            m_Jogcims.Remove(selectedEmp);
+            decimal regiSorrend = selectedJogcim.JogSorrend;
+            int regiHely = m_Jogcims.IndexOf(selectedJogcim);
+            m_Jogcims.Remove(selectedJogcim);
             
-            selectedEmp.JogSorrend = (w_srend + currentemp_srend)/2;
+            selectedJogcim.JogSorrend = (w_srend + current_srend)/2;
             string hibauzi = string.Empty;
             // Operation code 1 is passed here for an existing record. The delete path uses 2, and
             // adding a parameter uses 0.
-            if (dbclient.JogcimMuv(selectedEmp.Record, 1, ref hibauzi))
+            if (dbclient.JogcimMuv(selectedJogcim.Record, 1, ref hibauzi))
             {
-                m_Jogcims.Insert(currentRowIndex, selectedEmp);
-                m_JogcimsView.MoveCurrentTo(selectedEmp);
+                m_Jogcims.Insert(currentRowIndex, selectedJogcim);
+                m_JogcimsView.MoveCurrentTo(selectedJogcim);
             }
             else
             {
-                selectedEmp.JogSorrend = regiSorrend;
-                m_Jogcims.Insert(regiHely, selectedEmp);
-                m_JogcimsView.MoveCurrentTo(selectedEmp);
+                selectedJogcim.JogSorrend = regiSorrend;
+                m_Jogcims.Insert(regiHely, selectedJogcim);
+                m_JogcimsView.MoveCurrentTo(selectedJogcim);
                 MessageBox.Show("Hiba történt a tárolás közben!" + Environment.NewLine + hibauzi, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
