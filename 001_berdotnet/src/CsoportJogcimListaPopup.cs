@@ -300,7 +300,7 @@ namespace berdotnet
             // Akciók a kiválasztott jogcímekkel 
             foreach (var item in kivJogcims)
             {
-                var seged3 = new CsoportJogcim
+                var hozzarendeles = new CsoportJogcim
                 {
                     alk_kar = m_KivAlk,
                     cskent_ncs = NoCsokk,
@@ -310,21 +310,21 @@ namespace berdotnet
                 };
 
                 // A missing row is inserted with this side's sign.
-                if (!dbclient.CsoportJogcimExists(seged3))
+                if (!dbclient.CsoportJogcimExists(hozzarendeles))
                 {
-                    if (!dbclient.CsoportJogcimMuv(seged3, 0, ref _errormess))
+                    if (!dbclient.CsoportJogcimMuv(hozzarendeles, 0, ref _errormess))
                     {
                         return false;
                     }
                 }
                 else
                 {
-                    var CsoportJogcim = dbclient.GetCsoportJogcim(seged3);
+                    var CsoportJogcim = dbclient.GetCsoportJogcim(hozzarendeles);
                     // A code has one row per year, mode, group and code, so moving it from the
                     // other side rewrites its sign instead of adding a second row.
                     if (CsoportJogcim.cskent_ncs != NoCsokk)
                     {
-                        if (!dbclient.CsoportJogcimMuv(seged3, 1, ref _errormess))
+                        if (!dbclient.CsoportJogcimMuv(hozzarendeles, 1, ref _errormess))
                         {
                             return false;
                         }
@@ -335,7 +335,7 @@ namespace berdotnet
             // Akciók a Nem kiválasztott jogcímekkel 
             foreach (var item in nemkivJogcims)
             {
-                    var seged3 = new CsoportJogcim
+                    var hozzarendeles = new CsoportJogcim
                 {
                     alk_kar = m_KivAlk,
                     cskent_ncs = NoCsokk,
@@ -346,9 +346,9 @@ namespace berdotnet
 
                 // An unselected code is deleted only if its stored row carries this side's sign.
                 // That keeps a code that belongs to the opposite list.
-                if (dbclient.CsoportJogcimExists(seged3))
+                if (dbclient.CsoportJogcimExists(hozzarendeles))
                 {
-                    var CsoportJogcim = dbclient.GetCsoportJogcim(seged3);
+                    var CsoportJogcim = dbclient.GetCsoportJogcim(hozzarendeles);
                     if (CsoportJogcim.cskent_ncs == NoCsokk)
                     {
                         // The stored record is passed to the delete, not the freshly built key
@@ -529,11 +529,11 @@ namespace berdotnet
                         if (alkmodrec.AlkKar != m_KivAlk)
                         {
                             // Feldolgozás
-                            var seged4 = dbclient.AkmodhozRendeltJogcimek(m_Ev, alkmodrec.AlkKar);
+                            var alkmodJogcimek = dbclient.AkmodhozRendeltJogcimek(m_Ev, alkmodrec.AlkKar);
                             // Növelő jogcímek
                             foreach (EditableJogcimRecord item in m_NoveloJogcims)
                             {
-                                bool seged = seged4.Contains(item.JogcimKod);
+                                bool seged = alkmodJogcimek.Contains(item.JogcimKod);
                                 if (!seged)
                                 {
                                     seged = (MessageBox.Show("A " + item.JogcimKod + " jogcím nem szerepel a " + alkmodrec.AlkKar + " alkalmazás mód paraméterezésében." + Environment.NewLine +
@@ -564,7 +564,7 @@ namespace berdotnet
                             // Csökkentő jogcímek
                             foreach (EditableJogcimRecord item in m_CsokkentoJogcims)
                             {
-                                bool seged = seged4.Contains(item.JogcimKod);
+                                bool seged = alkmodJogcimek.Contains(item.JogcimKod);
                                 if (!seged)
                                 {
                                     seged = (MessageBox.Show("A " + item.JogcimKod + " jogcím nem szerepel a " + alkmodrec.AlkKar + " alkalmazás mód paraméterezésében." + Environment.NewLine +
