@@ -190,8 +190,8 @@ namespace berdotnet
         {
 
             m_NoveloJogcims.Clear();
-            List<Jogcim> noveloresultUNION = dbclient.CsoportNoveloJogcimAdatok(m_Ev,m_KivAlk,m_CsoportKod);
-            foreach (Jogcim jogcim in noveloresultUNION)
+            List<Jogcim> noveloJogcimek = dbclient.CsoportNoveloJogcimAdatok(m_Ev,m_KivAlk,m_CsoportKod);
+            foreach (Jogcim jogcim in noveloJogcimek)
             {
                 EditableJogcimRecord record = new EditableJogcimRecord(dbclient, jogcim);
                 m_NoveloJogcims.Add(record);
@@ -203,8 +203,8 @@ namespace berdotnet
             NoveloJogcimRecords.MoveCurrentToFirst();
 
             m_CsokkentoJogcims.Clear();
-            List<Jogcim> csokkentoresultRIGHTJOIN = dbclient.CsoportCsokkentoJogcimAdatok(m_Ev, m_KivAlk, m_CsoportKod);
-            foreach (Jogcim jogcim in csokkentoresultRIGHTJOIN)
+            List<Jogcim> csokkentoJogcimek = dbclient.CsoportCsokkentoJogcimAdatok(m_Ev, m_KivAlk, m_CsoportKod);
+            foreach (Jogcim jogcim in csokkentoJogcimek)
             {
                 EditableJogcimRecord record = new EditableJogcimRecord(dbclient, jogcim);
                 m_CsokkentoJogcims.Add(record);
