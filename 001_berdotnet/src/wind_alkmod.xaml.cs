@@ -224,18 +224,18 @@ namespace berdotnet
         {
             if (MessageBox.Show("Biztos törölni szeretné?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
-                EditableAlkmodRecord CTor = (EditableAlkmodRecord)m_AlkmodsView.CurrentItem;
+                EditableAlkmodRecord torlendo = (EditableAlkmodRecord)m_AlkmodsView.CurrentItem;
                 string l_Hiba = string.Empty;
                 // The row leaves the list only after the database call succeeds. Otherwise l_Hiba
                 // holds the message shown to the user.
-                bool l_result = dbclient.AlkmodMuv(CTor.Record, 2, ref l_Hiba);
+                bool l_result = dbclient.AlkmodMuv(torlendo.Record, 2, ref l_Hiba);
                 if (!l_result)
                 {
                     MessageBox.Show("Hiba történt törlés közben!"+Environment.NewLine+l_Hiba, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
                 else
                 {
-                    m_Alkmods.Remove(CTor);
+                    m_Alkmods.Remove(torlendo);
 
                     if (PropertyChanged != null)
                     {

@@ -237,18 +237,18 @@ namespace berdotnet
         {
             if (MessageBox.Show("Biztos törölni szeretné?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
-                EditableBjogviszRecord CTor = (EditableBjogviszRecord)m_BjogviszsView.CurrentItem;
+                EditableBjogviszRecord torlendo = (EditableBjogviszRecord)m_BjogviszsView.CurrentItem;
                 string l_Hiba = string.Empty;
                 // The row leaves the list only after the database call succeeds. Otherwise l_Hiba
                 // holds the message shown to the user.
-                bool l_result = dbclient.BjogviszMuv(CTor.Record, 2, ref l_Hiba);
+                bool l_result = dbclient.BjogviszMuv(torlendo.Record, 2, ref l_Hiba);
                 if (!l_result)
                 {
                     MessageBox.Show("Hiba történt törlés közben!"+Environment.NewLine+l_Hiba, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
                 else
                 {
-                    m_Bjogviszs.Remove(CTor);
+                    m_Bjogviszs.Remove(torlendo);
 
                     if (PropertyChanged != null)
                     {
