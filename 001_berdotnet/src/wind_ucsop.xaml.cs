@@ -120,8 +120,8 @@ namespace berdotnet
 		{
 			m_Ucsops.Clear();
 
-			List<Utalascsop> fosite24rekordlist = dbclient.GetAllUcsop();
-			foreach (Utalascsop rec in fosite24rekordlist)
+			List<Utalascsop> ucsoplist = dbclient.GetAllUcsop();
+			foreach (Utalascsop rec in ucsoplist)
 			{
 				EditableUtalasCsoportRecord new_row = new EditableUtalasCsoportRecord(dbclient, rec);
 				m_Ucsops.Add(new_row);
