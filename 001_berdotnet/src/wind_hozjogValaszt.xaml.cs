@@ -430,12 +430,12 @@ namespace berdotnet
 
         private void UjHozjogButton_Click(object sender, RoutedEventArgs e)
         {
-            bool succession = false;
+            bool eleszur = false;
             // The question is asked only while the first row is current. For any other row,
-            // succession stays false and the new record goes after the current one.
+            // eleszur stays false and the new record goes after the current one.
             if (m_HozjogsView.CurrentPosition == 0)
             {
-                if (MessageBox.Show("Jogcím elé szúrjam be?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK) succession = true;
+                if (MessageBox.Show("Jogcím elé szúrjam be?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK) eleszur = true;
             }
 
             HozjogPopup popup = new HozjogPopup(dbclient, new EditableHozjogRecord(dbclient));
@@ -451,7 +451,7 @@ namespace berdotnet
 			// An empty list leaves newhozjogsorr at 1000.
 			if (m_Hozjogs.Count != 0)
             {
-				if (succession)
+				if (eleszur)
 				{
 					// When inserting before row 0, otherhozjogsorr stays 0. Example: a first row
 					// at 1000 gives 500.
