@@ -86,14 +86,14 @@ namespace berdotnet.torzsek
             }
             foreach (var item in m_BcegRecord.CegAltpar.NemkellSzakkepzesi)
             {
-                var sgs = new NemKellSzakkepzesiAdat()
+                var idoszak = new NemKellSzakkepzesiAdat()
                 {
                     NemSzakkepz_Tol = item.NemSzakkepz_Tol,
                     NemSzakkepz_Ig = item.NemSzakkepz_Ig,
                    
                 };
 
-                m_NemSzakkepzs.Add(sgs);
+                m_NemSzakkepzs.Add(idoszak);
             }
 
             // The default view is shared for the collection, so the DataGrid, which has
