@@ -64,10 +64,10 @@ namespace berdotnet
         {
             if (AlkminRecord.IsValid())
             {
-                string perm = string.Empty;
-                // The operation code is 0 for a new record and 1 for an existing one. perm
+                string hiba = string.Empty;
+                // The operation code is 0 for a new record and 1 for an existing one. hiba
                 // receives the error text when the save fails.
-                if (dbclient.AlkminMuv(AlkminRecord.Record, (short)(AlkminRecord.UjAlkmin ? 0 : 1), ref perm))
+                if (dbclient.AlkminMuv(AlkminRecord.Record, (short)(AlkminRecord.UjAlkmin ? 0 : 1), ref hiba))
                 {
                     // EndEdit only runs after a successful save, so a failed save leaves the
                     // dialog open and the edit session can still be cancelled.
@@ -76,7 +76,7 @@ namespace berdotnet
                 }
                 else
                 {
-                    MessageBox.Show(this, "Hiba történt az adatok tárolása közben!" + Environment.NewLine + perm, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+                    MessageBox.Show(this, "Hiba történt az adatok tárolása közben!" + Environment.NewLine + hiba, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
             else

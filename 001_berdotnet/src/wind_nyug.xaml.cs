@@ -242,12 +242,12 @@ namespace berdotnet
             {
                 EditableNyugdijPenztarRecord nyugrec = (EditableNyugdijPenztarRecord)m_NyugsView.CurrentItem;
 
-                string ujKod = string.Empty;
-                // Operation code 2 is used here for delete. On failure, ujKod carries the message
+                string hiba = string.Empty;
+                // Operation code 2 is used here for delete. On failure, hiba carries the message
                 // shown to the user, and the row stays in the list.
-                if (!dbclient.NyugMuv(nyugrec.Record, 2, ref ujKod))
+                if (!dbclient.NyugMuv(nyugrec.Record, 2, ref hiba))
                 {
-                    MessageBox.Show("Hiba történt törlés közben!" + Environment.NewLine + ujKod, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    MessageBox.Show("Hiba történt törlés közben!" + Environment.NewLine + hiba, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
                     return;
                 }
 
