@@ -341,9 +341,9 @@ namespace berdotnet
 
         private void KeresTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            string tomb = (sender as TextBox).Text;
+            string keres = (sender as TextBox).Text;
             // An empty search box leaves the selection where it is.
-            if (tomb != "")
+            if (keres != "")
             {
                 switch (m_Sorrend)
                 {
@@ -354,7 +354,7 @@ namespace berdotnet
                             // range when the name is shorter than the typed text. Typing "ált"
                             // matches "Általános iskola". A name shorter than the text can never
                             // match.
-                            if (rec.IskMegnev.Substring(0, Math.Min(tomb.Length, rec.IskMegnev.Length)).ToUpper() == tomb.ToUpper())
+                            if (rec.IskMegnev.Substring(0, Math.Min(keres.Length, rec.IskMegnev.Length)).ToUpper() == keres.ToUpper())
                             {
                                 IskvegRecords.MoveCurrentTo(rec);
                                 // SelectedItem already follows the view's current item, so
@@ -370,7 +370,7 @@ namespace berdotnet
                         {
                             // The same prefix match is applied to the identifier's text form.
                             // Typing "1" reaches 1, 10 or 12, whichever sorts first.
-                            if (rec.IskAzon.ToString().Substring(0, Math.Min(tomb.Length, rec.IskAzon.ToString().Length)).ToUpper() == tomb.ToUpper())
+                            if (rec.IskAzon.ToString().Substring(0, Math.Min(keres.Length, rec.IskAzon.ToString().Length)).ToUpper() == keres.ToUpper())
                             {
                                 IskvegRecords.MoveCurrentTo(rec);
                                 IskvegListDataGrid.ScrollIntoView(IskvegListDataGrid.SelectedItem);
