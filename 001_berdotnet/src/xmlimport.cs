@@ -4890,7 +4890,7 @@ namespace berdotnet
                                         vtrec.valt_tipus = xr.ReadElementContentAsString();
                                         break;
                                     case "hossz":
-                                        vtrec.valt_hossz = (Int16)Convert.ToInt16(xr.ReadElementContentAsString());
+                                        vtrec.valt_hossz = Convert.ToInt16(xr.ReadElementContentAsString());
                                         break;
                                     case "form":
                                         vtrec.valt_formatum = xr.ReadElementContentAsString();
