@@ -262,7 +262,6 @@ namespace berdotnet
         /// </summary>
         public static string FibQuotedStr(string s)
         {
-            string sRetVal;
             int i;
 
             string cs = "";
@@ -283,8 +282,7 @@ namespace berdotnet
                 }
             }
             cs += "'";
-            sRetVal = cs;
-            return sRetVal;
+            return cs;
         }
 
         /// <summary>
@@ -292,7 +290,6 @@ namespace berdotnet
         /// </summary>
         public static string FibStr(string s)
         {
-            string sRetVal;
             int i;
 
             string cs = "";
@@ -312,8 +309,7 @@ namespace berdotnet
                 }
             }
 
-            sRetVal = cs;
-            return sRetVal;
+            return cs;
         }
 
         /// <summary>
@@ -321,13 +317,10 @@ namespace berdotnet
         /// </summary>
         public static string FibFormatFloat(string Format, double Value)
         {
-            string Result;
-
             System.Globalization.NumberFormatInfo ni = new System.Globalization.NumberFormatInfo();
 
             ni.NumberDecimalSeparator = ".";
-            Result = String.Format(ni, Format, Value);
-            return Result;
+            return String.Format(ni, Format, Value);
         }
 
 
@@ -435,18 +428,14 @@ namespace berdotnet
         /// </summary>
         public static int FindIntegerParam(string profilelist, string pname, int def) //2008-05-20
         {
-            int iretval = 0;
             string ss = FindStringParam(profilelist, pname, def.ToString());
-            iretval = ss.StrToIntDef(def);
-            return iretval;
+            return ss.StrToIntDef(def);
         }
 
         public static string FibDateToStr(DateTime d)
         {
             // Year.Month.Day, zero-padded, for example 2008.05.20.
-            string Result = d.Year.ToString().strzero(4) + "." + d.Month.ToString().strzero(2) + "." + d.Day.ToString().strzero(2);
-
-            return Result;
+            return d.Year.ToString().strzero(4) + "." + d.Month.ToString().strzero(2) + "." + d.Day.ToString().strzero(2);
         }
 
         public static string TT(short szor)
@@ -465,7 +454,7 @@ namespace berdotnet
         /// </summary>
         public static string IncrementBizAzon(string aSorSzam)
         {
-            string sRetVal, aSorszam, tmps;
+            string aSorszam, tmps;
             int hol;
             string[] nums = { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
 
@@ -506,8 +495,7 @@ namespace berdotnet
             if (befejez)
                 hol++;
 
-            sRetVal = aSorSzam.Substring(0, hol) + aSorszam;
-            return sRetVal;
+            return aSorSzam.Substring(0, hol) + aSorszam;
         }
 
         /// <summary>
@@ -515,7 +503,6 @@ namespace berdotnet
         /// </summary>
         public static string Csakszamok(string src)
         {
-            string sRetVal;
             string tmps = "";
             string[] nums = { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
 
@@ -525,8 +512,7 @@ namespace berdotnet
                     tmps += src[i];
             }
 
-            sRetVal = tmps;
-            return sRetVal;
+            return tmps;
         }
 
         /// <summary>
@@ -756,14 +742,12 @@ namespace berdotnet
 
         public static string CharTo26(char ch)
         {
-            string rs = "";
             int ai = Convert.ToInt32(ch);
             int i1 = Convert.ToInt32(ai / 26);
             i1 += 97;
             int i2 = Convert.ToInt32(ai % 26);
             i2 += 97;
-            rs = Convert.ToChar(i1).ToString() + Convert.ToChar(i2).ToString();
-            return rs;
+            return Convert.ToChar(i1).ToString() + Convert.ToChar(i2).ToString();
         }
 
         public static string HuszonhatToChar(string s0)
@@ -800,13 +784,11 @@ namespace berdotnet
         /// </summary>
         public static byte[] ReadByteArrayFromFile(string fileName)
         {
-            byte[] buff = null;
             FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
             BinaryReader br = new BinaryReader(fs);
             // The file length is cast to int, so this assumes the file is under 2 GB.
             long numBytes = new FileInfo(fileName).Length;
-            buff = br.ReadBytes((int)numBytes);
-            return buff;
+            return br.ReadBytes((int)numBytes);
         }
 
         /// <summary>
