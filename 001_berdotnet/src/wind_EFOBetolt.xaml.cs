@@ -244,13 +244,11 @@ namespace berdotnet
         private Nullable<DateTime> stringtodate(string s)
         {
             CultureInfo culture = CultureInfo.CreateSpecificCulture("hu-HU");
-            Nullable<DateTime> result = null;
             // January 1.    
             string dateMask = @"MMMM d.";
             try
             {
-                result = DateTime.ParseExact(s, dateMask, culture);
-                return result;
+                return DateTime.ParseExact(s, dateMask, culture);
             }
             catch
             {
@@ -258,8 +256,7 @@ namespace berdotnet
                 try
                 {
                     CultureInfo culture2 = CultureInfo.CreateSpecificCulture("en-EN");
-                    result = DateTime.ParseExact(s, dateMask, culture2);
-                    return result;
+                    return DateTime.ParseExact(s, dateMask, culture2);
                 }
                 catch (Exception ex)
                 {
