@@ -454,11 +454,11 @@ namespace berdotnet
         /// </summary>
         public static string IncrementBizAzon(string aSorSzam)
         {
-            string aSorszam, tmps;
+            string szamjegyek, tmps;
             int hol;
             string[] nums = { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
 
-            aSorszam = "";
+            szamjegyek = "";
 
             bool befejez = false;
 
@@ -468,7 +468,7 @@ namespace berdotnet
             {
                 // hol starts at Length, so the character read is the one just before hol.
                 if ((new ArrayList(nums).Contains(aSorSzam[hol - 1].ToString())))
-                    aSorszam = aSorSzam[hol - 1] + aSorszam;
+                    szamjegyek = aSorSzam[hol - 1] + szamjegyek;
                 else
                 {
                     befejez = true;
@@ -476,18 +476,18 @@ namespace berdotnet
                 hol--;
             }
 
-            if (aSorszam != "")
+            if (szamjegyek != "")
             {
                 // The N1 format adds a decimal digit and group separators. Single precision loses
                 // exact integers above 16777216.
-                tmps = string.Format("{0:N1}", Convert.ToSingle(aSorszam) + 1f);
-                if (aSorszam.Length > tmps.Length)
+                tmps = string.Format("{0:N1}", Convert.ToSingle(szamjegyek) + 1f);
+                if (szamjegyek.Length > tmps.Length)
                 {
-                    aSorszam = aSorszam.replicate("0", aSorszam.Length - tmps.Length);
-                    aSorszam = aSorszam + tmps;
+                    szamjegyek = szamjegyek.replicate("0", szamjegyek.Length - tmps.Length);
+                    szamjegyek = szamjegyek + tmps;
                 }
                 else
-                    aSorszam = tmps;
+                    szamjegyek = tmps;
             }
 
             // When a non-digit stopped the loop, hol has already moved one step past it, so the
@@ -495,7 +495,7 @@ namespace berdotnet
             if (befejez)
                 hol++;
 
-            return aSorSzam.Substring(0, hol) + aSorszam;
+            return aSorSzam.Substring(0, hol) + szamjegyek;
         }
 
         /// <summary>
