@@ -123,11 +123,11 @@ namespace berdotnet
         /// </summary>
         public static string convertStringTo852(string inputString)
         {
-            Encoding win1252 = Encoding.GetEncoding(852);
-            Encoding win1255 = Encoding.GetEncoding(1250);
+            Encoding cp852 = Encoding.GetEncoding(852);
+            Encoding cp1250 = Encoding.GetEncoding(1250);
 
-            byte[] utf8Bytes = win1255.GetBytes(inputString);
-            return win1252.GetString(utf8Bytes);
+            byte[] cp1250Bytes = cp1250.GetBytes(inputString);
+            return cp852.GetString(cp1250Bytes);
         }
 
         /// <summary>
