@@ -220,9 +220,9 @@ namespace berdotnet
             cimtipus hoztartozkodas = new cimtipus();
 
             //DolgozóEgyebAdat
-            dolgegyebtipus dood = new dolgegyebtipus();
-            kedvezmenyegyebtipus kkvapp = new kedvezmenyegyebtipus();
-            kedvezmenyegyebtipus kkvapp2 = new kedvezmenyegyebtipus();
+            dolgegyebtipus dolgEgyeb = new dolgegyebtipus();
+            kedvezmenyegyebtipus kedvEgyeb = new kedvezmenyegyebtipus();
+            kedvezmenyegyebtipus kedvEgyeb2 = new kedvezmenyegyebtipus();
 
             TovabbiAdat ta = new TovabbiAdat();
             List<TovabbiAdat> tavlist = new List<TovabbiAdat>();
@@ -502,7 +502,7 @@ namespace berdotnet
                         case "osterm":
                             // A fresh object for each "osterm" element. Any child element present
                             // sets Ostermelo to true, so an empty "osterm" serializes as not set.
-                            dood = new dolgegyebtipus();
+                            dolgEgyeb = new dolgegyebtipus();
                             using (XmlReader xr = dolgxml.ReadSubtree())
                             {
                                 while (xr.Read())
@@ -512,34 +512,34 @@ namespace berdotnet
                                         switch (xr.Name)
                                         {
                                             case "igsz":
-                                                dood.Ostermelo = true;
-                                                dood.OstermeloAdat.OstermeloIgazolvanySzam = xr.ReadElementContentAsString();
+                                                dolgEgyeb.Ostermelo = true;
+                                                dolgEgyeb.OstermeloAdat.OstermeloIgazolvanySzam = xr.ReadElementContentAsString();
                                                 break;
                                             case "felir":
-                                                dood.Ostermelo = true;
-                                                dood.OstermeloAdat.FELIRAzonosito = xr.ReadElementContentAsString();
+                                                dolgEgyeb.Ostermelo = true;
+                                                dolgEgyeb.OstermeloAdat.FELIRAzonosito = xr.ReadElementContentAsString();
                                                 break;
                                             case "csgnyszam":
-                                                dood.Ostermelo = true;
-                                                dood.OstermeloAdat.CsaladiGazdNyilvSzam = xr.ReadElementContentAsString();
+                                                dolgEgyeb.Ostermelo = true;
+                                                dolgEgyeb.OstermeloAdat.CsaladiGazdNyilvSzam = xr.ReadElementContentAsString();
                                                 break;
                                             case "regszam":
-                                                dood.Ostermelo = true;
-                                                dood.OstermeloAdat.RegisztraciosSzam = xr.ReadElementContentAsString();
+                                                dolgEgyeb.Ostermelo = true;
+                                                dolgEgyeb.OstermeloAdat.RegisztraciosSzam = xr.ReadElementContentAsString();
                                                 break;
                                             case "jarfiz":
-                                                dood.Ostermelo = true;
-                                                dood.OstermeloAdat.JarulekFizetes = Convert.ToInt16(xr.ReadElementContentAsInt());
+                                                dolgEgyeb.Ostermelo = true;
+                                                dolgEgyeb.OstermeloAdat.JarulekFizetes = Convert.ToInt16(xr.ReadElementContentAsInt());
                                                 break;
                                             case "nebih":
-                                                dood.Ostermelo = true;
-                                                dood.OstermeloAdat.NEBIHAzonosito = xr.ReadElementContentAsString();
+                                                dolgEgyeb.Ostermelo = true;
+                                                dolgEgyeb.OstermeloAdat.NEBIHAzonosito = xr.ReadElementContentAsString();
                                                 break;
                                         }
                                     }
                                 }
                             }
-                            dolgozorec.dolg_egyeb = dbclient.DolgEgyebAdatXmlbe(dood);
+                            dolgozorec.dolg_egyeb = dbclient.DolgEgyebAdatXmlbe(dolgEgyeb);
                             break;
                         case "tovabbi":
                             using (XmlReader xr = dolgxml.ReadSubtree())
@@ -1331,10 +1331,10 @@ namespace berdotnet
                         case "start":
                                 dolgktip = new Kedvez();
                                 dolgktip.dolg_kod = dolgkod;
-                                kkvapp = new kedvezmenyegyebtipus();
+                                kedvEgyeb = new kedvezmenyegyebtipus();
                                 dolgktip2 = new Kedvez();
                                 dolgktip2.dolg_kod = dolgkod;
-                                kkvapp2 = new kedvezmenyegyebtipus();
+                                kedvEgyeb2 = new kedvezmenyegyebtipus();
                                 Boolean b1 = false;
                                 Boolean b2 = false;
                                 using (XmlReader xr = dolgxml.ReadSubtree())
@@ -1391,22 +1391,22 @@ namespace berdotnet
                                                 // are copied into the second object so each record
                                                 // serializes the same data.
                                                 case "dipl":
-                                                    kkvapp.KellStart = true;
-                                                    kkvapp.StartKartyaAdat.Diplomas =Convert.ToInt16( xr.ReadElementContentAsInt());
-                                                    kkvapp2.KellStart = true;
-                                                    kkvapp2.StartKartyaAdat.Diplomas = kkvapp.StartKartyaAdat.Diplomas;
+                                                    kedvEgyeb.KellStart = true;
+                                                    kedvEgyeb.StartKartyaAdat.Diplomas =Convert.ToInt16( xr.ReadElementContentAsInt());
+                                                    kedvEgyeb2.KellStart = true;
+                                                    kedvEgyeb2.StartKartyaAdat.Diplomas = kedvEgyeb.StartKartyaAdat.Diplomas;
                                                     break;
                                                 case "dipldat":
-                                                    kkvapp.KellStart = true;
-                                                    kkvapp.StartKartyaAdat.DiplomaDatuma = xr.ReadElementContentAsDateTime();
-                                                    kkvapp2.KellStart = true;
-                                                    kkvapp2.StartKartyaAdat.DiplomaDatuma = kkvapp.StartKartyaAdat.DiplomaDatuma;
+                                                    kedvEgyeb.KellStart = true;
+                                                    kedvEgyeb.StartKartyaAdat.DiplomaDatuma = xr.ReadElementContentAsDateTime();
+                                                    kedvEgyeb2.KellStart = true;
+                                                    kedvEgyeb2.StartKartyaAdat.DiplomaDatuma = kedvEgyeb.StartKartyaAdat.DiplomaDatuma;
                                                     break;
                                                 case "kszam":
-                                                    kkvapp.KellStart = true;
-                                                    kkvapp.StartKartyaAdat.Kartyaszam = xr.ReadElementContentAsString();
-                                                    kkvapp2.KellStart = true;
-                                                    kkvapp2.StartKartyaAdat.Kartyaszam = kkvapp.StartKartyaAdat.Kartyaszam;
+                                                    kedvEgyeb.KellStart = true;
+                                                    kedvEgyeb.StartKartyaAdat.Kartyaszam = xr.ReadElementContentAsString();
+                                                    kedvEgyeb2.KellStart = true;
+                                                    kedvEgyeb2.StartKartyaAdat.Kartyaszam = kedvEgyeb.StartKartyaAdat.Kartyaszam;
                                                     break;
                                             }
                                         }
@@ -1414,8 +1414,8 @@ namespace berdotnet
                                         {
                                             if (xr.Name == "start")
                                             {
-                                                dolgktip.kedvez_egyeb = dbclient.KedvezEgyebAdatXmlbe(kkvapp);
-                                                dolgktip2.kedvez_egyeb = dbclient.KedvezEgyebAdatXmlbe(kkvapp2);
+                                                dolgktip.kedvez_egyeb = dbclient.KedvezEgyebAdatXmlbe(kedvEgyeb);
+                                                dolgktip2.kedvez_egyeb = dbclient.KedvezEgyebAdatXmlbe(kedvEgyeb2);
                                                 string dupderr = string.Empty;
                                                 if (b1)
                                                 {
@@ -1493,7 +1493,7 @@ namespace berdotnet
             Tartostav ttavdodrec = new Tartostav();
 
             //dolgalkegyebadat
-            dolgalkegyebtipus dpvpp = new dolgalkegyebtipus();
+            dolgalkegyebtipus dolgalkEgyeb = new dolgalkegyebtipus();
 
             //Munkáltatói megjegyzés
             DolgAlkMegj dalkmegjrec = new DolgAlkMegj();
@@ -1662,7 +1662,7 @@ namespace berdotnet
                             dodrec.dolg_alk_tovabbi = dbclient.TovabbiImportaltAdatXmlbe(tavlist);
                             break;
                         case "korkedv":
-                            dpvpp = new dolgalkegyebtipus();
+                            dolgalkEgyeb = new dolgalkegyebtipus();
                             using (XmlReader xr = daxml.ReadSubtree())
                             {
                                 while (xr.Read())
@@ -1672,45 +1672,45 @@ namespace berdotnet
                                         switch (xr.Name)
                                         {
                                             case "kkod":
-                                                dpvpp.Korkedv = true;
-                                                dpvpp.KorkedvAdat.KorkedvKod = xr.ReadElementContentAsString();
-                                                if (!string.IsNullOrWhiteSpace(dpvpp.KorkedvAdat.KorkedvKod))
+                                                dolgalkEgyeb.Korkedv = true;
+                                                dolgalkEgyeb.KorkedvAdat.KorkedvKod = xr.ReadElementContentAsString();
+                                                if (!string.IsNullOrWhiteSpace(dolgalkEgyeb.KorkedvAdat.KorkedvKod))
                                                 {
-                                                    if (!dbclient.KorkedvExists(dpvpp.KorkedvAdat.KorkedvKod))
+                                                    if (!dbclient.KorkedvExists(dolgalkEgyeb.KorkedvAdat.KorkedvKod))
                                                     {
                                                         figylist.Add(dolgnev + " dolgozó korkedvezményes adatainál olyan korkedvezmény kód van megadva, ami nem szerepel a korkedvezmény kód táblában");
                                                     }
                                                 }
                                                 break;
                                             case "kkdat":
-                                                dpvpp.Korkedv = true;
-                                                dpvpp.KorkedvAdat.KorkedvDatum = xr.ReadElementContentAsDateTime();
+                                                dolgalkEgyeb.Korkedv = true;
+                                                dolgalkEgyeb.KorkedvAdat.KorkedvDatum = xr.ReadElementContentAsDateTime();
                                                 break;
                                             case "kvege":
-                                                dpvpp.Korkedv = true;
-                                                dpvpp.KorkedvAdat.KorkedvVege = xr.ReadElementContentAsDateTime();
+                                                dolgalkEgyeb.Korkedv = true;
+                                                dolgalkEgyeb.KorkedvAdat.KorkedvVege = xr.ReadElementContentAsDateTime();
                                                 break;
                                             case "mkezd":
-                                                dpvpp.Korkedv = true;
-                                                dpvpp.KorkedvAdat.MentesKezd = xr.ReadElementContentAsDateTime();
+                                                dolgalkEgyeb.Korkedv = true;
+                                                dolgalkEgyeb.KorkedvAdat.MentesKezd = xr.ReadElementContentAsDateTime();
                                                 break;
                                             case "mhat":
-                                                dpvpp.Korkedv = true;
-                                                dpvpp.KorkedvAdat.MentesHataroz = xr.ReadElementContentAsString();
+                                                dolgalkEgyeb.Korkedv = true;
+                                                dolgalkEgyeb.KorkedvAdat.MentesHataroz = xr.ReadElementContentAsString();
                                                 break;
                                             case "mvissza":
-                                                dpvpp.Korkedv = true;
-                                                dpvpp.KorkedvAdat.MentesVissza = xr.ReadElementContentAsDateTime();
+                                                dolgalkEgyeb.Korkedv = true;
+                                                dolgalkEgyeb.KorkedvAdat.MentesVissza = xr.ReadElementContentAsDateTime();
                                                 break;
                                             case "mhatv":
-                                                dpvpp.Korkedv = true;
-                                                dpvpp.KorkedvAdat.MentesVHataroz = xr.ReadElementContentAsString();
+                                                dolgalkEgyeb.Korkedv = true;
+                                                dolgalkEgyeb.KorkedvAdat.MentesVHataroz = xr.ReadElementContentAsString();
                                                 break;
                                         }
                                     }
                                 }
                             }
-                            dodrec.dolg_alk_egyeb = dbclient.DolgalkEgyebAdatXmlbe(dpvpp);
+                            dodrec.dolg_alk_egyeb = dbclient.DolgalkEgyebAdatXmlbe(dolgalkEgyeb);
                             break;
                         case "szerz":
                             szerzdodrec = new Szerz();
