@@ -1029,10 +1029,10 @@ namespace berdotnet
                                                         {
                                                             if (xr2.Name == "hazaskedv")
                                                             {
-                                                                string dschare = string.Empty;
-                                                                if (!dbclient.HazkedvMuv(hkedv, 0, ref dschare))
+                                                                string hazkedverr = string.Empty;
+                                                                if (!dbclient.HazkedvMuv(hkedv, 0, ref hazkedverr))
                                                                 {
-                                                                    errorlist.Add(dolgozorec.vezeteknev + " " + dolgozorec.utonev1 + " dolgozó első házas kedvezmény adatok: " + dschare);
+                                                                    errorlist.Add(dolgozorec.vezeteknev + " " + dolgozorec.utonev1 + " dolgozó első házas kedvezmény adatok: " + hazkedverr);
                                                                     return false;
                                                                 }
                                                             }
@@ -2435,10 +2435,10 @@ namespace berdotnet
                 {
                     if (szfxml.Name == "ef")
                     {
-                        string ruv = string.Empty;
-                        if (!dbclient.EfoglMuv(efrec, 0, ref ruv))
+                        string efoglerr = string.Empty;
+                        if (!dbclient.EfoglMuv(efrec, 0, ref efoglerr))
                         {
-                            errorlist.Add(dolgnev + " egyszerűsített foglalkoztatás adatok: " + ruv);
+                            errorlist.Add(dolgnev + " egyszerűsített foglalkoztatás adatok: " + efoglerr);
                             return;
                         }
                     }
