@@ -617,10 +617,10 @@ namespace berdotnet
             // The per-user application data folder is used only when the company list file already
             // exists there. Otherwise the executable's folder is returned, also ending in a
             // backslash.
-            string defaultUserProfileFolder2 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\dalleren\\berdotnet\\";
-            if (File.Exists(defaultUserProfileFolder2 + naplocegekxmlfile))
+            string defaultUserProfileFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\dalleren\\berdotnet\\";
+            if (File.Exists(defaultUserProfileFolder + naplocegekxmlfile))
             {
-                return defaultUserProfileFolder2;
+                return defaultUserProfileFolder;
             }
 
             string absPath = Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
