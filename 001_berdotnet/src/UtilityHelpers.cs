@@ -15,11 +15,10 @@ namespace berdotnet
         /// </summary>
         internal static ImageSource ToImageSource(this System.Drawing.Icon icon)
         {
-            ImageSource imageSource = Imaging.CreateBitmapSourceFromHIcon(
+            return Imaging.CreateBitmapSourceFromHIcon(
                 icon.Handle,
                 Int32Rect.Empty,
                 BitmapSizeOptions.FromEmptyOptions());
-            return imageSource;
         }
 
         /// <summary>
