@@ -6,7 +6,7 @@ namespace berdotnet
 {
     /// <summary>
     /// The members that the import (xmlimport), the simplified-employment day control and the
-    /// popups of part 9 call.
+    /// document type, group and supplement windows call.
     /// </summary>
     public partial class berdataprovider
     {

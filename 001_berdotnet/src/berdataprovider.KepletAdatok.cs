@@ -6,7 +6,7 @@ using System.Linq;
 namespace berdotnet
 {
     /// <summary>
-    /// The payroll data behind the formula engine (part 8-formula-engine, BerKifejezesParameter):
+    /// The payroll data behind the formula engine (BerKifejezesParameter):
     /// the rows of one payroll (szamsor) read, written back and saved, the sums of pay items over
     /// the stored payrolls, the preparation (előkészítés), supplement and time data of an
     /// employment and the tax tables.

@@ -5,7 +5,7 @@ using System.Linq;
 namespace berdotnet
 {
     /// <summary>
-    /// Further data behind the formula engine (part 8-formula-engine, BerKifejezesParameter):
+    /// Further data behind the formula engine (BerKifejezesParameter):
     /// the simplified employment (egyszerűsített foglalkoztatás) days and payments of a period,
     /// the employments outside the fuel station allowance.
     /// </summary>

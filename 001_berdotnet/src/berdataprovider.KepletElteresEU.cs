@@ -19,7 +19,7 @@ namespace berdotnet
     }
 
     /// <summary>
-    /// Data of the formula functions (part 8-formula-engine, BerKifejezesParameter.Adatok): the
+    /// Data of the formula functions (BerKifejezesParameter.Adatok): the
     /// original values of corrected payrolls, the hours worked abroad in international haulage
     /// (EUOra) and their hourly wages, the employments counted in the headcount.
     /// </summary>

@@ -8,7 +8,7 @@ using System.Xml.Linq;
 namespace berdotnet
 {
     /// <summary>
-    /// The data provider members of the formula variables (part 8-formula-engine): the variable
+    /// The data provider members of the formula variables: the variable
     /// and additional-data descriptors (BValt, BPValt) and the employee records that BerValtErtek
     /// fills its placeholders from.
     /// </summary>

@@ -7,7 +7,7 @@ using System.Xml.Linq;
 namespace berdotnet
 {
     /// <summary>
-    /// The data provider members of the lists (part 6-listak): the tree window listak/treelistak and
+    /// The data provider members of the lists: the tree window listak/treelistak and
     /// the windows, popups and records it reaches.
     /// </summary>
     public partial class berdataprovider

@@ -7,7 +7,7 @@ using System.Linq;
 namespace berdotnet
 {
     /// <summary>
-    /// The data provider members of the parameter windows (part 2-parameterek): the tree window
+    /// The data provider members of the parameter windows: the tree window
     /// parameterek/treeparam and the windows and popups it reaches.
     /// </summary>
     public partial class berdataprovider

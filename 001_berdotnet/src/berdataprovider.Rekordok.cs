@@ -5,7 +5,7 @@ using System.Linq;
 namespace berdotnet
 {
     /// <summary>
-    /// The data provider members of the records (part 0-data-model): code-to-name lookups, the
+    /// The data provider members of the records: code-to-name lookups, the
     /// existence and overlap checks of the Editable*Record validations, and the readers of the XML
     /// parameter columns.
     /// </summary>
