@@ -9,7 +9,7 @@ from xml.sax.saxutils import escape
 
 SRC = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '001_berdotnet', 'src')
 MODELS = [  # context file, container, csdl namespace, resource name
-    ('bercaeg.Context.cs', 'BerCegEntities', 'BerCegModel', 'BerCegdataModel'),
+    ('BerCegEntities.Designer.cs', 'BerCegEntities', 'BerCegModel', 'BerCegdataModel'),
     ('BerKozosEntities.Designer.cs', 'BerKozosEntities', 'BerKozosModel', 'BerKozosDataModel'),
 ]
 # CLR type -> (EDM type, SQL Server type, extra SSDL facets)
