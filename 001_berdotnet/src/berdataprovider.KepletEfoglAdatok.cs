@@ -15,7 +15,7 @@ namespace berdotnet
         /// The simplified employment rows (not deleted) overlapping the period, of the employee's
         /// employments (dolgkod null: of every employment), each with its employment's kind
         /// (dolgalk.egyszeru_jelleg). A row without an end date is the single day of its start
-        /// (BerPdf.2, berPdf.3 print it so).
+        /// (BerPdf.FizbizOnrevizioIr, BerPdf.FizbizIr print it so).
         /// </summary>
         public List<KeyValuePair<Efoglalk, string>> GetEfoglalkIdoszakban(int? dolgkod, DateTime tol, DateTime ig)
         {

@@ -19,7 +19,7 @@ namespace berdotnet
         #region Kapcsolat
 
         /// <summary>
-        /// A cég objektum-kontextusa a hívók saját tranzakciójához (a4cimport, BEFogado, xmlimport):
+        /// A cég objektum-kontextusa a hívók saját tranzakciójához (a4cimport, BeolvasottDolgozokPopup, xmlimport):
         /// a megnyitott Connection-ön indított tranzakcióban futnak az ugyanezen kontextuson végzett tárolások.
         /// </summary>
         public BerCegEntities wkdc

@@ -41,7 +41,7 @@ namespace berdotnet
             return Ceg.BSzfejArfolyams.Any(a => a.devrovnev == devrovnev);
         }
 
-        /// <summary>The rate of the currency in force on datum: the latest one recorded up to that day; null when none (callers then take 1).</summary>
+        /// <summary>The rate of the currency in force on datum: the latest one recorded up to that day; null when none (BerPdf.FizbizIr then takes 1).</summary>
         public decimal? BSzfejArfolyamDatum(string devrovnev, DateTime datum)
         {
             BSzfejArfolyam a = Ceg.BSzfejArfolyams.Where(r => r.devrovnev == devrovnev && r.fej_datum <= datum)
@@ -838,7 +838,7 @@ namespace berdotnet
             }
         }
 
-        /// <summary>The employee's employments that fall into the range tol-ig.</summary>
+        /// <summary>The employee's employments that fall into the range tol-ig (as BerPdf.KeresetIgazolasIr reads them).</summary>
         public List<Dolgalk> GetDolgAlkForDolgNyenyi(int dolg_kod, DateTime tol, DateTime ig)
         {
             return Ceg.Dolgalks.Where(d => d.dolg_kod == dolg_kod && (d.dolg_alk_belep == null || d.dolg_alk_belep <= ig) && (d.dolg_alk_kilep == null || d.dolg_alk_kilep >= tol))

@@ -10,7 +10,7 @@ using NumericTextBox;
 namespace berdotnet
 {
     /// <summary>
-    /// Interaction logic for UserControl1.xaml
+    /// Interaction logic for wind_adokedv1.xaml
     /// </summary>
     public partial class wind_adokedv1 : UserControl , INotifyPropertyChanged , IDisposable
     {

@@ -21,7 +21,7 @@ namespace BerKifejezesKiertekelo
         /// <summary>The cap of the declared exemption amounts (EditableNyilatk25Record, EditableSzulo30KedvRecord).</summary>
         private const string EGYEBVALT_AKER = "ÁKER";
 
-        /// <summary>Egyszerűsített foglalkoztatás jellege: filmipari statiszta (EgyszeruFoglKozosPopup, BerPdf.5).</summary>
+        /// <summary>Egyszerűsített foglalkoztatás jellege: filmipari statiszta (EgyszeruFoglKozosPopup, BerPdf.EfoglalkListaIr).</summary>
         private const string EF_JELLEG_STATISZTA = "07";
 
         private static bool HonapotFed(DateTime Tol, DateTime? Ig, DateTime HoKezd)
@@ -206,7 +206,7 @@ namespace BerKifejezesKiertekelo
 
         /// <summary>
         /// RM: the employment is part-time: dolg_alk_tr 1 "Részmunkaidő" (the Teljes / részmunkaidő combo of
-        /// AlkalmazasmodAlapAdatok, MuveletekEgyeniEditableMezok, BerPdf.10's part-time column).
+        /// AlkalmazasmodAlapAdatok, MuveletekEgyeniEditableMezok, BerPdf.KeresetIgazolasIr's part-time column).
         /// </summary>
         public int GetReszmunkaidos() { return AktDolgalk().dolg_alk_tr == 1 ? 1 : 0; }
 

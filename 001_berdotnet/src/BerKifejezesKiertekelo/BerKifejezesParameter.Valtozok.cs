@@ -621,7 +621,7 @@ namespace BerKifejezesKiertekelo
         /// <summary>
         /// The grant of the period for an "X" employment of the given qualification: on each day of
         /// the time data the daily grant (Normativa) in force that day, proportioned to the hours worked
-        /// against the daily hours (weekly / 5, 40 when not given) as the grant list (BerPDF.18) counts it.
+        /// against the daily hours (weekly / 5, 40 when not given) as the grant list (BerPdf.NormativaListaIr) counts it.
         /// </summary>
         private double HaviNormativa(string AlkminKod)
         {

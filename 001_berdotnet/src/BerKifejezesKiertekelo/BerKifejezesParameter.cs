@@ -18,7 +18,7 @@ namespace BerKifejezesKiertekelo
     }
 
     /// <summary>
-    /// The KifejParTipus values under the name BerPdf.9 uses (eRendszeres: the formulas of a
+    /// The KifejParTipus values under the name BerPdf.MunkahelyTeremtoBertamogatasListaIr uses (eRendszeres: the formulas of a
     /// list, KepletTipus 1).
     /// </summary>
     public enum KepletTipus

@@ -106,7 +106,7 @@ namespace KifejezesKiertekeloLib
     }
 
     /// <summary>
-    /// The numeric Ertek.ErtekTipus values under the names BerPdf.10 uses.
+    /// The numeric Ertek.ErtekTipus values under the names BerPdf.KeresetIgazolasIr uses.
     /// </summary>
     public static class TokenTypes
     {
