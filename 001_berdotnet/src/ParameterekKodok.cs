@@ -1,7 +1,6 @@
 namespace berdotnet
 {
-    // The codes that the parameter windows and lists name (part 2-parameterek); only the
-    // members the code uses.
+    // The codes that the parameter windows and lists name; only the members the code uses.
 
     /// <summary>The operation of a *Muv call from a popup: 0 records a new row, 1 stores a change.</summary>
     public enum MuvType : short

@@ -7,8 +7,8 @@ using Xunit;
 namespace berdotnet.Tests
 {
     /// <summary>
-    /// The online invoice client (src/navonline) against the stand-in service
-    /// (stubs/NavOnlineStandIn) over HTTP on 127.0.0.1, with the invoices in NavOnline/.
+    /// The online invoice client (src/navonline) against stubs/NavOnlineStandIn
+    /// over HTTP on 127.0.0.1, with the invoices in NavOnline/.
     /// </summary>
     public class NavOnlineTests
     {

@@ -1,7 +1,6 @@
 // The message and data contracts of the maker's update service (FVService) that its client and
-// interface in this folder name and the first commit lacks; shaped after the contracts beside
-// them and the members the client reads (RemoteFileInfo.FileName/Length/Status/FileByteStream,
-// ReadedResponse.Status, DownloadAviableNewsRequest.request).
+// interface in this folder name, with the members the client reads (RemoteFileInfo.FileName/
+// Length/Status/FileByteStream, ReadedResponse.Status, DownloadAviableNewsRequest.request).
 namespace berdotnet.FVService {
 
     /// <summary>The answer of DownloadFile: the file streamed in the body, its name, length and status in the headers.</summary>
