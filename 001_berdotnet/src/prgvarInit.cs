@@ -51,13 +51,13 @@ namespace berdotnet
             }
             m_IgenNem.Add(new KodTablaClass() { Kod = 0, Nev = "Nem" });
             m_IgenNem.Add(new KodTablaClass() { Kod = 1, Nev = "Igen" });
-            KodtablakTolt1();
-            KodtablakTolt2();
-            KodtablakTolt3();
-            KodtablakTolt4();
-            KodtablakTolt5();
-            KodtablakTolt6();
-            KodtablakTolt7();
+            KodtablakToltDolgozoSzuresek();
+            KodtablakToltListaParameter();
+            KodtablakToltNemMunkaidoOnkentes();
+            KodtablakToltSzjaNegyedevFelev();
+            KodtablakToltNapTipusok();
+            KodtablakToltSzamfejtes();
+            KodtablakToltKexsorKonyveles();
 
             Programvaltozokalapraallit();
         }

@@ -6,7 +6,7 @@ namespace berdotnet
         /// Code tables of the list-parameter employee and létszám filters; the codes and names are the windows'
         /// ComboBoxItem lists (Tag = code) for the same ListaParameter fields.
         /// </summary>
-        private static void KodtablakTolt1()
+        private static void KodtablakToltDolgozoSzuresek()
         {
             // DolgozoSzuresek: the comboDolgozoSzur lists of wind_letiltkarton and wind_cimletezes
             // (Par.DolgozoSzures, Tag 0-2; EditableListaParameter.OsszesDolgozo 0 all, KijeloltDolgozok 1 selected;

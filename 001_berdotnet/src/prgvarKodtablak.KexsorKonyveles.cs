@@ -6,7 +6,7 @@ namespace berdotnet
         /// Code tables of the list parameters (ListaParameter, KexsorParameter) and of the posting export; the codes
         /// are those the lists branch on, the names the program's own texts for them (else what the branch does).
         /// </summary>
-        private static void KodtablakTolt7()
+        private static void KodtablakToltKexsorKonyveles()
         {
             // KartonBontasok: KexsorParameter.KartonBontas (ParameterezettListaClass.EgyNyomtKitolt, both
             // KartonBontas switches: 1 a month, 2 three months, 3 six months, 4 the year a column)

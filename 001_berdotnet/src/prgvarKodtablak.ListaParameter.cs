@@ -6,7 +6,7 @@ namespace berdotnet
         /// Code tables of the list parameters (ListaParameter and KexfejParameter fields); the codes and names are
         /// the windows' ComboBoxItem lists (code = SelectedIndex) and code comments.
         /// </summary>
-        private static void KodtablakTolt2()
+        private static void KodtablakToltListaParameter()
         {
             // DolgAlkSzuresek: wind_parameterezettlista's comboDolgozoSzur (Par.DolgAlkSzures, switch 0-4 in
             // ListaButton_Click)

@@ -7,7 +7,7 @@ namespace berdotnet
         /// (BeosztasNaptar.naptipus) and the statutory calendar (Naptar.naptipus); the codes are those the code
         /// branches on, the names the program's own texts for them.
         /// </summary>
-        private static void KodtablakTolt5()
+        private static void KodtablakToltNapTipusok()
         {
             // IdoadatNapTipusok: the day types wind_idoadatnormal.xaml.cs counts (MunkaNapok 0/11/12, PihenoNapok 1,
             // SzabadNapok 2, MunkaszunetiNapok 3, SzabadsagNapok 4, FizetettTavolletNapok 5, KiesoNapok 6,

@@ -7,7 +7,7 @@ namespace berdotnet
         /// program's own local copies of the same lists (static KodTablaClass tables and a SelectedIndex ComboBoxItem
         /// list).
         /// </summary>
-        private static void KodtablakTolt3()
+        private static void KodtablakToltNemMunkaidoOnkentes()
         {
             // NemTipus: EditableDolgozoRecord.m_NemTipus (also EditableUjDolgozoRecord.m_NemTipus,
             // EditableT1042Record.m_NemTipus; Neme stores 0 and 1)

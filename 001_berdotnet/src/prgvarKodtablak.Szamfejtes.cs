@@ -6,7 +6,7 @@ namespace berdotnet
         /// Code tables of the payroll, the employments and their records; the codes are those the code branches on or
         /// writes, the names the program's own texts for them (else what the branch does).
         /// </summary>
-        private static void KodtablakTolt6()
+        private static void KodtablakToltSzamfejtes()
         {
             // SzfejModTipusok: Szfej.fej_szamfejt, EditableSzfejRecord.ElszIdoszakAllit ("hónapi, vagy naptári évi"
             // 0/2, quarterly 4, IsValid "negyedévente számfejtendő"); it is BerKifejezesParameter.HokoziSzamfejtes

@@ -6,7 +6,7 @@ namespace berdotnet
         /// Code tables whose codes and names the program's own texts state (a variable description, group headers, a
         /// validation message).
         /// </summary>
-        private static void KodtablakTolt4()
+        private static void KodtablakToltSzjaNegyedevFelev()
         {
             // SZJAKedvezmeny25Alatt: the variable list of wind_valtozoValaszt (SZJA25G "0-havonta 1-göngyölve"), read
             // as EditableBcegRecord.SZJA25G beside SZJAKedvezmeny25Alatt
