@@ -225,13 +225,13 @@ namespace berdotnet
 
             foreach (Jogcim jp in kivalak)
             {
-                EditableJogcimRecord jcim = new EditableJogcimRecord(dbclient, (Jogcim)jp);
+                EditableJogcimRecord jcim = new EditableJogcimRecord(dbclient, jp);
                 kival.Add(jcim);
             }
 
             foreach (Jogcim jp in nemkivalak)
             {
-                EditableJogcimRecord jcim = new EditableJogcimRecord(dbclient, (Jogcim)jp);
+                EditableJogcimRecord jcim = new EditableJogcimRecord(dbclient, jp);
                 nonkival.Add(jcim);
             }
 
@@ -301,11 +301,11 @@ namespace berdotnet
             {
                 if (m_Alkmodok.Contains(alkm.alk_kar))
                 {
-                    m_Alkmods.Add(new EditableAlkmodRecord(dbclient, (Alkmod)alkm, true));
+                    m_Alkmods.Add(new EditableAlkmodRecord(dbclient, alkm, true));
                 }
                 else
                 {
-                    m_Alkmods.Add(new EditableAlkmodRecord(dbclient, (Alkmod)alkm, false));
+                    m_Alkmods.Add(new EditableAlkmodRecord(dbclient, alkm, false));
                 }
             }
 

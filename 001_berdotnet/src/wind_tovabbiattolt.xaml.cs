@@ -19,7 +19,7 @@ namespace berdotnet
             InitializeComponent();
             this.DataContext = this;
 
-            dbclient = DBClient as berdataprovider;
+            dbclient = DBClient;
         }
 
         /// <summary>
