@@ -83,7 +83,7 @@ namespace berdotnet
 
         public bool Tarolhat
         {
-            get { bool b = m_ErrorCount == 0; return b; }
+            get { return m_ErrorCount == 0; }
         }
 
         private void kijelolButton_Click(object sender, RoutedEventArgs e)

@@ -68,7 +68,7 @@ namespace berdotnet  //20250401_13,5
 
         public bool Tarolhat
         {
-            get { bool b = m_ErrorCount == 0; return b; }
+            get { return m_ErrorCount == 0; }
         }
 
         private void kijelolButton_Click(object sender, RoutedEventArgs e)
