@@ -180,11 +180,11 @@ namespace berdotnet
                 // if this employee and sheet has any Korona-code row.
                 if (nya.KoronaErtek == 0 && nya.KoronaCsErtek == 0)
                 {
-                  int nya2 = NyomtatvanyFeladott.Where(ny => (ny.NyomtipAzon == ll.NyomtipAzon ||
+                  int koronaSorokSzama = NyomtatvanyFeladott.Where(ny => (ny.NyomtipAzon == ll.NyomtipAzon ||
                            (string.IsNullOrWhiteSpace(ll.NyomtipAzon)) && ny.NyomtipAzon == NyomtipAzon) &&
                         (KoronaCsKodList.Contains(ny.Kod) || KoronaKodList.Contains(ny.Kod)) && ny.DolgKod == nya.DolgKod && ny.Lapsorszam == nya.Lapsorszam).Count();
 
-                  if (nya2 > 0)
+                  if (koronaSorokSzama > 0)
                     m_PdfReport.r[1].adat[3] = "0";
                   else
                     m_PdfReport.r[1].adat[3] = "";
