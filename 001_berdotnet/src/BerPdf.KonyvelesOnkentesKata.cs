@@ -231,7 +231,7 @@ namespace berdotnet
                      m_PdfReport.r[2].igazitas[0] = 0;
                      m_PdfReport.r[2].adat[0] = "Munkáltatótól kilépő tagok";
                      m_PdfReport.TablazatSorRajzol(2, false);
-                     bool otablazattest23 = true;
+                     bool elsoKilepoSor = true;
                      foreach (var kilepoitem in kilepolistaadat)
                      {  
                         m_PdfReport.r[5].adat[0] = string.Empty;
@@ -243,8 +243,8 @@ namespace berdotnet
                         m_PdfReport.r[5].adat[4] = string.Empty;
                         // Only the first leaver row draws the table header. The flag is local, so
                         // each fund's leavers get their own header.
-                        m_PdfReport.TablazatSorRajzol(5, otablazattest23);
-                        otablazattest23 = false;
+                        m_PdfReport.TablazatSorRajzol(5, elsoKilepoSor);
+                        elsoKilepoSor = false;
                      }
                   }
 
@@ -362,7 +362,7 @@ namespace berdotnet
             if (kilepolistaadat.Count > 0)
             {
                m_PdfReport.Soremeles(5);
-               bool otablazattest23 = true;
+               bool elsoKilepoSor = true;
                m_PdfReport.r[2].igazitas[0] = 0;
                m_PdfReport.r[2].adat[0] = "Munkáltatótól kilépő tagok";
                m_PdfReport.TablazatSorRajzol(2, false);
@@ -373,8 +373,8 @@ namespace berdotnet
                   m_PdfReport.r[5].adat[2] = kilepoitem.DolgNev;
                   m_PdfReport.r[5].adat[3] = kilepoitem.KilepDat.Value.ToString("yyyy.MM.dd");
                   m_PdfReport.r[5].adat[4] = string.Empty;
-                  m_PdfReport.TablazatSorRajzol(5, otablazattest23);
-                  otablazattest23 = false;
+                  m_PdfReport.TablazatSorRajzol(5, elsoKilepoSor);
+                  elsoKilepoSor = false;
                }
             }
             // Lábrészt kiírom
