@@ -454,21 +454,21 @@ namespace berdotnet
                                 m_PdfReport.r[1].adat[5] = string.Empty;
                         }
 
-                        string tenyaa = string.Empty;
+                        string tenyf = string.Empty;
                         switch (_idoadat.Tenyfajta)
                         {
-                            case 0: tenyaa = "Munkanap"; break;
-                            case 1: tenyaa = "Pihenőnap"; break;
-                            case 2: tenyaa = "Szabadnap"; break;
-                            case 3: tenyaa = "Ünnep"; break;
-                            case 4: tenyaa = _idoadat.TenySzabtipNev; break;
-                            case 5: tenyaa = "Fiz.Táv."; break;
-                            case 6: tenyaa = _idoadat.TenyKiesNev; break;
-                            case 7: tenyaa = "Nem dolg."; break;
-                            case 11: tenyaa = "Kiküld."; break;
-                            case 12: tenyaa = "Home office"; break;
+                            case 0: tenyf = "Munkanap"; break;
+                            case 1: tenyf = "Pihenőnap"; break;
+                            case 2: tenyf = "Szabadnap"; break;
+                            case 3: tenyf = "Ünnep"; break;
+                            case 4: tenyf = _idoadat.TenySzabtipNev; break;
+                            case 5: tenyf = "Fiz.Táv."; break;
+                            case 6: tenyf = _idoadat.TenyKiesNev; break;
+                            case 7: tenyf = "Nem dolg."; break;
+                            case 11: tenyf = "Kiküld."; break;
+                            case 12: tenyf = "Home office"; break;
                         }
-                        m_PdfReport.r[1].adat[6] = tenyaa;
+                        m_PdfReport.r[1].adat[6] = tenyf;
 
                         if (_idoadat.Tenyfajta == 0 || _idoadat.Tenyfajta == 11 || _idoadat.Tenyfajta == 12)
                             m_PdfReport.r[1].adat[7] = (_idoadat.Tenyora.HasValue ? _idoadat.Tenyora.Value.ToString("#0.00") : "0.00");
