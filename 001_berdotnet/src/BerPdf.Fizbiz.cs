@@ -629,28 +629,28 @@ namespace berdotnet
                         m_PdfReport.r[9].adat[5] = euoraberadat.Arfolyam.ToString("#,##0");
                         m_PdfReport.r[9].adat[6] = euorabefor.ToString("#,##0");
                         m_PdfReport.r[9].adat[7] = adat.MagyarMinOraber.ToString("#,##0");
-                        decimal senor = 0;
+                        decimal sorosszeg = 0;
                         // The higher of the Hungarian minimum and the converted foreign wage is
                         // applied per hour. Example: a minimum of 1,500 against 4,095 gives 4,095
                         // × 8 hours = 32,760. On a tie the foreign wage branch is used, with the
                         // same result.
                         if (adat.MagyarMinOraber > euorabefor)
                         {
-                            senor = adat.MagyarMinOraber * euoraberadat.LedolgOra.Value;
+                            sorosszeg = adat.MagyarMinOraber * euoraberadat.LedolgOra.Value;
                         }
                         else
                         {
-                            senor = euorabefor * euoraberadat.LedolgOra.Value;
+                            sorosszeg = euorabefor * euoraberadat.LedolgOra.Value;
                         }
-                        m_PdfReport.r[9].adat[8] = senor.ToString("#,##0");
-                        ossz9 += senor;
+                        m_PdfReport.r[9].adat[8] = sorosszeg.ToString("#,##0");
+                        ossz9 += sorosszeg;
                         if(par.DevizaLista == 1)
                         {
                             // In the currency listing each row is rounded to two decimals before
                             // it is added. The currency total is therefore the sum of the rounded
                             // row values and can differ by a few hundredths from ossz9 divided by
                             // the rate.
-                            double devert = Math.Round((double)senor / (double)arfolyam, 2);
+                            double devert = Math.Round((double)sorosszeg / (double)arfolyam, 2);
                             ossz9D += devert;
                             m_PdfReport.r[9].adat[9] = devert.ToString("#,##0.00") + " " + par.DevrovNev;
                         }
