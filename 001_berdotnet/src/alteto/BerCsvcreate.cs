@@ -756,19 +756,19 @@ namespace alteto
                 //hátérszín azért sem mert ha nem változott a magasság akkor azonos maradt, és akkor sincs neki köze az AUtoFitRowhoz, szóval soronként végigmegyünk és ha kell AutoFitRow
                 for (int r = dstRange.Row; r < dstRange.Row + dstRange.RowCount; r++)
                 {
-                    bool valoditaaa = false;
+                    bool vanTordeltCella = false;
                     //megnézi, hogy a sor bármely celájában van e wraptext true érték, ha van akkor valamilyen okból AutoFitRows false-ot ad vissza, ha nincs akkor meghívja, és z jóként fog működni
                     for (int c = dstRange.Column; c < dstRange.Column + dstRange.ColumnCount; c++)
                     {
                         Spire.Xls.CellRange realcella1 = TemplateSheet.Range[r, c];
                         if (realcella1.Style.WrapText)
                         {
-                            valoditaaa = true;
+                            vanTordeltCella = true;
                         }
                     }
                     // AutoFit runs only for rows that have a wrapped cell, so the template's fixed
                     // heights stay in place on all other rows.
-                    if (valoditaaa)
+                    if (vanTordeltCella)
                     {
                         // The fitted span starts at column 1, so the height also takes into
                         // account cells to the left of the block.
