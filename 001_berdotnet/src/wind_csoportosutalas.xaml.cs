@@ -4111,8 +4111,8 @@ namespace berdotnet
                 }
                 else
                 {
-                    string kivszlasz = d.Szamlaszam.Replace("-", "").Trim();
-                    if (string.IsNullOrWhiteSpace(kivszlasz))
+                    string kivbankszam = d.Szamlaszam.Replace("-", "").Trim();
+                    if (string.IsNullOrWhiteSpace(kivbankszam))
                     {
                         hibauzenetek.Add(d.DolgozoNev + " " + d.LakhatasNev + ": nincs kitöltve a számlaszám");
                         ok = false;
@@ -4149,8 +4149,8 @@ namespace berdotnet
                 }
                 else
                 {
-                    string kivszkaal = d.Szamlaszam.Replace("-", "").Trim();
-                    if (string.IsNullOrWhiteSpace(kivszkaal))
+                    string kivbankszam = d.Szamlaszam.Replace("-", "").Trim();
+                    if (string.IsNullOrWhiteSpace(kivbankszam))
                     {
                         hibauzenetek.Add(d.DolgozoNev + ": nincs kitöltve a " + d.SzepKartyaTipusNev);
                         ok = false;
