@@ -625,7 +625,7 @@ namespace berdotnet
                 string sMegnev = "";
                 foreach(KodTablaClass kt in m_NemTipus)
                 {
-                    if((short?)kt.Kod == (short?)m_Record.neme)
+                    if(kt.Kod == m_Record.neme)
                     {
                         sMegnev = kt.Nev;
                         break;
@@ -666,7 +666,7 @@ namespace berdotnet
             get { return m_Record.iskkod; }
             set
             {
-                if ((int?)m_Record.iskkod == (int?)value) return;
+                if (m_Record.iskkod == value) return;
                 m_Record.iskkod = value;
                 m_IskvegNev = m_Record.iskkod == null ? "" : dbclient.IskvegNev((int)m_Record.iskkod);
                 FirePropertyChanged("Iskkod");
@@ -709,7 +709,7 @@ namespace berdotnet
             get { return m_Record.ekhos; }
             set
             {
-                if((short?)m_Record.ekhos == (short?)value) return;
+                if(m_Record.ekhos == value) return;
                 m_Record.ekhos = value;
                 FirePropertyChanged("Ekhos");
             }
@@ -898,7 +898,7 @@ namespace berdotnet
                 string sMegnev = "";
                 foreach (KodTablaClass kt in m_JarulekFizetesTipus)
                 {
-                    if ((short?)kt.Kod == (short?)m_dolgegyeb.OstermeloAdat.JarulekFizetes)
+                    if (kt.Kod == (short?)m_dolgegyeb.OstermeloAdat.JarulekFizetes)
                     {
                         sMegnev = kt.Nev;
                         break;
@@ -1217,7 +1217,7 @@ namespace berdotnet
                 string sMegnev = "";
                 foreach (KodTablaClass kt in m_CsaladiAllapotTipus)
                 {
-                    if ((short?)kt.Kod == (short?)m_Record.csaladiallapot)
+                    if (kt.Kod == m_Record.csaladiallapot)
                     {
                         sMegnev = kt.Nev;
                         break;
@@ -1417,7 +1417,7 @@ namespace berdotnet
                 string sMegnev = "";
                 foreach (KodTablaClass kt in m_DolgozoTipus)
                 {
-                    if ((short?)kt.Kod == (short?)m_Record.dolg_tipus)
+                    if (kt.Kod == (short?)m_Record.dolg_tipus)
                     {
                         sMegnev = kt.Nev;
                         break;

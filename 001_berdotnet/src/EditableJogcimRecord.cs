@@ -526,7 +526,7 @@ namespace berdotnet
             {
                 if ((int?)m_Record.jog_haszn == value) return;
 
-                m_Record.jog_haszn = (short?)value;
+                m_Record.jog_haszn = value;
                 FirePropertyChanged("JogHasznalt");
             }
         }
@@ -574,7 +574,7 @@ namespace berdotnet
         /// </summary>
         public short JogSzamrog
         {
-            get { return (short)m_Record.jogszamrog; }
+            get { return m_Record.jogszamrog; }
 
             set
             {
@@ -612,9 +612,9 @@ namespace berdotnet
 
             set 
             {
-                if ((short?)m_Record.jogmegjegyz == value) return;
+                if (m_Record.jogmegjegyz == value) return;
 
-                m_Record.jogmegjegyz = (short?)value;
+                m_Record.jogmegjegyz = value;
                 FirePropertyChanged("JogMegjegyz");
             }
         }
@@ -629,9 +629,9 @@ namespace berdotnet
 
             set
             {
-                if ((short?)m_Record.jognyomt == value) return;
+                if (m_Record.jognyomt == value) return;
 
-                m_Record.jognyomt = (short?)value;
+                m_Record.jognyomt = value;
                 FirePropertyChanged("JogNyomt");
             }
         }
@@ -646,9 +646,9 @@ namespace berdotnet
 
             set
             {
-                if ((short?)m_Record.jogoszlop == value) return;
+                if (m_Record.jogoszlop == value) return;
 
-                m_Record.jogoszlop = (short?)value;
+                m_Record.jogoszlop = value;
                 FirePropertyChanged("JogOszlop");
             }
         }
@@ -663,9 +663,9 @@ namespace berdotnet
             
             set 
             {
-                if ((short?)m_Record.jogosszesitendo == value) return;
+                if (m_Record.jogosszesitendo == value) return;
 
-                m_Record.jogosszesitendo = (short?)value;
+                m_Record.jogosszesitendo = value;
                 FirePropertyChanged("JogOsszesitendo");
             }
         }
@@ -680,9 +680,9 @@ namespace berdotnet
             
             set
             {
-                if ((short?)m_Record.jogcim_bekero == value) return;
+                if (m_Record.jogcim_bekero == value) return;
 
-                m_Record.jogcim_bekero = (short?)value;
+                m_Record.jogcim_bekero = value;
                 FirePropertyChanged("JogcimBekero");
             }
         }
@@ -761,9 +761,9 @@ namespace berdotnet
 
             set
             {
-                if ((short?)m_Record.logikai_igen == value) return;
+                if (m_Record.logikai_igen == value) return;
 
-                m_Record.logikai_igen = (short?)value;
+                m_Record.logikai_igen = value;
                 FirePropertyChanged("LogikaiIgen");
                 FirePropertyChanged("LogikaiNem");
             }
@@ -779,9 +779,9 @@ namespace berdotnet
 
             set
             {
-                if ((short?)m_Record.logikai_nem == value) return;
+                if (m_Record.logikai_nem == value) return;
 
-                m_Record.logikai_nem = (short?)value;
+                m_Record.logikai_nem = value;
                 FirePropertyChanged("LogikaiIgen");
                 FirePropertyChanged("LogikaiNem");
             }
@@ -799,7 +799,7 @@ namespace berdotnet
             {
                 if ((int?)m_Record.megjel_felhaszn == value) return;
 
-                m_Record.megjel_felhaszn = (short?)value;
+                m_Record.megjel_felhaszn = value;
                 // A value of 1 clears the visibility formula.
                 if (m_Record.megjel_felhaszn == 1)
                 {
@@ -822,7 +822,7 @@ namespace berdotnet
             {
                 if ((int?)m_Record.jogkartonnemossz == value) return;
 
-                m_Record.jogkartonnemossz = (short?)value;
+                m_Record.jogkartonnemossz = value;
                 FirePropertyChanged("BerkartononNemkellOssz");
             }
         }
@@ -839,7 +839,7 @@ namespace berdotnet
             {
                 if ((int?)m_Record.jogelokesz == value) return;
 
-                m_Record.jogelokesz = (short?)value;
+                m_Record.jogelokesz = value;
                 FirePropertyChanged("JogElokesz");
             }
         }
@@ -856,7 +856,7 @@ namespace berdotnet
             {
                 if ((int?)m_Record.szamfejtful == value) return;
 
-                m_Record.szamfejtful = (short?)value;
+                m_Record.szamfejtful = value;
                 FirePropertyChanged("Szamfejtful");
             }
         }
@@ -871,9 +871,9 @@ namespace berdotnet
             
             set
             {
-                if ((short?)m_Record.tavolleti == value) return;
+                if (m_Record.tavolleti == value) return;
 
-                m_Record.tavolleti = (short?)value;
+                m_Record.tavolleti = value;
                 FirePropertyChanged("Tavolleti");
             }
         }
@@ -952,9 +952,9 @@ namespace berdotnet
             get { return m_Record.nemrendsz_oep; }
             set
             {
-                if ((short?)m_Record.nemrendsz_oep == value) return;
+                if (m_Record.nemrendsz_oep == value) return;
 
-                m_Record.nemrendsz_oep = (short?)value;
+                m_Record.nemrendsz_oep = value;
                 FirePropertyChanged("NemRendszeresOEP");
                 FirePropertyChanged("NemRendszeresJovedelem");
             }
