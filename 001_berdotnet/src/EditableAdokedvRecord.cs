@@ -334,7 +334,7 @@ namespace berdotnet
                             }
                             // Passing the row's own key lets the overlap query leave this row out;
                             // this message replaces the ordering message when both apply.
-                            if (dbclient.AdokedvIntben(m_Record.dolg_kod, m_Record.adokedv_azon, (DateTime)(AdokedvTol)))
+                            if (dbclient.AdokedvIntben(m_Record.dolg_kod, m_Record.adokedv_azon, AdokedvTol))
                             {
                                 sResult = "Az érvényesség kezdete beleesik egy korábbi intervallumba";
                             }

@@ -136,7 +136,7 @@ namespace berdotnet
               // A linear lookup in the shared code table. An unknown code yields an empty name.
               foreach (KodTablaClass kt in prgvar.BesorolasiberTipusok) {
                 if ( (kt.Kod == m_Record.tipus) ){
-                    tipusnev = (string) kt.Nev;
+                    tipusnev = kt.Nev;
                     break;
                 }
               }

@@ -187,7 +187,7 @@ namespace berdotnet
                     // The comparison is against a nullable value, so a null level never matches
                     // and gives an empty name.
                     if (kt.Kod == m_Record.bny_foka) {
-                        fokanev = (string)kt.Nev;
+                        fokanev = kt.Nev;
                         break;
                     }
                 }

@@ -345,7 +345,7 @@ namespace berdotnet
                                 msg = "A kedvezményes foglalkoztatás kezdete nem lehet későbbi, mint a kedvezményes foglalkoztatás vége!";
                             // kedvez_azon is passed so the period being edited is excluded from
                             // its own overlap check.
-                            if (dbclient.KedvezIntben(m_Record.dolg_kod, m_Record.kedvez_azon,(DateTime)KedvezKezddat))
+                            if (dbclient.KedvezIntben(m_Record.dolg_kod, m_Record.kedvez_azon,KedvezKezddat))
                                 msg = "A foglalkoztatás kezdete beleesik egy másik kedvezményes foglalkoztatás időszakba!";
                             if (KedvezTipus!=0)
                             {

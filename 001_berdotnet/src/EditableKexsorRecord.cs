@@ -312,7 +312,7 @@ namespace berdotnet
         public string MunkafuzetNev 
         { 
             get { 
-                return m_Munkafuzetek.Cast<KodTablaClass>().Where(r => r.Kod == (short)m_Record.munkafuzet_id).Select(r => r.Nev).FirstOrDefault(); 
+                return m_Munkafuzetek.Cast<KodTablaClass>().Where(r => r.Kod == m_Record.munkafuzet_id).Select(r => r.Nev).FirstOrDefault(); 
             } 
         }
 

@@ -406,7 +406,7 @@ namespace berdotnet
                             // The end must not be strictly earlier than the start. For example, a
                             // start on the 10th with an end on the 5th fails, while the same day
                             // for both passes.
-                            if (((DateTime?)this.TartostavNapig).HasValue && ((DateTime?)this.TartostavNapig).Value < this.TartostavNaptol)
+                            if (this.TartostavNapig.HasValue && this.TartostavNapig.Value < this.TartostavNaptol)
                             {
                                 retVal = "A tartós távollét kezdete nem lehet későbbi, mint a tartós távollét vége!";
                             }
@@ -414,9 +414,9 @@ namespace berdotnet
                         break;
                     case "TartostavNapig":
                         // An open-ended absence, with a null end, is always valid here.
-                        if (((DateTime?)this.TartostavNapig).HasValue)
+                        if (this.TartostavNapig.HasValue)
                         {
-                            if (((DateTime?)this.TartostavNapig).Value < this.TartostavNaptol)
+                            if (this.TartostavNapig.Value < this.TartostavNaptol)
                             {
                                 retVal = "A tartós távollét vége nem lehet korábbi, mint a tartós távollét kezdete!";
                             }
