@@ -1,6 +1,6 @@
 namespace berdotnet
 {
-    // A műveletek ablakaiban nevükön hívott kódok (5-muveletek); csak a használt tagok.
+    // A műveletek ablakaiban nevükön hívott kódok; csak a használt tagok.
 
     /// <summary>A nyugdíjas időszak törlése DolgNyugMuv-val (0 új, 1 módosítás, 2 törlés).</summary>
     public enum DolgNyugMuvelet : short
