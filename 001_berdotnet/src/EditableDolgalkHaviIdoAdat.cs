@@ -2198,8 +2198,7 @@ namespace berdotnet
         public double KeretesOrak
         {
             get {
-                double szab = m_BerPar.GetLedolgozottNormalOrak();
-                return szab;
+                return m_BerPar.GetLedolgozottNormalOrak();
             }
         }
 

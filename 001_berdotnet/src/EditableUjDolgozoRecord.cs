@@ -1549,8 +1549,7 @@ namespace berdotnet
         {
             get
             {
-                string result = IsValid(propertyName);
-                return result;
+                return IsValid(propertyName);
             }
         }
 

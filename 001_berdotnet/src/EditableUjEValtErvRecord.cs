@@ -145,7 +145,6 @@ namespace berdotnet
             switch (propertyName)
             {
                 case "ErvTol":
-                    var t = ErvTol;
                     if (m_UjErv)
                     {
                         // The duplicate-date check runs only for a new value (m_UjErv). For an

@@ -970,8 +970,7 @@ namespace berdotnet
 
         private string IsValid(string propertyName)
         {
-            string mess = null;
-            return mess;
+            return null;
         }
 
         public string Error
