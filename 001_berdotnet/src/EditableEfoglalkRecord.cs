@@ -106,7 +106,7 @@ namespace berdotnet
         {
             // While the row is selected, 100 is returned in place of the calendar day type, so the
             // header can show a selected state. Otherwise the day type passes through unchanged.
-            get { if (m_Selected) return 100; else return m_tbNaptarTipus; }
+            get { if (m_Selected) return (short)FejlecFajtak.Kijelolt; else return m_tbNaptarTipus; }
         }
         public DateTime Datum
         {

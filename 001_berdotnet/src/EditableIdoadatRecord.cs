@@ -449,7 +449,7 @@ namespace berdotnet
             get
             {
                 if (m_Selected)
-                    return 100; //valami kapjon más háttérszínt
+                    return (short)FejlecFajtak.Kijelolt; //valami kapjon más háttérszínt
                 else if ((m_Record.tenyfajta == 4) && (m_Record.tenyszabtipkod == "04"))
                     return 44; //betegszabadság esetén is azt a hátteret kapja
                 else

@@ -840,7 +840,7 @@ namespace berdotnet {
 		public short FejlecFajta {
 			get {
 				if (m_Selected)
-					return 100;
+					return (short)FejlecFajtak.Kijelolt;
 				else {
 					// Leave code "04" gets its own display type 44 so it can be styled apart from
 					// other leave. Selection overrides both with 100.

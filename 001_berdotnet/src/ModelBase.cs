@@ -167,7 +167,7 @@ namespace berdotnet
                 case 10: szin = prgvar.GyakorlatUnnepSzin; break;
                 // 44 and 100 stand outside the otherwise consecutive 0–12 range. Any code not
                 // listed falls back to the working-day colour.
-                case 100: szin = prgvar.KijeloltHatterszin; break;
+                case (short)FejlecFajtak.Kijelolt: szin = prgvar.KijeloltHatterszin; break;
                 case 11: szin = prgvar.KikuldetesSzin; break;
                 case 12: szin = prgvar.HomeOfficeSzin; break;
 
