@@ -25,7 +25,7 @@ namespace berdotnet
             m_Record = new DolgLetiltFelbont();
             m_Record.dletilt_azon = letiltazon;
             m_Record.dolg_kod = dolgkod;
-            m_Record.dlfelbont_bejut = 0;
+            m_Record.dlfelbont_bejut = (short)BehajtasiJutalek.None;
             m_Record.dlfelbont_cim = string.Empty;
             m_Record.dlfelbont_fixszaz = 0;
             m_Record.dlfelbont_fokovet = 0;
@@ -442,7 +442,7 @@ namespace berdotnet
         {
             get
             {
-                if (m_Record.dlfelbont_bejut == 1)
+                if (m_Record.dlfelbont_bejut == (short)BehajtasiJutalek.Van)
                     return true;
                 else
                     return false;
@@ -452,19 +452,19 @@ namespace berdotnet
             {
                 if (value)
                 {
-                    if (m_Record.dlfelbont_bejut == 1)
+                    if (m_Record.dlfelbont_bejut == (short)BehajtasiJutalek.Van)
                         return;
                     else
-                        m_Record.dlfelbont_bejut = 1;
+                        m_Record.dlfelbont_bejut = (short)BehajtasiJutalek.Van;
 
                     this.FirePropertyChanged("KellBehajtasiJutalek");
                 }
                 else
                 {
-                    if (m_Record.dlfelbont_bejut == 0)
+                    if (m_Record.dlfelbont_bejut == (short)BehajtasiJutalek.None)
                         return;
                     else
-                        m_Record.dlfelbont_bejut = 0;
+                        m_Record.dlfelbont_bejut = (short)BehajtasiJutalek.None;
 
                     this.FirePropertyChanged("KellBehajtasiJutalek");
                 }
