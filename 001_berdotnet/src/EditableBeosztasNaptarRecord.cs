@@ -44,7 +44,7 @@ namespace berdotnet
             m_BeosztasOra = beosztora;
             // Only day type 0 gets the default hours; every other type starts at zero hours. A
             // null default stays null here, and the Ora getter then reads it as zero.
-            m_Record.ora = m_Record.naptipus == 0 ? beosztora : 0;
+            m_Record.ora = m_Record.naptipus == (short)NapTipusok.Munkanap ? beosztora : 0;
             m_Potlekok = new List<BeosztasPotlek>();
         }
 

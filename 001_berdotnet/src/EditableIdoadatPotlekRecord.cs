@@ -219,7 +219,7 @@ namespace berdotnet
                         if (String.IsNullOrWhiteSpace(JogcimKod))
                             result = "A jogcím kód kitöltése kötelező!";
                         else
-                            if (!dbclient.JogcimKodExists(m_Record.datum.Year, JogcimKod, 3))
+                            if (!dbclient.JogcimKodExists(m_Record.datum.Year, JogcimKod, (short)JogcimTamogatasTipus.Potlek))
                             result = "Nem létező jogcím vagy nem pótlék jogcím!";
 
                         break;
