@@ -40,7 +40,7 @@ namespace berdotnet
             // DayOfWeek gives 0 for Sunday and 6 for Saturday, so weekends become non-working
             // days.
             hetnap = Convert.ToInt32(Enum.ToObject(typeof(DayOfWeek), datum.DayOfWeek));
-            m_Record.naptipus = (hetnap == 6) || (hetnap == 0) ? (short)NapTipusok.Munkaszuneti : (short)NapTipusok.Munkanap;
+            m_Record.naptipus = (hetnap == (int)DayOfWeek.Saturday) || (hetnap == (int)DayOfWeek.Sunday) ? (short)NapTipusok.Munkaszuneti : (short)NapTipusok.Munkanap;
             m_BeosztasOra = beosztora;
             // Only day type 0 gets the default hours; every other type starts at zero hours. A
             // null default stays null here, and the Ora getter then reads it as zero.

@@ -55,7 +55,7 @@ namespace berdotnet
             m_tbnaptartipus = dbclient.TbNaptarNapTipus(datum);
             // Calendar day type 2 is stored as tenyfajta 3. Every other calendar type is copied
             // into tenyfajta unchanged.
-            m_Record.tenyfajta = m_tbnaptartipus == 2 ? (short)3 : m_tbnaptartipus;
+            m_Record.tenyfajta = m_tbnaptartipus == (short)NaptipusClass.Unnep ? (short)3 : m_tbnaptartipus;
             m_TenyTbNev = string.Empty;
             m_TenySzabtipNev = string.Empty;
             m_TenyFiztavNev = string.Empty;

@@ -60,8 +60,8 @@ namespace berdotnet {
 			m_TbNaptarNaptipus = dbclient.TbNaptarNapTipus(datum);
 
 			// Calendar day type 2 is stored as day type 3 for both planned and actual.
-			m_Record.tenyfajta = (short)(m_TbNaptarNaptipus == 2 ? 3 : m_TbNaptarNaptipus);
-			m_Record.tervfajta = (short)(m_TbNaptarNaptipus == 2 ? 3 : m_TbNaptarNaptipus);
+			m_Record.tenyfajta = (short)(m_TbNaptarNaptipus == (short)NaptipusClass.Unnep ? 3 : m_TbNaptarNaptipus);
+			m_Record.tervfajta = (short)(m_TbNaptarNaptipus == (short)NaptipusClass.Unnep ? 3 : m_TbNaptarNaptipus);
 			m_hetiora = hetiora;
 			// Day types 0, 4, 5, 11 and 12 carry hours and default to a fifth of the weekly hours.
 			// Example: hetiora 40 gives 8, hetiora 36 gives 7.2. Every other type gets 0 hours.

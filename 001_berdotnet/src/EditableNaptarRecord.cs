@@ -33,7 +33,7 @@ namespace berdotnet
             // DayOfWeek converts straight to its integer; Saturday gives 6 and Sunday 0, which
             // become day type 1, all others 0.
             hetnap = Convert.ToInt32(Enum.ToObject(typeof(DayOfWeek), m_Record.datum.DayOfWeek));
-            m_Record.naptipus = (hetnap == 6 || hetnap == 0) ? (short)1 : (short)0;
+            m_Record.naptipus = (hetnap == (int)DayOfWeek.Saturday || hetnap == (int)DayOfWeek.Sunday) ? (short)NaptipusClass.Pihenonap : (short)NaptipusClass.Munkanap;
         }
 
         /// <summary>
@@ -55,9 +55,9 @@ namespace berdotnet
                 {
                     case (int)DayOfWeek.Saturday:
                     case (int)DayOfWeek.Sunday:
-                        return 1;
+                        return (short)NaptipusClass.Pihenonap;
                     default:
-                        return 0;
+                        return (short)NaptipusClass.Munkanap;
                 }
             }
         }

@@ -497,7 +497,7 @@ namespace berdotnet
             {
                 short t;
                 if (!elter.TryGetValue(d, out t) && !torvenyes.TryGetValue(d, out t))
-                    t = (short)(d.DayOfWeek == DayOfWeek.Saturday || d.DayOfWeek == DayOfWeek.Sunday ? 1 : 0);
+                    t = (short)(d.DayOfWeek == DayOfWeek.Saturday || d.DayOfWeek == DayOfWeek.Sunday ? NaptipusClass.Pihenonap : NaptipusClass.Munkanap);
                 napok[d] = t;
             }
             return napok;
@@ -505,7 +505,7 @@ namespace berdotnet
 
         public short TbNaptarNapTipus(DateTime datum) { return TbNaptar(datum, datum)[datum.Date]; }
 
-        public int NaptarGetMunkanapokSzama(DateTime kezd, DateTime veg) { return TbNaptar(kezd, veg).Count(n => n.Value == 0); }
+        public int NaptarGetMunkanapokSzama(DateTime kezd, DateTime veg) { return TbNaptar(kezd, veg).Count(n => n.Value == (short)NaptipusClass.Munkanap); }
 
         public int NaptarGetMunkanapokSzama(int ev, int honap)
         {
@@ -516,7 +516,7 @@ namespace berdotnet
         /// <summary>Public holidays that fall on a weekday (Monday to Friday).</summary>
         public int NaptarGetHetkoznapiUnnepSzama(DateTime kezd, DateTime veg)
         {
-            return TbNaptar(kezd, veg).Count(n => n.Value == 2 && n.Key.DayOfWeek != DayOfWeek.Saturday && n.Key.DayOfWeek != DayOfWeek.Sunday);
+            return TbNaptar(kezd, veg).Count(n => n.Value == (short)NaptipusClass.Unnep && n.Key.DayOfWeek != DayOfWeek.Saturday && n.Key.DayOfWeek != DayOfWeek.Sunday);
         }
         #endregion
 
