@@ -1720,7 +1720,7 @@ namespace berdotnet
         /// </summary>
         public bool IsKeretesIdoAdat
         {
-            get { return m_Record.Keretes == 1; }
+            get { return m_Record.Keretes == (int)keretestipus.keretes; }
         }
 
         /// <summary>
@@ -1744,7 +1744,7 @@ namespace berdotnet
                     return false;
                 }
                 else
-                    if (m_Record.Keretes==1)
+                    if (m_Record.Keretes==(int)keretestipus.keretes)
                 {
                     return false;
                 }
