@@ -452,10 +452,10 @@ namespace berdotnet {
         }
         public bool OsszesDolgozo {
             // When the filter is null, both this flag and `KijeloltDolgozok` are false.
-            get { return m_Record.DolgozoSzures == 0; }
+            get { return m_Record.DolgozoSzures == (short)DolgozoSzuresTipus.osszes; }
         }
         public bool KijeloltDolgozok {
-            get { return m_Record.DolgozoSzures == 1; }
+            get { return m_Record.DolgozoSzures == (short)DolgozoSzuresTipus.dolgozo; }
         }
         public bool OsszesJaras {
             get { return m_Record.JarasSzures == 0; }
@@ -812,7 +812,7 @@ namespace berdotnet {
                 // bypassing the `Formatum` setter. For that reason `Formatum` is raised here,
                 // together with the flag that enables the format choice.
                 if (m_Record.EgyszerusitettFoglalkoztatasListaFajta != 0) { 
-                    m_Record.Formatum = 0;
+                    m_Record.Formatum = (short)ListaFormatumTipus.Pdf;
                 }
                 FirePropertyChanged("EgyszerusitettFoglalkoztatasListaFajta");
                 FirePropertyChanged("EgyszerusitettListaFormatumElerheto");
