@@ -79,11 +79,11 @@ namespace berdotnet
             get { return m_Record.akedv_ig; }
             set
             {
-                DateTime? local = m_Record.akedv_ig;
+                DateTime? current = m_Record.akedv_ig;
                 DateTime? val = value;
                 // Hand-written nullable comparison: equal when both are null, or both have values
                 // and the values match.
-                if ((local.HasValue == val.HasValue && (!local.HasValue || local.GetValueOrDefault() == val.GetValueOrDefault()))) return;
+                if ((current.HasValue == val.HasValue && (!current.HasValue || current.GetValueOrDefault() == val.GetValueOrDefault()))) return;
                 m_Record.akedv_ig = value;
                 FirePropertyChanged("AnyakedvIg");
             }

@@ -184,11 +184,11 @@ namespace berdotnet
             get
             {
                 string result = "";
-                foreach (KodTablaClass temp in prgvar.SzakkepesitesSzintje)
+                foreach (KodTablaClass kt in prgvar.SzakkepesitesSzintje)
                 {
-                    if (temp.Kod == m_Record.szakk_szint)
+                    if (kt.Kod == m_Record.szakk_szint)
                     {
-                        result = temp.Nev;
+                        result = kt.Nev;
                         break;
                     }
                 }

@@ -77,16 +77,16 @@ namespace berdotnet
         {
             get
             {
-                string pom = "";
+                string nev = "";
                 foreach (KodTablaClass kod in prgvar.Honapok)
                 {
                     if (kod.Kod == m_Record.epotlek_honap)
                     {
-                        pom = pom + kod.Nev;
+                        nev = nev + kod.Nev;
                         break;
                     }
                 }
-                return pom;
+                return nev;
             }
         }
 

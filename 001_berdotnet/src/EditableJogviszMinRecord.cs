@@ -208,12 +208,12 @@ namespace berdotnet {
         /// </summary>
         public bool IsValid()
         {
-            bool b1 = string.IsNullOrEmpty(IsValid("ErvKezd"));
-            if (!b1)
+            bool valid = string.IsNullOrEmpty(IsValid("ErvKezd"));
+            if (!valid)
             {
                 FirePropertyChanged("ErvKezd");
             }
-            return b1;
+            return valid;
 
         }
 

@@ -127,15 +127,15 @@ namespace berdotnet
         public bool IsValid()
         {
             // Only ErvTol carries a rule, and it needs a database round trip on every call.
-            var rtna = string.IsNullOrEmpty(IsValid("ErvTol")) && string.IsNullOrEmpty(IsValid("Ertek"));
-            if (!rtna)
+            var valid = string.IsNullOrEmpty(IsValid("ErvTol")) && string.IsNullOrEmpty(IsValid("Ertek"));
+            if (!valid)
             {                
                 // Re-raising change events makes WPF re-query the indexer, so the error shows even
                 // on fields the user never touched.
                 FirePropertyChanged("ErvTol");                
                 FirePropertyChanged("Ertek");                
             }
-            return rtna;
+            return valid;
         }
 
         private string IsValid(string propertyName)

@@ -377,8 +377,8 @@ namespace berdotnet
                         {
                             // The end date is optional, so both checks below apply only when it is
                             // set; an empty end date is always accepted.
-                            var alma = HazkedvIg;
-                            if( alma != null)
+                            var veg = HazkedvIg;
+                            if( veg != null)
                             {
                                 if (HazkedvIg < HazkedvTol)
                                 {
