@@ -20,9 +20,9 @@ namespace berdotnet
         /// New allowance for the given employee, starting today with zero amounts; UjAdokedv marks
         /// it as not yet stored.
         /// </summary>
-        public EditableAdokedvRecord(berdataprovider DBClinet, int DolgKod)
+        public EditableAdokedvRecord(berdataprovider DBClient, int DolgKod)
         {
-            dbclient = DBClinet;
+            dbclient = DBClient;
 
             m_Record = new Adokedv();
             m_Record.dolg_kod = DolgKod;

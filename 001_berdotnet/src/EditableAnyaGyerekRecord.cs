@@ -17,9 +17,9 @@ namespace berdotnet
         private berdataprovider dbclient = null;
         private DateTime? m_adokedvtol = default(DateTime?);
         private DateTime? m_adokedvig = default(DateTime?);
-        public EditableAnyaGyerekRecord(berdataprovider DBClinet, int DolgKod, int AkedvAzon, DateTime? akedvtol, DateTime? akedvig)
+        public EditableAnyaGyerekRecord(berdataprovider DBClient, int DolgKod, int AkedvAzon, DateTime? akedvtol, DateTime? akedvig)
         {
-            dbclient = DBClinet;
+            dbclient = DBClient;
             m_Record = new AnyaGyerek();
             m_Record.dolg_kod = DolgKod;
             m_Record.anyakedv_azon = AkedvAzon;

@@ -14,9 +14,9 @@ namespace berdotnet
         private bool m_UjAnyakedv;
         private bool m_InEditMode = false;
         private berdataprovider dbclient = null;
-        public EditableAnyakedvRecord(berdataprovider DBClinet, int DolgKod)
+        public EditableAnyakedvRecord(berdataprovider DBClient, int DolgKod)
         {
-            dbclient = DBClinet;
+            dbclient = DBClient;
             m_Record = new AnyaKedv();
             m_Record.dolg_kod = DolgKod;
             // New periods start today by default so the required start date is never empty.

@@ -44,9 +44,9 @@ namespace berdotnet
         /// akedvtol and akedvig bound the allowance period. A null value leaves that side unbounded
         /// in the BakhminTudomas check.
         /// </summary>
-        public EditableBakhminRecord(berdataprovider DBClinet, int DolgKod, int AkedvAzon,DateTime? akedvtol, DateTime? akedvig)
+        public EditableBakhminRecord(berdataprovider DBClient, int DolgKod, int AkedvAzon,DateTime? akedvtol, DateTime? akedvig)
         {
-            dbclient = DBClinet;
+            dbclient = DBClient;
             m_Record = new Bakhmin();
             m_Record.dolg_kod = DolgKod;
             m_Record.akedv_azon = AkedvAzon;

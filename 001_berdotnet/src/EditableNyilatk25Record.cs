@@ -17,9 +17,9 @@ namespace berdotnet
         DateTime? d25 = null;
         double Maxkedv = 0;
         berdataprovider dbclient = null;
-        public EditableNyilatk25Record(berdataprovider DBClinet, int DolgKod, DateTime szuldat)
+        public EditableNyilatk25Record(berdataprovider DBClient, int DolgKod, DateTime szuldat)
         {
-            dbclient = DBClinet;
+            dbclient = DBClient;
             m_Record = new Nyilatk25();
             m_Record.dolg_kod = DolgKod;
             // Example: born 2000-03-10 gives a 25th birthday of 2025-03-10 and d25 of 2025-03-31.

@@ -26,12 +26,12 @@ namespace berdotnet
         /// <summary>
         /// 1. konstruktor - Uj SulyosFogy rekord a parameterben megadott dolgozohoz
         /// </summary>
-        /// <param name="DBClinet">Adatelerest vegzo objektum</param>
+        /// <param name="DBClient">Adatelerest vegzo objektum</param>
 
         /// <param name="DolgKod">Dolg_kod</param>
-        public EditableSulyosFogyRecord(berdataprovider DBClinet, int DolgKod)
+        public EditableSulyosFogyRecord(berdataprovider DBClient, int DolgKod)
         {
-            dbclient = DBClinet;
+            dbclient = DBClient;
 
             m_Record = new SulyosFogy();
 

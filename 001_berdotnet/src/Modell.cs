@@ -21,9 +21,9 @@ namespace berdotnet
         /// Constructor for a new allowance: the start date defaults to today and both amounts to 0,
         /// and UjHazaskedv is set so the form treats the record as not yet stored.
         /// </summary>
-        public EditableHazaskedvezRecord(berdataprovider DBClinet, int DolgKod)
+        public EditableHazaskedvezRecord(berdataprovider DBClient, int DolgKod)
         {
-            dbclient = DBClinet;
+            dbclient = DBClient;
             m_Record = new Hazkedv();
 
             m_Record.dolg_kod = DolgKod;
