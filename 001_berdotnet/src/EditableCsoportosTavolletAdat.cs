@@ -144,16 +144,16 @@ namespace berdotnet
             get
             {
                 string strret = string.Empty;
-                bool nelso = true;
+                bool elso = true;
                 foreach (Tartosalla ta in m_Record.Allasidok)
                 {
-                    if (!nelso) strret += Environment.NewLine;
-                    string alab= prgvar.Allasidok.Where(at => at.Kod == ta.tall_tipus).Select(at => at.Nev).FirstOrDefault();
+                    if (!elso) strret += Environment.NewLine;
+                    string tipusnev= prgvar.Allasidok.Where(at => at.Kod == ta.tall_tipus).Select(at => at.Nev).FirstOrDefault();
 
-                    strret += ta.tall_naptol.ToString("yyyy.MM.dd") + "-" + (ta.tall_napig == null ? string.Empty : ta.tall_napig.Value.ToString("yyyy.MM.dd")) + " " + alab;
+                    strret += ta.tall_naptol.ToString("yyyy.MM.dd") + "-" + (ta.tall_napig == null ? string.Empty : ta.tall_napig.Value.ToString("yyyy.MM.dd")) + " " + tipusnev;
 
 
-                    nelso = false;
+                    elso = false;
                 }
                 return strret;
             }
@@ -163,10 +163,10 @@ namespace berdotnet
             get
             {
                 string strret = string.Empty;
-                bool nelso = true;
+                bool elso = true;
                 foreach (Tartostav t in m_Record.Tavolletek)
                 {
-                    if (!nelso) strret += Environment.NewLine;
+                    if (!elso) strret += Environment.NewLine;
 
                     strret += t.ttav_naptol.ToString("yyyy.MM.dd") + "-" + (t.ttav_napig==null ? string.Empty :  t.ttav_napig.Value.ToString("yyyy.MM.dd")) + " " + t.ido_kodtb;
 
@@ -177,7 +177,7 @@ namespace berdotnet
                     }
 
 
-                    nelso = false;
+                    elso = false;
                 }
                 return strret;
             }
@@ -211,16 +211,16 @@ namespace berdotnet
             get
             {
                 string strret = string.Empty;
-                bool nelso = true;
+                bool elso = true;
                 foreach (Bertam beta in m_Record.Bertamok)
                 {
-                    if (!nelso) strret += Environment.NewLine;
+                    if (!elso) strret += Environment.NewLine;
                     // Here a missing end date gives a single space, and missing hours give
                     // nothing; hours use "##.##", e.g. 7.5 shows as 7.5 with the culture's decimal
                     // sign, followed by " óra".
                     strret +=  beta.btam_naptol.ToString("yyyy.MM.dd") + "-" + (beta.btam_napig == null ? " " : beta.btam_napig.Value.ToString("yyyy.MM.dd")) + " " + (beta.kieso_ora == null ? "" : beta.kieso_ora.Value.ToString("##.##")+ " óra");
 
-                    nelso=false;
+                    elso=false;
                 }
                 return strret;
             }
