@@ -412,8 +412,8 @@ namespace berdotnet {
         }
         public bool ReszletesKell {
             // A detail level is offered only for types 12 to 15.
-            get { return (m_Record.MteremtTipus == 12 || m_Record.MteremtTipus == 13 || 
-                m_Record.MteremtTipus == 14 || m_Record.MteremtTipus == 15); }
+            get { return (m_Record.MteremtTipus == (int)MunkahelyMegtartasTipus.eIfiPlusBert || m_Record.MteremtTipus == (int)MunkahelyMegtartasTipus.eIfiPlusLakas || 
+                m_Record.MteremtTipus == (int)MunkahelyMegtartasTipus.eIftPlusUt || m_Record.MteremtTipus == (int)MunkahelyMegtartasTipus.eIftPlusKepz); }
         }
 
         public short Reszletes {

@@ -49,8 +49,8 @@ namespace berdotnet
 
     /// <summary>
     /// The wage subsidy kinds (ListaParameter.MteremtTipus), in the order of their formulas in
-    /// BerTamogatasParameter; 12-15 are the IFI+ kinds that EditableMteremtRecord and
-    /// EditableListaParameter test by number.
+    /// BerTamogatasParameter; 12-15 are the IFI+ kinds, which EditableMteremtRecord tests by
+    /// number.
     /// </summary>
     public enum MunkahelyMegtartasTipus
     {
