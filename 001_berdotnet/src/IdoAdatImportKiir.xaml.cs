@@ -184,7 +184,7 @@ namespace berdotnet
                     bool? dialogok = keres.ShowDialog();
                     if (dialogok == true)
                     {
-                        bool megjelenit = (bool)keres.Megjelenit;
+                        bool megjelenit = keres.Megjelenit;
                         m_CimzettTipus = keres.KivalTipusSzures;
                         m_SablonKuldeshez = keres.SablonRecord;
 

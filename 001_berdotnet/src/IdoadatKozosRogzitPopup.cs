@@ -310,9 +310,9 @@ namespace berdotnet
                 // The popup is told how many day cells are selected. Cells in display column 0 are
                 // not days, so they are subtracted. For example, 6 selected cells, one of them a
                 // name cell, gives 5 days.
-                recordipopup.KijeloltNap = (DolgalkDataGrid as System.Windows.Controls.DataGrid).SelectedCells.Count;
+                recordipopup.KijeloltNap = DolgalkDataGrid.SelectedCells.Count;
 
-                foreach (DataGridCellInfo cell in (DolgalkDataGrid as System.Windows.Controls.DataGrid).SelectedCells)
+                foreach (DataGridCellInfo cell in DolgalkDataGrid.SelectedCells)
                     if (cell.Column.DisplayIndex == 0)
                         recordipopup.KijeloltNap -= 1; // Szerv oszlop kivonása
 
@@ -519,7 +519,7 @@ namespace berdotnet
             // When more than one cell is selected, the notification field (ef_bejelent) is cleared
             // in the copy and hidden in the popup. This keeps one notification from being applied
             // to several days.
-            bool EgyKijeolt = (DolgalkDataGrid as System.Windows.Controls.DataGrid).SelectedCells.Count < 2;
+            bool EgyKijeolt = DolgalkDataGrid.SelectedCells.Count < 2;
 
             if (e.Source is HonapDolgEfoglControl)
             {                                

@@ -193,7 +193,7 @@ namespace berdotnet
                 colLetter = ((char)(65 + mod)).ToString() + colLetter;
                 // For 27: mod is 0, giving A, then div becomes 27 / 26 = 1, which gives the
                 // leading A.
-                div = (int)((div - mod) / 26);
+                div = (div - mod) / 26;
             }
             return colLetter;
         }

@@ -67,7 +67,7 @@ namespace berdotnet
 		private void KorrekcioIndoklaspopup_Closed(object sender, EventArgs e)
 		{
 			KorrekcioIndoklasPopup korrekcioIndoklasPopup = sender as KorrekcioIndoklasPopup;
-			if ((object)korrekcioIndoklasPopup != null)
+			if (korrekcioIndoklasPopup != null)
 			{
 				korrekcioIndoklasPopup.Closed -= KorrekcioIndoklaspopup_Closed;
 				if (korrekcioIndoklasPopup.DialogResult.HasValue && korrekcioIndoklasPopup.DialogResult.Value)
@@ -104,7 +104,7 @@ namespace berdotnet
 		private void KivevLabel_ContentChanged(object sender, DependencyPropertyChangedEventArgs e)
 		{
 			MyLabel myLabel = sender as MyLabel;
-			if ((object)myLabel != null)
+			if (myLabel != null)
 			{
 				// Convert.ToInt32 throws if the label content is not numeric, and the cast has no
 				// guard. A null Content would throw before the conversion.
@@ -554,7 +554,7 @@ namespace berdotnet
 		private void UjDolgozoTipusPopup_Closed(object sender, EventArgs e)
 		{
 			UjDolgozoTipusPopup ujDolgozoTipusPopup = sender as UjDolgozoTipusPopup;
-			if (!((object)ujDolgozoTipusPopup != null))
+			if (!(ujDolgozoTipusPopup != null))
 			{
 				return;
 			}

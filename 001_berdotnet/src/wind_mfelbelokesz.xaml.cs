@@ -98,7 +98,7 @@ namespace berdotnet
             }
             set
             {
-                m_MfelbElokeszsView = (System.ComponentModel.ICollectionView)value;
+                m_MfelbElokeszsView = value;
                 if (PropertyChanged != null)
                 {
                     PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("MfelbElokeszRecords"));

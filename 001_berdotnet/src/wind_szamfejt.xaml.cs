@@ -284,7 +284,7 @@ namespace berdotnet
                         "Biztosan törölni szeretné a számfejtést?", "Kérdés", MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
                     {
                         string msg = String.Empty;
-                        if (dbclient.SzfejMuv((Szfej)rec.Record, (int)CRUD.Delete, ref msg))
+                        if (dbclient.SzfejMuv(rec.Record, (int)CRUD.Delete, ref msg))
                         {
                             MessageBox.Show("A törlés sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                             // The row is removed from the list only after the database delete
@@ -314,7 +314,7 @@ namespace berdotnet
                     // Kezi is set before the update, so it stays true in memory even if the
                     // database update fails.
                     rec.Kezi = true;
-                    if (!dbclient.SzfejMuv((Szfej)rec.Record, (int)CRUD.Update, ref msg))
+                    if (!dbclient.SzfejMuv(rec.Record, (int)CRUD.Update, ref msg))
                     {
                         MessageBox.Show("Hiba történt az adatok módosítása közben!" + Environment.NewLine + msg, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
                     }

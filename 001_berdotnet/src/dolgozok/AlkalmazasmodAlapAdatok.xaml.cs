@@ -765,7 +765,7 @@ namespace berdotnet.dolgozok
                         // Once the dialog closes, the leave data after the end date is deleted for
                         // the end year. This runs whether or not the user changed anything in the
                         // dialog.
-                        if (!dbclient.DeleteDolgozoAlkalmazasSzabadsagKilepUtanAdat(m_DolgAlkRecord.DolgAlkId, (short)evszam, ref hibaszoveg))
+                        if (!dbclient.DeleteDolgozoAlkalmazasSzabadsagKilepUtanAdat(m_DolgAlkRecord.DolgAlkId, evszam, ref hibaszoveg))
                         {
                             tarolhato = false;
                         }

@@ -1430,7 +1430,7 @@ namespace berdotnet.dolgozok
                                 // The result is rounded to the item's decimal places, with
                                 // midpoints rounded away from zero. Example: 2 places, 1234.565
                                 // gives 1234.57. With 0 places, 2.5 gives 3.
-                                szsaAdat.Ertek = Math.Round(vissza, (int)rec.JogcimTizedes, MidpointRounding.AwayFromZero);
+                                szsaAdat.Ertek = Math.Round(vissza, rec.JogcimTizedes, MidpointRounding.AwayFromZero);
                                 // Results go into the helper rows, not the final rows, so later
                                 // passes read them. Nothing is written back until the loop has
                                 // finished without errors.
@@ -2116,7 +2116,7 @@ namespace berdotnet.dolgozok
                                         szsaAdat.DolgAlkId = DolgAlkRecord.DolgAlkId;
                                         szsaAdat.Fejdatum = m_SzfejRecord.FejDatum;
                                         szsaAdat.Jogcim = rec.jogcimkod;
-                                        szsaAdat.Ertek = Math.Round(vissza, (int)rec.JogcimTizedes, MidpointRounding.AwayFromZero);
+                                        szsaAdat.Ertek = Math.Round(vissza, rec.JogcimTizedes, MidpointRounding.AwayFromZero);
                                         m_BerPar.InsertOrUpdateSzsorSeged(szsaAdat);
 
                                     }
