@@ -739,17 +739,17 @@ namespace berdotnet
                         }
 
 
-                        Int32 asd = 0;
+                        Int32 naposzlop = 0;
                         string szstr = string.Empty;
                         foreach (Idoadat nap in dol.Idoadatok)
                         {
-                            asd = nap.datum.Day + elsodik;
-                            szstr = exceltools.ColumnIndexToColumnLetter(asd);
+                            naposzlop = nap.datum.Day + elsodik;
+                            szstr = exceltools.ColumnIndexToColumnLetter(naposzlop);
 
                             if (dol.Keretes == (int)keretestipus.nincs && !m_AltparRecord.TervTenyUgyanaz)
                             {
                                 //terv
-                                CellRange cc = sheet.Range[Rterv, asd];
+                                CellRange cc = sheet.Range[Rterv, naposzlop];
                                 // Drop-down restricted to the day-type list. Blank is allowed, so
                                 // days without a value do not trigger an error.
                                 cc.DataValidation.AllowType = CellDataType.ListValidation;
@@ -762,7 +762,7 @@ namespace berdotnet
                                 // Unlocked so the user can edit it after the sheet is protected.
                                 cc.Style.Locked = false;
 
-                                cc = sheet.Range[Rtervora, asd];
+                                cc = sheet.Range[Rtervora, naposzlop];
                                 // The hours cell accepts decimals between 0 and 24 only, and shows
                                 // the error text on invalid input.
                                 cc.Value = nap.tervora.ToString();
@@ -777,7 +777,7 @@ namespace berdotnet
                             }
 
                             //teny
-                            CellRange cc1 = sheet.Range[Rstenya, asd];
+                            CellRange cc1 = sheet.Range[Rstenya, naposzlop];
                             cc1.DataValidation.AllowType = CellDataType.ListValidation;
                             cc1.DataValidation.DataRange = sheet.Range["AQ1:AQ13"];
                             cc1.DataValidation.IgnoreBlank = true;
@@ -787,7 +787,7 @@ namespace berdotnet
                             cc1.Style.HorizontalAlignment = HorizontalAlignType.Center;
                             cc1.Style.Locked = false;
 
-                            cc1 = sheet.Range[Rsteny, asd];
+                            cc1 = sheet.Range[Rsteny, naposzlop];
                             cc1.Value = nap.tenyora.ToString();
                             cc1.DataValidation.CompareOperator = ValidationComparisonOperator.Between;
                             cc1.DataValidation.Formula1 = "0";
@@ -804,7 +804,7 @@ namespace berdotnet
                                 ia = 0;
                                 foreach (KodTablaStringClass pot in PotlekJogcims)
                                 {
-                                    cc1 = sheet.Range[RpotL + ia, asd];
+                                    cc1 = sheet.Range[RpotL + ia, naposzlop];
                                     // Only the first matching schedule entry for the day and code
                                     // is used. A missing entry yields decimal 0, which is written
                                     // as an empty cell rather than a 0.
@@ -835,7 +835,7 @@ namespace berdotnet
                                 ia = 0;
                                 foreach (string eg in m_AltparRecord.Egyebsorok)
                                 {
-                                    cc1 = sheet.Range[RegyebSor + ia, asd];
+                                    cc1 = sheet.Range[RegyebSor + ia, naposzlop];
                                     // Extra-row day cells start empty and are unlocked for free
                                     // text.
                                     cc1.Value2 = string.Empty;
@@ -861,8 +861,8 @@ namespace berdotnet
                             sheet.Range[Rtervora, col1].Value2 = "=SUM(H" + Rtervora.ToString() + ":" + szstr + Rtervora.ToString() + ")";
                             sheet.Range[Rtervora, col1].Style.Font.IsBold = true;
 
-                            string asd2 = string.Format("{0}{1}:{2}{3}", oszlopbetu, Rterv, oszlopbetu2, Rterv);
-                            CellRange cc2 = sheet.Range[asd2];
+                            string tervTartomany = string.Format("{0}{1}:{2}{3}", oszlopbetu, Rterv, oszlopbetu2, Rterv);
+                            CellRange cc2 = sheet.Range[tervTartomany];
                             CellakSzinezese(cc2);
                         }
 
@@ -872,8 +872,8 @@ namespace berdotnet
                         sheet.Range[Rsteny, col1].Style.Font.IsBold = true;
                         
                         
-                        string asd3 = string.Format("{0}{1}:{2}{3}", oszlopbetu, Rstenya, oszlopbetu2, Rstenya);
-                        CellRange cc3 = sheet.Range[asd3];
+                        string tenyTartomany = string.Format("{0}{1}:{2}{3}", oszlopbetu, Rstenya, oszlopbetu2, Rstenya);
+                        CellRange cc3 = sheet.Range[tenyTartomany];
                         CellakSzinezese(cc3);
 
                         if (PotlekJogcims.Count > 0)
@@ -1239,7 +1239,7 @@ namespace berdotnet
                 sheet.SetColumnWidth(4, 10);
                 sheet.SetColumnWidth(5, 20);
                 int k = 4;
-                string jjj = exceltools.ColumnIndexToColumnLetter(k);
+                string szabOszlopBetu = exceltools.ColumnIndexToColumnLetter(k);
                 int szabsor = 2;
                 // Letters of the first and last day column, used in cross-sheet COUNTIF ranges.
                 // For a 31-day month these are H and AL.
@@ -1448,18 +1448,18 @@ namespace berdotnet
 
 
 
-                    Int32 asd = 0;
+                    Int32 naposzlop = 0;
                     string szstr = string.Empty;
                     foreach (Idoadat nap in dol.Idoadatok)
                     {
-                        asd = nap.datum.Day + elsodik;
-                        szstr = exceltools.ColumnIndexToColumnLetter(asd);
+                        naposzlop = nap.datum.Day + elsodik;
+                        szstr = exceltools.ColumnIndexToColumnLetter(naposzlop);
 
 
                         if (dol.Keretes == (int)keretestipus.nincs && !Par.CsakTenyadatok)
                         {
                             //terv
-                            CellRange cc = sheet.Range[Rterv, asd];
+                            CellRange cc = sheet.Range[Rterv, naposzlop];
                             cc.DataValidation.AllowType = CellDataType.ListValidation;
                             cc.DataValidation.DataRange = sheet.Range["AQ1:AQ8"];
                             cc.DataValidation.IgnoreBlank = true;
@@ -1469,7 +1469,7 @@ namespace berdotnet
                             cc.Style.HorizontalAlignment = HorizontalAlignType.Center;
                             cc.Style.Locked = false;
 
-                            cc = sheet.Range[Rtervora, asd];
+                            cc = sheet.Range[Rtervora, naposzlop];
                             cc.Value = nap.tervora.ToString();
                             cc.DataValidation.CompareOperator = ValidationComparisonOperator.Between;
                             cc.DataValidation.Formula1 = "0";
@@ -1480,7 +1480,7 @@ namespace berdotnet
                             cc.Style.HorizontalAlignment = HorizontalAlignType.Center;
                             cc.Style.Locked = false;
 
-                            cc = sheet.Range[Rtervszab, asd];
+                            cc = sheet.Range[Rtervszab, naposzlop];
                             cc.DataValidation.AllowType = CellDataType.ListValidation;
                             cc.DataValidation.DataRange = sheet.Range["AR1:AR"+ j.ToString()];
                             cc.DataValidation.IgnoreBlank = true;
@@ -1518,7 +1518,7 @@ namespace berdotnet
                             str1 = str1 + "AND(" + szstr + Rterv.ToString() + "=\"" + "Sz\" ,ISBLANK(" + szstr + Rtervszab.ToString() + ")),AND(" + szstr + Rterv.ToString() + "<>\"" + "Sz\" , NOT(ISBLANK(" + szstr + Rtervszab.ToString() + ")))";
 
 
-                            cc = sheet.Range[Rtervkies, asd];
+                            cc = sheet.Range[Rtervkies, naposzlop];
                             cc.DataValidation.AllowType = CellDataType.ListValidation;
                             cc.DataValidation.DataRange = sheet.Range["AT1:AT" + ij.ToString()];
                             cc.DataValidation.IgnoreBlank = true;
@@ -1548,7 +1548,7 @@ namespace berdotnet
                             }
                             str2 = str2 + "AND(" + szstr + Rterv.ToString() + "=\"" + "K\" ,ISBLANK(" + szstr + Rtervkies.ToString() + ")),AND(" + szstr + Rterv.ToString() + "<>\"" + "K\" , NOT(ISBLANK(" + szstr + Rtervkies.ToString() + ")))";
 
-                            cc = sheet.Range[Rspei, asd];
+                            cc = sheet.Range[Rspei, naposzlop];
                             cc.DataValidation.AllowType = CellDataType.ListValidation;
                             cc.DataValidation.DataRange = sheet.Range["AX1:AX" + il.ToString()];
                             cc.DataValidation.IgnoreBlank = true;
@@ -1581,7 +1581,7 @@ namespace berdotnet
 
 
                         //teny
-                        CellRange cc1 = sheet.Range[Rstenya, asd];
+                        CellRange cc1 = sheet.Range[Rstenya, naposzlop];
                         cc1.DataValidation.AllowType = CellDataType.ListValidation;
                         cc1.DataValidation.DataRange = sheet.Range["AQ1:AQ8"];
                         cc1.DataValidation.IgnoreBlank = true;
@@ -1591,7 +1591,7 @@ namespace berdotnet
                         cc1.Style.HorizontalAlignment = HorizontalAlignType.Center;
                         cc1.Style.Locked = false;
 
-                        cc1 = sheet.Range[Rsteny, asd];
+                        cc1 = sheet.Range[Rsteny, naposzlop];
                         cc1.Value = nap.tenyora.ToString();
                         cc1.DataValidation.CompareOperator = ValidationComparisonOperator.Between;
                         cc1.DataValidation.Formula1 = "0";
@@ -1602,7 +1602,7 @@ namespace berdotnet
                         cc1.Style.HorizontalAlignment = HorizontalAlignType.Center;
                         cc1.Style.Locked = false;
 
-                        cc1 = sheet.Range[Rscio, asd];
+                        cc1 = sheet.Range[Rscio, naposzlop];
                         cc1.DataValidation.AllowType = CellDataType.ListValidation;
                         cc1.DataValidation.DataRange = sheet.Range[$"AR1:AR{j}"];
                         cc1.DataValidation.IgnoreBlank = true;
@@ -1635,7 +1635,7 @@ namespace berdotnet
                         str4 = str4 + "AND(" + szstr + Rstenya.ToString() + "=\"" + "Sz\" ,ISBLANK(" + szstr + Rscio.ToString() + ")),AND(" + szstr + Rstenya.ToString() + "<>\"" + "Sz\" , NOT(ISBLANK(" + szstr + Rscio.ToString() + ")))";
 
 
-                        cc1 = sheet.Range[Rstenykies, asd];
+                        cc1 = sheet.Range[Rstenykies, naposzlop];
                         cc1.DataValidation.AllowType = CellDataType.ListValidation;
                         cc1.DataValidation.DataRange = sheet.Range["AT1:AT" + ij.ToString()];
                         cc1.DataValidation.IgnoreBlank = true;
@@ -1667,7 +1667,7 @@ namespace berdotnet
                         str5 = str5 + "AND(" + szstr + Rstenya.ToString() + "=\"" + "K\" ,ISBLANK(" + szstr + Rstenykies.ToString() + ")),AND(" + szstr + Rstenya.ToString() + "<>\"" + "K\" , NOT(ISBLANK(" + szstr + Rstenykies.ToString() + ")))";
 
 
-                        cc1 = sheet.Range[Rstencio, asd];
+                        cc1 = sheet.Range[Rstencio, naposzlop];
                         cc1.DataValidation.AllowType = CellDataType.ListValidation;
                         cc1.DataValidation.DataRange = sheet.Range["AX1:AX" + il.ToString()];
                         cc1.DataValidation.IgnoreBlank = true;
@@ -1703,7 +1703,7 @@ namespace berdotnet
                             for (int ip = 1; ip <= m_AltparRecord.PotlekSorokSzama; ip++)
                             {
                                 int tervtart = RpotL + (ip - 1) * 3;
-                                cc1 = sheet.Range[tervtart, asd];
+                                cc1 = sheet.Range[tervtart, naposzlop];
                                 cc1.DataValidation.AllowType = CellDataType.ListValidation;
                                 cc1.DataValidation.DataRange = sheet.Range["AV1:AV" + ik.ToString()];
                                 cc1.DataValidation.IgnoreBlank = true;
@@ -1715,14 +1715,14 @@ namespace berdotnet
                                 cc1.IgnoreErrorOptions = IgnoreErrorType.NumberStoredAsText;
                                 cc1.NumberFormat = "0000";
 
-                                cc1 = sheet.Range[tervtart + 1, asd];
+                                cc1 = sheet.Range[tervtart + 1, naposzlop];
                                 // Hidden helper row. It is 0 while no surcharge code is chosen for
                                 // the day, otherwise it copies that day's worked hours. The hours
                                 // row validates against it, so surcharge hours can never exceed
                                 // worked hours.
                                 cc1.Value2 = "=IF(ISBLANK($" + szstr + "$" + tervtart.ToString() + "),0,Idoadatok!$" + szstr + "$" + Rsteny.ToString() + ")";
 
-                                cc1 = sheet.Range[tervtart + 2, asd];
+                                cc1 = sheet.Range[tervtart + 2, naposzlop];
                                 cc1.Value2 = string.Empty;
                                 cc1.DataValidation.CompareOperator = ValidationComparisonOperator.Between;
                                 cc1.DataValidation.Formula1 = "0";
@@ -1753,7 +1753,7 @@ namespace berdotnet
                             ia = 0;
                             foreach (string eg in m_AltparRecord.Egyebsorok)
                             {
-                                cc1 = sheet.Range[RegyebSor + ia, asd];
+                                cc1 = sheet.Range[RegyebSor + ia, naposzlop];
                                 cc1.Value2 = string.Empty;
                                 cc1.Style.HorizontalAlignment = HorizontalAlignType.Left;
                                 cc1.Style.Locked = false;
@@ -1811,10 +1811,10 @@ namespace berdotnet
                     szabsheet.Range[szabsor + 1, 3].Value2 = "Kivett:";
 
                     int oszloptart = 4;
-                    jjj = exceltools.ColumnIndexToColumnLetter(oszloptart);
+                    szabOszlopBetu = exceltools.ColumnIndexToColumnLetter(oszloptart);
                     foreach (SzabadsagAdatKivalasztashoz sza in dol.KivehetosSzabadsagok)
                     {
-                        jjj = exceltools.ColumnIndexToColumnLetter(oszloptart);
+                        szabOszlopBetu = exceltools.ColumnIndexToColumnLetter(oszloptart);
                         // Remaining balance = available minus already taken. For example, 20 − 12
                         // gives 8.
                         szabsheet.Range[szabsor, oszloptart].Value2 = sza.KivehetoNap - sza.KivettNap;
@@ -1825,7 +1825,7 @@ namespace berdotnet
                         szabsheet.Range[szabsor + 1, oszloptart].Style.Font.Color = System.Drawing.Color.Black;
                         szabsheet.Range[szabsor + 1, oszloptart].Style.WrapText = true;
 
-                        CellRange cc2 = szabsheet.Range[jjj + (szabsor + 1).ToString()];
+                        CellRange cc2 = szabsheet.Range[szabOszlopBetu + (szabsor + 1).ToString()];
                         ConditionalFormatWrapper con = cc2.ConditionalFormats.AddCondition();
                         con.FormatType = ConditionalFormatType.CellValue;
                         // Highlights the "taken" count in red when it exceeds the remaining
@@ -1841,7 +1841,7 @@ namespace berdotnet
                         // therefore also raises "!" on the actual leave-type row. For an employee
                         // with no leave types cellert stays empty, and only the day-based terms
                         // remain.
-                        cellert = cellert + ",Szabadsagok!" + jjj + (szabsor + 1).ToString() + ">Szabadsagok!" + jjj + szabsor.ToString();
+                        cellert = cellert + ",Szabadsagok!" + szabOszlopBetu + (szabsor + 1).ToString() + ">Szabadsagok!" + szabOszlopBetu + szabsor.ToString();
 
                         oszloptart = oszloptart + 1;
                     }
