@@ -1048,8 +1048,8 @@ namespace berdotnet
 
                 List<Szabtip> szabtipok = dbclient.GetAllSzabtip();
                 int i = 1;
-                int j = 0;
-                string tt = string.Empty;
+                int szabtipUtolsoSor = 0;
+                string szabtipSzoveg = string.Empty;
                 int szaboszlop = 4;
 
                 sheet.Range[$"D2:F2"].Merge();
@@ -1085,16 +1085,16 @@ namespace berdotnet
                 #region szabtipok
                 foreach (Szabtip szrec in szabtipok)
                 {
-                    // Leave types fill AR/AS from row 1 down. j ends as the last filled row and
-                    // bounds the AR1:ARj validation list. With zero types j stays 0.
+                    // Leave types fill AR/AS from row 1 down. szabtipUtolsoSor ends as the last filled row
+                    // and bounds the AR validation list. With zero types it stays 0.
                     sheet.Range["AR" + i.ToString()].Value2 = szrec.szabtip_azon;
                     sheet.Range["AS" + i.ToString()].Value2 = szrec.szabtip_megnev;
 
                     // The "00" format shows single-digit codes with a leading zero, matching the
                     // text codes stored in the cells.
                     sheet.Range["AR" + i.ToString()].NumberFormat = "00";
-                    tt = tt + szrec.szabtip_azon + " " + szrec.szabtip_megnev + "\n";
-                    j = i;
+                    szabtipSzoveg = szabtipSzoveg + szrec.szabtip_azon + " " + szrec.szabtip_megnev + "\n";
+                    szabtipUtolsoSor = i;
                     i++;
 
                     // Each leave type becomes one column on the leave sheet, starting at D (4).
@@ -1116,19 +1116,19 @@ namespace berdotnet
                 #endregion
 
                 #region idotartalomtipok
-                // Time-content codes fill AT/AU from row 1. ij ends as the last row and bounds the
-                // validation list.
-                int ij = 0;
+                // Time-content codes fill AT/AU from row 1. idokodUtolsoSor ends as the last row and
+                // bounds the validation list.
+                int idokodUtolsoSor = 0;
                 List<Idokod> idotartalomtipok = dbclient.GetAllIdokod();
                 i = 1;
-                string ii = string.Empty;
+                string idokodSzoveg = string.Empty;
                 foreach (Idokod szrec in idotartalomtipok)
                 {
                     sheet.Range["AT" + i.ToString()].Value2 = szrec.ido_kod;
                     sheet.Range["AT" + i.ToString()].NumberFormat = "00";
                     sheet.Range["AU" + i.ToString()].Text = szrec.ido_megnev;
-                    ii = ii + szrec.ido_kod + " " + szrec.ido_megnev + "\n";
-                    ij = i;
+                    idokodSzoveg = idokodSzoveg + szrec.ido_kod + " " + szrec.ido_megnev + "\n";
+                    idokodUtolsoSor = i;
                     i++;
                 }
 
@@ -1140,19 +1140,19 @@ namespace berdotnet
 
 
                 #region Jogcímek
-                // Surcharge codes of the year fill AV/AW. ik bounds the surcharge code drop-down,
-                // with the "0000" format keeping four digits.
-                int ik = 0;
+                // Surcharge codes of the year fill AV/AW. jogcimUtolsoSor bounds the surcharge code
+                // drop-down, with the "0000" format keeping four digits.
+                int jogcimUtolsoSor = 0;
                 List<Jogcim> jogcimtipok = dbclient.GetAllJogcim((int)Par.Ev, (short)JogcimTamogatasTipus.Potlek);
                 i = 1;
-                string ik1 = string.Empty;
+                string jogcimSzoveg = string.Empty;
                 foreach (Jogcim szrec in jogcimtipok)
                 {
                     sheet.Range["AV" + i.ToString()].Value2 = szrec.jogcimkod;
                     sheet.Range["AV" + i.ToString()].NumberFormat = "0000";
                     sheet.Range["AW" + i.ToString()].Text = szrec.jogmegnev;
-                    ik1 = ik1 + szrec.jogcimkod + " " + szrec.jogmegnev + "\n";
-                    ik = i;
+                    jogcimSzoveg = jogcimSzoveg + szrec.jogcimkod + " " + szrec.jogmegnev + "\n";
+                    jogcimUtolsoSor = i;
                     i++;
                 }
 
@@ -1161,18 +1161,18 @@ namespace berdotnet
                 #endregion
 
                 #region fizetettavoltmeletek
-                // Paid-absence types fill AX/AY. il bounds their drop-down.
-                int il = 0;
+                // Paid-absence types fill AX/AY. fiztavUtolsoSor bounds their drop-down.
+                int fiztavUtolsoSor = 0;
                 List<FiztavTip> fiztavtipok = dbclient.GetAllFiztavTip();
                 i = 1;
-                string il1 = string.Empty;
+                string fiztavSzoveg = string.Empty;
                 foreach (FiztavTip szrec in fiztavtipok)
                 {
                     sheet.Range["AX" + i.ToString()].Value2 = szrec.fiztav_azon;
                     sheet.Range["AX" + i.ToString()].NumberFormat = "00";
                     sheet.Range["AY" + i.ToString()].Text = szrec.fiztav_megnev;
-                    il1 = il1 + szrec.fiztav_azon + " " + szrec.fiztav_megnev + "\n";
-                    il = i;
+                    fiztavSzoveg = fiztavSzoveg + szrec.fiztav_azon + " " + szrec.fiztav_megnev + "\n";
+                    fiztavUtolsoSor = i;
                     i++;
                 }
 
@@ -1327,7 +1327,7 @@ namespace berdotnet
                         cc.Value2 = "Szab.típ.";
                         // The comment lists every leave code with its name, one per line, so users
                         // can pick a code without the hidden AR/AS columns.
-                        cc.Comment.Text = tt;
+                        cc.Comment.Text = szabtipSzoveg;
                         cc.Comment.AutoSize = true;
 
                         v = v + 1;
@@ -1336,7 +1336,7 @@ namespace berdotnet
                         sheet.Range["C" + Rtervkies.ToString()].Value2 = "infido_terv4";
                         var cc2 = sheet.Range["F" + Rtervkies.ToString()];
                         cc2.Value2 = "Kies.típ.";
-                        cc2.Comment.Text = ii;
+                        cc2.Comment.Text = idokodSzoveg;
                         cc2.Comment.AutoSize = true;
 
                         v = v + 1;
@@ -1345,7 +1345,7 @@ namespace berdotnet
                         sheet.Range["C" + Rspei.ToString()].Value2 = "infido_terv5";
                         var dd = sheet.Range["F" + Rspei.ToString()];
                         dd.Value2 = "Fiztáv.típ.";
-                        dd.Comment.Text = il1;
+                        dd.Comment.Text = fiztavSzoveg;
                         dd.Comment.AutoSize = true;
                         v = v + 1;
                     }
@@ -1377,7 +1377,7 @@ namespace berdotnet
                     sheet.Range["C" + Rscio.ToString()].Value2 = "infido_" + tip + "3";
                     var cc6 = sheet.Range["F" + Rscio.ToString()];
                     cc6.Value2 = "Szab.típ.";
-                    cc6.Comment.Text = tt;
+                    cc6.Comment.Text = szabtipSzoveg;
                     cc6.Comment.AutoSize = true;
 
                     v = v + 1;
@@ -1387,7 +1387,7 @@ namespace berdotnet
                     var cc3 = sheet.Range["F" + Rstenykies.ToString()];
                     cc3.Value2 = "Kies.típ.";
                     cc3.Value2 = "Kies.típ.";
-                    cc3.Comment.Text = ii;
+                    cc3.Comment.Text = idokodSzoveg;
                     cc3.Comment.AutoSize = true;
 
                     v = v + 1;
@@ -1397,7 +1397,7 @@ namespace berdotnet
                     var cc4 = sheet.Range["F" + Rstencio.ToString()];
                     cc4.Value2 = "Fiztáv.típ.";
 
-                    cc4.Comment.Text = il1;
+                    cc4.Comment.Text = fiztavSzoveg;
                     cc4.Comment.AutoSize = true;
                     v = v + 1;
                     if (m_AltparRecord.PotlekSorokSzama > 0)
@@ -1405,7 +1405,7 @@ namespace berdotnet
                         RpotL = row + v;
                         var cc5 = sheet.Range["F" + RpotL.ToString()];
                         cc5.Value2 = "Pótlékok";
-                        cc5.Comment.Text = ik1;
+                        cc5.Comment.Text = jogcimSzoveg;
                         cc5.Comment.AutoSize = true;
 
                         for (int ip = 1; ip <= m_AltparRecord.PotlekSorokSzama; ip++)
@@ -1482,7 +1482,7 @@ namespace berdotnet
 
                             cc = sheet.Range[Rtervszab, naposzlop];
                             cc.DataValidation.AllowType = CellDataType.ListValidation;
-                            cc.DataValidation.DataRange = sheet.Range["AR1:AR"+ j.ToString()];
+                            cc.DataValidation.DataRange = sheet.Range["AR1:AR"+ szabtipUtolsoSor.ToString()];
                             cc.DataValidation.IgnoreBlank = true;
                             cc.Activate();
                             cc.Style.KnownColor = ExcelColors.Turquoise3;
@@ -1520,7 +1520,7 @@ namespace berdotnet
 
                             cc = sheet.Range[Rtervkies, naposzlop];
                             cc.DataValidation.AllowType = CellDataType.ListValidation;
-                            cc.DataValidation.DataRange = sheet.Range["AT1:AT" + ij.ToString()];
+                            cc.DataValidation.DataRange = sheet.Range["AT1:AT" + idokodUtolsoSor.ToString()];
                             cc.DataValidation.IgnoreBlank = true;
                             cc.Activate();
                             cc.Style.KnownColor = ExcelColors.Turquoise3;
@@ -1550,7 +1550,7 @@ namespace berdotnet
 
                             cc = sheet.Range[Rspei, naposzlop];
                             cc.DataValidation.AllowType = CellDataType.ListValidation;
-                            cc.DataValidation.DataRange = sheet.Range["AX1:AX" + il.ToString()];
+                            cc.DataValidation.DataRange = sheet.Range["AX1:AX" + fiztavUtolsoSor.ToString()];
                             cc.DataValidation.IgnoreBlank = true;
                             cc.Activate();
                             cc.Style.KnownColor = ExcelColors.Turquoise3;
@@ -1604,7 +1604,7 @@ namespace berdotnet
 
                         cc1 = sheet.Range[Rscio, naposzlop];
                         cc1.DataValidation.AllowType = CellDataType.ListValidation;
-                        cc1.DataValidation.DataRange = sheet.Range[$"AR1:AR{j}"];
+                        cc1.DataValidation.DataRange = sheet.Range[$"AR1:AR{szabtipUtolsoSor}"];
                         cc1.DataValidation.IgnoreBlank = true;
                         cc1.Activate();
                         cc1.Style.KnownColor = ExcelColors.Turquoise3;
@@ -1637,7 +1637,7 @@ namespace berdotnet
 
                         cc1 = sheet.Range[Rstenykies, naposzlop];
                         cc1.DataValidation.AllowType = CellDataType.ListValidation;
-                        cc1.DataValidation.DataRange = sheet.Range["AT1:AT" + ij.ToString()];
+                        cc1.DataValidation.DataRange = sheet.Range["AT1:AT" + idokodUtolsoSor.ToString()];
                         cc1.DataValidation.IgnoreBlank = true;
                         cc1.Activate();
                         cc1.Style.KnownColor = ExcelColors.Turquoise3;
@@ -1669,7 +1669,7 @@ namespace berdotnet
 
                         cc1 = sheet.Range[Rstencio, naposzlop];
                         cc1.DataValidation.AllowType = CellDataType.ListValidation;
-                        cc1.DataValidation.DataRange = sheet.Range["AX1:AX" + il.ToString()];
+                        cc1.DataValidation.DataRange = sheet.Range["AX1:AX" + fiztavUtolsoSor.ToString()];
                         cc1.DataValidation.IgnoreBlank = true;
                         cc1.Activate();
                         cc1.Style.KnownColor = ExcelColors.Turquoise3;
@@ -1705,7 +1705,7 @@ namespace berdotnet
                                 int tervtart = RpotL + (ip - 1) * 3;
                                 cc1 = sheet.Range[tervtart, naposzlop];
                                 cc1.DataValidation.AllowType = CellDataType.ListValidation;
-                                cc1.DataValidation.DataRange = sheet.Range["AV1:AV" + ik.ToString()];
+                                cc1.DataValidation.DataRange = sheet.Range["AV1:AV" + jogcimUtolsoSor.ToString()];
                                 cc1.DataValidation.IgnoreBlank = true;
                                 cc1.Activate();
                                 cc1.Style.KnownColor = ExcelColors.Turquoise3;
@@ -1846,7 +1846,7 @@ namespace berdotnet
                         oszloptart = oszloptart + 1;
                     }
 
-                    cellert1 = exceltools.ColumnIndexToColumnLetter(2 + j);
+                    cellert1 = exceltools.ColumnIndexToColumnLetter(2 + szabtipUtolsoSor);
                     // str4 is finished only here, after the leave-balance terms are known, because
                     // those depend on the second sheet's cells for this employee.
                     str4 = str4 + cellert + "),\"!\",\"\")";
