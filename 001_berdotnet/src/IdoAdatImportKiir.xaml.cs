@@ -1258,12 +1258,12 @@ namespace berdotnet
                     // weekday header.
                     row = row + v + 1;
                     ok = true;
-                    string str1 = "=IF(OR(";
-                    string str2 = "=IF(OR(";
-                    string str3 = "=IF(OR(";
-                    string str4 = "=IF(OR(";
-                    string str5 = "=IF(OR(";
-                    string str6 = "=IF(OR(";
+                    string tervSzabKeplet = "=IF(OR(";
+                    string tervKiesKeplet = "=IF(OR(";
+                    string tervFiztavKeplet = "=IF(OR(";
+                    string tenySzabKeplet = "=IF(OR(";
+                    string tenyKiesKeplet = "=IF(OR(";
+                    string tenyFiztavKeplet = "=IF(OR(";
                     string cellert = string.Empty;
                     string cellert1 = string.Empty;
                     // Sized from the saved slot count, not from the chosen surcharge codes. Each
@@ -1506,16 +1506,16 @@ namespace berdotnet
                             // reset to false at the end of each day iteration.
                             if (ok)
                             {
-                                str1 = str1 + "";
+                                tervSzabKeplet = tervSzabKeplet + "";
                             }
                             else
                             {
-                                str1 = str1 + ",";
+                                tervSzabKeplet = tervSzabKeplet + ",";
                             }
                             // Two conditions flag an inconsistency for a day. The day type is "Sz"
                             // and no leave type is given, or the day type is not "Sz" and a leave
                             // type is given. The terms are joined into a single OR over all days.
-                            str1 = str1 + "AND(" + szstr + Rterv.ToString() + "=\"" + "Sz\" ,ISBLANK(" + szstr + Rtervszab.ToString() + ")),AND(" + szstr + Rterv.ToString() + "<>\"" + "Sz\" , NOT(ISBLANK(" + szstr + Rtervszab.ToString() + ")))";
+                            tervSzabKeplet = tervSzabKeplet + "AND(" + szstr + Rterv.ToString() + "=\"" + "Sz\" ,ISBLANK(" + szstr + Rtervszab.ToString() + ")),AND(" + szstr + Rterv.ToString() + "<>\"" + "Sz\" , NOT(ISBLANK(" + szstr + Rtervszab.ToString() + ")))";
 
 
                             cc = sheet.Range[Rtervkies, naposzlop];
@@ -1540,13 +1540,13 @@ namespace berdotnet
 
                             if (ok)
                             {
-                                str2 = str2 + "";
+                                tervKiesKeplet = tervKiesKeplet + "";
                             }
                             else
                             {
-                                str2 = str2 + ",";
+                                tervKiesKeplet = tervKiesKeplet + ",";
                             }
-                            str2 = str2 + "AND(" + szstr + Rterv.ToString() + "=\"" + "K\" ,ISBLANK(" + szstr + Rtervkies.ToString() + ")),AND(" + szstr + Rterv.ToString() + "<>\"" + "K\" , NOT(ISBLANK(" + szstr + Rtervkies.ToString() + ")))";
+                            tervKiesKeplet = tervKiesKeplet + "AND(" + szstr + Rterv.ToString() + "=\"" + "K\" ,ISBLANK(" + szstr + Rtervkies.ToString() + ")),AND(" + szstr + Rterv.ToString() + "<>\"" + "K\" , NOT(ISBLANK(" + szstr + Rtervkies.ToString() + ")))";
 
                             cc = sheet.Range[Rspei, naposzlop];
                             cc.DataValidation.AllowType = CellDataType.ListValidation;
@@ -1570,13 +1570,13 @@ namespace berdotnet
 
                             if (ok)
                             {
-                                str3 = str3 + "";
+                                tervFiztavKeplet = tervFiztavKeplet + "";
                             }
                             else
                             {
-                                str3 = str3 + ",";
+                                tervFiztavKeplet = tervFiztavKeplet + ",";
                             }
-                            str3 = str3 + "AND(" + szstr + Rterv.ToString() + "=\"" + "Ftáv\" ,ISBLANK(" + szstr + Rspei.ToString() + ")),AND(" + szstr + Rterv.ToString() + "<>\"" + "Ftáv\" , NOT(ISBLANK(" + szstr + Rspei.ToString() + ")))";
+                            tervFiztavKeplet = tervFiztavKeplet + "AND(" + szstr + Rterv.ToString() + "=\"" + "Ftáv\" ,ISBLANK(" + szstr + Rspei.ToString() + ")),AND(" + szstr + Rterv.ToString() + "<>\"" + "Ftáv\" , NOT(ISBLANK(" + szstr + Rspei.ToString() + ")))";
                         }
 
 
@@ -1626,13 +1626,13 @@ namespace berdotnet
 
                         if (ok)
                         {
-                            str4 = str4 + "";
+                            tenySzabKeplet = tenySzabKeplet + "";
                         }
                         else
                         {
-                            str4 = str4 + ",";
+                            tenySzabKeplet = tenySzabKeplet + ",";
                         }
-                        str4 = str4 + "AND(" + szstr + Rstenya.ToString() + "=\"" + "Sz\" ,ISBLANK(" + szstr + Rscio.ToString() + ")),AND(" + szstr + Rstenya.ToString() + "<>\"" + "Sz\" , NOT(ISBLANK(" + szstr + Rscio.ToString() + ")))";
+                        tenySzabKeplet = tenySzabKeplet + "AND(" + szstr + Rstenya.ToString() + "=\"" + "Sz\" ,ISBLANK(" + szstr + Rscio.ToString() + ")),AND(" + szstr + Rstenya.ToString() + "<>\"" + "Sz\" , NOT(ISBLANK(" + szstr + Rscio.ToString() + ")))";
 
 
                         cc1 = sheet.Range[Rstenykies, naposzlop];
@@ -1658,13 +1658,13 @@ namespace berdotnet
 
                         if (ok)
                         {
-                            str5 = str5 + "";
+                            tenyKiesKeplet = tenyKiesKeplet + "";
                         }
                         else
                         {
-                            str5 = str5 + ",";
+                            tenyKiesKeplet = tenyKiesKeplet + ",";
                         }
-                        str5 = str5 + "AND(" + szstr + Rstenya.ToString() + "=\"" + "K\" ,ISBLANK(" + szstr + Rstenykies.ToString() + ")),AND(" + szstr + Rstenya.ToString() + "<>\"" + "K\" , NOT(ISBLANK(" + szstr + Rstenykies.ToString() + ")))";
+                        tenyKiesKeplet = tenyKiesKeplet + "AND(" + szstr + Rstenya.ToString() + "=\"" + "K\" ,ISBLANK(" + szstr + Rstenykies.ToString() + ")),AND(" + szstr + Rstenya.ToString() + "<>\"" + "K\" , NOT(ISBLANK(" + szstr + Rstenykies.ToString() + ")))";
 
 
                         cc1 = sheet.Range[Rstencio, naposzlop];
@@ -1690,13 +1690,13 @@ namespace berdotnet
 
                         if (ok)
                         {
-                            str6 = str6 + "";
+                            tenyFiztavKeplet = tenyFiztavKeplet + "";
                         }
                         else
                         {
-                            str6 = str6 + ",";
+                            tenyFiztavKeplet = tenyFiztavKeplet + ",";
                         }
-                        str6 = str6 + "AND(" + szstr + Rstenya.ToString() + "=\"" + "Ftáv\" ,ISBLANK(" + szstr + Rstencio.ToString() + ")),AND(" + szstr + Rstenya.ToString() + "<>\"" + "Ftáv\" , NOT(ISBLANK(" + szstr + Rstencio.ToString() + ")))";
+                        tenyFiztavKeplet = tenyFiztavKeplet + "AND(" + szstr + Rstenya.ToString() + "=\"" + "Ftáv\" ,ISBLANK(" + szstr + Rstencio.ToString() + ")),AND(" + szstr + Rstenya.ToString() + "<>\"" + "Ftáv\" , NOT(ISBLANK(" + szstr + Rstencio.ToString() + ")))";
 
                         if (m_AltparRecord.PotlekSorokSzama > 0)
                         {
@@ -1773,17 +1773,17 @@ namespace berdotnet
                     {
                         // Closes the OR started as "=IF(OR(" and turns a true result into "!" in
                         // the hidden-error column G.
-                        sheet.Range["G" + Rtervszab.ToString()].Value2 = str1 + "),\"!\",\"\")";
+                        sheet.Range["G" + Rtervszab.ToString()].Value2 = tervSzabKeplet + "),\"!\",\"\")";
                         sheet.Range["G" + Rtervszab.ToString()].Style.Font.Color = System.Drawing.Color.Red;
                         sheet.Range["G" + Rtervszab.ToString()].Comment.Text = "Amennyiben ebben a mezőben ! lát azt jelenti, \n hogy valamelyik napot szabadságnak jelölte, \n de nem adta meg a szabadság típusát, \n vagy nem szabadság napnál adott meg szabadság típust";
                         sheet.Range["G" + Rtervszab.ToString()].Comment.AutoSize = true;
 
-                        sheet.Range["G" + Rtervkies.ToString()].Value2 = str2 + "),\"!\",\"\")";
+                        sheet.Range["G" + Rtervkies.ToString()].Value2 = tervKiesKeplet + "),\"!\",\"\")";
                         sheet.Range["G" + Rtervkies.ToString()].Style.Font.Color = System.Drawing.Color.Red;
                         sheet.Range["G" + Rtervkies.ToString()].Comment.Text = "Amennyiben ebben a mezőben ! lát azt jelenti, \n hogy valamelyik napot kieső időnek jelölte, \n de nem adta meg a kieső idő típusát, \n vagy nem kieső idő napnál adott meg kieső idő típust";
                         sheet.Range["G" + Rtervkies.ToString()].Comment.AutoSize = true;
 
-                        sheet.Range["G" + Rspei.ToString()].Value2 = str3 + "),\"!\",\"\")";
+                        sheet.Range["G" + Rspei.ToString()].Value2 = tervFiztavKeplet + "),\"!\",\"\")";
                         sheet.Range["G" + Rspei.ToString()].Style.Font.Color = System.Drawing.Color.Red;
                         sheet.Range["G" + Rspei.ToString()].Comment.Text = "Amennyiben ebben a mezőben ! lát azt jelenti, \n hogy valamelyik napot fizetett távollétnek jelölte, \n de nem adta meg a fizetett távollét típusát, \n vagy nem fizetett távollét napnál adott meg fizetett távollét típust";
                         sheet.Range["G" + Rspei.ToString()].Comment.AutoSize = true;
@@ -1847,20 +1847,20 @@ namespace berdotnet
                     }
 
                     cellert1 = exceltools.ColumnIndexToColumnLetter(2 + szabtipUtolsoSor);
-                    // str4 is finished only here, after the leave-balance terms are known, because
-                    // those depend on the second sheet's cells for this employee.
-                    str4 = str4 + cellert + "),\"!\",\"\")";
-                    sheet.Range["G" + Rscio.ToString()].Value2 = str4;
+                    // tenySzabKeplet is finished only here, after the leave-balance terms are known,
+                    // because those depend on the second sheet's cells for this employee.
+                    tenySzabKeplet = tenySzabKeplet + cellert + "),\"!\",\"\")";
+                    sheet.Range["G" + Rscio.ToString()].Value2 = tenySzabKeplet;
                     sheet.Range["G" + Rscio.ToString()].Style.Font.Color = System.Drawing.Color.Red;
                     sheet.Range["G" + Rscio.ToString()].Comment.Text = "Amennyiben ebben a mezőben ! lát azt jelenti, \n hogy valamelyik napot szabadságnak jelölte,\n de nem adta meg a szabadság típusát,\n vagy nem szabadság napnál adott meg szabadság típust \n vagy valamelyik szabadság típusból többet írt ki, mint a kivehető";
                     sheet.Range["G" + Rscio.ToString()].Comment.AutoSize = true;
 
-                    sheet.Range["G" + Rstenykies.ToString()].Value2 = str5 + "),\"!\",\"\")";
+                    sheet.Range["G" + Rstenykies.ToString()].Value2 = tenyKiesKeplet + "),\"!\",\"\")";
                     sheet.Range["G" + Rstenykies.ToString()].Style.Font.Color = System.Drawing.Color.Red;
                     sheet.Range["G" + Rstenykies.ToString()].Comment.Text = "Amennyiben ebben a mezőben ! lát azt jelenti, \n hogy valamelyik napot kieső időnek jelölte, \n de nem adta meg a kieső idő típusát, \n vagy nem kieső idő napnál adott meg kieső idő típust";
                     sheet.Range["G" + Rstenykies.ToString()].Comment.AutoSize = true;
 
-                    sheet.Range["G" + Rstencio.ToString()].Value2 = str6 + "),\"!\",\"\")";
+                    sheet.Range["G" + Rstencio.ToString()].Value2 = tenyFiztavKeplet + "),\"!\",\"\")";
                     sheet.Range["G" + Rstencio.ToString()].Style.Font.Color = System.Drawing.Color.Red;
                     sheet.Range["G" + Rstencio.ToString()].Comment.Text = "Amennyiben ebben a mezőben ! lát azt jelenti, \n hogy valamelyik napot fizetett távollétnek jelölte, \n de nem adta meg a fizetett távollét típusát, \n vagy nem  fizetett távollét napnál adott meg fizetett távollét típust";
                     sheet.Range["G" + Rstencio.ToString()].Comment.AutoSize = true;
