@@ -251,11 +251,11 @@ namespace berdotnet
 
     private void TarolButton_Click(object sender, RoutedEventArgs e)
     {
-      string vmi = string.Empty;
+      string hiba = string.Empty;
 
       // Operation code 0 inserts a new entry and 1 updates an existing one. Deletion uses 2. On
-      // failure, vmi receives the error text.
-      if (dbclient.MunkVegHelyMuv(m_MunkVegHelyRecord.Record, m_MunkVegHelyRecord.UjMunkVegHely ? (short)0 : (short)1, ref vmi))
+      // failure, hiba receives the error text.
+      if (dbclient.MunkVegHelyMuv(m_MunkVegHelyRecord.Record, m_MunkVegHelyRecord.UjMunkVegHely ? (short)0 : (short)1, ref hiba))
       {
         m_MunkVegHelyRecord.InEditMode = false;
         m_MunkVegHelyRecord.EndEdit();
@@ -265,7 +265,7 @@ namespace berdotnet
       }
       else
       {
-        MessageBox.Show("Hiba történt az adatok tárolása közben!" + Environment.NewLine + vmi, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+        MessageBox.Show("Hiba történt az adatok tárolása közben!" + Environment.NewLine + hiba, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
       }
 
     }
@@ -281,13 +281,13 @@ namespace berdotnet
       if (MessageBox.Show("Biztos törölni szeretné?", "Kérdés", MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
       {
         EditableMunkVegHelyRecord aktrec = (EditableMunkVegHelyRecord)m_MunkVegHelysView.CurrentItem;
-        string vmi = string.Empty;
+        string hiba = string.Empty;
 
         // Deletes the row that is current in the view. The reload afterwards selects the first
         // row.
-        if (!dbclient.MunkVegHelyMuv(aktrec.Record, (short)2, ref vmi))
+        if (!dbclient.MunkVegHelyMuv(aktrec.Record, (short)2, ref hiba))
         {
-          MessageBox.Show("Hiba történt törlés közben!" + Environment.NewLine + vmi, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
+          MessageBox.Show("Hiba történt törlés közben!" + Environment.NewLine + hiba, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
         }
         else
         {

@@ -543,7 +543,7 @@ namespace berdotnet
                     // m_Datum.Value requires a selected date here. LoadDataToGrid leaves the grid
                     // empty in the date mode when no date is selected, so this loop then has
                     // nothing to visit.
-                    SzelokeszitDatumra o27 = new SzelokeszitDatumra()
+                    SzelokeszitDatumra datumrec = new SzelokeszitDatumra()
                     {
                         fej_datum = m_Datum.Value,
                         dolg_alk_id = dlap.Record.DolgAlkId,
@@ -572,37 +572,37 @@ namespace berdotnet
                         {
                             // The zero is written to the date table, as an update or an insert, so
                             // that the yearly value does not apply on this date.
-                            if (dbclient.SzelokeszitDatumraExists(o27))
+                            if (dbclient.SzelokeszitDatumraExists(datumrec))
                             {
-                                if (!dbclient.SzelokeszitDatumraMuv(o27, 1, ref hiba))  // update
+                                if (!dbclient.SzelokeszitDatumraMuv(datumrec, 1, ref hiba))  // update
                                     hibalista.Add(hiba);
                             }
                             else
                             {
-                                if (!dbclient.SzelokeszitDatumraMuv(o27, 0, ref hiba))    // insert
+                                if (!dbclient.SzelokeszitDatumraMuv(datumrec, 0, ref hiba))    // insert
                                     hibalista.Add(hiba);
                             }
 
                         }
                         else
                         {
-                            if (dbclient.SzelokeszitDatumraExists(o27))
+                            if (dbclient.SzelokeszitDatumraExists(datumrec))
                             {
-                                if (!dbclient.SzelokeszitDatumraMuv(o27, 2, ref hiba))   // delete kell lepjen be
+                                if (!dbclient.SzelokeszitDatumraMuv(datumrec, 2, ref hiba))   // delete kell lepjen be
                                     hibalista.Add(hiba);
                             }
                         }
                     }
                     else    // 0-tol kulonbozo ertek
                     {
-                        if (dbclient.SzelokeszitDatumraExists(o27))
+                        if (dbclient.SzelokeszitDatumraExists(datumrec))
                         {
-                            if (!dbclient.SzelokeszitDatumraMuv(o27, 1, ref hiba))   // update kell lepjen be
+                            if (!dbclient.SzelokeszitDatumraMuv(datumrec, 1, ref hiba))   // update kell lepjen be
                                 hibalista.Add(hiba);
                         }
                         else    // kell insert
                         {
-                            if (!dbclient.SzelokeszitDatumraMuv(o27, 0, ref hiba))
+                            if (!dbclient.SzelokeszitDatumraMuv(datumrec, 0, ref hiba))
                                 hibalista.Add(hiba);
                         }
                     }

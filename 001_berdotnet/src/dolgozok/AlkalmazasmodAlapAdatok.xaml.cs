@@ -635,15 +635,15 @@ namespace berdotnet.dolgozok
         /// <summary>
         /// Saving runs in a fixed order. First the extra data is serialised into the record. Then
         /// the user confirms the effect on payrolls and on weekly hours. Only then is the record
-        /// written, and the dependent data is updated only after that write succeeds. hrlv carries
-        /// the user's answers, and tarolhato carries the outcome of the database steps.
+        /// written, and the dependent data is updated only after that write succeeds. jovahagyott
+        /// carries the user's answers, and tarolhato carries the outcome of the database steps.
         /// </summary>
         private void TarolButton_Click(object sender, RoutedEventArgs e)
         {
             m_ElsoModositandoIdoadatDatum = null;
             bool tarolhato = true;
             string hibaszoveg = string.Empty;
-            bool hrlv = true;
+            bool jovahagyott = true;
             // The extra data is serialised into the stored record before anything else, so both
             // the payroll check and the write below see the current content.
             m_DolgAlkRecord.Record.dolg_alk_egyeb = dbclient.DolgalkEgyebAdatXmlbe(m_DolgAlkRecord.DolgAlkEgyeb);
@@ -666,7 +666,7 @@ namespace berdotnet.dolgozok
                         // for example 2023.01.31,2023.02.28.
                         vanmar += item.fej_datum.ToString("yyyy.MM.dd");
                     }
-                    hrlv = MessageBox.Show("A dolgozó alkalmazás mód adatokban Ön által végre hajtott módosítása befolyásolja"
+                    jovahagyott = MessageBox.Show("A dolgozó alkalmazás mód adatokban Ön által végre hajtott módosítása befolyásolja"
                         + " a következő dátummal készült számfejtéseket:" + Environment.NewLine + vanmar
                         + Environment.NewLine + "Amennyiben letárolja a módosításokat kérem frissítse az időadatokat,"
                         + " majd számoltassa át a fenti számfejtéseket." + Environment.NewLine + "Biztos tárolja a módosítást?"
@@ -675,7 +675,7 @@ namespace berdotnet.dolgozok
             }
             // The weekly-hours question is asked only when the payroll question was answered with
             // OK or was not needed.
-            if (hrlv)
+            if (jovahagyott)
             {
                 // For an employment mode that requires weekly hours, a full-time record
                 // (TeljesResz 0, the first item of the combo box) with fewer than 36 hours needs
@@ -683,14 +683,14 @@ namespace berdotnet.dolgozok
                 // records are never asked.
                 if (dbclient.AlkmodKellHetiora(m_DolgAlkRecord.AlkAzon) && m_DolgAlkRecord.TeljesResz == 0 && m_DolgAlkRecord.Hetiora < 36)
                 {
-                    hrlv = MessageBox.Show("Teljes munkaidős dolgozók esetén a heti munkaidő értéke legalább 36 óra kell legyen. " +
+                    jovahagyott = MessageBox.Show("Teljes munkaidős dolgozók esetén a heti munkaidő értéke legalább 36 óra kell legyen. " +
                         $"Biztosan tárolni szeretné {m_DolgAlkRecord.Hetiora} órával?", "Kérdés", MessageBoxButton.OKCancel,
                         MessageBoxImage.Question) == MessageBoxResult.OK;
                 }
             }
             // A Cancel on either question skips the write entirely and falls through to CancelEdit
             // below, which discards every change made in the form, not just the date or hours.
-            if (hrlv)
+            if (jovahagyott)
             {
                 // The simplified-employment type is kept only for mode "Z". For any other mode it
                 // is cleared before the write, so a value chosen earlier is not stored.
