@@ -41,12 +41,12 @@ namespace berdotnet
 				// on to SzamfejtKorrekcio. Any value other than 1 means a correction already
 				// exists for this arrangement and date, so the user confirms once more.
 				m_ujverzio = dbclient.UjSzamfejtesKorrekcioVerzio(m_AktDolgAlk.DolgAlkId, m_KivalasztottSzamfejtes.FejDatum);
-				bool flag = true;
+				bool mehet = true;
 				if (m_ujverzio != 1)
 				{
-					flag = (System.Windows.MessageBox.Show("Ehhez a számfejtéshez korábban már készített korrekciót." + Environment.NewLine + "Biztosan szeretne létrehozni egy új korrekciós számfejtést?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK);
+					mehet = (System.Windows.MessageBox.Show("Ehhez a számfejtéshez korábban már készített korrekciót." + Environment.NewLine + "Biztosan szeretne létrehozni egy új korrekciós számfejtést?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK);
 				}
-				if (flag)
+				if (mehet)
 				{
 					KorrekcioIndoklasPopup korrekcioIndoklasPopup = new KorrekcioIndoklasPopup();
 					korrekcioIndoklasPopup.Owner = this;
@@ -206,33 +206,33 @@ namespace berdotnet
 			}
 			if (messageBoxResult == MessageBoxResult.Yes)
 			{
-				bool flag = true;
+				bool mehet = true;
 				// Codes 2, 4, 9 and 10 are blocked here, as for corrections.
 				if (m_KivalasztottSzamfejtes.HibasSzamfejt == 2 || m_KivalasztottSzamfejtes.HibasSzamfejt == 4 || m_KivalasztottSzamfejtes.HibasSzamfejt == 9 || m_KivalasztottSzamfejtes.HibasSzamfejt == 10)
 				{
 					System.Windows.MessageBox.Show(m_KivalasztottSzamfejtes.HibaSzoveg + Environment.NewLine + "Kérem a számfejtés módosítása előtt frissítse az időadatokat", "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
-					flag = false;
+					mehet = false;
 				}
 				// For arrangement codes P, D and V, the company's suspension of activity must
 				// agree with the lost-time (51) setting. ElszKezd and ElszVeg must have values,
 				// because .Value throws otherwise.
-				if (flag && (m_KivalasztottSzamfejtes.AlkAzon == "P" || m_KivalasztottSzamfejtes.AlkAzon == "D" || m_KivalasztottSzamfejtes.AlkAzon == "V") && !dbclient.SzuneteltetesRendben(m_KivalasztottSzamfejtes.DolgAlkId, m_KivalasztottSzamfejtes.ElszKezd.Value, m_KivalasztottSzamfejtes.ElszVeg.Value))
+				if (mehet && (m_KivalasztottSzamfejtes.AlkAzon == "P" || m_KivalasztottSzamfejtes.AlkAzon == "D" || m_KivalasztottSzamfejtes.AlkAzon == "V") && !dbclient.SzuneteltetesRendben(m_KivalasztottSzamfejtes.DolgAlkId, m_KivalasztottSzamfejtes.ElszKezd.Value, m_KivalasztottSzamfejtes.ElszVeg.Value))
 				{
 					System.Windows.MessageBox.Show("A cég tevékenység szünetetetése nincs összhangban az időadatokban lévő kiesőidő(51) beállítással.", "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
-					flag = false;
+					mehet = false;
 				}
-				if (flag)
+				if (mehet)
 				{
 					VanKivalasztottSzamfejtes = true;
 					if (!Vanilyenablak("SzamfejtesWindow"))
 					{
 						m_KivalasztottSzamfejtes.UjSzfej = false;
-						dolgozok.SzamfejtesWindow owner = new dolgozok.SzamfejtesWindow(dbclient, m_AktDolg, m_AktDolgAlk, m_KivalasztottSzamfejtes)
+						dolgozok.SzamfejtesWindow szamfejtesWindow = new dolgozok.SzamfejtesWindow(dbclient, m_AktDolg, m_AktDolgAlk, m_KivalasztottSzamfejtes)
 						{
 							Owner = this,
 							Name = "SzamfejtesWindow"
 						};
-						owner.ShowDialog();
+						szamfejtesWindow.ShowDialog();
 					}
 				}
 			}
@@ -346,7 +346,7 @@ namespace berdotnet
 		/// </summary>
 		private void AlkmodTorol_Click(object sender, RoutedEventArgs e)
 		{
-			bool flag = true;
+			bool sikeres = true;
 			if (m_AktDolgAlk.Record.alk_nem_szuntmeg != 0)
 			{
 				System.Windows.MessageBox.Show("A dolgozó-alkalmazás mód nem törölhető, mert kapcsolódik hozzá egy másik alkalmazás mód" + Environment.NewLine + "Ha törölni szeretné a dolgozó-alkalmazás mód  adatait előbb törölje a kapcsolodó alkalmazás módot.", "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -357,24 +357,24 @@ namespace berdotnet
 			}
 			else if (System.Windows.MessageBox.Show("Biztosan törölni szeretné a dolgozó alkalmazás módot?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
 			{
-				string text = string.Empty;
-				flag = dbclient.DeleteDolgozoAlkalmazasOsszesAdat(m_AktDolgAlk.Record.dolg_alk_id, ref text);
-				if (flag)
+				string hiba = string.Empty;
+				sikeres = dbclient.DeleteDolgozoAlkalmazasOsszesAdat(m_AktDolgAlk.Record.dolg_alk_id, ref hiba);
+				if (sikeres)
 				{
-					flag = dbclient.DolgAlkMuv(m_AktDolgAlk.Record, 2, ref text);
+					sikeres = dbclient.DolgAlkMuv(m_AktDolgAlk.Record, 2, ref hiba);
 				}
-				if (flag)
+				if (sikeres)
 				{
-					flag = dbclient.DolgAlkFolytTorol(m_AktDolgAlk.DolgAlkId);
+					sikeres = dbclient.DolgAlkFolytTorol(m_AktDolgAlk.DolgAlkId);
 				}
-				if (flag)
+				if (sikeres)
 				{
 					System.Windows.MessageBox.Show("A dolgozó alkalmazás törlése sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					LoadDataToDolgAlkGrid(m_AktDolg.DolgKod);
 				}
 				else
 				{
-					System.Windows.MessageBox.Show("Hiba történt a törlés közben!" + Environment.NewLine + text, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
+					System.Windows.MessageBox.Show("Hiba történt a törlés közben!" + Environment.NewLine + hiba, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
 				}
 			}
 		}
@@ -394,8 +394,8 @@ namespace berdotnet
 			List<Dolgalk> dolgAlkForDolg = dbclient.GetDolgAlkForDolg(DolgKod, !m_MegszuntAlkIsLatszik);
 			foreach (Dolgalk item in dolgAlkForDolg)
 			{
-				EditableDolgAlkRecord item2 = new EditableDolgAlkRecord(dbclient, item);
-				m_DolgAlkok.Add(item2);
+				EditableDolgAlkRecord editrec = new EditableDolgAlkRecord(dbclient, item);
+				m_DolgAlkok.Add(editrec);
 			}
 			DolgAlkRecords = CollectionViewSource.GetDefaultView(m_DolgAlkok);
 			DolgAlkRecords.Refresh();
@@ -405,17 +405,17 @@ namespace berdotnet
 			}
 			else
 			{
-				bool flag = false;
+				bool talalt = false;
 				foreach (EditableDolgAlkRecord dolgAlkRecord in DolgAlkRecords)
 				{
 					if (dolgAlkRecord.DolgAlkId == aktdarec.DolgAlkId)
 					{
 						DolgAlkRecords.MoveCurrentTo(dolgAlkRecord);
-						flag = true;
+						talalt = true;
 						break;
 					}
 				}
-				if (!flag)
+				if (!talalt)
 				{
 					DolgAlkRecords.MoveCurrentToFirst();
 				}
@@ -592,15 +592,15 @@ namespace berdotnet
 				{
 					return;
 				}
-				string text = string.Empty;
-				bool flag = true;
-				if (!dbclient.DeleteDolgozoOsszesAdat(m_AktDolg.Record.dolg_kod, ref text) || !dbclient.DolgozoMuv(m_AktDolg.Record, 2, ref text))
+				string hiba = string.Empty;
+				bool sikeres = true;
+				if (!dbclient.DeleteDolgozoOsszesAdat(m_AktDolg.Record.dolg_kod, ref hiba) || !dbclient.DolgozoMuv(m_AktDolg.Record, 2, ref hiba))
 				{
-					flag = false;
+					sikeres = false;
 				}
-				if (!flag)
+				if (!sikeres)
 				{
-					System.Windows.MessageBox.Show("Hiba történt a törlés közben!" + Environment.NewLine + text, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
+					System.Windows.MessageBox.Show("Hiba történt a törlés közben!" + Environment.NewLine + hiba, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
 				}
 				else
 				{
@@ -650,8 +650,8 @@ namespace berdotnet
 			List<Dolgozo> allDolgozo = dbclient.GetAllDolgozo(m_KivalDolgSzures, m_SzuresKezd, m_SzuresVeg);
 			foreach (Dolgozo item in allDolgozo)
 			{
-				EditableDolgozoRecord item2 = new EditableDolgozoRecord(dbclient, item);
-				m_Dolgozos.Add(item2);
+				EditableDolgozoRecord editrec = new EditableDolgozoRecord(dbclient, item);
+				m_Dolgozos.Add(editrec);
 			}
 			DolgozoRecords = CollectionViewSource.GetDefaultView(m_Dolgozos);
 			SetOrder();
@@ -672,17 +672,17 @@ namespace berdotnet
 				}
 				else
 				{
-					bool flag = false;
+					bool talalt = false;
 					foreach (EditableDolgozoRecord dolgozoRecord in DolgozoRecords)
 					{
 						if (dolgozoRecord.DolgKod == aktdrec.DolgKod)
 						{
 							DolgozoRecords.MoveCurrentTo(dolgozoRecord);
-							flag = true;
+							talalt = true;
 							break;
 						}
 					}
-					if (!flag)
+					if (!talalt)
 					{
 						DolgozoRecords.MoveCurrentToFirst();
 						m_AktDolg = (EditableDolgozoRecord)DolgozoRecords.CurrentItem;
