@@ -78,13 +78,13 @@ namespace berdotnet
 	                            {
 									hibaVane = true;
 	                            }
-								EgyediIdoadatImportSeged ačtAdat = dolgozoAdatai.First();
-								DolgAlkImportAdat.DolgAlkId = ačtAdat.DolgAlkId;
-								DolgAlkImportAdat.Hetiora = ačtAdat.Hetiora;
-								DolgAlkImportAdat.AlkKapcs = ačtAdat.AlkKapcs;
-								DolgAlkImportAdat.BelepDat = ačtAdat.BelepDat;
-								DolgAlkImportAdat.KilepDat = ačtAdat.KilepDat;
-								short keretes = ačtAdat.Keretes;
+								EgyediIdoadatImportSeged aktAdat = dolgozoAdatai.First();
+								DolgAlkImportAdat.DolgAlkId = aktAdat.DolgAlkId;
+								DolgAlkImportAdat.Hetiora = aktAdat.Hetiora;
+								DolgAlkImportAdat.AlkKapcs = aktAdat.AlkKapcs;
+								DolgAlkImportAdat.BelepDat = aktAdat.BelepDat;
+								DolgAlkImportAdat.KilepDat = aktAdat.KilepDat;
+								short keretes = aktAdat.Keretes;
 								List<string> potlekjogcimok = new List<string>();
 								List<int> potlekoszlopok = new List<int>();
 								int lastcolumn = worksheet.LastColumn;
@@ -143,7 +143,7 @@ namespace berdotnet
 										if (hibaVane)
 	                                    {
 											DateTime vizsgaldat = egynap.datum;
-											if (ačtAdat != null && vizsgaldat > ačtAdat.KilepDat && ačtAdat.KilepDat != null)
+											if (aktAdat != null && vizsgaldat > aktAdat.KilepDat && aktAdat.KilepDat != null)
 											{
 												for (DateTime i = egynap.datum; i <= new DateTime(m_KivalasztottEv, KivalasztottHonap, DateTime.DaysInMonth(m_KivalasztottEv, KivalasztottHonap)); i = i.AddDays(1))
 												{
@@ -163,19 +163,19 @@ namespace berdotnet
 												// If none matches, the row is reported and skipped,
 												// and DolgAlkImportAdat still holds the record that
 												// was already added to importLista.
-												ačtAdat = dolgozoAdatai.Where(lda => lda.BelepDat <= egynap.datum && (lda.KilepDat > egynap.datum || lda.KilepDat == null)).FirstOrDefault();
-												if (ačtAdat != null)
+												aktAdat = dolgozoAdatai.Where(lda => lda.BelepDat <= egynap.datum && (lda.KilepDat > egynap.datum || lda.KilepDat == null)).FirstOrDefault();
+												if (aktAdat != null)
 												{
 													DolgAlkImportAdat = new DolgAlkImportSeged();
 													DolgAlkImportAdat.Idoadatok = new List<Idoadat>();
 													DolgAlkImportAdat.Potlekok = new List<Idopotlek>();
 													DolgAlkImportAdat.DolgNev = dolgnev;
-													DolgAlkImportAdat.DolgAlkId = ačtAdat.DolgAlkId;
-													DolgAlkImportAdat.Hetiora = ačtAdat.Hetiora;
-													DolgAlkImportAdat.AlkKapcs = ačtAdat.AlkKapcs;
-													keretes = ačtAdat.Keretes;
-													DolgAlkImportAdat.BelepDat = ačtAdat.BelepDat;
-													DolgAlkImportAdat.KilepDat = ačtAdat.KilepDat;
+													DolgAlkImportAdat.DolgAlkId = aktAdat.DolgAlkId;
+													DolgAlkImportAdat.Hetiora = aktAdat.Hetiora;
+													DolgAlkImportAdat.AlkKapcs = aktAdat.AlkKapcs;
+													keretes = aktAdat.Keretes;
+													DolgAlkImportAdat.BelepDat = aktAdat.BelepDat;
+													DolgAlkImportAdat.KilepDat = aktAdat.KilepDat;
 													for (DateTime i = new DateTime(m_KivalasztottEv, KivalasztottHonap, 1); i < egynap.datum; i = i.AddDays(1))
 													{
 														var fuggoIdoadat = new Idoadat();

@@ -199,16 +199,16 @@ namespace berdotnet
         {
 
 
-            DolgalkKijelIdoadatMasolashoz asd = sender as DolgalkKijelIdoadatMasolashoz;
-            if (asd != null)
+            DolgalkKijelIdoadatMasolashoz kijelPopup = sender as DolgalkKijelIdoadatMasolashoz;
+            if (kijelPopup != null)
             {
-                asd.Closed -= dolgalkkijel_Closed;
-                if (asd.DialogResult.HasValue && asd.DialogResult.Value)
+                kijelPopup.Closed -= dolgalkkijel_Closed;
+                if (kijelPopup.DialogResult.HasValue && kijelPopup.DialogResult.Value)
                 {
                     // Targets are collected as DolgAlkId values; if none were ticked the list is
                     // empty and still passed to the copy call.
                     List<int> masolDolgAlkok = new List<int>();
-                    foreach (DolgalkKijelAdatIdoadatMasolashoz d1 in asd.DolgAlkRecords)
+                    foreach (DolgalkKijelAdatIdoadatMasolashoz d1 in kijelPopup.DolgAlkRecords)
                     {
                         if (d1.Kijelolt)
                         {

@@ -54,11 +54,11 @@ namespace berdotnet
       if (ofd.ShowDialog() == true )
       {
         
-        BitmapImage asd;
+        BitmapImage ujKepForras;
         byte[] ujKep;
         try
         {
-          asd = new BitmapImage(new Uri(ofd.FileName));
+          ujKepForras = new BitmapImage(new Uri(ofd.FileName));
           ujKep = File.ReadAllBytes(ofd.FileName);
         }
         catch (Exception ex)
@@ -80,7 +80,7 @@ namespace berdotnet
           return;
         }
         m_UjKep = false;
-        photo.Source = asd;
+        photo.Source = ujKepForras;
       }
     }
 
