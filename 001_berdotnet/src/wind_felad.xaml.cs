@@ -137,22 +137,22 @@ namespace berdotnet
         public bool FeladParamTipusComboTolt()
         {
             this.m_FeladParamTipusok.Clear();
-            bool flag = false;
+            bool vanTipus = false;
             List<FeladParamTipus> paramTipusList = this.dbclient.GetAllFeladParamTipus(this.m_Par.Ev);
             if (paramTipusList != null && paramTipusList.Count > 0)
             {
-                int index1 = 0;
-                int index2 = 0;
+                int kivalasztottIndex = 0;
+                int index = 0;
                 foreach (FeladParamTipus feladParamTipus in paramTipusList)
                 {
                     this.m_FeladParamTipusok.Add(new EditableFeladParamTipusRecord(this.dbclient, feladParamTipus));
                     if (feladParamTipus.fpt_tip == this.Par.FeladParamTipus)
-                        index1 = index2;
-                    ++index2;
+                        kivalasztottIndex = index;
+                    ++index;
                 }
-                // index1 stays 0 when no type matches, so the first one is selected.
-                this.Par.FeladParamTipus = this.m_FeladParamTipusok[index1].FeladParamTipusKod;
-                flag = true;
+                // kivalasztottIndex stays 0 when no type matches, so the first one is selected.
+                this.Par.FeladParamTipus = this.m_FeladParamTipusok[kivalasztottIndex].FeladParamTipusKod;
+                vanTipus = true;
             }
             else
                 this.Par.FeladParamTipus = -1;
@@ -162,7 +162,7 @@ namespace berdotnet
                 this.PropertyChanged((object) this, new PropertyChangedEventArgs(nameof (FeladParamTipusok)));
                 this.PropertyChanged((object) this, new PropertyChangedEventArgs(nameof (VanFeladParamTipus)));
             }
-            return flag;
+            return vanTipus;
         }
 
         private void InditButton_Click(object sender, RoutedEventArgs e)
@@ -180,10 +180,10 @@ namespace berdotnet
       // also passes SzervSzures, which governs how the list is used.
       if (Par.SzervreSzur)
       {
-        int num = 0;
+        int kijeloltSzervekSzama = 0;
         if (this.m_Szervs != null)
-          num = this.m_Szervs.Where<MarkableSzervRecord>((Func<MarkableSzervRecord, bool>) (sz => sz.SzervKijelolt)).Count<MarkableSzervRecord>();
-        if (num == 0)
+          kijeloltSzervekSzama = this.m_Szervs.Where<MarkableSzervRecord>((Func<MarkableSzervRecord, bool>) (sz => sz.SzervKijelolt)).Count<MarkableSzervRecord>();
+        if (kijeloltSzervekSzama == 0)
         {
           int num1 = (int) System.Windows.MessageBox.Show("Nincs egyetlen szervezeti egység sem kijelölve a listázáshoz.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
           return;
@@ -192,7 +192,7 @@ namespace berdotnet
       }
       // The question is asked before the calculation. With OK, files are written only after the
       // review dialog closes with a true result.
-      bool flag = System.Windows.MessageBox.Show("Szeretné megjeleníteni az adatokat a feladás fájl elkészítése előtt?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK;
+      bool megjelenit = System.Windows.MessageBox.Show("Szeretné megjeleníteni az adatokat a feladás fájl elkészítése előtt?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK;
       List<string> hibalist = new List<string>();
       if (!this.FeladasAtszamol(ref hibalist))
       {
@@ -207,27 +207,27 @@ namespace berdotnet
       {
         int num2 = (int) System.Windows.MessageBox.Show("Nincs feladandó adat.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
       }
-      else if (flag)
+      else if (megjelenit)
       {
-        string empty = string.Empty;
+        string szervLeiras = string.Empty;
         if (this.m_Par.SzervSzures == 1)
         {
-          empty = "Kijelölt szervezeti egység(ek):";
-          bool flag1 = true;
+          szervLeiras = "Kijelölt szervezeti egység(ek):";
+          bool elso = true;
           foreach (MarkableSzervRecord szerv in this.m_Szervs)
           {
             if (szerv.SzervKijelolt)
             {
-              if (!flag1)
-                empty += ", ";
-              empty += szerv.SzervMegnev;
-              flag1 = false;
+              if (!elso)
+                szervLeiras += ", ";
+              szervLeiras += szerv.SzervMegnev;
+              elso = false;
             }
           }
         }
         else if (this.m_Par.SzervSzures == 2)
-          empty = "Szervezeti egységhez nem tartozók";
-        KonyvelFeladMegnez konyvelFeladMegnez = new KonyvelFeladMegnez(this.dbclient, this.m_Feladandok, this.m_Par.Record, empty);
+          szervLeiras = "Szervezeti egységhez nem tartozók";
+        KonyvelFeladMegnez konyvelFeladMegnez = new KonyvelFeladMegnez(this.dbclient, this.m_Feladandok, this.m_Par.Record, szervLeiras);
         konyvelFeladMegnez.Closed += new EventHandler(this.KonyvelFeladMegnez_Closed);
         konyvelFeladMegnez.ShowDialog();
       }
@@ -255,16 +255,16 @@ namespace berdotnet
       string errormess = string.Empty;
       if (this.m_Par.FogadoProgram == 1)
       {
-        string str1 = prgvar.ListaDirCeg + "Felad_" + strproc.CegnevbolKonyvtarnev(prgvar.Cegnyitasbolcegadat.Nev) + "_" + DateTime.Today.ToString("yyyyMMdd") + ".xml";
+        string alapFajlnev = prgvar.ListaDirCeg + "Felad_" + strproc.CegnevbolKonyvtarnev(prgvar.Cegnyitasbolcegadat.Nev) + "_" + DateTime.Today.ToString("yyyyMMdd") + ".xml";
         SaveFileDialog saveFileDialog = new SaveFileDialog();
-        saveFileDialog.InitialDirectory = Path.GetDirectoryName(str1);
-        saveFileDialog.FileName = str1;
+        saveFileDialog.InitialDirectory = Path.GetDirectoryName(alapFajlnev);
+        saveFileDialog.FileName = alapFajlnev;
         saveFileDialog.DefaultExt = "xml";
         saveFileDialog.Filter = "XML Files (*.xml)|*.xml;";
-        bool? nullable = saveFileDialog.ShowDialog();
+        bool? eredmeny = saveFileDialog.ShowDialog();
         bool flag = true;
         // Cancelling the save dialog ends the export silently.
-        if (nullable.GetValueOrDefault() == flag & nullable.HasValue)
+        if (eredmeny.GetValueOrDefault() == flag & eredmeny.HasValue)
         {
           string FileName = saveFileDialog.FileName;
           if (this.KontirDotNetFelad(FileName, ref errormess))
@@ -293,19 +293,19 @@ namespace berdotnet
       }
       else if (this.m_Par.FogadoProgram == 4)
       {
-        string str1 = prgvar.ListaDirCeg + "Felad_" + DateTime.Today.ToString("yyyyMMdd") + ".rvf";
+        string alapFajlnev = prgvar.ListaDirCeg + "Felad_" + DateTime.Today.ToString("yyyyMMdd") + ".rvf";
         SaveFileDialog saveFileDialog = new SaveFileDialog();
         saveFileDialog.InitialDirectory = prgvar.ListaDirCeg;
-        saveFileDialog.FileName = str1;
+        saveFileDialog.FileName = alapFajlnev;
         saveFileDialog.Filter = "RVF Files (*.rvf)|*.rvf;";
-        bool? nullable = saveFileDialog.ShowDialog();
+        bool? eredmeny = saveFileDialog.ShowDialog();
         bool flag = true;
-        if (nullable.GetValueOrDefault() == flag & nullable.HasValue)
+        if (eredmeny.GetValueOrDefault() == flag & eredmeny.HasValue)
         {
-          string str2 = saveFileDialog.FileName;
-          if (File.Exists(str2))
-            File.Delete(str2);
-          if (this.RLBFelad(str2, ref errormess))
+          string fajlnev = saveFileDialog.FileName;
+          if (File.Exists(fajlnev))
+            File.Delete(fajlnev);
+          if (this.RLBFelad(fajlnev, ref errormess))
           {
             int num = (int) System.Windows.MessageBox.Show("A feladás fájlok létrehozása sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
           }
@@ -319,19 +319,19 @@ namespace berdotnet
       {
         if (this.m_Par.FogadoProgram != 5)
           return;
-        string str1 = prgvar.ListaDirCeg + "Felad_" + DateTime.Today.ToString("yyyyMMdd") + ".txt";
+        string alapFajlnev = prgvar.ListaDirCeg + "Felad_" + DateTime.Today.ToString("yyyyMMdd") + ".txt";
         SaveFileDialog saveFileDialog = new SaveFileDialog();
         saveFileDialog.InitialDirectory = prgvar.ListaDirCeg;
-        saveFileDialog.FileName = str1;
+        saveFileDialog.FileName = alapFajlnev;
         saveFileDialog.Filter = "TXT Files (*.txt)|*.txt;";
-        bool? nullable = saveFileDialog.ShowDialog();
+        bool? eredmeny = saveFileDialog.ShowDialog();
         bool flag = true;
-        if (nullable.GetValueOrDefault() == flag & nullable.HasValue)
+        if (eredmeny.GetValueOrDefault() == flag & eredmeny.HasValue)
         {
-          string str2 = saveFileDialog.FileName;
-          if (File.Exists(str2))
-            File.Delete(str2);
-          if (this.NovitaxFelad(str2, ref errormess))
+          string fajlnev = saveFileDialog.FileName;
+          if (File.Exists(fajlnev))
+            File.Delete(fajlnev);
+          if (this.NovitaxFelad(fajlnev, ref errormess))
           {
             int num = (int) System.Windows.MessageBox.Show("A feladás fájlok létrehozása sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
           }
@@ -403,7 +403,7 @@ namespace berdotnet
         Bceg bcegAdatForList = this.dbclient.GetBcegAdatForList();
         EditableBcegRecord editableBcegRecord = new EditableBcegRecord(this.dbclient, bcegAdatForList);
         StringBuilder stringBuilder = new StringBuilder();
-        int num1 = 0;
+        int sorokSzama = 0;
         foreach (EditableFeladParamRecord feladandok in this.m_Feladandok)
         {
           if (feladandok.Ertek != Decimal.Zero)
@@ -413,16 +413,16 @@ namespace berdotnet
               foreach (EditableMfelbRecord editableMfelbRecord in feladandok.MunkaszamosBontas)
               {
                 if (editableMfelbRecord.Ertek > Decimal.Zero)
-                  ++num1;
+                  ++sorokSzama;
               }
             }
             else
-              ++num1;
+              ++sorokSzama;
           }
         }
-        string str1 = "Bér " + this.m_Par.KonyvelDat.Value.ToString("MM") + "/" + this.m_Par.KonyvelDat.Value.ToString("yyyy");
-        stringBuilder.AppendLine(editableBcegRecord.Cegnev.PadRight(40, ' ').Substring(0, 40) + new string(' ', 40) + num1.ToString("#0").PadLeft(7, '0').Substring(0, 7));
-        int num2 = 1;
+        string bizonylatSzoveg = "Bér " + this.m_Par.KonyvelDat.Value.ToString("MM") + "/" + this.m_Par.KonyvelDat.Value.ToString("yyyy");
+        stringBuilder.AppendLine(editableBcegRecord.Cegnev.PadRight(40, ' ').Substring(0, 40) + new string(' ', 40) + sorokSzama.ToString("#0").PadLeft(7, '0').Substring(0, 7));
+        int sorszam = 1;
         foreach (EditableFeladParamRecord feladandok in this.m_Feladandok)
         {
           if (feladandok.Ertek != Decimal.Zero)
@@ -436,17 +436,17 @@ namespace berdotnet
                   // The amount is zero-padded to 12 digits and cut to 12 characters. A negative
                   // amount keeps its minus sign inside the padding. Negative split amounts are
                   // left out.
-                  string str2 = num2.ToString("#0").PadLeft(7, '0').Substring(0, 7) + this.m_Par.KonyvelDat.Value.ToString("yyyyMMdd") + str1.PadRight(16, ' ').Substring(0, 16) + feladandok.Megnevezes.PadRight(40, ' ').Substring(0, 40) + editableMfelbRecord.Munkaszam.PadRight(8, ' ').Substring(0, 8) + new string(' ', 8) + feladandok.Tartozik.PadRight(8, ' ').Substring(0, 8) + feladandok.Kovetel.PadRight(8, ' ').Substring(0, 8) + editableMfelbRecord.Ertek.ToString("#0").PadLeft(12, '0').Substring(0, 12) + "HUF" + new string(' ', 24);
-                  stringBuilder.AppendLine(str2);
-                  ++num2;
+                  string sor = sorszam.ToString("#0").PadLeft(7, '0').Substring(0, 7) + this.m_Par.KonyvelDat.Value.ToString("yyyyMMdd") + bizonylatSzoveg.PadRight(16, ' ').Substring(0, 16) + feladandok.Megnevezes.PadRight(40, ' ').Substring(0, 40) + editableMfelbRecord.Munkaszam.PadRight(8, ' ').Substring(0, 8) + new string(' ', 8) + feladandok.Tartozik.PadRight(8, ' ').Substring(0, 8) + feladandok.Kovetel.PadRight(8, ' ').Substring(0, 8) + editableMfelbRecord.Ertek.ToString("#0").PadLeft(12, '0').Substring(0, 12) + "HUF" + new string(' ', 24);
+                  stringBuilder.AppendLine(sor);
+                  ++sorszam;
                 }
               }
             }
             else
             {
-              string str2 = num2.ToString("#0").PadLeft(7, '0').Substring(0, 7) + this.m_Par.KonyvelDat.Value.ToString("yyyyMMdd") + str1.PadRight(16, ' ').Substring(0, 16) + feladandok.Megnevezes.PadRight(40, ' ').Substring(0, 40) + new string(' ', 8) + new string(' ', 8) + feladandok.Tartozik.PadRight(8, ' ').Substring(0, 8) + feladandok.Kovetel.PadRight(8, ' ').Substring(0, 8) + feladandok.Ertek.ToString("#0").PadLeft(12, '0').Substring(0, 12) + "HUF" + new string(' ', 24);
-              stringBuilder.AppendLine(str2);
-              ++num2;
+              string sor = sorszam.ToString("#0").PadLeft(7, '0').Substring(0, 7) + this.m_Par.KonyvelDat.Value.ToString("yyyyMMdd") + bizonylatSzoveg.PadRight(16, ' ').Substring(0, 16) + feladandok.Megnevezes.PadRight(40, ' ').Substring(0, 40) + new string(' ', 8) + new string(' ', 8) + feladandok.Tartozik.PadRight(8, ' ').Substring(0, 8) + feladandok.Kovetel.PadRight(8, ' ').Substring(0, 8) + feladandok.Ertek.ToString("#0").PadLeft(12, '0').Substring(0, 12) + "HUF" + new string(' ', 24);
+              stringBuilder.AppendLine(sor);
+              ++sorszam;
             }
           }
         }
@@ -480,31 +480,31 @@ namespace berdotnet
     {
       try
       {
-        string str1 = this.m_Par.KonyvelDat.Value.ToString("yy");
-        string str2 = this.m_Par.KonyvelDat.Value.ToString("MM");
-        string str3 = this.m_Par.KonyvelDat.Value.ToString("dd");
-        string str4 = "Berfelad" + str2;
+        string ev = this.m_Par.KonyvelDat.Value.ToString("yy");
+        string ho = this.m_Par.KonyvelDat.Value.ToString("MM");
+        string nap = this.m_Par.KonyvelDat.Value.ToString("dd");
+        string bizonylatszam = "Berfelad" + ho;
         string ujEgykeNaplo = this.m_Par.UjEgykeNaplo;
         // Receiving program 2 uses narrower fields than 3: text 25 instead of 40, account and work
         // number 6 instead of 8. Each uses its own template archive.
-        int num1 = this.m_Par.FogadoProgram == 2 ? 25 : 40;
-        int num2 = this.m_Par.FogadoProgram == 2 ? 6 : 8;
-        int num3 = this.m_Par.FogadoProgram == 2 ? 6 : 8;
-        string str5 = mproc.ExePath() + (this.m_Par.FogadoProgram == 2 ? "FSU.ZIP" : "FSWU.ZIP");
-        if (!System.IO.File.Exists(str5))
+        int szovegHossz = this.m_Par.FogadoProgram == 2 ? 25 : 40;
+        int fokszamHossz = this.m_Par.FogadoProgram == 2 ? 6 : 8;
+        int munkaszamHossz = this.m_Par.FogadoProgram == 2 ? 6 : 8;
+        string sablonZip = mproc.ExePath() + (this.m_Par.FogadoProgram == 2 ? "FSU.ZIP" : "FSWU.ZIP");
+        if (!System.IO.File.Exists(sablonZip))
         {
           errormess = "Nem léteznek a feladáshoz szükséges segédállományok!";
           return false;
         }
         string dir = strproc.Teljesutvonal(this.m_Par.UjEgykeUtvonal);
-        string str6 = "felnt.dbf";
-        string str7 = "felnf.dbf";
+        string tetelTabla = "felnt.dbf";
+        string fejTabla = "felnf.dbf";
         // Declining to overwrite returns false with an empty error message. The caller still shows
         // its error box.
-        if ((System.IO.File.Exists(dir + str7) || System.IO.File.Exists(dir + str6))
+        if ((System.IO.File.Exists(dir + fejTabla) || System.IO.File.Exists(dir + tetelTabla))
             && System.Windows.MessageBox.Show("A kiválasztott könyvtárban már léteznek a feladás fájlok. Szeretné felülírni?", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.Cancel)
           return false;
-        using (Ionic.Zip.ZipFile zipFile = Ionic.Zip.ZipFile.Read(str5))
+        using (Ionic.Zip.ZipFile zipFile = Ionic.Zip.ZipFile.Read(sablonZip))
         {
           if (!Directory.Exists(dir))
             Directory.CreateDirectory(dir);
@@ -516,53 +516,53 @@ namespace berdotnet
         {
           oleDbConnection.Open();
           OleDbCommand oleDbCommand = oleDbConnection.CreateCommand();
-          int num4 = 1;
+          int sorsz = 1;
           foreach (EditableFeladParamRecord feladandok in this.m_Feladandok)
           {
             if (feladandok.Ertek != Decimal.Zero)
             {
-              decimal d = 0M;
-              string str8 = feladandok.Megnevezes.PadRight(num1).Substring(0, num1);
-              string str9 = feladandok.Tartozik.PadRight(num2).Substring(0, num2);
-              string str10 = feladandok.Kovetel.PadRight(num2).Substring(0, num2);
+              decimal bontasOsszeg = 0M;
+              string megnevezes = feladandok.Megnevezes.PadRight(szovegHossz).Substring(0, szovegHossz);
+              string tartozik = feladandok.Tartozik.PadRight(fokszamHossz).Substring(0, fokszamHossz);
+              string kovetel = feladandok.Kovetel.PadRight(fokszamHossz).Substring(0, fokszamHossz);
               if (feladandok.MunkaszamosBontas.Count > 0 && !this.Par.NemKellMunkaszamBontas)
               {
                 foreach (EditableMfelbRecord editableMfelbRecord in feladandok.MunkaszamosBontas)
                 {
                   // The sequence number is right-aligned in 5 characters and is shared by the
                   // header row and its T and K rows, which links them together.
-                  string str11 = string.Format("{0,5:0}", (object) num4);
-                  ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + str7 + "] ([naplo], [sorszam],[bizev],[honap],[bizdat],[bizszam],[szoveg]) VALUES (?,?,?,?,?,?,?)", ujEgykeNaplo, str11, str1, str2, str3, str4, str8);
-                  string str12 = string.Empty;
+                  string sorszSzoveg = string.Format("{0,5:0}", (object) sorsz);
+                  ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + fejTabla + "] ([naplo], [sorszam],[bizev],[honap],[bizdat],[bizszam],[szoveg]) VALUES (?,?,?,?,?,?,?)", ujEgykeNaplo, sorszSzoveg, ev, ho, nap, bizonylatszam, megnevezes);
+                  string gyujtoMunkaszam = string.Empty;
                   // For accounts starting with 4, the work number is written into the collector
                   // field only when UjEgykeGyujtve is set. Other accounts always carry it.
                   // Substring(0, 1) throws on an empty account code.
                   if (this.m_Par.UjEgykeGyujtve || feladandok.Tartozik.Substring(0, 1) != "4")
-                    str12 = editableMfelbRecord.Munkaszam.PadRight(num3).Substring(0, num3);
+                    gyujtoMunkaszam = editableMfelbRecord.Munkaszam.PadRight(munkaszamHossz).Substring(0, munkaszamHossz);
                   // The amount is put into the SQL text as a whole number instead of being passed
                   // as a parameter. The order of the parameter values must match the order of the
                   // ? placeholders.
-                  ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + str6 + "] ([naplo], [sorszam],[tk],[fokszam],[ossz],[gyujto]) VALUES (?,?,'T',?," + editableMfelbRecord.Ertek.ToString("#0") + ", ?)", ujEgykeNaplo, str11, str9, str12);
-                  str12 = string.Empty;
+                  ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + tetelTabla + "] ([naplo], [sorszam],[tk],[fokszam],[ossz],[gyujto]) VALUES (?,?,'T',?," + editableMfelbRecord.Ertek.ToString("#0") + ", ?)", ujEgykeNaplo, sorszSzoveg, tartozik, gyujtoMunkaszam);
+                  gyujtoMunkaszam = string.Empty;
                   if (this.m_Par.UjEgykeGyujtve || feladandok.Kovetel.Substring(0, 1) != "4")
-                    str12 = editableMfelbRecord.Munkaszam.PadRight(num3).Substring(0, num3);
-                  ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + str6 + "] ([naplo], [sorszam],[tk],[fokszam],[ossz],[gyujto]) VALUES (?,?,'K',?," + editableMfelbRecord.Ertek.ToString("#0") + ",?)", ujEgykeNaplo, str11, str10, str12);
-                  ++num4;
-                  d += editableMfelbRecord.Ertek;
+                    gyujtoMunkaszam = editableMfelbRecord.Munkaszam.PadRight(munkaszamHossz).Substring(0, munkaszamHossz);
+                  ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + tetelTabla + "] ([naplo], [sorszam],[tk],[fokszam],[ossz],[gyujto]) VALUES (?,?,'K',?," + editableMfelbRecord.Ertek.ToString("#0") + ",?)", ujEgykeNaplo, sorszSzoveg, kovetel, gyujtoMunkaszam);
+                  ++sorsz;
+                  bontasOsszeg += editableMfelbRecord.Ertek;
                 }
               }
               // Anything left after the per-work-number rows (the whole amount when there is no
               // split) is written as one more voucher with an empty collector field. A negative
               // remainder is skipped.
-              decimal num5 = feladandok.Ertek - d;
-              if (num5 > Decimal.Zero)
+              decimal maradek = feladandok.Ertek - bontasOsszeg;
+              if (maradek > Decimal.Zero)
               {
-                string str11 = string.Format("{0,5:0}", (object) num4);
-                ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + str7 + "] ([naplo], [sorszam],[bizev],[honap],[bizdat],[bizszam],[szoveg]) VALUES (?,?,?,?,?,?,?)", ujEgykeNaplo, str11, str1, str2, str3, str4, str8);
-                string empty = string.Empty;
-                ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + str6 + "] ([naplo], [sorszam],[tk],[fokszam],[ossz],[gyujto]) VALUES (?,?,'T',?," + num5.ToString("#0") + ",?)", ujEgykeNaplo, str11, str9, empty);
-                ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + str6 + "] ([naplo], [sorszam],[tk],[fokszam],[ossz],[gyujto]) VALUES (?,?,'K',?," + num5.ToString("#0") + ",?)", ujEgykeNaplo, str11, str10, empty);
-                ++num4;
+                string sorszSzoveg = string.Format("{0,5:0}", (object) sorsz);
+                ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + fejTabla + "] ([naplo], [sorszam],[bizev],[honap],[bizdat],[bizszam],[szoveg]) VALUES (?,?,?,?,?,?,?)", ujEgykeNaplo, sorszSzoveg, ev, ho, nap, bizonylatszam, megnevezes);
+                string uresGyujto = string.Empty;
+                ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + tetelTabla + "] ([naplo], [sorszam],[tk],[fokszam],[ossz],[gyujto]) VALUES (?,?,'T',?," + maradek.ToString("#0") + ",?)", ujEgykeNaplo, sorszSzoveg, tartozik, uresGyujto);
+                ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + tetelTabla + "] ([naplo], [sorszam],[tk],[fokszam],[ossz],[gyujto]) VALUES (?,?,'K',?," + maradek.ToString("#0") + ",?)", ujEgykeNaplo, sorszSzoveg, kovetel, uresGyujto);
+                ++sorsz;
               }
             }
           }
@@ -570,7 +570,7 @@ namespace berdotnet
         // FELAD.PAR is overwritten, using code page 852. It holds the company sequence number
         // followed by the two-digit year, the month and today's date.
         using (StreamWriter streamWriter = new StreamWriter(dir + "FELAD.PAR", false, Encoding.GetEncoding(852)))
-          streamWriter.WriteLine(this.m_Par.UjEgykeCegSorsz + str1 + str2 + DateTime.Today.ToString("yyyyMMdd"));
+          streamWriter.WriteLine(this.m_Par.UjEgykeCegSorsz + ev + ho + DateTime.Today.ToString("yyyyMMdd"));
         return true;
       }
       catch (Exception ex)
@@ -586,7 +586,7 @@ namespace berdotnet
       {
         // The gross total counts only non-negative amounts, while the detail lines include every
         // non-zero amount, so the two can differ when negatives are present.
-        decimal num1 = this.m_Feladandok.Cast<EditableFeladParamRecord>().Where<EditableFeladParamRecord>((Func<EditableFeladParamRecord, bool>) (f => f.Ertek >= Decimal.Zero)).Select<EditableFeladParamRecord, decimal>((Func<EditableFeladParamRecord, decimal>) (f => f.Ertek)).Sum();
+        decimal brutto = this.m_Feladandok.Cast<EditableFeladParamRecord>().Where<EditableFeladParamRecord>((Func<EditableFeladParamRecord, bool>) (f => f.Ertek >= Decimal.Zero)).Select<EditableFeladParamRecord, decimal>((Func<EditableFeladParamRecord, decimal>) (f => f.Ertek)).Sum();
         StringBuilder sb = new StringBuilder();
         sb.AppendLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
         sb.AppendLine("<konyveles>");
@@ -596,7 +596,7 @@ namespace berdotnet
         sb.AppendLine("<konyv_dat>" + this.m_Par.KonyvelDat.Value.ToString("yyyy.MM.dd") + "</konyv_dat>");
         sb.AppendLine("<teljesites_dat>" + this.m_Par.KonyvelDat.Value.ToString("yyyy.MM.dd") + "</teljesites_dat>");
         sb.AppendLine("<esedekesseg_dat>" + this.m_Par.KonyvelDat.Value.ToString("yyyy.MM.dd") + "</esedekesseg_dat>");
-        sb.AppendLine("<bizonylat_brutto>" + num1.ToString("#0.00") + "</bizonylat_brutto>");
+        sb.AppendLine("<bizonylat_brutto>" + brutto.ToString("#0.00") + "</bizonylat_brutto>");
         sb.AppendLine("<kontirozasok>");
         this.DotNetTorzs(ref sb);
         sb.AppendLine("</kontirozasok>");
@@ -710,35 +710,35 @@ namespace berdotnet
                 feladandok.Ertek = Convert.ToDecimal(ertek1.EgeszErtek);
               else if (ertek1.ErtekTipus == 3)
                 feladandok.Ertek = Math.Round(Convert.ToDecimal(ertek1.LebegopontosErtek), 0, MidpointRounding.AwayFromZero);
-              decimal d1 = 0.0M;
-              string empty = string.Empty;
-              decimal d2 = 0.0M;
+              decimal bontasOsszeg = 0.0M;
+              string legnagyobbMunkaszam = string.Empty;
+              decimal legnagyobbErtek = 0.0M;
               // Splits are only worked out for a non-zero total. A zero total leaves
               // MunkaszamosBontas empty.
               if (feladandok.Ertek != Decimal.Zero)
               {
-                foreach (string str in munkaszamok)
+                foreach (string munkaszam in munkaszamok)
                 {
                   // The work number is set on the shared parameter object before each evaluation.
                   // The evaluators registered in the constructor were built with that same object.
-                  this.m_BerPar.Munkaszam = str;
+                  this.m_BerPar.Munkaszam = munkaszam;
                   Ertek ertek2;
                   if ((ertek2 = this.m_KifKiert.Kiertekeles()) != null)
                   {
-                    decimal d3 = 0.0M;
+                    decimal munkaszamErtek = 0.0M;
                     if (ertek2.ErtekTipus == 2)
-                      d3 = Convert.ToDecimal(ertek2.EgeszErtek);
+                      munkaszamErtek = Convert.ToDecimal(ertek2.EgeszErtek);
                     else if (ertek2.ErtekTipus == 3)
-                      d3 = Math.Round(Convert.ToDecimal(ertek2.LebegopontosErtek), 0, MidpointRounding.AwayFromZero);
-                    d1 += d3;
-                    if (d3 != Decimal.Zero)
+                      munkaszamErtek = Math.Round(Convert.ToDecimal(ertek2.LebegopontosErtek), 0, MidpointRounding.AwayFromZero);
+                    bontasOsszeg += munkaszamErtek;
+                    if (munkaszamErtek != Decimal.Zero)
                     {
-                      if (d3 > d2)
+                      if (munkaszamErtek > legnagyobbErtek)
                       {
-                        d2 = d3;
-                        empty = str;
+                        legnagyobbErtek = munkaszamErtek;
+                        legnagyobbMunkaszam = munkaszam;
                       }
-                      feladandok.MunkaszamosBontas.Add(new EditableMfelbRecord(this.dbclient, str, d3));
+                      feladandok.MunkaszamosBontas.Add(new EditableMfelbRecord(this.dbclient, munkaszam, munkaszamErtek));
                     }
                   }
                   else
@@ -749,23 +749,23 @@ namespace berdotnet
                 }
                 // A difference under 10 between the total and the sum of the splits is treated as
                 // rounding and moved onto the work number with the largest share. For example, a
-                // total of 1000 with splits of 667 and 334 (sum 1001) gives d3 = 1, so the 667
+                // total of 1000 with splits of 667 and 334 (sum 1001) gives elteres = 1, so the 667
                 // becomes 666. The size of the difference is compared, whichever side is larger.
-                if (Math.Abs(feladandok.Ertek - d1) < new Decimal(10) && feladandok.Ertek - d1 != Decimal.Zero)
+                if (Math.Abs(feladandok.Ertek - bontasOsszeg) < new Decimal(10) && feladandok.Ertek - bontasOsszeg != Decimal.Zero)
                 {
-                  decimal d3 = d1 - feladandok.Ertek;
+                  decimal elteres = bontasOsszeg - feladandok.Ertek;
                   foreach (EditableMfelbRecord editableMfelbRecord in feladandok.MunkaszamosBontas)
                   {
                     // The correction is applied only if it leaves that split positive; otherwise
                     // nothing is adjusted and the mismatch stays.
-                    if (editableMfelbRecord.Munkaszam == empty && editableMfelbRecord.Ertek - d3 > Decimal.Zero)
+                    if (editableMfelbRecord.Munkaszam == legnagyobbMunkaszam && editableMfelbRecord.Ertek - elteres > Decimal.Zero)
                     {
-                      editableMfelbRecord.Ertek = editableMfelbRecord.Ertek - d3;
+                      editableMfelbRecord.Ertek = editableMfelbRecord.Ertek - elteres;
                       break;
                     }
                   }
                 }
-                else if (feladandok.Ertek != d1 && d1 != Decimal.Zero)
+                else if (feladandok.Ertek != bontasOsszeg && bontasOsszeg != Decimal.Zero)
                   feladandok.BontasNemEgyezik = true;
               }
             }
