@@ -185,7 +185,7 @@ namespace berdotnet
           kijeloltSzervekSzama = this.m_Szervs.Where<MarkableSzervRecord>((Func<MarkableSzervRecord, bool>) (sz => sz.SzervKijelolt)).Count<MarkableSzervRecord>();
         if (kijeloltSzervekSzama == 0)
         {
-          int num1 = (int) System.Windows.MessageBox.Show("Nincs egyetlen szervezeti egység sem kijelölve a listázáshoz.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+          System.Windows.MessageBox.Show("Nincs egyetlen szervezeti egység sem kijelölve a listázáshoz.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
           return;
         }
         this.kivalszervek = this.m_Szervs.Where<MarkableSzervRecord>((Func<MarkableSzervRecord, bool>) (sz => sz.SzervKijelolt)).Select<MarkableSzervRecord, int>((Func<MarkableSzervRecord, int>) (sz => sz.SzervKod)).ToList<int>();
@@ -205,7 +205,7 @@ namespace berdotnet
       }
       else if (this.m_Feladandok.Cast<EditableFeladParamRecord>().Where<EditableFeladParamRecord>((Func<EditableFeladParamRecord, bool>) (f => f.Ertek >= Decimal.Zero)).Count<EditableFeladParamRecord>() == 0)
       {
-        int num2 = (int) System.Windows.MessageBox.Show("Nincs feladandó adat.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+        System.Windows.MessageBox.Show("Nincs feladandó adat.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
       }
       else if (megjelenit)
       {
@@ -262,21 +262,20 @@ namespace berdotnet
         saveFileDialog.DefaultExt = "xml";
         saveFileDialog.Filter = "XML Files (*.xml)|*.xml;";
         bool? eredmeny = saveFileDialog.ShowDialog();
-        bool flag = true;
         // Cancelling the save dialog ends the export silently.
-        if (eredmeny.GetValueOrDefault() == flag & eredmeny.HasValue)
+        if (eredmeny.GetValueOrDefault() == true & eredmeny.HasValue)
         {
           string FileName = saveFileDialog.FileName;
           if (this.KontirDotNetFelad(FileName, ref errormess))
           {
-            int num = (int) System.Windows.MessageBox.Show("A feladás fájl létrehozása sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+            System.Windows.MessageBox.Show("A feladás fájl létrehozása sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
           }
           else
           {
             // When KontirDotNetFelad fails with no message, no error box is shown.
             if (string.IsNullOrWhiteSpace(errormess))
               return;
-            int num = (int) System.Windows.MessageBox.Show("Hiba történt a feladás fájl létrehozása közben!" + Environment.NewLine + errormess, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
+            System.Windows.MessageBox.Show("Hiba történt a feladás fájl létrehozása közben!" + Environment.NewLine + errormess, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
           }
         }
       }
@@ -284,11 +283,11 @@ namespace berdotnet
       {
         if (this.ForintSoftFelad(ref errormess))
         {
-          int num = (int) System.Windows.MessageBox.Show("A feladás fájlok létrehozása sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+          System.Windows.MessageBox.Show("A feladás fájlok létrehozása sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
         }
         else
         {
-          int num = (int) System.Windows.MessageBox.Show("Hiba történt a feladás fájlok létrehozása közben!" + Environment.NewLine + errormess, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
+          System.Windows.MessageBox.Show("Hiba történt a feladás fájlok létrehozása közben!" + Environment.NewLine + errormess, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
         }
       }
       else if (this.m_Par.FogadoProgram == 4)
@@ -299,19 +298,18 @@ namespace berdotnet
         saveFileDialog.FileName = alapFajlnev;
         saveFileDialog.Filter = "RVF Files (*.rvf)|*.rvf;";
         bool? eredmeny = saveFileDialog.ShowDialog();
-        bool flag = true;
-        if (eredmeny.GetValueOrDefault() == flag & eredmeny.HasValue)
+        if (eredmeny.GetValueOrDefault() == true & eredmeny.HasValue)
         {
           string fajlnev = saveFileDialog.FileName;
           if (File.Exists(fajlnev))
             File.Delete(fajlnev);
           if (this.RLBFelad(fajlnev, ref errormess))
           {
-            int num = (int) System.Windows.MessageBox.Show("A feladás fájlok létrehozása sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+            System.Windows.MessageBox.Show("A feladás fájlok létrehozása sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
           }
           else
           {
-            int num = (int) System.Windows.MessageBox.Show("Hiba történt a feladás fájlok létrehozása közben!" + Environment.NewLine + errormess, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
+            System.Windows.MessageBox.Show("Hiba történt a feladás fájlok létrehozása közben!" + Environment.NewLine + errormess, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
           }
         }
       }
@@ -325,19 +323,18 @@ namespace berdotnet
         saveFileDialog.FileName = alapFajlnev;
         saveFileDialog.Filter = "TXT Files (*.txt)|*.txt;";
         bool? eredmeny = saveFileDialog.ShowDialog();
-        bool flag = true;
-        if (eredmeny.GetValueOrDefault() == flag & eredmeny.HasValue)
+        if (eredmeny.GetValueOrDefault() == true & eredmeny.HasValue)
         {
           string fajlnev = saveFileDialog.FileName;
           if (File.Exists(fajlnev))
             File.Delete(fajlnev);
           if (this.NovitaxFelad(fajlnev, ref errormess))
           {
-            int num = (int) System.Windows.MessageBox.Show("A feladás fájlok létrehozása sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+            System.Windows.MessageBox.Show("A feladás fájlok létrehozása sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
           }
           else
           {
-            int num = (int) System.Windows.MessageBox.Show("Hiba történt a feladás fájlok létrehozása közben!" + Environment.NewLine + errormess, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
+            System.Windows.MessageBox.Show("Hiba történt a feladás fájlok létrehozása közben!" + Environment.NewLine + errormess, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
           }
         }
       }
