@@ -1812,10 +1812,10 @@ namespace berdotnet
                                             // tested. Any other result type, or a failed
                                             // evaluation, leaves tovabb true, so the page is
                                             // skipped.
-                                            if (Eredmeny.ErtekTipus == 2)
+                                            if (Eredmeny.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                                 tovabb = Convert.ToDecimal(Eredmeny.EgeszErtek) == 0;
                                             else
-                                                if (Eredmeny.ErtekTipus == 3)
+                                                if (Eredmeny.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                                 tovabb = Convert.ToDecimal(Eredmeny.LebegopontosErtek) == 0;
                                         }
                                         if (tovabb)
@@ -1874,10 +1874,10 @@ namespace berdotnet
                                             bool tovabb = true;
                                             if ((Eredmeny = m_KifKiert.Kiertekeles()) != null)
                                             {
-                                                if (Eredmeny.ErtekTipus == 2)
+                                                if (Eredmeny.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                                     tovabb = Convert.ToDecimal(Eredmeny.EgeszErtek) == 0;
                                                 else
-                                                    if (Eredmeny.ErtekTipus == 3)
+                                                    if (Eredmeny.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                                     tovabb = Convert.ToDecimal(Eredmeny.LebegopontosErtek) == 0;
                                             }
                                             if (tovabb)
@@ -1992,10 +1992,10 @@ namespace berdotnet
                                             bool tovabb = true;
                                             if ((Eredmeny = m_KifKiert.Kiertekeles()) != null)
                                             {
-                                                if (Eredmeny.ErtekTipus == 2)
+                                                if (Eredmeny.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                                     tovabb = Convert.ToDecimal(Eredmeny.EgeszErtek) == 0;
                                                 else
-                                                    if (Eredmeny.ErtekTipus == 3)
+                                                    if (Eredmeny.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                                     tovabb = Convert.ToDecimal(Eredmeny.LebegopontosErtek) == 0;
                                             }
                                             if (tovabb)
@@ -2186,10 +2186,10 @@ namespace berdotnet
                                 if ((Eredmeny = m_KifKiert.Kiertekeles()) != null)
                                 {
                                     decimal Eredmd = 0;
-                                    if (Eredmeny.ErtekTipus == 2)
+                                    if (Eredmeny.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                         Eredmd = Convert.ToDecimal(Eredmeny.EgeszErtek);
                                     else
-                                        if (Eredmeny.ErtekTipus == 3)
+                                        if (Eredmeny.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                         Eredmd = Convert.ToDecimal(Eredmeny.LebegopontosErtek);
                                     // For condition fields (FeltMezo), only -1 hides the row and
                                     // zero selects the "false" text. For other fields, zero hides
@@ -2550,10 +2550,10 @@ namespace berdotnet
                                         Inter = 0;
                                         if ((eredm = m_KifKiert.Kiertekeles()) != null)
                                         {
-                                            if (eredm.ErtekTipus == 2)
+                                            if (eredm.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                                 Inter = Convert.ToInt32(eredm.EgeszErtek);
                                             else
-                                                if (eredm.ErtekTipus == 3)
+                                                if (eredm.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                                 Inter = Convert.ToInt32(eredm.LebegopontosErtek);
                                             if (Inter > 0 && Inter < 13)
                                                 m_BerPar.Datumtol = new DateTime(Degebfaj, Inter, 1);
@@ -2566,10 +2566,10 @@ namespace berdotnet
                                         Inter = 0;
                                         if ((eredm = m_KifKiert.Kiertekeles()) != null)
                                         {
-                                            if (eredm.ErtekTipus == 2)
+                                            if (eredm.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                                 Inter = Convert.ToInt32(eredm.EgeszErtek);
                                             else
-                                                if (eredm.ErtekTipus == 3)
+                                                if (eredm.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                                 Inter = Convert.ToInt32(eredm.LebegopontosErtek);
                                             if (Inter > 0 && Inter < 13)
                                                 m_BerPar.Datumig = new DateTime(Degebfaj, Inter, DateTime.DaysInMonth(Degebfaj, Inter));
@@ -2580,10 +2580,10 @@ namespace berdotnet
                                     m_KifKiert.Kifejezes = sor.KiszamolandoKeplet;
                                     if ((eredm = m_KifKiert.Kiertekeles()) != null)
                                     {
-                                        if (eredm.ErtekTipus == 2)
+                                        if (eredm.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                             Eredmed = Convert.ToDecimal(eredm.EgeszErtek);
                                         else
-                                            if (eredm.ErtekTipus == 3)
+                                            if (eredm.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                             Eredmed = Convert.ToDecimal(eredm.LebegopontosErtek);
                                     }
                                     else

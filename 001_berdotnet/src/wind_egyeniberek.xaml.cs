@@ -169,37 +169,37 @@ namespace berdotnet
             // above.
             if ((e = m_KifKiert.Kiertekeles()) != null)
             {
-                if (e.ErtekTipus == 2) Borito.Teljes = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) Borito.Teljes = Convert.ToDecimal(e.LebegopontosErtek);
+                if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) Borito.Teljes = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) Borito.Teljes = Convert.ToDecimal(e.LebegopontosErtek);
             }
             //teljes szellemi
             m_KifKiert.Kifejezes = "letszam('" + prgvar.EgyeniBerAlkmodok + "(TS)')";
             if ((e = m_KifKiert.Kiertekeles()) != null)
             {
-                if (e.ErtekTipus == 2) Borito.TeljesSzellemi = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) Borito.TeljesSzellemi = Convert.ToDecimal(e.LebegopontosErtek);
+                if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) Borito.TeljesSzellemi = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) Borito.TeljesSzellemi = Convert.ToDecimal(e.LebegopontosErtek);
             }
             //teljes fizikai
             m_KifKiert.Kifejezes = "letszam('" + prgvar.EgyeniBerAlkmodok + "(TF)')";
             if ((e = m_KifKiert.Kiertekeles()) != null)
             {
-                if (e.ErtekTipus == 2) Borito.TeljesFizikai = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) Borito.TeljesFizikai = Convert.ToDecimal(e.LebegopontosErtek);
+                if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) Borito.TeljesFizikai = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) Borito.TeljesFizikai = Convert.ToDecimal(e.LebegopontosErtek);
             }
             //resz
             m_KifKiert.Kifejezes = "letszam('" + prgvar.EgyeniBerAlkmodok + "(R)')";
             if ((e = m_KifKiert.Kiertekeles()) != null)
             {
-                if (e.ErtekTipus == 2) Borito.Resz = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) Borito.Resz = Convert.ToDecimal(e.LebegopontosErtek);
+                if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) Borito.Resz = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) Borito.Resz = Convert.ToDecimal(e.LebegopontosErtek);
             }
             //resz szellemi
             m_KifKiert.Kifejezes = "letszam('" + prgvar.EgyeniBerAlkmodok + "(RS)')";
             if ((e = m_KifKiert.Kiertekeles()) != null)
             {
-                if (e.ErtekTipus == 2) Borito.ReszSzellemi = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) Borito.ReszSzellemi = Convert.ToDecimal(e.LebegopontosErtek);
+                if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) Borito.ReszSzellemi = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) Borito.ReszSzellemi = Convert.ToDecimal(e.LebegopontosErtek);
             }
             //resz fizikai
             m_KifKiert.Kifejezes = "letszam('" + prgvar.EgyeniBerAlkmodok + "(RF)')";
             if ((e = m_KifKiert.Kiertekeles()) != null)
             {
-                if (e.ErtekTipus == 2) Borito.ReszFizikai = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) Borito.ReszFizikai = Convert.ToDecimal(e.LebegopontosErtek);
+                if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) Borito.ReszFizikai = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) Borito.ReszFizikai = Convert.ToDecimal(e.LebegopontosErtek);
             }
 
             // With more than 50 full-time plus part-time staff, selection mode 1 is preselected;
@@ -321,31 +321,31 @@ namespace berdotnet
                 // unchanged.
                 if ((e = m_KifKiert.Kiertekeles()) != null)
                 {
-                    if (e.ErtekTipus == 2) item.V09 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) item.V09 = Convert.ToDecimal(e.LebegopontosErtek);
+                    if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) item.V09 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) item.V09 = Convert.ToDecimal(e.LebegopontosErtek);
                 }
                 //v11 éjszaki munkavégzés óráinak összesen
                 m_KifKiert.Kifejezes = adszpar.v11_Keplet;
                 if ((e = m_KifKiert.Kiertekeles()) != null)
                 {
-                    if (e.ErtekTipus == 2) item.V11 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) item.V11 = Convert.ToDecimal(e.LebegopontosErtek);
+                    if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) item.V11 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) item.V11 = Convert.ToDecimal(e.LebegopontosErtek);
                 }
                 //v16 óradij
                 m_KifKiert.Kifejezes = @"oraber";
                 if ((e = m_KifKiert.Kiertekeles()) != null)
                 {
-                    if (e.ErtekTipus == 2) item.V16 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) item.V16 = Convert.ToDecimal(e.LebegopontosErtek);
+                    if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) item.V16 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) item.V16 = Convert.ToDecimal(e.LebegopontosErtek);
                 }
                 //v17 havidij
                 m_KifKiert.Kifejezes = @"haviber";
                 if ((e = m_KifKiert.Kiertekeles()) != null)
                 {
-                    if (e.ErtekTipus == 2) item.V17 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) item.V17 = Convert.ToDecimal(e.LebegopontosErtek);
+                    if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) item.V17 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) item.V17 = Convert.ToDecimal(e.LebegopontosErtek);
                 }
                 //v18 cafetéria   
                 m_KifKiert.Kifejezes = adszpar.v18_Keplet;
                 if ((e = m_KifKiert.Kiertekeles()) != null)
                 {
-                    if (e.ErtekTipus == 2) item.V18 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) item.V18 = Convert.ToDecimal(e.LebegopontosErtek);
+                    if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) item.V18 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) item.V18 = Convert.ToDecimal(e.LebegopontosErtek);
                 }
 
 
@@ -353,35 +353,35 @@ namespace berdotnet
                 m_KifKiert.Kifejezes = adszpar.v19_Keplet;
                 if ((e = m_KifKiert.Kiertekeles()) != null)
                 {
-                    if (e.ErtekTipus == 2) item.V19 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) item.V19 = Convert.ToDecimal(e.LebegopontosErtek);
+                    if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) item.V19 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) item.V19 = Convert.ToDecimal(e.LebegopontosErtek);
                 }
 
                 //v20
                 m_KifKiert.Kifejezes = adszpar.v20_Keplet;
                 if ((e = m_KifKiert.Kiertekeles()) != null)
                 {
-                    if (e.ErtekTipus == 2) item.V20 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) item.V20 = Convert.ToDecimal(e.LebegopontosErtek);
+                    if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) item.V20 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) item.V20 = Convert.ToDecimal(e.LebegopontosErtek);
                 }
 
                 //v21
                 m_KifKiert.Kifejezes = adszpar.v21_Keplet;
                 if ((e = m_KifKiert.Kiertekeles()) != null)
                 {
-                    if (e.ErtekTipus == 2) item.V21 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) item.V21 = Convert.ToDecimal(e.LebegopontosErtek);
+                    if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) item.V21 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) item.V21 = Convert.ToDecimal(e.LebegopontosErtek);
                 }
 
                 //v22
                 m_KifKiert.Kifejezes = adszpar.v22_Keplet;
                 if ((e = m_KifKiert.Kiertekeles()) != null)
                 {
-                    if (e.ErtekTipus == 2) item.V22 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) item.V22 = Convert.ToDecimal(e.LebegopontosErtek);
+                    if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) item.V22 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) item.V22 = Convert.ToDecimal(e.LebegopontosErtek);
                 }
 
                 //v23
                 m_KifKiert.Kifejezes = adszpar.v23_Keplet;
                 if ((e = m_KifKiert.Kiertekeles()) != null)
                 {
-                    if (e.ErtekTipus == 2) item.V23 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) item.V23 = Convert.ToDecimal(e.LebegopontosErtek);
+                    if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) item.V23 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) item.V23 = Convert.ToDecimal(e.LebegopontosErtek);
                 }
 
                 // Days lost on working days plus sick and holiday days in May. More than 3 in
@@ -413,7 +413,7 @@ namespace berdotnet
                 m_KifKiert.Kifejezes = adszpar.v24_Keplet;
                 if ((e = m_KifKiert.Kiertekeles()) != null)
                 {
-                    if (e.ErtekTipus == 2) item.V24 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) item.V24 = Convert.ToDecimal(e.LebegopontosErtek);
+                    if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) item.V24 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) item.V24 = Convert.ToDecimal(e.LebegopontosErtek);
                 }
 
                 //v25 előző év
@@ -422,14 +422,14 @@ namespace berdotnet
                 m_KifKiert.Kifejezes = adszpar.v25_Keplet;
                 if ((e = m_KifKiert.Kiertekeles()) != null)
                 {
-                    if (e.ErtekTipus == 2) item.V25 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) item.V25 = Convert.ToDecimal(e.LebegopontosErtek);
+                    if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) item.V25 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) item.V25 = Convert.ToDecimal(e.LebegopontosErtek);
                 }
 
                 //v26 előző év
                 m_KifKiert.Kifejezes = adszpar.v26_Keplet;
                 if ((e = m_KifKiert.Kiertekeles()) != null)
                 {
-                    if (e.ErtekTipus == 2) item.V26 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == 3) item.V26 = Convert.ToDecimal(e.LebegopontosErtek);
+                    if (e.ErtekTipus == Ertek.Tipus.EgeszErtek) item.V26 = Convert.ToDecimal(e.EgeszErtek); else if (e.ErtekTipus == Ertek.Tipus.LebegopontosErtek) item.V26 = Convert.ToDecimal(e.LebegopontosErtek);
                 }
 
                 m_Telephely.Adatlapok.Add(item);

@@ -187,9 +187,9 @@ namespace berdotnet
             // formula below.
             if (ert != null)
             {
-                if (ert.ErtekTipus == 2)
+                if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                     m_Borito.Letszam = Convert.ToDecimal(ert.EgeszErtek);
-                else if (ert.ErtekTipus == 3)
+                else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                     m_Borito.Letszam = Convert.ToDecimal(ert.LebegopontosErtek);
             }
             // The part-time count is the sum of the two headcounts whose employment mode names
@@ -198,9 +198,9 @@ namespace berdotnet
             ert = m_KifKiert.Kiertekeles();
             if (ert != null)
             {
-                if (ert.ErtekTipus == 2)
+                if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                     m_Borito.Resz = Convert.ToDecimal(ert.EgeszErtek);
-                else if (ert.ErtekTipus == 3)
+                else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                     m_Borito.Resz = Convert.ToDecimal(ert.LebegopontosErtek);
             }
             // The selection mode follows the headcount: above 50 it switches to counting only the
@@ -378,90 +378,90 @@ namespace berdotnet
                     ert = m_KifKiert.Kiertekeles();
                     if (ert != null)
                     {
-                        if (ert.ErtekTipus == 2)
+                        if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             sor.V09 = Convert.ToDecimal(ert.EgeszErtek);
-                        else if (ert.ErtekTipus == 3)
+                        else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                             sor.V09 = Convert.ToDecimal(ert.LebegopontosErtek);
                     }
                     m_KifKiert.Kifejezes = aszpar.v11_Keplet;
                     ert = m_KifKiert.Kiertekeles();
                     if (ert != null)
                     {
-                        if (ert.ErtekTipus == 2)
+                        if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             sor.V11 = Convert.ToDecimal(ert.EgeszErtek);
-                        else if (ert.ErtekTipus == 3)
+                        else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                             sor.V11 = Convert.ToDecimal(ert.LebegopontosErtek);
                     }
                     m_KifKiert.Kifejezes = "oraber";
                     ert = m_KifKiert.Kiertekeles();
                     if (ert != null)
                     {
-                        if (ert.ErtekTipus == 2)
+                        if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             sor.V16 = Convert.ToDecimal(ert.EgeszErtek);
-                        else if (ert.ErtekTipus == 3)
+                        else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                             sor.V16 = Convert.ToDecimal(ert.LebegopontosErtek);
                     }
                     m_KifKiert.Kifejezes = "haviber";
                     ert = m_KifKiert.Kiertekeles();
                     if (ert != null)
                     {
-                        if (ert.ErtekTipus == 2)
+                        if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             sor.V17 = Convert.ToDecimal(ert.EgeszErtek);
-                        else if (ert.ErtekTipus == 3)
+                        else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                             sor.V17 = Convert.ToDecimal(ert.LebegopontosErtek);
                     }
                     m_KifKiert.Kifejezes = aszpar.v18_Keplet;
                     ert = m_KifKiert.Kiertekeles();
                     if (ert != null)
                     {
-                        if (ert.ErtekTipus == 2)
+                        if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             sor.V18 = Convert.ToDecimal(ert.EgeszErtek);
-                        else if (ert.ErtekTipus == 3)
+                        else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                             sor.V18 = Convert.ToDecimal(ert.LebegopontosErtek);
                     }
                     m_KifKiert.Kifejezes = aszpar.v19_Keplet;
                     ert = m_KifKiert.Kiertekeles();
                     if (ert != null)
                     {
-                        if (ert.ErtekTipus == 2)
+                        if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             sor.V19 = Convert.ToDecimal(ert.EgeszErtek);
-                        else if (ert.ErtekTipus == 3)
+                        else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                             sor.V19 = Convert.ToDecimal(ert.LebegopontosErtek);
                     }
                     m_KifKiert.Kifejezes = aszpar.v20_Keplet;
                     ert = m_KifKiert.Kiertekeles();
                     if (ert != null)
                     {
-                        if (ert.ErtekTipus == 2)
+                        if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             sor.V20 = Convert.ToDecimal(ert.EgeszErtek);
-                        else if (ert.ErtekTipus == 3)
+                        else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                             sor.V20 = Convert.ToDecimal(ert.LebegopontosErtek);
                     }
                     m_KifKiert.Kifejezes = aszpar.v21_Keplet;
                     ert = m_KifKiert.Kiertekeles();
                     if (ert != null)
                     {
-                        if (ert.ErtekTipus == 2)
+                        if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             sor.V21 = Convert.ToDecimal(ert.EgeszErtek);
-                        else if (ert.ErtekTipus == 3)
+                        else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                             sor.V21 = Convert.ToDecimal(ert.LebegopontosErtek);
                     }
                     m_KifKiert.Kifejezes = aszpar.v22_Keplet;
                     ert = m_KifKiert.Kiertekeles();
                     if (ert != null)
                     {
-                        if (ert.ErtekTipus == 2)
+                        if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             sor.V22 = Convert.ToDecimal(ert.EgeszErtek);
-                        else if (ert.ErtekTipus == 3)
+                        else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                             sor.V22 = Convert.ToDecimal(ert.LebegopontosErtek);
                     }
                     m_KifKiert.Kifejezes = aszpar.v23_Keplet;
                     ert = m_KifKiert.Kiertekeles();
                     if (ert != null)
                     {
-                        if (ert.ErtekTipus == 2)
+                        if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             sor.V23 = Convert.ToDecimal(ert.EgeszErtek);
-                        else if (ert.ErtekTipus == 3)
+                        else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                             sor.V23 = Convert.ToDecimal(ert.LebegopontosErtek);
                     }
                     // More than 3 days of missed working days plus sick and leave days in October
@@ -490,9 +490,9 @@ namespace berdotnet
                     ert = m_KifKiert.Kiertekeles();
                     if (ert != null)
                     {
-                        if (ert.ErtekTipus == 2)
+                        if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             sor.V24 = Convert.ToDecimal(ert.EgeszErtek);
-                        else if (ert.ErtekTipus == 3)
+                        else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                             sor.V24 = Convert.ToDecimal(ert.LebegopontosErtek);
                     }
                     // V25 and V26 are evaluated over the whole year, so the evaluator range is
@@ -504,18 +504,18 @@ namespace berdotnet
                     ert = m_KifKiert.Kiertekeles();
                     if (ert != null)
                     {
-                        if (ert.ErtekTipus == 2)
+                        if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             sor.V25 = Convert.ToDecimal(ert.EgeszErtek);
-                        else if (ert.ErtekTipus == 3)
+                        else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                             sor.V25 = Convert.ToDecimal(ert.LebegopontosErtek);
                     }
                     m_KifKiert.Kifejezes = aszpar.v26_Keplet;
                     ert = m_KifKiert.Kiertekeles();
                     if (ert != null)
                     {
-                        if (ert.ErtekTipus == 2)
+                        if (ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                             sor.V26 = Convert.ToDecimal(ert.EgeszErtek);
-                        else if (ert.ErtekTipus == 3)
+                        else if (ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                             sor.V26 = Convert.ToDecimal(ert.LebegopontosErtek);
                     }
                    // A row is added only when every step above succeeded. sorsz only grows here,

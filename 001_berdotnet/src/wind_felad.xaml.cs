@@ -703,9 +703,9 @@ namespace berdotnet
               // Value types other than 2 (integer) and 3 (floating point) leave Ertek at its
               // initial value. Floating-point results are rounded to whole units, with halves
               // rounded away from zero.
-              if (ertek1.ErtekTipus == 2)
+              if (ertek1.ErtekTipus == Ertek.Tipus.EgeszErtek)
                 feladandok.Ertek = Convert.ToDecimal(ertek1.EgeszErtek);
-              else if (ertek1.ErtekTipus == 3)
+              else if (ertek1.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                 feladandok.Ertek = Math.Round(Convert.ToDecimal(ertek1.LebegopontosErtek), 0, MidpointRounding.AwayFromZero);
               decimal bontasOsszeg = 0.0M;
               string legnagyobbMunkaszam = string.Empty;
@@ -723,9 +723,9 @@ namespace berdotnet
                   if ((ertek2 = this.m_KifKiert.Kiertekeles()) != null)
                   {
                     decimal munkaszamErtek = 0.0M;
-                    if (ertek2.ErtekTipus == 2)
+                    if (ertek2.ErtekTipus == Ertek.Tipus.EgeszErtek)
                       munkaszamErtek = Convert.ToDecimal(ertek2.EgeszErtek);
-                    else if (ertek2.ErtekTipus == 3)
+                    else if (ertek2.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                       munkaszamErtek = Math.Round(Convert.ToDecimal(ertek2.LebegopontosErtek), 0, MidpointRounding.AwayFromZero);
                     bontasOsszeg += munkaszamErtek;
                     if (munkaszamErtek != Decimal.Zero)

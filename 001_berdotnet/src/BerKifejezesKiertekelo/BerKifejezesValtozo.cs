@@ -33,7 +33,7 @@ namespace BerKifejezesKiertekelo
                     // A text constant is taken as the setting-mode filter only in the first
                     // position and only when KepletTipus is 1. In any other case it goes through
                     // the type checks below and is rejected, because it is not token type 7.
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == 1 && m_BerPar.KepletTipus == 1)
+                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == 1)
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
@@ -48,7 +48,7 @@ namespace BerKifejezesKiertekelo
                         if (!(aktPar is JogcimToken) && !(aktPar is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         Ertek      JcErtek = aktPar.Erteke;
-                        if (JcErtek.ErtekTipus != 1) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (JcErtek.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         // Each wage item's base is added to the running total. The first failure
                         // aborts the whole evaluation with the callee's message, and no partial
@@ -126,7 +126,7 @@ namespace BerKifejezesKiertekelo
 
                     // Here KepletTipus 2 may also pass a setting-mode string as the first
                     // parameter. KepletTipus 0 has already been rejected above.
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == 1 && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
+                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
@@ -138,7 +138,7 @@ namespace BerKifejezesKiertekelo
                         if (!(aktPar is JogcimToken) && !(aktPar is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         Ertek      JcErtek = aktPar.Erteke;
-                        if (JcErtek.ErtekTipus != 1) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (JcErtek.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         if (aktPar is JogcimToken)
                         {
@@ -206,7 +206,7 @@ namespace BerKifejezesKiertekelo
                 {
                     Token      aktPar = m_ZarojelezettErtekek.GetErtek(i);
 
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == 1 && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
+                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
@@ -218,7 +218,7 @@ namespace BerKifejezesKiertekelo
                         if (!(aktPar is JogcimToken) && !(aktPar is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         Ertek      JcErtek = aktPar.Erteke;
-                        if (JcErtek.ErtekTipus != 1) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (JcErtek.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         if (aktPar is JogcimToken)
                         {
@@ -272,7 +272,7 @@ namespace BerKifejezesKiertekelo
                 {
                     Token            aktPar = m_ZarojelezettErtekek.GetErtek(i);
 
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == 1 && m_BerPar.KepletTipus == 1)
+                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == 1)
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
@@ -284,7 +284,7 @@ namespace BerKifejezesKiertekelo
                         if (!(aktPar is JogcimToken) && !(aktPar is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         Ertek        JcErtek = aktPar.Erteke;
-                        if (JcErtek.ErtekTipus != 1) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (JcErtek.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         if (aktPar is JogcimToken)
                         {
@@ -336,7 +336,7 @@ namespace BerKifejezesKiertekelo
                 {
                     Token            aktPar = m_ZarojelezettErtekek.GetErtek(i);
 
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == 1 && m_BerPar.KepletTipus == 1)
+                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == 1)
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
@@ -348,7 +348,7 @@ namespace BerKifejezesKiertekelo
                         if (!(aktPar is JogcimToken) && !(aktPar is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         Ertek        JcErtek = aktPar.Erteke;
-                        if (JcErtek.ErtekTipus != 1) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (JcErtek.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         if (aktPar is JogcimToken)
                         {
@@ -459,7 +459,7 @@ namespace BerKifejezesKiertekelo
                 Ertek JcErtek = aktPar.Erteke;
                 // Only an integer value is accepted as the employee identifier, and any other
                 // value type is rejected.
-                if (JcErtek.ErtekTipus == 2) dolgid = JcErtek.EgeszErtek;
+                if (JcErtek.ErtekTipus == Ertek.Tipus.EgeszErtek) dolgid = JcErtek.EgeszErtek;
                 else throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                 string hiba = "";
@@ -514,7 +514,7 @@ namespace BerKifejezesKiertekelo
                 {
                     Token            aktPar = m_ZarojelezettErtekek.GetErtek(i);
 
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == 1 && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
+                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
@@ -529,7 +529,7 @@ namespace BerKifejezesKiertekelo
                         if (!(aktPar is JogcimToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         Ertek        JcErtek = aktPar.Erteke;
-                        if (JcErtek.ErtekTipus != 1) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (JcErtek.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         if (aktPar is JogcimToken)
                         {
@@ -580,7 +580,7 @@ namespace BerKifejezesKiertekelo
                 if (!(aktPar is JogcimToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                 Ertek        JcErtek = aktPar.Erteke;
-                if (JcErtek.ErtekTipus != 1) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                if (JcErtek.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                 // This is the reverse of the other functions: it is allowed only in the payroll
                 // run context, KepletTipus 0.
@@ -640,7 +640,7 @@ namespace BerKifejezesKiertekelo
                 {
                     Token            aktPar = m_ZarojelezettErtekek.GetErtek(i);
 
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == 1 && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
+                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
@@ -654,7 +654,7 @@ namespace BerKifejezesKiertekelo
                         if (!(aktPar is JogcimToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         Ertek        JcErtek = aktPar.Erteke;
-                        if (JcErtek.ErtekTipus != 1) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (JcErtek.ErtekTipus != Ertek.Tipus.SzovegErtek) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         if (aktPar is JogcimToken)
                         {

@@ -41,7 +41,7 @@ namespace BerKifejezesKiertekelo
                     // KepletTipus is 1; otherwise it fails the type checks below.
                     if (i == 0 &&
                         aktualis.TokenTipusa == 3 &&
-                        aktualis.Erteke.ErtekTipus == 1 &&
+                        aktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
                         m_BerPar.KepletTipus == 1)
                     {
                         m_BerPar.AlkalmazasmodString = aktualis.Erteke.SzovegErtek;
@@ -53,7 +53,7 @@ namespace BerKifejezesKiertekelo
                         if (!(aktualis is JogcimToken) && !(aktualis is CsoportToken))
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");
                         Ertek ErtekAng = aktualis.Erteke;
-                        if (ErtekAng.ErtekTipus != 1)
+                        if (ErtekAng.ErtekTipus != Ertek.Tipus.SzovegErtek)
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");
                         double ErtekBer = 0.0;
                         string Hiba = "";

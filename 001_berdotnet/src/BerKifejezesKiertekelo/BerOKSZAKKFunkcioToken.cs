@@ -45,7 +45,7 @@ namespace BerKifejezesKiertekelo
                     // is 1.
                     if (i == 0 &&
                         aktualis.TokenTipusa == 3 &&
-                        aktualis.Erteke.ErtekTipus == 1 &&
+                        aktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
                         m_BerPar.KepletTipus == 1)
                     {
                         m_BerPar.AlkalmazasmodString = aktualis.Erteke.SzovegErtek;
@@ -58,7 +58,7 @@ namespace BerKifejezesKiertekelo
                         if (!(aktualis is JogcimToken))
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");
                         Ertek ErtekAng = aktualis.Erteke;
-                        if (ErtekAng.ErtekTipus != 1)
+                        if (ErtekAng.ErtekTipus != Ertek.Tipus.SzovegErtek)
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");
                         double ErtekBer = 0.0;
                         string Hiba = "";
