@@ -33,7 +33,7 @@ namespace BerKifejezesKiertekelo
                     // A text constant is taken as the setting-mode filter only in the first
                     // position and only when KepletTipus is 1. In any other case it goes through
                     // the type checks below and is rejected, because it is not token type 7.
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == 1)
+                    if (i == 0 && aktPar.TokenTipusa == Token.Tipus.Konstans && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == 1)
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
@@ -43,7 +43,7 @@ namespace BerKifejezesKiertekelo
                         // Every parameter other than the optional leading setting-mode string must
                         // be a type 7 token. It must be a wage item or group token with a text
                         // value, and each failure raises the same message.
-                        if (aktPar.TokenTipusa != 7) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (aktPar.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         if (!(aktPar is JogcimToken) && !(aktPar is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
@@ -126,14 +126,14 @@ namespace BerKifejezesKiertekelo
 
                     // Here KepletTipus 2 may also pass a setting-mode string as the first
                     // parameter. KepletTipus 0 has already been rejected above.
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
+                    if (i == 0 && aktPar.TokenTipusa == Token.Tipus.Konstans && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
                     }
                     else
                     {
-                        if (aktPar.TokenTipusa != 7) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (aktPar.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         if (!(aktPar is JogcimToken) && !(aktPar is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
@@ -206,14 +206,14 @@ namespace BerKifejezesKiertekelo
                 {
                     Token      aktPar = m_ZarojelezettErtekek.GetErtek(i);
 
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
+                    if (i == 0 && aktPar.TokenTipusa == Token.Tipus.Konstans && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
                     }
                     else
                     {
-                        if (aktPar.TokenTipusa != 7) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (aktPar.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         if (!(aktPar is JogcimToken) && !(aktPar is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
@@ -272,14 +272,14 @@ namespace BerKifejezesKiertekelo
                 {
                     Token            aktPar = m_ZarojelezettErtekek.GetErtek(i);
 
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == 1)
+                    if (i == 0 && aktPar.TokenTipusa == Token.Tipus.Konstans && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == 1)
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
                     }
                     else
                     {
-                        if (aktPar.TokenTipusa != 7) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (aktPar.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         if (!(aktPar is JogcimToken) && !(aktPar is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
@@ -336,14 +336,14 @@ namespace BerKifejezesKiertekelo
                 {
                     Token            aktPar = m_ZarojelezettErtekek.GetErtek(i);
 
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == 1)
+                    if (i == 0 && aktPar.TokenTipusa == Token.Tipus.Konstans && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && m_BerPar.KepletTipus == 1)
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
                     }
                     else
                     {
-                        if (aktPar.TokenTipusa != 7) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (aktPar.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         if (!(aktPar is JogcimToken) && !(aktPar is CsoportToken)) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
@@ -514,14 +514,14 @@ namespace BerKifejezesKiertekelo
                 {
                     Token            aktPar = m_ZarojelezettErtekek.GetErtek(i);
 
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
+                    if (i == 0 && aktPar.TokenTipusa == Token.Tipus.Konstans && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
                     }
                     else
                     {
-                        if (aktPar.TokenTipusa != 7) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (aktPar.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         // Only wage item tokens are accepted, and group tokens are rejected by the
                         // type check itself. This differs from the functions above, which reject
@@ -640,14 +640,14 @@ namespace BerKifejezesKiertekelo
                 {
                     Token            aktPar = m_ZarojelezettErtekek.GetErtek(i);
 
-                    if (i == 0 && aktPar.TokenTipusa == 3 && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
+                    if (i == 0 && aktPar.TokenTipusa == Token.Tipus.Konstans && aktPar.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek && (m_BerPar.KepletTipus == 1 || m_BerPar.KepletTipus == 2))
                     {
                         // Ez az 1. paraméter
                         m_BerPar.AlkalmazasmodString = aktPar.Erteke.SzovegErtek;
                     }
                     else
                     {
-                        if (aktPar.TokenTipusa != 7) throw new KifejezesException(this, "Hibás a paraméter típusa");
+                        if (aktPar.TokenTipusa != Token.Tipus.Valtozo) throw new KifejezesException(this, "Hibás a paraméter típusa");
 
                         // As in BerNKUTOFunkcioToken, only wage item tokens are accepted, and
                         // group tokens fail the type check.

@@ -403,7 +403,7 @@ namespace BerKifejezesKiertekelo
             // BerNevToken. It is separate from m_Tipusa, which selects the payroll variable in
             // Erteke. Do not pass TokenTipusa into m_TokenTipusa: the base category must stay 3
             // whatever variable the token names.
-            m_TokenTipusa = 3;
+            m_TokenTipusa = TokenTipus.Konstans;
             m_Szoveg = TokenSzoveg;
             m_KezdoPozicio = TokenKezdoPozicio;
             // m_Tipusa must be one of the TIPUS_ constants below; any other number is only

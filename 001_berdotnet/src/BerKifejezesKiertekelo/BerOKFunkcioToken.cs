@@ -40,7 +40,7 @@ namespace BerKifejezesKiertekelo
                     // A text constant is taken as the mode only in first position and only when
                     // KepletTipus is 1; otherwise it fails the type checks below.
                     if (i == 0 &&
-                        aktualis.TokenTipusa == 3 &&
+                        aktualis.TokenTipusa == Token.Tipus.Konstans &&
                         aktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
                         m_BerPar.KepletTipus == 1)
                     {
@@ -48,7 +48,7 @@ namespace BerKifejezesKiertekelo
                     }
                     else
                     {
-                        if (aktualis.TokenTipusa != 7)
+                        if (aktualis.TokenTipusa != Token.Tipus.Valtozo)
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");
                         if (!(aktualis is JogcimToken) && !(aktualis is CsoportToken))
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");

@@ -38,7 +38,7 @@ namespace BerKifejezesKiertekelo
                     // Only the first argument may be the mode text, and only when KepletTipus is
                     // 1.
                     if (i == 0 &&
-                        aktualis.TokenTipusa == 3 &&
+                        aktualis.TokenTipusa == Token.Tipus.Konstans &&
                         aktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
                         m_BerPar.KepletTipus == 1)
                     {
@@ -46,7 +46,7 @@ namespace BerKifejezesKiertekelo
                     }
                     else
                     {
-                        if (aktualis.TokenTipusa != 7)
+                        if (aktualis.TokenTipusa != Token.Tipus.Valtozo)
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");
                         if (!(aktualis is JogcimToken) && !(aktualis is CsoportToken))
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");

@@ -48,7 +48,7 @@ namespace BerKifejezesKiertekelo
                     // The multiplier is always first; a text or item token there throws.
                     if (i == 0)
                     {
-                        if (aktualis.TokenTipusa == 3 &&
+                        if (aktualis.TokenTipusa == Token.Tipus.Konstans &&
                             aktualis.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                         {
                             szorzo = aktualis.Erteke.EgeszErtek;
@@ -60,7 +60,7 @@ namespace BerKifejezesKiertekelo
                     }
                     else if
                        (i == 1 &&
-                        aktualis.TokenTipusa == 3 &&
+                        aktualis.TokenTipusa == Token.Tipus.Konstans &&
                         aktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
                         m_BerPar.KepletTipus == 1)
                     {
@@ -68,7 +68,7 @@ namespace BerKifejezesKiertekelo
                     }
                     else
                     {
-                        if (aktualis.TokenTipusa != 7)
+                        if (aktualis.TokenTipusa != Token.Tipus.Valtozo)
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");
                         // Wage groups are rejected; only items are summed.
                         if (!(aktualis is JogcimToken))

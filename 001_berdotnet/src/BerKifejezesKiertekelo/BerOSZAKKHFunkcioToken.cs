@@ -49,7 +49,7 @@ namespace BerKifejezesKiertekelo
                     // The multiplier must come first; any other token there throws.
                     if (i == 0)
                     {
-                        if (aktualis.TokenTipusa == 3 &&
+                        if (aktualis.TokenTipusa == Token.Tipus.Konstans &&
                             aktualis.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                         {
                             szorzo = aktualis.Erteke.EgeszErtek;
@@ -61,7 +61,7 @@ namespace BerKifejezesKiertekelo
                     }
                     else if
                        (i == 1 &&
-                        aktualis.TokenTipusa == 3 &&
+                        aktualis.TokenTipusa == Token.Tipus.Konstans &&
                         aktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
                         m_BerPar.KepletTipus == 1)
                     {
@@ -69,7 +69,7 @@ namespace BerKifejezesKiertekelo
                     }
                     else
                     {
-                        if (aktualis.TokenTipusa != 7)
+                        if (aktualis.TokenTipusa != Token.Tipus.Valtozo)
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");
                         // Only wage item tokens are accepted; groups throw.
                         if (!(aktualis is JogcimToken))

@@ -44,7 +44,7 @@ namespace BerKifejezesKiertekelo
                     // Only the first argument may be a text constant, and only when KepletTipus is
                     // 1; anywhere else a constant falls through to the checks below and throws.
                     if (i == 0 &&
-                        aktualis.TokenTipusa == 3 &&
+                        aktualis.TokenTipusa == Token.Tipus.Konstans &&
                         aktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
                         m_BerPar.KepletTipus == 1)
                     {
@@ -52,7 +52,7 @@ namespace BerKifejezesKiertekelo
                     }
                     else
                     {
-                        if (aktualis.TokenTipusa != 7)
+                        if (aktualis.TokenTipusa != Token.Tipus.Valtozo)
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");
                         // Both wage item and wage group tokens are accepted here; the value must
                         // still be text, which names the item or group.

@@ -45,7 +45,7 @@ namespace BerKifejezesKiertekelo
                     KifejezesKiertekeloLib.Token aktualis = m_ZarojelezettErtekek.GetErtek(i);
                     // Mode text is accepted only as the first argument and when KepletTipus is 1.
                     if (i == 0 &&
-                        aktualis.TokenTipusa == 3 &&
+                        aktualis.TokenTipusa == Token.Tipus.Konstans &&
                         aktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
                         m_BerPar.KepletTipus == 1)
                     {
@@ -53,7 +53,7 @@ namespace BerKifejezesKiertekelo
                     }
                     else
                     {
-                        if (aktualis.TokenTipusa != 7)
+                        if (aktualis.TokenTipusa != Token.Tipus.Valtozo)
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");
                         // Wage groups are rejected; only items are summed.
                         if (!(aktualis is JogcimToken))

@@ -47,7 +47,7 @@ namespace BerKifejezesKiertekelo
                     // Only the first argument may be the mode text, and only when KepletTipus is
                     // 1.
                     if (i == 0 &&
-                        aktualis.TokenTipusa == 3 &&
+                        aktualis.TokenTipusa == Token.Tipus.Konstans &&
                         aktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
                         m_BerPar.KepletTipus == 1)
                     {
@@ -55,7 +55,7 @@ namespace BerKifejezesKiertekelo
                     }
                     else
                     {
-                        if (aktualis.TokenTipusa != 7)
+                        if (aktualis.TokenTipusa != Token.Tipus.Valtozo)
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");
                         // Only wage item tokens are allowed here; a wage group is rejected.
                         if (!(aktualis is JogcimToken))

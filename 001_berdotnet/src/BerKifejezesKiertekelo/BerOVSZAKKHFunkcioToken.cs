@@ -53,7 +53,7 @@ namespace BerKifejezesKiertekelo
                     // on as the multiplier for every item.
                     if (i == 0)
                     { 
-                        if (aktualis.TokenTipusa == 3 &&
+                        if (aktualis.TokenTipusa == Token.Tipus.Konstans &&
                             aktualis.Erteke.ErtekTipus == Ertek.Tipus.EgeszErtek)
                         {
                             szorzo = aktualis.Erteke.EgeszErtek;
@@ -65,7 +65,7 @@ namespace BerKifejezesKiertekelo
                     } 
                     else if 
                        (i == 1 &&
-                        aktualis.TokenTipusa == 3 &&
+                        aktualis.TokenTipusa == Token.Tipus.Konstans &&
                         aktualis.Erteke.ErtekTipus == Ertek.Tipus.SzovegErtek &&
                         m_BerPar.KepletTipus == 1)
                     {
@@ -73,7 +73,7 @@ namespace BerKifejezesKiertekelo
                     }
                     else
                     {
-                        if (aktualis.TokenTipusa != 7)
+                        if (aktualis.TokenTipusa != Token.Tipus.Valtozo)
                             throw new KifejezesKiertekeloLib.KifejezesException(this, "Hibás a paraméter típusa");
                         // Only wage item tokens are accepted after the first two positions.
                         if (!(aktualis is JogcimToken))
