@@ -471,7 +471,7 @@ namespace BerKifejezesKiertekelo
                             // integer form UjEgeszErtek is given here. For floating results the
                             // fraction is truncated toward zero, e.g. 2.9 becomes 2 and -2.9
                             // becomes -2.
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetHatarozottIdeju()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetHatarozottIdeju()));
                         case BerNevToken.TIPUS_HAVIBER:
                             // Wages and rates are wrapped as floating values, so fractional
                             // amounts reach the formula unchanged.
@@ -499,19 +499,19 @@ namespace BerKifejezesKiertekelo
                         case TIPUS_DOLG_NEME:
                             // Status-like values are cast to int and delivered as integer values.
                             // Formulas compare them as numbers.
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetDolgozoNeme()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetDolgozoNeme()));
                         case BerNevToken.TIPUS_NYUGDIJ:
                             return NodeFeliratCsere(Ertek.UjLebegopontosErtek(m_BerPar.GetNyugdij()));
                         case BerNevToken.TIPUS_NYUGDIJAS:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetNyugdijas()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetNyugdijas()));
                         case BerNevToken.TIPUS_NYSTATUSZ:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetNyStatusz()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetNyStatusz()));
                         case BerNevToken.TIPUS_NYUGDIJ_SZUNETEL:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetNyugdijSzunetel()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetNyugdijSzunetel()));
                         case BerNevToken.TIPUS_MAGANPENZTARTAG:
                             // Membership flag delivered as an integer through the cast, like the
                             // other status values.
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetMaganNyugdíjPenztarTag()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetMaganNyugdíjPenztarTag()));
                         case BerNevToken.TIPUS_CSALADI_ADOKEDVEZMENY:
                             // Allowance amounts are floating values; the matching claimant values
                             // a few cases below are integers, so the amount and the claimant flag
@@ -526,13 +526,13 @@ namespace BerKifejezesKiertekelo
                         case BerNevToken.TIPUS_CSALADI_ADOKEDVEZMENY_IGENYBEVEVO:
                             // Claimant values for each family and suffix are cast to int, unlike
                             // the amounts above, which stay floating.
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetCsaladiAdoKedvezmenyIgenybevevo()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetCsaladiAdoKedvezmenyIgenybevevo()));
                         case BerNevToken.TIPUS_CSALADI_ADOKEDVEZMENY_IGENYBEVEVO1:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetCsaladiAdoKedvezmenyIgenybevevo1()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetCsaladiAdoKedvezmenyIgenybevevo1()));
                         case BerNevToken.TIPUS_CSALADI_ADOKEDVEZMENY_IGENYBEVEVO2:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetCsaladiAdoKedvezmenyIgenybevevo2()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetCsaladiAdoKedvezmenyIgenybevevo2()));
                         case BerNevToken.TIPUS_CSALADI_ADOKEDVEZMENY_IGENYBEVEVO3:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetCsaladiAdoKedvezmenyIgenybevevo3()));                            
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetCsaladiAdoKedvezmenyIgenybevevo3()));                            
                         
                         case BerNevToken.TIPUS_IFJUHAZAS_ADOKEDVEZMENY:
                             return NodeFeliratCsere(Ertek.UjLebegopontosErtek(m_BerPar.GetIfjuHazasAdoKedvezmeny()));
@@ -555,13 +555,13 @@ namespace BerKifejezesKiertekelo
 
 
                         case BerNevToken.TIPUS_IFJUHAZAS_ADOKEDVEZMENY_IGENYBEVEVO:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetIfjuHazasAdoKedvezmenyIgenybevevo()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetIfjuHazasAdoKedvezmenyIgenybevevo()));
                         case TIPUS_IFJUHAZAS_ADOKEDVEZMENY_IGENYBEVEVO1:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetIfjuHazasAdoKedvezmenyIgenybevevo1()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetIfjuHazasAdoKedvezmenyIgenybevevo1()));
                         case TIPUS_IFJUHAZAS_ADOKEDVEZMENY_IGENYBEVEVO2:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetIfjuHazasAdoKedvezmenyIgenybevevo2()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetIfjuHazasAdoKedvezmenyIgenybevevo2()));
                         case TIPUS_IFJUHAZAS_ADOKEDVEZMENY_IGENYBEVEVO3:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetIfjuHazasAdoKedvezmenyIgenybevevo3()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetIfjuHazasAdoKedvezmenyIgenybevevo3()));
 
                         case TIPUS_SULYOSFOGYATEKOS:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetSulyosFogyatekos()));
@@ -573,9 +573,9 @@ namespace BerKifejezesKiertekelo
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetSulyosFogyatekos3()));
 
                         case BerNevToken.TIPUS_VANBANKSZAMLASZAM:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetVanBankSzamlaszam()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetVanBankSzamlaszam()));
                         case BerNevToken.TIPUS_VANBIZTOSITAS_SZUNETELTETES:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetVanBiztositasSzuneteltetes()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetVanBiztositasSzuneteltetes()));
                         case BerNevToken.TIPUS_KILEPETT:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKilepett()));
                         case BerNevToken.TIPUS_MAGANPENZTAR_MUNKAVALLALOIKIEG:
@@ -584,139 +584,139 @@ namespace BerKifejezesKiertekelo
                             return NodeFeliratCsere(Ertek.UjLebegopontosErtek(m_BerPar.GetMaganNyugdijMunkaVallaloiKiegSzazalek()));
 
                         case BerNevToken.TIPUS_START_KARTYAS:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStartKartyas()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStartKartyas()));
                         case BerNevToken.TIPUS_START_ELSOEV_NEMDIPLOMAS:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStartKartyasElsoEvNemDiplomas()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStartKartyasElsoEvNemDiplomas()));
                         case BerNevToken.TIPUS_START_ELSOEV_DIPLOMAS:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStartKartyasElsoEvDiplomas()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStartKartyasElsoEvDiplomas()));
                         case BerNevToken.TIPUS_START_MASODIKEV_NEMDIPLOMAS:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStartKartyasMasodikEvNemDiplomas()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStartKartyasMasodikEvNemDiplomas()));
                         case BerNevToken.TIPUS_START_MASODIKEV_DIPLOMAS:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStartKartyasMasodikEvDiplomas()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStartKartyasMasodikEvDiplomas()));
                         case BerNevToken.TIPUS_START_DIPLOMAS:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStartKartyasDiplomas()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStartKartyasDiplomas()));
 
                         case BerNevToken.TIPUS_TARTOSAN_ALLASKERESO:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetTartosanAllasKereso()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetTartosanAllasKereso()));
 
                         case BerNevToken.TIPUS_START_PLUSZ:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStartPlusz()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStartPlusz()));
                         case BerNevToken.TIPUS_START_PLUSZ_ELSOEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStartPluszElsoEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStartPluszElsoEv()));
                         case BerNevToken.TIPUS_START_PLUSZ_MASODIKEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStartPluszMasodikEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStartPluszMasodikEv()));
 
                         case BerNevToken.TIPUS_START_EXTRA:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStartExtra()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStartExtra()));
                         case BerNevToken.TIPUS_START_EXTRA_ELSOEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStartExtraElsoEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStartExtraElsoEv()));
                         case BerNevToken.TIPUS_START_EXTRA_MASODIKEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStartExtraMasodikEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStartExtraMasodikEv()));
 
                         case BerNevToken.TIPUS_START_2010:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStart2010()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStart2010()));
                         case BerNevToken.TIPUS_START_2010_ELSOEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStart2010ElsoEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStart2010ElsoEv()));
                         case BerNevToken.TIPUS_START_2010_MASODIKEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStart2010MasodikEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStart2010MasodikEv()));
                             
                         case BerNevToken.TIPUS_START_BONUSZ:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetStartBonusz()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetStartBonusz()));
 
                         case BerNevToken.TIPUS_REHABILITACIOS_KARTYA:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetRehabilitáciosKartya()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetRehabilitáciosKartya()));
 
                         case BerNevToken.TIPUS_KARRIERHID_PROGRAM:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetKarrierHidProgram()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKarrierHidProgram()));
 
                         case BerNevToken.TIPUS_JARULEKKEDVEZMENY:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetJarulekKedvezmeny()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetJarulekKedvezmeny()));
                         case BerNevToken.TIPUS_BARMELY_START:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetBarmelyStart()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetBarmelyStart()));
                         case BerNevToken.TIPUS_JARULEKKEDVEZMENY_IDOSZAKBAN_MEGSZUNT:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetJarulekKedvezmenyIdoszakbanMegszunt()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetJarulekKedvezmenyIdoszakbanMegszunt()));
 
                         case BerNevToken.TIPUS_KOZCELU_ALKALMAZOTT:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetKozceluAlkalmazott()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKozceluAlkalmazott()));
                         case BerNevToken.TIPUS_RESZMUNKAIDOS_FOGLALKOZTATOTT:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetReszmunkaidos()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetReszmunkaidos()));
                         case BerNevToken.TIPUS_NETTOERTEK_MEGORZESETCELZO_ADOKEDVEZMENY:
                             // This getter's result is passed to UjEgeszErtek without a cast,
                             // unlike its neighbours.
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetNettoMegorzestCelzoAdokedvezmeny()));
 
                         case BerNevToken.TIPUS_MEGVALTOZOTT_MUNKAKEPESSEGU_VALLALKOZO:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetMegvaltozottMunkakepesseguVallalkozo()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetMegvaltozottMunkakepesseguVallalkozo()));
 
                         case TIPUS_25EVALATT_MAX180:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.Get25EvAlattiMax180Nap()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.Get25EvAlattiMax180Nap()));
                         case TIPUS_25EVALATT_MIN180:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.Get25EvAlattiMin180Nap()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.Get25EvAlattiMin180Nap()));
 
                         case TIPUS_55FELETT:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.Get55EvFeletti()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.Get55EvFeletti()));
                         case TIPUS_TARTOSAN_ALLASKERESO_ELSO2EV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetTartosanAllaskeresoElso2Ev()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetTartosanAllaskeresoElso2Ev()));
                         case TIPUS_TARTOSAN_ALLASKERESO_ELSO2EV_NAP:
                             // The "_NAP" day counts go in without a cast, while the matching
                             // yes/no-style codes beside them are cast to int.
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetTartosanAllaskeresoElso2EvNap()));
                         case TIPUS_TARTOSAN_ALLASKERESO_HARMADIKEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetTartosanAllasKeresoHarmadikEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetTartosanAllasKeresoHarmadikEv()));
                         case TIPUS_TARTOSAN_ALLASKERESO_HARMADIKEV_NAP:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetTartosanAllasKeresoHarmadikEvNap()));
                         case TIPUS_KISGYERMEKES_ELSO2EV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetKisgyermekesElso2Ev()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKisgyermekesElso2Ev()));
                         case TIPUS_KISGYERMEKES_ELSO2EV_NAP:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKisgyermekesElso2EvNap()));
                         case TIPUS_KISGYERMEKES_HARMADIKEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetKisgyermekesHarmadikEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKisgyermekesHarmadikEv()));
                         case TIPUS_KISGYERMEKES_HARMADIKEV_NAP:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKisgyermekesHarmadikEvNap()));
                         case TIPUS_SZABADZONA_ELSO2EV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetSzabadZonaElso2Ev()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetSzabadZonaElso2Ev()));
                         case TIPUS_SZABADZONA_ELSO2EV_NAP:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetSzabadZonaElso2EvNap()));
                         case TIPUS_SZABADZONA_HARMADIKEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetSzabadZonaHarmadikEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetSzabadZonaHarmadikEv()));
                         case TIPUS_SZABADZONA_HARMADIKEV_NAP:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetSzabadZonaHarmadikEvNap()));
 
                         case TIPUS_KUTATOK:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetKutatok()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKutatok()));
 
                         case TIPUS_SZAKKEPZETTSEGET_NEMIGENYLO:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetSzakkepzettsegetNemIgenylo()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetSzakkepzettsegetNemIgenylo()));
 
                         case TIPUS_HAROMGYEREK_ELSOHAROMEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetHaromGyerekElsoHaromEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetHaromGyerekElsoHaromEv()));
                         case TIPUS_HAROMGYEREK_ELSOHAROMEV_NAP:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetHaromGyerekElsoHaromEvNap()));
                         case TIPUS_HAROMGYEREK_NEGYOTEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetHaromGyerekNegyOtEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetHaromGyerekNegyOtEv()));
                         case TIPUS_HAROMGYEREK_NEGYOTEV_NAP:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetHaromGyerekNegyOtEvNap()));
 
                         case TIPUS_DOKTORIKEPZ:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetDoktoriKepzes()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetDoktoriKepzes()));
 
                         case TIPUS_MEZOGAZDASAGI_MUNKAKORBEN_FOGLALKOZTATOTT:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetMezogazdasagiMunkakorbenFoglalkoztatott()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetMezogazdasagiMunkakorbenFoglalkoztatott()));
 
                         case TIPUS_MUNKAEROPIACRA_LEPO_ELSOKETEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetMunkaeropiacraLepoElsoKetEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetMunkaeropiacraLepoElsoKetEv()));
                         case TIPUS_MUNKAEROPIACRA_LEPO_HARMADIKEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetMunkaeropiacraLepoHarmadikEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetMunkaeropiacraLepoHarmadikEv()));
                         case TIPUS_VEDETTKORBAN_ELBOCSATOTT_KOZTISZTVISELO:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetVedettKorbanElbocsatottKoztisztviselo()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetVedettKorbanElbocsatottKoztisztviselo()));
                         case TIPUS_GYEREKES_MUNKAEROPIACRA_LEPO_ELSOHAROMEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetGyerekesMunkaeropiacraLepoElsoHaromEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetGyerekesMunkaeropiacraLepoElsoHaromEv()));
                         case TIPUS_GYEREKES_MUNKAEROPIACRA_LEPO_NEGYOTEV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetGyerekesMunkaeropiacraLepoNegyOtEv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetGyerekesMunkaeropiacraLepoNegyOtEv()));
                         case TIPUS_MEGVALTOZOTT_MUNKAKEPESSEGU_SZEMELY:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetMegvaltozottMunkakepesseguSzemely()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetMegvaltozottMunkakepesseguSzemely()));
                         case BerNevToken.TIPUS_KUTATAS_FEJLESZTES:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetKutatasFejlesztes()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKutatasFejlesztes()));
                         case TIPUS_SZJAMENTES:
                             // The exemption values and their suffixed variants are all returned as
                             // integer values.
@@ -806,24 +806,24 @@ namespace BerKifejezesKiertekelo
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetSZJA30ErvenyesithetoGongyolt3()));
 
                         case TIPUS_14_SZAZALEKOS_KEDVEZMENY:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.Get14SzazalekosKedvezmeny()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.Get14SzazalekosKedvezmeny()));
 
                         case TIPUS_27_SZAZALEKOS_KEDVEZMENY:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.Get27SzazalekosKedvezmeny()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.Get27SzazalekosKedvezmeny()));
                     
                         case TIPUS_22_SZAZALEKOS_KEDVEZMENY:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.Get22SzazalekosKedvezmeny()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.Get22SzazalekosKedvezmeny()));
 
                         case TIPUS_11_SZAZALEKOS_KEDVEZMENY:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.Get11SzazalekosKedvezmeny()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.Get11SzazalekosKedvezmeny()));
 
                         case TIPUS_ADOKEDV_JOGCIM:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetAdokedvezmenyJogcim()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetAdokedvezmenyJogcim()));
 
                         case BerNevToken.TIPUS_HOKOZI_SZAMFEJTES:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetHokoziSzamfejtes()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetHokoziSzamfejtes()));
                         case BerNevToken.TIPUS_DOLGOZOHOZ_TARTOZO_ALKALMAZASMODOK_SZAMA:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetDolgozohozTartozoAlkalmazasModokSzama()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetDolgozohozTartozoAlkalmazasModokSzama()));
                         case BerNevToken.TIPUS_DOLGOZOALKALMAZASMOD_IDOSZAKBAN_MEGSZUNT:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetDolgozoAlkalmazasmodIdoszakbanMegszunt()));
                         
@@ -869,32 +869,32 @@ namespace BerKifejezesKiertekelo
                         case BerNevToken.TIPUS_ALLAS_SZAZALEK:
                             return NodeFeliratCsere(Ertek.UjLebegopontosErtek(m_BerPar.GetAllasSzazalek()));
                         case BerNevToken.TIPUS_KORONA_AGAZAT:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetKoronaAgazat()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKoronaAgazat()));
                         case BerNevToken.TIPUS_KORONA_AGAZAT2:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetKoronaAgazat2()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKoronaAgazat2()));
                         case TIPUS_KORONA_AGAZAT22:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetKoronaAgazat22()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKoronaAgazat22()));
                         case TIPUS_KORONA_AGAZAT21:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetKoronaAgazat21()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKoronaAgazat21()));
                         case BerNevToken.TIPUS_SZAKK_50:
                             // This and the next case call methods whose names do not start with
                             // Get; their results are cast to int.
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.SzochoLevonSzakk50()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.SzochoLevonSzakk50()));
                         case BerNevToken.TIPUS_SZAKK_JOGOS:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.SzakkepzesiJogosult()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.SzakkepzesiJogosult()));
                         case TIPUS_SZJA25G:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetSZJA25Gongyolt()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetSZJA25Gongyolt()));
                         case TIPUS_CEG_KEDVEZMENYES_UZEMANYAGTOLTO:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetCegKedvezmenyesUzemanyagTolto()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetCegKedvezmenyesUzemanyagTolto()));
                         case TIPUS_DOLGOZO_KEDVEZMENYES_BENZINKUTAS:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetDolgozoKedvezmenyesBenzinkutas()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetDolgozoKedvezmenyesBenzinkutas()));
                         case TIPUS_DOLGALK_FOTEV_KOZEPFOKU:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetDolgAlkKozepfoku()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetDolgAlkKozepfoku()));
 
                         case BerNevToken.TIPUS_KERETVEGE_SZAMFEJTESIDOSZAKBAN:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetKeretVegeSzamfejtesIdoszakban()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKeretVegeSzamfejtesIdoszakban()));
                         case BerNevToken.TIPUS_MUNKAIDOKERTES_DOLGOZO:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetMunkaidokeretesDolgozo()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetMunkaidokeretesDolgozo()));
                         case TIPUS_LEDOLGOZHATO_MUNKAIDOKERETES_ORAK_HONAPBAN:
                             // Hour totals tied to the working time framework are floating values,
                             // so fractional hours are kept.
@@ -1050,17 +1050,17 @@ namespace BerKifejezesKiertekelo
                             // using one runs, but contributes nothing to the result.
                             return NodeFeliratCsere(Ertek.UjEgeszErtek((int)0));
                         case BerNevToken.TIPUS_VAN_KIES:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetVanKiesoido()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetVanKiesoido()));
                         case BerNevToken.TIPUS_VAN_KORKEDV:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetVanKorkedv()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetVanKorkedv()));
                         case BerNevToken.TIPUS_VAN_GYESM:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetVanGyes()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetVanGyes()));
                         case BerNevToken.TIPUS_VAN_GYEDM:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetVanGyed()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetVanGyed()));
                         case BerNevToken.TIPUS_KIFIZKOD:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetKifizkod()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKifizkod()));
                         case BerNevToken.TIPUS_LETILT_DB:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetLetiltDb()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetLetiltDb()));
                         case BerNevToken.TIPUS_LAPSORSZAM:
                             // Another direct property read, wrapped as an integer value.
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.Lapsz));
@@ -1082,9 +1082,9 @@ namespace BerKifejezesKiertekelo
                         case TIPUS_DCSAKJ:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetDolgozoCsakBerletiDijas()));
                         case TIPUS_OSTERMELO:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetOstermelo()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetOstermelo()));
                         case TIPUS_EMAIL_ENG:
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)m_BerPar.GetEmailEng()));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetEmailEng()));
                         case TIPUS_KATAADO:
                             return NodeFeliratCsere(Ertek.UjLebegopontosErtek(m_BerPar.GetKATAAdo()));
                         case TIPUS_KATAADO_K:
