@@ -203,8 +203,7 @@ namespace berdotnet
 
         public bool IsValid()
         {
-            bool megfelelo = IsValid("FileNev") == null;
-            return megfelelo;
+            return IsValid("FileNev") == null;
         }
 
 
