@@ -443,7 +443,7 @@ namespace berdotnet
 
                         if (protlistselect.ShowDialog() == true)
                         {
-                            int betoltendodb = BetoltendoNyomtatvanyok.Cast<EditableApehNyomtRecord>().Where(any => any.NyomtKijelolt).Count();
+                            int betoltendodb = BetoltendoNyomtatvanyok.Where(any => any.NyomtKijelolt).Count();
                             if (betoltendodb > 0)
                             {
                                 Mouse.OverrideCursor = Cursors.Wait;
@@ -1166,7 +1166,7 @@ namespace berdotnet
                             if (protlistselect.ShowDialog() == true)
                             {
 
-                                int kiirandodb = Kiirandok.Cast<EditableApehNyomtRecord>().Where(any => any.NyomtKijelolt).Count();
+                                int kiirandodb = Kiirandok.Where(any => any.NyomtKijelolt).Count();
                                 if (kiirandodb > 0)
                                 {
                                     if (!Kijeloltkiir(m_Ev, Kiirandok, fileName, kiirandodb, ref errormess))

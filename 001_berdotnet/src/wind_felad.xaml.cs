@@ -203,7 +203,7 @@ namespace berdotnet
         hibauzWindow.Owner = System.Windows.Window.GetWindow((DependencyObject) this);
         hibauzWindow.Show();
       }
-      else if (this.m_Feladandok.Cast<EditableFeladParamRecord>().Where<EditableFeladParamRecord>((Func<EditableFeladParamRecord, bool>) (f => f.Ertek >= Decimal.Zero)).Count<EditableFeladParamRecord>() == 0)
+      else if (this.m_Feladandok.Where<EditableFeladParamRecord>((Func<EditableFeladParamRecord, bool>) (f => f.Ertek >= Decimal.Zero)).Count<EditableFeladParamRecord>() == 0)
       {
         System.Windows.MessageBox.Show("Nincs feladandó adat.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
       }
@@ -583,7 +583,7 @@ namespace berdotnet
       {
         // The gross total counts only non-negative amounts, while the detail lines include every
         // non-zero amount, so the two can differ when negatives are present.
-        decimal brutto = this.m_Feladandok.Cast<EditableFeladParamRecord>().Where<EditableFeladParamRecord>((Func<EditableFeladParamRecord, bool>) (f => f.Ertek >= Decimal.Zero)).Select<EditableFeladParamRecord, decimal>((Func<EditableFeladParamRecord, decimal>) (f => f.Ertek)).Sum();
+        decimal brutto = this.m_Feladandok.Where<EditableFeladParamRecord>((Func<EditableFeladParamRecord, bool>) (f => f.Ertek >= Decimal.Zero)).Select<EditableFeladParamRecord, decimal>((Func<EditableFeladParamRecord, decimal>) (f => f.Ertek)).Sum();
         StringBuilder sb = new StringBuilder();
         sb.AppendLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
         sb.AppendLine("<konyveles>");
