@@ -354,25 +354,25 @@ namespace berdotnet
         // The text after the date is padded or cut to exactly 40 characters, so for March it reads
         // "03.havi bérfeladás" followed by spaces.
         stringBuilder.AppendLine("@BR" + this.m_Par.KonyvelDat.Value.ToString("yyyy.MM.dd") + (this.m_Par.KonyvelDat.Value.ToString("MM") + ".havi bérfeladás").PadRight(40, ' ').Substring(0, 40));
-        foreach (EditableFeladParamRecord feladandok in this.m_Feladandok)
+        foreach (EditableFeladParamRecord feladando in this.m_Feladandok)
         {
-          if (feladandok.Ertek != Decimal.Zero)
+          if (feladando.Ertek != Decimal.Zero)
           {
-            if (feladandok.MunkaszamosBontas.Count > 0 && !this.Par.NemKellMunkaszamBontas)
+            if (feladando.MunkaszamosBontas.Count > 0 && !this.Par.NemKellMunkaszamBontas)
             {
-              foreach (EditableMfelbRecord editableMfelbRecord in feladandok.MunkaszamosBontas)
+              foreach (EditableMfelbRecord editableMfelbRecord in feladando.MunkaszamosBontas)
               {
                 if (editableMfelbRecord.Ertek > Decimal.Zero)
                 {
                   if (this.Par.MunkaszamKoltseghelybe)
-                    stringBuilder.AppendLine(feladandok.Tartozik.PadRight(7, ' ').Substring(0, 7) + feladandok.Kovetel.PadRight(7, ' ').Substring(0, 7) + new string(' ', 10) + editableMfelbRecord.Munkaszam.PadRight(10, ' ').Substring(0, 10) + editableMfelbRecord.Ertek.ToString("#0").PadRight(10, ' ').Substring(0, 10) + feladandok.Megnevezes.PadRight(60, ' ').Substring(0, 60));
+                    stringBuilder.AppendLine(feladando.Tartozik.PadRight(7, ' ').Substring(0, 7) + feladando.Kovetel.PadRight(7, ' ').Substring(0, 7) + new string(' ', 10) + editableMfelbRecord.Munkaszam.PadRight(10, ' ').Substring(0, 10) + editableMfelbRecord.Ertek.ToString("#0").PadRight(10, ' ').Substring(0, 10) + feladando.Megnevezes.PadRight(60, ' ').Substring(0, 60));
                   else
-                    stringBuilder.AppendLine(feladandok.Tartozik.PadRight(7, ' ').Substring(0, 7) + feladandok.Kovetel.PadRight(7, ' ').Substring(0, 7) + editableMfelbRecord.Munkaszam.PadRight(10, ' ').Substring(0, 10) + new string(' ', 10) + editableMfelbRecord.Ertek.ToString("#0").PadRight(10, ' ').Substring(0, 10) + feladandok.Megnevezes.PadRight(60, ' ').Substring(0, 60));
+                    stringBuilder.AppendLine(feladando.Tartozik.PadRight(7, ' ').Substring(0, 7) + feladando.Kovetel.PadRight(7, ' ').Substring(0, 7) + editableMfelbRecord.Munkaszam.PadRight(10, ' ').Substring(0, 10) + new string(' ', 10) + editableMfelbRecord.Ertek.ToString("#0").PadRight(10, ' ').Substring(0, 10) + feladando.Megnevezes.PadRight(60, ' ').Substring(0, 60));
                 }
               }
             }
             else
-              stringBuilder.AppendLine(feladandok.Tartozik.PadRight(7, ' ').Substring(0, 7) + feladandok.Kovetel.PadRight(7, ' ').Substring(0, 7) + new string(' ', 10) + new string(' ', 10) + feladandok.Ertek.ToString("#0").PadRight(10, ' ').Substring(0, 10) + feladandok.Megnevezes.PadRight(60, ' ').Substring(0, 60));
+              stringBuilder.AppendLine(feladando.Tartozik.PadRight(7, ' ').Substring(0, 7) + feladando.Kovetel.PadRight(7, ' ').Substring(0, 7) + new string(' ', 10) + new string(' ', 10) + feladando.Ertek.ToString("#0").PadRight(10, ' ').Substring(0, 10) + feladando.Megnevezes.PadRight(60, ' ').Substring(0, 60));
           }
         }
         // The file is opened in append mode. The caller deletes any existing file first, so each
@@ -401,13 +401,13 @@ namespace berdotnet
         EditableBcegRecord editableBcegRecord = new EditableBcegRecord(this.dbclient, bcegAdatForList);
         StringBuilder stringBuilder = new StringBuilder();
         int sorokSzama = 0;
-        foreach (EditableFeladParamRecord feladandok in this.m_Feladandok)
+        foreach (EditableFeladParamRecord feladando in this.m_Feladandok)
         {
-          if (feladandok.Ertek != Decimal.Zero)
+          if (feladando.Ertek != Decimal.Zero)
           {
-            if (feladandok.MunkaszamosBontas.Count > 0 && !this.Par.NemKellMunkaszamBontas)
+            if (feladando.MunkaszamosBontas.Count > 0 && !this.Par.NemKellMunkaszamBontas)
             {
-              foreach (EditableMfelbRecord editableMfelbRecord in feladandok.MunkaszamosBontas)
+              foreach (EditableMfelbRecord editableMfelbRecord in feladando.MunkaszamosBontas)
               {
                 if (editableMfelbRecord.Ertek > Decimal.Zero)
                   ++sorokSzama;
@@ -420,20 +420,20 @@ namespace berdotnet
         string bizonylatSzoveg = "Bér " + this.m_Par.KonyvelDat.Value.ToString("MM") + "/" + this.m_Par.KonyvelDat.Value.ToString("yyyy");
         stringBuilder.AppendLine(editableBcegRecord.Cegnev.PadRight(40, ' ').Substring(0, 40) + new string(' ', 40) + sorokSzama.ToString("#0").PadLeft(7, '0').Substring(0, 7));
         int sorszam = 1;
-        foreach (EditableFeladParamRecord feladandok in this.m_Feladandok)
+        foreach (EditableFeladParamRecord feladando in this.m_Feladandok)
         {
-          if (feladandok.Ertek != Decimal.Zero)
+          if (feladando.Ertek != Decimal.Zero)
           {
-            if (feladandok.MunkaszamosBontas.Count > 0 && !this.Par.NemKellMunkaszamBontas)
+            if (feladando.MunkaszamosBontas.Count > 0 && !this.Par.NemKellMunkaszamBontas)
             {
-              foreach (EditableMfelbRecord editableMfelbRecord in feladandok.MunkaszamosBontas)
+              foreach (EditableMfelbRecord editableMfelbRecord in feladando.MunkaszamosBontas)
               {
                 if (editableMfelbRecord.Ertek > Decimal.Zero)
                 {
                   // The amount is zero-padded to 12 digits and cut to 12 characters. A negative
                   // amount keeps its minus sign inside the padding. Negative split amounts are
                   // left out.
-                  string sor = sorszam.ToString("#0").PadLeft(7, '0').Substring(0, 7) + this.m_Par.KonyvelDat.Value.ToString("yyyyMMdd") + bizonylatSzoveg.PadRight(16, ' ').Substring(0, 16) + feladandok.Megnevezes.PadRight(40, ' ').Substring(0, 40) + editableMfelbRecord.Munkaszam.PadRight(8, ' ').Substring(0, 8) + new string(' ', 8) + feladandok.Tartozik.PadRight(8, ' ').Substring(0, 8) + feladandok.Kovetel.PadRight(8, ' ').Substring(0, 8) + editableMfelbRecord.Ertek.ToString("#0").PadLeft(12, '0').Substring(0, 12) + "HUF" + new string(' ', 24);
+                  string sor = sorszam.ToString("#0").PadLeft(7, '0').Substring(0, 7) + this.m_Par.KonyvelDat.Value.ToString("yyyyMMdd") + bizonylatSzoveg.PadRight(16, ' ').Substring(0, 16) + feladando.Megnevezes.PadRight(40, ' ').Substring(0, 40) + editableMfelbRecord.Munkaszam.PadRight(8, ' ').Substring(0, 8) + new string(' ', 8) + feladando.Tartozik.PadRight(8, ' ').Substring(0, 8) + feladando.Kovetel.PadRight(8, ' ').Substring(0, 8) + editableMfelbRecord.Ertek.ToString("#0").PadLeft(12, '0').Substring(0, 12) + "HUF" + new string(' ', 24);
                   stringBuilder.AppendLine(sor);
                   ++sorszam;
                 }
@@ -441,7 +441,7 @@ namespace berdotnet
             }
             else
             {
-              string sor = sorszam.ToString("#0").PadLeft(7, '0').Substring(0, 7) + this.m_Par.KonyvelDat.Value.ToString("yyyyMMdd") + bizonylatSzoveg.PadRight(16, ' ').Substring(0, 16) + feladandok.Megnevezes.PadRight(40, ' ').Substring(0, 40) + new string(' ', 8) + new string(' ', 8) + feladandok.Tartozik.PadRight(8, ' ').Substring(0, 8) + feladandok.Kovetel.PadRight(8, ' ').Substring(0, 8) + feladandok.Ertek.ToString("#0").PadLeft(12, '0').Substring(0, 12) + "HUF" + new string(' ', 24);
+              string sor = sorszam.ToString("#0").PadLeft(7, '0').Substring(0, 7) + this.m_Par.KonyvelDat.Value.ToString("yyyyMMdd") + bizonylatSzoveg.PadRight(16, ' ').Substring(0, 16) + feladando.Megnevezes.PadRight(40, ' ').Substring(0, 40) + new string(' ', 8) + new string(' ', 8) + feladando.Tartozik.PadRight(8, ' ').Substring(0, 8) + feladando.Kovetel.PadRight(8, ' ').Substring(0, 8) + feladando.Ertek.ToString("#0").PadLeft(12, '0').Substring(0, 12) + "HUF" + new string(' ', 24);
               stringBuilder.AppendLine(sor);
               ++sorszam;
             }
@@ -514,17 +514,17 @@ namespace berdotnet
           oleDbConnection.Open();
           OleDbCommand oleDbCommand = oleDbConnection.CreateCommand();
           int sorsz = 1;
-          foreach (EditableFeladParamRecord feladandok in this.m_Feladandok)
+          foreach (EditableFeladParamRecord feladando in this.m_Feladandok)
           {
-            if (feladandok.Ertek != Decimal.Zero)
+            if (feladando.Ertek != Decimal.Zero)
             {
               decimal bontasOsszeg = 0M;
-              string megnevezes = feladandok.Megnevezes.PadRight(szovegHossz).Substring(0, szovegHossz);
-              string tartozik = feladandok.Tartozik.PadRight(fokszamHossz).Substring(0, fokszamHossz);
-              string kovetel = feladandok.Kovetel.PadRight(fokszamHossz).Substring(0, fokszamHossz);
-              if (feladandok.MunkaszamosBontas.Count > 0 && !this.Par.NemKellMunkaszamBontas)
+              string megnevezes = feladando.Megnevezes.PadRight(szovegHossz).Substring(0, szovegHossz);
+              string tartozik = feladando.Tartozik.PadRight(fokszamHossz).Substring(0, fokszamHossz);
+              string kovetel = feladando.Kovetel.PadRight(fokszamHossz).Substring(0, fokszamHossz);
+              if (feladando.MunkaszamosBontas.Count > 0 && !this.Par.NemKellMunkaszamBontas)
               {
-                foreach (EditableMfelbRecord editableMfelbRecord in feladandok.MunkaszamosBontas)
+                foreach (EditableMfelbRecord editableMfelbRecord in feladando.MunkaszamosBontas)
                 {
                   // The sequence number is right-aligned in 5 characters and is shared by the
                   // header row and its T and K rows, which links them together.
@@ -534,14 +534,14 @@ namespace berdotnet
                   // For accounts starting with 4, the work number is written into the collector
                   // field only when UjEgykeGyujtve is set. Other accounts always carry it.
                   // Substring(0, 1) throws on an empty account code.
-                  if (this.m_Par.UjEgykeGyujtve || feladandok.Tartozik.Substring(0, 1) != "4")
+                  if (this.m_Par.UjEgykeGyujtve || feladando.Tartozik.Substring(0, 1) != "4")
                     gyujtoMunkaszam = editableMfelbRecord.Munkaszam.PadRight(munkaszamHossz).Substring(0, munkaszamHossz);
                   // The amount is put into the SQL text as a whole number instead of being passed
                   // as a parameter. The order of the parameter values must match the order of the
                   // ? placeholders.
                   ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + tetelTabla + "] ([naplo], [sorszam],[tk],[fokszam],[ossz],[gyujto]) VALUES (?,?,'T',?," + editableMfelbRecord.Ertek.ToString("#0") + ", ?)", ujEgykeNaplo, sorszSzoveg, tartozik, gyujtoMunkaszam);
                   gyujtoMunkaszam = string.Empty;
-                  if (this.m_Par.UjEgykeGyujtve || feladandok.Kovetel.Substring(0, 1) != "4")
+                  if (this.m_Par.UjEgykeGyujtve || feladando.Kovetel.Substring(0, 1) != "4")
                     gyujtoMunkaszam = editableMfelbRecord.Munkaszam.PadRight(munkaszamHossz).Substring(0, munkaszamHossz);
                   ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + tetelTabla + "] ([naplo], [sorszam],[tk],[fokszam],[ossz],[gyujto]) VALUES (?,?,'K',?," + editableMfelbRecord.Ertek.ToString("#0") + ",?)", ujEgykeNaplo, sorszSzoveg, kovetel, gyujtoMunkaszam);
                   ++sorsz;
@@ -551,7 +551,7 @@ namespace berdotnet
               // Anything left after the per-work-number rows (the whole amount when there is no
               // split) is written as one more voucher with an empty collector field. A negative
               // remainder is skipped.
-              decimal maradek = feladandok.Ertek - bontasOsszeg;
+              decimal maradek = feladando.Ertek - bontasOsszeg;
               if (maradek > Decimal.Zero)
               {
                 string sorszSzoveg = string.Format("{0,5:0}", (object) sorsz);
@@ -624,25 +624,25 @@ namespace berdotnet
 
     private void DotNetTorzs(ref StringBuilder sb)
     {
-      foreach (EditableFeladParamRecord feladandok in this.m_Feladandok)
+      foreach (EditableFeladParamRecord feladando in this.m_Feladandok)
       {
-        if (feladandok.Ertek != Decimal.Zero)
+        if (feladando.Ertek != Decimal.Zero)
         {
           sb.AppendLine("<kontirozas>");
           sb.AppendLine("<konyveles_tipusa>5</konyveles_tipusa>");
           // An account containing anything other than digits is written as an empty element
           // instead of its text.
-          sb.AppendLine(StringExtensions.IsDigitsOnly(feladandok.Tartozik) ? "<tartozik>" + feladandok.Tartozik + "</tartozik>" : "<tartozik/>");
-          sb.AppendLine(StringExtensions.IsDigitsOnly(feladandok.Kovetel) ? "<kovetel>" + feladandok.Kovetel + "</kovetel>" : "<kovetel/>");
+          sb.AppendLine(StringExtensions.IsDigitsOnly(feladando.Tartozik) ? "<tartozik>" + feladando.Tartozik + "</tartozik>" : "<tartozik/>");
+          sb.AppendLine(StringExtensions.IsDigitsOnly(feladando.Kovetel) ? "<kovetel>" + feladando.Kovetel + "</kovetel>" : "<kovetel/>");
           sb.AppendLine("<afaanalitikaba>N</afaanalitikaba>");
           sb.AppendLine("<megjegyzes>" + "Bérfeladás".XmlKarCsere() + "</megjegyzes>");
           // The name is cut to at most 40 characters before XML escaping, so escaping can make it
           // longer than 40.
-          sb.AppendLine("<megnevezes>" + feladandok.Megnevezes.Substring(0, Math.Min(feladandok.Megnevezes.Length, 40)).XmlKarCsere() + "</megnevezes>");
-          sb.AppendLine("<brutto>" + feladandok.Ertek.ToString("#0.00") + "</brutto>");
-          if (feladandok.MunkaszamosBontas.Count > 0 && !this.Par.NemKellMunkaszamBontas)
+          sb.AppendLine("<megnevezes>" + feladando.Megnevezes.Substring(0, Math.Min(feladando.Megnevezes.Length, 40)).XmlKarCsere() + "</megnevezes>");
+          sb.AppendLine("<brutto>" + feladando.Ertek.ToString("#0.00") + "</brutto>");
+          if (feladando.MunkaszamosBontas.Count > 0 && !this.Par.NemKellMunkaszamBontas)
           {
-            foreach (EditableMfelbRecord msz in feladandok.MunkaszamosBontas)
+            foreach (EditableMfelbRecord msz in feladando.MunkaszamosBontas)
               this.DotNetMunkaszam(msz, ref sb);
           }
           sb.AppendLine("</kontirozas>");
@@ -691,42 +691,42 @@ namespace berdotnet
         // lambda and copied into hibalist after Execute returns.
         berdotnet.ProgressDialog.ProgressDialog.Execute(System.Windows.Application.Current.MainWindow, "Feladandó értékek kiszámolása...", (Action<BackgroundWorker>) (bw =>
         {
-          foreach (EditableFeladParamRecord feladandok in this.m_Feladandok)
+          foreach (EditableFeladParamRecord feladando in this.m_Feladandok)
           {
-            this.m_KifKiert.Kifejezes = feladandok.Keplet;
+            this.m_KifKiert.Kifejezes = feladando.Keplet;
             // The work number is cleared first, so this evaluation gives the total for the period
             // rather than the amount for one work number.
             this.m_BerPar.Munkaszam = string.Empty;
-            Ertek ertek1;
-            if ((ertek1 = this.m_KifKiert.Kiertekeles()) != null)
+            Ertek osszesEredmeny;
+            if ((osszesEredmeny = this.m_KifKiert.Kiertekeles()) != null)
             {
               // Value types other than 2 (integer) and 3 (floating point) leave Ertek at its
               // initial value. Floating-point results are rounded to whole units, with halves
               // rounded away from zero.
-              if (ertek1.ErtekTipus == Ertek.Tipus.EgeszErtek)
-                feladandok.Ertek = Convert.ToDecimal(ertek1.EgeszErtek);
-              else if (ertek1.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
-                feladandok.Ertek = Math.Round(Convert.ToDecimal(ertek1.LebegopontosErtek), 0, MidpointRounding.AwayFromZero);
+              if (osszesEredmeny.ErtekTipus == Ertek.Tipus.EgeszErtek)
+                feladando.Ertek = Convert.ToDecimal(osszesEredmeny.EgeszErtek);
+              else if (osszesEredmeny.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
+                feladando.Ertek = Math.Round(Convert.ToDecimal(osszesEredmeny.LebegopontosErtek), 0, MidpointRounding.AwayFromZero);
               decimal bontasOsszeg = 0.0M;
               string legnagyobbMunkaszam = string.Empty;
               decimal legnagyobbErtek = 0.0M;
               // Splits are only worked out for a non-zero total. A zero total leaves
               // MunkaszamosBontas empty.
-              if (feladandok.Ertek != Decimal.Zero)
+              if (feladando.Ertek != Decimal.Zero)
               {
                 foreach (string munkaszam in munkaszamok)
                 {
                   // The work number is set on the shared parameter object before each evaluation.
                   // The evaluators registered in the constructor were built with that same object.
                   this.m_BerPar.Munkaszam = munkaszam;
-                  Ertek ertek2;
-                  if ((ertek2 = this.m_KifKiert.Kiertekeles()) != null)
+                  Ertek munkaszamEredmeny;
+                  if ((munkaszamEredmeny = this.m_KifKiert.Kiertekeles()) != null)
                   {
                     decimal munkaszamErtek = 0.0M;
-                    if (ertek2.ErtekTipus == Ertek.Tipus.EgeszErtek)
-                      munkaszamErtek = Convert.ToDecimal(ertek2.EgeszErtek);
-                    else if (ertek2.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
-                      munkaszamErtek = Math.Round(Convert.ToDecimal(ertek2.LebegopontosErtek), 0, MidpointRounding.AwayFromZero);
+                    if (munkaszamEredmeny.ErtekTipus == Ertek.Tipus.EgeszErtek)
+                      munkaszamErtek = Convert.ToDecimal(munkaszamEredmeny.EgeszErtek);
+                    else if (munkaszamEredmeny.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
+                      munkaszamErtek = Math.Round(Convert.ToDecimal(munkaszamEredmeny.LebegopontosErtek), 0, MidpointRounding.AwayFromZero);
                     bontasOsszeg += munkaszamErtek;
                     if (munkaszamErtek != Decimal.Zero)
                     {
@@ -735,12 +735,12 @@ namespace berdotnet
                         legnagyobbErtek = munkaszamErtek;
                         legnagyobbMunkaszam = munkaszam;
                       }
-                      feladandok.MunkaszamosBontas.Add(new EditableMfelbRecord(this.dbclient, munkaszam, munkaszamErtek));
+                      feladando.MunkaszamosBontas.Add(new EditableMfelbRecord(this.dbclient, munkaszam, munkaszamErtek));
                     }
                   }
                   else
                   {
-                    hlist.Add(feladandok.Megnevezes + " " + feladandok.Keplet + " " + this.m_KifKiert.Hibauzenet);
+                    hlist.Add(feladando.Megnevezes + " " + feladando.Keplet + " " + this.m_KifKiert.Hibauzenet);
                     ered = false;
                   }
                 }
@@ -748,10 +748,10 @@ namespace berdotnet
                 // rounding and moved onto the work number with the largest share. For example, a
                 // total of 1000 with splits of 667 and 334 (sum 1001) gives elteres = 1, so the 667
                 // becomes 666. The size of the difference is compared, whichever side is larger.
-                if (Math.Abs(feladandok.Ertek - bontasOsszeg) < new Decimal(10) && feladandok.Ertek - bontasOsszeg != Decimal.Zero)
+                if (Math.Abs(feladando.Ertek - bontasOsszeg) < new Decimal(10) && feladando.Ertek - bontasOsszeg != Decimal.Zero)
                 {
-                  decimal elteres = bontasOsszeg - feladandok.Ertek;
-                  foreach (EditableMfelbRecord editableMfelbRecord in feladandok.MunkaszamosBontas)
+                  decimal elteres = bontasOsszeg - feladando.Ertek;
+                  foreach (EditableMfelbRecord editableMfelbRecord in feladando.MunkaszamosBontas)
                   {
                     // The correction is applied only if it leaves that split positive; otherwise
                     // nothing is adjusted and the mismatch stays.
@@ -762,13 +762,13 @@ namespace berdotnet
                     }
                   }
                 }
-                else if (feladandok.Ertek != bontasOsszeg && bontasOsszeg != Decimal.Zero)
-                  feladandok.BontasNemEgyezik = true;
+                else if (feladando.Ertek != bontasOsszeg && bontasOsszeg != Decimal.Zero)
+                  feladando.BontasNemEgyezik = true;
               }
             }
             else
             {
-              hlist.Add(feladandok.Megnevezes + " " + feladandok.Keplet + " " + this.m_KifKiert.Hibauzenet);
+              hlist.Add(feladando.Megnevezes + " " + feladando.Keplet + " " + this.m_KifKiert.Hibauzenet);
               ered = false;
             }
           }
