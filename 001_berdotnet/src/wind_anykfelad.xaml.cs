@@ -2537,7 +2537,7 @@ namespace berdotnet
                                     // year when IntervallEv is 0. For example, 3 and 5 in 2024
                                     // give 2024-03-01 to 2024-05-31. Values outside 1 to 12 keep
                                     // the form's own dates.
-                                    int Degebfaj= (int)((DateTime)nyomt.Kezddat).Year;
+                                    int Degebfaj= ((DateTime)nyomt.Kezddat).Year;
                                     if (sor.IntervallEv != 0)
                                         Degebfaj = sor.IntervallEv;
                                     Ertek eredm;

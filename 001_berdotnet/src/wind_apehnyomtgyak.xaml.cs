@@ -152,7 +152,7 @@ namespace berdotnet
             {
                 if (m_ApehNyomtGyaks == null) return false;
                 else
-                    return m_ApehNyomtGyaks.Count > (int)0;
+                    return m_ApehNyomtGyaks.Count > 0;
             }
         }
 

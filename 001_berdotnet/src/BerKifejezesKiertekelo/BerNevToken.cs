@@ -1044,11 +1044,11 @@ namespace BerKifejezesKiertekelo
                         case TIPUS_MEGSZUNT_VALTOZO:
                             // Discontinued variables still evaluate, always to integer 0, so older
                             // formulas that mention them keep running instead of raising an error.
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)0));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(0));
                         case TIPUS_MEGVALOSITASRAVARO_VALTOZO:
                             // Variables not yet implemented also evaluate to integer 0. A formula
                             // using one runs, but contributes nothing to the result.
-                            return NodeFeliratCsere(Ertek.UjEgeszErtek((int)0));
+                            return NodeFeliratCsere(Ertek.UjEgeszErtek(0));
                         case BerNevToken.TIPUS_VAN_KIES:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetVanKiesoido()));
                         case BerNevToken.TIPUS_VAN_KORKEDV:
