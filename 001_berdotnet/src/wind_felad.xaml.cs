@@ -33,20 +33,20 @@ namespace berdotnet
     public wind_felad(berdataprovider DBClient)
     {
       this.InitializeComponent();
-      this.DataContext = (object)this;
+      this.DataContext = this;
       this.dbclient = DBClient;
       this.m_BerPar = new BerKifejezesParameter(this.dbclient);
       this.m_KifKiert = new KifejezesKiertekelo(true);
-      this.m_KifKiert.ErtelmezoRegisztralas((ITokenErtelmezo) new BerFunkcioErtelmezo(this.m_BerPar));
-      this.m_KifKiert.ErtelmezoRegisztralas((ITokenErtelmezo) new BerNevErtelmezo(this.m_BerPar));
-      this.m_KifKiert.ErtelmezoRegisztralas((ITokenErtelmezo) new BerOtherTokenErtelmezo(this.m_BerPar));
+      this.m_KifKiert.ErtelmezoRegisztralas(new BerFunkcioErtelmezo(this.m_BerPar));
+      this.m_KifKiert.ErtelmezoRegisztralas(new BerNevErtelmezo(this.m_BerPar));
+      this.m_KifKiert.ErtelmezoRegisztralas(new BerOtherTokenErtelmezo(this.m_BerPar));
       // The calculation date is 1 January of the current period's id, which is used as the year.
-      this.m_BerPar.Szamfejtdat = new DateTime((int) prgvar.Aktidoszak_id, 1, 1);
+      this.m_BerPar.Szamfejtdat = new DateTime(prgvar.Aktidoszak_id, 1, 1);
       this.m_BerPar.GlobalisValtozoTolt();
       ListaParameter Record = new ListaParameter();
       // Loads the saved parameters for this list and user. When none are saved, the defaults of a
       // new ListaParameter are used.
-      Berlistapar berlistapar = this.dbclient.GetBerListaParam(wind_felad.m_ListaKod, (string) null, prgvar.Aktuseradat.accnev);
+      Berlistapar berlistapar = this.dbclient.GetBerListaParam(wind_felad.m_ListaKod, null, prgvar.Aktuseradat.accnev);
       if (berlistapar != null)
         Record = this.dbclient.BerListaParamXmlbol(berlistapar.param);
       this.m_Par = new EditableListaParameter(wind_felad.m_ListaKod, Record);
@@ -65,8 +65,8 @@ namespace berdotnet
                 this.m_FeladParamTipusokView = value;
                 if (this.PropertyChanged != null)
                 {
-                    this.PropertyChanged((object) this, new PropertyChangedEventArgs(nameof (FeladParamTipusok)));
-                    this.PropertyChanged((object)this, new PropertyChangedEventArgs(nameof (VanFeladParamTipus)));
+                    this.PropertyChanged(this, new PropertyChangedEventArgs(nameof (FeladParamTipusok)));
+                    this.PropertyChanged(this, new PropertyChangedEventArgs(nameof (VanFeladParamTipus)));
                 }
             }
         }
@@ -84,7 +84,7 @@ namespace berdotnet
                     this.m_Par = value;
                     if (this.PropertyChanged == null)
                     return;
-                    this.PropertyChanged((object) this, new PropertyChangedEventArgs(nameof (Par)));
+                    this.PropertyChanged(this, new PropertyChangedEventArgs(nameof (Par)));
             }
         }
 
@@ -100,7 +100,7 @@ namespace berdotnet
                 --this.m_ErrorCount;
             if (this.PropertyChanged == null)
                 return;
-            this.PropertyChanged((object) this, new PropertyChangedEventArgs("Tarolhat"));
+            this.PropertyChanged(this, new PropertyChangedEventArgs("Tarolhat"));
         }
 
         public bool Tarolhat
@@ -156,11 +156,11 @@ namespace berdotnet
             }
             else
                 this.Par.FeladParamTipus = -1;
-            this.m_FeladParamTipusokView = CollectionViewSource.GetDefaultView((object) this.m_FeladParamTipusok);
+            this.m_FeladParamTipusokView = CollectionViewSource.GetDefaultView(this.m_FeladParamTipusok);
             if (this.PropertyChanged != null)
             {
-                this.PropertyChanged((object) this, new PropertyChangedEventArgs(nameof (FeladParamTipusok)));
-                this.PropertyChanged((object) this, new PropertyChangedEventArgs(nameof (VanFeladParamTipus)));
+                this.PropertyChanged(this, new PropertyChangedEventArgs(nameof (FeladParamTipusok)));
+                this.PropertyChanged(this, new PropertyChangedEventArgs(nameof (VanFeladParamTipus)));
             }
             return vanTipus;
         }
@@ -182,13 +182,13 @@ namespace berdotnet
       {
         int kijeloltSzervekSzama = 0;
         if (this.m_Szervs != null)
-          kijeloltSzervekSzama = this.m_Szervs.Where<MarkableSzervRecord>((Func<MarkableSzervRecord, bool>) (sz => sz.SzervKijelolt)).Count<MarkableSzervRecord>();
+          kijeloltSzervekSzama = this.m_Szervs.Where<MarkableSzervRecord>(sz => sz.SzervKijelolt).Count<MarkableSzervRecord>();
         if (kijeloltSzervekSzama == 0)
         {
           System.Windows.MessageBox.Show("Nincs egyetlen szervezeti egység sem kijelölve a listázáshoz.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
           return;
         }
-        this.kivalszervek = this.m_Szervs.Where<MarkableSzervRecord>((Func<MarkableSzervRecord, bool>) (sz => sz.SzervKijelolt)).Select<MarkableSzervRecord, int>((Func<MarkableSzervRecord, int>) (sz => sz.SzervKod)).ToList<int>();
+        this.kivalszervek = this.m_Szervs.Where<MarkableSzervRecord>(sz => sz.SzervKijelolt).Select<MarkableSzervRecord, int>(sz => sz.SzervKod).ToList<int>();
       }
       // The question is asked before the calculation. With OK, files are written only after the
       // review dialog closes with a true result.
@@ -200,10 +200,10 @@ namespace berdotnet
         hibauzWindow.Height = 400.0;
         hibauzWindow.WindowTitle = "Hibák a könyvelés fele feladásban";
         hibauzWindow.Hibauzenetek = hibalist;
-        hibauzWindow.Owner = System.Windows.Window.GetWindow((DependencyObject) this);
+        hibauzWindow.Owner = System.Windows.Window.GetWindow(this);
         hibauzWindow.Show();
       }
-      else if (this.m_Feladandok.Where<EditableFeladParamRecord>((Func<EditableFeladParamRecord, bool>) (f => f.Ertek >= Decimal.Zero)).Count<EditableFeladParamRecord>() == 0)
+      else if (this.m_Feladandok.Where<EditableFeladParamRecord>(f => f.Ertek >= Decimal.Zero).Count<EditableFeladParamRecord>() == 0)
       {
         System.Windows.MessageBox.Show("Nincs feladandó adat.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
       }
@@ -528,7 +528,7 @@ namespace berdotnet
                 {
                   // The sequence number is right-aligned in 5 characters and is shared by the
                   // header row and its T and K rows, which links them together.
-                  string sorszSzoveg = string.Format("{0,5:0}", (object) sorsz);
+                  string sorszSzoveg = string.Format("{0,5:0}", sorsz);
                   ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + fejTabla + "] ([naplo], [sorszam],[bizev],[honap],[bizdat],[bizszam],[szoveg]) VALUES (?,?,?,?,?,?,?)", ujEgykeNaplo, sorszSzoveg, ev, ho, nap, bizonylatszam, megnevezes);
                   string gyujtoMunkaszam = string.Empty;
                   // For accounts starting with 4, the work number is written into the collector
@@ -554,7 +554,7 @@ namespace berdotnet
               decimal maradek = feladando.Ertek - bontasOsszeg;
               if (maradek > Decimal.Zero)
               {
-                string sorszSzoveg = string.Format("{0,5:0}", (object) sorsz);
+                string sorszSzoveg = string.Format("{0,5:0}", sorsz);
                 ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + fejTabla + "] ([naplo], [sorszam],[bizev],[honap],[bizdat],[bizszam],[szoveg]) VALUES (?,?,?,?,?,?,?)", ujEgykeNaplo, sorszSzoveg, ev, ho, nap, bizonylatszam, megnevezes);
                 string uresGyujto = string.Empty;
                 ParameteresVegrehajt(oleDbCommand, "INSERT INTO [" + tetelTabla + "] ([naplo], [sorszam],[tk],[fokszam],[ossz],[gyujto]) VALUES (?,?,'T',?," + maradek.ToString("#0") + ",?)", ujEgykeNaplo, sorszSzoveg, tartozik, uresGyujto);
@@ -583,7 +583,7 @@ namespace berdotnet
       {
         // The gross total counts only non-negative amounts, while the detail lines include every
         // non-zero amount, so the two can differ when negatives are present.
-        decimal brutto = this.m_Feladandok.Where<EditableFeladParamRecord>((Func<EditableFeladParamRecord, bool>) (f => f.Ertek >= Decimal.Zero)).Select<EditableFeladParamRecord, decimal>((Func<EditableFeladParamRecord, decimal>) (f => f.Ertek)).Sum();
+        decimal brutto = this.m_Feladandok.Where<EditableFeladParamRecord>(f => f.Ertek >= Decimal.Zero).Select<EditableFeladParamRecord, decimal>(f => f.Ertek).Sum();
         StringBuilder sb = new StringBuilder();
         sb.AppendLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
         sb.AppendLine("<konyveles>");
@@ -689,7 +689,7 @@ namespace berdotnet
           this.m_Feladandok.Add(new EditableFeladParamRecord(this.dbclient, feladParam, this.m_KifKiert));
         // The loop runs inside the progress dialog. hlist and ered are filled from inside the
         // lambda and copied into hibalist after Execute returns.
-        berdotnet.ProgressDialog.ProgressDialog.Execute(System.Windows.Application.Current.MainWindow, "Feladandó értékek kiszámolása...", (Action<BackgroundWorker>) (bw =>
+        berdotnet.ProgressDialog.ProgressDialog.Execute(System.Windows.Application.Current.MainWindow, "Feladandó értékek kiszámolása...", bw =>
         {
           foreach (EditableFeladParamRecord feladando in this.m_Feladandok)
           {
@@ -772,7 +772,7 @@ namespace berdotnet
               ered = false;
             }
           }
-        }), berdotnet.ProgressDialog.ProgressDialogSettings.WithSubLabel);
+        }, berdotnet.ProgressDialog.ProgressDialogSettings.WithSubLabel);
         foreach (string hiba in hlist)
           hibalist.Add(hiba);
       }
