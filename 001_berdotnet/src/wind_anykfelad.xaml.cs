@@ -2537,9 +2537,9 @@ namespace berdotnet
                                     // year when IntervallEv is 0. For example, 3 and 5 in 2024
                                     // give 2024-03-01 to 2024-05-31. Values outside 1 to 12 keep
                                     // the form's own dates.
-                                    int Degebfaj= ((DateTime)nyomt.Kezddat).Year;
+                                    int intervallEv= ((DateTime)nyomt.Kezddat).Year;
                                     if (sor.IntervallEv != 0)
-                                        Degebfaj = sor.IntervallEv;
+                                        intervallEv = sor.IntervallEv;
                                     Ertek eredm;
                                     int Inter = 0;
                                     decimal Eredmed;
@@ -2556,7 +2556,7 @@ namespace berdotnet
                                                 if (eredm.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                                 Inter = Convert.ToInt32(eredm.LebegopontosErtek);
                                             if (Inter > 0 && Inter < 13)
-                                                m_BerPar.Datumtol = new DateTime(Degebfaj, Inter, 1);
+                                                m_BerPar.Datumtol = new DateTime(intervallEv, Inter, 1);
                                         }
                                     }
                                     if (!string.IsNullOrEmpty(sor.IntervallVeg))
@@ -2572,7 +2572,7 @@ namespace berdotnet
                                                 if (eredm.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                                 Inter = Convert.ToInt32(eredm.LebegopontosErtek);
                                             if (Inter > 0 && Inter < 13)
-                                                m_BerPar.Datumig = new DateTime(Degebfaj, Inter, DateTime.DaysInMonth(Degebfaj, Inter));
+                                                m_BerPar.Datumig = new DateTime(intervallEv, Inter, DateTime.DaysInMonth(intervallEv, Inter));
                                         }
                                     }
 
