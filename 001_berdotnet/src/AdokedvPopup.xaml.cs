@@ -211,7 +211,7 @@ namespace berdotnet
                 // The operation code is 0 for a new record and 1 for an existing one. EndEdit runs
                 // only when the write succeeds, so a failed save leaves the edit open for another
                 // try or a cancel.
-                if (dbclient.AdokedvMuv(AdokedvRecord.Record, AdokedvRecord.UjAdokedv ? (short)0 : (short)1, ref err))
+                if (dbclient.AdokedvMuv(AdokedvRecord.Record, AdokedvRecord.UjAdokedv ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref err))
                 {
                     AdokedvRecord.EndEdit();
                     this.DialogResult = true;

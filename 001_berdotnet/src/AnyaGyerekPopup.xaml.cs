@@ -120,7 +120,7 @@ namespace berdotnet
                 String err = String.Empty;
                 // The operation code is 0 for insert and 1 for update. The edit is committed only
                 // after the database call reports success.
-                if (dbclient.AnyaGyerekMuv(AnyaGyerekRecord.Record, AnyaGyerekRecord.UjAnyaGyerek ? (short)0 : (short)1, ref err))
+                if (dbclient.AnyaGyerekMuv(AnyaGyerekRecord.Record, AnyaGyerekRecord.UjAnyaGyerek ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref err))
                 {
                     AnyaGyerekRecord.EndEdit();
                     this.DialogResult = true;

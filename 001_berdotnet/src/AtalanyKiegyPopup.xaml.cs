@@ -81,7 +81,7 @@ namespace berdotnet
                 string s=String.Empty;
                 // A new record is sent with operation code 0 and an existing one with 1; the
                 // record is committed only when the provider reports success.
-                if (dbclient.AtalanyKiegyMuv(AtalanyKiegyRecord.Record, AtalanyKiegyRecord.UjAtalanyKiegy?(short)0:(short)1 , ref s))
+                if (dbclient.AtalanyKiegyMuv(AtalanyKiegyRecord.Record, AtalanyKiegyRecord.UjAtalanyKiegy?(short)MuvType.Rogzites:(short)MuvType.Modositas , ref s))
                 {
                     AtalanyKiegyRecord.EndEdit();
                     DialogResult = true;

@@ -93,7 +93,7 @@ namespace berdotnet
                 string result = String.Empty;
                 // The second argument is 0 for a new entry and 1 for a changed one; result
                 // receives the error text shown on failure.
-                if (dbclient.DoktipMuv(DoktipRecord.Record, DoktipRecord.UjDoktip ? (short)0 : (short)1, ref result))
+                if (dbclient.DoktipMuv(DoktipRecord.Record, DoktipRecord.UjDoktip ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref result))
                 {
                     // EndEdit runs only after a successful save, so a failed save leaves the edit
                     // open and the dialog open for another try.

@@ -76,7 +76,7 @@ namespace berdotnet
                 string result = string.Empty;
                 // The operation code is 0 to insert a new note and 1 to update an existing one.
                 // The result receives the error text shown on failure.
-                if (dbclient.DolgAlkMegjMuv(DolgAlkMegjRecord.Record, DolgAlkMegjRecord.UjDolgAlkMegj ? (short)0 : (short)1, ref result))
+                if (dbclient.DolgAlkMegjMuv(DolgAlkMegjRecord.Record, DolgAlkMegjRecord.UjDolgAlkMegj ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref result))
                 {
                     // The edit is committed only after the database call succeeds. On failure the
                     // dialog stays open with the values still editable.

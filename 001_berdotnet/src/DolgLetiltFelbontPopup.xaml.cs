@@ -130,7 +130,7 @@ namespace berdotnet
                 // The address fields are serialised into one XML value for the record before the
                 // save call. The operation code is 0 for insert and 1 for update.
                 m_LetiltFelbontRecord.Record.dlfelbont_cim = dbclient.CimXmlbe(m_LetiltFelbontRecord.JogosultCim);
-                if (!dbclient.DolgLetiltFelbontMuv(m_LetiltFelbontRecord.Record, m_LetiltFelbontRecord.UjDolgLetiltFelbont ? (short)0 : (short)1, ref result))
+                if (!dbclient.DolgLetiltFelbontMuv(m_LetiltFelbontRecord.Record, m_LetiltFelbontRecord.UjDolgLetiltFelbont ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref result))
                 {
                     MessageBox.Show("Hiba történt az adatok tárolása közben!" + Environment.NewLine + result,
                         "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);

@@ -97,7 +97,7 @@ namespace berdotnet
                 {
                     string sreturn = string.Empty;
                     // Operation code 0 inserts a new record and 1 updates an existing one.
-                    if (!dbclient.DolgLetiltKorlatMuv(DolgLetiltKorlatRecord.Record, (DolgLetiltKorlatRecord.UjLetiltKorlat && !m_LetiltKorlatTarolva) ? (short)0 : (short)1, ref sreturn))
+                    if (!dbclient.DolgLetiltKorlatMuv(DolgLetiltKorlatRecord.Record, (DolgLetiltKorlatRecord.UjLetiltKorlat && !m_LetiltKorlatTarolva) ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref sreturn))
                     {
                         mentesbolhiba = true;
                     }
@@ -244,7 +244,7 @@ namespace berdotnet
             {
                 string sreturn = String.Empty;
                 // Operation code 0 inserts a new record and 1 updates an existing one.
-                if (!dbclient.DolgLetiltMasuttMuv(DolgLetiltMasuttRecord.Record, DolgLetiltMasuttRecord.UjDolgLetiltMasutt ? (short)0 : (short)1, ref sreturn))
+                if (!dbclient.DolgLetiltMasuttMuv(DolgLetiltMasuttRecord.Record, DolgLetiltMasuttRecord.UjDolgLetiltMasutt ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref sreturn))
                 {
                     MessageBox.Show(this, "Hiba történt az adatok tárolása közben!" + Environment.NewLine + sreturn, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
                 }

@@ -343,7 +343,7 @@ namespace berdotnet
                     EUOra record = new EUOra { dolg_alk_id = m_EUOraRecord.DolgAlkId, eu_azon = m_EUOraRecord.EUAzon, eurora_azon = m_EUOraRecord.EUOraAzon, eu_datum = m_EUOraRecord.EUDatum, fej_datum = m_EUOraRecord.FejDatum, ledolgora = m_EUOraRecord.LedolgOra, oratol = m_EUOraRecord.Oratol, perctol = m_EUOraRecord.Perctol, oraig = m_EUOraRecord.Oraig, percig = m_EUOraRecord.Percig, megjegyzes = m_EUOraRecord.Megjegyzes };
                     // Operation code 0 is passed for a new record (UjEUOra) and 1 for a modified
                     // one.
-                    if (dbclient.EUOraMuv(record, m_EUOraRecord.UjEUOra ? (short)0 : (short)1, ref msg))
+                    if (dbclient.EUOraMuv(record, m_EUOraRecord.UjEUOra ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref msg))
                     {
                         if (!dbclient.SzfejSetHibas(m_EUOraRecord.Record.dolg_alk_id, m_EUOraRecord.Record.eu_datum, (short)7, ref msg, ref msgteend))
                         {
@@ -370,7 +370,7 @@ namespace berdotnet
                 else
                 {
                     UJEUOra record = new UJEUOra { dolg_alk_id = m_EUOraRecord.DolgAlkId, ujeu_azon = m_EUOraRecord.UJEUAzon, ujeurora_azon = m_EUOraRecord.UjEUOraAzon, eu_datum = m_EUOraRecord.EUDatum, fej_datum = m_EUOraRecord.FejDatum, ledolgora = m_EUOraRecord.LedolgOra, oratol = m_EUOraRecord.Oratol, perctol = m_EUOraRecord.Perctol, oraig = m_EUOraRecord.Oraig, percig = m_EUOraRecord.Percig, megjegyzes = m_EUOraRecord.Megjegyzes };
-                    if (dbclient.UJEUOraMuv(record, m_EUOraRecord.UjEUOra ? (short)0 : (short)1, ref msg))
+                    if (dbclient.UJEUOraMuv(record, m_EUOraRecord.UjEUOra ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref msg))
                     {
                         if (!dbclient.SzfejSetHibas(m_EUOraRecord.Record.dolg_alk_id, m_EUOraRecord.Record.eu_datum, (short)7, ref msg, ref msgteend))
                         {

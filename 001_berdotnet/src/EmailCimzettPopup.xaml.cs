@@ -88,7 +88,7 @@ namespace berdotnet
                 EmailCimzettek rec = CimzettRecord.EmailCimzettekRecord;
                 // The second argument is 0 for a new recipient and 1 for a changed one; result
                 // receives the error text shown on failure.
-                if (dbclient.EmailCimzettekMuv(rec, CimzettRecord.UjCimzett ? (short)0 : (short)1, ref result))
+                if (dbclient.EmailCimzettekMuv(rec, CimzettRecord.UjCimzett ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref result))
                 {
                     // The id is copied back before EndEdit, so a new recipient keeps the id the
                     // save assigned once the edit is committed.

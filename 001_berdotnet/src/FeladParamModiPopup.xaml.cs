@@ -132,7 +132,7 @@ namespace berdotnet
 
                 // Operation code 0 inserts a new parameter and 1 modifies an existing one; on
                 // failure sische carries the error text shown to the user.
-                if (dbclient.FeladParamMuv(FeladParamRecord.Record, FeladParamRecord.UjFeladParam ? (short)0 : (short)1, ref sische))
+                if (dbclient.FeladParamMuv(FeladParamRecord.Record, FeladParamRecord.UjFeladParam ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref sische))
                 {
                     // EndEdit only after a successful save, so on a failed save the dialog stays
                     // open with the edit still pending.

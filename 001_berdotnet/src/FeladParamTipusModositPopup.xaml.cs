@@ -118,7 +118,7 @@ namespace berdotnet
 
                 // On success the edit is committed and the dialog closes; on failure the dialog
                 // stays open with the edit still pending.
-                if (dbclient.FeladParamTipusMuv(FeladParamTipusRecord.Record, FeladParamTipusRecord.UjFeladParamTipus ? (short)0 : (short)1, ref sische))
+                if (dbclient.FeladParamTipusMuv(FeladParamTipusRecord.Record, FeladParamTipusRecord.UjFeladParamTipus ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref sische))
                 {
                     FeladParamTipusRecord.EndEdit();
                     DialogResult = true;

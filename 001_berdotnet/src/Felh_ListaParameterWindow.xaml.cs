@@ -753,7 +753,7 @@ namespace berdotnet
             };
             
             // Operation 0 inserts a new row and 1 updates an existing one.
-            if (dbclient.Felh_BexsorMuv(fkr, m_KexsorRecord.UjKexsor ? (short)0 : (short)1, ref hiba))
+            if (dbclient.Felh_BexsorMuv(fkr, m_KexsorRecord.UjKexsor ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hiba))
             {
                 // The shown row takes the id that the database gave the stored copy.
                 kr.range_id = fkr.range_id;

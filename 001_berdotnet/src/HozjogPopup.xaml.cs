@@ -85,7 +85,7 @@ namespace berdotnet
                 string result = String.Empty;
                 // The second argument is 0 for a new entry and 1 for a changed one; result
                 // receives the error text shown on failure.
-                if (dbclient.HozjogMuv(HozjogRecord.Record, HozjogRecord.UjHozjog ? (short)0 : (short)1, ref result))
+                if (dbclient.HozjogMuv(HozjogRecord.Record, HozjogRecord.UjHozjog ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref result))
                 {
                     // EndEdit runs only after a successful save, so a failed save leaves the edit
                     // open and the dialog open for another try.

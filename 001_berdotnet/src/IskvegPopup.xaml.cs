@@ -84,11 +84,11 @@ namespace berdotnet
                 {
                     // The operation code is 0 for a new record and 1 for an existing one; the same
                     // convention is used in JogcimMuv.
-                    sikeres = dbclient.Iskveg_KSHMuv(new Iskveg_KSH() { isk_azon = IskvegRecord.Record.isk_azon, isk_megnev = IskvegRecord.Record.isk_megnev, isk_haszn = IskvegRecord.Record.isk_haszn }, IskvegRecord.UjIskveg ? (short)0 : (short)1, ref errorMessage);
+                    sikeres = dbclient.Iskveg_KSHMuv(new Iskveg_KSH() { isk_azon = IskvegRecord.Record.isk_azon, isk_megnev = IskvegRecord.Record.isk_megnev, isk_haszn = IskvegRecord.Record.isk_haszn }, IskvegRecord.UjIskveg ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errorMessage);
                 }
                 else
                 {
-                    sikeres = dbclient.IskvegMuv(IskvegRecord.Record, IskvegRecord.UjIskveg ? (short)0 : (short)1, ref errorMessage);
+                    sikeres = dbclient.IskvegMuv(IskvegRecord.Record, IskvegRecord.UjIskveg ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errorMessage);
                 }
 
                 if (sikeres)

@@ -84,7 +84,7 @@ namespace berdotnet
             //Ki kell tölteni a jogcímparaméter "xml" stringet
             m_JogcimRecord.Record.jogcimpar = dbclient.JogcimparXmlbe(m_JogcimRecord.JogcimPar);
 
-            if (!dbclient.JogcimMuv(m_JogcimRecord.Record, m_JogcimRecord.UjJogcim ? (short)0 : (short)1, ref errorMessage))
+            if (!dbclient.JogcimMuv(m_JogcimRecord.Record, m_JogcimRecord.UjJogcim ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errorMessage))
             {
                 sikeres = false;
             }

@@ -126,7 +126,7 @@ namespace berdotnet
                     // The operation code is 0 for a new note and 1 for an update; EndEdit runs
                     // only after the store reports success, so a failed save leaves the edit open
                     // for another try.
-                    if (dbclient.JogcimMegjegyzesMuv(JogcimMegjRecord.Record, JogcimMegjRecord.UjJogcimMegj ? (short)0 : (short)1, ref ErrMsg))
+                    if (dbclient.JogcimMegjegyzesMuv(JogcimMegjRecord.Record, JogcimMegjRecord.UjJogcimMegj ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref ErrMsg))
                         {
                         // commit edit
                         JogcimMegjRecord.EndEdit();

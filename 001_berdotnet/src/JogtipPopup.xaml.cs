@@ -83,7 +83,7 @@ namespace berdotnet
                 // so colour and font changes made in this dialog are stored with the record.
                 JogtipRecord.Record.jogtip_megjel = dbclient.MegjelXmlbe(JogtipRecord.Megjel);
                 // Operation 0 for a new record, 1 for an existing one.
-                if (dbclient.JogtipMuv(JogtipRecord.Record, JogtipRecord.UjJogtip ? (short)0 : (short)1))
+                if (dbclient.JogtipMuv(JogtipRecord.Record, JogtipRecord.UjJogtip ? (short)MuvType.Rogzites : (short)MuvType.Modositas))
                 {   
                     JogtipRecord.EndEdit();
                     this.DialogResult = true;

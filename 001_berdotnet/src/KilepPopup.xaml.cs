@@ -76,7 +76,7 @@ namespace berdotnet
                 string hiba = string.Empty;
                 // The second argument selects the operation: 0 for a new record, 1 for an existing
                 // one.
-                if (dbclient.KilepMuv(KilepRecord.Record, KilepRecord.UjKilep? (short)0:(short)1, ref hiba))
+                if (dbclient.KilepMuv(KilepRecord.Record, KilepRecord.UjKilep? (short)MuvType.Rogzites:(short)MuvType.Modositas, ref hiba))
                 {
                     // The edit is committed only after a successful save; on failure it stays
                     // open, so Cancel can still roll it back.

@@ -140,7 +140,7 @@ namespace berdotnet
                 // one. Only a positive return value counts as success; on failure ret carries the
                 // message shown to the user, and the edit stays open so it can be retried or
                 // cancelled.
-                if (dbclient.TelephelyMuv(TelephelyRecord.Record, TelephelyRecord.UjTelephely ? (short)0 : (short)1, ref ret) > 0)
+                if (dbclient.TelephelyMuv(TelephelyRecord.Record, TelephelyRecord.UjTelephely ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref ret) > 0)
                 {
                     // EndEdit runs only after a successful save; a failed save keeps the pending
                     // edit so Mégsem can still roll it back.
@@ -486,7 +486,7 @@ namespace berdotnet
 
                 // As in the site dialog, 0 means insert and 1 means update. This call returns a
                 // bool, and on false ret holds the error text.
-                if (dbclient.BPValtMuv(BPValtRecord.Record, BPValtRecord.UjBPValt ? (short)0 : (short)1, ref ret))
+                if (dbclient.BPValtMuv(BPValtRecord.Record, BPValtRecord.UjBPValt ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref ret))
                 {
                     // EndEdit is called only after a successful save, so a failed save can still
                     // be rolled back with Mégsem.

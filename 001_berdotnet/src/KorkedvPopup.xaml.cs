@@ -65,7 +65,7 @@ namespace berdotnet{
 				string szMsg = string.Empty;
 				// Operation code 0 inserts a new record and 1 updates the existing one, chosen by
 				// UjKorkedv; szMsg receives the data layer's error text.
-				if (dbclient.KorkedvMuv(KorkedvRecord.Record, KorkedvRecord.UjKorkedv ? (short)0 : (short)1, ref szMsg)) {
+				if (dbclient.KorkedvMuv(KorkedvRecord.Record, KorkedvRecord.UjKorkedv ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref szMsg)) {
 					// EndEdit and closing happen only after a successful save; on failure the
 					// dialog stays open with the edits kept.
 					KorkedvRecord.EndEdit();

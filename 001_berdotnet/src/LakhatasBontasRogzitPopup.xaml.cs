@@ -191,7 +191,7 @@ private void TarolButton_Click(object sender, RoutedEventArgs e)
             
             // The flag is 0 when UjLakhatasBontas is set and 1 otherwise. torzskod is filled by
             // the call.
-            if (dbclient.LakhatasBontasMuv(m_LakhatasBontasRecord.Record, (m_LakhatasBontasRecord.UjLakhatasBontas ? (short)0 : (short)1), ref torzskod))
+            if (dbclient.LakhatasBontasMuv(m_LakhatasBontasRecord.Record, (m_LakhatasBontasRecord.UjLakhatasBontas ? (short)MuvType.Rogzites : (short)MuvType.Modositas), ref torzskod))
             {
                 // Runs are flagged only after the record itself has been stored. The loop stops at
                 // the first failed update, and SzfejMuv's message in szoveg is appended to the

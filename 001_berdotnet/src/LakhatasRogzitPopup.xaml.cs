@@ -147,7 +147,7 @@ namespace berdotnet
                 // The data provider gets 0 for a new record and 1 for an existing one. On failure
                 // the dialog stays open and the edit stays pending, so the user can correct and
                 // retry.
-                if (!dbclient.LakhatasMuv(m_LakhatasRecord.Record, m_LakhatasRecord.UjLakhatas ? (short)0 : (short)1, ref id_lakhatasok, ref errmsg))
+                if (!dbclient.LakhatasMuv(m_LakhatasRecord.Record, m_LakhatasRecord.UjLakhatas ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref id_lakhatasok, ref errmsg))
                 {
                     MessageBox.Show("Hiba történt az adatok tárolása közben!" + Environment.NewLine + errmsg, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
                 }

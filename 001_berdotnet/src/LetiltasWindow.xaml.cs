@@ -529,7 +529,7 @@ namespace berdotnet
             {
                 string errmess = string.Empty;
                 // The operation code is 0 for a new declaration and 1 for an existing one.
-                if (dbclient.Nyilatk25Muv(NyilatkRecord.Record, NyilatkRecord.UjNyilatk ? (short)0 : (short)1, ref errmess))
+                if (dbclient.Nyilatk25Muv(NyilatkRecord.Record, NyilatkRecord.UjNyilatk ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errmess))
                 {
                     // EndEdit runs only after a successful write. On failure the edit stays open
                     // for another try or for Mégsem.

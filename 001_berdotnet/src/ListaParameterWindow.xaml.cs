@@ -611,7 +611,7 @@ namespace berdotnet
             // updates; the delete handlers use 2.
             m_KexsorRecord.Record.range_param = dbclient.KexsorParameterXmlbe(m_KexsorRecord.SorParam);    
 
-            if (dbclient.BexsorMuv(m_KexsorRecord.Record, m_KexsorRecord.UjKexsor ? (short)0 : (short)1, ref errormsg))
+            if (dbclient.BexsorMuv(m_KexsorRecord.Record, m_KexsorRecord.UjKexsor ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errormsg))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK,
                     MessageBoxImage.Information);

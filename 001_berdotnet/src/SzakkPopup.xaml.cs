@@ -57,7 +57,7 @@ namespace berdotnet{
 			if(SzakkRecord.IsValid()){
 				string szMsg = string.Empty;
 				// Operation code 0 inserts and 1 updates, chosen by UjSzakk.
-				if (dbclient.SzakkMuv(SzakkRecord.Record, SzakkRecord.UjSzakk ? (short)0 : (short)1, ref szMsg)){
+				if (dbclient.SzakkMuv(SzakkRecord.Record, SzakkRecord.UjSzakk ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref szMsg)){
 					SzakkRecord.EndEdit();
 					DialogResult = true;
 				}

@@ -66,7 +66,7 @@ namespace berdotnet{
 				bool sikerult;
 				if(m_tipus == 0){
 					// Operation code 0 inserts and 1 updates, chosen by UjSzakmakod.
-					sikerult = dbclient.SzakmakodMuv(SzakmakodRecord.Record, SzakmakodRecord.UjSzakmakod ? (short)0 : (short)1, ref szMsg);
+					sikerult = dbclient.SzakmakodMuv(SzakmakodRecord.Record, SzakmakodRecord.UjSzakmakod ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref szMsg);
 				}
 				else{
 					// The 2025 list uses its own entity type, so code, name and usage flag are
@@ -77,7 +77,7 @@ namespace berdotnet{
 						szakkj_megnev = SzakmakodRecord.Record.szakkj_megnev,
 						szakkj_haszn = SzakmakodRecord.Record.szakkj_haszn
 					};
-					sikerult = dbclient.Szakmakod25Muv(szmk25rec, SzakmakodRecord.UjSzakmakod ? (short)0 : (short)1, ref szMsg);
+					sikerult = dbclient.Szakmakod25Muv(szmk25rec, SzakmakodRecord.UjSzakmakod ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref szMsg);
 				}
 				// EndEdit and closing happen only after a successful save; on failure the dialog
 				// stays open with the edits kept.

@@ -65,7 +65,7 @@ namespace berdotnet{
 				string szMsg = string.Empty;
 				// This save returns a number, and only a positive result counts as success; 0
 				// inserts, 1 updates.
-				if(dbclient.SzervMuv(SzervRecord.Record, SzervRecord.UjSzerv ? (short)0 : (short)1, ref szMsg) > 0){
+				if(dbclient.SzervMuv(SzervRecord.Record, SzervRecord.UjSzerv ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref szMsg) > 0){
 					// The dialog closes only after success; on failure it stays open with the
 					// edits kept.
 					SzervRecord.EndEdit();

@@ -63,7 +63,7 @@ namespace berdotnet{
 				string szMsg = string.Empty;
 				// Operation code 0 inserts and 1 updates, chosen by UjSzerztip; szMsg receives the
 				// data layer's error text.
-				if (dbclient.SzerztipMuv(SzerztipRecord.Record, SzerztipRecord.UjSzerztip ? (short)0 : (short)1, ref szMsg)) {
+				if (dbclient.SzerztipMuv(SzerztipRecord.Record, SzerztipRecord.UjSzerztip ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref szMsg)) {
 					// The dialog closes only after a successful save; on failure it stays open
 					// with the edits kept.
 					SzerztipRecord.EndEdit();

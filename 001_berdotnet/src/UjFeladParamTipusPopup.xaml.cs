@@ -195,7 +195,7 @@ namespace berdotnet
                 String hibauzenet = String.Empty;
                 // Operation 0 inserts a new record and 1 updates an existing one; hibauzenet
                 // carries the database message back on failure.
-                if (this.dbclient.FeladParamTipusMuv(this.FeladParamTipusRecord.Record, this.FeladParamTipusRecord.UjFeladParamTipus ? (short)0 : (short)1, ref hibauzenet))
+                if (this.dbclient.FeladParamTipusMuv(this.FeladParamTipusRecord.Record, this.FeladParamTipusRecord.UjFeladParamTipus ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibauzenet))
                 {
                     // Copying runs only once the type itself is saved, because the rows are
                     // attached to the new type code. Mode 1 copies from the current year's

@@ -254,7 +254,7 @@ namespace berdotnet
 				if (lehet)
 					{
 					// Operation 0 inserts a new header and 1 modifies an existing one.
-					if (!dbclient.SzfejMuv(SzfejRecord.Record, SzfejRecord.UjSzfej ? (short)0 : (short)1, out warning))
+					if (!dbclient.SzfejMuv(SzfejRecord.Record, SzfejRecord.UjSzfej ? (short)MuvType.Rogzites : (short)MuvType.Modositas, out warning))
 						{
 						MessageBox.Show(this, "Hiba történt az adatok tárolása közben!" + Environment.NewLine + warning, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
 						lehet = false;

@@ -767,7 +767,7 @@ namespace berdotnet
 
                 // From here on, dolg_kod is used as the key, so the employee must be written
                 // before any employment, form or preparation row that refers to it.
-                if (!dbclient.DolgozoMuv(d, muvtip == 1 ? (short)0 : (short)1, ref errormess))
+                if (!dbclient.DolgozoMuv(d, muvtip == 1 ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errormess))
                 {
                     ered = false;
                 }
@@ -888,7 +888,7 @@ namespace berdotnet
 
                                     // The first failed write stops this employee's remaining
                                     // items, and the false result then ends the whole import.
-                                    if (!dbclient.SzelokeszitMuv(sor, muvtip2 == 1 ? (short)0 : (short)1, ref errormess))
+                                    if (!dbclient.SzelokeszitMuv(sor, muvtip2 == 1 ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errormess))
                                     {
                                         ered = false;
                                         break;

@@ -75,7 +75,7 @@ namespace berdotnet
                 string hibastr = string.Empty;
                 // The mode argument is 0 for a new record and 1 for an existing one. On failure
                 // hibastr carries the provider's message and the dialog stays open.
-                if (dbclient.AllampMuv(AllampRecord.Record, AllampRecord.UjAllamp ? (short)0 : (short)1, ref hibastr))
+                if (dbclient.AllampMuv(AllampRecord.Record, AllampRecord.UjAllamp ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibastr))
                 {
                     AllampRecord.EndEdit();
                     // Setting DialogResult closes a dialog opened with ShowDialog.

@@ -90,7 +90,7 @@ namespace berdotnet
              string hibauzi = string.Empty;
              // The short flag is 0 for a new record and 1 for an existing one; hibauzi receives
              // the data layer's message when the call returns false.
-             if ( dbclient.AnyakedvMuv(AnyakedvRecord.Record, AnyakedvRecord.UjAnyakedv ? (short)0 : (short)1, ref hibauzi) ) 
+             if ( dbclient.AnyakedvMuv(AnyakedvRecord.Record, AnyakedvRecord.UjAnyakedv ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibauzi) ) 
               {
                  // EndEdit runs only after the save succeeded; on failure the dialog stays open
                  // with the edit still pending.

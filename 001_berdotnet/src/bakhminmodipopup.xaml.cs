@@ -87,7 +87,7 @@ namespace berdotnet
              string hibauzi = string.Empty;
              // The short flag is 0 for a new allowance change and 1 for an update; hibauzi carries
              // the data layer's error text when the call fails.
-             if ( dbclient.BakhminMuv(BakhminRecord.Record, BakhminRecord.UjBakhmin ? (short)0 : (short)1, ref hibauzi) ) 
+             if ( dbclient.BakhminMuv(BakhminRecord.Record, BakhminRecord.UjBakhmin ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibauzi) ) 
               {
                  // EndEdit only after a successful save; on failure the dialog stays open with the
                  // edit pending.

@@ -93,7 +93,7 @@ namespace berdotnet
                 string hibastr = string.Empty;
                 // The mode argument is 0 for a new record and 1 for an existing one. On failure
                 // hibastr carries the provider's message and the dialog stays open.
-                if (dbclient.BerezMuv(BerezRecord.Record, BerezRecord.UjBerez ? (short)0 : (short)1, ref hibastr))
+                if (dbclient.BerezMuv(BerezRecord.Record, BerezRecord.UjBerez ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibastr))
                 {
                     BerezRecord.EndEdit();
                     // Setting DialogResult closes a dialog opened with ShowDialog.

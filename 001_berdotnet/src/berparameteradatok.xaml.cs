@@ -123,7 +123,7 @@ namespace berdotnet
             string hibauzenet = String.Empty;
             // Operation code 0 is passed for a new parameter and 1 for an existing one; on failure
             // the provider fills the message shown to the user.
-            if (dbclient.ParameterMuv(m_BerParRecord.Record, (m_BerParRecord.UjParameter ? (short)0 : (short)1), ref hibauzenet))
+            if (dbclient.ParameterMuv(m_BerParRecord.Record, (m_BerParRecord.UjParameter ? (short)MuvType.Rogzites : (short)MuvType.Modositas), ref hibauzenet))
             {
                 // minden rendben
             }

@@ -61,7 +61,7 @@ namespace berdotnet
              string hibauzi = string.Empty;
              // The short flag is 0 for a new wage-support period and 1 for an update; hibauzi
              // receives the data layer's error text on failure.
-             if ( dbclient.BertamMuv(BertamRecord.Record, BertamRecord.UjBertam ? (short)0 : (short)1, ref hibauzi) ) 
+             if ( dbclient.BertamMuv(BertamRecord.Record, BertamRecord.UjBertam ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibauzi) ) 
               {
                  // EndEdit only after the save succeeded; on failure the dialog stays open with
                  // the edit still pending.

@@ -75,7 +75,7 @@ namespace berdotnet
             {
                 string hibauzenet = String.Empty;
                 // Operation code 0 inserts a new record and 1 updates an existing one.
-                if (dbclient.BjogviszMuv(BjogviszRecord.Record, (BjogviszRecord.UjBjogvisz ? (short)0 : (short)1), ref hibauzenet))
+                if (dbclient.BjogviszMuv(BjogviszRecord.Record, (BjogviszRecord.UjBjogvisz ? (short)MuvType.Rogzites : (short)MuvType.Modositas), ref hibauzenet))
                 {
                     // EndEdit and a true DialogResult happen only after a successful store; on
                     // failure the window stays open in edit mode.

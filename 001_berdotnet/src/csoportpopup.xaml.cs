@@ -103,7 +103,7 @@ namespace berdotnet
                 // Operation 0 inserts a new group and 1 updates an existing one. The dialog closes
                 // with true only after the database write succeeds. On failure it stays open with
                 // the edit still in progress.
-                if (dbclient.CsoportMuv(CsoportRecord.Record, (CsoportRecord.UjCsoport ? (short)0 :(short)1), ref errormess))
+                if (dbclient.CsoportMuv(CsoportRecord.Record, (CsoportRecord.UjCsoport ? (short)MuvType.Rogzites :(short)MuvType.Modositas), ref errormess))
                 {
                     CsoportRecord.EndEdit();
                     DialogResult = true;

@@ -81,7 +81,7 @@ namespace berdotnet
                 string hibauzi = string.Empty;
                 // The operation code passed is 0 for a new record and 1 for an existing one;
                 // hibauzi is filled by the data layer when the call fails.
-                if (dbclient.DolgLetiltSzunetMuv(DolgLetiltSzunetRecord.Record, DolgLetiltSzunetRecord.UjDolgLetiltSzunet ? (short) 0 : (short) 1 ,ref hibauzi))
+                if (dbclient.DolgLetiltSzunetMuv(DolgLetiltSzunetRecord.Record, DolgLetiltSzunetRecord.UjDolgLetiltSzunet ? (short) MuvType.Rogzites : (short) MuvType.Modositas ,ref hibauzi))
                 {
                     // EndEdit runs only after the database call succeeds; on failure the record
                     // stays in edit mode and the dialog stays open for another try.

@@ -81,7 +81,7 @@ namespace berdotnet
                 string hibauzi = string.Empty;
                 // 0 tells the data layer to insert a new note, 1 to update an existing one;
                 // hibauzi carries the error text back on failure.
-                if (dbclient.DolgMegjMuv(DolgMegjRecord.Record, DolgMegjRecord.UjDolgMegj ? (short) 0 : (short) 1 ,ref hibauzi))
+                if (dbclient.DolgMegjMuv(DolgMegjRecord.Record, DolgMegjRecord.UjDolgMegj ? (short) MuvType.Rogzites : (short) MuvType.Modositas ,ref hibauzi))
                 {
                     DolgMegjRecord.EndEdit();
                     DialogResult = true;

@@ -81,7 +81,7 @@ namespace berdotnet
             {
                 string hibauzi = string.Empty;
                 // 0 means insert a new period, 1 update an existing one.
-                if (dbclient.DolgNyugMuv(DolgnyugRecord.Record, DolgnyugRecord.UjDolgnyug ? (short) 0 : (short) 1 ,ref hibauzi))
+                if (dbclient.DolgNyugMuv(DolgnyugRecord.Record, DolgnyugRecord.UjDolgnyug ? (short) MuvType.Rogzites : (short) MuvType.Modositas ,ref hibauzi))
                 {
                     if (dbclient.NyugTorzsSzamTarol(DolgnyugRecord.Record.dolg_kod, DolgnyugRecord.NyugTorzsSzam, ref hibauzi))
                     {

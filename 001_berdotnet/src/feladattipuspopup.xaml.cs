@@ -85,7 +85,7 @@ namespace berdotnet
                 // The second argument picks the operation: 0 for a new task type, 1 for an
                 // existing one. EndEdit and closing the dialog happen only after the store call
                 // succeeds; on failure the dialog stays open with the edit still pending.
-                if (dbclient.UtemezhetoMuv(FeladatTipusRecord.Record, FeladatTipusRecord.UjFeladatTipus ? (short)0 : (short)1, ref tmpErrStr))
+                if (dbclient.UtemezhetoMuv(FeladatTipusRecord.Record, FeladatTipusRecord.UjFeladatTipus ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref tmpErrStr))
                 {
                     FeladatTipusRecord.EndEdit();
 

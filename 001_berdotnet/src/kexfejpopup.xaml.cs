@@ -76,7 +76,7 @@ namespace berdotnet
                 // stored row carries the current FejParam.
                 m_KexfejRecord.Record.kexfej_param = dbclient.KexfejParameterXmlbe(m_KexfejRecord.FejParam);
                 // Operation code 0 inserts a new header and 1 updates an existing one.
-                if (dbclient.BexfejMuv(KexfejRecord.Record, KexfejRecord.UjKexfej ? (short)0 : (short)1, ref sHiba))
+                if (dbclient.BexfejMuv(KexfejRecord.Record, KexfejRecord.UjKexfej ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref sHiba))
                 {
                     // Rows are copied only for a new header built from an existing report, from
                     // KivalKexfejId into this header's KexFejId read after the save. If the copy

@@ -37,7 +37,7 @@ namespace berdotnet
                 string sHiba = string.Empty;
                 // Operation code 0 inserts a new row and 1 updates an existing one. EndEdit
                 // follows only a successful save, so after a failure the user can retry or cancel.
-                if (dbclient.BexsorMuv(KexsorRecord.Record, KexsorRecord.UjKexsor ? (short)0 : (short)1, ref sHiba))
+                if (dbclient.BexsorMuv(KexsorRecord.Record, KexsorRecord.UjKexsor ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref sHiba))
                 {
                     KexsorRecord.EndEdit();
                     DialogResult = true;

@@ -141,7 +141,7 @@ namespace berdotnet
                 string hibalist = string.Empty;
                 // 0 inserts a new record and 1 updates an existing one. On failure hibalist
                 // carries the message that is shown.
-                if(dbclient.LetiltTipusMuv(LetiltTipusRecord.Record,LetiltTipusRecord.UjLetiltTipus ? (short)0 : (short)1, ref hibalist))
+                if(dbclient.LetiltTipusMuv(LetiltTipusRecord.Record,LetiltTipusRecord.UjLetiltTipus ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibalist))
                 {
                     LetiltTipusRecord.EndEdit();
                     DialogResult = true;

@@ -75,7 +75,7 @@ namespace berdotnet
 
                 // The operation code is 0 for a new record and 1 for an update. On failure the
                 // dialog stays open with the provider's message.
-                if (dbclient.MunkakorMuv(this.MunkakorRecord.Record, this.MunkakorRecord.UjMunkakor == true ? (Int16)0 : (Int16)1, ref Uzenet))
+                if (dbclient.MunkakorMuv(this.MunkakorRecord.Record, this.MunkakorRecord.UjMunkakor == true ? (Int16)MuvType.Rogzites : (Int16)MuvType.Modositas, ref Uzenet))
                 {
                     // EndEdit runs only after the database write succeeds, so a failed save leaves
                     // the edit open and Cancel can still roll it back.

@@ -71,7 +71,7 @@ namespace berdotnet
 
 				// 0 means insert a new code and 1 means update it. Uzenet carries the provider's
 				// error text back for the message box.
-				if (dbclient.MunkszMuv(this.MunkszRecord.Record, this.MunkszRecord.UjMunksz == true ? (Int16)0 : (Int16)1, ref Uzenet))
+				if (dbclient.MunkszMuv(this.MunkszRecord.Record, this.MunkszRecord.UjMunksz == true ? (Int16)MuvType.Rogzites : (Int16)MuvType.Modositas, ref Uzenet))
                 {
                     // EndEdit runs after the database accepts the record, so a failed save keeps
                     // the original values restorable.

@@ -78,7 +78,7 @@ namespace berdotnet
                 string Uzenet = string.Empty;
 
 				// 0 inserts and 1 updates, matching the other reference-data dialogs.
-				if (dbclient.NyelvMuv(this.NyelvRecord.Record, this.NyelvRecord.UjNyelv == true ? (Int16)0 : (Int16)1, ref Uzenet))
+				if (dbclient.NyelvMuv(this.NyelvRecord.Record, this.NyelvRecord.UjNyelv == true ? (Int16)MuvType.Rogzites : (Int16)MuvType.Modositas, ref Uzenet))
                 {
                     // The edit is committed only after the database write succeeds.
                     NyelvRecord.EndEdit();

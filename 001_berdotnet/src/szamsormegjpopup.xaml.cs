@@ -73,7 +73,7 @@ namespace berdotnet
         string hText = string.Empty;
         // Operation code 0 inserts a new remark and 1 updates an existing one; EndEdit runs only
         // after a successful save, so a failure leaves the edit open.
-        if (dbclient.BMegjMuv(BMegjRecord.Record, BMegjRecord.UjBMegj ? (short)0 : (short)1, ref hText))
+        if (dbclient.BMegjMuv(BMegjRecord.Record, BMegjRecord.UjBMegj ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hText))
         {
           BMegjRecord.EndEdit();
           DialogResult = true;

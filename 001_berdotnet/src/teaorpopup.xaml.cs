@@ -78,7 +78,7 @@ namespace berdotnet
 				if (m_tipus == 0)
 				{
 					// The operation code is 0 for a new record and 1 for an update.
-					ret = dbclient.TeaorMuv(TeaorRecord.Record, TeaorRecord.UjTeaor ? (short)0 : (short)1, ref hibaszoveg);
+					ret = dbclient.TeaorMuv(TeaorRecord.Record, TeaorRecord.UjTeaor ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibaszoveg);
 				}
 				else
 				{
@@ -90,7 +90,7 @@ namespace berdotnet
 						teaor_megnev = TeaorRecord.Record.teaor_megnev,
 						teaor_haszn = TeaorRecord.Record.teaor_haszn
 					};
-					ret = dbclient.Teaor25Muv(t, TeaorRecord.UjTeaor ? (short)0 : (short)1, ref hibaszoveg);
+					ret = dbclient.Teaor25Muv(t, TeaorRecord.UjTeaor ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibaszoveg);
 				}
 				if (ret)
 				{

@@ -70,7 +70,7 @@ namespace berdotnet
                 string hibaszoveg = string.Empty;
                 // The operation code is 0 for insert and 1 for update. On failure the edit stays
                 // open and the provider's error text is shown.
-                if (dbclient.TitulusMuv(TitulusRecord.Record, TitulusRecord.UjTitulus ? (short)0 : (short)1, ref hibaszoveg))
+                if (dbclient.TitulusMuv(TitulusRecord.Record, TitulusRecord.UjTitulus ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibaszoveg))
                 {
 					TitulusRecord.EndEdit();
 					DialogResult = true;

@@ -282,7 +282,7 @@ namespace berdotnet
             EditableAdokedvRecord elozorecord = (EditableAdokedvRecord)m_AdokedvsView.CurrentItem;
             // Operation code 0 inserts a new entry and 1 updates the existing one, chosen by
             // UjAdokedv; delete uses 2.
-            if (dbclient.AdokedvMuv(m_AdokedvRecord.Record,m_AdokedvRecord.UjAdokedv ? (short) 0 : (short) 1,ref hibauzenet))
+            if (dbclient.AdokedvMuv(m_AdokedvRecord.Record,m_AdokedvRecord.UjAdokedv ? (short) MuvType.Rogzites : (short) MuvType.Modositas,ref hibauzenet))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                 // InEditMode is cleared before EndEdit, so the edit panel is disabled before the

@@ -193,7 +193,7 @@ namespace berdotnet
             string hiba = string.Empty;
             // UjAdozmod picks insert (0) or update (1); on failure the record stays in edit mode
             // so the user can correct it.
-            if (dbclient.BcegAdozMuv(m_BcegAdozRecord.Record, m_BcegAdozRecord.UjAdozmod ? (short)0 : (short)1, ref hiba))
+            if (dbclient.BcegAdozMuv(m_BcegAdozRecord.Record, m_BcegAdozRecord.UjAdozmod ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hiba))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.",
                     "Információ", MessageBoxButton.OK, MessageBoxImage.Information);

@@ -295,7 +295,7 @@ namespace berdotnet
             if (lehext)
             {
                 string szHiba = string.Empty;
-                if (dbclient.BcegTevSzunetMuv(m_BcegTevSzunetRecord.Record, m_BcegTevSzunetRecord.UjSzunet ? (short)0 : (short)1,ref szHiba))
+                if (dbclient.BcegTevSzunetMuv(m_BcegTevSzunetRecord.Record, m_BcegTevSzunetRecord.UjSzunet ? (short)MuvType.Rogzites : (short)MuvType.Modositas,ref szHiba))
                 {
                     if (szfejek != null && szfejek.Count > 0)
                     {

@@ -265,7 +265,7 @@ namespace berdotnet
             string errstr = string.Empty;
             // Operation code 0 is used for a new row and 1 for a modification; TorolButton uses 2
             // for a delete.
-            if (dbclient.DolgBesznyelvkMuv(m_BesznyelvRecord.Record, m_BesznyelvRecord.UjBesznyelv ? (short)0 : (short)1, ref errstr))
+            if (dbclient.DolgBesznyelvkMuv(m_BesznyelvRecord.Record, m_BesznyelvRecord.UjBesznyelv ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errstr))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                 // Edit mode is left only after a successful store; on failure the record stays

@@ -198,7 +198,7 @@ namespace berdotnet
 			string err_msg = string.Empty;
 			// Operation code passed to BnyilatkMuv: 0 for a new record, 1 for an update; delete
 			// uses 2.
-			if (dbclient.BnyilatkMuv(m_NyilatkRecord.Record, m_NyilatkRecord.UjNyilatk ? (short)0 : (short)1, ref err_msg))
+			if (dbclient.BnyilatkMuv(m_NyilatkRecord.Record, m_NyilatkRecord.UjNyilatk ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref err_msg))
 			{
 				MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
 				// Edit mode is switched off before reloading, so the grid and buttons are enabled

@@ -266,7 +266,7 @@ namespace berdotnet
             {
                 // Operation code 0 inserts a new link, 1 updates it; TorolButton_Click passes 2
                 // for deletion.
-                if (dbclient.CegOnkentesMuv(m_CegOnkentesRecord.Record, m_CegOnkentesRecord.UjCegOnkent ? (short)0 : (short)1, ref hibauzenet))
+                if (dbclient.CegOnkentesMuv(m_CegOnkentesRecord.Record, m_CegOnkentesRecord.UjCegOnkent ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibauzenet))
                 {
                     MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     m_CegOnkentesRecord.InEditMode = false;

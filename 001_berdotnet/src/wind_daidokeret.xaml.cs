@@ -202,7 +202,7 @@ namespace berdotnet
             if (!hiba)
             {
                 // Operation code 0 inserts a new frame, 1 updates the existing one.
-                if (dbclient.DaIdokeretMuv(m_DaIdokeretRecord.Record, m_DaIdokeretRecord.UjDaIdokeret ? (Int16)0 : (Int16)1, ref hibastr))
+                if (dbclient.DaIdokeretMuv(m_DaIdokeretRecord.Record, m_DaIdokeretRecord.UjDaIdokeret ? (Int16)MuvType.Rogzites : (Int16)MuvType.Modositas, ref hibastr))
                 {
                     // Editing ends only after a successful write; on failure the record stays in
                     // edit mode so the user can correct it.

@@ -207,7 +207,7 @@ namespace berdotnet {
                 string errmess = string.Empty;
                 // Operation code 0 inserts a new contract and 1 updates an existing one; 2 is used
                 // for delete.
-                if (dbclient.SzerzMuv(m_SzerzRecord.Record, m_SzerzRecord.UjSzerzodes ? (short)0 : (short)1, ref errmess)) {
+                if (dbclient.SzerzMuv(m_SzerzRecord.Record, m_SzerzRecord.UjSzerzodes ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errmess)) {
                     MessageBox.Show("A tárolás sikeresen megtörtént.",
                                        "Információ",
                                        MessageBoxButton.OK,

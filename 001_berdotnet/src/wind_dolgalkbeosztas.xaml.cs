@@ -226,7 +226,7 @@ namespace berdotnet
             string hibastr = string.Empty;
 
             // Operation code 0 inserts a new assignment, 1 updates the existing one.
-            if (dbclient.DolgAlkBeosztasMuv(m_BeosztasRecord.Record, m_BeosztasRecord.UjBesosztas ? (Int16)0 : (Int16)1, ref hibastr))
+            if (dbclient.DolgAlkBeosztasMuv(m_BeosztasRecord.Record, m_BeosztasRecord.UjBesosztas ? (Int16)MuvType.Rogzites : (Int16)MuvType.Modositas, ref hibastr))
             {
                 
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);

@@ -275,7 +275,7 @@ namespace berdotnet
             string Hibauzenet = string.Empty;
             // Operation 0 inserts a new record and 1 updates the edited one. The delete handler
             // passes 2.
-            if (dbclient.DolgIskVegMuv(m_IskVegRecord.Record, (m_IskVegRecord.UjIskVeg?(short)0:(short)1), ref Hibauzenet))            
+            if (dbclient.DolgIskVegMuv(m_IskVegRecord.Record, (m_IskVegRecord.UjIskVeg?(short)MuvType.Rogzites:(short)MuvType.Modositas), ref Hibauzenet))            
             {
                 // Edit mode is left only after the provider has stored the record. On failure the
                 // form stays editable with the entered values.

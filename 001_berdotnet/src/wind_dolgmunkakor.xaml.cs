@@ -199,7 +199,7 @@ namespace berdotnet
         private void TarolButton_Click(object sender, RoutedEventArgs e)
         {
             string hiba = string.Empty;
-            if (dbclient.DolgALkMunkakorMuv(m_MunkakorRecord.Record, m_MunkakorRecord.UjMunkakor ? (short)0 : (short)1, ref hiba))
+            if (dbclient.DolgALkMunkakorMuv(m_MunkakorRecord.Record, m_MunkakorRecord.UjMunkakor ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hiba))
             {
                 m_MunkakorRecord.InEditMode = false;
                 m_MunkakorRecord.EndEdit();

@@ -260,7 +260,7 @@ namespace berdotnet
             string hiba = string.Empty;
             // Operation code 0 inserts a new record and 1 updates an existing one; deletion uses
             // 2.
-            if (dbclient.DolgOnkentesMuv(m_DolgOnkentesRecord.Record, m_DolgOnkentesRecord.UjDolgOnkent ? (short)0 : (short)1, ref hiba))
+            if (dbclient.DolgOnkentesMuv(m_DolgOnkentesRecord.Record, m_DolgOnkentesRecord.UjDolgOnkent ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hiba))
             {
                 System.Windows.MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
                 m_DolgOnkentesRecord.InEditMode = false;

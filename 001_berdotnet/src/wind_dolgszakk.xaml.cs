@@ -162,7 +162,7 @@ namespace berdotnet
             // Operation code 0 inserts a new record and 1 updates an existing one; the delete
             // handler uses 2. The choice here depends on UjDolgSzak, which is set by the Új and
             // Módosít handlers before editing starts.
-            if (dbclient.DolgSzakkMuv(m_DolgSzakkRecord.Record, m_DolgSzakkRecord.UjDolgSzak ? (short)0 : (short)1, ref Uzenet))
+            if (dbclient.DolgSzakkMuv(m_DolgSzakkRecord.Record, m_DolgSzakkRecord.UjDolgSzak ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref Uzenet))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                 m_DolgSzakkRecord.InEditMode = false;

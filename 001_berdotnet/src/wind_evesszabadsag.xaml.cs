@@ -283,7 +283,7 @@ namespace berdotnet
                 string errmess = string.Empty;
                 // The operation code is 0 for a new entry and 1 for a modification. Deletion uses
                 // 2.
-                if (dbclient.SzabMuv(m_SzabadsagRecord.Record, m_SzabadsagRecord.UjSzabadsag ? (short)0 : (short)1, ref errmess))
+                if (dbclient.SzabMuv(m_SzabadsagRecord.Record, m_SzabadsagRecord.UjSzabadsag ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errmess))
                 {
                     MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                     // Edit mode is closed only after a successful save. On failure the user keeps

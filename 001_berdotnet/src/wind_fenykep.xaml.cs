@@ -72,7 +72,7 @@ namespace berdotnet
         string errMsg = String.Empty;
         // Operation code 0 inserts a new photo row and 1 updates the existing one; m_UjKep was set
         // in LoadData from whether a row already existed.
-        dbclient.DolgKepMuv(KepRecord.Record, m_UjKep ? (short)0 : (short)1, ref errMsg);
+        dbclient.DolgKepMuv(KepRecord.Record, m_UjKep ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errMsg);
         if (!String.IsNullOrEmpty(errMsg))
         {
           KepRecord.Kep = regiKep;

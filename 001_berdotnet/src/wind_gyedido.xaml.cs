@@ -155,7 +155,7 @@ namespace berdotnet
     private void TarolButton_Click(object sender, RoutedEventArgs e)
     {
       string sMsg = string.Empty;
-      if (dbclient.gyedIdoMuv(m_GyedIdoRecord.Record, m_GyedIdoRecord.UjGyedIdo ? (short)0 : (short)1, ref sMsg) == true)
+      if (dbclient.gyedIdoMuv(m_GyedIdoRecord.Record, m_GyedIdoRecord.UjGyedIdo ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref sMsg) == true)
       {
         MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
         // Leave edit mode before reloading, because the reload replaces the list with fresh

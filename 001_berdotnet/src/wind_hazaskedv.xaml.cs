@@ -173,7 +173,7 @@ namespace berdotnet
             string onlyinfo = string.Empty;
             // Operation code 0 inserts a new record and 1 updates an existing one; delete uses 2.
             // onlyinfo carries the provider's message for the error box.
-            if (dbclient.HazkedvMuv(m_HazaskedvRecord.Record, m_HazaskedvRecord.UjHazaskedv ? (short)0 : (short)1, ref onlyinfo))
+            if (dbclient.HazkedvMuv(m_HazaskedvRecord.Record, m_HazaskedvRecord.UjHazaskedv ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref onlyinfo))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 // Edit mode is left and the edit committed only after a successful store, so a

@@ -373,7 +373,7 @@ namespace berdotnet
             m_HozzatRecord.Record.hozzat_cim = dbclient.CimXmlbe(m_HozzatRecord.HozzatCim);
             m_HozzatRecord.Record.hozzat_ideiglenes = dbclient.CimXmlbe(m_HozzatRecord.HozzatIdeiglenes);
             string hibastr = string.Empty;
-            if (dbclient.HozzatartozoMuv(m_HozzatRecord.Record,m_HozzatRecord.UjHozzat ? (short)0 : (short)1,ref hibastr))
+            if (dbclient.HozzatartozoMuv(m_HozzatRecord.Record,m_HozzatRecord.UjHozzat ? (short)MuvType.Rogzites : (short)MuvType.Modositas,ref hibastr))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                 m_HozzatRecord.InEditMode = false;
@@ -911,7 +911,7 @@ namespace berdotnet
                             // Valtozott is set before the save is attempted, so a failed save
                             // still counts as a change and suppresses the final notice.
                             Valtozott = true;
-                            if (!dbclient.SzabMuv(szabrec, UjSzabadsag ? (short)0 : (short)1, ref hibastr))
+                            if (!dbclient.SzabMuv(szabrec, UjSzabadsag ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibastr))
                             {
                                 MessageBox.Show("Hiba történt szabadság napok tárolása közben:" + Environment.NewLine + hibastr, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
                             }
@@ -958,7 +958,7 @@ namespace berdotnet
                             string hibastr = string.Empty;
                             szabrec2.szab_nap = fogyatekoskedvszamol;
                             Valtozott = true;
-                            if (!dbclient.SzabMuv(szabrec2, UjSzabadsag ? (short)0 : (short)1, ref hibastr))
+                            if (!dbclient.SzabMuv(szabrec2, UjSzabadsag ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hibastr))
                             {
                                 MessageBox.Show("Hiba történt szabadság napok tárolása közben:" + Environment.NewLine + hibastr, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
                             }

@@ -265,7 +265,7 @@ namespace berdotnet
             string errmess = string.Empty;
             // The record leaves edit mode and the list reloads only after a successful save, so
             // on failure the entered values stay in the form.
-            if (dbclient.JogviszminMuv(m_JogviszMinRecord.Record, (m_JogviszMinRecord.UjJogviszMin) ? (short)0 : (short)1, ref errmess))
+            if (dbclient.JogviszminMuv(m_JogviszMinRecord.Record, (m_JogviszMinRecord.UjJogviszMin) ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errmess))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }

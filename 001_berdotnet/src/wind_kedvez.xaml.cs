@@ -146,7 +146,7 @@ namespace berdotnet
         m_KedvezRecord.Record.kedvez_egyeb = dbclient.KedvezEgyebAdatXmlbe(m_KedvezRecord.KedvezEgyeb);
         string hiba = string.Empty;
         // Operation code 0 inserts a new record and 1 updates an existing one.
-        if (dbclient.KedvezMuv(m_KedvezRecord.Record, m_KedvezRecord.UjKedvez ? (Int16)0 : (Int16)1, ref hiba))
+        if (dbclient.KedvezMuv(m_KedvezRecord.Record, m_KedvezRecord.UjKedvez ? (Int16)MuvType.Rogzites : (Int16)MuvType.Modositas, ref hiba))
         {
           MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
           // Edit mode is left before EndEdit and the reload, so the panel controls are disabled

@@ -201,7 +201,7 @@ namespace berdotnet
 			string sSzamleId = string.Empty;
 			// Operation code 0 inserts a new entry and 1 modifies the existing one, chosen by
 			// UjKoltsegHanyad. The delete handler passes 2.
-			if (dbclient.KoltsegHanyadMuv(m_KoltsegHanyadRecord.Record, (m_KoltsegHanyadRecord.UjKoltsegHanyad ? (short)0 : (short)1), ref sMessage))
+			if (dbclient.KoltsegHanyadMuv(m_KoltsegHanyadRecord.Record, (m_KoltsegHanyadRecord.UjKoltsegHanyad ? (short)MuvType.Rogzites : (short)MuvType.Modositas), ref sMessage))
 			{
 				// Headers are marked from this entry's valid-from date, and only when the save
 				// succeeded. If marking fails, the entry is saved anyway and only a message is

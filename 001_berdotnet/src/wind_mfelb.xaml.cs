@@ -327,7 +327,7 @@ namespace berdotnet
             string errstr = string.Empty;
             // Operation code 0 inserts a new record, 1 updates an existing one, decided by
             // UjMfelb.
-            if (dbclient.MfelbMuv(m_MfelbRecord.Record, m_MfelbRecord.UjMfelb ? (short)0 : (short)1, ref errstr))
+            if (dbclient.MfelbMuv(m_MfelbRecord.Record, m_MfelbRecord.UjMfelb ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errstr))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                 m_MfelbRecord.InEditMode = false;

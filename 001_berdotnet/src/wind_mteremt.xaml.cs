@@ -195,7 +195,7 @@ namespace berdotnet
             string message = string.Empty;
             // Code 0 is sent for a record created with the new button and 1 for an edited existing
             // one. The edit is closed and the grid reloaded only after a successful save.
-            if (dbclient.MteremtMuv(m_MteremtRecord.Record, m_MteremtRecord.UjMteremt ? (short)0 : (short)1, ref message))
+            if (dbclient.MteremtMuv(m_MteremtRecord.Record, m_MteremtRecord.UjMteremt ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref message))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
             }

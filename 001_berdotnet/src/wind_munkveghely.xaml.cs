@@ -255,7 +255,7 @@ namespace berdotnet
 
       // Operation code 0 inserts a new entry and 1 updates an existing one. Deletion uses 2. On
       // failure, hiba receives the error text.
-      if (dbclient.MunkVegHelyMuv(m_MunkVegHelyRecord.Record, m_MunkVegHelyRecord.UjMunkVegHely ? (short)0 : (short)1, ref hiba))
+      if (dbclient.MunkVegHelyMuv(m_MunkVegHelyRecord.Record, m_MunkVegHelyRecord.UjMunkVegHely ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hiba))
       {
         m_MunkVegHelyRecord.InEditMode = false;
         m_MunkVegHelyRecord.EndEdit();

@@ -264,7 +264,7 @@ namespace berdotnet
 			{
 
                 // Operation code 0 inserts a new record, 1 updates it; the delete path uses 2.
-                if (dbclient.NormativaMuv(m_NormativaRecord.Record, m_NormativaRecord.UjNormativa ? (short)0 : (short)1, ref errMessage))
+                if (dbclient.NormativaMuv(m_NormativaRecord.Record, m_NormativaRecord.UjNormativa ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errMessage))
                 {
 
 					if (szfejtekresin != null && szfejtekresin.Count != 0)

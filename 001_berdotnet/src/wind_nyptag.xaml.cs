@@ -199,7 +199,7 @@ namespace berdotnet
             string error = string.Empty;
             // Operation code 0 inserts a new membership and 1 updates an existing one, chosen by
             // UjNyptag.
-            if (dbclient.NyptagMuv(m_NyptagRecord.Record, m_NyptagRecord.UjNyptag ? (short)0 : (short)1, ref error))
+            if (dbclient.NyptagMuv(m_NyptagRecord.Record, m_NyptagRecord.UjNyptag ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref error))
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                 m_NyptagRecord.InEditMode = false;

@@ -160,7 +160,7 @@ namespace berdotnet
 			string errmsg = string.Empty;
 			// Operation codes as used on this screen are 0 for a new record, 1 for an existing
 			// one, and 2 for delete.
-			if (dbclient.SulyosFogyMuv(m_SulyosFogyRecord.Record, m_SulyosFogyRecord.UjSulyosFogy ? (short)0 : (short)1, ref errmsg))
+			if (dbclient.SulyosFogyMuv(m_SulyosFogyRecord.Record, m_SulyosFogyRecord.UjSulyosFogy ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errmsg))
 			{
 				MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				// Edit mode is closed before the reload because the reload replaces every record

@@ -289,7 +289,7 @@ namespace berdotnet
             {                
                 // Operation code 0 inserts and 1 updates; the delete handler passes 2 for the same
                 // call.
-                if (dbclient.TartosallasMuv(m_TartosallasRecord.Record, m_TartosallasRecord.UjTartosallas == true ? (short)0 : (short)1, ref sError))
+                if (dbclient.TartosallasMuv(m_TartosallasRecord.Record, m_TartosallasRecord.UjTartosallas == true ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref sError))
                 {
                     // Runs are flagged only after the standby period itself is stored, so a
                     // cancelled or failed save never marks a run for recalculation.

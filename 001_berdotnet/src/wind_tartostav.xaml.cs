@@ -323,7 +323,7 @@ namespace berdotnet
             if (KellAkkor)
             {
                 // Operation code 0 inserts a new record and 1 updates an existing one.
-                if (dbclient.TartostavMuv(m_TartostavRecord.Record, m_TartostavRecord.UjTartostav ? (short)0 : (short)1, ref hiba_uzenet))
+                if (dbclient.TartostavMuv(m_TartostavRecord.Record, m_TartostavRecord.UjTartostav ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref hiba_uzenet))
                 {
                     if (SzfejNemTartosEsTartos != null && SzfejNemTartosEsTartos.Count != 0)
                     {

@@ -473,7 +473,7 @@ namespace berdotnet
                 bool result;
                 // tipus 0 saves to the current code set, and any other value saves to the older
                 // one. Operation code 0 inserts and 1 updates.
-                if (m_tipus == 0) result = dbclient.FeorMuv(FeorRecord.Record, FeorRecord.UjFeor ? (short)0 : (short)1, ref s);
+                if (m_tipus == 0) result = dbclient.FeorMuv(FeorRecord.Record, FeorRecord.UjFeor ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref s);
                 else
                 {
                     // The older code set gets a fresh Feor holding just code, name and usage,
@@ -484,7 +484,7 @@ namespace berdotnet
                         feor_megnev = FeorRecord.Record.feor_megnev,
                         feor_haszn = FeorRecord.Record.feor_haszn
                     };
-                    result = dbclient.Feor93Muv(rec, FeorRecord.UjFeor ? (short)0 : (short)1, ref s);
+                    result = dbclient.Feor93Muv(rec, FeorRecord.UjFeor ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref s);
                 }
                 
                 if (result)
@@ -613,7 +613,7 @@ namespace berdotnet
             {
                 string s = string.Empty;
                 // Operation code 0 inserts a new time code and 1 updates an existing one.
-                if (dbclient.IdokodMuv(IdokodRecord.Record, IdokodRecord.UjIdokod ? (short)0 : (short)1, ref s))
+                if (dbclient.IdokodMuv(IdokodRecord.Record, IdokodRecord.UjIdokod ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref s))
                 {
                     // The edit is committed only after the database accepts it; after an error the
                     // dialog stays open with the values still editable.

@@ -679,7 +679,7 @@ namespace berdotnet.dolgozok
             string errorstr = string.Empty;
             // The operation code is 0 for a new employee and 1 for an existing one. errorstr
             // receives the failure text that is shown to the user.
-            if (dbclient.DolgozoMuv(m_DolgozoRecord.Record, m_DolgozoRecord.UjDolgozo ? (short)0 : (short)1, ref errorstr) == true)
+            if (dbclient.DolgozoMuv(m_DolgozoRecord.Record, m_DolgozoRecord.UjDolgozo ? (short)MuvType.Rogzites : (short)MuvType.Modositas, ref errorstr) == true)
             {
                 MessageBox.Show("A tárolás sikeresen megtörtént.", "Információ", MessageBoxButton.OK, MessageBoxImage.Information);
                 // EndEdit runs only after a successful store. On failure the edit stays open, so
