@@ -379,7 +379,7 @@ namespace berdotnet
                             eredmeny = m_KifKiert.Kiertekeles();
                             if (eredmeny != null)
                             {
-                                if (eredmeny.ErtekTipus == 4)
+                                if (eredmeny.ErtekTipus == Ertek.Tipus.LogikaiErtek)
                                 {
                                        ervenyes = eredmeny.LogikaiErtek;
                                        if (eredmeny.LogikaiErtek == false && k.range_type != 5) //Ha hamissal tér vissza és nem feltételes szöveges sor, akkor lépjünk
@@ -437,15 +437,15 @@ namespace berdotnet
 
                                 if (ertekr != null)
                                 {
-                                    if (ertekr.ErtekTipus == 1)
+                                    if (ertekr.ErtekTipus == Ertek.Tipus.SzovegErtek)
                                     {
                                         exc.CellaIr(k.range_name, k.range_row1, k.range_col1, ertekr.SzovegErtek);
                                     }
                                     else
                                     {
-                                        if (ertekr.ErtekTipus == 2)
+                                        if (ertekr.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                             ket = Convert.ToDecimal(ertekr.EgeszErtek);
-                                        else if (ertekr.ErtekTipus == 3)
+                                        else if (ertekr.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                             ket = Convert.ToDecimal(ertekr.LebegopontosErtek);
                                         exc.CellaIr(k.range_name, k.range_row1, k.range_col1, ket);
                                     }
@@ -507,15 +507,15 @@ namespace berdotnet
 
                                     if (ekc != null)
                                     {
-                                        if (ekc.ErtekTipus == 1)
+                                        if (ekc.ErtekTipus == Ertek.Tipus.SzovegErtek)
                                         {
                                             exc.CellaIr(xr.Row, xr.Column, ekc.SzovegErtek);
                                         }
                                         else
                                         {
-                                            if (ekc.ErtekTipus == 2)
+                                            if (ekc.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                                 kek = Convert.ToDecimal(ekc.EgeszErtek);
-                                            else if (ekc.ErtekTipus == 3)
+                                            else if (ekc.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                                 kek = Convert.ToDecimal(ekc.LebegopontosErtek);
                                             exc.CellaIr(xr.Row, xr.Column, kek);
                                         }
@@ -732,7 +732,7 @@ namespace berdotnet
                                                     eredmeny = m_KifKiert.Kiertekeles();
                                                     if (eredmeny != null)
                                                     {
-                                                        if (eredmeny.ErtekTipus == 4)
+                                                        if (eredmeny.ErtekTipus == Ertek.Tipus.LogikaiErtek)
                                                         {
                                                             ervenyess = eredmeny.LogikaiErtek;
                                                             if (eredmeny.LogikaiErtek == false && segk.range_type != 5) //Ha hamissal tér vissza és nem feltételes szöveges sor, akkor lépjünk
@@ -774,15 +774,15 @@ namespace berdotnet
 
                                                         if (seg1ert != null)
                                                         {
-                                                            if (seg1ert.ErtekTipus == 1)
+                                                            if (seg1ert.ErtekTipus == Ertek.Tipus.SzovegErtek)
                                                             {
                                                                 exc.SegedCellaIr(segk.range_name, null, null, seg1ert.SzovegErtek);
                                                             }
                                                             else
                                                             {
-                                                                if (seg1ert.ErtekTipus == 2)
+                                                                if (seg1ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                                                     seg1kek = Convert.ToDecimal(seg1ert.EgeszErtek);
-                                                                else if (seg1ert.ErtekTipus == 3)
+                                                                else if (seg1ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                                                     seg1kek = Convert.ToDecimal(seg1ert.LebegopontosErtek);
                                                                 exc.SegedCellaIr(segk.range_name, null, null, seg1kek);
                                                             }
@@ -838,15 +838,15 @@ namespace berdotnet
 
                                                             if (seg4ert != null)
                                                             {
-                                                                if (seg4ert.ErtekTipus == 1)
+                                                                if (seg4ert.ErtekTipus == Ertek.Tipus.SzovegErtek)
                                                                 {
                                                                     exc.SegedCellaIr(xr.Row, xr.Column, seg4ert.SzovegErtek);
                                                                 }
                                                                 else
                                                                 {
-                                                                    if (seg4ert.ErtekTipus == 2)
+                                                                    if (seg4ert.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                                                         seg4kek = Convert.ToDecimal(seg4ert.EgeszErtek);
-                                                                    else if (seg4ert.ErtekTipus == 3)
+                                                                    else if (seg4ert.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                                                         seg4kek = Convert.ToDecimal(seg4ert.LebegopontosErtek);
                                                                     exc.SegedCellaIr(xr.Row, xr.Column, seg4kek);
                                                                 }

@@ -316,8 +316,8 @@ namespace berdotnet
                                     Ertek eevekitel;
                                     if ((eevekitel = m_KifKiert.Kiertekeles()) != null)
                                     {
-                                        if (eevekitel.ErtekTipus == 2) par.EvesErtek = Convert.ToDecimal(eevekitel.EgeszErtek);
-                                        else if (eevekitel.ErtekTipus == 3) par.EvesErtek = Convert.ToDecimal(eevekitel.LebegopontosErtek);
+                                        if (eevekitel.ErtekTipus == Ertek.Tipus.EgeszErtek) par.EvesErtek = Convert.ToDecimal(eevekitel.EgeszErtek);
+                                        else if (eevekitel.ErtekTipus == Ertek.Tipus.LebegopontosErtek) par.EvesErtek = Convert.ToDecimal(eevekitel.LebegopontosErtek);
                                     }
                                 }
 
@@ -327,8 +327,8 @@ namespace berdotnet
                                     // Only integer (type 2) and floating (type 3) results are
                                     // used; any other type gives 0.
                                     decimal ertek = 0;
-                                    if (jogcimertek.ErtekTipus == 2) ertek = Convert.ToDecimal(jogcimertek.EgeszErtek);
-                                    else if (jogcimertek.ErtekTipus == 3) ertek = Convert.ToDecimal(jogcimertek.LebegopontosErtek);
+                                    if (jogcimertek.ErtekTipus == Ertek.Tipus.EgeszErtek) ertek = Convert.ToDecimal(jogcimertek.EgeszErtek);
+                                    else if (jogcimertek.ErtekTipus == Ertek.Tipus.LebegopontosErtek) ertek = Convert.ToDecimal(jogcimertek.LebegopontosErtek);
                                     // The limits are applied in order: monthly minimum, monthly
                                     // maximum, then the annual cap. Example: year-to-date 90,
                                     // annual cap 100, computed 30 gives 10.
@@ -575,8 +575,8 @@ namespace berdotnet
                                     Ertek eevekitel;
                                     if ((eevekitel = m_KifKiert.Kiertekeles()) != null)
                                     {
-                                        if (eevekitel.ErtekTipus == 2) par.EvesErtek = Convert.ToDecimal(eevekitel.EgeszErtek);
-                                        else if (eevekitel.ErtekTipus == 3) par.EvesErtek = Convert.ToDecimal(eevekitel.LebegopontosErtek);
+                                        if (eevekitel.ErtekTipus == Ertek.Tipus.EgeszErtek) par.EvesErtek = Convert.ToDecimal(eevekitel.EgeszErtek);
+                                        else if (eevekitel.ErtekTipus == Ertek.Tipus.LebegopontosErtek) par.EvesErtek = Convert.ToDecimal(eevekitel.LebegopontosErtek);
                                     }
                                 }
 
@@ -584,8 +584,8 @@ namespace berdotnet
                                 if ((jogcimertek = par.Kiertekeles(m_BerPar)) != null)
                                 {
                                     decimal ertek = 0;
-                                    if (jogcimertek.ErtekTipus == 2) ertek = Convert.ToDecimal(jogcimertek.EgeszErtek);
-                                    else if (jogcimertek.ErtekTipus == 3) ertek = Convert.ToDecimal(jogcimertek.LebegopontosErtek);
+                                    if (jogcimertek.ErtekTipus == Ertek.Tipus.EgeszErtek) ertek = Convert.ToDecimal(jogcimertek.EgeszErtek);
+                                    else if (jogcimertek.ErtekTipus == Ertek.Tipus.LebegopontosErtek) ertek = Convert.ToDecimal(jogcimertek.LebegopontosErtek);
                                     if (par.VanHaviMinimum && ertek < par.HaviMinimumOsszeg) ertek = par.HaviMinimumOsszeg;
                                     if (par.VanHaviMaximum && ertek > par.HaviMaximumOsszeg) ertek = par.HaviMaximumOsszeg;
                                     if (par.VanEvesMaximum && par.EvesErtek + ertek > par.EvesMaximumOsszeg) ertek = par.EvesMaximumOsszeg - par.EvesErtek;

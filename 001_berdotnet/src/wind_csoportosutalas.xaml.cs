@@ -1390,9 +1390,9 @@ namespace berdotnet
                         // items unevaluated.
                         if ((er = m_KifKiert.Kiertekeles()) != null)
                         {
-                            if (er.ErtekTipus == 2)
+                            if (er.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                 uj.EsedekesUtalando = Convert.ToDecimal(er.EgeszErtek);
-                            else if (er.ErtekTipus == 3)
+                            else if (er.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                 uj.EsedekesUtalando = Convert.ToDecimal(er.LebegopontosErtek);
                         }
                         else
@@ -1412,9 +1412,9 @@ namespace berdotnet
                             m_KifKiert.Kifejezes = uj.UtalandoKerekKeplet;
                             if ((er = m_KifKiert.Kiertekeles()) != null)
                             {
-                                if (er.ErtekTipus == 2)
+                                if (er.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                     uj.Utalando = Convert.ToDecimal(er.EgeszErtek);
-                                else if (er.ErtekTipus == 3)
+                                else if (er.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                     uj.Utalando = Convert.ToDecimal(er.LebegopontosErtek);
                             }
                             else

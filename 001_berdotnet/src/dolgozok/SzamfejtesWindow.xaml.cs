@@ -1367,9 +1367,9 @@ namespace berdotnet.dolgozok
                                     KifejezesKiertekeloLib.Ertek erteketmost = m_KifKiert.Kiertekeles();
                                     if (erteketmost != null)
                                     {
-                                        if (erteketmost.ErtekTipus == 2)
+                                        if (erteketmost.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                             rec.EvesErtek = Convert.ToDecimal(erteketmost.EgeszErtek);
-                                        else if (erteketmost.ErtekTipus == 3)
+                                        else if (erteketmost.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                             rec.EvesErtek = Convert.ToDecimal(erteketmost.LebegopontosErtek);
                                     }
                                 }
@@ -1382,9 +1382,9 @@ namespace berdotnet.dolgozok
                                 // are applied.
                                 decimal vissza=0;
 
-                                if (ertek.ErtekTipus == 2)
+                                if (ertek.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                     vissza = Convert.ToDecimal(ertek.EgeszErtek);
-                                else if (ertek.ErtekTipus == 3)
+                                else if (ertek.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                     vissza = Convert.ToDecimal(ertek.LebegopontosErtek);
 
 
@@ -2060,9 +2060,9 @@ namespace berdotnet.dolgozok
                                             KifejezesKiertekeloLib.Ertek erteketmost = m_KifKiert.Kiertekeles();
                                             if (erteketmost != null)
                                             {
-                                                if (erteketmost.ErtekTipus == 2)
+                                                if (erteketmost.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                                     rec.EvesErtek = Convert.ToDecimal(erteketmost.EgeszErtek);
-                                                else if (erteketmost.ErtekTipus == 3)
+                                                else if (erteketmost.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                                     rec.EvesErtek = Convert.ToDecimal(erteketmost.LebegopontosErtek);
                                             }
 
@@ -2076,9 +2076,9 @@ namespace berdotnet.dolgozok
                                     {
                                         decimal vissza=0;
 
-                                        if (ertek.ErtekTipus == 2)
+                                        if (ertek.ErtekTipus == Ertek.Tipus.EgeszErtek)
                                             vissza = Convert.ToDecimal(ertek.EgeszErtek);
-                                        else if (ertek.ErtekTipus == 3)
+                                        else if (ertek.ErtekTipus == Ertek.Tipus.LebegopontosErtek)
                                             vissza = Convert.ToDecimal(ertek.LebegopontosErtek);
 
 
