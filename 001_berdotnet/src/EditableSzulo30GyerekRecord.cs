@@ -25,9 +25,9 @@ namespace berdotnet
         /// Creates a new child link for the allowance identified by SzkedvAzon; the allowance dates
         /// are kept but not used by the shown validation.
         /// </summary>
-        public EditableSzulo30GyerekRecord(berdataprovider DBClinet, int DolgKod, Int32 SzkedvAzon,DateTime? szkedvtol ,DateTime? szkedvig)
+        public EditableSzulo30GyerekRecord(berdataprovider DBClient, int DolgKod, Int32 SzkedvAzon,DateTime? szkedvtol ,DateTime? szkedvig)
         {
-            dbclient = DBClinet;
+            dbclient = DBClient;
             m_Record = new Szulo30Gyerek();
             m_Record.dolg_kod = DolgKod;
             m_Record.szkedv_azon = SzkedvAzon;                        

@@ -30,9 +30,9 @@ namespace berdotnet
         /// Creates a new allowance period that covers the whole allowed window with the full amount
         /// by default.
         /// </summary>
-        public EditableSzulo30KedvRecord(berdataprovider DBClinet, int DolgKod,DateTime szuldat)
+        public EditableSzulo30KedvRecord(berdataprovider DBClient, int DolgKod,DateTime szuldat)
         {
-            dbclient = DBClinet;
+            dbclient = DBClient;
             m_Szuldat = szuldat;
             KezdVegMeghataroz();                        
             m_Record = new Szulo30Kedv();
