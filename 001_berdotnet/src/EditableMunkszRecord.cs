@@ -96,7 +96,7 @@ namespace berdotnet
 
         /// <summary>
         /// The snapshot copies only these four fields, which CancelEdit copies back into the
-        /// record. CancelEdit needs a prior BeginEdit.
+        /// record. Without a prior BeginEdit CancelEdit restores nothing.
         /// </summary>
         public override void BeginEdit()
         {
@@ -112,6 +112,7 @@ namespace berdotnet
 
         public override void CancelEdit()
         {
+            if (m_Cache == null) return;
             if (m_Cache.munkaszam != null) m_Record.munkaszam = m_Cache.munkaszam;
             m_Record.munksz_megnev = m_Cache.munksz_megnev;
             m_Record.munksz_idegen = m_Cache.munksz_idegen;

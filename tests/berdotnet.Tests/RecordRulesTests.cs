@@ -478,6 +478,19 @@ namespace berdotnet.Tests
             ido.IdoKod = "T1";
             ido.CancelEdit();
         }
+
+        /// <summary>A work number edit cancelled a second time leaves the record as the first cancel left it.</summary>
+        [Fact]
+        public void Work_number_cancelled_twice_stays_as_it_was()
+        {
+            Munksz munksz = new Munksz { munkaszam = "M1", munksz_megnev = "Raktár" };
+            EditableMunkszRecord rec = new EditableMunkszRecord(Provider(), munksz);
+            rec.BeginEdit();
+            rec.MunkszMegnev = "Iroda";
+            rec.CancelEdit();
+            rec.CancelEdit();
+            Assert.Equal("Raktár", rec.MunkszMegnev);
+        }
         #endregion
 
         #region Szabályok, szövegkezelés
