@@ -130,8 +130,8 @@ namespace berdotnet
         {
             InEditMode = true;
             // Field-by-field snapshot taken at the start of each edit. Any new JogcimLathato
-            // column shown in the grid must be added here, or cancelling will reset it to its
-            // default.
+            // column shown in the grid must be added here and in CancelEdit, or cancelling will
+            // not restore it.
             m_Cache = new JogcimLathato() { Ev = m_Record.Ev, Jogcimkod = m_Record.Jogcimkod, JogcimMegnev = m_Record.JogcimMegnev, JogSorrend = m_Record.JogSorrend, Lathato = m_Record.Lathato };
 
         }
@@ -139,14 +139,17 @@ namespace berdotnet
         public override void CancelEdit()
         {
             if (m_Cache == null) return;
-            // Reassigns to the snapshot instead of copying fields back, so Record afterwards
-            // returns a different object from the one passed to the constructor. Callers holding
-            // the old reference, such as an Entity Framework context, keep the edited values.
+            // Copies the snapshot back into the record passed to the constructor, so callers
+            // holding that record see the restored values too.
             // Without a prior BeginEdit there is no snapshot and nothing is restored.
-            m_Record = m_Cache;
+            m_Record.Ev = m_Cache.Ev;
+            m_Record.Jogcimkod = m_Cache.Jogcimkod;
+            m_Record.JogcimMegnev = m_Cache.JogcimMegnev;
+            m_Record.JogSorrend = m_Cache.JogSorrend;
+            m_Record.Lathato = m_Cache.Lathato;
             m_Cache = null;
             InEditMode = false;
-            // Raised for every bound property because the whole backing object was swapped, and no
+            // Raised for every bound property because the fields were written directly, and no
             // individual setter ran to notify the view.
             FirePropertyChanged("Ev");
             FirePropertyChanged("JogcimKod");

@@ -186,6 +186,19 @@ namespace berdotnet.Tests
             Assert.Equal("A*2", par.par_keplet);
             Assert.Equal(1000m, par.par_hminosszeg);
         }
+
+        /// <summary>A pay code's visibility row edited and cancelled: the row's own record gets its values back.</summary>
+        [Fact]
+        public void Pay_code_visibility_edit_is_cancelled_on_its_record()
+        {
+            JogcimLathato jog = new JogcimLathato { Ev = 2024, Jogcimkod = "1000", JogcimMegnev = "Alapbér", Lathato = true };
+            EditableJogcimMegjelRecord rec = new EditableJogcimMegjelRecord(Provider(), jog);
+            rec.BeginEdit();
+            rec.Lathato = false;
+            rec.CancelEdit();
+            Assert.Same(jog, rec.Record);
+            Assert.True(jog.Lathato);
+        }
         #endregion
 
         #region Adókedvezmény
