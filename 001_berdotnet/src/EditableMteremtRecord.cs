@@ -19,6 +19,8 @@ namespace berdotnet
         private bool m_InEditMode = false;
         private int m_HonapokSzama = 0;
         private decimal m_TeljesOsszeg = 0;
+        private int m_CacheHonapokSzama = 0;
+        private decimal m_CacheTeljesOsszeg = 0;
 
         private berdataprovider dbclient = null;
         /// <summary>
@@ -446,6 +448,9 @@ namespace berdotnet
         /// </summary>
         public override void BeginEdit()
         {
+            // The month count and total live only in this wrapper, so they are kept beside the copy.
+            m_CacheHonapokSzama = m_HonapokSzama;
+            m_CacheTeljesOsszeg = m_TeljesOsszeg;
             m_Cache = new Mteremt()
             {
                 dolg_alk_id = m_Record.dolg_alk_id,
@@ -480,6 +485,8 @@ namespace berdotnet
             m_Record.mt_megszok = m_Cache.mt_megszok;
             m_Record.mt_szerzsz = m_Cache.mt_szerzsz;
             m_Record.mt_tipus = m_Cache.mt_tipus;
+            m_HonapokSzama = m_CacheHonapokSzama;
+            m_TeljesOsszeg = m_CacheTeljesOsszeg;
             m_Cache = null;
             InEditMode = false;
             FirePropertyChanged("MteremtNaptol");
@@ -494,8 +501,6 @@ namespace berdotnet
             FirePropertyChanged("TamogatasMegszunt");
             FirePropertyChanged("MteremtTipus");
             FirePropertyChanged("TeljesOsszeg");
-            // Only the notification is raised here. The cached m_HonapokSzama and m_TeljesOsszeg
-            // are not rolled back.
             FirePropertyChanged("HonapokSzama");
         }
 

@@ -169,6 +169,22 @@ namespace berdotnet.Tests
             Assert.Equal((short?)0, rec.TeljesResz);
             Assert.Equal((short)0, rec.KedvezmenyesBenzinkutas);
         }
+
+        /// <summary>A cancelled edit of a stored wage subsidy puts back the stored row's claim and the month count and total kept beside it.</summary>
+        [Fact]
+        public void Wage_subsidy_edit_is_cancelled_with_its_months_and_total()
+        {
+            Mteremt mter = new Mteremt { dolg_alk_id = 3, mt_id = 1, mt_tipus = 12, mt_naptol = new DateTime(2024, 3, 1), mt_ig6 = new DateTime(2024, 6, 30), mt_igenyelt = 100000m };
+            EditableMteremtRecord rec = new EditableMteremtRecord(Provider(), mter);
+            rec.BeginEdit();
+            rec.HonapokSzama = 6;
+            rec.MteremtIgenyelt = 50000m;
+            rec.CancelEdit();
+            Assert.Same(mter, rec.Record);
+            Assert.Equal(100000m, mter.mt_igenyelt);
+            Assert.Equal(4, rec.HonapokSzama);
+            Assert.Equal(400000m, rec.TeljesOsszeg);
+        }
         #endregion
 
         #region Bérparaméter
