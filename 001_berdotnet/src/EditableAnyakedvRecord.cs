@@ -179,8 +179,10 @@ namespace berdotnet
                         }
                        
                         // Runs after the order check and overwrites its message, so an overlap is
-                        // reported in place of a reversed range.
-                        if (this.dbclient.AnyakedvIntben(m_Record.dolg_kod, m_Record.anyakedv_azon,this.AnyakedvTol))
+                        // reported in place of a reversed range. Another period starting within
+                        // this one (or after its start when it has no end) overlaps it as well.
+                        if (this.dbclient.AnyakedvIntben(m_Record.dolg_kod, m_Record.anyakedv_azon,this.AnyakedvTol) ||
+                            this.dbclient.GetAnyakedvForDolg(m_Record.dolg_kod).Exists(r => r.anyakedv_azon != m_Record.anyakedv_azon && r.akedv_tol >= this.AnyakedvTol && (this.AnyakedvIg == null || r.akedv_tol <= this.AnyakedvIg)))
                         {
                             error = "Az érvényesség kezdete beleesik egy korábbi intervallumba";
                         }

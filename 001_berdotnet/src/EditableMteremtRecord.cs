@@ -561,9 +561,10 @@ namespace berdotnet
                         }
 
                         // Asks the data provider whether this date falls into another subsidy
-                        // interval of the same employment. mt_id is passed so that the record's
-                        // own interval can be excluded.
-                        if (dbclient.MteremtIntben(m_Record.dolg_alk_id, m_Record.mt_id,MteremtNaptol))
+                        // interval of the same employment, or another interval starts within this
+                        // one. mt_id is passed so that the record's own interval can be excluded.
+                        if (dbclient.MteremtIntben(m_Record.dolg_alk_id, m_Record.mt_id,MteremtNaptol) ||
+                            dbclient.GetMteremtForDolgAlk(m_Record.dolg_alk_id).Exists(r => r.mt_id != m_Record.mt_id && r.mt_naptol >= MteremtNaptol && (MteremtIg6 == null || r.mt_naptol <= MteremtIg6)))
                         {
                             error = "Az bértámogatás kezdete beleesik egy korábbi intervallumba";
                             break;
