@@ -306,9 +306,10 @@ namespace berdotnet
         switch (propertyName)
           {
           case nameof(NyilatkKezdDat):
-            // Checked for every declaration in edit mode, not only new ones, so an existing
-            // declaration whose date is unchanged may match its own stored row.
-            if (dbclient.LetezoBnyilatkKezddat(m_Record.dolg_kod, NyilatkKezdDat))
+            // Checked for a new declaration, and for an existing one only when its date differs
+            // from the one it had when editing began, so it does not match its own stored row.
+            if ((m_UjNyilatk || (m_Cache != null && m_Cache.nyilatk_kezddat != NyilatkKezdDat))
+              && dbclient.LetezoBnyilatkKezddat(m_Record.dolg_kod, NyilatkKezdDat))
               {
               Result = "Ilyen dátummal már van nyilatkozat rögzítve";
               break;

@@ -234,6 +234,16 @@ namespace berdotnet.Tests
             rec.InEditMode = true;
             Assert.Equal(hiba, rec["AdokedvIg"]);
         }
+
+        /// <summary>A stored tax declaration edited without changing its start date is not a duplicate of itself.</summary>
+        [Fact]
+        public void Tax_declaration_edited_keeps_its_own_date()
+        {
+            EditableBnyilatkRecord rec = new EditableBnyilatkRecord(Provider(), new bnyilatk { dolg_kod = 7, nyilatk_kezddat = new DateTime(2024, 1, 1) });
+            rec.InEditMode = true;
+            rec.BeginEdit();
+            Assert.Null(rec["NyilatkKezdDat"]);
+        }
         #endregion
 
         #region Lakhatási támogatás, tartós távollét
