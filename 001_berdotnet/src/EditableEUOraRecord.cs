@@ -185,10 +185,15 @@ namespace berdotnet
             {
                 if( m_EUNev == value ) return;
                 m_EUNev = value;
-                // A blank name leaves eu_azon unchanged. This setter always looks up the string
-                // code, even for rows after the switch year.
-                if( !string.IsNullOrWhiteSpace( m_EUNev ) ) m_Record.eu_azon = dbclient.EUAzon( m_EUNev );
+                // A blank name leaves the code unchanged. The name is looked up as the key that fits
+                // the row's year: the string code before the switch year, the numeric one from it on.
+                if( !string.IsNullOrWhiteSpace( m_EUNev ) )
+                {
+                    if( EUValtUtani ) m_Record.ujeu_azon = dbclient.GetAllUjEUTorzs().Find( r => r.eu_nev == m_EUNev )?.ujeu_azon ?? 0;
+                    else m_Record.eu_azon = dbclient.EUAzon( m_EUNev );
+                }
                 FirePropertyChanged( "EUAzon" );
+                FirePropertyChanged( "UJEUAzon" );
                 FirePropertyChanged( "EUNev" );
                 FirePropertyChanged( "EUNevBeker" );
             }
