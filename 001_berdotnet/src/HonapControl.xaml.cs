@@ -15,8 +15,8 @@ namespace berdotnet
         public HonapControl(int honapsorsz)
         {
             InitializeComponent();
-            this.DataContext = this;
             m_Honapsorsz = honapsorsz;
+            this.DataContext = this;
         }
 
         public string HonapNev
