@@ -57,6 +57,7 @@ namespace berdotnet
                 if (m_SzuresKezd == value) return;
                 m_SzuresKezd = value;
                 if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs("SzuresKezd"));
+                if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs("SzuresVeg"));
             }
         }
 
@@ -71,6 +72,7 @@ namespace berdotnet
                 if (m_SzuresVeg == value) return;
                 m_SzuresVeg = value;
                 if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs("SzuresVeg"));
+                if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs("SzuresKezd"));
             }
         }
 
