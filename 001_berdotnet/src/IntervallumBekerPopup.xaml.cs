@@ -21,9 +21,9 @@ namespace berdotnet
         public IntervallumBekerPopup(DateTime Tol, DateTime Ig)
         {
             InitializeComponent();
-            DataContext = this;
             m_SzuresKezd = Tol;
             m_SzuresVeg = Ig;
+            DataContext = this;
         }
         public string WindowTitle
         {
