@@ -27,10 +27,6 @@ namespace berdotnet
         {
             InitializeComponent();
 
-            // The window binds to its own properties (WindowTitle, Ev, Ossz, StatEgesz,
-            // StatEgyTiz).
-            DataContext = this;
-
             this.dbclient = DBClient;
             this.m_Ev = ev;
             this.m_NaptarNapok = naptar;
@@ -39,6 +35,10 @@ namespace berdotnet
             // The layout is built in the constructor, so naptar must already hold the year's day
             // records.
             EvBetolt();
+
+            // The window binds to its own properties (WindowTitle, Ev, Ossz, StatEgesz,
+            // StatEgyTiz).
+            DataContext = this;
         }
 
         public string WindowTitle
