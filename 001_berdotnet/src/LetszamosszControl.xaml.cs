@@ -17,12 +17,12 @@ namespace berdotnet
         public LetszamosszControl(string fejszoveg, string ertekszoveg)
         {
             InitializeComponent();
-            // The values are assigned after DataContext, but bindings read them on first layout,
-            // so they still appear.
-            this.DataContext = this;
 
             m_Fejlec = fejszoveg;
             m_ErtekStr = ertekszoveg;
+            // The values are assigned before DataContext, because bindings read them when it is
+            // set.
+            this.DataContext = this;
         }
 
         public string ErtekStr { get => m_ErtekStr; }
