@@ -20,7 +20,6 @@ namespace berdotnet
         public ListatipusValasztPopup(berdataprovider DBClient, int doktipazon)
         {
             InitializeComponent();
-            this.DataContext = this;
             dbclient = DBClient;
             List<Doktip> LehetTipusok = dbclient.GetAllDoktip();
             foreach (Doktip act in LehetTipusok)
@@ -28,6 +27,7 @@ namespace berdotnet
                 m_ListaTipusok.Add(new EditableDoktipRecord(dbclient, act));
             }
             m_DoktipAzon = doktipazon;
+            this.DataContext = this;
         }
         public string WindowTitle
         {
