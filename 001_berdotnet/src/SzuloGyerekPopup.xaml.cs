@@ -29,7 +29,6 @@ namespace berdotnet
         public SzuloGyerekPopup(berdataprovider DBClient, EditableSzulo30GyerekRecord bhrec, List<EditableHozzatartozoRecord> hozzatok)
         {
             InitializeComponent();
-            this.DataContext = this;
             dbclient = DBClient;
             SzuloGyerekRecord = bhrec;
             // Edit starts here and is closed either by EndEdit after a successful save or by
@@ -37,6 +36,7 @@ namespace berdotnet
             SzuloGyerekRecord.BeginEdit();
             this.Closing += (s, e) => { if (this.DialogResult == null) SzuloGyerekRecord.CancelEdit(); };
             m_Hozzatartozok = hozzatok;
+            this.DataContext = this;
         }
 
         public string WindowTitle
