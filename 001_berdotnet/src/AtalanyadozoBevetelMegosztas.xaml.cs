@@ -314,14 +314,19 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Saving deletes all of the month's rows first and then inserts each row again, so a
-        /// failure partway leaves only the rows stored so far.
+        /// Saving deletes all of the month's rows first and then inserts each row again, inside one
+        /// transaction, so a failure partway leaves the rows stored before.
         /// </summary>
         private void TarolButton_Click(object sender, RoutedEventArgs e)
         {
             if (MessageBox.Show("Biztosan szeretné tárolni a módosított bevételeket? ", "Kérdés", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
                 string txt=String.Empty;
+                // Disposing the transaction without Commit rolls back the delete and the inserts.
+                dbclient.wkdc.Connection.Open();
+                System.Data.Common.DbTransaction transaction = dbclient.wkdc.Connection.BeginTransaction();
+                try
+                {
                 if (dbclient.AtalanyadozoBevetelBontasokTorol(this.m_Ev, this.m_Honap, ref txt))
                 {
                     Decimal ossz = 0;
@@ -346,11 +351,18 @@ namespace berdotnet
                         MessageBox.Show("Hiba történt a bevételek tárolása közben: " + Environment.NewLine + txt, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
                         return;
                     }
+                    transaction.Commit();
                 }
                 else
                 {
                     MessageBox.Show("Hiba történt a korábban rögzített bevétel bontások törlése  közben: " + Environment.NewLine + txt, "Hiba", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
+                }
+                }
+                finally
+                {
+                    transaction.Dispose();
+                    dbclient.wkdc.Connection.Close();
                 }
                 this.InEditMode = false;
 
