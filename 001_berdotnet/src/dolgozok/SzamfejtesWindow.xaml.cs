@@ -1277,6 +1277,7 @@ namespace berdotnet.dolgozok
         private bool KiertekelMind(int JogszamrogTipus,bool LetiltIs, ref List<string> Uzenetek, ref bool voltletiltashiba)
         {
             bool hiba = false;
+            System.Data.Common.DbTransaction transaction = null;
 
             Uzenetek.Clear();
 
@@ -1286,10 +1287,13 @@ namespace berdotnet.dolgozok
             {
 
                 // When garnishments are recalculated, the existing deduction records are deleted
-                // and saved first. A save message here is collected but does not stop the
+                // and saved first, inside a transaction that is committed only when the whole run
+                // is written back. A save message here is collected but does not stop the
                 // calculation.
                 if (LetiltIs)
                 {
+                    dbclient.wkdc.Connection.Open();
+                    transaction = dbclient.wkdc.Connection.BeginTransaction();
                     m_BerPar.DeleteLevontLetilts();
                     
                     string uzenet = string.Empty;
@@ -1489,6 +1493,7 @@ namespace berdotnet.dolgozok
                         hiba = true;
                     }
                 }
+                if (transaction != null && !hiba) transaction.Commit();
 
 
             }
@@ -1496,6 +1501,14 @@ namespace berdotnet.dolgozok
             {
                 Uzenetek.Add(e.ToString());
                 hiba = true;
+            }
+            finally
+            {
+                if (transaction != null)
+                {
+                    transaction.Dispose();
+                    dbclient.wkdc.Connection.Close();
+                }
             }
 
             return !hiba;
