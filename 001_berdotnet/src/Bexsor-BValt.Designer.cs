@@ -304,12 +304,16 @@ namespace berdotnet {
         /// <summary>
         /// Create a new BPValt object.
         /// </summary>
+        /// <param name="valt_nev">Initial value of the valt_nev property.</param>
         /// <param name="valt_dolgalk">Initial value of the valt_dolgalk property.</param>
+        /// <param name="valt_megnev">Initial value of the valt_megnev property.</param>
         /// <param name="valt_tipus">Initial value of the valt_tipus property.</param>
         /// <param name="valt_sorrend">Initial value of the valt_sorrend property.</param>
-        public static BPValt CreateBPValt(short valt_dolgalk, string valt_tipus, decimal valt_sorrend) {
+        public static BPValt CreateBPValt(string valt_nev, short valt_dolgalk, string valt_megnev, string valt_tipus, decimal valt_sorrend) {
             BPValt bPValt = new BPValt();
+            bPValt.valt_nev = valt_nev;
             bPValt.valt_dolgalk = valt_dolgalk;
+            bPValt.valt_megnev = valt_megnev;
             bPValt.valt_tipus = valt_tipus;
             bPValt.valt_sorrend = valt_sorrend;
             return bPValt;
