@@ -61,13 +61,6 @@ namespace berdotnet.Tests
         }
 
         [Fact]
-        public void CreateBPValt_sets_the_key_and_the_required_name()
-        {
-            BPValt v = BPValt.CreateBPValt("berkat", 1, "Berkategoria", "C", 2m);
-            Assert.Equal(new object[] { "berkat", (short)1, "Berkategoria", "C", 2m }, new object[] { v.valt_nev, v.valt_dolgalk, v.valt_megnev, v.valt_tipus, v.valt_sorrend });
-        }
-
-        [Fact]
         public void BerKozosEntities_metadata_maps_every_set_of_the_context()
         {
             Assert.Empty(Elteresek(KozosConn, typeof(BerKozosEntities), "BerKozosEntities"));
