@@ -1346,7 +1346,7 @@ namespace berdotnet
             }
             else
             {
-              List<string> dolgnevek = dbclient.GetDolgNevekForEgyedipar(0, ((EditableSzamsorRecord)SzamsorRecords.CurrentItem).EgyediParAzon);
+              List<string> dolgnevek = dbclient.GetDolgNevekForEgyedipar(0, ((EditableSzamsorRecord)SzamsorRecords.CurrentItem).AlkalmazasEgyediParAzon);
               if (dolgnevek == null || dolgnevek.Count == 0)
               {
                 EgyediParameter epar = new EgyediParameter();
