@@ -572,8 +572,8 @@ namespace berdotnet
             break;
           default:
             // Any other key on a read-only row shows the message and is swallowed, so the number
-            // box never receives the keystroke. This casts the current item without a null check.
-            if (((EditableSzamsorRecord)SzamsorRecords.CurrentItem).CsakOlvashato)
+            // box never receives the keystroke. With no current row (past either end) the key passes.
+            if (SzamsorRecords.CurrentItem != null && ((EditableSzamsorRecord)SzamsorRecords.CurrentItem).CsakOlvashato)
             {
               System.Windows.MessageBox.Show("Ez a jogcím nem módosítható, a program számolja.", "Információ", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
               e.Handled = true;
