@@ -309,9 +309,9 @@ namespace berdotnet
     private void KeresTextBox_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
     {
       string torzs = (sender as System.Windows.Controls.TextBox).Text;
-      // An empty search box leaves currency and the filter unchanged. For name search, NevreSzur
-      // also treats blank text as "show all", but that only takes effect on the next SetFilter.
-      if (torzs != "")
+      // An empty search box leaves currency unchanged. For name search it still re-applies the
+      // filter, and NevreSzur treats blank text as "show all".
+      if (torzs != "" || m_Sorrend == 2)
       {
         switch (m_Sorrend)
         {
