@@ -634,9 +634,9 @@ namespace berdotnet
       {
         hibak.Add(hibauz);
       }
-      // Only rows visible through the current filter are enumerated, and read-only rows are
-      // skipped because the program computes them.
-      foreach (EditableSzamsorRecord x in SzamsorRecords)
+      // Every loaded row is written, also those the current filter or search hides; read-only
+      // rows are skipped because the program computes them.
+      foreach (EditableSzamsorRecord x in m_Szamsors)
       {
         if (!x.CsakOlvashato)
         {
