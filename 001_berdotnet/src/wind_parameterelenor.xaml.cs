@@ -100,14 +100,14 @@ namespace berdotnet
             Mouse.OverrideCursor = Cursors.Wait;
             List<string> ujhiba = new List<string>();
             List<Alkmod> regialkmodok = new List<Alkmod>();
-            List<Alkmod> ujalkmodok = dbclient.GetAllAlkmod();
             List<Csoport> regicsoportok = new List<Csoport>();
-            List<Csoport> ujcsoportok = dbclient.GetAllCsoport(m_Ev);
             // The collection is cleared first, so results from an earlier run or another button
             // are not mixed into this one.
             m_paramhibak.Clear();
             try
             {
+                List<Alkmod> ujalkmodok = dbclient.GetAllAlkmod();
+                List<Csoport> ujcsoportok = dbclient.GetAllCsoport(m_Ev);
                 //------------Alkalmazás módok-------------------------
                 string tablediralkmod = m_Ber32Dir + "\\KOZOS\\ALKMOD";
                 // Data Source is the ber32 "kozos" folder. The query names each table by its full
