@@ -1275,12 +1275,12 @@ namespace berdotnet
                     if (betolt)
                     {
                         ListaParameterBeolvas(rec.KexFejKod);
-                        if (rec.NegyedevKerdesKell == 1)
+                        if (rec.NegyedevKerdesKell == 1 && m_Par.Datumig.HasValue)
                         {
                             // The quarterly option defaults to yes when the end date's month is a
                             // quarter end (3, 6, 9 or 12). For example, Datumig in June gives 6 %
-                            // 3 == 0, which sets the value to 1. This throws if the loaded
-                            // parameters have no end date.
+                            // 3 == 0, which sets the value to 1. Without a loaded end date the
+                            // saved value stays.
                             short negyedeves = m_Par.Datumig.Value.Month % 3 == 0 ? (short)1 : (short)0;
                             m_Par.NegyedEvesBerenKivuliAtad = negyedeves;
                         }
