@@ -920,12 +920,16 @@ namespace berdotnet
                                             meddigjutott = "{4}";
                                             if (!siker)
                                             {
-                                                // A failed list stops the inner loop, but the outer
-                                                // recipient loop keeps going, so siker holds the
-                                                // result of the last list processed.
+                                                // A failed list stops the inner loop, and the outer
+                                                // recipient loop stops after it, so a later success
+                                                // cannot hide the failure.
                                                 break;
                                             }
                                         }
+                                    }
+                                    if (!siker)
+                                    {
+                                        break;
                                     }
                                     meddigjutott = "{5}";
                                     ec.OsszefuzendoPdfk.Clear();
