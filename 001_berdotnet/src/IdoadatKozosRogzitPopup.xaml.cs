@@ -385,9 +385,9 @@ namespace berdotnet
                             }
                         }
 
-                        // One EfoglalkNaptars entry is built per calendar row in NaptarTemp, not
-                        // per day of the month, so days with no calendar record get no entry here.
-                        foreach (Naptar nap in NaptarTemp)
+                        // One EfoglalkNaptars entry is built per day of the month, from the header
+                        // records, so days with no stored calendar row get an entry too.
+                        foreach (Naptar nap in m_Naptars.Select(n => n.Record))
                         {
                             if (EsetlegesOda.Contains(nap.datum))
                             {
