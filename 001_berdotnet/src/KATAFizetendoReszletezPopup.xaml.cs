@@ -32,7 +32,6 @@ namespace berdotnet
         public KATAFizetendoReszletezPopup(berdataprovider DBClient, int Vallid)
         {
             InitializeComponent();
-            DataContext = this;
             dbclient = DBClient;
             // The initial period comes from the global active period, so the selector opens on the
             // current one.
@@ -40,6 +39,7 @@ namespace berdotnet
             m_Vallid = Vallid;
             m_KATAAdok = new ObservableCollection<KATAErtek>();
             LoadDataToGrid(m_Vallid, m_Ev);
+            DataContext = this;
         }
 
         public string WindowTitle
