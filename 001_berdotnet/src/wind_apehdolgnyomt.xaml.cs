@@ -47,7 +47,6 @@ namespace berdotnet
         public wind_apehdolgnyomt(berdataprovider DBClient, short ev, short fajta, int Dolgkod)
         {
             InitializeComponent();
-            this.DataContext = this;
 
             dbclient = DBClient;           
             m_Ev = ev;
@@ -104,6 +103,9 @@ namespace berdotnet
             }
 
             LoadDataToGrid(null);
+            // Set last: the combos' bindings fire their SelectionChanged handlers, which read the
+            // list and its view.
+            this.DataContext = this;
         }
         /// <summary>
         /// With Alt held, WPF reports the letter in SystemKey rather than Key. Each shortcut checks
@@ -469,8 +471,8 @@ namespace berdotnet
 
         private void KeresTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // Jumps to the first row, in sorted order, whose KapcsoltMegnev starts with the typed
-            // text, ignoring case. An empty box leaves the current row unchanged. Substring is
+            // Jumps to the first row, in sorted order, whose field picked by Sorrend starts with the
+            // typed text, ignoring case. An empty box leaves the current row unchanged. Substring is
             // capped at the name length so short names do not throw. A name shorter than the text
             // cannot match, because the compared strings then differ in length.
             string s = (sender as TextBox).Text;
@@ -479,7 +481,8 @@ namespace berdotnet
             {
                 foreach (EditableApehDolgNyomtRecord rec in ApehDolgNyomtRecords)
                 {
-                    if (rec.KapcsoltMegnev.Substring(0, Math.Min(s.Length, rec.KapcsoltMegnev.Length)).ToUpper() == s.ToUpper())
+                    string mezo = (m_Sorrend == 1 ? rec.KapcsoltMegnev : m_Sorrend == 2 ? rec.NyomtAnykNev : rec.NyomtTipAzon) ?? "";
+                    if (mezo.Substring(0, Math.Min(s.Length, mezo.Length)).ToUpper() == s.ToUpper())
                     {
                         ApehDolgNyomtRecords.MoveCurrentTo(rec);
                         // The grid is synchronised with the view's current item, so SelectedItem
@@ -500,13 +503,13 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Sorting is always by KapcsoltMegnev, whatever Sorrend holds. The search below relies on
-        /// this order to hit the alphabetically first match.
+        /// Sorts by the field that Sorrend picks: 0 the form id, 1 the linked name, 2 the ANYK id.
+        /// The search above looks in the same field, so it hits the first match in this order.
         /// </summary>
         private void SetOrder()
         {
             ApehDolgNyomtRecords.SortDescriptions.Clear();
-            ApehDolgNyomtRecords.SortDescriptions.Add(new SortDescription("KapcsoltMegnev", ListSortDirection.Ascending));                
+            ApehDolgNyomtRecords.SortDescriptions.Add(new SortDescription(m_Sorrend == 1 ? "KapcsoltMegnev" : m_Sorrend == 2 ? "NyomtAnykNev" : "NyomtTipAzon", ListSortDirection.Ascending));                
         }
 
         /// <summary>
