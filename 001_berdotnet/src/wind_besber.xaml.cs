@@ -215,9 +215,10 @@ namespace berdotnet
             String mess = String.Empty;
             bool err = false;
             // The affected payroll runs are looked up before anything is written, from the
-            // record's DolgAlkId and Kezddat, so the warning lists the runs as they stand before
-            // the change and the same list is later marked.
-            List<Szfej> AktSzfejtesek = dbclient.ValtozasAltalBefolyasoltSzamfejtek(m_BesberRecord.DolgAlkId, m_BesberRecord.Kezddat);
+            // record's DolgAlkId and Kezddat (for an edited record the earlier of its pre-edit and
+            // edited start date, so runs between the two dates count too), so the warning lists
+            // the runs as they stand before the change and the same list is later marked.
+            List<Szfej> AktSzfejtesek = dbclient.ValtozasAltalBefolyasoltSzamfejtek(m_BesberRecord.DolgAlkId, (!m_BesberRecord.UjBesorolasiBer && m_BesberRecord.Cache.kezd_dat < m_BesberRecord.Kezddat) ? m_BesberRecord.Cache.kezd_dat : m_BesberRecord.Kezddat);
             bool Tarol = true;
             if (AktSzfejtesek != null && AktSzfejtesek.Count != 0)
             {

@@ -238,9 +238,9 @@ namespace berdotnet
 			string errMessage = string.Empty;
 			bool hiba = false;
 
-			// Queried before saving, with the date as edited, so a moved start date is checked at
-			// its new value, not its old one.
-			List<Szfej> szfejtekresin = dbclient.ValtozasAltalBefolyasoltSzamfejtek(m_NormativaRecord.DolgAlkId, m_NormativaRecord.Kezddat);
+			// Queried before saving; for an edited record from the earlier of its pre-edit and edited
+			// start date, so a start date moved later still reaches the pay runs between the two.
+			List<Szfej> szfejtekresin = dbclient.ValtozasAltalBefolyasoltSzamfejtek(m_NormativaRecord.DolgAlkId, (!m_NormativaRecord.UjNormativa && m_NormativaRecord.Cache.kezd_dat < m_NormativaRecord.Kezddat) ? m_NormativaRecord.Cache.kezd_dat : m_NormativaRecord.Kezddat);
 
 			bool tovabb = true;
 
