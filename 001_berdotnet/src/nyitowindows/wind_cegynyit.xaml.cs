@@ -825,8 +825,8 @@ namespace berdotnet.nyitowindows {
             int rekordszam = (dataGrid1.ItemsSource as List<cegadat>).Count;
             if (rekordszam > 0)
             {
-                // When nothing is selected, SelectedIndex is -1. Any key other than Down then
-                // leaves it at -1, and the indexer below would throw.
+                // When nothing is selected, SelectedIndex is -1. A key that does not move it off
+                // -1 (Up or a letter) leaves the grid without a selection.
                 int SelectedIndex = dataGrid1.SelectedIndex;
                 switch (e.Key)
                 {
@@ -843,6 +843,7 @@ namespace berdotnet.nyitowindows {
                         if (SelectedIndex > 0) SelectedIndex--;
                         break;
                 }
+                if (SelectedIndex < 0) return;
 
                 dataGrid1.SelectedIndex = SelectedIndex;
                 dataGrid1.SelectedItem = (dataGrid1.ItemsSource as List<cegadat>)[SelectedIndex];
