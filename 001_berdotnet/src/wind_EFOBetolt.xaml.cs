@@ -415,63 +415,73 @@ namespace berdotnet
                 if (string.IsNullOrWhiteSpace(error))
                 {
                     int sor = 0;
-                    foreach (string[] tomb in lista)
+                    try
                     {
-                        if (sor > 0)    // az első sor a fejléc
+                        foreach (string[] tomb in lista)
                         {
-                            string cegAdoszam = tomb[0];
-                            if (cegAdoszam != ceg.ceg_adoszam)
+                            if (sor > 0)    // az első sor a fejléc
                             {
-                                MessageBox.Show("A kiválasztott fájl nem az aktuális cég adatait tartalmazza", "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
-                                return;
+                                string cegAdoszam = tomb[0];
+                                if (cegAdoszam != ceg.ceg_adoszam)
+                                {
+                                    MessageBox.Show("A kiválasztott fájl nem az aktuális cég adatait tartalmazza", "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
+                                    return;
+                                }
+                                var efo = new EditableT1042Record(dbclient);
+                                efo.Nev = tomb[1];
+                                efo.DolgozoSzuletesiNev = tomb[2];
+                                // In the CSV, sex code "1" maps to index 0 (first item, Férfi); any
+                                // other value maps to 1 (Nő).
+                                if (tomb[3] == "1")
+                                {
+                                    efo.Neme = 0;
+                                }
+                                else
+                                {
+                                    efo.Neme = 1;
+                                }
+                                efo.Adoazonosito = tomb[4];
+                                string tajszam = tomb[5];
+                                // The TAJ number and employment form can arrive wrapped as ="..." text
+                                // cells, so the = and quote characters are stripped.
+                                tajszam = tajszam.Replace("=", "");
+                                tajszam = tajszam.Replace("\"", "");
+                                efo.TAJSzam = tajszam;
+                                efo.AllampolgNev = tomb[6];
+                                efo.AnyjaNeve = tomb[7];
+                                efo.Szulhely = tomb[8];
+                                string szuldat = tomb[9];
+                                // Spaces are removed before conversion so a date written with spaced
+                                // parts still parses under the current culture.
+                                szuldat = szuldat.Replace(" ", "");
+                                efo.Szuldat = Convert.ToDateTime(szuldat);
+                                string foglform = tomb[10];
+                                foglform = foglform.Replace("=", "");
+                                foglform = foglform.Replace("\"", "");
+                                efo.FoglForma = foglform;
+                                string idogazdkezd = tomb[11];
+                                string idogazdvege = tomb[12];
+                                // Period dates in the CSV have no year, only month name and day, so
+                                // they fall into the current year. An unparseable value shows its
+                                // error and leaves the date null.
+                                efo.Kezddat = stringtodate(idogazdkezd);
+                                efo.Vegdat = stringtodate(idogazdvege);
+                                efo.Belepdat = efo.Kezddat;
+                                efo.KilepDat = efo.Vegdat;
+                                // Column 13 is not read; the wage comes from column 14. A non-numeric
+                                // wage throws and stops the load.
+                                efo.Fizetes = Convert.ToInt32(tomb[14]);
+                                BeolvasottAdatok.Add(efo);
                             }
-                            var efo = new EditableT1042Record(dbclient);
-                            efo.Nev = tomb[1];
-                            efo.DolgozoSzuletesiNev = tomb[2];
-                            // In the CSV, sex code "1" maps to index 0 (first item, Férfi); any
-                            // other value maps to 1 (Nő).
-                            if (tomb[3] == "1")
-                            {
-                                efo.Neme = 0;
-                            }
-                            else
-                            {
-                                efo.Neme = 1;
-                            }
-                            efo.Adoazonosito = tomb[4];
-                            string tajszam = tomb[5];
-                            // The TAJ number and employment form can arrive wrapped as ="..." text
-                            // cells, so the = and quote characters are stripped.
-                            tajszam = tajszam.Replace("=", "");
-                            tajszam = tajszam.Replace("\"", "");
-                            efo.TAJSzam = tajszam;
-                            efo.AllampolgNev = tomb[6];
-                            efo.AnyjaNeve = tomb[7];
-                            efo.Szulhely = tomb[8];
-                            string szuldat = tomb[9];
-                            // Spaces are removed before conversion so a date written with spaced
-                            // parts still parses under the current culture.
-                            szuldat = szuldat.Replace(" ", "");
-                            efo.Szuldat = Convert.ToDateTime(szuldat);
-                            string foglform = tomb[10];
-                            foglform = foglform.Replace("=", "");
-                            foglform = foglform.Replace("\"", "");
-                            efo.FoglForma = foglform;
-                            string idogazdkezd = tomb[11];
-                            string idogazdvege = tomb[12];
-                            // Period dates in the CSV have no year, only month name and day, so
-                            // they fall into the current year. An unparseable value shows its
-                            // error and leaves the date null.
-                            efo.Kezddat = stringtodate(idogazdkezd);
-                            efo.Vegdat = stringtodate(idogazdvege);
-                            efo.Belepdat = efo.Kezddat;
-                            efo.KilepDat = efo.Vegdat;
-                            // Column 13 is not read; the wage comes from column 14. A non-numeric
-                            // wage throws and stops the load.
-                            efo.Fizetes = Convert.ToInt32(tomb[14]);
-                            BeolvasottAdatok.Add(efo);
+                            sor++;
                         }
-                        sor++;
+                    }
+                    catch (Exception ex)
+                    {
+                        // A row that cannot be read (too few columns, a bad date or wage) stops the
+                        // load; the rows read so far are dropped rather than left as a partial list.
+                        BeolvasottAdatok.Clear();
+                        MessageBox.Show("Hiba történt CSV fájl betöltése közben!" + Environment.NewLine + ex.Message, "Hiba", MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
                 }
                 else
