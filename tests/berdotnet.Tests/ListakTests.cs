@@ -274,6 +274,25 @@ namespace berdotnet.Tests
             }
         }
 
+        /// <summary>A page break goes onto the sheet chosen by Sheetcsere, not onto the active one.</summary>
+        [Fact]
+        public void Oldaltores_a_valasztott_munkalapra()
+        {
+            string dir = Mappa();
+            string cel = Path.Combine(dir, "lista.xlsx");
+            BerCsvcreate exc = new BerCsvcreate(Sablon(dir), Jelszo);
+            exc.FileName = cel;
+            exc.Sheetcsere(1);
+            exc.HorizontalBreak(3, "A");
+            exc.SaveasXlsx();
+            Assert.Equal(string.Empty, exc.ErrorMess);
+            using (var wb = new XLWorkbook(cel))
+            {
+                Assert.Empty(wb.Worksheet(1).PageSetup.RowBreaks);
+                Assert.Equal(new[] { 2 }, wb.Worksheet(2).PageSetup.RowBreaks.ToArray());
+            }
+        }
+
         /// <summary>
         /// A failing step throws nothing: it leaves its message in ErrorMess, which the later steps do
         /// not clear, so the caller that reads ErrorMess after saving (EgyNyomtKitolt) reports the list

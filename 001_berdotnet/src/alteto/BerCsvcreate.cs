@@ -1237,9 +1237,9 @@ namespace alteto
                     Spire.Xls.CellRange sourceRange = TemplateSheet.Range[col + row.ToString()];
                     if (sourceRange != null)
                     {
-                        // The break is added to the workbook's active sheet, which Sheetcsere does
-                        // not change. It is placed at the given cell of TemplateSheet.
-                        TemplateWorkbook.ActiveSheet.HPageBreaks.Add(TemplateSheet.Range[col + row.ToString()]);
+                        // The break is added to TemplateSheet, the sheet chosen by Sheetcsere, at
+                        // the given cell.
+                        TemplateSheet.HPageBreaks.Add(TemplateSheet.Range[col + row.ToString()]);
                     }
                 }
             }
