@@ -805,6 +805,8 @@ namespace berdotnet
                         case "hozzat":
                             dhtag = new Hozzat();
                             dhtag.dolg_kod = dolgkod;
+                            hozcit = new cimtipus();
+                            hoztartozkodas = new cimtipus();
                             using (XmlReader xr = dolgxml.ReadSubtree())
                             {
                                 while (xr.Read())
@@ -1046,8 +1048,8 @@ namespace berdotnet
                                     {
                                         // Both addresses are serialized again right before the
                                         // save. A relative without "cim" or "icim" therefore still
-                                        // gets an address value, taken from the shared address
-                                        // objects.
+                                        // gets an address value, an empty one, as the address
+                                        // objects are new for each relative.
                                         if (xr.Name == "hozzat")
                                         {
                                             string dhtagerr = string.Empty;
