@@ -1447,10 +1447,11 @@ namespace berdotnet
         /// Takes a snapshot of the record, both addresses and the extra data for CancelEdit. Nested
         /// objects are rebuilt, not shared, so later edits through the properties do not reach the
         /// snapshot. This method does not set InEditMode; the caller does, and validation depends
-        /// on it.
+        /// on it. A call during an edit already begun keeps the first snapshot.
         /// </summary>
         public override void BeginEdit()
         {
+            if (m_Cache != null) return;
             // Strings are immutable, so copying their references is enough for a snapshot.
             m_Cache = new Dolgozo()
             {
