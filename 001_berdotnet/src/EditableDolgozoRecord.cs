@@ -1629,6 +1629,8 @@ namespace berdotnet
             FirePropertyChanged("Vezeteknev");
             FirePropertyChanged("Utonev1");
             FirePropertyChanged("Utonev2");
+            FirePropertyChanged("DolgozoNev");
+            FirePropertyChanged("DolgozoNevTitulusNelkul");
             FirePropertyChanged("Torzsszam");
             FirePropertyChanged("Adoszam");
             FirePropertyChanged("Szuldat");
@@ -1636,9 +1638,11 @@ namespace berdotnet
             FirePropertyChanged("SzVezeteknev");
             FirePropertyChanged("SzUtonev1");
             FirePropertyChanged("SzUtonev2");
+            FirePropertyChanged("DolgozoSzuletesiNev");
             FirePropertyChanged("AVezeteknev");
             FirePropertyChanged("AUtonev1");
             FirePropertyChanged("AUtonev2");
+            FirePropertyChanged("AnyjaNeve");
             FirePropertyChanged("Szulorszag");
             FirePropertyChanged("SzulorszagNev");
             FirePropertyChanged("Szulhely");
@@ -1669,6 +1673,7 @@ namespace berdotnet
             FirePropertyChanged("IdeigCimEmelet");
             FirePropertyChanged("IdeigCimAjto");
             FirePropertyChanged("CsaladiAllapot");
+            FirePropertyChanged("CsaladiAllapotNev");
             FirePropertyChanged("Allampolg");
             FirePropertyChanged("SzemigSzam");
             FirePropertyChanged("Utlevel");
@@ -1685,6 +1690,7 @@ namespace berdotnet
             FirePropertyChanged("TermAdoszam");
             FirePropertyChanged("UtalasKozlemeny");
             FirePropertyChanged("JarulekFizetes");
+            FirePropertyChanged("JarulekFizetesNev");
             FirePropertyChanged("BevallasOstermelokent");
             FirePropertyChanged("BevallasOstermelokent8MillioAlatt");
             FirePropertyChanged("DolgTipus");

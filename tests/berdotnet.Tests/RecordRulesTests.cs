@@ -108,7 +108,8 @@ namespace berdotnet.Tests
 
         /// <summary>
         /// A stored employee opened as the employee window does: the address comes from its XML;
-        /// CancelEdit brings back the name and the address, EndEdit keeps the edit and notes a new tax number.
+        /// CancelEdit brings back the name and the address, also past a second BeginEdit of another
+        /// editor, and announces the names joined from the parts; EndEdit keeps the edit and notes a new tax number.
         /// </summary>
         [Fact]
         public void Employee_edit_is_cancelled_or_kept()
@@ -121,10 +122,15 @@ namespace berdotnet.Tests
 
             rec.BeginEdit();
             rec.Vezeteknev = "Szabó";
+            rec.BeginEdit();
             rec.CimTelepules = "Győr";
+            var bejelentett = new System.Collections.Generic.List<string>();
+            rec.PropertyChanged += (s, e) => bejelentett.Add(e.PropertyName);
             rec.CancelEdit();
             Assert.Equal("Kovács", rec.Vezeteknev);
             Assert.Equal("Budapest", rec.CimTelepules);
+            foreach (string nev in new[] { "DolgozoNev", "DolgozoNevTitulusNelkul", "DolgozoSzuletesiNev", "AnyjaNeve", "CsaladiAllapotNev", "JarulekFizetesNev" })
+                Assert.Contains(nev, bejelentett);
             Assert.False(rec.AdoazonValtozott);
 
             rec.BeginEdit();
