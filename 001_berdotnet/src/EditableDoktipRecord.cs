@@ -84,9 +84,11 @@ namespace berdotnet {
 
         /// <summary>
         /// Copies the snapshot back into the live record, so Record returns the same object
-        /// afterwards and callers holding it get the restored values. It needs a prior BeginEdit.
+        /// afterwards and callers holding it get the restored values. Without a prior BeginEdit
+        /// it restores nothing.
         /// </summary>
         public override void CancelEdit() {
+            if (this.m_Cache == null) return;
             this.m_Record.doktip_azon = this.m_Cache.doktip_azon;
             this.m_Record.doktip_megnev = this.m_Cache.doktip_megnev;
             this.m_Record.doktip_haszn = this.m_Cache.doktip_haszn;

@@ -536,6 +536,18 @@ namespace berdotnet.Tests
             rec.CancelEdit();
             Assert.Equal("Raktár", rec.MunkszMegnev);
         }
+
+        /// <summary>A list type edit cancelled a second time leaves the record as the first cancel left it.</summary>
+        [Fact]
+        public void List_type_cancelled_twice_stays_as_it_was()
+        {
+            EditableDoktipRecord rec = new EditableDoktipRecord(Provider(), new Doktip { doktip_azon = 5, doktip_megnev = "Bérlista" });
+            rec.BeginEdit();
+            rec.DoktipMegnev = "Névsor";
+            rec.CancelEdit();
+            rec.CancelEdit();
+            Assert.Equal("Bérlista", rec.DoktipMegnev);
+        }
         #endregion
 
         #region Szabályok, szövegkezelés
