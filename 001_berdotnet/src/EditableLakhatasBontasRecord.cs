@@ -32,8 +32,21 @@ namespace berdotnet
         public EditableLakhatasBontasRecord(berdataprovider DBClient)
         {
             dbclient = DBClient;
-            // This constructor leaves all fields at their defaults, including the monthly amounts.
+            // This constructor leaves the other fields at their defaults; every monthly amount
+            // starts at 0, so the totals and getters can read them through Value.
             m_Record = new LakhatasBonta();
+            m_Record.ertek1 = 0;
+            m_Record.ertek2 = 0;
+            m_Record.ertek3 = 0;
+            m_Record.ertek4 = 0;
+            m_Record.ertek5 = 0;
+            m_Record.ertek6 = 0;
+            m_Record.ertek7 = 0;
+            m_Record.ertek8 = 0;
+            m_Record.ertek9 = 0;
+            m_Record.ertek10 = 0;
+            m_Record.ertek11 = 0;
+            m_Record.ertek12 = 0;
         }
 
         public EditableLakhatasBontasRecord(berdataprovider DBClient, int dolgkod, int lakhatasazon)

@@ -321,6 +321,15 @@ namespace berdotnet.Tests
             Assert.Same(tall, allas.Record);
             Assert.Equal("Állásidő", tall.tall_megj);
         }
+
+        /// <summary>A blank housing support split sums its months: one month filled in is the yearly total.</summary>
+        [Fact]
+        public void Blank_housing_support_split_sums_its_months()
+        {
+            EditableLakhatasBontasRecord rec = new EditableLakhatasBontasRecord(Provider());
+            rec.Ertek1 = 10000m;
+            Assert.Equal(10000m, rec.OsszTamogatas);
+        }
         #endregion
 
         #region További adatok
