@@ -118,8 +118,8 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// This is the live instance. After CancelEdit it is a different object from the one
-        /// returned before.
+        /// This is the live instance. CancelEdit copies the snapshot back into it, so it stays the
+        /// same object.
         /// </summary>
         public Dolgozo Record
         {
