@@ -478,9 +478,7 @@ namespace berdotnet
 
             if (szamjegyek != "")
             {
-                // The N1 format adds a decimal digit and group separators. Single precision loses
-                // exact integers above 16777216.
-                tmps = string.Format("{0:N1}", Convert.ToSingle(szamjegyek) + 1f);
+                tmps = (Convert.ToDecimal(szamjegyek) + 1).ToString();
                 if (szamjegyek.Length > tmps.Length)
                 {
                     szamjegyek = szamjegyek.replicate("0", szamjegyek.Length - tmps.Length);

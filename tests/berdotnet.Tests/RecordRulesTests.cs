@@ -560,6 +560,15 @@ namespace berdotnet.Tests
         #endregion
 
         #region Szabályok, szövegkezelés
+        /// <summary>A document number is counted up with its prefix and zero padding kept.</summary>
+        [Theory]
+        [InlineData("SZ0009", "SZ0010")]
+        [InlineData("A99", "A100")]
+        public void Document_number_counts_up_keeping_its_padding(string elozo, string kovetkezo)
+        {
+            Assert.Equal(kovetkezo, strproc.IncrementBizAzon(elozo));
+        }
+
         /// <summary>Company names become database, XML and folder names: accents go plain, separators go.</summary>
         [Theory]
         [InlineData("Árvíztűrő Kft.", "CalvoVo_arvizturokft", "arvizturokft", "Árvíztűrő Kft.")]
