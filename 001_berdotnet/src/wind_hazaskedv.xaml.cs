@@ -260,8 +260,9 @@ namespace berdotnet
                 switch (e.SystemKey)
                 {
                     case Key.T:
-                        // The store shortcut works only in edit mode and when Tarolhat allows it.
-                        if (Tarolhat && m_HazaskedvRecord.InEditMode)
+                        // The store shortcut follows the button, enabled in edit mode when
+                        // Tarolhat allows it.
+                        if (TarolButton.IsEnabled)
                             TarolButton.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, TarolButton));
                         break;
                     case Key.S:
