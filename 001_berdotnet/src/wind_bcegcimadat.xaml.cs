@@ -37,8 +37,8 @@ namespace berdotnet
 
         /// <summary>
         /// Tells BcegMuv whether a company record already existed when the form opened. It is 0
-        /// when GetBcegAdat returned null and 1 otherwise. It is set only in the constructor, so it
-        /// keeps this value even after a successful first save.
+        /// when GetBcegAdat returned null and 1 otherwise. TarolButton_Click sets it to 1 after a
+        /// successful save, so a later save updates the stored record instead of inserting it again.
         /// </summary>
         private short m_ujadat = 0;
 

@@ -218,8 +218,8 @@ namespace berdotnet
         }
 
         /// <summary>
-        /// Edit mode ends and the grid reloads whether the write succeeded or not, so after a
-        /// failed store the edits on screen are replaced by the database values.
+        /// Edit mode ends and the grid reloads only after a successful write, so after a failed
+        /// store the entered values stay on screen.
         /// </summary>
         private void TarolButton_Click(object sender, RoutedEventArgs e)
         {

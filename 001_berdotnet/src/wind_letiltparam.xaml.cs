@@ -37,7 +37,7 @@ namespace berdotnet
         private bool m_IsLetiltAlapFocused = false;
         /// <summary>
         /// Passed to LetiltParamMuv on save: 0 when no record existed for the year, 1 when one was
-        /// loaded.
+        /// loaded or after a successful save.
         /// </summary>
         private short m_UjRecord = (short)0;
         /// <summary>

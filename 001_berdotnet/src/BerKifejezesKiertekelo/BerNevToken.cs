@@ -467,10 +467,8 @@ namespace BerKifejezesKiertekelo
                         case BerNevToken.TIPUS_HETIMUNKAIDO_ORA:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetHetiMunkaIdoOra()));
                         case TIPUS_HATAROZOTTIDEJU_MUNKAVISZONY:
-                            // The (int) casts here and below turn the getter's result into the
-                            // integer form UjEgeszErtek is given here. For floating results the
-                            // fraction is truncated toward zero, e.g. 2.9 becomes 2 and -2.9
-                            // becomes -2.
+                            // The getters here and below return int, which UjEgeszErtek takes as it
+                            // is.
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetHatarozottIdeju()));
                         case BerNevToken.TIPUS_HAVIBER:
                             // Wages and rates are wrapped as floating values, so fractional
@@ -497,7 +495,7 @@ namespace BerKifejezesKiertekelo
                         case TIPUS_RESZVENY_TULAJDONOS:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetReszvenyTulajdonos()));
                         case TIPUS_DOLG_NEME:
-                            // Status-like values are cast to int and delivered as integer values.
+                            // Status-like values are delivered as integer values.
                             // Formulas compare them as numbers.
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetDolgozoNeme()));
                         case BerNevToken.TIPUS_NYUGDIJ:
@@ -509,7 +507,7 @@ namespace BerKifejezesKiertekelo
                         case BerNevToken.TIPUS_NYUGDIJ_SZUNETEL:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetNyugdijSzunetel()));
                         case BerNevToken.TIPUS_MAGANPENZTARTAG:
-                            // Membership flag delivered as an integer through the cast, like the
+                            // Membership flag delivered as an integer, like the
                             // other status values.
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetMaganNyugdíjPenztarTag()));
                         case BerNevToken.TIPUS_CSALADI_ADOKEDVEZMENY:
@@ -524,7 +522,7 @@ namespace BerKifejezesKiertekelo
                         case BerNevToken.TIPUS_CSALADI_ADOKEDVEZMENY3:
                             return NodeFeliratCsere(Ertek.UjLebegopontosErtek(m_BerPar.GetCsaladiAdoKedvezmeny3()));                           
                         case BerNevToken.TIPUS_CSALADI_ADOKEDVEZMENY_IGENYBEVEVO:
-                            // Claimant values for each family and suffix are cast to int, unlike
+                            // Claimant values for each family and suffix are integers, unlike
                             // the amounts above, which stay floating.
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetCsaladiAdoKedvezmenyIgenybevevo()));
                         case BerNevToken.TIPUS_CSALADI_ADOKEDVEZMENY_IGENYBEVEVO1:
@@ -641,8 +639,6 @@ namespace BerKifejezesKiertekelo
                         case BerNevToken.TIPUS_RESZMUNKAIDOS_FOGLALKOZTATOTT:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetReszmunkaidos()));
                         case BerNevToken.TIPUS_NETTOERTEK_MEGORZESETCELZO_ADOKEDVEZMENY:
-                            // This getter's result is passed to UjEgeszErtek without a cast,
-                            // unlike its neighbours.
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetNettoMegorzestCelzoAdokedvezmeny()));
 
                         case BerNevToken.TIPUS_MEGVALTOZOTT_MUNKAKEPESSEGU_VALLALKOZO:
@@ -658,8 +654,6 @@ namespace BerKifejezesKiertekelo
                         case TIPUS_TARTOSAN_ALLASKERESO_ELSO2EV:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetTartosanAllaskeresoElso2Ev()));
                         case TIPUS_TARTOSAN_ALLASKERESO_ELSO2EV_NAP:
-                            // The "_NAP" day counts go in without a cast, while the matching
-                            // yes/no-style codes beside them are cast to int.
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetTartosanAllaskeresoElso2EvNap()));
                         case TIPUS_TARTOSAN_ALLASKERESO_HARMADIKEV:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetTartosanAllasKeresoHarmadikEv()));
@@ -878,7 +872,7 @@ namespace BerKifejezesKiertekelo
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.GetKoronaAgazat21()));
                         case BerNevToken.TIPUS_SZAKK_50:
                             // This and the next case call methods whose names do not start with
-                            // Get; their results are cast to int.
+                            // Get; their results are integers.
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.SzochoLevonSzakk50()));
                         case BerNevToken.TIPUS_SZAKK_JOGOS:
                             return NodeFeliratCsere(Ertek.UjEgeszErtek(m_BerPar.SzakkepzesiJogosult()));
